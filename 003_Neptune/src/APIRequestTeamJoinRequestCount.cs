@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;	// OrderedDictionary
+
+
+
+/***********************************************
+/* リクエスト
+/**********************************************/
+public class APIRequestTeamJoinRequestCount : APIRequestBase
+{
+	/// <summary>
+	/// Count of join requests for a guild, returned in uTeamInfo.
+	/// </summary>
+	public static string ActivityId { get { return "TM0036"; } }
+
+	public override string  activityId { get { return ActivityId; } }
+    public override Type responseType { get { return typeof(uTeamInfo); } }
+
+	public int teamId;
+}

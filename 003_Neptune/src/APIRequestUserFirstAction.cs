@@ -1,0 +1,17 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Reports a first-time action of the given type and maps the reply to uUserFirstAction.
+/// </summary>
+public class APIRequestUserFirstAction : APIRequestBase
+{
+	public int actionType;
+
+	#region APIRequestBase 実装
+
+	public override string activityId { get { return "021901"; } }
+	public override Type responseType { get { return typeof(uUserFirstAction); } }
+
+	#endregion
+}

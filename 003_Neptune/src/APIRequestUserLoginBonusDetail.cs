@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Fetches one login bonus group's details.
+/// </summary>
+public class APIRequestUserLoginBonusDetail : APIRequestBase
+{
+	public int groupId;
+
+	#region	APIRequestBase 実装
+
+	/// <summary>
+	/// Same activity id as the detect-listen request; the server tells them apart only by their
+	/// fields.
+	/// </summary>
+	public override string activityId { get { return "021202"; } }
+	public override Type responseType { get { return typeof(uLoginBonusDetail); } }
+
+	#endregion 
+}

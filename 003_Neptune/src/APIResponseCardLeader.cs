@@ -1,0 +1,8 @@
+/// <summary>
+/// リーダー精霊
+/// </summary>
+public class APIResponseCardLeader : APIResponseBase {
+	public override void PostProc(string activityId)
+	{
+	}
+};

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker attribute with no data; only its presence matters.
+/// </summary>
+public class RsCompactAttribute : PropertyAttribute { }

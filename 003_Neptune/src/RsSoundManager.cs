@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// サウンド管理クラス
+/// </summary>
+[Serializable]
+public class RsSoundManager : RsSingleton<RsSoundManager>
+{
+
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Campaign entry with placeholder title and time; id stays -1 unless set.
+/// </summary>
+public class SerialCode
+{
+    public string title = "ダミーテキスト";
+
+    public int id = -1;
+
+    public string time = "ダミー時間";
+
+    public static List<SerialCode> dummyList()
+    {
+        List<SerialCode> list = new List<SerialCode>();
+        // Builds ten entries whose title and time end in their index, 0 to 9.
+        for (int num = 0; num < 10; num++)
+        {
+            SerialCode serialCode = dummy();
+            serialCode.title += num;
+            serialCode.time += num;
+            list.Add(serialCode);
+        }
+        return list;
+    }
+
+    public static SerialCode dummy()
+    {
+        SerialCode result = new SerialCode();
+        return result;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class StoryQuestAreaMasterData : ScriptableObject
+{
+	/// <summary>
+	/// Rows are kept as serialized; nothing here sorts them by Priority.
+	/// </summary>
+	[SerializeField]
+	public List<StoryQuestAreaData> list = new List<StoryQuestAreaData>();
+}

@@ -1,0 +1,113 @@
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Shows the guild member action history as a table of entries.
+/// </summary>
+public class UIDialogGuildUserTrend : UIDialog
+{
+    [UnityEngine.SerializeField]
+    private UICanvasWidgetBase canvas = null;
+
+    [UnityEngine.SerializeField]
+    private UICanvasWidgetBase canvas2 = null;
+
+    [UnityEngine.SerializeField]
+    private UITable table = null;
+
+    [UnityEngine.SerializeField]
+    private UILabel Label_NoData = null;
+
+    private List<UIWidget> m_targetList = null;
+
+    /// <summary>
+    /// コンポーネント初期化完了フラグ
+    /// 初期化済みフラグ
+    /// </summary>
+    private bool m_isCompInit = false;
+
+    /// <summary>
+    /// ギルド設立ヒストリー
+    /// </summary>
+    /// <returns></returns>
+    protected override IEnumerator Init()
+    {
+        m_isCompInit = false;
+
+        canvas.CanvasIn();
+
+        m_targetList = new List<UIWidget>();
+
+        APIRequestTeamUserActionHistory request = new APIRequestTeamUserActionHistory();
+        // Not yielded. The loop below polls the flag that only the success callback sets.
+        APIAgent.Instance.Access<uTeamUserActionHistory>(request, (uTeamUserActionHistory res) =>
+        {
+            cbSuccessForTeamUserActionHistory();
+        }, (e) =>
+        {
+        });
+
+        while (!m_isCompInit)
+        {
+            yield return null;
+        }
+
+        yield return RsUtil.StartCoroutineSafe(this, co_CreateList());
+
+        yield return null;
+        // Targets are registered one frame after the table reposition has been requested.
+        canvas2.AddTargetList(0, m_targetList);
+        canvas2.CanvasIn();
+
+        yield break;
+    }
+
+    private void cbSuccessForTeamUserActionHistory()
+    {
+        m_isCompInit = true;
+    }
+
+    private IEnumerator co_CreateList()
+    {
+        foreach (var tuah in masterDataManager.Instance.UserTeamInfo.teamUserActionList)
+        {
+            UIPartsGuildUserTrend trend = RsGUIManager.CreateUI<UIPartsGuildUserTrend>("UIPartsGuildUserTrend", table.gameObject);
+
+            trend.date = tuah.enterTime;
+
+            trend.status = tuah.info;
+            yield return null;
+
+            if (tuah.info == (int)uTeamUserActionHistoryData.Info.RANK)
+            {
+                // Only for RANK entries is the opponent leader troupe id used as the trophy id.
+                trend.trophyId = tuah.opponentLeaderTroupeId;
+            }
+
+            trend.user = tuah.userName + string.Format("Lv.{0}", tuah.userLv);
+
+            trend.targetUser = tuah.opponentUserName; //ギルド新規登録ですとユーザー名が帰ってきません
+
+            trend.teamInfo = masterDataManager.Instance.UserTeamInfo;
+            yield return null;
+
+			// A missing opponent team id becomes -2. A present one is passed through unchanged.
+			trend.teamId = (tuah.opponentTeamId == null) ? -2 : tuah.opponentTeamId.GetValueOrDefault();
+
+            m_targetList.Add(trend.GetComponent<UIWidget>());
+        }
+        table.repositionNow = true;
+    }
+
+    protected override void OnShown()
+    {
+        base.OnShown();
+        RsUtil.StartCoroutineSafe(this, StartInitAnim());
+    }
+
+    private IEnumerator StartInitAnim()
+    {
+        yield return RsUtil.StartCoroutineSafe(this, canvas.FadeIn(false));
+        RsUtil.StartCoroutineSafe(this, canvas2.FadeIn(false));
+    }
+}

@@ -1,0 +1,12 @@
+public class UIDialogPVPCampaign : UIDialog {
+
+	//==================================================================
+	#region private
+
+	private void OnClick_Coin() {
+		RsGUIManager.ReqScreen("Town/UIScreenCoinExchangeTop");
+	}
+
+	#endregion
+	//==================================================================
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// クエストエリア情報画面
+/// （ステージクリア時に一定数ステージクリアすると表示される画面）
+/// </summary>
+public class UIDialogQuestAreaInfo : UIDialog
+{
+	#region Member variable
+	#endregion // Member variable
+	
+	/// <summary>
+	/// 初回表示時イベント.
+	/// </summary>
+	protected override void OnEnable()
+	{
+		// Each lifecycle override here only forwards to UIDialog.
+		base.OnEnable();
+	}
+	
+	/// <summary>
+	/// 初期化
+	/// </summary>
+	protected override void OnDisable()
+	{
+		base.OnDisable();
+	}
+	
+	
+	/// <summary>
+	/// 表示アニメ終了時イベント.
+	/// </summary>
+	protected override void OnShown()
+	{
+		base.OnShown();
+	}
+	
+	/// <summary>
+	/// 非表示アニメ終了時イベント.
+	/// </summary>
+	protected override void OnHidden()
+	{
+		base.OnHidden();
+	}
+	
+	/// <summary>
+	/// 戻る処理.
+	/// </summary>
+	public override void OnClick_BackButton()
+	{
+		// Back handling is the base UIDialog behaviour with nothing added.
+		base.OnClick_BackButton();
+	}
+}
+//-------------------------------------------------------------

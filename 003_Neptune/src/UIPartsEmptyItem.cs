@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder component.
+/// </summary>
+public class UIPartsEmptyItem : MonoBehaviour
+{
+	void Start ()
+    {
+	}
+	
+	void Update ()
+    {
+	
+	}
+}

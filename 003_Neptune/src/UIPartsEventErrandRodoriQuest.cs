@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to UIPartsEventQuestBase.
+/// </summary>
+public class UIPartsEventErrandRodoriQuest : UIPartsEventQuestBase
+{
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// バトル中 ＞ ギルドランキング
+public class UIPartsGuildbattleRankingListItem : UIViewGuildCommonSummary
+{
+}

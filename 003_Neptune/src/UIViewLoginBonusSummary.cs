@@ -1,0 +1,102 @@
+using UnityEngine;
+
+
+public class UIViewLoginBonusSummary : UIViewRewardSummary {
+
+
+    [SerializeField]
+    protected UITexture textureBonusReward;
+    [SerializeField]
+    protected UILabel labelBonusRewardName;
+    [SerializeField]
+    protected UILabel labelBonusTitle;
+    [SerializeField]
+    protected UILabel labelBonusDescription;
+    [SerializeField]
+    protected UILabel labelBonusCount;
+    [SerializeField]
+    protected UILabel labelBonusCountRest;
+
+
+
+
+    private uLoginBonusData _data;
+    /// <summary>
+    /// Every assignment redraws the view straight away, so the value must not be null.
+    /// </summary>
+    public uLoginBonusData data
+    {
+        set
+        {
+            _data = value;
+            ApplyParam ();
+        }
+        get
+        {
+            return _data;
+        }
+    }
+
+
+
+    /// <summary>
+    /// Builds the reward from master data for this bonus id and login count, then fills the labels.
+    /// It is called from the data setter, so each new value redraws the whole view.
+    /// </summary>
+    protected override void ApplyParam() {
+        //定数抽出
+
+        LoginBonusData _loginBonusData = masterDataManager.Instance.GetLoginBonusData (data.loginBonusId);
+        LoginBonusRewardData _loginBonusRewardData = masterDataManager.Instance.GetLoginBonusRewardData (data.loginBonusId, data.loginCount);
+
+        // A fresh RewardData is created each time, so no field from an earlier reward carries
+        // over.
+        RewardData = APIResponseBase.CreateInstance<uRewardListData> (null);
+        RewardData.AssetCategoryId = _loginBonusRewardData.AssetCategoryId;
+        RewardData.AssetNum = _loginBonusRewardData.AssetNum;
+        RewardData.AssetValue = _loginBonusRewardData.AssetValue;
+
+
+        if (labelRewardName) {
+            // Reads "item title×count". For example, AssetNum 5 with title Potion gives
+            // "Potion×5". AssetValue is looked up as an item id whatever AssetCategoryId is.
+            labelRewardName.text = masterDataManager.Instance.GetItemData(RewardData.AssetValue).ItemTitle + "×" + RewardData.AssetNum.ToString ();
+        }
+
+        if (textureBonusReward) {
+            // The texture is set only when the async load calls back.
+            RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(
+                RewardData.AssetValue,
+                (Texture2D x) => {
+                    textureBonusReward.mainTexture = x;
+                }
+            );
+        }
+
+        if (this.labelBonusRewardName) {
+            this.labelBonusRewardName.text = _loginBonusData.Name;
+        }
+
+        if (this.labelBonusTitle) {
+			this.labelBonusTitle.text =_loginBonusData.Name;
+
+        }
+        if (this.labelBonusDescription) {
+            this.labelBonusDescription.text = _loginBonusData.Name;
+
+        }
+
+        if (labelBonusCount) {
+            this.labelBonusCount.text = _loginBonusData.Name;
+        }
+        if (labelBonusCountRest) {
+            labelBonusCountRest.text = _loginBonusData.Name;
+        }
+
+
+    }
+
+
+
+
+}

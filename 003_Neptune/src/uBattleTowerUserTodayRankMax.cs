@@ -1,0 +1,7 @@
+/// <summary>
+/// Highest rank reached today.
+/// </summary>
+public class uBattleTowerUserTodayRankMax : APIResponseBase
+{
+	public int rankMax;
+}

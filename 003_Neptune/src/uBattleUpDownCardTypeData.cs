@@ -1,0 +1,10 @@
+/// <summary>
+/// Value per card type.
+/// </summary>
+public class uBattleUpDownCardTypeData : APIResponseBase
+{
+	public int soldier;
+	public int wizard;
+	public int gale;
+	public int mechanic;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Placeholder type with no fields.
+/// </summary>
+public class uDoorQuestPtStepList : APIResponseBase
+{
+	//dummy
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Placeholder type with no fields of its own.
+/// </summary>
+public class uErrandRodoriQuestCardStepList : APIResponseBase
+{
+	//dummy データはuWorldQuestStep
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class uNewInfo : APIResponseBase {
+	/* サーバーからのレスポンス要素 */
+	public int unwatchedNum;
+	
+	
+	/// <summary>
+	/// APIを呼んだ後の後処理
+	/// </summary>
+	/// <param name="activityId">どのAPIから呼ばれたかを判定するID</param>
+	public override void PostProc(string activityId){
+		// このクエリのデータを所定の場所に追加
+		masterDataManager.Instance.UserNewInfo = this;
+	}	
+}
