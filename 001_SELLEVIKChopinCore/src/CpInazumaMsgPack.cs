@@ -886,7 +886,7 @@ namespace SELLEVIK.Chopin.Core
             IList list = CreateArrayInstance( order_type, read_size, out element_type );
             for( int i = 0; i < read_size; ++i )
             {
-                Object element = Unpack( stream, element_type );
+                object element = Unpack( stream, element_type );
                 try
                 {
                     // The element is converted to the element type where possible. If the cast is

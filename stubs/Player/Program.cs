@@ -1,0 +1,20 @@
+// Stand-in for the Unity player, the program's start (Unity is the host and is not rebuilt).
+// `dotnet run --project stubs/Player -- FRAMES` builds the first scene (StartupScene), runs that many frames
+// on the engine stand-in and prints what the scripts log.
+using System;
+using UnityEngine.StandIn;
+
+namespace Player
+{
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
+            Scenes.Start();
+            Engine.Run(frames);
+            Console.WriteLine("[Player] ran " + frames + " frames");
+            return 0;
+        }
+    }
+}

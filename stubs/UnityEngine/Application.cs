@@ -1,0 +1,42 @@
+// Stand-in for UnityEngine.Application: the player's settings, its data folder, URLs opened (printed),
+// and scene loads by name, which the frame loop carries out at the end of the frame.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        public static bool isPlaying { get { return true; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static string loadedLevelName { get; internal set; } = "";
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
+
+        /// <summary>The player's data folder: NEPTUNE_DATA, else a folder under the system's temp folder.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable("NEPTUNE_DATA") ?? Path.Combine(Path.GetTempPath(), "neptune-player");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+
+        public static void OpenURL(string url) { Console.WriteLine("[Player] open URL " + url); }
+        public static void LoadLevel(string name) { StandIn.Engine.RequestScene(name); }
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+        }
+    }
+}

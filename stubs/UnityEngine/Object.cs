@@ -1,0 +1,76 @@
+// Stand-in for UnityEngine.Object (Unity is the host and is not rebuilt): names, instance ids,
+// Destroy at the end of the frame, Instantiate as a copy, FindObjectOfType, and `== null` after Destroy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        static int nextId;
+        int instanceId = ++nextId;
+        [NonSerialized] internal bool destroyed;
+        [NonSerialized] string objectName = "";
+
+        public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return instanceId; }
+        public override int GetHashCode() { return instanceId; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+        }
+
+        internal virtual void OnDestroyedByEngine() { destroyed = true; }
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type type) { return Engine.FindObjects(type).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects(typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type).ToArray(); }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+        public static Object Instantiate(Object original) { return Instantiator.Copy(original, null, false); }
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Instantiator.Copy(original, parent, instantiateInWorldSpace); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, position, rotation, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            var copy = Instantiator.Copy(original, parent, false);
+            var t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return copy;
+        }
+
+        /// <summary>A shallow copy of a plain asset (ScriptableObject, Material, ...), under a new instance id.</summary>
+        internal Object CopyAsset()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy.instanceId = ++nextId;
+            copy.name = name + "(Clone)";
+            return copy;
+        }
+    }
+}
