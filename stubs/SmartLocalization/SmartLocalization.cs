@@ -1,0 +1,2 @@
+// Stand-in for SmartLocalization: the game names the namespace only in using lines.
+namespace SmartLocalization { }
