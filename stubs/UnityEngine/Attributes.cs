@@ -4,10 +4,8 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
     public abstract class PropertyAttribute : Attribute { }
@@ -40,7 +38,7 @@ namespace UnityEngine
         public MultilineAttribute(int lines) { }
     }
 
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public readonly string menuItem;

@@ -9,6 +9,20 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
+    public struct LayerMask
+    {
+        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+
+        /// <summary>The index of a layer by name: Unity's own layers, then each other name (the project's
+        /// layers, whose settings are not here) the next free index from 8 on, as it is first asked for.</summary>
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            if (!names.Contains(layerName)) { if (names.Count == 32) return -1; names.Add(layerName); }
+            return names.IndexOf(layerName);
+        }
+    }
+
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
