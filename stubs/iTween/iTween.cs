@@ -194,7 +194,7 @@ public class iTween : MonoBehaviour
     static object Lerp(object a, object b, float e)
     {
         if (a is Vector3) return Vector3.LerpUnclamped((Vector3)a, (Vector3)b, e);
-        if (a is Color) return Color.LerpUnclamped((Color)a, (Color)b, e);
+        if (a is Color) return (Color)a + ((Color)b - (Color)a) * e;
         float fa = Convert.ToSingle(a), fb = Convert.ToSingle(b);
         return fa + (fb - fa) * e;
     }
