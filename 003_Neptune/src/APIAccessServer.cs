@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using ConstantAddr;
 using JsonFx.Json;
 using UnityEngine;
 

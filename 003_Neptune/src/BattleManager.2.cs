@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CardData;
 using MasterDataTable;
 using UnityEngine.UI;
 using CardDefine;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml.Serialization;
-using ConstantAddr;
 
 public partial class BattleManager : RsSingleton<BattleManager>
 {

@@ -3,8 +3,6 @@ using UnityEngine;
 using ModeCommon;
 
 using ConstantEnum;
-using ConstantAddr;
-using masterDataManager;
 
 using RsLib;
 

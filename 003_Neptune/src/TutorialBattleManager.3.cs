@@ -1,5 +1,4 @@
 using CameraUtil;
-using ConstantAddr;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

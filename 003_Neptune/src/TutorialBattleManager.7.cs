@@ -1,7 +1,6 @@
 /// ---------------------------------------------
 /// チュートリアルバトル用
 /// ---------------------------------------------
-using ConstantAddr;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ConstantAddr;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

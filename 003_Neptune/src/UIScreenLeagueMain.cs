@@ -1,5 +1,4 @@
 using Chopin;
-using ConstantAddr;
 using System.Collections;
 using UnityEngine;
 

@@ -7,11 +7,6 @@ using System.Collections.Generic;
 public partial class masterDataManager : MonoBehaviour
 {
     /// <summary>
-    /// インスタンス
-    /// </summary>
-    private static masterDataManager instance;
-
-    /// <summary>
     /// テンポラリデータ
     /// </summary>
     public UserTemporary userTemporary;
