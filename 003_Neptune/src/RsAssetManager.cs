@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ICSharpCode.SharpZipLib.Zip;
 
-using RsEnumAlias = RsEnumAliasAttribute;
 using eAssetCategory = masterDataManager.eAssetCategory;
 
 public class RsAssetManager : RsSingleton<RsAssetManager>
