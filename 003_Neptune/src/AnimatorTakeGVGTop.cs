@@ -1371,7 +1371,7 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
     /// </summary>
     GVGCharacter.ProtectType GetParamProtectType(int no)
     {
-        if (masterDataManager.TopGVGBattleParamData.Mode == TopGVGBattleParamData.GVG_BATTLE_MODE.REGULAR)
+        if (masterDataManager.TopGVGBattleParamData.Mode == AnimationGVGTop.GVG_BATTLE_MODE.REGULAR)
         {
             if (no >= 10)
             {
