@@ -208,7 +208,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>The eased share (0 to 1) of the way at t.</summary>
-    static float Ease(EaseType type, float t)
+    internal static float Ease(EaseType type, float t)
     {
         switch (type)
         {
