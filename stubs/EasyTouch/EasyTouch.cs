@@ -9,6 +9,7 @@ public class EasyTouch : MonoBehaviour
 
     public delegate void SimpleTapHandler(Gesture gesture);
 
+#pragma warning disable CS0067 // no touch device: never raised
     public static event SimpleTapHandler On_SimpleTap;
     public static event Action<Gesture> On_TouchStart;
     public static event Action<Gesture> On_TouchDown;
@@ -18,6 +19,7 @@ public class EasyTouch : MonoBehaviour
     public static event Action<Gesture> On_DragStart;
     public static event Action<Gesture> On_Drag;
     public static event Action<Gesture> On_DragEnd;
+#pragma warning restore CS0067
 }
 
 /// <summary>Stand-in for EasyTouch's Gesture: what one touch event tells.</summary>

@@ -99,7 +99,9 @@ namespace Spine
 
         public event StartEndDelegate Start;
         public event StartEndDelegate End;
+#pragma warning disable CS0067 // the blank skeleton data has no events
         public event EventDelegate Event;
+#pragma warning restore CS0067
         public event CompleteDelegate Complete;
 
         readonly SkeletonData data;

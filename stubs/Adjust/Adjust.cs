@@ -1,0 +1,23 @@
+// Stand-in for the Adjust SDK: the event holds its values; nothing is sent.
+namespace com.adjust.sdk
+{
+    public class AdjustEvent
+    {
+        public readonly string eventToken;
+        public double revenue;
+        public string currency;
+
+        public AdjustEvent(string eventToken) { this.eventToken = eventToken; }
+
+        public void setRevenue(double amount, string currency)
+        {
+            revenue = amount;
+            this.currency = currency;
+        }
+    }
+
+    public static class Adjust
+    {
+        public static void trackEvent(AdjustEvent adjustEvent) { }
+    }
+}
