@@ -10,23 +10,21 @@ namespace Spine
     public class Animation
     {
         public string name;
-        public float duration = 1f;
-        public Animation(string name) { this.name = name; }
+        internal float duration = 1f;
+        internal Animation(string name) { this.name = name; }
         public string Name { get { return name; } }
-        public float Duration { get { return duration; } }
     }
 
     public class Skin
     {
-        public string name;
-        public Skin(string name) { this.name = name; }
-        public string Name { get { return name; } }
+        internal string name;
+        internal Skin(string name) { this.name = name; }
     }
 
     public class SkeletonData
     {
         public List<Animation> animations = new List<Animation>();
-        public List<Skin> skins = new List<Skin>();
+        readonly List<Skin> skins = new List<Skin>();
         public List<Animation> Animations { get { return animations; } }
 
         public Animation FindAnimation(string animationName)
@@ -46,11 +44,11 @@ namespace Spine
 
     public class Skeleton
     {
-        public SkeletonData data;
-        public Skin skin;
+        internal SkeletonData data;
+        Skin skin;
         public float r = 1, g = 1, b = 1, a = 1;
 
-        public Skeleton(SkeletonData data) { this.data = data; }
+        internal Skeleton(SkeletonData data) { this.data = data; }
 
         public float R { get { return r; } set { r = value; } }
         public float G { get { return g; } set { g = value; } }
@@ -77,14 +75,14 @@ namespace Spine
     public class AnimationStateData
     {
         public SkeletonData skeletonData;
-        public AnimationStateData(SkeletonData skeletonData) { this.skeletonData = skeletonData; }
+        internal AnimationStateData(SkeletonData skeletonData) { this.skeletonData = skeletonData; }
     }
 
     public class TrackEntry
     {
         public Animation animation;
-        public bool loop;
-        public float time, lastTime, delay;
+        internal bool loop;
+        internal float time, delay;
         internal TrackEntry next;
 
         public Animation Animation { get { return animation; } }
@@ -107,7 +105,7 @@ namespace Spine
         readonly SkeletonData data;
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
 
-        public AnimationState(SkeletonData data) { this.data = data; }
+        internal AnimationState(SkeletonData data) { this.data = data; }
 
         public TrackEntry GetCurrent(int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
 
@@ -147,10 +145,10 @@ namespace Spine
             {
                 var entry = tracks[i];
                 if (entry == null) continue;
-                entry.lastTime = entry.time;
-                entry.time += delta;
                 float duration = entry.animation.duration;
-                int before = (int)(entry.lastTime / duration), after = (int)(entry.time / duration);
+                int before = (int)(entry.time / duration);
+                entry.time += delta;
+                int after = (int)(entry.time / duration);
                 if (after > before && (entry.loop || before == 0) && Complete != null) Complete(this, i, after);
                 if (tracks[i] == entry && entry.next != null && entry.time >= entry.next.delay) SetCurrent(i, entry.next);
             }

@@ -25,7 +25,7 @@ public class SkeletonRenderer : MonoBehaviour
     public string initialSkinName;
     public Skeleton skeleton;
 
-    public virtual void Awake() { Reset(); }
+    void Awake() { Reset(); }
 
     /// <summary>Builds the skeleton from the data asset; without one it stays null.</summary>
     public virtual void Reset()
