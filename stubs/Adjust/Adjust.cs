@@ -3,9 +3,9 @@ namespace com.adjust.sdk
 {
     public class AdjustEvent
     {
-        public readonly string eventToken;
-        public double revenue;
-        public string currency;
+        readonly string eventToken;
+        double revenue;
+        string currency;
 
         public AdjustEvent(string eventToken) { this.eventToken = eventToken; }
 
