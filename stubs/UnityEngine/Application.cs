@@ -5,8 +5,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
+    public enum NetworkReachability { ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+    public enum ThreadPriority { Low = 0, Normal = 2 }
 
     public static class Application
     {

@@ -1,5 +1,7 @@
 // Stand-ins for Unity's inspector and script attributes: they mark fields and classes and do nothing else,
-// but SerializeField (copied by Instantiate) and RequireComponent (added with its component).
+// but SerializeField (copied by Instantiate) and RequireComponent (added with its component). Where the
+// scripts put an attribute on other declarations than Unity's own use (ContextMenu on a field, SerializeField
+// on a class or property, HideInInspector on a property), it is allowed there.
 using System;
 
 namespace UnityEngine
@@ -13,43 +15,35 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : PropertyAttribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class MultilineAttribute : PropertyAttribute
-    {
-        public MultilineAttribute() { }
-        public MultilineAttribute(int lines) { }
-    }
+    public sealed class MultilineAttribute : PropertyAttribute { }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        internal readonly Type type;
+        public RequireComponent(Type requiredComponent) { type = requiredComponent; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -65,11 +59,5 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
-}
+// Scripts name UnityEngine.Serialization in `using` lines and take nothing from it; this type makes it exist.
+namespace UnityEngine.Serialization { static class NamespaceHolder { } }

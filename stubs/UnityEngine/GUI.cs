@@ -22,6 +22,7 @@ namespace UnityEngine
 
         public static bool Button(Rect position, string text, GUIStyle style) { return false; }
         public static void Box(Rect position, string text) { }
+        public static void DrawTexture(Rect position, Texture image) { }
     }
 
     public static class GUILayout

@@ -45,18 +45,12 @@ namespace UnityEngine
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return n == 0 ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            var a = axis.normalized;
-            double h = angle * Math.PI / 360.0, s = Math.Sin(h);
-            return new Quaternion((float)(a.x * s), (float)(a.y * s), (float)(a.z * s), (float)Math.Cos(h));
-        }
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-        public static Quaternion LookRotation(Vector3 forward, Vector3 up)
+        /// <summary>The rotation that looks along forward with up above.</summary>
+        internal static Quaternion LookRotation(Vector3 forward)
         {
             var f = forward.normalized;
             if (f.sqrMagnitude == 0) return identity;
-            var r = Vector3.Cross(up, f).normalized;
+            var r = Vector3.Cross(Vector3.up, f).normalized;
             if (r.sqrMagnitude == 0) r = Vector3.right;
             var u = Vector3.Cross(f, r);
             float t = r.x + u.y + f.z;
@@ -78,21 +72,7 @@ namespace UnityEngine
             float s2 = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
             return new Quaternion((f.x + r.z) / s2, (f.y + u.z) / s2, s2 / 4, (r.y - u.x) / s2);
         }
-        public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double dot = Dot(a, b);
-            if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-            double ka, kb;
-            if (dot > 0.9995) { ka = 1 - t; kb = t; }
-            else
-            {
-                double th = Math.Acos(dot), s = Math.Sin(th);
-                ka = Math.Sin((1 - t) * th) / s; kb = Math.Sin(t * th) / s;
-            }
-            return new Quaternion((float)(a.x * ka + b.x * kb), (float)(a.y * ka + b.y * kb), (float)(a.z * ka + b.z * kb), (float)(a.w * ka + b.w * kb));
-        }
+        internal static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {

@@ -1,8 +1,3 @@
-// Stand-in for UnityEngine.SceneManagement: scene loads by name, carried out by the frame loop.
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { StandIn.Engine.RequestScene(sceneName); }
-    }
-}
+// Stand-in for Unity's namespace UnityEngine.SceneManagement: scripts name it in `using` lines and take nothing
+// from it (scenes are loaded with Application.LoadLevel), so it holds only a type that makes it exist.
+namespace UnityEngine.SceneManagement { static class NamespaceHolder { } }

@@ -54,6 +54,8 @@ namespace UnityEngine
         public string error { get { return finished ? failure : null; } }
         public byte[] bytes { get { return finished ? body ?? new byte[0] : new byte[0]; } }
         public string text { get { return finished && body != null ? new UTF8Encoding(false).GetString(body).TrimStart('\uFEFF') : ""; } }
+        /// <summary>The image loaded, as a blank placeholder (pixels are not kept on the stand-in); null until done.</summary>
+        public Texture2D texture { get { return finished ? new Texture2D(8, 8) : null; } }
 
         public void Dispose() { }
 

@@ -10,7 +10,7 @@ namespace UnityEngine.StandIn
 {
     static class Instantiator
     {
-        internal static Object Copy(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Copy(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var sourceGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -21,7 +21,6 @@ namespace UnityEngine.StandIn
             copy.name = sourceGo.name + "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 CopyFields(pair.Key, pair.Value, map);
-            if (parent != null) copy.transform.SetParent(parent, worldPositionStays);
             var wakeList = copy.SelfAndChildren().Where(g => g.activeInHierarchy).ToList();
             Engine.ActivationChanged(new List<GameObject>(), wakeList);
             return map[original];
@@ -89,7 +88,7 @@ namespace UnityEngine.StandIn
                 result = copy;
                 return true;
             }
-            if (!type.IsSerializable || typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (!type.IsSerializable || typeof(Delegate).IsAssignableFrom(type) || type.Assembly == typeof(object).Assembly) return false;
             var clone = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             var ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (ctor != null) ctor.Invoke(clone, null);

@@ -44,6 +44,7 @@ namespace UnityEngine.StandIn
         {
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            catch (ArgumentException) { Debug.LogError("Failed to call function " + m.Name + " of class " + target.GetType().Name + ": the value does not fit its parameter"); return null; }
         }
     }
 }
