@@ -87,11 +87,12 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    /// <summary>The old animation component: no clip is loaded, so there is nothing to play or rewind.</summary>
+    /// <summary>The old animation component: no clip is loaded, so there is nothing to play, stop or rewind.</summary>
     public sealed class Animation : Behaviour
     {
         public bool Play() { return true; }
         public bool Play(string animation) { return true; }
+        public void Stop() { }
         public void Rewind() { }
         public void Rewind(string name) { }
     }
