@@ -89,7 +89,7 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 			base.InitFailed();
 			yield break;
 		}
-		this.m_friendInvitedUrl = this.masterDataManager.Instance.FriendInvitedCreateUrl.inviteUrl;
+		this.m_friendInvitedUrl = masterDataManager.Instance.FriendInvitedCreateUrl.inviteUrl;
 		// The last 8 characters of the invite URL serve as the user code; a URL shorter than 8
 		// throws here.
 		this.m_friendInvitedUserId = this.m_friendInvitedUrl.Substring(this.m_friendInvitedUrl.Length - 8, 8);
@@ -103,14 +103,14 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 			this.Label_UserUrl.text = this.m_friendInvitedUrl;
 		}
 		int _result = 0;
-		uDataBaseUnityConstData res_type = this.masterDataManager.Instance.DataBaseUnityConst.friendInviteType;
+		uDataBaseUnityConstData res_type = masterDataManager.Instance.DataBaseUnityConst.friendInviteType;
 		// Constants that are missing or not integers leave the fields at 0, so m_inviteMax 0 shows
 		// 0 remaining invites.
 		if (res_type != null && int.TryParse(res_type.unityValue, out _result))
 		{
 			this.m_inviteType = _result;
 		}
-		uDataBaseUnityConstData res_max = this.masterDataManager.Instance.DataBaseUnityConst.friendInviteMaxNum;
+		uDataBaseUnityConstData res_max = masterDataManager.Instance.DataBaseUnityConst.friendInviteMaxNum;
 		if (res_max != null && int.TryParse(res_max.unityValue, out _result))
 		{
 			this.m_inviteMax = _result;
@@ -120,7 +120,7 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 			this.Go_InvitedType.SetActive(this.m_inviteType == 3);
 		}
 		// Clamped at zero: max 10 with 12 invites used shows 0, not -2.
-		int _possibleNum = this.m_inviteMax - this.masterDataManager.Instance.FriendInvitedCount.friendInviteNum;
+		int _possibleNum = this.m_inviteMax - masterDataManager.Instance.FriendInvitedCount.friendInviteNum;
 		if (_possibleNum < 0)
 		{
 			_possibleNum = 0;
@@ -233,7 +233,7 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 
 	public void OnClick_FacebookBtn()
 	{
-		if (this.masterDataManager.Instance.FriendInvitedCreateUrl == null)
+		if (masterDataManager.Instance.FriendInvitedCreateUrl == null)
 		{
 			return;
 		}
@@ -242,7 +242,7 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 
 	public void OnClick_TwitterBtn()
 	{
-		if (this.masterDataManager.Instance.FriendInvitedCreateUrl == null)
+		if (masterDataManager.Instance.FriendInvitedCreateUrl == null)
 		{
 			return;
 		}
@@ -251,23 +251,23 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 
 	public void OnClick_LineBtn()
 	{
-		if (this.masterDataManager.Instance.FriendInvitedCreateUrl == null)
+		if (masterDataManager.Instance.FriendInvitedCreateUrl == null)
 		{
 			return;
 		}
-		string text = this.masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
+		string text = masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
 		text = UtilsOmega.ReplaceLine(text);
 		RsUtil.StartCoroutineSafe(this, this.LineAction());
 	}
 
 	public void OnClick_EmailBtn()
 	{
-		if (this.masterDataManager.Instance.FriendInvitedCreateUrl == null)
+		if (masterDataManager.Instance.FriendInvitedCreateUrl == null)
 		{
 			return;
 		}
-		string inviteMessage = this.masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
-		string inviteTitle = this.masterDataManager.Instance.FriendInvitedCreateUrl.inviteTitle;
+		string inviteMessage = masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
+		string inviteTitle = masterDataManager.Instance.FriendInvitedCreateUrl.inviteTitle;
 		string inviteUrl = this.getInviteUrl(SocialFriendInviteData.INVITE_TYPE.MAIL);
 		LogHelper.Log("dev_log !!!!! social " + inviteMessage + ", " + inviteTitle + ", " + inviteUrl);
 		SocialManager.OpenMailer(string.Empty, inviteTitle, inviteMessage + "  " + inviteUrl);
@@ -282,27 +282,27 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 		this.m_isClick = true;
 		// Messages are checked in order: invite type 1 while not dependent, then not dependent,
 		// then reward already claimed; each OK reopens clicks.
-		if (this.masterDataManager.Instance.FriendInvitedStatus.inviteType == 1 && this.masterDataManager.Instance.FriendInvitedStatus.isDependent == 0)
+		if (masterDataManager.Instance.FriendInvitedStatus.inviteType == 1 && masterDataManager.Instance.FriendInvitedStatus.isDependent == 0)
 		{
-			SimpleMessageData simpleMessageForKey = this.masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOT_SAKURA_ENCOUNT2");
+			SimpleMessageData simpleMessageForKey = masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOT_SAKURA_ENCOUNT2");
 			UIDialogMsg.ShowDialog(string.Empty, simpleMessageForKey.Message, UIDialog.CommandType.OK, delegate(int x)
 			{
 				this.m_isClick = false;
 			}, false, UIScreen.Tag.Impotant);
 			return;
 		}
-		if (this.masterDataManager.Instance.FriendInvitedStatus.isDependent == 0)
+		if (masterDataManager.Instance.FriendInvitedStatus.isDependent == 0)
 		{
-			SimpleMessageData simpleMessageForKey2 = this.masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOT_SAKURA_ENCOUNT1");
+			SimpleMessageData simpleMessageForKey2 = masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOT_SAKURA_ENCOUNT1");
 			UIDialogMsg.ShowDialog(string.Empty, simpleMessageForKey2.Message, UIDialog.CommandType.OK, delegate(int x)
 			{
 				this.m_isClick = false;
 			}, false, UIScreen.Tag.Impotant);
 			return;
 		}
-		if (this.masterDataManager.Instance.FriendInvitedStatus.isInviteReward == 1)
+		if (masterDataManager.Instance.FriendInvitedStatus.isInviteReward == 1)
 		{
-			SimpleMessageData simpleMessageForKey3 = this.masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_END_REWARD");
+			SimpleMessageData simpleMessageForKey3 = masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_END_REWARD");
 			UIDialogMsg.ShowDialog(string.Empty, simpleMessageForKey3.Message, UIDialog.CommandType.OK, delegate(int x)
 			{
 				this.m_isClick = false;
@@ -326,9 +326,9 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 
 	private IEnumerator TwitterAction()
 	{
-		if (this.masterDataManager.Instance.FriendInvitedCreateUrl != null)
+		if (masterDataManager.Instance.FriendInvitedCreateUrl != null)
 		{
-			string message = this.masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
+			string message = masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
 			string msgUrl = this.getInviteUrl(SocialFriendInviteData.INVITE_TYPE.TWITTER);
 			SocialManager.TwitterConnect(message, msgUrl);
 		}

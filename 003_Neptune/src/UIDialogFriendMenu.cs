@@ -14,7 +14,7 @@ public class UIDialogFriendMenu : UIDialog
 	/// </summary>
 	protected override void OnFocusIn()
 	{
-		this.badgeApplied.num = this.masterDataManager.Instance.Mypage.userNewsCountList.friendApplication;
+		this.badgeApplied.num = masterDataManager.Instance.Mypage.userNewsCountList.friendApplication;
 	}
 
 	private void Oclick_Friend()

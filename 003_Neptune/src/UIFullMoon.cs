@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class UIFullMoon
 {
-	public static UIQuestListData.ExtendRewardData GetQuestClearReward(int offsetFromCurrentQuest = 0)
+	public static ExtendRewardData GetQuestClearReward(int offsetFromCurrentQuest = 0)
 	{
 		bool flag = UIFullMoon.IsExtraStage();
 		if (flag)
@@ -535,7 +535,7 @@ public class UIFullMoon
 		}
 	}
 
-	private static List<UIQuestListData.ExtendRewardData> extraRewardList = new List<UIQuestListData.ExtendRewardData>();
+	private static List<ExtendRewardData> extraRewardList = new List<ExtendRewardData>();
 
 	public static uAreaListData currentAreaData { get; private set; }
 
