@@ -1,0 +1,7 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class AssetDownloadLocalData : response_BASE
+{
+}

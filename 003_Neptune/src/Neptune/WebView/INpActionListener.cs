@@ -1,0 +1,10 @@
+namespace Neptune.WebView
+{
+	/// <summary>
+	/// WebView のページから送られるイベントを受け取ります
+	/// </summary>
+	public interface INpActionListener
+	{
+		void OnActionEvent(string webEvent);
+	}
+}

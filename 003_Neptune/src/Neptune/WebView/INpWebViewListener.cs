@@ -1,0 +1,16 @@
+namespace Neptune.WebView
+{
+	/// <summary>
+	/// WebView のページ読み込み通知を受け取ります
+	/// </summary>
+	public interface INpWebViewListener
+	{
+		void OnShouldOverrideUrlLoading(string url);
+
+		void OnPageStarted(string url);
+
+		void OnPageFinished(string url);
+
+		void OnReceivedError(string url);
+	}
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// サポートアビリティの解放段階.
+/// </summary>
+public enum eSupportAbilityRelease
+{
+	Release1 = 1,
+	Release2,
+	Release3,
+	Release4,
+	Release5,
+}
