@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using AnimationOpening;
+using static AnimationOpening;
 
 
 public class UIScreenQuestAreaOp : UIScreen
