@@ -28,6 +28,14 @@ public abstract class UIBase : MonoBehaviour
         cacheOnDestroy = 32,
         /// <summary> [UIBase] 非アクティブの時にキャッシュする. </summary>
         cacheOnInactive = 64,
+        /// <summary> [UIBase] Marks set by screens, barriers and the manager; no code tests them. </summary>
+        DontRemove = dontRemove,
+        FULL_SCREEN = 128,
+        FADE = 256,
+        TUTORIAL = 512,
+        AR_CAMERA = 1024,
+        MustCreateButNotFullScreen = 2048,
+        IsFillBarrier = 4096,
 
         None = 0,
     }

@@ -181,7 +181,7 @@ public class UIDialogMsg : UIDialog
 
 	private static UIDialogMsg GetMsgBase(Action<int> _act, UIScreen.Tag _tag = UIScreen.Tag.None)
 	{
-		UIDialogMsg diag = RsGUIManager.ReqDialogWithTag<UIDialogMsg>("UIDialogMsg", is_cache_prefab: false, _act, _tag);
+		UIDialogMsg diag = RsGUIManager.ReqDialogWithTag<UIDialogMsg>("UIDialogMsg", false, _act, _tag);
 		return diag;
 	}
 

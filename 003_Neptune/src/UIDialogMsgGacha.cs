@@ -95,7 +95,7 @@ public class UIDialogMsgGacha : UIDialog
 
 	public static UIDialogMsgGacha ShowDialog(string _title, string _message, string _subMessage, UIDialog.CommandType _type, Action<int> _act, bool _reload, UIScreen.Tag _tag)
 	{
-		UIDialogMsgGacha uIDialogMsgGacha = RsGUIManager.ReqDialogWithTag<UIDialogMsgGacha>("Gacha/UIDialogMsgGacha", is_cache_prefab: false, _act, _tag);
+		UIDialogMsgGacha uIDialogMsgGacha = RsGUIManager.ReqDialogWithTag<UIDialogMsgGacha>("Gacha/UIDialogMsgGacha", false, _act, _tag);
 		if ((bool)uIDialogMsgGacha)
 		{
 			if ((bool)uIDialogMsgGacha.labelTitle)

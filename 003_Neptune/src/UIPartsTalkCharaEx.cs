@@ -21,6 +21,8 @@ public class UIPartsTalkCharaEx : UIPartsTalkBase
 
 	public bool IsSkeletonLoaded { get; private set; }
 
+	private bool isLoading;
+
 	/// <summary>
 	/// パーツの初期化
 	/// </summary>
@@ -34,9 +36,17 @@ public class UIPartsTalkCharaEx : UIPartsTalkBase
 
 	private void Start()
 	{
-		if (!string.IsNullOrEmpty(m_FileName) && !IsSkeletonLoaded)
+		LoadDefault(null);
+	}
+
+	/// <summary>
+	/// Loads the skeleton named in the inspector, unless one is loaded or loading.
+	/// </summary>
+	public void LoadDefault(Action Callback)
+	{
+		if (!string.IsNullOrEmpty(m_FileName) && !isLoading && !IsSkeletonLoaded)
 		{
-			Create(m_FileName, null);
+			Create(m_FileName, Callback);
 		}
 	}
 
@@ -47,8 +57,10 @@ public class UIPartsTalkCharaEx : UIPartsTalkBase
 	{
 		Initialize();
 		IsSkeletonLoaded = false;
+		isLoading = true;
 		m_Spine.SetSkeleton(FileName, () =>
 		{
+			isLoading = false;
 			IsSkeletonLoaded = true;
 			if (Callback != null)
 			{
