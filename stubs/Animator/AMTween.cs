@@ -37,7 +37,7 @@ public class AMTween : MonoBehaviour
     /// <summary>Stops every running tween.</summary>
     public static void Stop()
     {
-        foreach (var t in FindObjectsOfType<AMTween>()) Destroy(t);
+        foreach (var t in FindObjectsOfType(typeof(AMTween))) Destroy(t);
     }
 
     static void Launch(Component component, Hashtable args)

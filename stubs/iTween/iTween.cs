@@ -56,7 +56,7 @@ public class iTween : MonoBehaviour
 
     public static void Stop()
     {
-        foreach (var t in FindObjectsOfType<iTween>()) t.Halt();
+        foreach (iTween t in FindObjectsOfType(typeof(iTween))) t.Halt();
     }
     public static void Stop(GameObject target)
     {
