@@ -15,6 +15,8 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static bool isPlaying { get { return true; } }
+        /// <summary>The app's version (PlayerSettings.bundleVersion, not in the scripts): Unity's default.</summary>
+        public static string version { get { return "1.0"; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string loadedLevelName { get; internal set; } = "";
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
@@ -33,6 +35,8 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Console.WriteLine("[Player] open URL " + url); }
         public static void LoadLevel(string name) { StandIn.Engine.RequestScene(name); }
+        /// <summary>Ends the run after this frame; each script gets OnApplicationQuit.</summary>
+        public static void Quit() { StandIn.Engine.RequestQuit(); }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Rect : IEquatable<Rect>
+    public struct Rect
     {
         float m_XMin, m_YMin, m_Width, m_Height;
 
@@ -20,16 +20,9 @@ namespace UnityEngine
         public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
         public Vector2 min { get { return new Vector2(xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
         public Vector2 max { get { return new Vector2(xMax, yMax); } set { xMax = value.x; yMax = value.y; } }
-        public Vector2 center { get { return new Vector2(x + m_Width / 2f, y + m_Height / 2f); } }
-        public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
 
         public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 
-        public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
-        public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
-        public bool Equals(Rect o) { return x == o.x && y == o.y && width == o.width && height == o.height; }
-        public override bool Equals(object o) { return o is Rect && Equals((Rect)o); }
-        public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
         public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
     }
 }

@@ -16,6 +16,7 @@ namespace UnityEngine.StandIn
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static string pendingScene;
+        static bool quitting;
 
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
         public static Action<string> SceneBuilder;
@@ -202,8 +203,20 @@ namespace UnityEngine.StandIn
             Time.NextFrame();
         }
 
-        /// <summary>Runs that many frames.</summary>
-        public static void Run(int frames) { for (int i = 0; i < frames; i++) Frame(); }
+        /// <summary>Runs that many frames, or fewer when a script quits; answers how many ran.</summary>
+        public static int Run(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+                if (!quitting) continue;
+                foreach (var b in behaviours.ToList()) if (IsLive(b)) Messages.Call(b, "OnApplicationQuit");
+                return i + 1;
+            }
+            return frames;
+        }
+
+        internal static void RequestQuit() { quitting = true; }
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
@@ -222,6 +235,7 @@ namespace UnityEngine.StandIn
             foreach (var g in objects.ToList()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
             pendingScene = null;
+            quitting = false;
             Time.Reset();
         }
     }
