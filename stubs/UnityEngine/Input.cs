@@ -2,7 +2,7 @@
 // there are no touches and no key presses; a keyboard holds its text until it is closed.
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {

@@ -6,7 +6,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class ScriptableObject : Object { }
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
+    }
 
     public sealed class ResourceRequest : AsyncOperation
     {
