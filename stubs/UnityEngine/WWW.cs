@@ -1,11 +1,13 @@
-// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient. The request runs in the
-// background; isDone turns true when it has finished, and a coroutine that yields a WWW waits until then.
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (to host names; a fixed IP address
+// is not called). The request runs in the background; isDone turns true when it has finished, and a
+// coroutine that yields a WWW waits until then.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -13,6 +15,10 @@ namespace UnityEngine
     public class WWW : IEnumerator, IDisposable
     {
         static readonly HttpClient client = new HttpClient();
+        static int loading;
+
+        /// <summary>True while a request is under way: the frame loop then keeps to real time, as a device does.</summary>
+        internal static bool AnyLoading { get { return loading > 0; } }
 
         volatile bool finished;
         byte[] body;
@@ -21,7 +27,16 @@ namespace UnityEngine
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+            Uri uri;
+            System.Net.IPAddress ip;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || System.Net.IPAddress.TryParse(uri.Host.Trim('[', ']'), out ip) && !System.Net.IPAddress.IsLoopback(ip))
+            {
+                // Not a URL, or a fixed IP address that the scripts name: the player calls host names only.
+                failure = "Cannot connect to destination host";
+                finished = true;
+                return;
+            }
+            var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
             if (postData != null)
             {
                 request.Content = new ByteArrayContent(postData);
@@ -33,6 +48,7 @@ namespace UnityEngine
                     request.Content.Headers.Remove(h.Key);
                     request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
+            Interlocked.Increment(ref loading);
             Task.Run(async () =>
             {
                 try
@@ -45,6 +61,7 @@ namespace UnityEngine
                 }
                 catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
                 finished = true;
+                Interlocked.Decrement(ref loading);
             });
         }
 

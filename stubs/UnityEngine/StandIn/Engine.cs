@@ -201,6 +201,7 @@ namespace UnityEngine.StandIn
                 LoadScene(scene);
             }
             Time.NextFrame();
+            if (WWW.AnyLoading) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
         }
 
         /// <summary>Runs that many frames, or fewer when a script quits; answers how many ran.</summary>
