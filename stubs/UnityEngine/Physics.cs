@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: colliders and rigid bodies are components that keep the values set on them.
+// Stand-in for Unity's physics: colliders, joints and rigid bodies are components that keep the values set on them.
 // Unity's physics engine moves bodies and sends the collision and trigger messages; nothing collides here.
 namespace UnityEngine
 {
@@ -21,6 +21,11 @@ namespace UnityEngine
     public class MeshCollider : Collider { }
 
     public class Collider2D : Behaviour { }
+
+    public class Joint : Component
+    {
+        public Vector3 connectedAnchor { get; set; }
+    }
 
     public sealed class Rigidbody : Component
     {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers: components that keep their materials, sorting and flags as set. As in
+// Stand-in for Unity's renderers (and TextMesh): components that keep their materials, sorting and flags as set. As in
 // Unity, `material(s)` gives the renderer its own copies of the shared materials the first time it is read.
 // Unity draws them; nothing is drawn here.
 using System;
@@ -36,6 +36,12 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
+    }
+
+    /// <summary>Text drawn as a mesh: it keeps its text.</summary>
+    public sealed class TextMesh : Component
+    {
+        public string text { get; set; }
     }
 
     /// <summary>The renderer of Unity's old particle system.</summary>
