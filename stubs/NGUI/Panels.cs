@@ -8,6 +8,9 @@ using UnityEngine;
 public class UIDrawCall : MonoBehaviour
 {
     public enum Clipping { None, SoftClip = 3 }
+
+    public int sortingOrder;
+    public int renderQueue = 3000;
 }
 
 public class UIPanel : UIRect

@@ -23,6 +23,8 @@ public abstract class UIRect : MonoBehaviour
     public AnchorUpdate updateAnchors = AnchorUpdate.OnUpdate;
 
     public abstract float alpha { get; set; }
+    /// <summary>The alpha with those of the rects above it multiplied in.</summary>
+    public float finalAlpha { get { var p = parent; return alpha * (p != null ? p.finalAlpha : 1f); } }
     public Transform cachedTransform { get { return transform; } }
     public UIRect parent { get { return transform.parent == null ? null : NGUITools.FindInParents<UIRect>(transform.parent); } }
     public UIRoot root { get { return NGUITools.FindInParents<UIRoot>(transform); } }
@@ -43,9 +45,14 @@ public abstract class UIRect : MonoBehaviour
         leftAnchor.absolute = left; bottomAnchor.absolute = bottom; rightAnchor.absolute = right; topAnchor.absolute = top;
     }
 
+    protected virtual void Awake() { }
+    protected virtual void OnInit() { }
     protected virtual void OnStart() { }
     protected virtual void OnUpdate() { }
+    protected virtual void OnDisable() { }
+    protected virtual void OnDestroy() { }
 
+    protected void OnEnable() { OnInit(); }
     protected void Start() { OnStart(); }
     public void Update() { OnUpdate(); }
 }
@@ -67,6 +74,9 @@ public class UIWidget : UIRect
     public int width { get { return mWidth; } set { mWidth = Math.Max(value, minWidth); if (autoResizeBoxCollider) ResizeCollider(); } }
     public int height { get { return mHeight; } set { mHeight = Math.Max(value, minHeight); if (autoResizeBoxCollider) ResizeCollider(); } }
     public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
+    public UIPanel panel { get { return NGUITools.FindInParents<UIPanel>(transform); } }
+    /// <summary>The batch the panel draws this widget in: none, as nothing is drawn here.</summary>
+    [NonSerialized] public UIDrawCall drawCall;
 
     /// <summary>The rectangle's corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
     public Vector3[] worldCorners
@@ -101,7 +111,6 @@ public class UIWidget : UIRect
         box.size = new Vector3(mWidth, mHeight);
     }
 
-    protected virtual void OnDisable() { }
 }
 
 public abstract class UIBasicSprite : UIWidget
