@@ -10,7 +10,7 @@ public class UITable : MonoBehaviour
 {
     public delegate void OnReposition();
     public enum Direction { Down }
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical }
+    public enum Sorting { None, Horizontal = 2, Vertical = 3 }
 
     public int columns;
     public Direction direction = Direction.Down;
@@ -100,7 +100,7 @@ public class UITable : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
     public delegate void OnReposition();
-    public enum Sorting { None, Alphabetic, Horizontal, Vertical }
+    public enum Sorting { None, Alphabetic }
 
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -111,7 +111,7 @@ public class UIGrid : MonoBehaviour
     public OnReposition onReposition;
 
     protected UIPanel mPanel;
-    protected bool mReposition;
+    bool mReposition;
 
     /// <summary>Asks for a Reposition on the next Update.</summary>
     public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
@@ -177,7 +177,7 @@ public class UIGrid : MonoBehaviour
 
 static class Layout
 {
-    /// <summary>The children, the hidden ones left out when asked, in the order the sorting gives.</summary>
+    /// <summary>The children, the hidden ones left out when asked, in the order the sorting gives (1 by name, 2 left to right, 3 top to bottom).</summary>
     internal static List<Transform> Children(Transform parent, bool hideInactive, int sorting)
     {
         var list = parent.Cast<Transform>().Where(t => !hideInactive || t.gameObject.activeSelf);

@@ -87,7 +87,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     /// <summary>A tween begun with no duration is done at once (without onFinished).</summary>
-    protected static T Finish<T>(T comp, float duration) where T : UITweener
+    internal static T Finish<T>(T comp, float duration) where T : UITweener
     {
         if (duration <= 0f) { comp.Sample(1f, true); comp.enabled = false; }
         return comp;
@@ -155,8 +155,7 @@ public class TweenAlpha : UITweener
 /// <summary>Tweens the color of the widget on its object (or, when none, the first one below it).</summary>
 public class TweenColor : UITweener
 {
-    public Color from = Color.white;
-    public Color to = Color.white;
+    Color from = Color.white, to = Color.white;
 
     UIWidget Widget { get { return GetComponent<UIWidget>() ?? GetComponentsInChildren<UIWidget>(true).FirstOrDefault(); } }
 
