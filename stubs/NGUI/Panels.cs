@@ -140,6 +140,7 @@ public class UIScrollView : MonoBehaviour
     public bool RestrictWithinBounds(bool instant)
     {
         if (panel == null) return false;
+        mCalculatedBounds = false;
         var b = bounds;
         var offset = Restrict(panel.CalculateConstrainOffset(b.min, b.max));
         if (offset.sqrMagnitude <= 0.1f) return false;
