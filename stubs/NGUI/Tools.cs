@@ -147,7 +147,7 @@ public static class NGUIMath
 
 public static class NGUIText
 {
-    public enum Alignment { Automatic, Center }
+    public enum Alignment { Automatic, Left, Center, Right }
 
     // The shared settings, put in by UILabel.UpdateNGUIText.
     internal static int fontSize = 16, spacingY, rectWidth = 1000000, rectHeight = 1000000, maxLines;
