@@ -42,7 +42,7 @@ public class AnimationTransform : MonoBehaviour
 		if (data.enableAnimation)
 		{
 			Transform target = Target(data.TransformGameObject).transform;
-			Vector3 value = Vector3.LerpUnclamped(data.transformFrom, data.transformTo, Ease(data.transformEaseType, rate));
+			Vector3 value = data.transformFrom + (data.transformTo - data.transformFrom) * Ease(data.transformEaseType, rate);
 			switch (data.propertyType)
 			{
 				case AnimationData.PropertyType.localScale: target.localScale = value; break;
@@ -56,7 +56,7 @@ public class AnimationTransform : MonoBehaviour
 			UIRect rect = Target(data.AlphaGameObject).GetComponent<UIRect>();
 			if (rect != null)
 			{
-				rect.alpha = Mathf.LerpUnclamped(data.alphaFrom, data.alphaTo, Ease(data.alphaEaseType, rate));
+				rect.alpha = data.alphaFrom + (data.alphaTo - data.alphaFrom) * Ease(data.alphaEaseType, rate);
 			}
 		}
 		if (data.enableColor)
@@ -64,7 +64,7 @@ public class AnimationTransform : MonoBehaviour
 			UIWidget widget = Target(data.ColorGameObject).GetComponent<UIWidget>();
 			if (widget != null)
 			{
-				widget.color = Color.LerpUnclamped(data.colorFrom, data.colorTo, Ease(data.colorEaseType, rate));
+				widget.color = data.colorFrom + (data.colorTo - data.colorFrom) * Ease(data.colorEaseType, rate);
 			}
 		}
 		if (data.enableMethod && !isMethodDone && data.dalay + data.delayOffsetMethod <= _elapsed)

@@ -28,6 +28,25 @@ public class NGUIDepth : UIWidget
 		get { return GetComponentsInChildren<Renderer>(true); }
 	}
 
+	/// <summary>
+	/// Unity:起動処理; starts the widget's own initialisation.
+	/// </summary>
+	protected virtual void Awake()
+	{
+		OnInit();
+	}
+
+	/// <summary>
+	/// ウィジットの初期化
+	/// </summary>
+	protected virtual void OnInit()
+	{
+	}
+
+	protected virtual void OnDestroy()
+	{
+	}
+
 	protected virtual void OnWillRenderObject()
 	{
 		if (!drawCall)

@@ -52,13 +52,18 @@ public class UIAttachItems : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Compares the row's vertical extent, in the panel's space, with the clip region's.
+	/// Compares the row's vertical extent, in the panel's space (the rows are not scaled), with the
+	/// clip region's.
 	/// </summary>
 	private bool IsInside(UIPanel _panel, float _margin)
 	{
 		Vector4 clip = _panel.finalClipRegion;
 		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(transform);
-		float y = _panel.transform.InverseTransformPoint(transform.position).y;
+		float y = 0f;
+		for (Transform t = transform; t != null && t != _panel.transform; t = t.parent)
+		{
+			y += t.localPosition.y;
+		}
 		float top = y + bounds.max.y;
 		float bottom = y + bounds.min.y;
 		return bottom <= clip.y + clip.w / 2f + _margin && clip.y - clip.w / 2f - _margin <= top;

@@ -112,7 +112,7 @@ public class UIPartsTalkBase : MonoBehaviour
 	/// </summary>
 	public virtual void SetEaseRotate(float RotateZ, TalkCommand.TWEEN TweenType, float Time)
 	{
-		iTween.RotateTo(gameObject, iTween.Hash("z", RotateZ, "time", Time, "islocal", true, "easetype", GetTweenEaseType(TweenType)));
+		iTween.ValueTo(gameObject, iTween.Hash("from", transform.localEulerAngles.z, "to", RotateZ, "time", Time, "easetype", GetTweenEaseType(TweenType), "onUpdate", "SetRotateZ"));
 	}
 
 	/// <summary>
@@ -152,6 +152,12 @@ public class UIPartsTalkBase : MonoBehaviour
 	private void MoveTo(Vector3 Dest, TalkCommand.TWEEN TweenType, float MoveTime)
 	{
 		iTween.MoveTo(gameObject, iTween.Hash("position", Dest, "time", MoveTime, "islocal", true, "easetype", GetTweenEaseType(TweenType), "oncomplete", "CompleteHandler"));
+	}
+
+	private void SetRotateZ(float RotateZ)
+	{
+		Vector3 angles = transform.localEulerAngles;
+		transform.localEulerAngles = new Vector3(angles.x, angles.y, RotateZ);
 	}
 
 	/// <summary>
