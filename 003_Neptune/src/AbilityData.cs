@@ -1,7 +1,61 @@
 using UnityEngine;
 using System;
 
+/// <summary>
+/// アビリティマスター
+/// </summary>
 [Serializable]
 public class AbilityData : response_BASE
 {
+	/// <summary>
+	/// The values run from 0 without gaps; the ability lists cast their loop index to it.
+	/// </summary>
+	public enum eType
+	{
+		NONE	= 0,
+		Action	= 1,	// アクション
+		Support	= 2,	// サポート
+	}
+
+	public enum eTarget
+	{
+		Self,
+		AllySingle,
+		AllyRandom,
+		EnemySingle,
+		EnemyRandom,
+	}
+
+	[Flags]
+	public enum eAbilityModeType
+	{
+		ColosseumDeck = 1 << 1,
+	}
+
+	/// <summary>
+	/// 絞り込み. Each effect is one bit of SearchGroup1, counted separately for action and support
+	/// abilities; ALL (no bit) shows everything.
+	/// </summary>
+	[Flags]
+	public enum FILTER_TYPE
+	{
+		ALL					= 0,
+		ACTION_PATK			= 1 << 0,
+		ACTION_PATK_MEDAL	= 1 << 1,
+		ACTION_MATK			= 1 << 2,
+		ACTION_MATK_MEDAL	= 1 << 3,
+		ACTION_CHAIN		= 1 << 4,
+		ACTION_MEDAL		= 1 << 5,
+		ACTION_POINT_HEAL	= 1 << 6,
+		ACTION_OTHER		= 1 << 7,
+		SUPPORT_ATK			= 1 << 0,
+		SUPPORT_DEF			= 1 << 1,
+		SUPPORT_POINT		= 1 << 2,
+		SUPPORT_ATK_ASSIST	= 1 << 3,
+		SUPPORT_DEF_ASSIST	= 1 << 4,
+		SUPPORT_JEXP		= 1 << 5,
+		SUPPORT_ABILITY		= 1 << 6,
+		SUPPORT_CHAIN		= 1 << 7,
+		SUPPORT_OTHER		= 1 << 8,
+	}
 }

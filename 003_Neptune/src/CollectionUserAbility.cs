@@ -167,7 +167,7 @@ public class CollectionUserAbility
 						}
 						switch (Type)
 						{
-						case (int)AbilityData.eType.ACTION:
+						case (int)AbilityData.eType.Action:
 							// Indexes at or past the avatar's slot count are marked invalid, e.g.
 							// ActiveAbilitySlot 1 marks index 1 and above.
 							if (i >= jobAvatarData.ActiveAbilitySlot)
@@ -175,7 +175,7 @@ public class CollectionUserAbility
 								Data.IsSlotInvalid = true;
 							}
 							break;
-						case (int)AbilityData.eType.SUPPORT:
+						case (int)AbilityData.eType.Support:
 							if (i >= jobAvatarData.PassiveAbilitySlot)
 							{
 								Data.IsSlotInvalid = true;
@@ -204,7 +204,7 @@ public class CollectionUserAbility
 				// ACTION reads the action deck number. Every other type reads the support deck
 				// number.
 				int currentDeckNum;
-				if (Type == (int)AbilityData.eType.ACTION)
+				if (Type == (int)AbilityData.eType.Action)
 				{
 					currentDeckNum = CurrentDeckNumAction;
 				}
@@ -242,13 +242,13 @@ public class CollectionUserAbility
 					}
 					switch (Type)
 					{
-					case (int)AbilityData.eType.ACTION:
+					case (int)AbilityData.eType.Action:
 						if (i < jobAvatarData.ActiveAbilitySlot)
 						{
 							Data.IsSlotInvalid = false;
 						}
 						break;
-					case (int)AbilityData.eType.SUPPORT:
+					case (int)AbilityData.eType.Support:
 						if (i < jobAvatarData.PassiveAbilitySlot)
 						{
 							Data.IsSlotInvalid = false;

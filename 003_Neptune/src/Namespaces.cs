@@ -5,6 +5,7 @@ namespace App.Common { }
 namespace Att.UI { }
 namespace Battle { }
 namespace CameraUtil { }
+namespace CampaignData.FRIEND_COG { }
 namespace CAPI { }
 namespace CardCommonData { }
 namespace CardDef { }

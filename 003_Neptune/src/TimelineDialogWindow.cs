@@ -174,7 +174,7 @@ public class TimelineDialogWindow : MonoBehaviour
     {
         for(int i = 0; i < 1; ++i) { yield return null; }
         // Material type 0 selects ATTACK; any other value selects DEFENSE.
-        masterDataManager.statusWork.abilityEditData.editAbilityType = MaterialType == 0 ? AbilityData.eType.ATTACK : AbilityData.eType.DEFENSE;
+        masterDataManager.statusWork.abilityEditData.editAbilityType = MaterialType == 0 ? AbilityData.eType.Action : AbilityData.eType.Support;
         GameObject TakeOpening = GameObject.Find("Take_Opening");
         if (TakeOpening != null)
         {

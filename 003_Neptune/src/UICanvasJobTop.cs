@@ -109,7 +109,7 @@ public partial class UICanvasJobTop : UICanvasBase
 
 		if (textureMainBg)
 		{
-			if (masterDataManager.statusWork.currentSelectMode != masterDataManager.statusWork.MODE.STATUS)
+			if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
 			{
 				yield return RsSingleton<RsAssetManager>.Instance.LoadMainBackgroundAsync("PvpEquip", (tex) => {
 					textureMainBg.mainTexture = tex;
@@ -603,7 +603,7 @@ public partial class UICanvasJobTop : UICanvasBase
 
 		yield return RsUtil.StartCoroutineSafe(this, ListCanvas.FadeIn (false));
 
-		if (masterDataManager.statusWork.currentSelectMode == masterDataManager.statusWork.MODE.STATUS &&
+		if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL &&
 		    RsSingleton<TutorialManager>.Instance.CheckBootSubTutorial(TutorialManager.SUB_TUTORIAL_ID.STATUS_JOB))
 		{
 			RsSingleton<TalkManager>.Instance.ResetCloseTalk(false, false);
@@ -820,7 +820,7 @@ public partial class UICanvasJobTop : UICanvasBase
 			yield return null;
 		}
 
-		if( masterDataManager.statusWork.currentSelectMode == masterDataManager.statusWork.MODE.STATUS )
+		if( masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL )
 		{
 			checkSubTutorial();
 		}

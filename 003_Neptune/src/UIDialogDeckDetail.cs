@@ -168,7 +168,7 @@ public class UIDialogDeckDetail : UIDialog
 
         // Any select mode other than NORMAL reads the colosseum job and its PVP avatar instead of
         // the regular job.
-        if (masterDataManager.statusWork.currentSelectMode == statusWork.STATUS_SELECT_MODE.NORMAL)
+        if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL)
         {
             m_JobId = masterDataManager.Instance.UserJob.jobId;
             m_JobAvatarId = masterDataManager.Instance.UserJob.jobAvatarId;

@@ -1198,7 +1198,7 @@ public class UIPartsDeckEdit : MonoBehaviour, UITableViewListener
 
         APIAccessParameter param = masterDataManager.Instance.UserCardDeckInfo.CreateAccessParameter(false, false);
 
-        if (masterDataManager.statusWork.currentSelectMode != StatusWork.SelectMode.NORMAL)
+        if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
         {
             // APIRequest の対象とする値を設定
             APIRequestUseDeckChangePvP request = new APIRequestUseDeckChangePvP();

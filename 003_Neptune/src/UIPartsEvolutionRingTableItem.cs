@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CardRarity = CardData.eRarity;
+using CardRarity = CardData.eCardRare;
 
 /// <summary>
 /// ストーリー　上へ展開ビュー　進化の輪UI

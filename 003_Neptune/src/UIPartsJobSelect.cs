@@ -768,7 +768,7 @@ public class UIPartsJobSelect : MonoBehaviour {
 			yield return RsUtil.StartCoroutineSafe(this, jobSelect.SetView());
 			RsUtil.StartCoroutineSafe(this, WaitTransitionHide());
 			
-			if (masterDataManager.statusWork.currentSelectMode == StatusWork.SelectMode.Main)
+			if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL)
 			{
 				SubTutorial(false);
 			}
@@ -938,7 +938,7 @@ public class UIPartsJobSelect : MonoBehaviour {
 		APIAgent.Instance.ShowConnectingIndicator();
 		
 		UIDialogStatusTypeCorrection dialog = RsGUIManager.ReqDialog<UIDialogStatusTypeCorrection>("UIDialogStatusTypeCorrection", true, (x) => {m_isOnClick = false;});
-		if (masterDataManager.statusWork.currentSelectMode == StatusWork.SelectMode.Main)
+		if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
 			dialog.DeckCategory = uUserCardDeckSet.DECK_CATEGORY.REGULAR;
 		}

@@ -1,0 +1,222 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// アセットバンドルのダウンロードと読み込み. Every asset is read from the local resources, so there
+/// is never anything to download: a label download has no tasks, and a load answers with what
+/// Resources.Load gives for the path.
+/// </summary>
+public class RsAssetBundleController : MonoBehaviour
+{
+	/// <summary>
+	/// The downloads started for a set of labels, and how far they have got.
+	/// </summary>
+	public class LoadTasks
+	{
+		public int MaxTasks;
+		public int CurrentTask;
+		public float ChildProgress;
+
+		public bool IsDone
+		{
+			get { return CurrentTask >= MaxTasks; }
+		}
+
+		/// <summary>
+		/// Bytes still to download.
+		/// </summary>
+		public long GetSize()
+		{
+			return 0;
+		}
+
+		public void SetIgnoreErrorDialog()
+		{
+		}
+
+		/// <summary>
+		/// Pauses the downloads (sw false) or lets them go on (sw true); callback runs once they go
+		/// on again.
+		/// </summary>
+		public void Hold(bool sw, Action callback = null)
+		{
+			if (sw && callback != null)
+			{
+				callback();
+			}
+		}
+
+		public void Reset()
+		{
+			CurrentTask = 0;
+			ChildProgress = 0f;
+		}
+	}
+
+	private static RsAssetBundleController instance;
+
+	public static RsAssetBundleController Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = FindObjectOfType<RsAssetBundleController>();
+			}
+			return instance;
+		}
+	}
+
+	/// <summary>
+	/// アセットサーバーの URL. There is none, so paths under it are plain relative paths.
+	/// </summary>
+	public static string RemoteUrl = string.Empty;
+
+	public static string CacheAssetBundleManifestName { get; set; }
+
+	private RsAssetBundleManifestInfoList manifest;
+
+	public static void ClearAllCaches(bool isPersistent)
+	{
+	}
+
+	/// <summary>
+	/// 指定ラベルのアセットを端末から削除します
+	/// </summary>
+	public static void AbsAssetDelete(List<string> labels)
+	{
+	}
+
+	public void SetupAssetBundleManifest(string manifestFileName, Action<bool> callback)
+	{
+		manifest = ScriptableObject.CreateInstance<RsAssetBundleManifestInfoList>();
+		if (callback != null)
+		{
+			callback(true);
+		}
+	}
+
+	public RsAssetBundleManifestInfoList GetAssetBundleManifestInfoList()
+	{
+		return manifest;
+	}
+
+	public List<string> GetManifestListFromLabels(string[] labels)
+	{
+		return new List<string>();
+	}
+
+	public List<string> GetAssetNameListFromLabels(string[] labels)
+	{
+		return new List<string>();
+	}
+
+	public List<string> GetAtlasNameListFromLabels(string[] labels)
+	{
+		return new List<string>();
+	}
+
+	public void SyncIsDummyWriteCacheError()
+	{
+	}
+
+	/// <summary>
+	/// Nothing is to be downloaded, so the tasks are done at once and callback is not called; the
+	/// callers finish the step themselves when there are no tasks.
+	/// </summary>
+	public LoadTasks DownloadLabel(string[] labels, bool userCard, Action<bool> callback, bool deleteCheck)
+	{
+		return new LoadTasks();
+	}
+
+	public LoadTasks LoadLabel(string[] labels, bool userCard, Action<bool> callback)
+	{
+		return new LoadTasks();
+	}
+
+	public LoadTasks DownloadAndLoadLabel(string[] labels, bool userCard, Action<bool> callback)
+	{
+		return new LoadTasks();
+	}
+
+	public void UnloadLabel(string[] labels)
+	{
+	}
+
+	public void ClearCacheLabel(string[] labels)
+	{
+	}
+
+	public IEnumerator DownloadAndLoadFromResourcePath<T>(string assetPath, Action<T> callback, bool forceLocal = false) where T : UnityEngine.Object
+	{
+		return LoadFromResourcePath(assetPath, callback);
+	}
+
+	public IEnumerator LoadFromResourcePath<T>(string assetPath, Action<T> callback) where T : UnityEngine.Object
+	{
+		yield return null;
+		T result = LoadResource<T>(assetPath);
+		if (callback != null)
+		{
+			callback(result);
+		}
+	}
+
+	public IEnumerator DownloadFromResourcePath(string assetPath, Action<bool> callback)
+	{
+		yield return null;
+		if (callback != null)
+		{
+			callback(true);
+		}
+	}
+
+	/// <summary>
+	/// The scenes are not there, so the level loads empty.
+	/// </summary>
+	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback)
+	{
+		yield return null;
+		if (callback != null)
+		{
+			callback(true);
+		}
+	}
+
+	public T LoadResource<T>(string assetPath) where T : UnityEngine.Object
+	{
+		return Resources.Load<T>(assetPath);
+	}
+
+	public bool IsCached(string assetPath)
+	{
+		return true;
+	}
+
+	public bool IsLoadedAssetBundleList(RsAssetBundleManifestInfo info)
+	{
+		return false;
+	}
+
+	public void RemoveResource(string assetPath)
+	{
+	}
+
+	public void UnloadAssetBundle(RsAssetBundleManifestInfo info, bool unloadAllLoadedObjects)
+	{
+	}
+
+	public void UnloadBgmAll()
+	{
+	}
+
+	public void UnloadSceneAll()
+	{
+	}
+
+	public void UnloadTemporaryAll()
+	{
+	}
+}
