@@ -58,4 +58,37 @@ public class AbilityData : response_BASE
 		SUPPORT_CHAIN		= 1 << 7,
 		SUPPORT_OTHER		= 1 << 8,
 	}
+
+	/// <summary>
+	/// The TP a cheer restores, to one ally or to each ally of the front row.
+	/// </summary>
+	public static int SingleCheerTpValue;
+	public static int AllCheerTpValue;
+
+	public int AbilityId;
+	public eType AbilityType;
+	public int JobId;
+	public string AbilityTitle;
+	public string AbilityDetail;
+	public string AbilityDetailShort;
+	public string AbilityDetailShort2;
+	public eTarget Target;
+	public int MaterialJobLevel;
+	public int ExecuteNum;		// 0: 無制限
+	public int Cost;
+	public int Gauge;
+	public int ModeTypeBit;		// eAbilityModeType の組み合わせ
+	public int SearchGroup1;	// 効果のビット
+	public int SearchGroup2;	// 系統
+	public bool HiddenFlg;
+	public bool CantSelectSelf;
+	public bool IsAttack;
+	public bool IsNormalAttack;
+	public bool IsAttackWithSupport;
+	public bool IsSupportAbility;
+	public bool IsCannon;
+	public bool IsCheer;
+	public bool IsSingleCheer;
+	public bool IsPointExchange;
+	public bool IsPointPresent;
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// アビリティシーン情報
+/// アビリティシーンマスター
 /// </summary>
 [Serializable]
 public class AbilitySceneData : response_BASE
@@ -13,4 +13,9 @@ public class AbilitySceneData : response_BASE
 		Trump,
 		Dice,
 	}
+
+	public int AbilityId;
+	public int JobAvatarId;
+	public eSceneType SceneType;
+	public string Filename;
 }

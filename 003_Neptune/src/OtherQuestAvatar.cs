@@ -237,7 +237,7 @@ public class OtherQuestAvatar:CharacterBase2
 		// Yielding one frame lets the caller set AvatarId after instantiation.
 		yield return null;
 
-		var skeletonData = masterDataManager.masterDataManager.Instance.GetAvatarSkeletonData(AvatarId);
+		var skeletonData = masterDataManager.Instance.GetAvatarSkeletonData(AvatarId);
 
 		if(skeletonData == null)
 		{
@@ -249,7 +249,7 @@ public class OtherQuestAvatar:CharacterBase2
 		{
 			yield return null;
 
-			skeletonData = masterDataManager.masterDataManager.Instance.GetAvatarSkeletonData(AvatarId);
+			skeletonData = masterDataManager.Instance.GetAvatarSkeletonData(AvatarId);
 		}
 
 		// オブジェクト生成を待つ

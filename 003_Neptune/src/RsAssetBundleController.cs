@@ -91,7 +91,7 @@ public class RsAssetBundleController : MonoBehaviour
 
 	public void SetupAssetBundleManifest(string manifestFileName, Action<bool> callback)
 	{
-		manifest = ScriptableObject.CreateInstance<RsAssetBundleManifestInfoList>();
+		manifest = new RsAssetBundleManifestInfoList();
 		if (callback != null)
 		{
 			callback(true);

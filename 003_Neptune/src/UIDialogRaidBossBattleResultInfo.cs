@@ -185,16 +185,16 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 			int iToggle = 0;
 			switch( masterData.WeakType )
 			{
-			case (int)CardData.eCardType.MagicAttacker :
+			case (int)CardData.eCardType.MACHINE :
 				iToggle = 3;
 				break;
-			case (int)CardData.eCardType.PhysicalAttacker:
+			case (int)CardData.eCardType.FIGHTER:
 				iToggle = 0;
 				break;
-			case (int)CardData.eCardType.Magical:
+			case (int)CardData.eCardType.MAGIC:
 				iToggle = 1;
 				break;
-			case (int)CardData.eCardType.Physical:
+			case (int)CardData.eCardType.SPEED:
 				iToggle = 2;
 				break;
 			}
@@ -491,7 +491,7 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 			
 			// The index is the weak type minus MagicAttacker, so it is laid out differently from
 			// the switch used for toggleBossType.
-			toggleBossWeakType.SetIndexValue(masterData.WeakType - (int)CardData.eCardType.MagicAttacker);
+			toggleBossWeakType.SetIndexValue(masterData.WeakType - (int)CardData.eCardType.FIGHTER);
 		}
 
 		// スパインアバター.

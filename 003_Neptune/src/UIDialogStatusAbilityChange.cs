@@ -76,7 +76,7 @@ public class UIDialogStatusAbilityChange : UIDialog
                     bool flag = true;
 
                     // Colosseum only lists materials whose ModeTypeBit has bit 2 set.
-                    if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum && (current.ModeTypeBit & AbilityData.eAbilityModeType.ColosseumDeck) == 0)
+                    if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum && (current.ModeTypeBit & 2) == 0)
                     {
                         flag = false;
                     }

@@ -32,7 +32,7 @@ public class UIDialogStatusPowerDetails : UIDialog
 		uUserCardDeckSet.DECK_CATEGORY category;
 		// Any mode other than NORMAL reads the colosseum job and deck category; only NORMAL uses
 		// the regular ones.
-		if (masterDataManager.statusWork.currentSelectMode != masterDataManager.ModeType.NORMAL) {
+		if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL) {
 			jobData = masterDataManager.Instance.UserJobColosseum;
 			category = uUserCardDeckSet.DECK_CATEGORY.COLOSSEUM;
 		}else {
@@ -47,13 +47,13 @@ public class UIDialogStatusPowerDetails : UIDialog
 			viewBattleStatusSummary.JobId = jobData.jobId;
 			// The avatar follows the same mode split: the job avatar in NORMAL, otherwise the PvP
 			// avatar.
-			viewBattleStatusSummary.AvatarId = (masterDataManager.statusWork.currentSelectMode == masterDataManager.ModeType.NORMAL) ? jobData.jobAvatarId : jobData.pvpAvatarId;
+			viewBattleStatusSummary.AvatarId = (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL) ? jobData.jobAvatarId : jobData.pvpAvatarId;
 		}
 
 		if (viewMyJobSummary != null)
 		{
 			viewMyJobSummary.JobId = jobData.jobId;
-			viewMyJobSummary.AvatarId = (masterDataManager.statusWork.currentSelectMode == masterDataManager.ModeType.NORMAL) ? jobData.jobAvatarId : jobData.pvpAvatarId;
+			viewMyJobSummary.AvatarId = (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL) ? jobData.jobAvatarId : jobData.pvpAvatarId;
 		}
 
 		// The table is laid out before the one-frame wait, so CanvasIn runs on rows that are

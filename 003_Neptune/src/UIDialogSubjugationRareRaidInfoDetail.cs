@@ -168,23 +168,23 @@ public class UIDialogSubjugationRareRaidInfoDetail : UIDialog {
 
         // Bits are tested in the order RED, BLUE, GREEN, YELLOW, PURPLE, and the first match wins.
         // With no bit set the label shows all attributes. The bracketed hex is an NGUI colour tag.
-        if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.RED)) != 0)
+        if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.FIRE)) != 0)
         {
             labelRaidAttribute.text = "[d90000]火属性";
         }
-        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.BLUE)) != 0)
+        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.ICE)) != 0)
         {
             labelRaidAttribute.text = "[0090f8]氷属性";
         }
-        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.GREEN)) != 0)
+        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.THUNDER)) != 0)
         {
             labelRaidAttribute.text = "[1ad900]雷属性";
         }
-        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.YELLOW)) != 0)
+        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.LIGHT)) != 0)
         {
             labelRaidAttribute.text = "[efe100]光属性";
         }
-        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.PURPLE)) != 0)
+        else if ((RaidbossData.RaidbossAttribute & (int)(CardData.eCardAttribute.DARK)) != 0)
         {
             labelRaidAttribute.text = "[9500b8]闇属性";
         }
@@ -198,23 +198,23 @@ public class UIDialogSubjugationRareRaidInfoDetail : UIDialog {
         for (int i = 0; i < RaidbossData.WeakAttributeList.Count && i < toggleBossWeakAttribute.Count; i++)
         {
             toggleBossWeakAttribute[i].gameObject.SetActive(true);
-            if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.RED)) != 0)
+            if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.FIRE)) != 0)
             {
                 toggleBossWeakAttribute[i].indexValue = 0;
             }
-            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.BLUE)) != 0)
+            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.ICE)) != 0)
             {
                 toggleBossWeakAttribute[i].indexValue = 1;
             }
-            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.GREEN)) != 0)
+            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.THUNDER)) != 0)
             {
                 toggleBossWeakAttribute[i].indexValue = 2;
             }
-            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.YELLOW)) != 0)
+            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.LIGHT)) != 0)
             {
                 toggleBossWeakAttribute[i].indexValue = 3;
             }
-            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.PURPLE)) != 0)
+            else if ((RaidbossData.WeakAttributeList[i] & (int)(CardData.eCardAttribute.DARK)) != 0)
             {
                 toggleBossWeakAttribute[i].indexValue = 4;
             }

@@ -134,7 +134,7 @@ public class UIPartsMaterialDeckEdit : MonoBehaviour, UITableViewListener {
 					continue;
 				}
 				if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_COLOSSEUM) {
-					if ((data.ModeTypeBit & AbilityData.eAbilityModeType.ColosseumDeck) == 0) {
+					if ((data.ModeTypeBit & (int)AbilityData.eAbilityModeType.ColosseumDeck) == 0) {
 						continue;
 					}
 				}

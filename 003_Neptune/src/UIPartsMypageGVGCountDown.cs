@@ -47,7 +47,7 @@ public class UIPartsMypageGVGCountDown : MonoBehaviour
 			return;
 		}
 
-		if( info.GbSequence == uGuildbattleEntryInfo.GB_SEQUENCE.NOT_ENTRY )
+		if( info.GbSequence == uGuildbattleEntryInfo.GB_SEQUENCE.NO_ENTRY )
 		{
 			Label_Message_TextCenter.gameObject.SetActive( true );
 			Label_Message_TextCenter.text = "ギルドバトル未エントリー";

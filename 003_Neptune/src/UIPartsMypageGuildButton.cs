@@ -117,7 +117,7 @@ public class UIPartsMypageGuildButton : MonoBehaviour {
 		}
 
 		uGuildbattleEntryInfo.GB_SEQUENCE sequence = info.GbSequence;
-		if (sequence == (uGuildbattleEntryInfo.GB_SEQUENCE.NO_ENTRY_STATE))
+		if (sequence == (uGuildbattleEntryInfo.GB_SEQUENCE.NO_ENTRY))
 		{
 			return STATUS.NO_ENTRY;
 		}

@@ -65,7 +65,7 @@ public class UIPartsQuestGuildButton : MonoBehaviour
                 battleNow.SetActive(true);
                 remainingTime.SetActive(true);
             } 
-            else if(entryInfo.GbSequence == uGuildbattleEntryInfo.GB_SEQUENCE.NONE) {
+            else if(entryInfo.GbSequence == uGuildbattleEntryInfo.GB_SEQUENCE.NO_ENTRY) {
                 battleNoEntry.SetActive(true);
             }
             else if (entryInfo.GbSequence == uGuildbattleEntryInfo.GB_SEQUENCE.TODAY_END)

@@ -361,7 +361,7 @@ public partial class UIPartsWorldArea : UIPartsQuestBase {
 			}
 		}
 
-		RsSingleton<Chopin.TalkManager>.Instance.ResetCloseTalk (false, false);
+		RsSingleton<TalkManager>.Instance.ResetCloseTalk (false, false);
 
 		// Starts on every tap that gets past the lock check, so the guard is always released.
 		RsUtil.StartCoroutineSafe (this, waitForOnclick ());

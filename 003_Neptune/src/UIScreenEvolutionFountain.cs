@@ -534,7 +534,7 @@ public class UIScreenEvolutionFountain : UIScreen
 
 
 
-				SimpleMessageData mgsData = masterDataManager.Instance.GetSimpleMessage("SMITH_NEW_UNLOCK");
+				SimpleMessageData mgsData = masterDataManager.Instance.GetSimpleMessageForKey("SMITH_NEW_UNLOCK");
 
 				string otherParam = string.Format("【{0}】"
 					, masterDataManager.Instance.MessageForKey("NAME_" + parts.Id));

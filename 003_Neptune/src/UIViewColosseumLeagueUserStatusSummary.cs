@@ -77,13 +77,13 @@ public class UIViewColosseumLeagueUserStatusSummary : UIViewUserSummary
 		// it.
 		base.ApplyParam( null );
 
-		Network.uBattleTowerUserStatusData battleTowerUserStatusData = Network.masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus;
-		Network.uBattleTowerUserRankStatusData battleTowerRankUserStatusData = Network.masterDataManager.Instance.BattleTowerUserStatus.battleTowerRankStatus;
+		uBattleTowerUserStatusData battleTowerUserStatusData = masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus;
+		uBattleTowerUserRankStatusData battleTowerRankUserStatusData = masterDataManager.Instance.BattleTowerUserStatus.battleTowerRankStatus;
 
-		BattleTowerRankData rankData = Network.masterDataManager.Instance.GetBattleTowerRankData( battleTowerUserStatusData.rank );
+		BattleTowerRankData rankData = masterDataManager.Instance.GetBattleTowerRankData( battleTowerUserStatusData.rank );
 		// The next rank is looked up from rankData, so a rank missing from master data fails here
 		// before anything is shown.
-		BattleTowerRankData nextData = Network.masterDataManager.Instance.GetBattleTowerRankData( rankData.NextRank );
+		BattleTowerRankData nextData = masterDataManager.Instance.GetBattleTowerRankData( rankData.NextRank );
 
 		// ランクなしでの表示
 		if( rankData.IsBeginnerLeague == true ){

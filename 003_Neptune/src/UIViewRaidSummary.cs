@@ -932,9 +932,9 @@ public class UIViewRaidSummary : MonoBehaviour
 			// index 1 to 5. Any other value shows index 0.
 			if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.FIRE) != 0) {
 				toggleAttribute.indexValue = 1;
-			} else if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.WATER) != 0) {
+			} else if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.ICE) != 0) {
 				toggleAttribute.indexValue = 2;
-			} else if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.WIND) != 0) {
+			} else if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.THUNDER) != 0) {
 				toggleAttribute.indexValue = 3;
 			} else if ((rb.RaidbossAttribute & (int)CardData.eCardAttribute.LIGHT) != 0) {
 				toggleAttribute.indexValue = 4;

@@ -117,26 +117,26 @@ public partial class masterDataManager : MonoBehaviour
                 // switched off. Event types other than the four checked always pass. Each trophy
                 // has a single rankCategory, so at most one grade block matches and no trophy is
                 // added twice.
-                if (guildWork.TrophySortSettingData.gradePlatina && _trophy.rankCategory == (int)TrophyData.eRankCategory.PLATINUM)
+                if (guildWork.TrophySortSettingData.gradePlatina && _trophy.rankCategory == (int)TrophyData.eRankCategory.Platina)
                 {
                     bool _flag = true;
 
-                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.RARE_RAID)
+                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GUILD_BATTLE)
+                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.SELECTION)
+                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.EXTERMINATION)
+                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
                         _flag = false;
                     }
@@ -147,26 +147,26 @@ public partial class masterDataManager : MonoBehaviour
                     }
                 }
 
-                if (guildWork.TrophySortSettingData.gradeGold && _trophy.rankCategory == (int)TrophyData.eRankCategory.GOLD)
+                if (guildWork.TrophySortSettingData.gradeGold && _trophy.rankCategory == (int)TrophyData.eRankCategory.Gold)
                 {
                     bool _flag = true;
 
-                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.RARE_RAID)
+                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GUILD_BATTLE)
+                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.SELECTION)
+                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.EXTERMINATION)
+                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
                         _flag = false;
                     }
@@ -177,26 +177,26 @@ public partial class masterDataManager : MonoBehaviour
                     }
                 }
 
-                if (guildWork.TrophySortSettingData.gradeSilver && _trophy.rankCategory == (int)TrophyData.eRankCategory.SILVER)
+                if (guildWork.TrophySortSettingData.gradeSilver && _trophy.rankCategory == (int)TrophyData.eRankCategory.Silver)
                 {
                     bool _flag = true;
 
-                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.RARE_RAID)
+                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GUILD_BATTLE)
+                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.SELECTION)
+                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.EXTERMINATION)
+                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
                         _flag = false;
                     }
@@ -207,26 +207,26 @@ public partial class masterDataManager : MonoBehaviour
                     }
                 }
 
-                if (guildWork.TrophySortSettingData.gradeBronze && _trophy.rankCategory == (int)TrophyData.eRankCategory.BRONZE)
+                if (guildWork.TrophySortSettingData.gradeBronze && _trophy.rankCategory == (int)TrophyData.eRankCategory.Bronze)
                 {
                     bool _flag = true;
 
-                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.RARE_RAID)
+                    if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GUILD_BATTLE)
+                    if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.SELECTION)
+                    if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
                         _flag = false;
                     }
 
-                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.EXTERMINATION)
+                    if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
                         _flag = false;
                     }
