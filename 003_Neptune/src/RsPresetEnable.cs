@@ -1,9 +1,7 @@
 /// <summary>
-/// Whether a preset carries a field: only enabled fields are copied to and compared with another
-/// preset.
+/// プリセットの項目を上書きするかどうか. 0, the default, leaves the item as it is.
 /// </summary>
 public enum RsPresetEnable
 {
-	Disable,
-	Enable,
+	Enable = 1,
 }
