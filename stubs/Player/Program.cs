@@ -12,8 +12,7 @@ namespace Player
         {
             int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
             Scenes.Start();
-            Engine.Run(frames);
-            Console.WriteLine("[Player] ran " + frames + " frames");
+            Console.WriteLine("[Player] ran " + Engine.Run(frames) + " frames");
             return 0;
         }
     }

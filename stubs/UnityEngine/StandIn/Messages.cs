@@ -2,6 +2,7 @@
 // as Unity does for Awake, Update, SendMessage and the rest.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine.StandIn
@@ -15,7 +16,7 @@ namespace UnityEngine.StandIn
             return cache.GetOrAdd((type, name), key =>
             {
                 for (var t = key.Item1; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                    foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).OrderBy(m => m.GetParameters().Length))
                         if (m.Name == key.Item2 && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) return m;
                 return null;
             });
