@@ -186,7 +186,7 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 
 		int job_id;
 		int avatar_id;
-		if (masterDataManager.statusWork.currentSelectMode == CURRENT_SELECT_MODE.NORMAL)
+		if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
 			job_id = masterDataManager.Instance.UserJob.jobId;
 			avatar_id = masterDataManager.Instance.UserJob.jobAvatarId;
@@ -439,7 +439,7 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 			APIAgent.Instance.ShowLoadingDialog = false;
 
 			// 通常
-			if (masterDataManager.statusWork.currentSelectMode == CURRENT_SELECT_MODE.NORMAL)
+			if (masterDataManager.statusWork.currentSelectMode == StatusWork.eMystatusMode.TYPE_NORMAL)
 			{
 				APIRequestUseDeckChangeNormal req1 = new APIRequestUseDeckChangeNormal();
 

@@ -414,7 +414,7 @@ public class UIPartsGachaAvatarGet : UIParts
 		}
 
 		// 特別スロット職アバター（侍）取得の方は特別演出
-		if (jobData.GetType != JobType.Special) {
+		if (jobData.GetType != JobData.JOB_TYPE.SPECIAL) {
 			RsUtil.StartCoroutineSafe (this, SetView_CharaAvatar (false));
 		} else {
 			if (avatarData.CharaAvatarFlg) {

@@ -1,0 +1,55 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+/// <summary>
+/// 起動時のセットアップ. The data is read from the local resources, so there is nothing to fetch
+/// before the game starts: each setup reports itself complete on the next frame.
+/// </summary>
+public class SetUpManager : RsSingleton<SetUpManager>
+{
+	private bool isBack;
+
+	/// <summary>
+	/// Whether the logo screen is showing behind the setup.
+	/// </summary>
+	public void SetBack(bool isBack)
+	{
+		this.isBack = isBack;
+	}
+
+	/// <summary>
+	/// progress gets the percentage done, 0 to 100; finish runs once the setup is over.
+	/// </summary>
+	public void StartSetUp(Action<float> progress, Action finish)
+	{
+		RsUtil.StartCoroutineSafe(this, Finish(progress, 100f, finish));
+	}
+
+	public void StartSetUpScreenshot(Action finish)
+	{
+		RsUtil.StartCoroutineSafe(this, Finish(null, 0f, finish));
+	}
+
+	/// <summary>
+	/// Starts the downloads the game needs in the background. There are none, so the tasks are
+	/// done at once and the callers go on without waiting for finish.
+	/// </summary>
+	public RsAssetBundleController.LoadTasks StartSetUpBackground(Action<float> progress, Action finish)
+	{
+		return new RsAssetBundleController.LoadTasks();
+	}
+
+	private IEnumerator Finish(Action<float> progress, float percent, Action finish)
+	{
+		yield return null;
+		if (progress != null)
+		{
+			progress(percent);
+		}
+		if (finish != null)
+		{
+			finish();
+		}
+	}
+}
