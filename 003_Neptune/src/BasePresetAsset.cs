@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// プリセットデータを保持するアセット
+/// An asset that holds one preset's data.
 /// </summary>
-public class BasePresetAsset<T> : ScriptableObject where T : BasePresetData<T>
+public class BasePresetAsset<T> : ScriptableObject where T : BasePresetData<T>, new()
 {
-	public T value;
+	public T value = new T();
 }

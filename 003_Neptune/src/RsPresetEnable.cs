@@ -1,7 +1,9 @@
 /// <summary>
-/// プリセットの項目を上書きするかどうか. 0, the default, leaves the item as it is.
+/// Whether a preset carries a field: only enabled fields are copied to and compared with another
+/// preset.
 /// </summary>
 public enum RsPresetEnable
 {
-	Enable = 1,
+	Disable,
+	Enable,
 }

@@ -1,76 +1,29 @@
-using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
+using UnityEngine;
+using Object = UnityEngine.Object;
 
 /// <summary>
-/// 汎用ユーティリティ
+/// Helpers shared by the game's scripts: coroutines that are not started on an inactive or
+/// destroyed object, parenting, position setters, null-or-empty checks, list stacks, and the
+/// preset copies and comparisons of the transition data.
 /// </summary>
 public static class RsUtil
 {
 	/// <summary>
-	/// A coroutine is started only on an active behaviour; otherwise this returns null, as Unity
-	/// would refuse it.
-	/// </summary>
-	public static Coroutine StartCoroutineSafe(MonoBehaviour behaviour, IEnumerator routine)
-	{
-		if (behaviour == null || routine == null || !behaviour.gameObject.activeInHierarchy)
-		{
-			return null;
-		}
-		return behaviour.StartCoroutine(routine);
-	}
-
-	public static Coroutine StartCoroutineSafe(MonoBehaviour behaviour, string methodName, object value)
-	{
-		if (behaviour == null || !behaviour.gameObject.activeInHierarchy)
-		{
-			return null;
-		}
-		return behaviour.StartCoroutine(methodName, value);
-	}
-
-	/// <summary>
-	/// Runs the routine on the GUI manager, which stays active across screens.
-	/// </summary>
-	public static Coroutine StartCoroutineSafe(IEnumerator routine)
-	{
-		return StartCoroutineSafe(RsGUIManager.Instance, routine);
-	}
-
-	public static void StopCoroutineSafe(MonoBehaviour behaviour, Coroutine coroutine)
-	{
-		if (behaviour != null && coroutine != null)
-		{
-			behaviour.StopCoroutine(coroutine);
-		}
-	}
-
-	public static void StopCoroutineSafeAll(MonoBehaviour behaviour)
-	{
-		if (behaviour != null)
-		{
-			behaviour.StopAllCoroutines();
-		}
-	}
-
-	/// <summary>
-	/// Yielded by a coroutine to wait the given seconds.
+	/// Waits the given seconds, as a coroutine step.
 	/// </summary>
 	public class WaitDelayCoroutine : IEnumerator
 	{
 		private float endTime;
 
-		public WaitDelayCoroutine(float delay)
+		public WaitDelayCoroutine(float _delay)
 		{
-			endTime = Time.time + delay;
+			endTime = Time.time + _delay;
 		}
 
-		public object Current
-		{
-			get { return null; }
-		}
+		public object Current { get { return null; } }
 
 		public bool MoveNext()
 		{
@@ -82,233 +35,300 @@ public static class RsUtil
 		}
 	}
 
-	public static bool IsNullOrEmpty(string text)
+	#region コルーチン
+	/// <summary>
+	/// Starts the coroutine on _mono, or gives null without starting it when _mono is gone or
+	/// inactive, where Unity would refuse.
+	/// </summary>
+	public static Coroutine StartCoroutineSafe(this MonoBehaviour _mono, IEnumerator _routine)
 	{
-		return string.IsNullOrEmpty(text);
+		return CanStart(_mono) ? _mono.StartCoroutine(_routine) : null;
 	}
 
-	public static bool IsNullOrEmpty<T>(ICollection<T> list)
+	public static Coroutine StartCoroutineSafe(this MonoBehaviour _mono, string _methodName)
 	{
-		return list == null || list.Count == 0;
+		return CanStart(_mono) ? _mono.StartCoroutine(_methodName) : null;
 	}
 
-	public static bool IsEmpty(string text)
+	public static Coroutine StartCoroutineSafe(this MonoBehaviour _mono, string _methodName, object _value)
 	{
-		return string.IsNullOrEmpty(text);
+		return CanStart(_mono) ? _mono.StartCoroutine(_methodName, _value) : null;
 	}
 
-	public static void Call(Action callback)
+	public static void StopCoroutineSafe(MonoBehaviour _mono, Coroutine _coroutine)
 	{
-		if (callback != null)
+		if (_mono != null && _coroutine != null)
 		{
-			callback();
+			_mono.StopCoroutine(_coroutine);
 		}
 	}
 
-	public static void Call<T>(Action<T> callback, T value)
+	public static void StopCoroutineSafeAll(MonoBehaviour _mono)
 	{
-		if (callback != null)
+		if (_mono != null)
 		{
-			callback(value);
+			_mono.StopAllCoroutines();
 		}
 	}
 
-	public static bool HasFlag<T>(T value, T flag) where T : struct
+	private static bool CanStart(MonoBehaviour _mono)
 	{
-		long bits = Convert.ToInt64(flag);
-		return (Convert.ToInt64(value) & bits) == bits;
+		if (_mono == null || !_mono.gameObject.activeInHierarchy)
+		{
+			LogHelper.LogWarning("StartCoroutineSafe : " + ((_mono == null) ? "null" : _mono.name) + " is not active");
+			return false;
+		}
+		return true;
+	}
+	#endregion
+
+	#region コールバック
+	public static void Call(Action _act)
+	{
+		if (_act != null)
+		{
+			_act();
+		}
+	}
+
+	public static void Call<T>(Action<T> _act, T _value)
+	{
+		if (_act != null)
+		{
+			_act(_value);
+		}
+	}
+	#endregion
+
+	#region 判定
+	public static bool IsNullOrEmpty(string _str)
+	{
+		return string.IsNullOrEmpty(_str);
+	}
+
+	public static bool IsNullOrEmpty<T>(ICollection<T> _list)
+	{
+		return _list == null || _list.Count == 0;
+	}
+
+	public static bool IsEmpty(string _str)
+	{
+		return string.IsNullOrEmpty(_str);
+	}
+
+	public static bool HasFlag<T>(T _value, T _flag) where T : struct
+	{
+		long flag = Convert.ToInt64(_flag);
+		return (Convert.ToInt64(_value) & flag) == flag;
+	}
+	#endregion
+
+	#region オブジェクト
+	/// <summary>
+	/// The game object of a GameObject or a component, null otherwise.
+	/// </summary>
+	public static GameObject AsGameObject(Object _object)
+	{
+		GameObject obj = _object as GameObject;
+		if (obj != null)
+		{
+			return obj;
+		}
+		Component component = _object as Component;
+		return (component != null) ? component.gameObject : null;
 	}
 
 	/// <summary>
-	/// The object itself, or the object a component is on.
+	/// Makes _obj a child of _parent (a GameObject or a component) on the parent's layer, at the
+	/// given local position, rotation and scale, or at the origin unturned and unscaled.
 	/// </summary>
-	public static GameObject AsGameObject(UnityEngine.Object obj)
+	public static void Attach(this GameObject _obj, Object _parent, Vector3? _position = null, Quaternion? _rotation = null, Vector3? _scale = null)
 	{
-		Component component = obj as Component;
-		return component != null ? component.gameObject : obj as GameObject;
-	}
-
-	/// <summary>
-	/// Puts child under parent, keeping its local position, rotation and scale, on the parent's
-	/// layer.
-	/// </summary>
-	public static void Attach(UnityEngine.Object child, UnityEngine.Object parent)
-	{
-		GameObject childObject = AsGameObject(child);
-		GameObject parentObject = AsGameObject(parent);
-		childObject.transform.SetParent(parentObject != null ? parentObject.transform : null, false);
-		if (parentObject != null)
+		GameObject parent = AsGameObject(_parent);
+		_obj.transform.parent = (parent != null) ? parent.transform : null;
+		_obj.transform.localPosition = _position ?? Vector3.zero;
+		_obj.transform.localRotation = _rotation ?? Quaternion.identity;
+		_obj.transform.localScale = _scale ?? Vector3.one;
+		if (parent != null)
 		{
-			SetLayer(childObject, parentObject.layer);
+			SetLayer(_obj, parent.layer);
 		}
 	}
 
 	/// <summary>
-	/// Sets the layer of the object and of everything under it.
+	/// Sets the layer of the object and all its children.
 	/// </summary>
-	public static void SetLayer(GameObject obj, int layer)
+	public static void SetLayer(GameObject _obj, int _layer)
 	{
-		obj.layer = layer;
-		foreach (Transform child in obj.transform)
+		_obj.layer = _layer;
+		foreach (Transform child in _obj.transform)
 		{
-			SetLayer(child.gameObject, layer);
+			SetLayer(child.gameObject, _layer);
 		}
 	}
 
 	/// <summary>
-	/// Moves child's panels in front of the panels of parent.
+	/// Puts the panels under _child in front of every other panel under _parent.
 	/// </summary>
-	public static void AdjustPanelParentForeFront(GameObject parent, GameObject child)
+	public static void AdjustPanelParentForeFront(GameObject _parent, GameObject _child)
 	{
-		int depth = 0;
-		foreach (UIPanel panel in parent.GetComponentsInChildren<UIPanel>(true))
+		int maxDepth = 0;
+		int sortingOrder = 0;
+		foreach (UIPanel panel in _parent.GetComponentsInChildren<UIPanel>(true))
 		{
-			depth = Mathf.Max(depth, panel.depth);
+			if (panel.transform.IsChildOf(_child.transform))
+			{
+				continue;
+			}
+			maxDepth = Mathf.Max(maxDepth, panel.depth);
+			sortingOrder = panel.sortingOrder;
 		}
-		foreach (UIPanel panel in child.GetComponentsInChildren<UIPanel>(true))
-		{
-			panel.depth += depth + 1;
-		}
+		UIBase.NormalizePanelDepth(_child, sortingOrder, maxDepth + 1);
+	}
+	#endregion
+
+	#region 座標
+	public static void SetLocalPos(Transform _trans, float? _x = null, float? _y = null, float? _z = null)
+	{
+		Vector3 pos = _trans.localPosition;
+		_trans.localPosition = new Vector3(_x ?? pos.x, _y ?? pos.y, _z ?? pos.z);
+	}
+
+	public static void SetLocalPosX(Transform _trans, float _x)
+	{
+		SetLocalPos(_trans, _x, null, null);
+	}
+
+	public static void SetLocalPosY(Transform _trans, float _y)
+	{
+		SetLocalPos(_trans, null, _y, null);
+	}
+
+	public static void SetLocalX(Transform _trans, float _x)
+	{
+		SetLocalPos(_trans, _x, null, null);
+	}
+
+	public static void SetLocalY(Transform _trans, float _y)
+	{
+		SetLocalPos(_trans, null, _y, null);
+	}
+
+	public static void AddLocalPos(Transform _trans, float _x, float _y, float _z = 0f)
+	{
+		_trans.localPosition += new Vector3(_x, _y, _z);
+	}
+
+	public static void AddLocalPosX(Transform _trans, float _x)
+	{
+		AddLocalPos(_trans, _x, 0f);
+	}
+
+	public static void AddLocalPosY(Transform _trans, float _y)
+	{
+		AddLocalPos(_trans, 0f, _y);
 	}
 
 	/// <summary>
-	/// Each axis given replaces the local position's; a null axis is kept.
+	/// Sets the x of the world position.
 	/// </summary>
-	public static void SetLocalPos(Transform transform, float? x = null, float? y = null, float? z = null)
+	public static void SetX(Transform _trans, float _x)
 	{
-		Vector3 pos = transform.localPosition;
-		transform.localPosition = new Vector3(x ?? pos.x, y ?? pos.y, z ?? pos.z);
+		Vector3 pos = _trans.position;
+		_trans.position = new Vector3(_x, pos.y, pos.z);
 	}
 
-	public static void SetLocalPosX(Transform transform, float x)
+	public static void SetPosX(Transform _trans, float _x)
 	{
-		SetLocalPos(transform, x);
+		SetX(_trans, _x);
 	}
 
-	public static void SetLocalPosY(Transform transform, float y)
+	public static Vector2 toVector2(Vector3 _vec)
 	{
-		SetLocalPos(transform, null, y);
+		return new Vector2(_vec.x, _vec.y);
 	}
+	#endregion
 
-	public static void SetLocalX(Transform transform, float x)
-	{
-		SetLocalPos(transform, x);
-	}
-
-	public static void SetLocalY(Transform transform, float y)
-	{
-		SetLocalPos(transform, null, y);
-	}
-
-	public static void SetX(Transform transform, float x)
-	{
-		SetPosX(transform, x);
-	}
-
-	public static void SetPosX(Transform transform, float x)
-	{
-		Vector3 pos = transform.position;
-		transform.position = new Vector3(x, pos.y, pos.z);
-	}
-
-	public static void AddLocalPos(Transform transform, float x, float y, float z = 0f)
-	{
-		transform.localPosition += new Vector3(x, y, z);
-	}
-
-	public static void AddLocalPosX(Transform transform, float x)
-	{
-		AddLocalPos(transform, x, 0f);
-	}
-
-	public static void AddLocalPosY(Transform transform, float y)
-	{
-		AddLocalPos(transform, 0f, y);
-	}
-
-	public static Vector2 toVector2(Vector3 v)
-	{
-		return new Vector2(v.x, v.y);
-	}
-
+	#region リスト
 	/// <summary>
-	/// The list is used as a stack whose top is its last item.
+	/// The list's last element is the top of the stack.
 	/// </summary>
-	public static void Push<T>(List<T> stack, T value)
+	public static T Peek<T>(List<T> _list)
 	{
-		stack.Add(value);
+		return _list[_list.Count - 1];
 	}
 
-	public static T Peek<T>(List<T> stack)
+	public static void Push<T>(List<T> _list, T _value)
 	{
-		return stack.Count > 0 ? stack[stack.Count - 1] : default(T);
+		_list.Add(_value);
 	}
 
-	public static T Pop<T>(List<T> stack)
+	public static T Pop<T>(List<T> _list)
 	{
-		T value = Peek(stack);
-		if (stack.Count > 0)
-		{
-			stack.RemoveAt(stack.Count - 1);
-		}
+		T value = Peek(_list);
+		_list.RemoveAt(_list.Count - 1);
 		return value;
 	}
 
-	public static T RandomAt<T>(IList<T> list)
+	public static void Shuffle<T>(IList<T> _list)
 	{
-		return list[UnityEngine.Random.Range(0, list.Count)];
-	}
-
-	public static void Shuffle<T>(IList<T> list)
-	{
-		for (int i = list.Count - 1; i > 0; i--)
+		for (int i = _list.Count - 1; 0 < i; i--)
 		{
 			int j = UnityEngine.Random.Range(0, i + 1);
-			T tmp = list[i];
-			list[i] = list[j];
-			list[j] = tmp;
+			T tmp = _list[i];
+			_list[i] = _list[j];
+			_list[j] = tmp;
 		}
 	}
 
-	/// <summary>
-	/// The calling method's name, for logs.
-	/// </summary>
-	public static string Log(string message = "")
+	public static T RandomAt<T>(IList<T> _list)
 	{
-		var method = new StackFrame(1).GetMethod();
-		return method.DeclaringType.Name + "." + method.Name + " " + message;
+		return _list[UnityEngine.Random.Range(0, _list.Count)];
 	}
+	#endregion
 
+	#region プリセット
 	/// <summary>
-	/// Copies value over target when enable is on (or isCopy), and carries the flag across.
+	/// Copies the value, and its flag, when the source enables it or _isCopy is set.
 	/// </summary>
-	public static void OverrideTo<T>(T value, ref T target, RsPresetEnable enable, ref RsPresetEnable targetEnable, bool isCopy)
+	public static void OverrideTo<T>(T _src, ref T _dst, RsPresetEnable _srcEnable, ref RsPresetEnable _dstEnable, bool _isCopy)
 	{
-		if (enable == RsPresetEnable.Enable || isCopy)
+		if (_srcEnable == RsPresetEnable.Enable || _isCopy)
 		{
-			target = value;
-			targetEnable = enable;
+			_dst = _src;
+			_dstEnable = _srcEnable;
 		}
 	}
 
-	public static void OverrideTo<T>(T value, ref T target, bool isOverride)
+	public static void OverrideTo<T>(T _src, ref T _dst, bool _isOverride)
 	{
-		if (isOverride)
+		if (_isOverride)
 		{
-			target = value;
+			_dst = _src;
 		}
 	}
 
 	/// <summary>
-	/// Equal when both flags match and, if enabled, the values match too.
+	/// Equal when both flags match and, where enabled, the values do.
 	/// </summary>
-	public static bool EqualsWith<T>(T a, T b, RsPresetEnable enableA, RsPresetEnable enableB)
+	public static bool EqualsWith<T>(T _a, T _b, RsPresetEnable _aEnable, RsPresetEnable _bEnable)
 	{
-		return enableA == enableB && (enableA != RsPresetEnable.Enable || EqualityComparer<T>.Default.Equals(a, b));
+		return _aEnable == _bEnable && (_aEnable != RsPresetEnable.Enable || EqualityComparer<T>.Default.Equals(_a, _b));
 	}
 
-	public static bool EqualsWith<T>(T a, T b, bool isCompare)
+	public static bool EqualsWith<T>(T _a, T _b, bool _isCompare)
 	{
-		return !isCompare || EqualityComparer<T>.Default.Equals(a, b);
+		return !_isCompare || EqualityComparer<T>.Default.Equals(_a, _b);
+	}
+	#endregion
+
+	/// <summary>
+	/// The calling method's name, then _message, for the logs.
+	/// </summary>
+	public static string Log(string _message = "")
+	{
+		System.Diagnostics.StackFrame frame = new System.Diagnostics.StackFrame(1);
+		System.Reflection.MethodBase method = frame.GetMethod();
+		return ((method != null) ? method.DeclaringType.Name + "." + method.Name : string.Empty) + " " + _message;
 	}
 }
