@@ -2,6 +2,7 @@
 
 namespace AIData { }
 namespace App.Common { }
+namespace AssetBundles { }
 namespace Att.UI { }
 namespace Battle { }
 namespace CameraUtil { }
@@ -55,6 +56,7 @@ namespace Neptune.Flow { }
 namespace Neptune.GUI { }
 namespace Neptune.Sound { }
 namespace Network.ApiRequestEnum.GvGActionDecideApi { }
+namespace NGUI.Meter { }
 namespace Obderel.AGV { }
 namespace pbCardWarMessage { }
 namespace pbCommonMessage { }
