@@ -24,7 +24,7 @@ public class UIDialogItemDetail : UIDialog
 	private void ReloadView()
 	{
 		// Always shows the summary as an item from the ITEM category using ItemId.
-		summary.AssetCategoryId = (int)PlayerItem.eCategory.ITEM;
+		summary.AssetCategoryId = (int)masterDataManager.eAssetCategory.ITEM;
 		summary.AssetValue = ItemId;
 	}
 	

@@ -68,7 +68,7 @@ public class UIDialogItemElixirBuy : UIDialog
 
     private void ReloadView()
     {
-        summary.AssetCategoryId = (int)PlayerItem.eCategory.ITEM;
+        summary.AssetCategoryId = (int)masterDataManager.eAssetCategory.ITEM;
         summary.AssetValue = ItemID;
 
         LabelCrystalNum.text = masterDataManager.Instance.UserStatus.playerInfo.crystal.ToString();
@@ -85,7 +85,7 @@ public class UIDialogItemElixirBuy : UIDialog
         foreach (uShopListProductList productList in shopListData.productList)
         {
             // The product matches when its first acquire entry is this item in the ITEM category.
-            if (productList.acquireList != null && productList.acquireList.Count > 0 && productList.acquireList[0].assetValue == ItemID && productList.acquireList[0].assetCategoryId == (int)PlayerItem.eCategory.ITEM)
+            if (productList.acquireList != null && productList.acquireList.Count > 0 && productList.acquireList[0].assetValue == ItemID && productList.acquireList[0].assetCategoryId == (int)masterDataManager.eAssetCategory.ITEM)
             {
                 productData = productList;
                 break;

@@ -181,10 +181,10 @@ public class UIDialogLimitBreakSelectUseCard : UIDialog {
 		string validateCode = null;
 
 		// 強化、売却不可フラグをチェック
-		if((userCardData.statusFlgs & UserCardStatusFlgBitCode.EQUIP_SET) > 0 ) {
+		if((userCardData.statusFlgs & uUserCard.eStatusFlgs.EQUIP) > 0 ) {
 			validateCode = "LIMIT_BREAK_EQUIP";
 		
-		} else if((userCardData.statusFlgs & UserCardStatusFlgBitCode.SMITH_LOCK) > 0 ) {
+		} else if((userCardData.statusFlgs & uUserCard.eStatusFlgs.FAVO) > 0 ) {
 			validateCode = "LIMIT_BREAK_LOCK";
 		
 		} else if (userCardData.IsLeader) {

@@ -73,13 +73,13 @@ public class APIResponseItemRecovery : APIResponseBase
 		{
 			// Subtracts locally by the count that was sent, rather than reloading the item list.
 			userItem.itemLife -= parameter.m_nItemNum;	// アイテムの数を再更新
-			if ( itemData.EffectTarget == (int)kRECOVERY_TYPE.STAMINA )
+			if ( itemData.EffectTarget == (int)UIDialogPurchaseBulkItems.RECOVERY_STATUS_TYPE.AP )
 			{
 				// Only stamina and BP are updated locally. Other effect targets change nothing
 				// here.
 				masterDataManager.Instance.UserStatus.playerInfo.stamina = masterDataManager.Instance.UserStatus.playerInfo.staminaMax;	// スタミナを最大値に設定
 			}
-			else if ( itemData.EffectTarget == (int)kRECOVERY_TYPE.BP )
+			else if ( itemData.EffectTarget == (int)UIDialogPurchaseBulkItems.RECOVERY_STATUS_TYPE.BP )
 			{
 				// Setting the completion time to now marks BP as already recovered.
 				masterDataManager.Instance.UserStatus.playerInfo.BpRecoveryTime = System.DateTime.Now;	// BP回復完了時間を変更
