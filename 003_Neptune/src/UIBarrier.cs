@@ -14,7 +14,8 @@ public class UIBarrier : UIBase
 		BehindCurrent2, // 最上画面の背面に置き, fadeの関係でalpha可変にする[シーン遷移のフェードで使用]
 		Fading,         // フェードイン、フェードアウト処理をする[シーン遷移のフェードで使用]
 		Forefront,		// 最前面
-		Background		// 背景専用
+		Background,		// 背景専用
+		Normal = InfrontCurrent,	// 通常: the first kind, under the name UIBase asks for
 	}
 
 	public BarrierType barrierType;

@@ -19,6 +19,10 @@ public class UICanvasWidgetBase : UICanvasBase {
 	[SerializeField]
 	private bool NonInputBlocking = false;
 
+	private CanvasGroup _canvasGroupComponent { get { return GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>(); } }
+	private Animator canvasAnimator { get { return GetComponent<Animator>() ?? gameObject.AddComponent<Animator>(); } }
+	private const string _canvasAnimationStateKey = "IsIn";
+
 	public enum FADE_TYPE
 	{
 		FADE,

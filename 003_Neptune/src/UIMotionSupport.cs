@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// coroutine starts every tween at once, each delayed by its index, then waits for the whole
 /// stagger.
 /// </summary>
-public class UIMotionSupport : MonoBehaviour
+public partial class UIMotionSupport : MonoBehaviour
 {
 	public enum WAIT_TYPE
 	{

@@ -16,12 +16,4 @@ public class UIPartsTalkArrow : UIPartsTalkBase
 		}
 		transform.localEulerAngles = new Vector3(0f, 0f, angle);
 	}
-
-	/// <summary>
-	/// 拡大率を百分率で設定する, e.g. 150 for one and a half times.
-	/// </summary>
-	public void SetPercentScale(float ScalePerX, float ScalePerY)
-	{
-		transform.localScale = new Vector3(ScalePerX / 100f, ScalePerY / 100f, 1f);
-	}
 }

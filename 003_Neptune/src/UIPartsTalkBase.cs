@@ -70,6 +70,14 @@ public class UIPartsTalkBase : MonoBehaviour
 	}
 
 	/// <summary>
+	/// 拡大率を百分率で設定する, e.g. 150 for one and a half times.
+	/// </summary>
+	public void SetPercentScale(float ScalePerX, float ScalePerY)
+	{
+		transform.localScale = new Vector3(ScalePerX / 100f, ScalePerY / 100f, 1f);
+	}
+
+	/// <summary>
 	/// 不透明度を変更する
 	/// </summary>
 	public virtual void SetWidgetAlpha(float Alpha)

@@ -11,6 +11,6 @@ public class UIPartsTalkCheck : UIPartsTalkBase
 	public void Initialize(float PosPerX, float PosPerY, float ScalePerX, float ScalePerY)
 	{
 		SetPosition(PosPerX, PosPerY);
-		transform.localScale = new Vector3(ScalePerX / 100f, ScalePerY / 100f, 1f);
+		SetPercentScale(ScalePerX, ScalePerY);
 	}
 }
