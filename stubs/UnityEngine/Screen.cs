@@ -2,17 +2,12 @@
 // SetResolution and sleepTimeout hold the values set on them.
 namespace UnityEngine
 {
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
-
     public static class Screen
     {
         public static int width { get; private set; } = 640;
         public static int height { get; private set; } = 1136;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        /// <summary>-1 keeps the screen on, -2 (the start value) leaves it to the device, as in Unity.</summary>
+        public static int sleepTimeout { get; set; } = -2;
 
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
         {
