@@ -8,6 +8,9 @@ using UnityEngine;
 public class UIDrawCall : MonoBehaviour
 {
     public enum Clipping { None, SoftClip = 3 }
+
+    public int sortingOrder;
+    public int renderQueue = 3000;
 }
 
 public class UIPanel : UIRect
@@ -137,6 +140,7 @@ public class UIScrollView : MonoBehaviour
     public bool RestrictWithinBounds(bool instant)
     {
         if (panel == null) return false;
+        mCalculatedBounds = false;
         var b = bounds;
         var offset = Restrict(panel.CalculateConstrainOffset(b.min, b.max));
         if (offset.sqrMagnitude <= 0.1f) return false;
