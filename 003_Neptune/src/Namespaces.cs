@@ -2,9 +2,11 @@
 
 namespace AIData { }
 namespace App.Common { }
+namespace AssetBundles { }
 namespace Att.UI { }
 namespace Battle { }
 namespace CameraUtil { }
+namespace CampaignData.FRIEND_COG { }
 namespace CAPI { }
 namespace CardCommonData { }
 namespace CardDef { }
@@ -54,6 +56,7 @@ namespace Neptune.Flow { }
 namespace Neptune.GUI { }
 namespace Neptune.Sound { }
 namespace Network.ApiRequestEnum.GvGActionDecideApi { }
+namespace NGUI.Meter { }
 namespace Obderel.AGV { }
 namespace pbCardWarMessage { }
 namespace pbCommonMessage { }

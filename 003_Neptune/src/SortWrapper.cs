@@ -1,12 +1,12 @@
 /// <summary>
-/// Holds one item, for sorting a list of items through LINQ by a key read off item.
+/// Holds one item for a sort key.
 /// </summary>
 public class SortWrapper<T>
 {
 	public T item;
 
-	public SortWrapper(T _item)
+	public SortWrapper(T item)
 	{
-		item = _item;
+		this.item = item;
 	}
 }

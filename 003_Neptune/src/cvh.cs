@@ -1,12 +1,12 @@
 /// <summary>
-/// Holds one item, for sorting a list of items through LINQ by a key read off x.
+/// Holds one item for a sort key (an anonymous-type wrapper).
 /// </summary>
 public class cvh<T>
 {
 	public T x;
 
-	public cvh(T _x)
+	public cvh(T x)
 	{
-		x = _x;
+		this.x = x;
 	}
 }
