@@ -309,10 +309,10 @@ public class UICanvasWidgetBase : UICanvasBase {
                 case FADE_TYPE.FADE_STAIRS:
                     // The assignment inside the argument keeps the last computed duration in
                     // speedTime as a side effect.
-                    tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+                    tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
                     break;
                 case FADE_TYPE.FADE_REVERSE:
-                    tween = new UIMotionSupport.Fade(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+                    tween = new UIMotionSupport.FadeMotion(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
                     break;
                 case FADE_TYPE.SLIDE_X :
                     // With no reversal, the slide ends at the negative side when toRight is set
@@ -405,7 +405,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 					fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, false, target.transform.localPosition.x, UIMotionSupport.WIDTH_Y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
                case FADE_TYPE.FADE_ONLY_OUT :
-                   tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = 0);
+                   tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = 0);
                    break;
                case FADE_TYPE.OPEN_Y:
                    // fade
@@ -548,10 +548,10 @@ public class UICanvasWidgetBase : UICanvasBase {
 				case FADE_TYPE.FADE:
 				case FADE_TYPE.FADE_ONLY_OUT:
 				case FADE_TYPE.FADE_STAIRS:
-					tween = new UIMotionSupport.Fade(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+					tween = new UIMotionSupport.FadeMotion(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
 				case FADE_TYPE.FADE_REVERSE:
-					tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+					tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
 				case FADE_TYPE.SLIDE_X :
                     int __direction;

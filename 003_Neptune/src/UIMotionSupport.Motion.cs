@@ -91,15 +91,15 @@ public partial class UIMotionSupport
 	}
 
 	/// <summary>
-	/// Fades the widget's alpha to _to.
+	/// Fades the widget's alpha to _to. (Named apart from the list Fade coroutine above.)
 	/// </summary>
-	public class Fade : Base
+	public class FadeMotion : Base
 	{
 		private readonly UIWidget target;
 		private readonly float to;
 		private float from;
 
-		public Fade(UIWidget _target, float _to, float _time) : base(_target, _time, SCALE_TYPE.NONE)
+		public FadeMotion(UIWidget _target, float _to, float _time) : base(_target, _time, SCALE_TYPE.NONE)
 		{
 			target = _target;
 			to = _to;
