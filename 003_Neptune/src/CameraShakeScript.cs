@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// オブジェクトをゆらす. After delay the object shakes by up to offset on each axis for time
-/// seconds; then it is put back where it was and the component removes itself.
+/// Shakes its object, after delay, by up to offset on each axis for time seconds, less and less
+/// towards the end; then puts it back and removes itself. Each shake is its own component, so
+/// shakes overlap.
 /// </summary>
 public class CameraShakeScript : MonoBehaviour
 {
@@ -10,14 +11,13 @@ public class CameraShakeScript : MonoBehaviour
 	private float time;
 	private float delay;
 	private float elapsed;
-	private Vector3 origin;
-	private bool shaking;
+	private Vector3 shift;
 
-	public void SetVibration(Vector3 offset, float time, float delay = 0f)
+	public void SetVibration(Vector3 _offset, float _time, float _delay = 0f)
 	{
-		this.offset = offset;
-		this.time = time;
-		this.delay = delay;
+		offset = _offset;
+		time = _time;
+		delay = _delay;
 		elapsed = 0f;
 	}
 
@@ -28,24 +28,20 @@ public class CameraShakeScript : MonoBehaviour
 		{
 			return;
 		}
-		if (!shaking)
-		{
-			origin = transform.localPosition;
-			shaking = true;
-		}
-		if (elapsed >= delay + time)
+		transform.localPosition -= shift;
+		shift = Vector3.zero;
+		if (delay + time <= elapsed)
 		{
 			Destroy(this);
 			return;
 		}
-		transform.localPosition = origin + new Vector3(Random.Range(-offset.x, offset.x), Random.Range(-offset.y, offset.y), Random.Range(-offset.z, offset.z));
+		float rate = 1f - (elapsed - delay) / time;
+		shift = new Vector3(offset.x * Random.Range(-1f, 1f), offset.y * Random.Range(-1f, 1f), offset.z * Random.Range(-1f, 1f)) * rate;
+		transform.localPosition += shift;
 	}
 
 	private void OnDestroy()
 	{
-		if (shaking)
-		{
-			transform.localPosition = origin;
-		}
+		transform.localPosition -= shift;
 	}
 }

@@ -1,9 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// パーティクルの表示倍率. The particles under the object are drawn at particleScale.
+/// Sizes its particle effect to particleScale times the size it was made with, when it starts.
 /// </summary>
 public class ParticleSizer : MonoBehaviour
 {
 	public float particleScale = 1f;
+
+	private void Start()
+	{
+		transform.localScale *= particleScale;
+	}
 }

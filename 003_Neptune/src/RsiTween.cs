@@ -1,28 +1,33 @@
-using UnityEngine;
 using System;
+using UnityEngine;
 
 /// <summary>
-/// iTween の呼び出しを簡単にする. Callbacks are delegates: each tween has its own receiver object
-/// under the target, which iTween messages and which goes away when the tween completes.
+/// iTween with its arguments by position: ValueTo hands each value to a callback instead of a
+/// message, and the moves are local.
 /// </summary>
 public static class RsiTween
 {
 	public delegate void CallbackUpdate(float value);
 
+	/// <summary>
+	/// Takes iTween's messages for one tween and hands them to the callbacks; it goes away with
+	/// the tween or with the tweened object.
+	/// </summary>
 	private class Receiver : MonoBehaviour
 	{
+		public GameObject target;
 		public CallbackUpdate onUpdate;
 		public Action onComplete;
 
-		private void OnRsiTweenUpdate(float value)
+		private void OnUpdate(float _value)
 		{
 			if (onUpdate != null)
 			{
-				onUpdate(value);
+				onUpdate(_value);
 			}
 		}
 
-		private void OnRsiTweenComplete()
+		private void OnComplete()
 		{
 			if (onComplete != null)
 			{
@@ -30,72 +35,78 @@ public static class RsiTween
 			}
 			Destroy(gameObject);
 		}
-	}
 
-	private static GameObject NewReceiver(GameObject target, CallbackUpdate onUpdate, Action onComplete)
-	{
-		var go = new GameObject("RsiTween");
-		go.transform.SetParent(target.transform, false);
-		Receiver receiver = go.AddComponent<Receiver>();
-		receiver.onUpdate = onUpdate;
-		receiver.onComplete = onComplete;
-		return go;
-	}
-
-	public static void ValueTo(GameObject target, CallbackUpdate onUpdate, float from, float to, float time, iTween.EaseType easeType, float delay = 0f)
-	{
-		GameObject receiver = NewReceiver(target, onUpdate, null);
-		iTween.ValueTo(target, iTween.Hash("from", from, "to", to, "time", time, "delay", delay, "easetype", easeType,
-			"onupdate", "OnRsiTweenUpdate", "onupdatetarget", receiver, "oncomplete", "OnRsiTweenComplete", "oncompletetarget", receiver));
-	}
-
-	private static void MoveAxis(GameObject target, string axis, float value, bool from, float time, float delay, iTween.EaseType easeType, Action onComplete)
-	{
-		GameObject receiver = NewReceiver(target, null, onComplete);
-		var args = iTween.Hash(axis, value, "islocal", true, "time", time, "delay", delay, "easetype", easeType,
-			"oncomplete", "OnRsiTweenComplete", "oncompletetarget", receiver);
-		if (from)
+		private void Update()
 		{
-			iTween.MoveFrom(target, args);
+			if (target == null)
+			{
+				Destroy(gameObject);
+			}
+		}
+	}
+
+	public static void ValueTo(GameObject _obj, CallbackUpdate _onUpdate, float _from, float _to, float _time, iTween.EaseType _easeType, float _delay = 0f)
+	{
+		GameObject receiver = NewReceiver(_obj, _onUpdate, null);
+		iTween.ValueTo(_obj, iTween.Hash("from", _from, "to", _to, "time", _time, "delay", _delay, "easetype", _easeType,
+			"onupdate", "OnUpdate", "onupdatetarget", receiver, "oncomplete", "OnComplete", "oncompletetarget", receiver));
+	}
+
+	public static void ScaleTo(GameObject _obj, Vector2 _scale, float _time)
+	{
+		iTween.ScaleTo(_obj, _scale, _time);
+	}
+
+	public static void ScaleTo(GameObject _obj, float _scale, float _time, iTween.EaseType _easeType)
+	{
+		iTween.ScaleTo(_obj, iTween.Hash("scale", new Vector3(_scale, _scale, _scale), "time", _time, "easetype", _easeType));
+	}
+
+	public static void MoveToX(GameObject _obj, float _x, float _time, float _delay, iTween.EaseType _easeType, Action _onComplete = null)
+	{
+		Move(_obj, "x", _x, _time, _delay, _easeType, _onComplete, false);
+	}
+
+	public static void MoveToY(GameObject _obj, float _y, float _time, float _delay, iTween.EaseType _easeType)
+	{
+		Move(_obj, "y", _y, _time, _delay, _easeType, null, false);
+	}
+
+	public static void MoveFromX(GameObject _obj, float _x, float _time, float _delay, iTween.EaseType _easeType)
+	{
+		Move(_obj, "x", _x, _time, _delay, _easeType, null, true);
+	}
+
+	public static void MoveFromY(GameObject _obj, float _y, float _time, float _delay, iTween.EaseType _easeType)
+	{
+		Move(_obj, "y", _y, _time, _delay, _easeType, null, true);
+	}
+
+	private static void Move(GameObject _obj, string _axis, float _value, float _time, float _delay, iTween.EaseType _easeType, Action _onComplete, bool _isFrom)
+	{
+		System.Collections.Hashtable args = iTween.Hash(_axis, _value, "time", _time, "delay", _delay, "easetype", _easeType, "islocal", true);
+		if (_onComplete != null)
+		{
+			GameObject receiver = NewReceiver(_obj, null, _onComplete);
+			args["oncomplete"] = "OnComplete";
+			args["oncompletetarget"] = receiver;
+		}
+		if (_isFrom)
+		{
+			iTween.MoveFrom(_obj, args);
 		}
 		else
 		{
-			iTween.MoveTo(target, args);
+			iTween.MoveTo(_obj, args);
 		}
 	}
 
-	public static void MoveToX(GameObject target, float x, float time, float delay, iTween.EaseType easeType, Action onComplete = null)
+	private static GameObject NewReceiver(GameObject _target, CallbackUpdate _onUpdate, Action _onComplete)
 	{
-		MoveAxis(target, "x", x, false, time, delay, easeType, onComplete);
-	}
-
-	public static void MoveToY(GameObject target, float y, float time, float delay, iTween.EaseType easeType, Action onComplete = null)
-	{
-		MoveAxis(target, "y", y, false, time, delay, easeType, onComplete);
-	}
-
-	public static void MoveFromX(GameObject target, float x, float time, float delay, iTween.EaseType easeType, Action onComplete = null)
-	{
-		MoveAxis(target, "x", x, true, time, delay, easeType, onComplete);
-	}
-
-	public static void MoveFromY(GameObject target, float y, float time, float delay, iTween.EaseType easeType, Action onComplete = null)
-	{
-		MoveAxis(target, "y", y, true, time, delay, easeType, onComplete);
-	}
-
-	public static void ScaleTo(GameObject target, Vector2 scale, float time)
-	{
-		ScaleTo(target, (Vector3)scale, time, iTween.EaseType.easeOutExpo);
-	}
-
-	public static void ScaleTo(GameObject target, float scale, float time, iTween.EaseType easeType = iTween.EaseType.easeOutExpo)
-	{
-		ScaleTo(target, new Vector3(scale, scale, scale), time, easeType);
-	}
-
-	private static void ScaleTo(GameObject target, Vector3 scale, float time, iTween.EaseType easeType)
-	{
-		iTween.ScaleTo(target, iTween.Hash("scale", scale, "time", time, "easetype", easeType));
+		Receiver receiver = new GameObject("RsiTween").AddComponent<Receiver>();
+		receiver.target = _target;
+		receiver.onUpdate = _onUpdate;
+		receiver.onComplete = _onComplete;
+		return receiver.gameObject;
 	}
 }

@@ -19,6 +19,10 @@ public class UICanvasWidgetBase : UICanvasBase {
 	[SerializeField]
 	private bool NonInputBlocking = false;
 
+	private CanvasGroup _canvasGroupComponent { get { return GetComponent<CanvasGroup>() ?? gameObject.AddComponent<CanvasGroup>(); } }
+	private Animator canvasAnimator { get { return GetComponent<Animator>() ?? gameObject.AddComponent<Animator>(); } }
+	private const string _canvasAnimationStateKey = "IsIn";
+
 	public enum FADE_TYPE
 	{
 		FADE,
@@ -305,10 +309,10 @@ public class UICanvasWidgetBase : UICanvasBase {
                 case FADE_TYPE.FADE_STAIRS:
                     // The assignment inside the argument keeps the last computed duration in
                     // speedTime as a side effect.
-                    tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+                    tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
                     break;
                 case FADE_TYPE.FADE_REVERSE:
-                    tween = new UIMotionSupport.Fade(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+                    tween = new UIMotionSupport.FadeMotion(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
                     break;
                 case FADE_TYPE.SLIDE_X :
                     // With no reversal, the slide ends at the negative side when toRight is set
@@ -401,7 +405,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 					fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, false, target.transform.localPosition.x, UIMotionSupport.WIDTH_Y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
                case FADE_TYPE.FADE_ONLY_OUT :
-                   tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = 0);
+                   tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = 0);
                    break;
                case FADE_TYPE.OPEN_Y:
                    // fade
@@ -544,10 +548,10 @@ public class UICanvasWidgetBase : UICanvasBase {
 				case FADE_TYPE.FADE:
 				case FADE_TYPE.FADE_ONLY_OUT:
 				case FADE_TYPE.FADE_STAIRS:
-					tween = new UIMotionSupport.Fade(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+					tween = new UIMotionSupport.FadeMotion(target, 0.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
 				case FADE_TYPE.FADE_REVERSE:
-					tween = new UIMotionSupport.Fade(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+					tween = new UIMotionSupport.FadeMotion(target, 1.0f, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
 				case FADE_TYPE.SLIDE_X :
                     int __direction;
