@@ -163,7 +163,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 		SoundManager.SeAllStop(1.5f);
 		base.UnloadScene();
 		RsSingleton<TalkManager>.Instance.CloseTalk(false, false);
-		this.SetCameraFade(this.masterDataManager.AnimationStoryData.PlayEndFadeType);
+		this.SetCameraFade(masterDataManager.AnimationStoryData.PlayEndFadeType);
 		LogHelper.Log("[_ATB:r](ExitStage) " + this);
 	}
 
@@ -183,7 +183,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 	{
 		int sceneId = this.GetSceneId();
 		string empty = string.Empty;
-		StorySceneData storySceneData = this.masterDataManager.Instance.GetStorySceneData(sceneId);
+		StorySceneData storySceneData = masterDataManager.Instance.GetStorySceneData(sceneId);
 		if (storySceneData != null)
 		{
 			empty = storySceneData.Filename;
@@ -223,9 +223,9 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 		// Time is frozen before the timeline starts, and AnimatorTimelineResume restores the saved
 		// scale one frame later, so the first frame plays at the start position without advancing.
 		Time.timeScale = 0f;
-		AnimatorTimeline.PlayFromFrame("START", this.masterDataManager.AnimationStoryData.StartFrame, false);
-		this.SetCameraFade(this.masterDataManager.AnimationStoryData.PlayStartFadeType);
-		if (this.masterDataManager.AnimationStoryData.isCameraDisable)
+		AnimatorTimeline.PlayFromFrame("START", masterDataManager.AnimationStoryData.StartFrame, false);
+		this.SetCameraFade(masterDataManager.AnimationStoryData.PlayStartFadeType);
+		if (masterDataManager.AnimationStoryData.isCameraDisable)
 		{
 			this.CameraEnabled(false);
 		}
@@ -235,7 +235,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 	private int GetSceneId()
 	{
 		int result = 1;
-		result = this.masterDataManager.AnimationStoryData.SceneId;
+		result = masterDataManager.AnimationStoryData.SceneId;
 		if (this._IsSceneDebug)
 		{
 			// In debug mode the debug scene id always overrides the id from the master data.
@@ -362,11 +362,11 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 
 	private void ExecuteSkip()
 	{
-		if (this.masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.NoSkip)
+		if (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.NoSkip)
 		{
 			return;
 		}
-		if (this.masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always)
+		if (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always)
 		{
 			RsSingleton<TalkManager>.Instance.CloseTalk(false, false);
 			base._AnimatorEvent();
@@ -403,7 +403,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 	{
 		// Skipping requires no open message dialog, an expired cooldown window, and a skip type
 		// other than NoSkip; apart from the Always type, a SkipOn call must also have armed it.
-		return !(this.m_uIDialogMsg != null) && this.m_notOutskipWindowTime <= 0f && this.masterDataManager.AnimationStoryData.SkipType != AnimationStory.STSkipType.NoSkip && (this.masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always || this.m_isSkipOn);
+		return !(this.m_uIDialogMsg != null) && this.m_notOutskipWindowTime <= 0f && masterDataManager.AnimationStoryData.SkipType != AnimationStory.STSkipType.NoSkip && (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always || this.m_isSkipOn);
 	}
 
 	private void SkipOn(string trackName, int frame)

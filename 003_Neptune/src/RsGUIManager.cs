@@ -572,7 +572,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	/// <param name="_parent">親</param>
 	/// <param name="_isLockedMaxDepth">Panel深度ロックするか</param>
 	/// <typeparam name="T">生成するアタッチクラス</typeparam>
-	public static T CreateUI<T>(string _id, UnityEngine.Object _parent, bool _isLockedMaxDepth = true) where T : UnityEngine.Component
+	public static T CreateUI<T>(string _id, UnityEngine.Object _parent = null, bool _isLockedMaxDepth = true) where T : UnityEngine.Component
 	{
 		RsObjectPool uiPoolChosen = GetUIPool(_id);
 		// A null parent falls back to the current UI. The id picks the pool: ids registered in

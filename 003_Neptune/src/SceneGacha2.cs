@@ -31,7 +31,7 @@ public class SceneGacha2 : AnimatorBase
 	/// </summary>
 	public void SetView()
 	{
-		UIPartsGachaStepUpSignboard signboard = GetComponentInChildren<UIPartsGachaStepUpSignboard>(true);
+		UIPartsGachaStepUpSignboard signboard = GetComponentInChildren<UIPartsGachaStepUpSignboard>();
 		if (signboard != null && masterDataManager.Instance.GachaStepUp != null)
 		{
 			signboard.SetView(masterDataManager.Instance.GachaStepUp.status.stepNum, (int)masterDataManager.AnimationGachaData.MaxCardRare);

@@ -10,13 +10,15 @@ using UnityEngine;
 public class UIDialog : UIBase
 {
 	/// <summary>
-	/// ボタン構成. The value is handed on as an int: 0 shows a close button only, the others yes and no.
+	/// ボタン構成. The value is handed on as an int: 0 shows a close button only, the others two
+	/// buttons (OK2 is an OK with a cancel).
 	/// </summary>
 	public enum CommandType
 	{
 		OK,
 		YesNo,
-		OkCancel
+		OkCancel,
+		OK2,
 	}
 
 	// NOTE: UIBindからコールするな

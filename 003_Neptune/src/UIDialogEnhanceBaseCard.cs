@@ -113,7 +113,7 @@ public class UIDialogEnhanceBaseCard : UIDialog
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
 		canvasAnim.CanvasIn();
-		commonBack = UIPartsCommonBack.Create(footer);
+		commonBack = UIPartsCommonBack.Create(footer, false);
 		commonBack.isDialog = true;
 		partsCardSummary = RsGUIManager.CreateUI<UIViewCardEnhanceSummary>("UIPartsCardSummary", widgetBaseCard.gameObject);
 		partsCardSummary.gameObject.transform.localPosition = new Vector2(0f, 0f);

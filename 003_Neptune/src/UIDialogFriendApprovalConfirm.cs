@@ -50,13 +50,13 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 	/// </summary>
 	private void CheckUnApprovedOk()
 	{
-		int targetUserId = this.masterDataManager.profileWork.TargetUserId;
+		int targetUserId = masterDataManager.profileWork.TargetUserId;
 		if (!this.IsExistUnAproved(targetUserId))
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_CANCEL_TARGET", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		uFriendList userFriendList = this.masterDataManager.Instance.UserFriendList;
+		uFriendList userFriendList = masterDataManager.Instance.UserFriendList;
 		// Equality only, so a count above the maximum would pass this check; the target's check
 		// below uses <= instead.
 		if (userFriendList.friendMaxCount == userFriendList.friendCount)
@@ -64,7 +64,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_UPPER_OWN", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		uFriendInfoData friendInfo = this.masterDataManager.Instance.UserFriendInfo.friendInfo;
+		uFriendInfoData friendInfo = masterDataManager.Instance.UserFriendInfo.friendInfo;
 		if (friendInfo.friendMaxCount <= friendInfo.friendCount)
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_UPPER_TARGET", new Action(this.Reload), null, string.Empty);
@@ -82,7 +82,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 		list.Add(new APIRequestFriendList());
 		APIRequestFriendInfo item = new APIRequestFriendInfo
 		{
-			targetUserId = new int?(this.masterDataManager.profileWork.TargetUserId)
+			targetUserId = new int?(masterDataManager.profileWork.TargetUserId)
 		};
 		list.Add(item);
 		// The error callback is empty, so m_isClick stays true after a failure and the dialog
@@ -101,19 +101,19 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 	/// </summary>
 	private void CheckUnApprovedOk2()
 	{
-		int targetUserId = this.masterDataManager.profileWork.TargetUserId;
+		int targetUserId = masterDataManager.profileWork.TargetUserId;
 		if (!this.IsExistUnAproved(targetUserId))
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_DIALOG_CANCEL_TARGET", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		uFriendList userFriendList = this.masterDataManager.Instance.UserFriendList;
+		uFriendList userFriendList = masterDataManager.Instance.UserFriendList;
 		if (userFriendList.friendMaxCount == userFriendList.friendCount)
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_DIALOG_UPPER_OWN", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		uFriendInfoData friendInfo = this.masterDataManager.Instance.UserFriendInfo.friendInfo;
+		uFriendInfoData friendInfo = masterDataManager.Instance.UserFriendInfo.friendInfo;
 		if (friendInfo.friendMaxCount <= friendInfo.friendCount)
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_DIALOG_UPPER_TARGET", new Action(this.Reload), null, string.Empty);
@@ -129,7 +129,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 		{
 			targetUserId = new List<object>
 			{
-				this.masterDataManager.profileWork.TargetUserId
+				masterDataManager.profileWork.TargetUserId
 			},
 			decide = 1
 		});
@@ -141,7 +141,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 			{
 				// Lowers the menu badge count locally on success so UIDialogFriendMenu shows one
 				// fewer pending request without a refetch.
-				this.masterDataManager.Instance.Mypage.userNewsCountList.friendApplication--;
+				masterDataManager.Instance.Mypage.userNewsCountList.friendApplication--;
 				this.Reload();
 			}, null, string.Empty);
 		}, delegate(APIError e)
@@ -175,7 +175,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 		list.Add(new APIRequestFriendList());
 		APIRequestFriendInfo item = new APIRequestFriendInfo
 		{
-			targetUserId = new int?(this.masterDataManager.profileWork.TargetUserId)
+			targetUserId = new int?(masterDataManager.profileWork.TargetUserId)
 		};
 		list.Add(item);
 		APIAgent.Instance.Access<uFriendList>(list, delegate(uFriendList res)
@@ -203,7 +203,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 		list.Add(new APIRequestFriendList());
 		APIAgent.Instance.Access<uFriendList>(list, delegate(uFriendList res0)
 		{
-			int targetUserId = this.masterDataManager.profileWork.TargetUserId;
+			int targetUserId = masterDataManager.profileWork.TargetUserId;
 			if (!this.IsExistUnAproved(targetUserId))
 			{
 				UISupporter.ReqSocialMsg("REFUSE_WAITING_FRIEND_APPLY_CANCEL", delegate
@@ -217,7 +217,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 			list2.Add(new APIRequestFriendList());
 			APIAgent.Instance.Access<uFriendList>(list2, delegate(uFriendList res1)
 			{
-				int targetUserId2 = this.masterDataManager.profileWork.TargetUserId;
+				int targetUserId2 = masterDataManager.profileWork.TargetUserId;
 				if (!this.IsExistUnAproved(targetUserId2))
 				{
 					UISupporter.ReqSocialMsg("REFUSE_WAITING_FRIEND_APPLY_DIALOG_CANCEL", delegate
@@ -231,7 +231,7 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 				{
 					targetUserId = new List<object>
 					{
-						this.masterDataManager.profileWork.TargetUserId
+						masterDataManager.profileWork.TargetUserId
 					},
 					decide = 2
 				});
@@ -262,19 +262,19 @@ public class UIDialogFriendApprovalConfirm : UIDialog
 	/// </summary>
 	private bool IsExistUnAproved(int userId)
 	{
-		List<uFriendListData> friendList = this.masterDataManager.Instance.UserFriendUnApplyList.friendList;
+		List<uFriendListData> friendList = masterDataManager.Instance.UserFriendUnApplyList.friendList;
 		return friendList.Find((uFriendListData x) => x.userData.userId == userId) != null;
 	}
 
 	private bool IsExistApply(int userId)
 	{
-		List<uFriendListData> friendList = this.masterDataManager.Instance.UserFriendApplyList.friendList;
+		List<uFriendListData> friendList = masterDataManager.Instance.UserFriendApplyList.friendList;
 		return friendList.Find((uFriendListData x) => x.userData.userId == userId) != null;
 	}
 
 	private bool IsExistFriend(int userId)
 	{
-		List<uFriendListData> friendList = this.masterDataManager.Instance.UserFriendList.friendList;
+		List<uFriendListData> friendList = masterDataManager.Instance.UserFriendList.friendList;
 		return friendList.Find((uFriendListData x) => x.userData.userId == userId) != null;
 	}
 }

@@ -19,7 +19,7 @@ public class UIDialogFriendInvitedNotes : UIDialog
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
 		SimpleMessageData data = null;
-		data = this.masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOTES");
+		data = masterDataManager.Instance.GetSimpleMessageForKey("FRIEND_INVITED_NOTES");
 		if (data == null)
 		{
 			base.InitFailed();

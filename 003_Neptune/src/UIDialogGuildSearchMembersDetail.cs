@@ -30,7 +30,7 @@ public class UIDialogGuildSearchMembersDetail : UIDialog
 		// Asks the server to send a team invitation to the member whose details this dialog shows;
 		// the target id is read from guildWork at click time, not captured when the dialog opens.
 		APIRequestTeamSolicitationRegister aPIRequestTeamSolicitationRegister = new APIRequestTeamSolicitationRegister();
-		aPIRequestTeamSolicitationRegister.targetUserId = this.masterDataManager.guildWork.GuildMemberData.userId;
+		aPIRequestTeamSolicitationRegister.targetUserId = masterDataManager.guildWork.GuildMemberData.userId;
 		// Both outcomes only write a log line; the dialog stays open and nothing on screen changes
 		// whether the request succeeds or fails.
 		APIAgent.Instance.Access<APIResponseBase>(aPIRequestTeamSolicitationRegister, delegate(APIResponseBase res)

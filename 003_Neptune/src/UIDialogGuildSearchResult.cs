@@ -60,7 +60,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 		this.TableView.Listener = this;
 		// Recommended results show the marquee and use a 60-high terminator; other searches hide
 		// it and use 30.
-		if (this.masterDataManager.guildWork.isRecommendSearch)
+		if (masterDataManager.guildWork.isRecommendSearch)
 		{
 			this.RecommendRequestData();
 			this.labelTitle.text = string.Format("{0}", "オススメギルド検索結果");
@@ -95,7 +95,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 		this.canvas.CanvasIn();
 		// Scroll paging is switched on only for non-recommended searches, so the recommend branch
 		// in AccessBackGround is not reached from here.
-		if (!this.masterDataManager.guildWork.isRecommendSearch)
+		if (!masterDataManager.guildWork.isRecommendSearch)
 		{
 			// Example: the first page holds 30 (GUILD_FIRST); further pages of 60 are requested as
 			// the player scrolls near the end, with 30 as the start offset, up to 10000 entries.
@@ -117,7 +117,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	private void AccessBackGround(int offset, int limit)
 	{
 		Debug.LogWarning("@@@@@ AccessBackGround!!!!");
-		if (this.masterDataManager.guildWork.isRecommendSearch)
+		if (masterDataManager.guildWork.isRecommendSearch)
 		{
 			APIRequestTeamRecommendList aPIRequestTeamRecommendList = new APIRequestTeamRecommendList();
 			aPIRequestTeamRecommendList.offset = new int?(offset);
@@ -198,11 +198,11 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	{
 		APIAccessParameter aPIAccessParameter = new APIAccessParameter();
 		aPIAccessParameter.m_nTeamSearch = new Dictionary<string, object>();
-		switch (this.masterDataManager.guildWork.guildSearchCond.guildSearchType)
+		switch (masterDataManager.guildWork.guildSearchCond.guildSearchType)
 		{
 		case GuildWork.GuildSearchType.NARROR:
 		{
-			GuildSearchCond guildSearchCond = this.masterDataManager.guildWork.guildSearchCond;
+			GuildSearchCond guildSearchCond = masterDataManager.guildWork.guildSearchCond;
 			if (guildSearchCond.autoAccept > 0)
 			{
 				aPIAccessParameter.m_nTeamSearch.Add("autoAcceptFlg", guildSearchCond.autoAccept);
@@ -244,9 +244,9 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 			break;
 		}
 		case GuildWork.GuildSearchType.NAME:
-			if (this.masterDataManager.guildWork.guildSearchCond.guildName != null && this.masterDataManager.guildWork.guildSearchCond.guildName != string.Empty)
+			if (masterDataManager.guildWork.guildSearchCond.guildName != null && masterDataManager.guildWork.guildSearchCond.guildName != string.Empty)
 			{
-				aPIAccessParameter.m_nTeamSearch.Add("teamName", this.masterDataManager.guildWork.guildSearchCond.guildName);
+				aPIAccessParameter.m_nTeamSearch.Add("teamName", masterDataManager.guildWork.guildSearchCond.guildName);
 			}
 			break;
 		}
@@ -321,7 +321,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	private IEnumerator CanvasFadeIn()
 	{
 		// When the list was marked as changed elsewhere, results are reloaded before the fade-in.
-		if (this.masterDataManager.guildWork.GuildListUpdateType == GuildWork.UpdateType.UPDATE_TYPE_FROM_OTHER)
+		if (masterDataManager.guildWork.GuildListUpdateType == GuildWork.UpdateType.UPDATE_TYPE_FROM_OTHER)
 		{
 			yield return RsUtil.StartCoroutineSafe(this, this.FromGuildDetailCondCoroutine());
 		}
@@ -333,7 +333,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	private void cbSuccessForTeamJoinRequestAuto()
 	{
 		LogHelper.Log("cbSuccessForTeamJoinRequestAuto");
-		string text = this.masterDataManager.guildWork.GuildData.teamName + "に\n加わりました";
+		string text = masterDataManager.guildWork.GuildData.teamName + "に\n加わりました";
 		// The longer welcome text is shown only on the first join recorded on this device; the
 		// PlayerPrefs flag is set before the dialog, so later joins get the short message.
 		int @int = PlayerPrefs.GetInt("NEW_GUILD_ENTRY", 0);
@@ -343,7 +343,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 			text = string.Concat(new object[]
 			{
 				"[ff9900]",
-				this.masterDataManager.guildWork.GuildData.teamName,
+				masterDataManager.guildWork.GuildData.teamName,
 				"[-]\nに加入しました！\n\nギルドメンバーに挨拶しよう！"
 			});
 		}

@@ -53,12 +53,12 @@ public class UIDialogMaterialDeckChange : UIDialog
     {
         // Set first from the edit type, but ChangeData replaces it with Support when the Colosseum
         // category is selected.
-        this.m_SelectType = this.masterDataManager.statusWork.abilityEditData.editAbilityType;
+        this.m_SelectType = masterDataManager.statusWork.abilityEditData.editAbilityType;
         // The user ability has to be built before ChangeData writes deck numbers and the category
         // onto it.
-        this.masterDataManager.statusWork.abilityEditData.CreateUserAbility();
+        masterDataManager.statusWork.abilityEditData.CreateUserAbility();
         // Cleared here; only the confirm dialog's success path sets it back to true after a save.
-        this.masterDataManager.statusWork.abilityEditData.AbilityChangeFlag = false;
+        masterDataManager.statusWork.abilityEditData.AbilityChangeFlag = false;
         this.ChangeData();
         // The deck rows have to exist and be registered with CanvasChange before CanvasIn runs.
         yield return RsUtil.StartCoroutineSafe(this, this.DeckChangeInit());
@@ -93,37 +93,37 @@ public class UIDialogMaterialDeckChange : UIDialog
     {
         // In Colosseum the deck numbers come from the Colosseum ids and the edit type is forced to
         // Support, so the switch below always takes its default branch.
-        if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
+        if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
         {
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.DeckCategory = uAbilityDeck.eDeckCategory.Colosseum;
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = this.masterDataManager.Instance.GetUserAbilityDeckIdColosseum(AbilityData.eType.Action);
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = this.masterDataManager.Instance.GetUserAbilityDeckIdColosseum(AbilityData.eType.Support);
+            masterDataManager.statusWork.abilityEditData.UserAbility.DeckCategory = uAbilityDeck.eDeckCategory.Colosseum;
+            masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = masterDataManager.Instance.GetUserAbilityDeckIdColosseum(AbilityData.eType.Action);
+            masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = masterDataManager.Instance.GetUserAbilityDeckIdColosseum(AbilityData.eType.Support);
             this.m_SelectType = AbilityData.eType.Support;
-            this.currentDeckStatusIndex = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
+            this.currentDeckStatusIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
         }
         else
         {
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.DeckCategory = uAbilityDeck.eDeckCategory.Regular;
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = this.masterDataManager.Instance.GetUserAbilityDeckIdMain(AbilityData.eType.Action);
-            this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = this.masterDataManager.Instance.GetUserAbilityDeckIdMain(AbilityData.eType.Support);
+            masterDataManager.statusWork.abilityEditData.UserAbility.DeckCategory = uAbilityDeck.eDeckCategory.Regular;
+            masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = masterDataManager.Instance.GetUserAbilityDeckIdMain(AbilityData.eType.Action);
+            masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = masterDataManager.Instance.GetUserAbilityDeckIdMain(AbilityData.eType.Support);
         }
 
         switch (this.m_SelectType)
         {
             case AbilityData.eType.Action:
                 this.cToggleAtkSkin.booleanValue = true;
-                this.currentDeckStatusIndex = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
+                this.currentDeckStatusIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
                 break;
             default:
                 this.cToggleAtkSkin.booleanValue = false;
-                this.currentDeckStatusIndex = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
+                this.currentDeckStatusIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
                 break;
         }
 
         // Change is called only after both deck numbers and the category have been set on
         // UserAbility.
-        this.masterDataManager.statusWork.abilityEditData.UserAbility.Change();
-        uAbilityTypeList userAbilityTypeList = this.masterDataManager.Instance.GetUserAbilityTypeList(this.currentDeckStatusIndex, this.m_SelectType);
+        masterDataManager.statusWork.abilityEditData.UserAbility.Change();
+        uAbilityTypeList userAbilityTypeList = masterDataManager.Instance.GetUserAbilityTypeList(this.currentDeckStatusIndex, this.m_SelectType);
     }
 
     /// <summary>
@@ -149,7 +149,7 @@ public class UIDialogMaterialDeckChange : UIDialog
         {
             // The same list is fetched on every pass, and list[i] assumes it holds at least num
             // entries.
-            List<CollectionUserAbilityData> list = this.masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityList(Category, this.m_SelectType);
+            List<CollectionUserAbilityData> list = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityList(Category, this.m_SelectType);
             CollectionUserAbilityData collectionUserAbilityData = list[i];
 
             UIPartsMatDeckIcon.LIST_TYPE lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
@@ -241,7 +241,7 @@ public class UIDialogMaterialDeckChange : UIDialog
     /// </summary>
     private IEnumerator DeckChangeInit()
     {
-        this.m_AbilityType = this.masterDataManager.statusWork.abilityEditData.editAbilityType;
+        this.m_AbilityType = masterDataManager.statusWork.abilityEditData.editAbilityType;
 
         int index = 0;
 
@@ -251,11 +251,11 @@ public class UIDialogMaterialDeckChange : UIDialog
         // numbers.
         if (this.m_AbilityType == AbilityData.eType.Action)
         {
-            currentSetIndex = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
+            currentSetIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
         }
         else
         {
-            currentSetIndex = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
+            currentSetIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
         }
 
         foreach (Transform transform in this.tableParts.GetChildList())
@@ -275,7 +275,7 @@ public class UIDialogMaterialDeckChange : UIDialog
 
         for (int i = 1; i <= 5; i++)
         {
-            uAbilityTypeList ability_type_list = this.masterDataManager.Instance.GetUserAbilityTypeList(i, this.m_AbilityType);
+            uAbilityTypeList ability_type_list = masterDataManager.Instance.GetUserAbilityTypeList(i, this.m_AbilityType);
 
             UIPartsMatDeckListItem deckListItem = RsGUIManager.CreateUI<UIPartsMatDeckListItem>("UIPartsMatDeckListItem", this.tableParts.gameObject, true);
             deckListItem.labelMatDeckTitle.text = ability_type_list.DeckName;
@@ -283,16 +283,16 @@ public class UIDialogMaterialDeckChange : UIDialog
             // Action rows show one marker, for the selected action deck. Support rows can show two
             // markers, for the selected support deck and the battle tower deck, and which marker
             // uses the upper toggle depends on the category.
-            if (this.masterDataManager.statusWork.abilityEditData.editAbilityType == AbilityData.eType.Action)
+            if (masterDataManager.statusWork.abilityEditData.editAbilityType == AbilityData.eType.Action)
             {
                 deckListItem.toggleBg.booleanValue = false;
 
-                if (i == this.masterDataManager.Instance.UserAbilityDeck.selectActionDeckNum)
+                if (i == masterDataManager.Instance.UserAbilityDeck.selectActionDeckNum)
                 {
                     deckListItem.toggleEquipUpper.gameObject.SetActive(true);
                     // This branch is only entered for Action, so this always evaluates to false.
-                    deckListItem.toggleEquipUpper.booleanValue = (this.masterDataManager.statusWork.abilityEditData.editAbilityType != AbilityData.eType.Action);
-                    deckListItem.toggleEquipLabel.booleanValue = (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum);
+                    deckListItem.toggleEquipUpper.booleanValue = (masterDataManager.statusWork.abilityEditData.editAbilityType != AbilityData.eType.Action);
+                    deckListItem.toggleEquipLabel.booleanValue = (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum);
                 }
                 else
                 {
@@ -305,9 +305,9 @@ public class UIDialogMaterialDeckChange : UIDialog
             {
                 deckListItem.toggleBg.booleanValue = true;
 
-                if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
+                if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
                 {
-                    if (i == this.masterDataManager.Instance.UserAbilityDeck.selectSupportDeckNum)
+                    if (i == masterDataManager.Instance.UserAbilityDeck.selectSupportDeckNum)
                     {
                         deckListItem.toggleEquipLower.gameObject.SetActive(true);
                         deckListItem.toggleEquipLower.booleanValue = true;
@@ -317,7 +317,7 @@ public class UIDialogMaterialDeckChange : UIDialog
                         deckListItem.toggleEquipLower.gameObject.SetActive(false);
                     }
 
-                    if (i == this.masterDataManager.Instance.UserAbilityDeck.battleTowerSelectSupportDeckNum)
+                    if (i == masterDataManager.Instance.UserAbilityDeck.battleTowerSelectSupportDeckNum)
                     {
                         deckListItem.toggleEquipUpper.gameObject.SetActive(true);
                         deckListItem.toggleEquipUpper.booleanValue = true;
@@ -330,7 +330,7 @@ public class UIDialogMaterialDeckChange : UIDialog
                 }
                 else
                 {
-                    if (i == this.masterDataManager.Instance.UserAbilityDeck.selectSupportDeckNum)
+                    if (i == masterDataManager.Instance.UserAbilityDeck.selectSupportDeckNum)
                     {
                         deckListItem.toggleEquipUpper.gameObject.SetActive(true);
                         deckListItem.toggleEquipUpper.booleanValue = true;
@@ -341,7 +341,7 @@ public class UIDialogMaterialDeckChange : UIDialog
                         deckListItem.toggleEquipUpper.gameObject.SetActive(false);
                     }
 
-                    if (i == this.masterDataManager.Instance.UserAbilityDeck.battleTowerSelectSupportDeckNum)
+                    if (i == masterDataManager.Instance.UserAbilityDeck.battleTowerSelectSupportDeckNum)
                     {
                         deckListItem.toggleEquipLower.gameObject.SetActive(true);
                         deckListItem.toggleEquipLower.booleanValue = false;
@@ -482,11 +482,11 @@ public class UIDialogMaterialDeckChange : UIDialog
         int currentDeckNum;
         if (this.m_AbilityType == AbilityData.eType.Action)
         {
-            currentDeckNum = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
+            currentDeckNum = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
         }
         else
         {
-            currentDeckNum = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
+            currentDeckNum = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
         }
 
         if (currentDeckNum == _v.deckNum)
@@ -498,10 +498,10 @@ public class UIDialogMaterialDeckChange : UIDialog
         {
             // In Colosseum only the support deck number is updated locally, even when Action is
             // being edited.
-            if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
+            if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
             {
-                this.masterDataManager.statusWork.abilityEditData.ColosseumDeckNum = _v.deckNum;
-                this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = this.masterDataManager.statusWork.abilityEditData.ColosseumDeckNum;
+                masterDataManager.statusWork.abilityEditData.ColosseumDeckNum = _v.deckNum;
+                masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = masterDataManager.statusWork.abilityEditData.ColosseumDeckNum;
 
                 List<APIRequestBase> apis = new List<APIRequestBase>();
                 APIRequestUseAbilityDeckChangePvP apir = new APIRequestUseAbilityDeckChangePvP();
@@ -548,13 +548,13 @@ public class UIDialogMaterialDeckChange : UIDialog
             {
                 if (this.m_AbilityType == AbilityData.eType.Action)
                 {
-                    this.masterDataManager.statusWork.abilityEditData.MainDeckNumAction = _v.deckNum;
-                    this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = this.masterDataManager.statusWork.abilityEditData.MainDeckNumAction;
+                    masterDataManager.statusWork.abilityEditData.MainDeckNumAction = _v.deckNum;
+                    masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction = masterDataManager.statusWork.abilityEditData.MainDeckNumAction;
                 }
                 else
                 {
-                    this.masterDataManager.statusWork.abilityEditData.MainDeckNumSupport = _v.deckNum;
-                    this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = this.masterDataManager.statusWork.abilityEditData.MainDeckNumSupport;
+                    masterDataManager.statusWork.abilityEditData.MainDeckNumSupport = _v.deckNum;
+                    masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport = masterDataManager.statusWork.abilityEditData.MainDeckNumSupport;
                 }
 
                 List<APIRequestBase> apis = new List<APIRequestBase>();

@@ -154,12 +154,12 @@ public class UIDialogMsg : UIDialog
 		return ShowDialog(_title, _message, _subMessage, UIDialog.CommandType.OK, null, _reload: false);
 	}
 
-	public static UIDialogMsg ShowDialog(string _title, string _message, UIDialog.CommandType _type, Action<int> _act)
+	public static UIDialogMsg ShowDialog(string _title, string _message, UIDialog.CommandType _type, Action<int> _act = null)
 	{
 		return ShowDialog(_title, _message, string.Empty, _type, _act, _reload: false);
 	}
 
-	public static UIDialogMsg ShowDialog(string _title, string _message, string _subMessage, UIDialog.CommandType _type, Action<int> _act)
+	public static UIDialogMsg ShowDialog(string _title, string _message, string _subMessage, UIDialog.CommandType _type, Action<int> _act = null)
 	{
 		return ShowDialog(_title, _message, _subMessage, _type, _act, _reload: false);
 	}

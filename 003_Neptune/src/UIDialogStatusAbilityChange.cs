@@ -45,9 +45,9 @@ public class UIDialogStatusAbilityChange : UIDialog
         }
 
         // Each time the dialog opens, the filters are reset to ALL.
-        this.masterDataManager.statusWork.abilityEditData.FilterRange = AbilityEditData.FILTER_RANGE.ALL;
-        this.masterDataManager.statusWork.abilityEditData.FilterCategory = AbilityEditData.FILTER_CATEGORY.ALL;
-        this.masterDataManager.statusWork.abilityEditData.FilterType = AbilityData.FILTER_TYPE.ALL;
+        masterDataManager.statusWork.abilityEditData.FilterRange = AbilityEditData.FILTER_RANGE.ALL;
+        masterDataManager.statusWork.abilityEditData.FilterCategory = AbilityEditData.FILTER_CATEGORY.ALL;
+        masterDataManager.statusWork.abilityEditData.FilterType = AbilityData.FILTER_TYPE.ALL;
         this.SetFiltering();
     }
 
@@ -61,8 +61,8 @@ public class UIDialogStatusAbilityChange : UIDialog
             UnityEngine.Object.Destroy(transform.gameObject);
         }
 
-        uJobListData userJob = this.masterDataManager.Instance.UserJob;
-        List<AbilityData> abilityFilterCheck = this.masterDataManager.statusWork.abilityEditData.GetAbilityFilterCheck(this.m_AbilityType);
+        uJobListData userJob = masterDataManager.Instance.UserJob;
+        List<AbilityData> abilityFilterCheck = masterDataManager.statusWork.abilityEditData.GetAbilityFilterCheck(this.m_AbilityType);
 
         if (abilityFilterCheck != null)
         {
@@ -71,12 +71,12 @@ public class UIDialogStatusAbilityChange : UIDialog
 
             foreach (AbilityData current in abilityFilterCheck)
             {
-                if (!this.masterDataManager.statusWork.abilityEditData.UserAbility.IsEquipAbility(this.m_AbilityType, current.AbilityId))
+                if (!masterDataManager.statusWork.abilityEditData.UserAbility.IsEquipAbility(this.m_AbilityType, current.AbilityId))
                 {
                     bool flag = true;
 
                     // Colosseum only lists materials whose ModeTypeBit has bit 2 set.
-                    if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum && (current.ModeTypeBit & 2) == 0)
+                    if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum && (current.ModeTypeBit & 2) == 0)
                     {
                         flag = false;
                     }
@@ -111,7 +111,7 @@ public class UIDialogStatusAbilityChange : UIDialog
     {
         // While a guild battle is open, regular decks can't be changed, so the swap is blocked
         // before the confirm dialog opens.
-        if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Regular && this.masterDataManager.Instance.OpenGvG)
+        if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Regular && masterDataManager.Instance.OpenGvG)
         {
             UIDialogMsg.ShowDialog(string.Empty, "ギルドバトル開催中は\nマテリアル変更できません", UIDialog.CommandType.OK, delegate(int x)
             {
@@ -119,9 +119,9 @@ public class UIDialogStatusAbilityChange : UIDialog
         }
         else
         {
-            this.masterDataManager.statusWork.abilityEditData.editAbilityType = this.m_AbilityType;
-            this.masterDataManager.statusWork.abilityEditData.editAbilityIndex = this.m_EditAbilityIndex;
-            this.masterDataManager.statusWork.abilityEditData.SetAbilityId = this.m_AbilityIdList[Index];
+            masterDataManager.statusWork.abilityEditData.editAbilityType = this.m_AbilityType;
+            masterDataManager.statusWork.abilityEditData.editAbilityIndex = this.m_EditAbilityIndex;
+            masterDataManager.statusWork.abilityEditData.SetAbilityId = this.m_AbilityIdList[Index];
             UIDialogStatusAbilityChangeConfirm uIDialogStatusAbilityChangeConfirm = RsGUIManager.ReqDialog<UIDialogStatusAbilityChangeConfirm>("Ability/UIDialogStatusAbilityChangeConfirm", true, null, null);
             uIDialogStatusAbilityChangeConfirm.Initialize();
         }
@@ -146,10 +146,10 @@ public class UIDialogStatusAbilityChange : UIDialog
     {
         string text = string.Empty;
         text += StringConversion.SetStringColor("範囲 ", this.m_DefaultFilterColor);
-        text += this.masterDataManager.statusWork.abilityEditData.FilterRange.GetAlias();
+        text += masterDataManager.statusWork.abilityEditData.FilterRange.GetAlias();
         text += "  ";
         text += StringConversion.SetStringColor("効果 ", this.m_DefaultFilterColor);
-        text += this.masterDataManager.statusWork.abilityEditData.FilterType.GetAlias();
+        text += masterDataManager.statusWork.abilityEditData.FilterType.GetAlias();
 
         if (this.labelFilter != null)
         {

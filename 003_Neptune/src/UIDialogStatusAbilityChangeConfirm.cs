@@ -27,14 +27,14 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
         // UI under them can change their scale.
         Vector3 localScale = this.objPartsBasePointBefore.transform.localScale;
         Vector3 localScale2 = this.objPartsBasePointAfter.transform.localScale;
-        this.m_AbilityType = this.masterDataManager.statusWork.abilityEditData.editAbilityType;
-        this.m_EditAbilityIndex = this.masterDataManager.statusWork.abilityEditData.editAbilityIndex;
-        this.m_SetAbilityId = this.masterDataManager.statusWork.abilityEditData.SetAbilityId;
-        List<CollectionUserAbilityData> abilityListMySet = this.masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(this.m_AbilityType);
+        this.m_AbilityType = masterDataManager.statusWork.abilityEditData.editAbilityType;
+        this.m_EditAbilityIndex = masterDataManager.statusWork.abilityEditData.editAbilityIndex;
+        this.m_SetAbilityId = masterDataManager.statusWork.abilityEditData.SetAbilityId;
+        List<CollectionUserAbilityData> abilityListMySet = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(this.m_AbilityType);
         // m_EditAbilityIndex has to be within the MySet list of the edited type.
         int abilityId = abilityListMySet[this.m_EditAbilityIndex].Data.AbilityId;
         int abilityId2 = this.m_SetAbilityId;
-        uJobListData userJob = this.masterDataManager.Instance.UserJob;
+        uJobListData userJob = masterDataManager.Instance.UserJob;
 
         for (int i = 0; i < 2; i++)
         {
@@ -87,7 +87,7 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
     {
         // The guild battle check is repeated here because the event can start while this dialog is
         // open.
-        if (this.masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Regular && this.masterDataManager.Instance.OpenGvG)
+        if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Regular && masterDataManager.Instance.OpenGvG)
         {
             UIDialogMsg.ShowDialog(string.Empty, "ギルドバトル中は\nマテリアルの変更はできません", UIDialog.CommandType.OK, delegate(int x)
             {
@@ -103,11 +103,11 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
 
             if (this.m_AbilityType == AbilityData.eType.Action)
             {
-                currentDeckNum = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
+                currentDeckNum = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumAction;
             }
             else
             {
-                currentDeckNum = this.masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
+                currentDeckNum = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
             }
 
             LogHelper.Log(">>>>> Action");
@@ -115,7 +115,7 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
             // Both types' full slot lists are rebuilt and only the edited index of the edited type
             // is replaced, because the save needs both lists. For example, editing Support index 1
             // with id 42 leaves the action list unchanged and puts 42 at support_list[1].
-            obj = this.masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(AbilityData.eType.Action);
+            obj = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(AbilityData.eType.Action);
 
             foreach (CollectionUserAbilityData current in obj)
             {
@@ -152,7 +152,7 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
 
             LogHelper.Log(">>>>> Support");
             n = 0;
-            obj = this.masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(AbilityData.eType.Support);
+            obj = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityListMySet(AbilityData.eType.Support);
 
             foreach (CollectionUserAbilityData current2 in obj)
             {
@@ -186,7 +186,7 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
                 support_list.Add(abilityId2);
                 n++;
             }
-            uAbilityTypeList userAbilityTypeList = this.masterDataManager.Instance.GetUserAbilityTypeList(currentDeckNum, this.m_AbilityType);
+            uAbilityTypeList userAbilityTypeList = masterDataManager.Instance.GetUserAbilityTypeList(currentDeckNum, this.m_AbilityType);
 
             // The deck number is cast to DECK_NUM, so it has to be one of the values that enum
             // defines.
@@ -202,7 +202,7 @@ public class UIDialogStatusAbilityChangeConfirm : UIDialog
         {
             // The flag is only set once the result message is dismissed, and then all dialogs are
             // closed.
-            this.masterDataManager.statusWork.abilityEditData.AbilityChangeFlag = true;
+            masterDataManager.statusWork.abilityEditData.AbilityChangeFlag = true;
             RsGUIManager.RemoveDialogAll(true, null, false);
         });
     }

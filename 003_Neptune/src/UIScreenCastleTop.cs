@@ -195,7 +195,7 @@ public class UIScreenCastleTop : UIScreen
 		}, delegate
 		{
 		});
-		RsUtil.StartCoroutineSafe(RsSingleton<TalkManager>.Instance.LoadTalkMasterAsync("evt_talk_palace_001", delegate
+		RsUtil.StartCoroutineSafe(this, RsSingleton<TalkManager>.Instance.LoadTalkMasterAsync("evt_talk_palace_001", delegate
 		{
 			m_IsTextLoad = true;
 		}));
@@ -469,29 +469,29 @@ public class UIScreenCastleTop : UIScreen
 		if (isBacked || isBackButton)
 		{
 			canvasLogo.CanvasOut();
-			RsUtil.StartCoroutineSafe(StartInitAnim());
+			RsUtil.StartCoroutineSafe(this, StartInitAnim());
 			TalkButton.SetActive(true);
 		}
 		else
 		{
-			RsUtil.StartCoroutineSafe(FadeLogo());
+			RsUtil.StartCoroutineSafe(this, FadeLogo());
 		}
 	}
 
 	private IEnumerator FadeLogo()
 	{
-		yield return RsUtil.StartCoroutineSafe(canvasLogo.FadeIn());
+		yield return RsUtil.StartCoroutineSafe(this, canvasLogo.FadeIn());
 		yield return new WaitForSeconds(1f);
-		yield return RsUtil.StartCoroutineSafe(canvasLogo.FadeOut());
+		yield return RsUtil.StartCoroutineSafe(this, canvasLogo.FadeOut());
 		canvasLogo.CanvasOut();
 		// The first-visit tutorial check runs only after the logo has faded out.
-		RsUtil.StartCoroutineSafe(checkSubTutorial());
+		RsUtil.StartCoroutineSafe(this, checkSubTutorial());
 	}
 
 	private IEnumerator StartInitAnim()
 	{
-		RsUtil.StartCoroutineSafe(canvasAnim.FadeIn(false));
-		yield return RsUtil.StartCoroutineSafe(canvasAnim2.FadeIn(false));
+		RsUtil.StartCoroutineSafe(this, canvasAnim.FadeIn(false));
+		yield return RsUtil.StartCoroutineSafe(this, canvasAnim2.FadeIn(false));
 		yield return new WaitForSeconds(0.6f);
 		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 	}
@@ -509,7 +509,7 @@ public class UIScreenCastleTop : UIScreen
 		banner.gameObject.SetActive(true);
 		if (!isBacked)
 		{
-			yield return RsUtil.StartCoroutineSafe(StartInitAnim());
+			yield return RsUtil.StartCoroutineSafe(this, StartInitAnim());
 			UIDialogLoadingBarrier.HideDialog(0f);
 			InitTalk();
 			UIFaceFooter.Instance.FinishInitialize();
@@ -517,7 +517,7 @@ public class UIScreenCastleTop : UIScreen
 		}
 		else
 		{
-			yield return RsUtil.StartCoroutineSafe(StartInitAnim());
+			yield return RsUtil.StartCoroutineSafe(this, StartInitAnim());
 			UIDialogLoadingBarrier.HideDialog(0f);
 		}
 	}
@@ -658,7 +658,7 @@ public class UIScreenCastleTop : UIScreen
 
 	private void OnClick_Talk()
 	{
-		RsUtil.StartCoroutineSafe(StartTalk(delegate
+		RsUtil.StartCoroutineSafe(this, StartTalk(delegate
 		{
 			StartTalkInitEnd("START");
 		}));
@@ -773,7 +773,7 @@ public class UIScreenCastleTop : UIScreen
 
 	private void SubTutorialTalk()
 	{
-		RsUtil.StartCoroutineSafe(StartTalk(delegate
+		RsUtil.StartCoroutineSafe(this, StartTalk(delegate
 		{
 			RsSingleton<TalkManager>.Instance.StartTalk("TALK_SUB_CASTLE_TOP_001", delegate
 			{
@@ -784,7 +784,7 @@ public class UIScreenCastleTop : UIScreen
 				RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(iD, delegate
 				{
 					TalkButton.SetActive(true);
-					RsUtil.StartCoroutineSafe(StartInitAnim());
+					RsUtil.StartCoroutineSafe(this, StartInitAnim());
 				});
 			}, TalkCommand.POSITION.LOBBY, TalkManager.REMAIN_TYPE.RESET);
 		}));
