@@ -456,7 +456,7 @@ public class UIDialogAutoEquipConfirm : UIDialog
 								Callback();
 								Callback = null;
 							}
-							RsGUIManager.RemoveDialogAll(isIncludingCamera: true);
+							RsGUIManager.RemoveDialogAll();
 						}, delegate
 						{
 						});
@@ -473,6 +473,6 @@ public class UIDialogAutoEquipConfirm : UIDialog
 			Callback();
 			Callback = null;
 		}
-		RsGUIManager.RemoveDialogAll(isIncludingCamera: true);
+		RsGUIManager.RemoveDialogAll();
 	}
 }

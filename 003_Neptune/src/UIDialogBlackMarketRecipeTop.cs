@@ -23,7 +23,7 @@ public class UIDialogBlackMarketRecipeTop : UIDialog {
 	{
 		// Counts are read again on reload so they reflect tickets spent in a draw.
 		SetViwa();
-		RsGUIManager.CameraFadeBlackIn();
+		RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL);
 		base.OnReload();
 	}
 	void SetViwa()

@@ -54,6 +54,6 @@ public class UIDialogDeckEquipNow : UIDialog {
         Action<UIScreenDeckTop> procInit= (screen)=>{
 			screen.DeckCategory = uUserCardDeckSet.DECK_CATEGORY.REGULAR;
 		};
-		RsGUIManager.ReqScreen<UIScreenDeckTop>("UIScreenDeckTop",isShowWait:true,callback:procInit);
+		RsGUIManager.ReqScreen<UIScreenDeckTop>("UIScreenDeckTop", _callBackT: procInit);
     }
 }

@@ -46,7 +46,7 @@ public class UIDialogErrandRodoriRewardList : UIDialog
 		}
 		foreach (uDoorQuestRewardStatus data in RsSingleton<BattleManager>.Instance.doorQuestRewardBuffer.rewardStatus)
 		{
-			UIPartsErrandRodoriRewardList uiParts = RsGUIManager.CreateUI<UIPartsErrandRodoriRewardList>("ErrandRodori/UIPartsErrandRodoriRewardList", table, root_create: true);
+			UIPartsErrandRodoriRewardList uiParts = RsGUIManager.CreateUI<UIPartsErrandRodoriRewardList>("ErrandRodori/UIPartsErrandRodoriRewardList", table);
 			// A row is always created from the pool, but entries with no rewards stay unfilled
 			// because SetData reads rewardList[0].
 			if (!(uiParts == null) && data != null && data.rewardList != null && data.rewardList.Count > 0)

@@ -715,7 +715,7 @@ public class UIDialogGuildBattleDetail : UIDialog
 		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeOut(false, false));
 
 		canvas.CanvasOut();
-		RsGUIManager.ReqDialog("Guild/UIDialogGuildBattleSchedule", callback: (x) =>
+		RsGUIManager.ReqDialog("Guild/UIDialogGuildBattleSchedule", _act: (x) =>
 		{
 			RsUtil.StartCoroutineSafe(this, co_ReturnDetail());
 		});
@@ -755,7 +755,7 @@ public class UIDialogGuildBattleDetail : UIDialog
 
 		canvas.CanvasOut();
 		// ダイアログを呼びます.
-		var dialog = RsGUIManager.ReqDialog<UIDialogCommonRanking>("UIDialogCommonRanking", acceptCallback: (x) =>
+		var dialog = RsGUIManager.ReqDialog<UIDialogCommonRanking>("UIDialogCommonRanking", _act: (x) =>
 		{
             m_isClick = false;
             RsUtil.StartCoroutineSafe(this, co_ReturnDetail());

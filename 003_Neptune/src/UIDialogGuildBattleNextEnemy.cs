@@ -146,7 +146,7 @@ public class UIDialogGuildBattleNextEnemy : UIDialog
 		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeOut(false, false));
         RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 
-        UIDialogGuildNextFormation dialog = RsGUIManager.ReqDialog<UIDialogGuildNextFormation>("Guild/UIDialogGuildNextFormation", acceptCallback: (x) =>
+        UIDialogGuildNextFormation dialog = RsGUIManager.ReqDialog<UIDialogGuildNextFormation>("Guild/UIDialogGuildNextFormation", _act: (x) =>
         {
             canvas.CanvasIn();
             RsUtil.StartCoroutineSafe(this, StartInitAnim());

@@ -25,7 +25,7 @@ public class UIDialogHelp : UIDialog
 	public static UIDialogHelp ShowDialog( string _title, string _message, System.Action<int> _act = null )
 	{
 		// ReqDialog may return nothing, so labels are only set when a dialog was actually created.
-		UIDialogHelp dialog = RsGUIManager.ReqDialog<UIDialogHelp>("UIDialogHelp", actCallback: _act);
+		UIDialogHelp dialog = RsGUIManager.ReqDialog<UIDialogHelp>("UIDialogHelp", _act: _act);
 		
 		if( dialog )
 		{

@@ -549,7 +549,7 @@ public class UIDialogQuestWorldMap : UIDialog
 				{
 					anotherDimIcon.gameObject.SetActive(false);
 				}
-				RsGUIManager.ReqScreen<UIScreenResetWorldQuestList>("UIScreenResetWorldQuestList", isPushBackStack: true, isFadeIn: false, isTopPriority: false, delegate
+				RsGUIManager.ReqScreen<UIScreenResetWorldQuestList>("UIScreenResetWorldQuestList", true, false, true, delegate
 				{
 				});
 			}, delegate
@@ -562,7 +562,7 @@ public class UIDialogQuestWorldMap : UIDialog
 			{
 				anotherDimIcon.gameObject.SetActive(false);
 			}
-			RsGUIManager.ReqScreen<UIScreenResetWorldQuestList>("UIScreenResetWorldQuestList", isPushBackStack: true, isFadeIn: false, isTopPriority: false, delegate
+			RsGUIManager.ReqScreen<UIScreenResetWorldQuestList>("UIScreenResetWorldQuestList", true, false, true, delegate
 			{
 			});
 		}

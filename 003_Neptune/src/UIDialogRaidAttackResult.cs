@@ -741,7 +741,7 @@ public class UIDialogRaidAttackResult : UIDialog
 			bool _wait = true;
 			// The result waits for the level-up dialog to close before enabling the
 			// touch-to-continue tween.
-			UIDialogJobLvUp dialog = RsGUIManager.ReqDialog<UIDialogJobLvUp>("Job/UIDialogJobLvUp", bBackButtonEnable: false, delegate
+			UIDialogJobLvUp dialog = RsGUIManager.ReqDialog<UIDialogJobLvUp>("Job/UIDialogJobLvUp", true, delegate
 			{
 				_wait = false;
 			});
@@ -779,7 +779,7 @@ public class UIDialogRaidAttackResult : UIDialog
 				_idx++;
 			}
 			uRaidbossUserData _targetUser = attackData.battleResult.chainUserList[_idx];
-			UIDialogRaidFriendApply _dialog = RsGUIManager.ReqDialog<UIDialogRaidFriendApply>("QuestUI/UIDialogRaidFriendApply", bBackButtonEnable: true);
+			UIDialogRaidFriendApply _dialog = RsGUIManager.ReqDialog<UIDialogRaidFriendApply>("QuestUI/UIDialogRaidFriendApply");
 			_dialog.TargetUser = _targetUser;
 			_dialog.CloseAction = delegate
 			{

@@ -25,7 +25,7 @@ public class UIDialogRaidBattleHistory : UIDialog {
 		
 		// Always builds ten rows; SetParam takes no data, so every row is filled the same way.
 		for( int i = 0; i < ListMax; i++ ) {
-			UIPartsRaidBattleHistory raidListObj = RsGUIManager.CreateUI<UIPartsRaidBattleHistory>("UIPartsRaidBattleHistory", uiGrid.gameObject, isTopPanelDepth:true);
+			UIPartsRaidBattleHistory raidListObj = RsGUIManager.CreateUI<UIPartsRaidBattleHistory>("UIPartsRaidBattleHistory", uiGrid.gameObject);
 			raidListObj.SetParam();
 			HistoryList.Add( raidListObj );
 		}

@@ -80,7 +80,7 @@ public class UIPartsGachaLimitPanel : UIParts
 		// right away when no dialog is created.
 		if (button_called) return;
 		button_called = true;
-		UIDialogGachaLimitDetail  dialog = RsGUIManager.ReqDialog<UIDialogGachaLimitDetail>("Gacha/UIDialogGachaLimitDetail", isImmediate:true, callback:delegate(int dummy) { button_called = false; });
+		UIDialogGachaLimitDetail  dialog = RsGUIManager.ReqDialog<UIDialogGachaLimitDetail>("Gacha/UIDialogGachaLimitDetail", false, delegate(int dummy) { button_called = false; });
 		if (dialog == null) { button_called = false; return; }
 		dialog.bonusLevel                 = this.bonusLevel;
 		// The dialog gets -1, meaning hidden, when there is no label or the counter is negative.

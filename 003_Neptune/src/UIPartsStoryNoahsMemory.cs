@@ -160,7 +160,7 @@ public class UIPartsStoryNoahsMemory : MonoBehaviour, NpMovie.INpMovieListener
                     // After a streamed movie the memory view opens on category 1, not this cell's
                     // category.
                     screen.BootMemory(1);
-                    RsGUIManager.CameraFadeBlackIn();
+                    RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL);
                 });
     }
 

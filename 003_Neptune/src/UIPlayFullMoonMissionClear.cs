@@ -214,7 +214,7 @@ public class UIPlayFullMoonMissionClear : MonoBehaviour {
 
         // The quest screen is requested while the effect is still shown, clearing the stack, and
         // the effect stays up for another 1.5 seconds to hide the switch.
-        RsGUIManager.ReqScreen<UIScreenFullMoonQuest>("Fullmoon/UIScreenFullMoonQuest", isClearToStack: true, callback: null);
+        RsGUIManager.ReqScreen<UIScreenFullMoonQuest>("Fullmoon/UIScreenFullMoonQuest");
 
         //暗い演出が終わったら、返す
         yield return new WaitForSeconds(1.5f);

@@ -46,7 +46,7 @@ public class UIReview
 			{
 				wait = false;
 			};
-			UIDialogReview dialog = RsGUIManager.ReqDialog<UIDialogReview>("Gacha/UIDialogReview", popback: true, action, currentScreen);
+			UIDialogReview dialog = RsGUIManager.ReqDialog<UIDialogReview>("Gacha/UIDialogReview", true, action, currentScreen);
 			dialog.msg.text = masterDataManager.Instance.MessageForKey(messageKey);
 			// Waits one frame at a time until the dialog callback fires.
 			while (wait)

@@ -457,7 +457,7 @@ public class UIScreen : UIBase
 			// スクリーン切り替え時のセーフティチェック
 			RsGUIManager.RemoveDialogAll( true );
 			if( RsGUIManager.currentScreen2 != null )
-				RsGUIManager.currentScreen2.ReqHide( isClearStackList:true );
+				RsGUIManager.currentScreen2.ReqHide();
 			
 			//	面が邪魔なので隠しちゃう
 			RsGUIManager.HideFace(false);
@@ -849,7 +849,7 @@ public class UIScreen : UIBase
 			                                              {
 					RsUtil.Call( callback, screen );
 			};
-			RsGUIManager.ReqScreen< UIScreenTutorialOp >("UIScreenTutorialOp", true, forceReload:false, forceDontReload:false, action:action);
+			RsGUIManager.ReqScreen< UIScreenTutorialOp >("UIScreenTutorialOp", true, false, false, action);
 		}
 		else
 		{
@@ -857,7 +857,7 @@ public class UIScreen : UIBase
 			                                       {
 					RsUtil.Call( callback, screen );
 			};
-			RsGUIManager.ReqScreen< UIScreenTop >("UIScreenTop", true, forceReload:false, forceDontReload:false, action:action);
+			RsGUIManager.ReqScreen< UIScreenTop >("UIScreenTop", true, false, false, action);
 		}
 	}
 

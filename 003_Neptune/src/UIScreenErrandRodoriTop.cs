@@ -240,7 +240,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 		if (RsSingleton<UISupporter>.Instance.CheckPlayEventMovie() == true)
 		{
 			InitFailed();
-			RsGUIManager.CameraFadeBlackOut();
+			RsGUIManager.CameraFadeBlackOut(RsGUIManager.FADE_SPEED.NORMAL);
 			yield break;
 		}
 

@@ -548,7 +548,7 @@ public class UIScreenEvolutionFountain : UIScreen
 					{
 						dlgEnd = true;
 					}
-					, null, false);
+					, null);
 
 				notice.SetData("新型武具の入手", message);
 

@@ -386,7 +386,7 @@ public class UIScreenFullMoonTop : UIScreen
             InitFailed();
             // Fades to black even though init stopped, so the screen does not sit frozen while the
             // movie takes over.
-            RsGUIManager.CameraFadeBlackOut();// 画面が止まったら怖いので、初期化していないのにフェードアウトです
+            RsGUIManager.CameraFadeBlackOut(RsGUIManager.FADE_SPEED.NORMAL);// 画面が止まったら怖いので、初期化していないのにフェードアウトです
             yield break;
         }
 

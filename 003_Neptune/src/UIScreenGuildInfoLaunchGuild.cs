@@ -145,7 +145,7 @@ public class UIScreenGuildInfoLaunchGuild : UIScreen
 	private void cbErrorForTeamCreate()
 	{
 		LogHelper.Log("=====createFailed");
-		RsGUIManager.RemoveDialogAll(isFadeOut: true);
+		RsGUIManager.RemoveDialogAll(true);
 	}
 
 	/// <summary>エントリー情報取得 </summary>
@@ -159,7 +159,7 @@ public class UIScreenGuildInfoLaunchGuild : UIScreen
 				RsGUIManager.ShowBarrier(false, UIBarrier.BarrierType.Forefront);
 				RsSingleton<TutorialManager>.Instance.CameraFadeBlackOut(0.5f, () => {
 					RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.Forefront);
-					RsGUIManager.RemoveDialogAll(isFadeOut: true);
+					RsGUIManager.RemoveDialogAll(true);
 					TutorialManager.HideGUI();
 					TutorialManager.NextSceneEvent();
 				});
@@ -174,7 +174,7 @@ public class UIScreenGuildInfoLaunchGuild : UIScreen
 	private void cbErrorForEntryInfo()
 	{
 		LogHelper.Log("=====entryFailed");
-		RsGUIManager.RemoveDialogAll(isFadeOut: true);
+		RsGUIManager.RemoveDialogAll(true);
 	}
 
 	public override void OnClick_BackButton()

@@ -5,6 +5,6 @@ public class UIScreenHissatuTest : UIScreen
 {
 	private void OnClickButton()
 	{
-		RsGUIManager.ReqDialog("__Debug/UIDialogHissatuTest", isStack: true);
+		RsGUIManager.ReqDialog("__Debug/UIDialogHissatuTest");
 	}
 }

@@ -35,7 +35,7 @@ public class UIScreenJobChangeAnimation : UIScreen
 		RsGUIManager.CameraFadeBlackOut(0.8f, delegate
 		{
 			AnimatorManager.ExitStage(AnimatorManager.TAKE_NAME.JOB_CHANGE);
-			RsGUIManager.BackScreen(isSkipAnim: true);
+			RsGUIManager.BackScreen(false);
 			RsGUIManager.CameraFadeBlackInWaitFrame(0.5f, 15, delegate
 			{
 			});

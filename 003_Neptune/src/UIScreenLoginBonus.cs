@@ -155,7 +155,7 @@ public class UIScreenLoginBonus : UIScreen
 		// Tutorial entrants see their own dialog first, and the flag is cleared so it shows once.
 		if (UISupporter.IsTutorialEntry)
 		{
-			UIDialogLoginBonus_Avalon_01 avalonDialog = RsGUIManager.ReqDialog<UIDialogLoginBonus_Avalon_01>("LoginBonus/UIDialogLoginBonus_Avalon_01", isStack: true, delegate
+			UIDialogLoginBonus_Avalon_01 avalonDialog = RsGUIManager.ReqDialog<UIDialogLoginBonus_Avalon_01>("LoginBonus/UIDialogLoginBonus_Avalon_01", true, delegate
 			{
 				isFinish = true;
 			});
@@ -169,7 +169,7 @@ public class UIScreenLoginBonus : UIScreen
 		if (playLoginIds.Count > 0)
 		{
 			isFinishCampaign = false;
-			UIPartsLoginBonusCampaign canvas = RsGUIManager.CreateUI<UIPartsLoginBonusCampaign>("LoginBonus/UIPartsLoginBonusCampaign", base.gameObject, isStartsEnabled: true);
+			UIPartsLoginBonusCampaign canvas = RsGUIManager.CreateUI<UIPartsLoginBonusCampaign>("LoginBonus/UIPartsLoginBonusCampaign", base.gameObject);
 			canvas.Boot(this, playLoginIds);
 			canvas.CanvasIn();
 			RsUtil.StartCoroutineSafe(this, canvas.FadeIn());
@@ -184,7 +184,7 @@ public class UIScreenLoginBonus : UIScreen
 		isFinish = false;
 		// isFinish is reused, so it is reset before the main bonus dialog.
 		string dialogName = GetDialogName();
-		UIDialogLoginBonus dialog = RsGUIManager.ReqDialogWithTag<UIDialogLoginBonus>(dialogName, isStack: true, delegate
+		UIDialogLoginBonus dialog = RsGUIManager.ReqDialogWithTag<UIDialogLoginBonus>(dialogName, true, delegate
 		{
 			isFinish = true;
 		});

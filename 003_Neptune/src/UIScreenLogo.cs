@@ -452,7 +452,7 @@ public class UIScreenLogo : UIScreen
 		sceneToggle.indexValue = 1;
 		UIDialogAssetGameMole.Loading = false;
 		UIDialogAssetGameMole.InTutorial = true;
-		gameDialog = RsGUIManager.ReqDialog<UIDialogAssetGameMole>("AssetGame/UIDialogAssetGameMole", isStack: true, delegate
+		gameDialog = RsGUIManager.ReqDialog<UIDialogAssetGameMole>("AssetGame/UIDialogAssetGameMole", true, delegate
 		{
 			// Closing the mini-game goes to the title step, not NextStep.
 			StepTop();

@@ -193,7 +193,7 @@ public class UIScreenMonsterSubjugationGacha : UIScreen
 		// Refreshes the marquee and raid gacha state but does not wait; SetView is not run again
 		// here.
 		ApiAccess();
-		RsGUIManager.CameraFadeBlackIn ();
+		RsGUIManager.CameraFadeBlackIn (RsGUIManager.FADE_SPEED.NORMAL);
 	}
 
 	void SetView()
@@ -314,7 +314,7 @@ public class UIScreenMonsterSubjugationGacha : UIScreen
 		// first display.
 		if (isAnimationCall)
 		{
-			RsGUIManager.CameraFadeBlackIn ();
+			RsGUIManager.CameraFadeBlackIn (RsGUIManager.FADE_SPEED.NORMAL);
 			isAnimationCall = false;
 		}
 

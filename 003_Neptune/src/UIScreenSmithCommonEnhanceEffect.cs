@@ -196,12 +196,12 @@ public class UIScreenSmithCommonEnhanceEffect : UIScreen
 			// top.
 			if (!masterDataManager.smithWork.IsMoveFromEquip)
 			{
-				RsGUIManager.ReqScreen("UIScreenSmithTop", is_async: true, is_full: false, is_history: true);
+				RsGUIManager.ReqScreen("UIScreenSmithTop");
 			}
 			else
 			{
 				RsGUIManager.BackScreen();
 			}
-		}, pauseRenderObjects: false);
+		});
 	}
 }

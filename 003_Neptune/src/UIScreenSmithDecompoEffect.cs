@@ -75,7 +75,7 @@ public class UIScreenSmithDecompoEffect : UIScreen
 		RsGUIManager.CameraFadeBlackOut(RsGUIManager.FADE_SPEED.NORMAL, delegate
 		{
 			resultView.gameObject.SetActive(false);
-			RsGUIManager.ReqScreen("UIScreenSmithTop", is_async: true, is_full: false, is_history: true);
-		}, pauseRenderObjects: false);
+			RsGUIManager.ReqScreen("UIScreenSmithTop");
+		});
 	}
 }

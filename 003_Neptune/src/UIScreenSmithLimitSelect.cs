@@ -41,11 +41,11 @@ public class UIScreenSmithLimitSelect : UIScreen
 	private void OnClick_SmithLimitBreak(UIButtonTween _v)
 	{
 		// Opened without history, so backing out from limit break does not return here.
-		RsGUIManager.ReqScreen("UIScreenSmithLimitBreak", is_async: true, is_full: false, is_history: false);
+		RsGUIManager.ReqScreen("UIScreenSmithLimitBreak");
 	}
 
 	private void OnClick_SmithDecompoSort()
 	{
-		RsGUIManager.ReqDialog("Smith/UIDialogSmithSort", is_async: true, null, null, is_stock: false);
+		RsGUIManager.ReqDialog("Smith/UIDialogSmithSort", true, null, null);
 	}
 }

@@ -44,17 +44,17 @@ public class UIScreenSmithSkillSelect : UIScreen
 	private void OnClick_SmithSkillEnhance()
 	{
 		// Opened without history, so backing out from skill enhance does not return here.
-		RsGUIManager.ReqScreen("UIScreenSmithSkillEnhance", is_async: true, is_full: false, is_history: false);
+		RsGUIManager.ReqScreen("UIScreenSmithSkillEnhance");
 	}
 
 	private void OnClick_SmithDecompoSort()
 	{
-		RsGUIManager.ReqDialog("Smith/UIDialogSmithSort", is_async: true, null, null, is_stock: false);
+		RsGUIManager.ReqDialog("Smith/UIDialogSmithSort", true, null, null);
 	}
 
 	private void OnClick_SelectButton(UIButtonTween _v)
 	{
 		LogHelper.Log("=======smith click");
-		RsGUIManager.ReqScreen("UIScreenSmithSkillEnhance", is_async: true, is_full: false, is_history: false);
+		RsGUIManager.ReqScreen("UIScreenSmithSkillEnhance");
 	}
 }
