@@ -46,7 +46,7 @@ public class UIAvalonWar
         UIPartsCommonBack back = UIPartsCommonBack.Create(panelFooter, false);
 
         // ログインボーナス開放時専用
-        back.ForceSetButton("UIScreenLoginBonus");
+        back.ForceSetButton("UIScreenLoginBonus", 1);
     }
    
     /// <summary>

@@ -27,7 +27,7 @@ public class UICanvasGVGTeamHistoryList : UICanvasWidgetBase
 		{
 			o.SetActive(true);
 		}
-		RsUtil.StartCoroutineSafe(this, SlideIn(slideScrollList));
+		RsUtil.StartCoroutineSafe(this, SlideIn(slideScrollList, false, false));
 	}
 
 	public override void CanvasIn()

@@ -141,7 +141,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 	/// Puts each widget back where it was recorded, skipping destroyed targets and targets with no
 	/// recorded position, then empties both lists and drops the callbacks.
 	/// </summary>
-	public void ClearTargetList(int index, bool initPosition = true) {
+	public void ClearTargetList(int index = 0, bool initPosition = true) {
 		if (initPosition) {
 			for (int i = 0; i < canvasWidgetList [index].targetList.Count; ++i) {
 				var target = canvasWidgetList [index].targetList [i];

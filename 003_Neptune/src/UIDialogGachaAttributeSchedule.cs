@@ -80,7 +80,7 @@ public class UIDialogGachaAttributeSchedule : UIDialog {
 
     private IEnumerator FadeOut()
     {
-        yield return RsUtil.StartCoroutineSafe(this,canvas.FadeOut(flagFieldActive:false));
+        yield return RsUtil.StartCoroutineSafe(this,canvas.FadeOut());
         toggle.gameObject.SetActive(false);
 
         // The callback runs after the fade-out and before the dialog is closed.

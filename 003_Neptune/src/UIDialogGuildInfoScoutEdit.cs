@@ -208,7 +208,7 @@ public class UIDialogGuildInfoScoutEdit : UIDialog
         // Waits one frame before starting the fade.
         yield return null;
 
-        yield return RsUtil.StartCoroutineSafe(this, canvasAnim.FadeOut(b_include_children: false, b_clear_child_list: false));
+        yield return RsUtil.StartCoroutineSafe(this, canvasAnim.FadeOut());
         // The back action runs only after the fade-out coroutine has finished.
         OnClick_BackButton();
     }

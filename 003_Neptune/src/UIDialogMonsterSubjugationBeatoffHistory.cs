@@ -47,7 +47,7 @@ public class UIDialogMonsterSubjugationBeatoffHistory : UIDialog, UITableViewLis
 		TableView.Listener = this;
 		yield return TableView.Rebuild();
 		canvasAnim.CanvasIn();
-		canvas2.AddTargetList(TableView.GetWidgetList());
+		canvas2.AddTargetList(0, TableView.GetWidgetList());
 		canvas2.CanvasIn();
 		yield return null;
 	}
@@ -79,7 +79,7 @@ public class UIDialogMonsterSubjugationBeatoffHistory : UIDialog, UITableViewLis
 		Apply();
 		yield return TableView.Rebuild();
 		canvas2.ClearTargetList();
-		canvas2.AddTargetList(TableView.GetWidgetList());
+		canvas2.AddTargetList(0, TableView.GetWidgetList());
 		canvas2.CanvasIn();
 		yield return RsUtil.StartCoroutineSafe(this, canvas2.FadeIn());
 	}

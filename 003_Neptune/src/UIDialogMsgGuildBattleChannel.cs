@@ -66,7 +66,7 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 		UIDialogLoadingConnect.SetForceHide();
 		// Stops the loading dialog from reappearing after the movie; playMovie turns this back off
 		// before it shows the dialog.
-		UIDialogLoadingConnect.SetIgnoreShow(_ignore: true);
+		UIDialogLoadingConnect.SetIgnoreShow(isIgnoreShow: true);
 		LogHelper.Log("OnMovieFinish");
 		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 		PlayBgm();
@@ -85,11 +85,11 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 
 	private void playMovie()
 	{
-		UIDialogLoadingConnect.SetIgnoreShow(_ignore: false);
+		UIDialogLoadingConnect.SetIgnoreShow(isIgnoreShow: false);
 		UIDialogLoadingConnect.ShowDialog();
 		// Streaming starts only inside the TutorialManager hold callback, and the hold is released
 		// right after.
-		RsSingleton<TutorialManager>.Instance.Hold(isHold: true, delegate
+		RsSingleton<TutorialManager>.Instance.Hold(sw: true, delegate
 		{
 			string text = RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
 			NpMovie.ControllerEnabled = true;

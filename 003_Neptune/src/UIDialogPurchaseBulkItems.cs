@@ -190,7 +190,7 @@ public class UIDialogPurchaseBulkItems : UIDialog
 
 	private IEnumerator StartInitAnim()
 	{
-		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeIn(false, null, null, null));
+		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeIn(false));
 		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 		yield break;
 	}
@@ -263,7 +263,7 @@ public class UIDialogPurchaseBulkItems : UIDialog
 	private IEnumerator FadeOut()
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
-		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeOut(false, false, null, null));
+		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeOut(false, false));
 		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 		base.OnClick_BackButton();
 		yield break;
@@ -357,7 +357,7 @@ public class UIDialogPurchaseBulkItems : UIDialog
 	private IEnumerator ExecFadeOut()
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
-		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeOut(false, false, null, null));
+		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeOut(false, false));
 		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 		// The number format {1:#,0} adds thousands separators. For example, 1000 shows as 1,000.
 		string _message = string.Format("[ffe400]{0}[-]を\n[ffe400]{1:#,0}個[-]購入しますか？", this.m_itemName, this.m_buyNum);

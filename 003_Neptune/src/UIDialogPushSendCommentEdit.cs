@@ -98,7 +98,7 @@ public class UIDialogPushSendCommentEdit : UIDialog
 
 	private IEnumerator StartInitAnim()
 	{
-		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeIn(false, null, null, null));
+		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeIn(false));
 		yield break;
 	}
 

@@ -244,6 +244,6 @@ public class UIDialogSubjugationRareRaidInfoDetail : UIDialog {
 
     private void OnClick_Ranking()
     {
-        UIDialogWebView.ShowDialog("お知らせ", "agreement/AgreementView/?isWebViewLaunch=1", CommandType.OK, null, eBGType: UIDialogWebView.ePartsType.BGBLACKBTNCLOSE);
+        UIDialogWebView.ShowDialog("お知らせ", "agreement/AgreementView/?isWebViewLaunch=1", CommandType.OK, null, _partsType: UIDialogWebView.ePartsType.BGBLACKBTNCLOSE);
     }
 }

@@ -135,7 +135,7 @@ public class UIPartsRankingGVGTotalWeek : UIPartsRankingBase
 		else
 		{
 			Debug.LogWarning("@@@@@ OnSuccess_RequestApi : OK3 @@@@");
-			m_CommonRanking.SetEnableTabR(is_active: false);
+			m_CommonRanking.SetEnableTabR(isEnable: false);
 			if (!m_CommonRanking.IsJoinGuild())
 			{
 				m_CommonRanking.MyInfo_GvgGuild.gameObject.SetActive(value: true);

@@ -131,7 +131,7 @@ public class UIPartsRankingMetalPt : UIPartsRankingBase
 		{
 			// With no own row the header is hidden and the rank tab disabled.
 			myInfo.gameObject.SetActive(false);
-			m_CommonRanking.SetEnableTabR(is_active: false);
+			m_CommonRanking.SetEnableTabR(isEnable: false);
 		}
 	}
 }

@@ -152,7 +152,7 @@ public class UIPartsRankingRaidBase : UIPartsRankingBase
 		}
 		else
 		{
-			m_CommonRanking.SetEnableTabR(is_active: false);
+			m_CommonRanking.SetEnableTabR(isEnable: false);
 		}
 		if ((bool)toggleMyInfo)
 		{

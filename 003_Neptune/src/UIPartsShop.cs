@@ -168,7 +168,7 @@ public class UIPartsShop : MonoBehaviour
 		}
 		else
 		{
-			UIDialogLoadingConnect.HideDialog(force: true);
+			UIDialogLoadingConnect.HideDialog(_force: true);
 		}
 	}
 
@@ -236,7 +236,7 @@ public class UIPartsShop : MonoBehaviour
 
 	private void PurchaseItem()
 	{
-		UIDialogLoadingConnect.ShowDialog(isShowImage: true, 0f, 1f / 255f);
+		UIDialogLoadingConnect.ShowDialog(true, 0f, 1f / 255f);
 		UIDialogLoadingConnect.SetIgnoreHide(true);
 		LogHelper.LogWarning("RegisterAge : UIPartsShop : PurchaseItem");
 		RsUtil.StartCoroutineSafe(this, cbPurchaseItem());
@@ -250,7 +250,7 @@ public class UIPartsShop : MonoBehaviour
 		// The crystal count is saved before buying so the result dialog can show the before and
 		// after amounts.
 		beforeNum = masterDataManager.Instance.UserStatus.playerInfo.crystal;
-		UIDialogLoadingConnect.ShowDialog(isShowImage: true, 0f, 1f / 255f);
+		UIDialogLoadingConnect.ShowDialog(true, 0f, 1f / 255f);
 		NpSingleton<NpPurchase>.Instance.Purchase(product.productId, true, purchaseSuccess, purchaseFailed);
 		LogHelper.Log("product.productId :" + product.productId);
 	}
@@ -287,7 +287,7 @@ public class UIPartsShop : MonoBehaviour
 		list.AddRange(APIAgent.Instance.GetUserStatusRequestList());
 		APIAgent.Instance.Access<APIResponseBase>(list, delegate
 		{
-			UIDialogLoadingConnect.ShowDialog(isShowImage: true, 0f, 1f / 255f);
+			UIDialogLoadingConnect.ShowDialog(true, 0f, 1f / 255f);
 			cbSuccessForShopExchange();
 		}, delegate
 		{
@@ -299,7 +299,7 @@ public class UIPartsShop : MonoBehaviour
 	{
 		LogHelper.LogWarning("RegisterAge : UIPartsShop : purchaseFailed");
 		LogHelper.Log("purchaseFailed " + ret);
-		UIDialogLoadingConnect.HideDialog(force: true);
+		UIDialogLoadingConnect.HideDialog(_force: true);
 		ErrorMessageDialog(ret);
 	}
 
@@ -323,7 +323,7 @@ public class UIPartsShop : MonoBehaviour
 	{
 		LogHelper.LogWarning("RegisterAge : UIPartsShop : purchaseFailed");
 		UIDialogLoadingConnect.SetIgnoreHide(false);
-		UIDialogLoadingConnect.HideDialog(force: true);
+		UIDialogLoadingConnect.HideDialog(_force: true);
 		LogHelper.Log("transactionEndFailedAction " + ret);
 		ErrorMessageDialog(ret);
 	}

@@ -597,7 +597,7 @@ public class UIPartsTabGuildChat : MonoBehaviour, UITableViewListener
 		// the message is shown instead of the send dialog.
 		if (m_dialogMsg != string.Empty)
 		{
-			UIDialogMsg.ShowDialog(string.Empty, m_dialogMsg, UIDialog.CommandType.OK, m_callback, isImportant: false, UIScreen.Tag.Impotant);
+			UIDialogMsg.ShowDialog(string.Empty, m_dialogMsg, UIDialog.CommandType.OK, m_callback, _reload: false, UIScreen.Tag.Impotant);
 		}
 		else
 		{

@@ -112,7 +112,7 @@ public partial class UIPartsWorldArea : UIPartsQuestBase {
 		foreach(Transform questObj in tableAreaList.GetChildList())
 		{
 			// ++timecnt staggers the slide-ins, starting with delay step 1 for the first row.
-			SlideIn(questObj.gameObject, ++timecnt);
+			SlideIn(questObj.gameObject, ++timecnt, false, false);
 		}
 
 		// Waits one step past the last row, so every slide-in has finished before centring and the

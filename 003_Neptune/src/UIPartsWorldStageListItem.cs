@@ -685,10 +685,10 @@ public class UIPartsWorldStageListItem : MonoBehaviour
     public IEnumerator PlayStageNew()
     {
         spriteNew.gameObject.SetActive(true);
-        UISupporter.SetActive(particleNew, controllerNew, active: true);
+        UISupporter.SetActive(particleNew, controllerNew, isActive: true);
         controllerNew.AnimationSequence();
         yield return new WaitForSeconds(controllerNew.CallBackTime);
-        UISupporter.SetActive(particleNew, controllerNew, active: false);
+        UISupporter.SetActive(particleNew, controllerNew, isActive: false);
     }
 
     public void Test()

@@ -490,7 +490,7 @@ public class UIScreen : UIBase
 				// 中容量ダウンロード
 				bool alreadyDownLoaded = RsSingleton< SaveDataManager >.Instance.GetAlreadyAssetLoaded(assetIndex);
 				bool isDone = false;
-				UIDialogAssetBundleDownload dlg = UIDialogAssetBundleDownload.ShowDialog(isConvergeMessage:true, isCallbackTime:0f, action:()=> isDone = true );
+				UIDialogAssetBundleDownload dlg = UIDialogAssetBundleDownload.ShowDialog(true, 0f, ()=> isDone = true );
 				dlg.StartTasks(task, "ダウンロード中…");
 				dlg.m_PageName = pageName;
 				if( dlg.toggleDownloadState != null )

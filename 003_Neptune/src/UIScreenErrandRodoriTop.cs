@@ -262,7 +262,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 		isInitEnd = false;
 		SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM050);
 		UIPartsCommonBack common = UIPartsCommonBack.Create(Panel_Footer, false);
-		common.ForceSetButton("UIScreenLoginBonus");
+		common.ForceSetButton("UIScreenLoginBonus", 1);
 		UIPartsPocoSystem.Create(Panel_Footer, false);
 
 		Status_Rank.UpdateStatusRank();

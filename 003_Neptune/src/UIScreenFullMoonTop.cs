@@ -427,7 +427,7 @@ public class UIScreenFullMoonTop : UIScreen
 
         poco = UIPartsPocoSystem.Create(pocoFooter, true);
         commonBack = UIPartsCommonBack.Create(pocoFooter, false);
-        commonBack.ForceSetButton("UIScreenLoginBonus");
+        commonBack.ForceSetButton("UIScreenLoginBonus", 1);
 
         // 終了時に遷移するパスは必ずホームに
         UISupporter.EventEndTimeOutCallback = null;

@@ -128,7 +128,7 @@ public class UIScreenGachaSR : UIScreenGachaBase
 		{
 			if (null != canvas) {
 				canvas.CanvasIn ();
-				RsUtil.StartCoroutineSafe (this, canvas.FadeIn (_isInitAlpha: false));
+				RsUtil.StartCoroutineSafe (this, canvas.FadeIn (false));
 			}
 
 			if (null != AnimController) {

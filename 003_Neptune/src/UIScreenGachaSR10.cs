@@ -123,7 +123,7 @@ public class UIScreenGachaSR10 : UIScreenGachaBase
 		if (_anim)
 		{
 			canvas.CanvasIn ();
-			RsUtil.StartCoroutineSafe (this, canvas.FadeIn (_isInitAlpha: false));
+			RsUtil.StartCoroutineSafe (this, canvas.FadeIn (false));
 
 			AnimController.AnimationSequence ();
 		}

@@ -133,7 +133,7 @@ public class UIScreenLogo : UIScreen
 		yield return null;
 		UnityEngine.Application.targetFrameRate = 30;
 		particleParent.SetActive(value: true);
-		UIDialogLoadingConnect.HideDialog(isSkipAnim: true);
+		UIDialogLoadingConnect.HideDialog(false);
 		bool isIn = false;
 		RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL, delegate
 		{
