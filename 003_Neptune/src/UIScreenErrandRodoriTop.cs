@@ -240,7 +240,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 		if (RsSingleton<UISupporter>.Instance.CheckPlayEventMovie() == true)
 		{
 			InitFailed();
-			RsGUIManager.CameraFadeBlackOut();
+			RsGUIManager.CameraFadeBlackOut(RsGUIManager.FADE_SPEED.NORMAL);
 			yield break;
 		}
 
@@ -262,7 +262,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 		isInitEnd = false;
 		SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM050);
 		UIPartsCommonBack common = UIPartsCommonBack.Create(Panel_Footer, false);
-		common.ForceSetButton("UIScreenLoginBonus");
+		common.ForceSetButton("UIScreenLoginBonus", 1);
 		UIPartsPocoSystem.Create(Panel_Footer, false);
 
 		Status_Rank.UpdateStatusRank();

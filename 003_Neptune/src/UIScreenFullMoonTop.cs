@@ -386,7 +386,7 @@ public class UIScreenFullMoonTop : UIScreen
             InitFailed();
             // Fades to black even though init stopped, so the screen does not sit frozen while the
             // movie takes over.
-            RsGUIManager.CameraFadeBlackOut();// 画面が止まったら怖いので、初期化していないのにフェードアウトです
+            RsGUIManager.CameraFadeBlackOut(RsGUIManager.FADE_SPEED.NORMAL);// 画面が止まったら怖いので、初期化していないのにフェードアウトです
             yield break;
         }
 
@@ -427,7 +427,7 @@ public class UIScreenFullMoonTop : UIScreen
 
         poco = UIPartsPocoSystem.Create(pocoFooter, true);
         commonBack = UIPartsCommonBack.Create(pocoFooter, false);
-        commonBack.ForceSetButton("UIScreenLoginBonus");
+        commonBack.ForceSetButton("UIScreenLoginBonus", 1);
 
         // 終了時に遷移するパスは必ずホームに
         UISupporter.EventEndTimeOutCallback = null;

@@ -133,7 +133,7 @@ public class UIScreenLogo : UIScreen
 		yield return null;
 		UnityEngine.Application.targetFrameRate = 30;
 		particleParent.SetActive(value: true);
-		UIDialogLoadingConnect.HideDialog(isSkipAnim: true);
+		UIDialogLoadingConnect.HideDialog(false);
 		bool isIn = false;
 		RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL, delegate
 		{
@@ -452,7 +452,7 @@ public class UIScreenLogo : UIScreen
 		sceneToggle.indexValue = 1;
 		UIDialogAssetGameMole.Loading = false;
 		UIDialogAssetGameMole.InTutorial = true;
-		gameDialog = RsGUIManager.ReqDialog<UIDialogAssetGameMole>("AssetGame/UIDialogAssetGameMole", isStack: true, delegate
+		gameDialog = RsGUIManager.ReqDialog<UIDialogAssetGameMole>("AssetGame/UIDialogAssetGameMole", true, delegate
 		{
 			// Closing the mini-game goes to the title step, not NextStep.
 			StepTop();
