@@ -16,7 +16,27 @@ public partial class masterDataManager : MonoBehaviour
 		Quest,
 		Story,
 		Colosseum,
-		COMMON
+		COMMON,
+		ALL, NEED_MYPAGE, CARD, JOB_ABI_AVATOR, GUILD, AREANA, RAID, ANIMATION, STORY, GACHA, QUEST, LOGINBONUS, ITEM, METAL_RUSH, FULL_MOON, LOCAL, MIRAGE,
+		CardSeries, CardDivide, CardSkill, CardSkillNeedAsset, CardEvolution, CardEvolutionNeedAsset, CardExperience, CardSkillEffect,
+		Job, Ability, AbilityEffect, AbilityEffectType, AbilityEffectTypeMessage, JobRelation, JobExperience, JobAvatar,
+		JobTypeBonus, JobTypeBonusRank, Item, BattleTowerRank, Trophy, TeamRole, TeamEffect, TeamAdditionalMember,
+		GuildbattleTime, Raidboss, RaidbossReward, RareRaidboss, RareRaidbossEvent, RareRaidbossLeague, RareRaidbossFirstAttackRankReward, RareRaidbossRaidPointRankReward,
+		PlatinaRaidboss, PlatinaRaidbossReward, PlatinaRaidbossSchedule, RaidQuest, BattleTowerReward, PvpMonthlyPointMapping, BattleTowerWinCountReward, BattleSE,
+		StagingSE, AvatarSkeleton, AbilityScene, SubjugationRaidbossAbilityScene, Effect, StoryScene, OpeningScene, GachaScene,
+		GachaLocalBall, GachaLocalDischarge, GachaLocalOp, SocialDialogMessage, ValidateDialogMessage, ErrorDialogMessage, EnemyGroup, Monitor,
+		QuestLocalEffect, QuestLocalEffectExtend, NgWord, UserExperience, GuildbattleLeague, GuildbattleReward, QuestWorld, QuestArea,
+		QuestStage, QuestMission, QuestMissionClearReward, QuestAreaClearReward, QuestAreaClearChoiceReward, QuestStageCompleteReward, Enemy, MissionResultBanner,
+		QuestStageBoss, QuestJobAvatarMotion, MissionRookie, MissionRookieReward, MissionReward, MissionCategory, MissionSpecialReward, MissionNormal,
+		LoginBonus, LoginBonusReward, LoginBonusCampaign, MirageArea, MirageStage, MirageMission, MirageRaidboss, MirageCompItemDrop,
+		FullmoonAreaBoss, FullmoonRaidboss, MetalRushEgg, MetalRushEggPoint, Hunt, HuntMission, HuntSchedule, GachaTheme,
+		GachaThemePriceType, AvatarGachaJobMapping, AvalonGachaJobMapping, LocalGachaSR10, GachaTop, AvalonGacha, GachaLocalAvalonInfo, GachaLocalLimit,
+		Omega72Gacha, GachaLocalOpMapping, GachaLocalStep, MasterCardSkillShow, AbilityText, GvgLocalEventResources, SimpleMessage, SimpleNumber,
+		SimpleBgm, SimpleSe, SimpleJson, SimpleJsonResponse, WebviewUrl, StoryLocalBgm, StoryLocalNpcList, StoryLocalMovieCategory,
+		StoryLocalMovie, StoryQuestStageClearReward, StoryQuestMission, StoryQuestArea, StoryQuestAttendCharacter, StoryQuestMovie, StoryQuestNpc, StoryQuestStage,
+		StoryTalk, StoryQuestStageBoss, LoadingImage, ChatStamp, ChatFixedPhrase, GuiScreen, GuiDialog, RankingRankPointMapping,
+		ExtendReward, ExtendStartEndTime, GeneralAssetBundle, MaintenanceVersion, HomeLocalTopBg, GuildBattleLocalSubjugationEventMovie, EventLocalMovie, HomeLocalNotice,
+		ShopPurchase, AssetDownload
 	}
 
 	#region Gacha

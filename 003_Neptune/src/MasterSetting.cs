@@ -16,6 +16,20 @@ public class MasterSetting
 	/// </summary>
 	public bool Loaded { get; set; }
 
+	/// <summary>
+	/// The older form of an entry: the table's type, the manager's list field it fills and its data file.
+	/// </summary>
+	public masterDataManager.LoadMasterType Type { get; set; }
+	public string TypeMasterDataElementName { get; set; }
+	public string JsonFilePath { get; set; }
+	public bool IsStreamFile { get; set; }
+	public bool IsEncrypt { get; set; }
+	public bool ClearAndAdd { get; set; }
+
+	public MasterSetting()
+	{
+	}
+
 	public MasterSetting(string masterName, masterDataManager.LoadMasterType masterType, Action<ScriptableObject> loadedAction)
 	{
 		MasterName = masterName;

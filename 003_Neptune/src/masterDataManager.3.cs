@@ -13,8 +13,7 @@ public partial class masterDataManager : MonoBehaviour {
     private void LoadSettings()
     {
         // MasterSettings doubles as the run-once guard, so calling this again keeps the first
-        // registry. Anything else that sets MasterSettings before this runs stops the registration
-        // entirely.
+        // registry.
         if (MasterSettings != null)
             return;
 

@@ -26,11 +26,16 @@ public partial class masterDataManager : MonoBehaviour
     private Shader Shader_SpineEtcAlphaClip;
 
     /// <summary>
-    /// This table is the load list for the master data. Each entry's TypeMasterDataElementName is
+    /// The load list of the master data, built by LoadSettings on first use.
+    /// </summary>
+    private List<MasterSetting> MasterSettings;
+
+    /// <summary>
+    /// The master data files. Each entry's TypeMasterDataElementName is
     /// spelled exactly like one of the list fields declared below. Renaming a field therefore means
     /// changing the matching string here too.
     /// </summary>
-    private List<MasterSetting> MasterSettings = new List<MasterSetting>() {
+    private List<MasterSetting> MasterFileSettings = new List<MasterSetting>() {
         new MasterSetting() { Type = LoadMasterType.Card, TypeMasterDataElementName = "MasterCardList", JsonFilePath = DataFolderPath.GameResource + "/M_CARD", IsStreamFile = false, IsEncrypt = true, ClearAndAdd = true},
         new MasterSetting() { Type = LoadMasterType.CardSeries, TypeMasterDataElementName = "MasterCardSeriesList", JsonFilePath = DataFolderPath.GameResource + "/M_CARD_SERIES", IsStreamFile = false, IsEncrypt = true, ClearAndAdd = true },
         new MasterSetting() { Type = LoadMasterType.CardDivide, TypeMasterDataElementName = "MasterCardDivideList", JsonFilePath = DataFolderPath.GameResource + "/M_CARD_DIVIDE", IsStreamFile = false, IsEncrypt = true, ClearAndAdd = true },
