@@ -16,7 +16,7 @@ namespace UnityEngine.StandIn
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static string pendingScene;
-        static bool quitting;
+        static bool quitting, loading;
 
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
         public static Action<string> SceneBuilder;
@@ -50,6 +50,7 @@ namespace UnityEngine.StandIn
 
         static void Wake(MonoBehaviour b)
         {
+            if (loading) return;
             if (!b.awoken)
             {
                 b.awoken = true;
@@ -227,7 +228,11 @@ namespace UnityEngine.StandIn
             foreach (var g in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(g);
             Debug.Log("[Player] load scene \"" + name + "\"");
             Application.loadedLevelName = name;
-            SceneBuilder?.Invoke(name);
+            // As in Unity, every object of the scene exists before the first Awake.
+            loading = true;
+            try { SceneBuilder?.Invoke(name); }
+            finally { loading = false; }
+            foreach (var b in behaviours.ToList()) if (!b.awoken && IsLive(b)) Wake(b);
         }
 
         /// <summary>Forgets every object and clock: a fresh player (the tests start each case from here).</summary>
