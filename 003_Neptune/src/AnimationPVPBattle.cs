@@ -46,6 +46,12 @@ public class AnimationPVPBattle {
 
 	public Result IsFinaResultMe;
 
+	//! 開幕の背景 (the rookie league has its own)
+	public string OpeningBgAssetBundlePath { get { return IsRookieLeague ? "Texture/Battle/PvpOpeningBg_Rookie" : "Texture/Battle/PvpOpeningBg"; } }
+
+	//! 開幕の赤青帯
+	public string RedBlueAssetBundlePath { get { return "Texture/Battle/PvpOpeningRedBlue"; } }
+
 	public enum Result {
 		Win,
 		Lose,

@@ -197,7 +197,7 @@ public class AnimatorManager : RsSingleton<AnimatorManager>
     /// Take「初期化」
     /// </summary>
     /// <param name="_takeName">Take名</param>
-    public static void InitializeStage(TAKE_NAME _takeName,int option)
+    public static void InitializeStage(TAKE_NAME _takeName,int option = 0)
     {
         if (RsSingleton<AnimatorManager>.Instance != null)
             RsSingleton<AnimatorManager>.Instance._InitializeStage(_takeName, option);

@@ -3136,6 +3136,24 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		}
 	}
 
+	/// <summary>
+	/// The ability's skill scene prefab, named after its scene data's Filename (empty when none).
+	/// </summary>
+	private string GetAbilitySceneData(out AbilitySceneData data)
+	{
+		data = masterDataManager.Instance.GetAbilitySceneData(GetAbilityId(), 0);
+		return (data != null) ? "Prefab/Battle/Ability/" + data.Filename : string.Empty;
+	}
+
+	/// <summary>
+	/// The skill scene's animator controller, beside its prefab (empty when no scene data).
+	/// </summary>
+	private string GetAbilityAnimatorData(out AbilitySceneData data)
+	{
+		string path = GetAbilitySceneData(out data);
+		return (data != null) ? path + "_Animator" : string.Empty;
+	}
+
 	private AbilitySceneData.eSceneType GetSceneType()
 	{
 		int abilityId = GetAbilityId();

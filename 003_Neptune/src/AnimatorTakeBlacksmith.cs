@@ -16,7 +16,7 @@ public class AnimatorTakeBlacksmith : AnimatorTakeSceneBase
             CheckUnnecessaryAMTween();
             // The card texture is set after the scene has loaded, since the CardMaterial object
             // comes from the loaded scene.
-            SetCardTexture(GameObject.Find("CardMaterial"), masterDataManager.AnimationBlacksmithData.CardId, isMissionIcon:false);
+            SetCardTexture(GameObject.Find("CardMaterial"), masterDataManager.AnimationBlacksmithData.CardId, false);
             SetAnimationSceneRootActive(false);
         }
 

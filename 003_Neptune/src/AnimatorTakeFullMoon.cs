@@ -120,6 +120,6 @@ public class AnimatorTakeFullMoon : AnimatorTakeSceneBase
             {
                 _AnimatorEvent();
             }
-        }, deactivateScene: false);
+        }, _isOff: false);
     }
 }

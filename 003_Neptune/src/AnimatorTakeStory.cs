@@ -362,7 +362,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 
 	private void ExecuteSkip()
 	{
-		if (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.NoSkip)
+		if (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Non)
 		{
 			return;
 		}
@@ -403,7 +403,7 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 	{
 		// Skipping requires no open message dialog, an expired cooldown window, and a skip type
 		// other than NoSkip; apart from the Always type, a SkipOn call must also have armed it.
-		return !(this.m_uIDialogMsg != null) && this.m_notOutskipWindowTime <= 0f && masterDataManager.AnimationStoryData.SkipType != AnimationStory.STSkipType.NoSkip && (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always || this.m_isSkipOn);
+		return !(this.m_uIDialogMsg != null) && this.m_notOutskipWindowTime <= 0f && masterDataManager.AnimationStoryData.SkipType != AnimationStory.STSkipType.Non && (masterDataManager.AnimationStoryData.SkipType == AnimationStory.STSkipType.Always || this.m_isSkipOn);
 	}
 
 	private void SkipOn(string trackName, int frame)

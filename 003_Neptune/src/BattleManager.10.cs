@@ -46,7 +46,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		AnimatorManager.ExecuteTake(AnimatorManager.TAKE_NAME.FULLMOON_STAIR, () =>
 		{
 			LogHelper.Log("### FullMoon TimeLineEnd!! ");
-			RsGUIManager.CameraFadeWhiteOut(0, () =>
+			RsGUIManager.CameraFadeWhiteOut(0f, () =>
 			{
 				isDone = true;
 			}, true);

@@ -77,7 +77,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
             yield return new WaitForSeconds(0.5f);
 
             int doorResult = 0;
-            UIDialogDoorChallenge challenge = RsGUIManager.ReqDialog<UIDialogDoorChallenge>("Door/UIDialogDoorChallenge", isTran:true);
+            UIDialogDoorChallenge challenge = RsGUIManager.ReqDialog<UIDialogDoorChallenge>("Door/UIDialogDoorChallenge", true);
             challenge.SetChallengeNum(GetCurrentDoorQuestClearCnt() + 1);
             challenge.SetPointTmp(masterDataManager.questWork.DoorPointTmpUIPoint);
 
@@ -99,7 +99,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                     // challenge dialog does not stay underneath it.
                     RsGUIManager.RemoveDialogAll(true, null, false);
 
-                    UIDialogDoorChallengeResultNew resultDialog = RsGUIManager.ReqDialog<UIDialogDoorChallengeResultNew>("Door/UIDialogDoorChallengeResult", isTran:true);
+                    UIDialogDoorChallengeResultNew resultDialog = RsGUIManager.ReqDialog<UIDialogDoorChallengeResultNew>("Door/UIDialogDoorChallengeResult", true);
 
                     //親のpanelがClosingになっているとにattachされたrpanelは消されるので、depthを減らす
                     UIPanel p = resultDialog.gameObject.GetComponent<UIPanel>();
@@ -186,7 +186,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
             MyCharacter.SetIdle();
             yield return new WaitForSeconds(1.0f);
 
-            UIDialogDoorChallengeResultNew resultDialog0 = RsGUIManager.ReqDialog<UIDialogDoorChallengeResultNew>("Door/UIDialogDoorChallengeResult", isTran:true);
+            UIDialogDoorChallengeResultNew resultDialog0 = RsGUIManager.ReqDialog<UIDialogDoorChallengeResultNew>("Door/UIDialogDoorChallengeResult", true);
 
             //親のpanelがClosingになっているとにattachされたrpanelは消されるので、depthを減らす
             UIPanel p = resultDialog0.gameObject.GetComponent<UIPanel>();
@@ -269,7 +269,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
         if (RsSingleton<BattleManager>.Instance.doorGettingReward != null &&
             RsSingleton<BattleManager>.Instance.doorGettingReward.Count > 0)
         {
-            RsGUIManager.CameraFadeBlackIn();
+            RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL);
 
             yield return StartCoroutine(ShowGetItemReward());
         }

@@ -751,7 +751,7 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 		AMInvoke(_startAnimationParticipation, time);	
 	}
 
-	public void InitializeNonParticipation(float time)
+	public void InitializeNonParticipation(float time = 0f)
 	{
 		transform.localPosition = new Vector3(.0f, .0f, .0f);
 		AMCancelInvoke();
@@ -763,7 +763,7 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 		AMInvoke(_startAnimationNonParticipation, time);	
 	}
 
-	public void InitializeTrapTriggered(float time)
+	public void InitializeTrapTriggered(float time = 0f)
 	{
 		transform.localPosition = new Vector3(.0f, .0f, .0f);
 
@@ -819,7 +819,7 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 	/// For ATTACKED_REACTION and COUNTER_DAMAGE_FORM_ATTACK, param is the effect number; the other
 	/// commands ignore it.
 	/// </summary>
-	public	void	CommandOrder(Command commnad, int param)
+	public	void	CommandOrder(Command commnad, int param = 0)
 	{
 		switch ( commnad )
 		{

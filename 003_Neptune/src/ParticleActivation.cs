@@ -62,12 +62,16 @@ public class ParticleActivation : MonoBehaviour
 		yield break;
  	}
 
+	//! 最後に SetActivate で設定した表示状態.
+	public bool GetEnable { get; private set; }
+
 	/// <summary>
 	/// パーティクルの表示設定.
 	/// </summary>
 	/// <param name="_flag">If set to <c>true</c> flag.</param>
 	public void SetActivate(bool _flag)
 	{
+		GetEnable = _flag;
 		// Renderer goes first so that the RsParticleAsset check sees the same flag before emission
 		// changes.
 		SetEnableRenderer(_flag);
@@ -167,7 +171,7 @@ public class ParticleActivation : MonoBehaviour
 	/// 一度のみ再生.
 	/// </summary>
 	/// <param name="_flag">If set to <c>true</c> flag.</param>
-	public void PlayOneShot(bool _flag)
+	public void PlayOneShot(bool _flag = true)
 	{
 		// Only switching on resets the simulation; switching off just hides and stops emission,
 		// keeping live particles' state.

@@ -1731,7 +1731,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		t.ReqDestroy(_anim, false);
 	}
 
-	public static void HideFace(bool _anim)
+	public static void HideFace(bool _anim = true)
 	{
 		RsGUIManager.HideFace(_anim, UIFace.FACE_TYPE.Root, null);
 	}

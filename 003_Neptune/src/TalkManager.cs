@@ -239,7 +239,7 @@ public class TalkManager : RsSingleton<TalkManager> {
 	/// not the stored messageId. With HitCheck, the stored messageId is matched. Returns null when
 	/// nothing matches, and that null is how the end of a group is detected.
 	/// </summary>
-	public TalkMessageData GetTalkMessageData(string GroupId, int MessageId, bool HitCheck = false)
+	public TalkMessageData GetTalkMessageData(string GroupId, int MessageId = 1, bool HitCheck = false)
 	{
 		TalkMessageData	data = null;
 

@@ -307,7 +307,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				&& masterDataManager.Instance.UserGuildbattleEntryInfo.guildbattleData != null
 				&& masterDataManager.Instance.UserGuildbattleEntryInfo.guildbattleData.IsOpen)
 			{
-				UIDialogLoadingBarrier.ShowDialog(mode: 0);
+				UIDialogLoadingBarrier.ShowDialog(0);
 				UIScreenGuildBattle.ReqScreenThis();
 			}
 			else
@@ -315,14 +315,14 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				if (masterDataManager.Instance.UserTeamInfo != null
 					&& masterDataManager.Instance.UserTeamInfo.teamData != null)
 				{
-					UIDialogLoadingBarrier.ShowDialog(mode: 0);
+					UIDialogLoadingBarrier.ShowDialog(0);
 					// ギルドができていればギルドTOPに飛ぶ
 					RsGUIManager.ReqScreen("Guild/UIScreenGuildTop");
 				}
 				else
 				{
 					// できていなければギルドページに飛ぶ
-					UIDialogLoadingBarrier.ShowDialog(mode: 0);
+					UIDialogLoadingBarrier.ShowDialog(0);
 					UIDialogMypageNoGuildData _dialog
 						= RsGUIManager.ReqDialog("Guild/UIDialogMypageNoGuildData") as UIDialogMypageNoGuildData;
 				}
@@ -337,7 +337,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					if (IsGoJobGet)
 					{
 						isExit = false;
-						UIDialogLoadingBarrier.ShowDialog(mode: 0);
+						UIDialogLoadingBarrier.ShowDialog(0);
 
 						RsGUIManager.ReqScreen("UIScreenJobGet", true, false, false, (UIScreenJobGet _screen_jg) =>
 						{

@@ -24,6 +24,11 @@ public class TweenComp : UITweener
 	private Material mMat;
 	private bool mCached;
 
+	/// <summary>
+	/// Drops every onFinished handler.
+	/// </summary>
+	public void ClearOnFinished () { onFinished.Clear(); }
+
 
 
 	protected override void OnUpdate (float factor, bool isFinished)

@@ -164,6 +164,11 @@ public class TweenUI : UITweener
 	public override void SetEndToCurrentValue () { SetTweenDataByCurrent(tweenTo); }
 
 	/// <summary>
+	/// Back to the start and played forward again, so the tween runs anew from its beginning.
+	/// </summary>
+	public void ResetToBeginning2 () { ResetToBeginning(); PlayForward(); }
+
+	/// <summary>
 	/// 'from' does not override the enable flags by default, while 'to' does. The enable flags on
 	/// tweenTo decide which channels run.
 	/// </summary>

@@ -50,6 +50,15 @@ public class UIAnimationQuestClear : AnimatorBase {
 	[HideInInspector]
 	bool m_isStageClear;
 
+	//! InitializedAnimation の _clear_type
+	public enum CLEAR_TYPE
+	{
+		QUEST = 0,		//! クエストCLEAR
+		BOSS = 1,		//! 指揮官戦つきのクエスト (stage clear)
+		GET_BOSS = 2,	//! エリアボス戦つき (area clear)
+		AREA = 3,		//! 次へ / 満月
+	}
+
 	public enum BUTTON_TOGGLE
 	{
 		JOB_GET = 0,

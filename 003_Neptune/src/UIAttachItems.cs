@@ -17,7 +17,7 @@ public class UIAttachItems : MonoBehaviour
 	/// <summary>
 	/// The table's row height when the row was added.
 	/// </summary>
-	public int height;
+	public float height;
 
 	/// <summary>
 	/// The row's own height.

@@ -1001,6 +1001,7 @@ public abstract class UIBase : MonoBehaviour
 
     public int sortingOrder {
         get { return panel ? panel.sortingOrder : 0; }
+        set { if (panel) panel.sortingOrder = value; }
     }
 
     public bool isCached { set; get; }

@@ -4,6 +4,9 @@ using UnityEngine;
 [RequireComponent(typeof(BoxCollider))]
 public class UIButtonTween : MonoBehaviour
 {
+	//! 押せるかどうかの設定 (UISupporter.SetEnableButtonTween on this button)
+	public void SetEnableButtonTween(bool isEnable) { UISupporter.SetEnableButtonTween(this, isEnable); }
+
     /// <summary>
     /// Holds the commandValue of the most recent press, written before any blocking check, so a
     /// blocked press still updates it.

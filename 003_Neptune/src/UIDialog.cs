@@ -76,6 +76,12 @@ public class UIDialog : UIBase
 		yield return null;
 	}
 
+	//! 表示時にインターセプターを外す (as UIAlert does on every show; a dialog calls it itself).
+	protected virtual void OnShowDialogHideBarrier()
+	{
+		RsGUIManager.HideBarrier(false);
+	}
+
 	//! 前のUIの直前に置く. The dialog keeps the sortingOrder of the chain's head and its panels go
 	//! one above the deepest panel of the target.
 	public override void SetFrontOf(UIBase _ui)

@@ -428,7 +428,7 @@ public class UIDialogAssetGameMole : UIDialog
 		int idx = UnityEngine.Random.Range(0, MOLEMAX);
 		int enemyId = this.SelectEnemy();
 		int temp = idx;
-		while(moleList[idx].Condition != MoleUnitControl.CondType.Off)
+		while(moleList[idx].Condition != MoleUnitControl.eState.idle)
 		{
 			idx++;
 			if(idx >= MOLEMAX)

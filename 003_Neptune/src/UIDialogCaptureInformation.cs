@@ -148,6 +148,42 @@ public partial class UIDialogCaptureInformation : UIDialog
 		base.OnClick_BackButton();
 	}
 
+	/// <summary>
+	/// One copy of bannerBase per banner, in m_bannerList order, under bannerGrid. A tap on a copy
+	/// goes to OnClick_BannerButton with that banner's id and web view path.
+	/// </summary>
+	private IEnumerator CreateBannerList()
+	{
+		if (m_bannerList == null)
+		{
+			yield break;
+		}
+		foreach (APIResponseSystemBannerListData data in m_bannerList)
+		{
+			GameObject bannerObj = NGUITools.AddChild(bannerGrid.gameObject, bannerBase);
+			bannerObj.SetActive(true);
+			UIDragScrollView drag = bannerObj.GetComponentInChildren<UIDragScrollView>(true);
+			if (drag != null)
+			{
+				drag.scrollView = bannerScroll;
+			}
+			UITexture texture = bannerObj.GetComponentInChildren<UITexture>(true);
+			if (texture != null)
+			{
+				RsSingleton<RsAssetManager>.Instance.LoadEventBannerAsync(data.bannerId, (Material x) => { if (texture != null) texture.material = x; });
+			}
+			UIButtonTween button = bannerObj.GetComponentInChildren<UIButtonTween>(true);
+			if (button != null)
+			{
+				int bannerId = data.bannerId;
+				string path = data.webViewPath;
+				button.CallbackOnClick.Add(new EventDelegate(() => OnClick_BannerButton(bannerId, path)));
+			}
+			yield return null;
+		}
+		bannerGrid.Reposition();
+	}
+
 	void OnClick_BannerButton(int _bannerId, string openUrlPath)
 	{
 		// Blocks repeat taps until the banner call reports back. Both callbacks clear it, so it
@@ -156,12 +192,12 @@ public partial class UIDialogCaptureInformation : UIDialog
 			return;
 		m_isClick = true;
 		RsSingleton<UISupporter>.Instance.OnClick_BannerButton(_bannerId, 4096,
-															   onCallBack: () =>
+															   _success: () =>
 		{
 			m_isClick = false;
 		},
 	// API取得に失敗時
-		onErrorCallBack: () =>
+		_failure: () =>
 		{
 			// 通信に失敗したってことはクリックされてない扱いなので
 			// クリックフラグフォルスしてボタンを戻す

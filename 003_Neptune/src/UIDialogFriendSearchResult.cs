@@ -405,9 +405,9 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 		// Pooled cells are renamed on every reuse so the name matches the row they currently show.
 		uIPartsFriendList.name = "UIPartsFriendListShort" + index;
 		uFriendListData listData = ListForTableView[index];
-		// A row shows OK when the user is already in the friend list and APPLY otherwise.
+		// A row is a FRIEND row when the user is already in the friend list and a SEARCH row otherwise.
 		uFriendListData uFriendListData2 = masterDataManager.Instance.UserFriendList.friendList.Find((uFriendListData x) => x.userData.userId == listData.userData.userId);
-		UIPartsFriendList.BUTTON_TYPE type = ((uFriendListData2 == null) ? UIPartsFriendList.BUTTON_TYPE.APPLY : UIPartsFriendList.BUTTON_TYPE.OK);
+		UIPartsFriendList.BUTTON_TYPE type = ((uFriendListData2 == null) ? UIPartsFriendList.BUTTON_TYPE.SEARCH : UIPartsFriendList.BUTTON_TYPE.FRIEND);
 		uIPartsFriendList.Initialize(true, type);
 		uIPartsFriendList.Equip = listData.userData.leaderEquipment;
 		uIPartsFriendList.SetUserStatusData(listData.userData, string.Empty);

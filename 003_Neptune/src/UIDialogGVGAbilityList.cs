@@ -321,7 +321,7 @@ public class UIDialogGVGAbilityList : UIDialog, UITableViewListener
 				System.Action<int> callback = x =>
 				{
 				};
-				UIDialogStatusRecovery dialog = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery", callback);
+				UIDialogStatusRecovery dialog = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery", true, callback);
 				dialog.Boot(false, actRequestRecovery);
 			}
 		}

@@ -148,7 +148,7 @@ public class UIDialogGVGMedalCountList : UIDialog
 				item.name = string.Format("UIPartsGVGMedalCountItem-{0:D2}", _cnt);
 				if(_cnt < 5)
 				{
-					_targetList.Add(item);
+					_targetList.Add(item.GetComponent<UIWidget>());
 					_cnt++;
 				}
 				else
@@ -160,7 +160,7 @@ public class UIDialogGVGMedalCountList : UIDialog
 					RsUtil.StartCoroutineSafe(this, canvas2.FadeIn(true));
 					_targetList = new List<UIWidget>();
 					_cnt = 0;
-					_targetList.Add(item);
+					_targetList.Add(item.GetComponent<UIWidget>());
 				}
 
 

@@ -224,11 +224,11 @@ public class UIDialogGVGTargetList : UIDialog
 			GVGStatus.User user = itr;
 
 			UIPartsGVGTargetItem parts = RsGUIManager.CreateUI<UIPartsGVGTargetItem>( "UIPartsGVGTargetItem", Grid_TargetList.gameObject, true );
-			parts.ApplyParam( user, gvgStatus, UIPartsGVGTargetItem.eMode.Enemy, UseAbilityData, Scroll_TargetList );
+			parts.SetData( user, UseAbilityData, IsDeckView );
 
 			PartsRefs.Add(parts);
 
-			parts.OnClickBattleButton = (x) => { OnClick_BattleButton(x); };
+			parts.OnClickCallback = (x) => { OnClick_BattleButton(x); };
 
 			// One item is created per frame to spread the instantiation cost.
 			yield return null;

@@ -298,7 +298,7 @@ public class UIDialogGuildMasterMenu : UIDialog
 
         m_isClick = true;
 
-        StartCoroutineSafe(co_Retire());
+        RsUtil.StartCoroutineSafe(this, co_Retire());
     }
 
     private IEnumerator co_Retire()
@@ -306,7 +306,7 @@ public class UIDialogGuildMasterMenu : UIDialog
         // Preset to true so that a failed or errored check leaves it set and the flow drops to the
         // branch that only releases the click lock.
         m_isNoError = true;
-        yield return StartCoroutineSafe(CheckTeamResignAPI());
+        yield return RsUtil.StartCoroutineSafe(this, CheckTeamResignAPI());
 
         if (m_isNoError == false)
         {
@@ -552,7 +552,7 @@ public class UIDialogGuildMasterMenu : UIDialog
         }
 
         m_isClick = true;
-        StartCoroutineSafe(co_Remove());
+        RsUtil.StartCoroutineSafe(this, co_Remove());
     }
 
     private IEnumerator co_Remove()
@@ -560,7 +560,7 @@ public class UIDialogGuildMasterMenu : UIDialog
         // Preset to true so a failed check skips all three dialogs and only releases the click
         // lock.
         m_isNoError = true;
-        yield return StartCoroutineSafe(CheckTeamRemoveAPI());
+        yield return RsUtil.StartCoroutineSafe(this, CheckTeamRemoveAPI());
 
         if (m_isNoError == false)
         {

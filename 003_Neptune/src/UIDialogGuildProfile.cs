@@ -10,6 +10,31 @@ public class UIDialogGuildProfile : UIDialog
 	[SerializeField]
 	private UIViewGuildCommonSummary guildCommonSummary;
 
+	private System.Action finishCallback;
+
+	/// <summary>
+	/// ギルドTOPから開いたか
+	/// </summary>
+	public bool IsFromGuildTop { get; set; }
+
+	/// <summary>
+	/// チュートリアルとして開く: finishCallback (may be null) is called once the dialog is hidden.
+	/// </summary>
+	public void BootAsTutorial(System.Action finishCallback)
+	{
+		this.finishCallback = finishCallback;
+	}
+
+	protected override void OnHidden()
+	{
+		if (finishCallback != null)
+		{
+			System.Action callback = finishCallback;
+			finishCallback = null;
+			callback();
+		}
+	}
+
 	public int TeamId
 	{
 		get { return masterDataManager.guildWork.GuildData.teamId; }

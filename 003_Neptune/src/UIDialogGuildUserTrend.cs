@@ -67,32 +67,19 @@ public class UIDialogGuildUserTrend : UIDialog
         m_isCompInit = true;
     }
 
+    /// <summary>
+    /// One row per entry of the history the request above stored (TeamUserActionHistory); each row
+    /// shows its own entry.
+    /// </summary>
     private IEnumerator co_CreateList()
     {
-        foreach (var tuah in masterDataManager.Instance.UserTeamInfo.teamUserActionList)
+        uTeamUserActionHistory history = masterDataManager.Instance.TeamUserActionHistory;
+        List<uTeamUserActionHistoryData> list = (history != null && history.actionHistory != null) ? history.actionHistory : new List<uTeamUserActionHistoryData>();
+        foreach (var tuah in list)
         {
             UIPartsGuildUserTrend trend = RsGUIManager.CreateUI<UIPartsGuildUserTrend>("UIPartsGuildUserTrend", table.gameObject);
-
-            trend.date = tuah.enterTime;
-
-            trend.status = tuah.info;
-            yield return null;
-
-            if (tuah.info == (int)uTeamUserActionHistoryData.Info.RANK)
-            {
-                // Only for RANK entries is the opponent leader troupe id used as the trophy id.
-                trend.trophyId = tuah.opponentLeaderTroupeId;
-            }
-
-            trend.user = tuah.userName + string.Format("Lv.{0}", tuah.userLv);
-
-            trend.targetUser = tuah.opponentUserName; //ギルド新規登録ですとユーザー名が帰ってきません
-
-            trend.teamInfo = masterDataManager.Instance.UserTeamInfo;
-            yield return null;
-
-			// A missing opponent team id becomes -2. A present one is passed through unchanged.
-			trend.teamId = (tuah.opponentTeamId == null) ? -2 : tuah.opponentTeamId.GetValueOrDefault();
+            trend.ActionData = tuah;
+            yield return RsUtil.StartCoroutineSafe(this, trend.SetData());
 
             m_targetList.Add(trend.GetComponent<UIWidget>());
         }

@@ -89,7 +89,7 @@ public class UIDialogHelpImage : UIDialog
 		yield return RsUtil.StartCoroutineSafe( this, canvas.FadeIn( false ) );
 		// A touch catcher is created after each fade-in; tapping it advances to the next page.
 		UIPartsTalkTouch parts = RsGUIManager.CreateUI<UIPartsTalkTouch>( "Talk/UIPartsTalkTouch", RsSingleton<TalkManager>.Instance.TalkParentObject, true );
-        UIPartsTalkTouch.TYPE type = (touchType == TOUCH_TYPE.NORMAL) ? UIPartsTalkTouch.TYPE.NORMAL : UIPartsTalkTouch.TYPE.CIRCLE;
+        UIPartsTalkTouch.TYPE type = (touchType == TOUCH_TYPE.NORMAL) ? UIPartsTalkTouch.TYPE.DEFAULT : UIPartsTalkTouch.TYPE.CIRCLE;
 		parts.InitializeDefault( UITalkMain.WAIT_TIME_TOUCH_THUM_LOAD, type, null, OnClick );
 	}
 

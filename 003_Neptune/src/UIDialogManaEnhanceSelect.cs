@@ -211,12 +211,12 @@ public class UIDialogManaEnhanceSelect : UIDialog {
 	protected override void OnShown()
 	{
 		base.OnShown();
-		RsUtil.StartCoroutineSafe (this, StartInitAnim (), false);
+		RsUtil.StartCoroutineSafe (this, StartInitAnim ());
 	}
 
 	IEnumerator StartInitAnim ()
 	{
-		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeIn(), false);
+		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeIn());
 	}
 
 	public override void OnClick_BackButton()

@@ -94,7 +94,7 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 			string text = RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
 			NpMovie.ControllerEnabled = true;
 			NpMovie.PlayStreaming(text, base.gameObject, this);
-			RsSingleton<TutorialManager>.Instance.Hold(isHold: false);
+			RsSingleton<TutorialManager>.Instance.Hold(sw: false);
 		});
 	}
 

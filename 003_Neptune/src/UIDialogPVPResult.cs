@@ -592,13 +592,13 @@ public class UIDialogPVPResult : UIDialog
         Spine_MyAvatar.SetAvatarId(myAvator,
             () =>
             {
-                Spine_MyAvatar.SetMotion(isWin ? NGUIForSpine.MOTION.IDOL_A : NGUIForSpine.MOTION.LOSE);
+                Spine_MyAvatar.SetMotion(isWin ? NGUIForSpine.MOTION.IDLE : NGUIForSpine.MOTION.LOSE_LP);
                 Spine_MyAvatar.color = isWin ? Color.white : Color.gray;
             });
         Spine_VsAvatar.SetAvatarId(_battleResultData.vsUserStatus.userData.jobData.jobAvatarId,
             () =>
             {
-                Spine_VsAvatar.SetMotion(isWin ? NGUIForSpine.MOTION.LOSE : NGUIForSpine.MOTION.IDOL_A);
+                Spine_VsAvatar.SetMotion(isWin ? NGUIForSpine.MOTION.LOSE_LP : NGUIForSpine.MOTION.IDLE);
                 Spine_VsAvatar.color = isWin ? Color.gray : Color.white;
             });
 

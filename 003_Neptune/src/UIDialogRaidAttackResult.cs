@@ -476,8 +476,8 @@ public class UIDialogRaidAttackResult : UIDialog
 		{
 			SkillLabelObj.SetActive(true);
 			SkillCardsObj.SetActive(true);
-			Label_SkillCnt.Reset(ignoreStart: true, ignoreWait: true);
-			Label_SkillPlus.Reset(ignoreStart: true, ignoreWait: true);
+			Label_SkillCnt.Reset(true, true);
+			Label_SkillPlus.Reset(true, true);
 			Toggle_SkillRank.gameObject.SetActive(true);
 			// Without effects, only the particles already spawned are replayed once, not looped,
 			// and no new ones are added.
@@ -491,10 +491,10 @@ public class UIDialogRaidAttackResult : UIDialog
 			WeakLabelObj.SetActive(true);
 			SkillCardsObj.SetActive(false);
 			WeakCardsObj.SetActive(true);
-			Label_SkillCnt.Reset(ignoreStart: true, ignoreWait: true);
-			Label_WeakCnt.Reset(ignoreStart: true, ignoreWait: true);
-			Label_SkillPlus.Reset(ignoreStart: true, ignoreWait: true);
-			Label_WeakPlus.Reset(ignoreStart: true, ignoreWait: true);
+			Label_SkillCnt.Reset(true, true);
+			Label_WeakCnt.Reset(true, true);
+			Label_SkillPlus.Reset(true, true);
+			Label_WeakPlus.Reset(true, true);
 			Toggle_SkillRank.gameObject.SetActive(true);
 			Toggle_WeakRank.gameObject.SetActive(true);
 			SetCardWeak(_effect: false);
@@ -509,10 +509,10 @@ public class UIDialogRaidAttackResult : UIDialog
 			SkillCardsObj.SetActive(false);
 			WeakCardsObj.SetActive(false);
 			Table_MiddleMain.gameObject.SetActive(true);
-			Label_SkillCnt.Reset(ignoreStart: true, ignoreWait: true);
-			Label_WeakCnt.Reset(ignoreStart: true, ignoreWait: true);
-			Label_SkillPlus.Reset(ignoreStart: true, ignoreWait: true);
-			Label_WeakPlus.Reset(ignoreStart: true, ignoreWait: true);
+			Label_SkillCnt.Reset(true, true);
+			Label_WeakCnt.Reset(true, true);
+			Label_SkillPlus.Reset(true, true);
+			Label_WeakPlus.Reset(true, true);
 			Toggle_SkillRank.gameObject.SetActive(true);
 			Toggle_WeakRank.gameObject.SetActive(true);
 			animSkip.Skip();
@@ -543,14 +543,14 @@ public class UIDialogRaidAttackResult : UIDialog
 					GameObject _fxObj = UnityEngine.Object.Instantiate(ParticleObj.gameObject);
 					_fxObj.transform.parent = _icon.transform;
 					_fxObj.transform.position = _icon.transform.position;
-					_fxObj.GetComponent<ParticleActivation>().PlayOneShot(bLoop: true);
+					_fxObj.GetComponent<ParticleActivation>().PlayOneShot(true);
 				}
 				else
 				{
 					ParticleActivation _childParticle = _icon.GetComponentInChildren<ParticleActivation>();
 					if ((bool)_childParticle)
 					{
-						_childParticle.PlayOneShot(bLoop: false);
+						_childParticle.PlayOneShot(false);
 					}
 				}
 				_icon.color = Color.white;
@@ -572,14 +572,14 @@ public class UIDialogRaidAttackResult : UIDialog
 					GameObject _fxObj = UnityEngine.Object.Instantiate(ParticleObj.gameObject);
 					_fxObj.transform.parent = _icon.transform;
 					_fxObj.transform.position = _icon.transform.position;
-					_fxObj.GetComponent<ParticleActivation>().PlayOneShot(bLoop: true);
+					_fxObj.GetComponent<ParticleActivation>().PlayOneShot(true);
 				}
 				else
 				{
 					ParticleActivation _childParticle = _icon.GetComponentInChildren<ParticleActivation>();
 					if ((bool)_childParticle)
 					{
-						_childParticle.PlayOneShot(bLoop: false);
+						_childParticle.PlayOneShot(false);
 					}
 				}
 				_icon.color = Color.white;

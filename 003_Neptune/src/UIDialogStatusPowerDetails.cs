@@ -101,7 +101,7 @@ public class UIDialogStatusPowerDetails : UIDialog
 			RsSingleton<TalkManager>.Instance.ResetCloseTalk(false);
 			RsSingleton<TalkManager>.Instance.SetEventData(this.gameObject.transform, "evt_talk_tutorial_001");
 
-			RsSingleton<TalkManager>.Instance.StartTalk("TALK_SUB_STATUS_POWER", isEvent:false, OnTalkEnd:
+			RsSingleton<TalkManager>.Instance.StartTalk("TALK_SUB_STATUS_POWER",
 				(int x) =>
 				{
 					// The tutorial is marked finished only when the talk ends. Closing the dialog

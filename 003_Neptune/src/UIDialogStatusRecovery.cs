@@ -504,7 +504,7 @@ public class UIDialogStatusRecovery : UIDialog
 			{
 				case BattleManager.QUEST_TYPE.JOKERHOUSE	: 
 				case BattleManager.QUEST_TYPE.MINE_BEFORE	: 
-					commonBack.ForceSetButtonFunc(OnClick_HomeButton, (int)UIPartsCommonBack.category.QUESTLIST);
+					commonBack.ForceSetButtonFunc(OnClick_HomeButton, (int)UIPartsCommonBack.category.QUEST_BACK);
 					break;
 				case BattleManager.QUEST_TYPE.FULLMOON	: 
 				case BattleManager.QUEST_TYPE.METAL_RUSH	: 

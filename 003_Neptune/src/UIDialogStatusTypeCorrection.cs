@@ -160,7 +160,7 @@ public class UIDialogStatusTypeCorrection : UIDialog
 		if (m_ViewMyJobSummary != null)
 		{
 			// This takes m_JobAvatarId after any default above has been applied.
-			m_ViewMyJobSummary.SetJobAndAvatarId(jobId:m_JobId, avatarId:m_JobAvatarId);
+			m_ViewMyJobSummary.SetJobAndAvatarId(m_JobId, m_JobAvatarId);
 		}
 
 

@@ -148,7 +148,7 @@ public class UIDialogStoryBackNumber : UIDialog
 
 	public void BootAsStory(int npcId, int stageId, bool isOnlyStory = false)
 	{
-		UIStory.prevBootType = isOnlyStory? UIStory.BACKNUMBER_BOOT.STORY : UIStory.BACKNUMBER_BOOT.NPC;
+		UIStory.prevBootType = isOnlyStory? UIStory.BACKNUMBER_BOOT.QUEST : UIStory.BACKNUMBER_BOOT.NPC;
 
 		this.npcId = npcId;
 		this.stageId = stageId;

@@ -123,7 +123,7 @@ public class UIDialogWebView : UIDialog
 		yield break;
 	}
 
-	public static UIDialogWebView ShowDialog(string _title, string _url, UIDialog.CommandType _type, Action<int> _act = null, ePartsType _partsType = ePartsType.BGBLUEBTNCLOSE,bool isReqHome = false, bool _isNotServerPath = false) {
+	public static UIDialogWebView ShowDialog(string _title, string _url, UIDialog.CommandType _type = UIDialog.CommandType.OK, Action<int> _act = null, ePartsType _partsType = ePartsType.BGBLUEBTNCLOSE,bool isReqHome = false, bool _isNotServerPath = false) {
 		
 		if( !_isNotServerPath )
 		{

@@ -387,7 +387,7 @@ BannerButtonMessage.trigger = UIButtonMessage.Trigger.OnClick;
 // 引数はバインドで
 EventDelegate eventDelegate = new EventDelegate(BannerButtonMessage, "OnClick_BannerButton", bannerButton.indexValue);
 
-bannerButton.onChange.Add(eventDelegate);
+bannerButton.onValueChange.Add(eventDelegate);
 
 if (hasClick != null)
 {

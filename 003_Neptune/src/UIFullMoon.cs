@@ -59,7 +59,7 @@ public class UIFullMoon
 		{
 			return masterDataManager.Instance.FullMoonQuestList.worldList[0].execStartTime;
 		}
-		UIStartEndTimeListData.ExtendStartEndTimeData eventStartEndTimeData = UISupporter.GetEventStartEndTimeData(UISupporter.EVENT_TYPE.FULLMOON);
+		ExtendStartEndTimeData eventStartEndTimeData = UISupporter.GetEventStartEndTimeData(UISupporter.EVENT_TYPE.FULLMOON);
 		if (eventStartEndTimeData == null)
 		{
 			return string.Empty;
@@ -74,7 +74,7 @@ public class UIFullMoon
 		{
 			return masterDataManager.Instance.FullMoonQuestList.worldList[0].execEndTime;
 		}
-		UIStartEndTimeListData.ExtendStartEndTimeData eventStartEndTimeData = UISupporter.GetEventStartEndTimeData(UISupporter.EVENT_TYPE.FULLMOON);
+		ExtendStartEndTimeData eventStartEndTimeData = UISupporter.GetEventStartEndTimeData(UISupporter.EVENT_TYPE.FULLMOON);
 		if (eventStartEndTimeData == null)
 		{
 			return string.Empty;

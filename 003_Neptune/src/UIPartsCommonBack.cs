@@ -269,7 +269,7 @@ public class UIPartsCommonBack : MonoBehaviour
         return back;
     }
 
-    public static UIPartsCommonBack Create(UIPanel _ui, bool fixedPos, UIBase base_ui = null)
+    public static UIPartsCommonBack Create(UIPanel _ui, bool fixedPos = true, UIBase base_ui = null)
     {
         UIPartsCommonBack back = RsGUIManager.CreateUI<UIPartsCommonBack>("UIPartsCommonBack", _ui, true);
         back.GetComponent<UIPanel>().depth = _ui.depth + 1;

@@ -220,6 +220,18 @@ public class UIPartsEvolutionRingTableItem : UIParts {
 		}
 	}
 
+	//! 揺れ演出中か (such an item gets no new-item notice)
+	public bool IsSwayAnim { get; set; }
+
+	/// <summary>
+	/// Turns the item's colliders on or off, so it takes taps or lets them through.
+	/// </summary>
+	public void Raycast(bool enable) {
+		foreach (Collider col in GetComponentsInChildren<Collider>(true)) {
+			col.enabled = enable;
+		}
+	}
+
 	public void Glow(bool isGlow) {
 		glowObject.SetActive(isGlow);
 	}

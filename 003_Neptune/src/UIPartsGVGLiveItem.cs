@@ -219,9 +219,9 @@ public class UIPartsGVGLiveItem : MonoBehaviour
 
 		_screen.SetData(_res.result);
 
-		// A null team result means the live feed of one's own battle, so the dialog opens in MINE
-		// mode; otherwise DETAIL with that result attached.
-		_screen.Mode = (_teamResult == null) ? UIDialogGVGAttackResult.MODE.MINE : UIDialogGVGAttackResult.MODE.DETAIL;
+		// A null team result means the live feed, so the dialog opens in GvgList
+		// mode; otherwise GuildList with that result attached.
+		_screen.Mode = (_teamResult == null) ? UIDialogGVGAttackResult.MODE.GvgList : UIDialogGVGAttackResult.MODE.GuildList;
 		_screen.TeamResult = _teamResult;
 	}
 }

@@ -30,6 +30,7 @@ public class UIPartsGVGMedalCountItem : MonoBehaviour
 	bool IsMyTeam = true;
 	bool ModeCheer;
 	GVGStatus.User targetUserStatus;
+	int targetUserId;
 
 	int EffectIconAnimIndex;
 	Coroutine EffectIconAnimCoroutine;
@@ -48,8 +49,33 @@ public class UIPartsGVGMedalCountItem : MonoBehaviour
 		Refresh();
 	}
 
+	/// <summary>
+	/// Shows the member with this id; every Refresh looks it up again in the battle's current
+	/// status (UIScreenGuildBattle.GvgStatus), so a replaced member record is followed.
+	/// </summary>
+	public void SetTarget( bool isMyTeam, int userId )
+	{
+		this.IsMyTeam = isMyTeam;
+		this.targetUserId = userId;
+		Refresh();
+	}
+
 	public void Refresh()
 	{
+		if( targetUserId != 0 && UIScreenGuildBattle.GvgStatus != null )
+		{
+			Dictionary<int, GVGStatus.User> members = IsMyTeam ? UIScreenGuildBattle.GvgStatus.MyMembers : UIScreenGuildBattle.GvgStatus.VsMembers;
+			GVGStatus.User user;
+			if( members != null && members.TryGetValue( targetUserId, out user ) )
+			{
+				targetUserStatus = user;
+			}
+		}
+		if( targetUserStatus == null )
+		{
+			return;
+		}
+
 		List<APISocketCallbackGvGEffectData> newEffects = new List<APISocketCallbackGvGEffectData>();
 
 		// 加入状態

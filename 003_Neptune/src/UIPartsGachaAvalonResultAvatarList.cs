@@ -23,7 +23,7 @@ public class UIPartsGachaAvalonResultAvatarList : MonoBehaviour
 	/// Rainbow orb results show the orb icon and rank name; all other results show the avatar and
 	/// its name.
 	/// </summary>
-	public void SetView(bool isRainbowOrb)
+	public void SetView(bool isRainbowOrb = false)
 	{
 		if (isRainbowOrb)
 		{

@@ -83,7 +83,7 @@ public class UIPartsJobAvatarSelect : MonoBehaviour
 	/// <param name="JobId">Job identifier.</param>
 	/// <param name="AvatarId">Avatar identifier.</param>
 	/// <param name="SpecialFlag">If set to <c>true</c> special flag.</param>
-	public void Initialize( int Index, CONDITION Condition, int JobId, int AvatarId, bool SpecialFlag )
+	public void Initialize( int Index, CONDITION Condition, int JobId, int AvatarId, bool SpecialFlag = false )
 	{
 		this.m_Index = Index;
 		this.m_Condition = Condition;

@@ -90,7 +90,7 @@ public class UIPartsMaterialDeckTop : MonoBehaviour
 
 	public IEnumerator StartCanvasAnim()
 	{
-		yield return RsUtil.StartCoroutineSafe(this, canvas2.FadeIn(false), null);
+		yield return RsUtil.StartCoroutineSafe(this, canvas2.FadeIn(false));
 	}
 
 	public void ChangeMaterialType()
@@ -99,7 +99,7 @@ public class UIPartsMaterialDeckTop : MonoBehaviour
 		{
 			Toggle_ChangeTab.booleanValue = ((m_SelectType == AbilityData.eType.Action) ? true : false);
 		}
-		RsUtil.StartCoroutineSafe(this, co_ChangeMaterialType(), null);
+		RsUtil.StartCoroutineSafe(this, co_ChangeMaterialType());
 	}
 
 	/// <summary>
@@ -109,7 +109,7 @@ public class UIPartsMaterialDeckTop : MonoBehaviour
 	private IEnumerator co_ChangeMaterialType()
 	{
 		canvas.CanvasOut();
-		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeOut(false, false), null);
+		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeOut(false, false));
 		if (Toggle_HeaderSkin != null)
 		{
 			Toggle_HeaderSkin.booleanValue = ((m_SelectType == AbilityData.eType.Action) ? true : false);
@@ -124,8 +124,8 @@ public class UIPartsMaterialDeckTop : MonoBehaviour
 		canvas2.CanvasIn();
 		yield return null;
 		canvas.CanvasIn();
-		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeIn(false), null);
-		yield return RsUtil.StartCoroutineSafe(this, StartCanvasAnim(), null);
+		yield return RsUtil.StartCoroutineSafe(this, canvas.FadeIn(false));
+		yield return RsUtil.StartCoroutineSafe(this, StartCanvasAnim());
 		// Cleared only after every fade ends, so tab clicks made during the switch are ignored.
 		m_isChangeTab = false;
 	}

@@ -91,17 +91,17 @@ public class UIPartsRankingGVGGrandPrixTotal : UIPartsRankingBase
 			|| APIResponseCommonRankingGuildHeader.LastResponse.rankData.jobAvatarId != 0))
 		{
 			int rank = APIResponseCommonRankingGuildHeader.LastResponse.rankData.ranking;
-			m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = false;
+			m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = false;
 			m_CommonRanking.SetEnableTabR(rank > 0);
-			m_CommonRanking.MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
+			m_CommonRanking.get_MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
 		}
 		else
 		{
 			m_CommonRanking.SetEnableTabR(false);
 			if (!m_CommonRanking.IsJoinGuild())
 			{
-				m_CommonRanking.MyInfo_GvgGuild.gameObject.SetActive(true);
-				m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = true;
+				m_CommonRanking.get_MyInfo_GvgGuild.gameObject.SetActive(true);
+				m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = true;
 			}
 		}
 
@@ -111,6 +111,6 @@ public class UIPartsRankingGVGGrandPrixTotal : UIPartsRankingBase
         // Kept so GetMyRankOffset can report the team's offset from this response.
         myRankOffset = res.teamOffset;
 
-        m_CommonRanking.Weekly_GvgGuild_Time.ApplyParam(res);
+        m_CommonRanking.get_Weekly_GvgGuild_Time.ApplyParam(res);
 	}
 }

@@ -138,7 +138,7 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
 
 		if (IsEnableData())
 		{
-			m_CommonRanking.Toggle_MyInfo_GvgParsonal.booleanValue = false;
+			m_CommonRanking.get_Toggle_MyInfo_GvgParsonal.booleanValue = false;
 
 			int rank = APIResponseCommonRankingGuildHeader.LastResponse.rankData.ranking;
 			// The jump tab is offered only while the player's own league is the one being viewed.
@@ -152,7 +152,7 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
 			m_CommonRanking.SetEnableTabR(false);
 			if (!m_CommonRanking.IsJoinGuild())
 			{
-				m_CommonRanking.Toggle_MyInfo_GvgParsonal.booleanValue = true;
+				m_CommonRanking.get_Toggle_MyInfo_GvgParsonal.booleanValue = true;
 			}
 		}
 
@@ -160,7 +160,7 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
 		// is valid.
 		if (m_CommonRanking.IsJoinGuild())
 		{
-			m_CommonRanking.MyInfo_GvgParsonal.ApplyParam(
+			m_CommonRanking.get_MyInfo_GvgParsonal.ApplyParam(
 				string.Empty,
 				masterDataManager.Instance.UserStatus.playerInfo.nickname,
 				masterDataManager.Instance.UserStatus.playerInfo.jobData.jobAvatarId,
@@ -174,6 +174,6 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
 			);
 		}
 
-		m_CommonRanking.Weekly_GvgParsonal_Time.ApplyParam(res);
+		m_CommonRanking.get_Weekly_GvgParsonal_Time.ApplyParam(res);
     }
 }

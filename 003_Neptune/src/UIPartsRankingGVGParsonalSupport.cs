@@ -130,24 +130,24 @@ public class UIPartsRankingGVGParsonalSupport : UIPartsRankingBase
 
 		if (IsEnableData())
 		{
-			m_CommonRanking.Toggle_MyInfo_GvgParsonal.booleanValue = false;
+			m_CommonRanking.get_Toggle_MyInfo_GvgParsonal.booleanValue = false;
 
 			int rank = APIResponseCommonRankingGuildHeader.LastResponse.rankData.ranking;
 			// The jump tab is offered only when the filter shows the player's own league.
 			m_CommonRanking.SetEnableTabR(rank > 0 && GuildLeagueId == GetUserLeagueId());
 			// Unlike the personal tab, the row comes straight from the header data, so non-members
 			// get no row when the data is invalid.
-			m_CommonRanking.MyInfo_GvgParsonal.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
+			m_CommonRanking.get_MyInfo_GvgParsonal.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
 		}
 		else
 		{
 			m_CommonRanking.SetEnableTabR(false);
 			if (!m_CommonRanking.IsJoinGuild())
 			{
-				m_CommonRanking.Toggle_MyInfo_GvgParsonal.booleanValue = true;
+				m_CommonRanking.get_Toggle_MyInfo_GvgParsonal.booleanValue = true;
 			}
 		}
 
-		m_CommonRanking.Weekly_GvgParsonal_Time.ApplyParam(res);
+		m_CommonRanking.get_Weekly_GvgParsonal_Time.ApplyParam(res);
     }
 }

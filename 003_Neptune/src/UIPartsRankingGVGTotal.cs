@@ -72,9 +72,9 @@ public class UIPartsRankingGVGTotal : UIPartsRankingBase
 			|| APIResponseCommonRankingGuildHeader.LastResponse.rankData.jobAvatarId != 0))
 		{
 			int rank = APIResponseCommonRankingGuildHeader.LastResponse.rankData.ranking;
-			m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = false;
+			m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = false;
 			m_CommonRanking.SetEnableTabR(rank > 0);
-			m_CommonRanking.MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
+			m_CommonRanking.get_MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, true);
 		}
 		else
 		{
@@ -83,14 +83,14 @@ public class UIPartsRankingGVGTotal : UIPartsRankingBase
 			// toggle state.
 			if (!m_CommonRanking.IsJoinGuild())
 			{
-				m_CommonRanking.MyInfo_GvgGuild.gameObject.SetActive(true);
-				m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = true;
+				m_CommonRanking.get_MyInfo_GvgGuild.gameObject.SetActive(true);
+				m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = true;
 			}
 		}
 
         Debug.LogWarning("@@@@ OKOKOKOKOK");
         res.DumpLog();
 
-        m_CommonRanking.Weekly_GvgGuild_Time.ApplyParam(res);
+        m_CommonRanking.get_Weekly_GvgGuild_Time.ApplyParam(res);
     }
 }

@@ -127,10 +127,10 @@ public class UIPartsRankingGVGTotalWeek : UIPartsRankingBase
 		{
 			int ranking = APIResponseCommonRankingGuildHeader.LastResponse.rankData.ranking;
 			Debug.LogWarning("@@@@@ OnSuccess_RequestApi : OK2 @@@@");
-			m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = false;
+			m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = false;
 			// The rank tab is enabled only when the player holds a positive rank.
 			m_CommonRanking.SetEnableTabR(ranking > 0);
-			m_CommonRanking.MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, isPtRanking: true);
+			m_CommonRanking.get_MyInfo_GvgGuild.ApplyParam(APIResponseCommonRankingGuildHeader.LastResponse.rankData, isEntry: true);
 		}
 		else
 		{
@@ -138,11 +138,11 @@ public class UIPartsRankingGVGTotalWeek : UIPartsRankingBase
 			m_CommonRanking.SetEnableTabR(isEnable: false);
 			if (!m_CommonRanking.IsJoinGuild())
 			{
-				m_CommonRanking.MyInfo_GvgGuild.gameObject.SetActive(value: true);
-				m_CommonRanking.Toggle_MyInfo_GvgGuild.booleanValue = true;
+				m_CommonRanking.get_MyInfo_GvgGuild.gameObject.SetActive(value: true);
+				m_CommonRanking.get_Toggle_MyInfo_GvgGuild.booleanValue = true;
 			}
 		}
 		res.DumpLog();
-		m_CommonRanking.Weekly_GvgGuild_Time.ApplyParam(res);
+		m_CommonRanking.get_Weekly_GvgGuild_Time.ApplyParam(res);
 	}
 }

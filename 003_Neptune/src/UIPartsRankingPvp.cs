@@ -151,10 +151,10 @@ public class UIPartsRankingPvp : UIPartsRankingBase
 			ranking = lastResponse.rankingNum;
 			score = lastResponse.score;
 		}
-		m_CommonRanking.MyInfo_PvpPt.gameObject.SetActive(value: true);
+		m_CommonRanking.get_MyInfo_PvpPt.gameObject.SetActive(value: true);
 		// With no header response the rank and score stay 0.
-		m_CommonRanking.MyInfo_PvpPt.ApplyParam(string.Empty, masterDataManager.Instance.UserStatus.playerInfo.nickname, masterDataManager.Instance.UserStatus.playerInfo.jobData.jobAvatarId, ranking, score, isPtRanking: false, 1, string.Empty, string.Empty, "圏外");
-		m_CommonRanking.Weekly_PvpPt_Time.ApplyParam(res.startTime, res.endTime, string.Empty);
+		m_CommonRanking.get_MyInfo_PvpPt.ApplyParam(string.Empty, masterDataManager.Instance.UserStatus.playerInfo.nickname, masterDataManager.Instance.UserStatus.playerInfo.jobData.jobAvatarId, ranking, score, isEntry: false, 1, string.Empty, string.Empty, "圏外");
+		m_CommonRanking.get_Weekly_PvpPt_Time.ApplyParam(res.startTime, res.endTime, string.Empty);
 		// The start time of the response is stored as the year and month actually shown.
 		DateTime dateTime = DateTime.Parse(res.startTime);
 		year = dateTime.Year.ToString();

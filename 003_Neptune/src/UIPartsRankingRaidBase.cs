@@ -106,7 +106,7 @@ public class UIPartsRankingRaidBase : UIPartsRankingBase
 
 	public override int GetUserLeagueId()
 	{
-		return m_CommonRanking.LeagueId;
+		return m_CommonRanking.get_LeagueId;
 	}
 
 	public override int GetUserEventId()
@@ -166,7 +166,7 @@ public class UIPartsRankingRaidBase : UIPartsRankingBase
 		}
 		if (myInfo != null)
 		{
-			myInfo.ApplyParam(string.Empty, masterDataManager.Instance.UserStatus.playerInfo.nickname, masterDataManager.Instance.UserStatus.playerInfo.jobData.jobAvatarId, ranking, score, isPtRanking: true, 0, leagueName, guildFactionRankPoint, "未参加");
+			myInfo.ApplyParam(string.Empty, masterDataManager.Instance.UserStatus.playerInfo.nickname, masterDataManager.Instance.UserStatus.playerInfo.jobData.jobAvatarId, ranking, score, isEntry: true, 0, leagueName, guildFactionRankPoint, "未参加");
 		}
 	}
 

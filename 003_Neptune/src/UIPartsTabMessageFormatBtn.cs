@@ -10,6 +10,14 @@ public class UIPartsTabMessageFormatBtn : MonoBehaviour
 
 	private ChatFixedPhraseData _phraseData;
 
+	/// <summary>
+	/// 定型文ID (chatFixedPhraseId of the phrase shown, 0 when none is set)
+	/// </summary>
+	public int PhraseId
+	{
+		get { return (_phraseData != null) ? _phraseData.chatFixedPhraseId : 0; }
+	}
+
 	public ChatFixedPhraseData PhraseData
 	{
 		get { return _phraseData; }

@@ -40,6 +40,17 @@ public class UIPartsTalkPickUp : UIPartsTalkBase
 		iTween.ValueTo(gameObject, iTween.Hash("from", m_Height * 1.2f, "to", m_Height, "time", m_AnimTime, "easetype", iTween.EaseType.spring, "onUpdate", "SetWidgetSizeHeight"));
 	}
 
+	/// <summary>
+	/// Turns every collider of the frame on, so it takes taps whatever Collider said.
+	/// </summary>
+	public void SetActiveCollider()
+	{
+		foreach (BoxCollider col in gameObject.GetComponentsInChildren<BoxCollider>(true))
+		{
+			col.enabled = true;
+		}
+	}
+
 	private void SetWidgetSizeWidth(float Size)
 	{
 		widgetFrame.width = (int)Size;

@@ -167,8 +167,8 @@ public class UIPartsTalkSpine : UIPartsTalkBase
 	public void _SetMotion(string MotionName, TalkCommand.LOOP LoopType)
 	{
 		bool Loop = false;
-		// Any LOOP value other than TRUE plays once.
-		if (LoopType == TalkCommand.LOOP.TRUE) {
+		// Any LOOP value other than LOOP_ON plays once.
+		if (LoopType == TalkCommand.LOOP.LOOP_ON) {
 			Loop = true;
 		}
 		m_Spine.SetMotion(MotionName, Loop);

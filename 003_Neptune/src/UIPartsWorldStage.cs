@@ -205,8 +205,8 @@ public partial class UIPartsWorldStage : UIPartsQuestBase {
                 {
                     item.UpdateViewStageUnlock();
                     // The stage whose StageId equals the number of stages is treated as the last
-                    // one and gets the Empty banner.
-                    UIScreenWorldQuestList.BANNER_TYPE bannerType = (data.StageId == m_stageList.Count) ? UIScreenWorldQuestList.BANNER_TYPE.Empty : UIScreenWorldQuestList.BANNER_TYPE.Normal;
+                    // one and gets the LAST banner.
+                    UIScreenWorldQuestList.BANNER_TYPE bannerType = (data.StageId == m_stageList.Count) ? UIScreenWorldQuestList.BANNER_TYPE.LAST : UIScreenWorldQuestList.BANNER_TYPE.NORMAL;
                     item.textureStageFrame.material = rootObj.GetStageBannerImage(bannerType);
                     item.UpdateQuestHead();
                     break;

@@ -869,6 +869,15 @@ public class UIScreen : UIBase
 		UISupporter.ReqScreenMyPage();
 	}
 
+	/// <summary>
+	/// お知らせダイアログ: the notice dialogs a screen shows on arrival, each waited for in turn. A
+	/// plain screen has none and ends at once.
+	/// </summary>
+	protected virtual IEnumerator ShowNoticeDialog()
+	{
+		yield break;
+	}
+
 	private void ReqScreenSelectTest(string nowScreenName, string nextScreenName)
 	{
 		//! 何かやりたい人はこの関数を最初に呼んで切り分けてください

@@ -417,7 +417,7 @@ public class UIScreenAvalonWarTop : UIScreen
 	/// </summary>
 	private void OnClick_RaidBanner()
 	{
-		UIDialogWebView.ShowDialog("RARE_RAID_BANNER", null);
+		UIDialogWebView.ShowDialog("RARE_RAID_BANNER");
 	}
 
 	/// <summary>
@@ -476,7 +476,7 @@ public class UIScreenAvalonWarTop : UIScreen
 	/// </summary>
 	void OnClick_Reward()
 	{
-		UIDialogWebView.ShowDialog("AVALON_WAR_TOP_REWARD", null);
+		UIDialogWebView.ShowDialog("AVALON_WAR_TOP_REWARD");
 	}
 
 	/// <summary>
@@ -484,7 +484,7 @@ public class UIScreenAvalonWarTop : UIScreen
 	/// </summary>
 	void OnClick_Help()
 	{
-		UIDialogWebView.ShowDialog("AVALON_WAR_TOP_HELP", null);
+		UIDialogWebView.ShowDialog("AVALON_WAR_TOP_HELP");
 	}
 
 	/// <summary>

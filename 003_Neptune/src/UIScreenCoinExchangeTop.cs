@@ -341,7 +341,7 @@ public class UIScreenCoinExchangeTop : UIScreen
 	public override void OnClick_BackButton()
 	{
 		//ローディング開始
-		UIDialogLoadingBarrier.ShowDialog(UIDialogLoadingBarrier.Type.LOCK_INPUT_CLASS_RESTRICTION);
+		UIDialogLoadingBarrier.ShowDialog(0); // LOCK_INPUT_CLASS_RESTRICTION
 
 		base.OnClick_BackButton();
 	}

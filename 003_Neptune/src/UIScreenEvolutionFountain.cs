@@ -550,7 +550,7 @@ public class UIScreenEvolutionFountain : UIScreen
 					}
 					, null);
 
-				notice.SetData("新型武具の入手", message);
+				notice.BootMix("新型武具の入手", message, null, null);
 
 				while (!dlgEnd)
 				{

@@ -124,7 +124,7 @@ public class UIScreenGachaAttribute : UIScreenGachaBase
 
 		// ApiAccess must finish first, because CreateRequestList_Init reads info.category and
 		// SetView reads the status and pickup data it loads.
-		yield return StartCoroutine(ApiAccess());
+		yield return ApiAccess();
 		yield return RsUtil.StartCoroutineSafe(this, SetView ());
 		
 		if (buttonTouch)

@@ -6,6 +6,9 @@ using Spine.Unity;
 
 public abstract partial class UIScreenGachaBase : UIScreen
 {
+    //! 召喚ボタンの状態 (the button toggle's index: a 10-draw, or on to the next step)
+    public enum GachaState { TENTIMES = 0, NEXT = 1 }
+
     [SerializeField]
     protected GameObject TopObject;
     protected int gachaThemeId = 0;

@@ -196,7 +196,7 @@ public class UIScreenJokerHouseTop : UIScreen
             // When an event movie is due, the screen aborts its own setup and leaves the view
             // faded to black.
             InitFailed();
-            RsGUIManager.CameraFadeBlackOut(0);
+            RsGUIManager.CameraFadeBlackOut(0f);
             yield break;
         }
 

@@ -82,7 +82,7 @@ public class UIScreenMaterialTop : UIScreen
         UIPartsCommonBack back = UIPartsCommonBack.Create(Footer);
         if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum)
         {
-            UIPartsCommonBack.category screenButtonType = (masterDataManager.statusWork.IsFromBattleLeague ? UIPartsCommonBack.category.BattleLeague : UIPartsCommonBack.category.Colosseum);
+            UIPartsCommonBack.category screenButtonType = (masterDataManager.statusWork.IsFromBattleLeague ? UIPartsCommonBack.category.BATTLELEAGUE : UIPartsCommonBack.category.PVP);
             string screenName = ((!masterDataManager.statusWork.IsFromBattleLeague) ? "Colosseum/UIScreenColosseumTop" : "Colosseum/Pvp/UIScreenBattleLeague");
             back.ForceSetButton(screenName, (int)screenButtonType);
             if (masterDataManager.statusWork.IsFromBattleLeague)

@@ -354,7 +354,7 @@ public class UIScreenQuestBattle : UIScreen
 			}
 		}
 	}
-    public  void SetButtonActive(bool _isTap, bool _isAuto, bool _isOther)
+    public  void SetButtonActive(bool _isTap, bool _isAuto = false, bool _isOther = false)
 	{
         LogHelper.Log (">@>@>@>@> >@>@>@>@> SetButtonActive - questState : " + RsSingleton<BattleManager>.Instance.questState );
 		LogHelper.Log (">@>@>@>@> >@>@>@>@> SetButtonActive : " + _isTap + " : " + _isAuto + " : " + _isOther );
@@ -1925,7 +1925,7 @@ public class UIScreenQuestBattle : UIScreen
 		LogHelper.LogWarning("@@@@@@@@@@@@ end");
 	}
 
-	public void ShowUI( bool _anim, bool isHeader = true, bool isFooter = true )
+	public void ShowUI( bool _anim = true, bool isHeader = true, bool isFooter = true )
 	{
 		if( isHeader == true ){
         	transitionHeader.Show( _anim );
@@ -1936,7 +1936,7 @@ public class UIScreenQuestBattle : UIScreen
 		}
     }
 
-    public void HideUI(bool _anim, bool isHeader = true, bool isFooter = true)
+    public void HideUI(bool _anim = true, bool isHeader = true, bool isFooter = true)
 	{
 		if( isHeader == true ){
 			transitionHeader.Hide( _anim );

@@ -128,7 +128,7 @@ public class UIScreenStoryEzTimeline : UIScreen
 		masterDataManager.AnimationStoryData.isCameraDisable = false;
 		// A scene is only unskippable when its type has the no-skip bit; every other scene can
 		// always be skipped.
-		masterDataManager.AnimationStoryData.SkipType = (((storySceneData.SceneType & StorySceneData.SCENE_TYPE_BIT_NO_SKIP) > 0) ? AnimationStory.STSkipType.No : AnimationStory.STSkipType.Always);
+		masterDataManager.AnimationStoryData.SkipType = (((storySceneData.SceneType & StorySceneData.SCENE_TYPE_BIT_NO_SKIP) > 0) ? AnimationStory.STSkipType.Non : AnimationStory.STSkipType.Always);
 		masterDataManager.AnimationStoryData.PlayStartFadeType = AnimationStory.FadeType.BlackFadeIn;
 		masterDataManager.AnimationStoryData.PlayEndFadeType = AnimationStory.FadeType.BlackFadeOut;
 		masterDataManager.AnimationStoryData.StartFrame = 0;

@@ -499,7 +499,7 @@ public class UIScreenTutorialQuestBattle : UIScreen
 	/// <param name="_isTap">Is tap.</param>
 	/// <param name="_isAuto">Is auto.</param>
 	/// <param name="_isOther">Is other.</param>
-	public void SetButtonActive( bool _isTap, bool _isAuto, bool _isOther ) {
+	public void SetButtonActive( bool _isTap, bool _isAuto = false, bool _isOther = false ) {
 		LogHelper.Log(">@>@>@>@> >@>@>@>@> SetButtonActive - questState : " + TutorialBattleManager.Instance.questState);
 
 		// Calls made before TutorialBattleManager finishes initializing are dropped, so the flags
@@ -1495,7 +1495,7 @@ public class UIScreenTutorialQuestBattle : UIScreen
 			this.floatExpObj.transform.position = _pos;
 			//プレイヤー経験値に加算する分の表示を作成
 			string w = "Exp[ffff00]+" + _val.ToString("N0") + "[-]";
-			this.floatExpObj.StartFloat (w);
+			this.floatExpObj.StartFloat (w, Color.white);
 		}
 		// This tween has no StopByName before it. A second AddExp during a running tween starts
 		// from the bar's current value, and both tweens then drive UpdateExpBar together.
@@ -2125,7 +2125,7 @@ public class UIScreenTutorialQuestBattle : UIScreen
 
 	#region 演出
 
-	public void ShowUI(bool _anim, bool isHeader = true, bool isFooter = true)
+	public void ShowUI(bool _anim = true, bool isHeader = true, bool isFooter = true)
 	{		
 		if(isHeader)
 						transitionHeader.Show (_anim);
@@ -2133,7 +2133,7 @@ public class UIScreenTutorialQuestBattle : UIScreen
 						transitionFooter.Show (_anim);
 	}
 
-	public void HideUI(bool _anim, bool isHeader = true, bool isFooter = true)
+	public void HideUI(bool _anim = true, bool isHeader = true, bool isFooter = true)
 	{
 		if(isHeader)
 						transitionHeader.Hide (_anim);

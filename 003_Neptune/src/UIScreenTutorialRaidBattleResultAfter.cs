@@ -423,7 +423,7 @@ public class UIScreenTutorialRaidBattleResultAfter : UIScreen
 				UISupporter.ReqScreenMyPage();
 			});
 		};
-		UIScreenSubdueMissionMovie _screen = RsGUIManager.ReqScreen<UIScreenSubdueMissionMovie>("UIScreenSubdueMissionMovie",true,false,false,_cbScreen); 		
+		RsGUIManager.ReqScreen<UIScreenSubdueMissionMovie>("UIScreenSubdueMissionMovie",true,false,false,_cbScreen); 		
 	}
 
 	private void EndAnimationForEd()

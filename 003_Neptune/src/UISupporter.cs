@@ -176,6 +176,21 @@ public class UISupporter : RsSingleton<UISupporter> {
       ReqScreenMyPage(null);
     }
   }
+  /// <summary>
+  /// ハイライト演出: plays the index-th AnimationTransformController under target from its start;
+  /// a target without one gets a short scale punch instead.
+  /// </summary>
+  public void PlayCtrsHighlight(UnityEngine.Transform target, int index) {
+    if (target == null) {
+      return;
+    }
+    AnimationTransformController[] ctrs = target.GetComponentsInChildren<AnimationTransformController>(true);
+    if (index >= 0 && index < ctrs.Length) {
+      ctrs[index].AnimationSequence();
+      return;
+    }
+    iTween.PunchScale(target.gameObject, iTween.Hash("amount", UnityEngine.Vector3.one * 0.2f, "time", 1f));
+  }
   public static void SetEnableButtonTweenShowHide(UIButtonTween buttonTween, bool isEnable) {
     SetEnableButtonTween(buttonTween, isEnable);
     buttonTween.gameObject.SetActive(isEnable);
@@ -964,7 +979,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (cardData == null) {
       return;
     }
-    UIPartsCardEffect.TOGGLE_TYPE toggle_TYPE = IsKira(cardData) ? UIPartsCardEffect.TOGGLE_TYPE.KIRA : UIPartsCardEffect.TOGGLE_TYPE.NORMAL;
+    UIPartsCardEffect.TOGGLE_TYPE toggle_TYPE = IsKira(cardData) ? UIPartsCardEffect.TOGGLE_TYPE.KIRA_IMAGE : UIPartsCardEffect.TOGGLE_TYPE.NORMAL_IMAGE;
     UIPartsCardEffect uipartsCardEffect = parent.GetComponentInChildren<UIPartsCardEffect>();
     if (uipartsCardEffect != null) {
       return;

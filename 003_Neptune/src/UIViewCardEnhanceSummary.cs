@@ -11,20 +11,24 @@ public class UIViewCardEnhanceSummary : UIViewCardSummary
 	[SerializeField]	public		UIButtonTween	buttonChangeFirstBaseArms;	//! ベースカード選択
 	[SerializeField]	private		UILabel			labelLevelMax;				//! 最大レベル
 	[SerializeField]	private		UILabel			labelLimit;					//! 限界突破段数
+	[SerializeField]	private		UISprite		spriteLock;					//! ロック
 
+	private int statusFlg;
 	private int levelMax;
 	private int limitPlus;
 	private int limitLastCount;
 
 	/// <summary>
-	/// The shown user card's status flags as a number (uUserCard.eStatusFlgs), 0 for a master card.
+	/// The shown card's status flags as a number (uUserCard.eStatusFlgs; FAVO is the lock), 0 for a
+	/// master card. Setting it only changes what is shown.
 	/// </summary>
 	public int StatusFlg
 	{
-		get
+		get { return statusFlg; }
+		set
 		{
-			uUserCard userCard = UserCard;
-			return (userCard != null) ? (int)userCard.statusFlgs : 0;
+			statusFlg = value;
+			if (spriteLock != null) spriteLock.gameObject.SetActive((value & (int)uUserCard.eStatusFlgs.FAVO) != 0);
 		}
 	}
 
@@ -75,6 +79,8 @@ public class UIViewCardEnhanceSummary : UIViewCardSummary
 	public override void ApplyParam()
 	{
 		base.ApplyParam();
+		uUserCard userCard = UserCard;
+		StatusFlg = (userCard != null) ? (int)userCard.statusFlgs : 0;
 		CardData cardData = masterDataManager.Instance.GetCardData(CardId);
 		if (cardData != null)
 		{

@@ -49,6 +49,11 @@ public class UIViewCardSummary : MonoBehaviour
 	/// </summary>
 	public int SkillLv { get; private set; }
 
+	/// <summary>
+	/// カードレベル: the user card's level, 1 for a master card, 0 when no card is shown.
+	/// </summary>
+	public int Level { get; private set; }
+
 	protected uUserCard UserCard
 	{
 		get { return (0 < userCardId) ? masterDataManager.Instance.GetUserCard(userCardId) : null; }
@@ -67,6 +72,7 @@ public class UIViewCardSummary : MonoBehaviour
 		}
 		uUserCard userCard = UserCard;
 		SkillLv = (cardData.CardSkillId <= 0) ? -1 : (userCard != null) ? userCard.cardSkillLevel : 1;
+		Level = (userCard != null) ? userCard.level : 1;
 		if (labelName != null) labelName.text = cardData.Name;
 		if (textMeshProName != null) textMeshProName.text = cardData.Name;
 		if (labelSkillLvMax != null) labelSkillLvMax.text = CardData.LastSkillLevel.ToString();
@@ -84,6 +90,7 @@ public class UIViewCardSummary : MonoBehaviour
 		cardId = 0;
 		userCardId = 0;
 		SkillLv = -1;
+		Level = 0;
 		if (labelName != null) labelName.text = string.Empty;
 		if (textMeshProName != null) textMeshProName.text = string.Empty;
 		if (labelSkillLvMax != null) labelSkillLvMax.text = string.Empty;
