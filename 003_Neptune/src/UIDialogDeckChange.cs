@@ -432,7 +432,7 @@ public class UIDialogDeckChange : UIDialog
 			APIAgent.Instance.ShowLoadingDialog = false;
 
 			//PVP準備中のデッキ情報更新
-			if (masterDataManager.statusWork.currentSelectMode != uSelectMode.Normal) {
+			if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL) {
 				// デッキ変更APIリクエスト
 				var req  = new APIRequestUseDeckChangePvP();
 				req.deckType = (masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK) ? 1 : 2;

@@ -171,7 +171,7 @@ public class UIScreenGachaSSR : UIScreenGachaBase
 			confirm.closeCallback = new System.Action (CloseDialogGacha);
 			confirm.NoteText = masterDataManager.Instance.MessageForKey("GACHA_SSR_DIALOG_MESSAGE");
 			// buttonBitIndex makes the dialog offer payment with blue crystals.
-			confirm.buttonBitIndex = (int)UIDialogGachaBase.USE_TO_BUTTON_INDEX.BLUE_CRYSTAL;
+			confirm.buttonBitIndex = UIDialogGachaCommonConfirm.BUTTON_BLUE_ONLY;
 		}
 
 		showDialog = confirm;

@@ -2792,14 +2792,14 @@ public class UIScreenQuestBattle : UIScreen
 				RsSingleton<BattleManager>.Instance.questType == BattleManager.QUEST_TYPE.MINE||
 				RsSingleton<BattleManager>.Instance.questType == BattleManager.QUEST_TYPE.JOKERHOUSE)
 			{
-				commonBack.ForceSetButtonFunc( OnClick_BackQuest, RsCommonBackButtonSetting.BUTTON_SET_PATTERN.QUESTF_EXIT );
+				commonBack.ForceSetButtonFunc( OnClick_BackQuest, (int)UIPartsCommonBack.category.QUEST_BACK );
 			}
 			else
 			{
-				commonBack.ForceSetButtonFunc( OnClick_BackQuest, RsCommonBackButtonSetting.BUTTON_SET_PATTERN.QDETAIL_MAIN_BACK );                
+				commonBack.ForceSetButtonFunc( OnClick_BackQuest, (int)UIPartsCommonBack.category.QUEST_TOP );                
 			}
 		} else {
-			commonBack.ForceSetButtonFunc( OnClick_BackQuest, RsCommonBackButtonSetting.BUTTON_SET_PATTERN.STORY_QUEST );
+			commonBack.ForceSetButtonFunc( OnClick_BackQuest, (int)UIPartsCommonBack.category.STORY_STAGE_SELECT );
 		}
 
         //戻るボタンから無理矢理
