@@ -175,7 +175,7 @@ public class AnimatorTakeBattleSerializedUI : MonoBehaviour
             // Scale is restored to 1 before counting, since other effects may leave the label
             // scaled.
             label.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            label.Type = _question ? AMUIManager.TYPE.Question : AMUIManager.TYPE.Power;
+            label.Type = _question ? AMUIManager.TYPE.Skill : AMUIManager.TYPE.Power;
             label.numBefore = _initial ? 0 : label.numAfter;
             label.numAfter = _value;
             label.CountTime = _time;

@@ -1297,7 +1297,7 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
                 continue;
             }
 
-            if (puppet.m_state != GVGCharacterPuppet.State.NON &&
+            if (puppet.m_state != GVGCharacterPuppet.State.IDOL_NORMAL &&
                 puppet.m_state != GVGCharacterPuppet.State.IDOL_BATTLE &&
                 puppet.m_state != GVGCharacterPuppet.State.NON_PARTICIPATION &&
                 puppet.m_state != GVGCharacterPuppet.State.IN_PARTICIPATION)

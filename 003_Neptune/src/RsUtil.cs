@@ -106,7 +106,7 @@ public static class RsUtil
 		return string.IsNullOrEmpty(_str);
 	}
 
-	public static bool IsNullOrEmpty<T>(ICollection<T> _list)
+	public static bool IsNullOrEmpty<T>(this ICollection<T> _list)
 	{
 		return _list == null || _list.Count == 0;
 	}
@@ -188,43 +188,43 @@ public static class RsUtil
 	#endregion
 
 	#region 座標
-	public static void SetLocalPos(Transform _trans, float? _x = null, float? _y = null, float? _z = null)
+	public static void SetLocalPos(this Transform _trans, float? _x = null, float? _y = null, float? _z = null)
 	{
 		Vector3 pos = _trans.localPosition;
 		_trans.localPosition = new Vector3(_x ?? pos.x, _y ?? pos.y, _z ?? pos.z);
 	}
 
-	public static void SetLocalPosX(Transform _trans, float _x)
+	public static void SetLocalPosX(this Transform _trans, float _x)
 	{
 		SetLocalPos(_trans, _x, null, null);
 	}
 
-	public static void SetLocalPosY(Transform _trans, float _y)
+	public static void SetLocalPosY(this Transform _trans, float _y)
 	{
 		SetLocalPos(_trans, null, _y, null);
 	}
 
-	public static void SetLocalX(Transform _trans, float _x)
+	public static void SetLocalX(this Transform _trans, float _x)
 	{
 		SetLocalPos(_trans, _x, null, null);
 	}
 
-	public static void SetLocalY(Transform _trans, float _y)
+	public static void SetLocalY(this Transform _trans, float _y)
 	{
 		SetLocalPos(_trans, null, _y, null);
 	}
 
-	public static void AddLocalPos(Transform _trans, float _x, float _y, float _z = 0f)
+	public static void AddLocalPos(this Transform _trans, float _x, float _y, float _z = 0f)
 	{
 		_trans.localPosition += new Vector3(_x, _y, _z);
 	}
 
-	public static void AddLocalPosX(Transform _trans, float _x)
+	public static void AddLocalPosX(this Transform _trans, float _x)
 	{
 		AddLocalPos(_trans, _x, 0f);
 	}
 
-	public static void AddLocalPosY(Transform _trans, float _y)
+	public static void AddLocalPosY(this Transform _trans, float _y)
 	{
 		AddLocalPos(_trans, 0f, _y);
 	}
@@ -238,7 +238,7 @@ public static class RsUtil
 		_trans.position = new Vector3(_x, pos.y, pos.z);
 	}
 
-	public static void SetPosX(Transform _trans, float _x)
+	public static void SetPosX(this Transform _trans, float _x)
 	{
 		SetX(_trans, _x);
 	}

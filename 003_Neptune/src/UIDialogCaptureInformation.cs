@@ -162,17 +162,17 @@ public partial class UIDialogCaptureInformation : UIDialog
 		{
 			GameObject bannerObj = NGUITools.AddChild(bannerGrid.gameObject, bannerBase);
 			bannerObj.SetActive(true);
-			UIDragScrollView drag = bannerObj.GetComponentInChildren<UIDragScrollView>(true);
+			UIDragScrollView drag = bannerObj.GetComponentInChildren<UIDragScrollView>();
 			if (drag != null)
 			{
 				drag.scrollView = bannerScroll;
 			}
-			UITexture texture = bannerObj.GetComponentInChildren<UITexture>(true);
+			UITexture texture = bannerObj.GetComponentInChildren<UITexture>();
 			if (texture != null)
 			{
 				RsSingleton<RsAssetManager>.Instance.LoadEventBannerAsync(data.bannerId, (Material x) => { if (texture != null) texture.material = x; });
 			}
-			UIButtonTween button = bannerObj.GetComponentInChildren<UIButtonTween>(true);
+			UIButtonTween button = bannerObj.GetComponentInChildren<UIButtonTween>();
 			if (button != null)
 			{
 				int bannerId = data.bannerId;

@@ -189,7 +189,7 @@ public class UIDialogFriendSearch : UIDialog
 		{
 			this.profile = res;
 			_friendInfo = masterDataManager.Instance.UserFriendInfo.friendInfo;
-			this.applyStatus = this.userProfileRelation.Relation(0);
+			this.applyStatus = (UserProfileRelation.eApplyStatusFlgs)this.userProfileRelation.Relation(0);
 		}, delegate(APIError e)
 		{
 		});
@@ -307,7 +307,7 @@ public class UIDialogFriendSearch : UIDialog
 		{
 			this.profile = res;
 			_friendInfo = masterDataManager.Instance.UserFriendInfo.friendInfo;
-			this.applyStatus = this.userProfileRelation.Relation(0);
+			this.applyStatus = (UserProfileRelation.eApplyStatusFlgs)this.userProfileRelation.Relation(0);
 		}, delegate(APIError e)
 		{
 		});

@@ -106,7 +106,7 @@ public class UIDialogStatusPowerDetails : UIDialog
 				{
 					// The tutorial is marked finished only when the talk ends. Closing the dialog
 					// before then leaves it unfinished.
-					RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(TutorialManager.SUB_TUTORIAL_ID.STATUS_POWER);
+					RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(TutorialManager.SUB_TUTORIAL_ID.STATUS_POWER, null);
 				});
 		}
 	}
