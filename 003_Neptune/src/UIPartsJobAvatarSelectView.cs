@@ -197,7 +197,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		int jobId2 = masterDataManager.statusWork.jobEditData.UserJobData.jobId;
 		int num2 = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
 		// Outside normal mode the equipped costume is the PvP one.
-		if (masterDataManager.statusWork.currentSelectMode != PrjUtil.MODE_TYPE.NORMAL)
+		if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
 			num2 = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
 		}
@@ -278,7 +278,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		}
 		int jobId = masterDataManager.statusWork.jobEditData.UserJobData.jobId;
 		int num = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
-		if (masterDataManager.statusWork.currentSelectMode != PrjUtil.MODE_TYPE.NORMAL)
+		if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
 			num = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
 		}
