@@ -175,6 +175,8 @@ public class CardData : response_BASE
 
         [RsEnumAlias("GR")]
         STAR7 = 7,
+
+        RARE_A = 8,
     }
 
     public enum eCardType

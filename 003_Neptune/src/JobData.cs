@@ -142,4 +142,12 @@ public class JobData : response_BASE
 	{
 		base.DumpLog();
 	}
+
+	/// <summary>
+	/// Bits of uJobListData.equipFlg: 0x02 marks the colosseum (PVP) job.
+	/// </summary>
+	public enum EQUIP_FLG
+	{
+		PVP = 0x02,
+	}
 }

@@ -818,9 +818,9 @@ public partial class masterDataManager : MonoBehaviour
 	public List<uJobListData> GetUserJobListRank(JobData.JOB_RANK rank)
 	{
 		List<uJobListData> list = null;
-		// For NONE this is the live list, not a copy. The Sort below reorders
+		// For ALL this is the live list, not a copy. The Sort below reorders
 		// UserJobList.userJobList itself.
-		if(rank == JobData.JOB_RANK.NONE)list = UserJobList.userJobList;
+		if(rank == JobData.JOB_RANK.ALL)list = UserJobList.userJobList;
 		else list = UserJobList.userJobList.FindAll(x => GetJobData(x.jobId).JobRank == rank);
 		if(list != null)
 		{

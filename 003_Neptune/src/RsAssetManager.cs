@@ -3669,4 +3669,29 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
             assetPath, callback)
             );
     }
+
+    /// <summary>
+    /// The slots of LocalSaveData.alreadyAssetLoaded: which screens' asset labels were loaded once.
+    /// </summary>
+    public enum ASSET_TYPE
+    {
+        Avatar = 1,
+        Gacha,
+        Quest,
+        StoryQuest,
+        Subjugation,
+        Castle,
+        Exchange,
+        MedalPark,
+        Social,
+        Parameter,
+    }
+
+    /// <summary>
+    /// NGUI font prefab by name; FontManager points the built-in fonts at the loaded ones.
+    /// </summary>
+    public Coroutine LoadFont(string fontName, Action<GameObject> callback)
+    {
+        return LoadAsync<GameObject>("Font/" + fontName, callback);
+    }
 }

@@ -96,6 +96,7 @@ public class SoundManager : MonoBehaviour
 		[RsSoundEnumAlias("omega_bgm_75", true)]    _BGM075,
 		[RsSoundEnumAlias("omega_bgm_77", true)]    _BGM077,
 		[RsSoundEnumAlias("omega_bgm_78", true)]    _BGM078,
+		[RsSoundEnumAlias("omega_bgm_03", true)]    _BGM003,
 	};
 
 	/// <summary>
@@ -214,6 +215,7 @@ public class SoundManager : MonoBehaviour
         [RsSoundEnumAlias("se_quest_gai_kime", false)]	_se_quest_gai_kime,
         [RsSoundEnumAlias("se_quest_boss_attack", false)]	_se_quest_boss_attack,
         [RsSoundEnumAlias("se_quest_gunner_kime", false)]	_se_quest_gunner_kime,
+		SE308,
 	};
 
 	public static void BgmPlay(BGM_ID bgmId, float volume=1f, float fadetime=0f, bool loop = true)

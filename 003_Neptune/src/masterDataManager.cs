@@ -1203,8 +1203,8 @@ public partial class masterDataManager : MonoBehaviour
     /// </summary>
     public masterDataManager.ProcessType CurrentCardInventoryType = ProcessType.Attack;
     public masterDataManager.ProcessType CurrentSummonDetailType = ProcessType.Attack;
-    public CardData.eCardKind CurrentCardInventoryKind = CardData.eCardKind.Attack;
-    public CardData.eCardKind CurrentLimitBreakCardKind = CardData.eCardKind.Attack;
+    public CardData.eCardKind CurrentCardInventoryKind = CardData.eCardKind.ATTACK;
+    public CardData.eCardKind CurrentLimitBreakCardKind = CardData.eCardKind.ATTACK;
     /// <summary>
     /// The orb rarity selection defaults to GameDefine.RARITY_CO.
     /// </summary>

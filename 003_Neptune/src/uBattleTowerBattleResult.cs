@@ -8,7 +8,9 @@ public class uBattleTowerBattleResult : APIResponseBase
 		None,
 		Win,
 		Lose,
-		Draw
+		Draw,
+		Invalid,
+		Null
 	}
 
 	/// <summary>
