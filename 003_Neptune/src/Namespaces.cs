@@ -94,6 +94,7 @@ namespace UI.QuestFinal { }
 namespace UICaption { }
 namespace UIExWidget { }
 namespace UIWidgets { }
+namespace UnityEditor { }
 namespace USR { }
 namespace Util { }
 namespace VikingProject { }

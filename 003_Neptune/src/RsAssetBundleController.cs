@@ -149,7 +149,10 @@ public class RsAssetBundleController : MonoBehaviour
 	{
 	}
 
-	public IEnumerator DownloadAndLoadFromResourcePath<T>(string assetPath, Action<T> callback, bool forceLocal = false) where T : UnityEngine.Object
+	/// <summary>
+	/// Nothing is ever released here, so autoRelease (false keeps a shared icon loaded) changes nothing.
+	/// </summary>
+	public IEnumerator DownloadAndLoadFromResourcePath<T>(string assetPath, Action<T> callback, bool forceLocal = false, bool autoRelease = true) where T : UnityEngine.Object
 	{
 		return LoadFromResourcePath(assetPath, callback);
 	}

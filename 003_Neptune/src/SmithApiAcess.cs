@@ -36,7 +36,7 @@ public class SmithApiAcess : MonoBehaviour
         LogHelper.Log("@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@ CommandWeponList @@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");
 
         APIRequestCardList request = new APIRequestCardList();
-        APIAgent.Instance.Access(request, CbWeponListSuccess, CbWeponListError);
+        APIAgent.Instance.Access<uUserCardList>(request, CbWeponListSuccess, CbWeponListError);
     }
 
     /// <summary>
@@ -76,7 +76,7 @@ public class SmithApiAcess : MonoBehaviour
         request.selectLevel = masterDataManager.Instance.UserCardList.userCardList[0].level;
 
 
-        APIAgent.Instance.Access(request, CbEnhanceSuccessFunc, CbEnhanceErrorFunc);
+        APIAgent.Instance.Access<APIResponseCardFusion>(request, CbEnhanceSuccessFunc, CbEnhanceErrorFunc);
     }
 
     void CbEnhanceSuccessFunc(APIResponseCardFusion res)

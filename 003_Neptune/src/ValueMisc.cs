@@ -378,7 +378,7 @@ public class ValueMisc : APIResponseBase
 
 		uUserCardDeck			attackDeck  = masterDataManager.Instance.UserCardDeckInfo.getUserCardDeck ( attackDeckNum,  uUserCardDeck.DECK_KIND.ATTACK );
 		uUserCardDeck			defenseDeck = masterDataManager.Instance.UserCardDeckInfo.getUserCardDeck ( defenseDeckNum, uUserCardDeck.DECK_KIND.DEFENSE );
-		uAbilityDeck.eDeckCategory	category    = _pvp ? uAbilityDeck.eDeckCategory.COLOSSEUM : uAbilityDeck.eDeckCategory.MAIN;
+		uAbilityDeck.eDeckCategory	category    = _pvp ? uAbilityDeck.eDeckCategory.Colosseum : uAbilityDeck.eDeckCategory.Regular;
 		CollectionUserAbility		ability     = masterDataManager.Instance.getCurrentUserAbility (category);
 		// CreateInstance suggests APIResponseBase derives from ScriptableObject, so the object is
 		// created that way and not with new.

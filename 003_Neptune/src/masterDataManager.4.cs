@@ -81,10 +81,10 @@ public partial class masterDataManager : MonoBehaviour
 	{
 		// The saved sort settings are restored before loading begins. The defaults are sort target
 		// 8 and an order flag of 1, which converts to true.
-		this.attackCardSortTargetSort	= PlayerPrefs.GetInt("cardSortTargetSort", 8);
-		this.attackCardSortOrderBy		= Convert.ToBoolean(PlayerPrefs.GetInt ("cardSortOrderBy", 1));
-		this.defenseCardSortTargetSort	= PlayerPrefs.GetInt("cardDefenseSortTargetSort", 8);
-		this.defenseCardSortOrderBy		= Convert.ToBoolean(PlayerPrefs.GetInt("cardDefenseSortOrderBy", 1));
+		attackCardSortTargetSort	= PlayerPrefs.GetInt("cardSortTargetSort", 8);
+		attackCardSortOrderBy		= Convert.ToBoolean(PlayerPrefs.GetInt ("cardSortOrderBy", 1));
+		defenseCardSortTargetSort	= PlayerPrefs.GetInt("cardDefenseSortTargetSort", 8);
+		defenseCardSortOrderBy		= Convert.ToBoolean(PlayerPrefs.GetInt("cardDefenseSortOrderBy", 1));
 
 		return RsUtil.StartCoroutineSafe(this, LoadAllMasterAsync());
 	}

@@ -527,4 +527,27 @@ public partial class masterDataManager : MonoBehaviour
             LogHelper.Log("dev_log @@@@@ _card.createTime : " + _card.createTime);
         }
     }
+
+    // The sort dialogs' bitDisplay: bits 0-4 the five attributes, bits 5-8 the four card types,
+    // bits 9-14 the rarities from the lowest up (UIDialogSmithSort sets them so).
+    static bool IsCardAttributeUse(CardData.eCardAttribute attribute, int bitDisplay)
+    {
+        if (attribute == CardData.eCardAttribute.NONE)
+        {
+            return true;
+        }
+        int mask = (attribute == CardData.eCardAttribute.ALL_ATTRIBUTE) ? 0x1F : (int)attribute;
+        return (bitDisplay & mask) != 0;
+    }
+
+    static bool IsCardTypeUse(CardData.eCardType cardType, int bitDisplay)
+    {
+        return cardType == CardData.eCardType.NONE || (bitDisplay & (1 << (4 + (int)cardType))) != 0;
+    }
+
+    static bool IsCardRareUse(CardData.eCardRare rare, int bitDisplay)
+    {
+        // Rarities above the sixth share its bit, the highest the mask has.
+        return rare == CardData.eCardRare.NONE || (bitDisplay & (1 << (8 + Math.Min((int)rare, 6)))) != 0;
+    }
 }

@@ -136,10 +136,10 @@ public class uInfoEventMovieData : APIResponseBase
         if (masterDataManager.questWork.isFromMypage)
         {
             // ホーム画面から
-            Action<Quest.UIScreenWorldQuestList> toList = delegate (Quest.UIScreenWorldQuestList screen)
+            Action<UIScreenWorldQuestList> toList = delegate (UIScreenWorldQuestList screen)
             {
             };
-            RsGUIManager.ReqScreen<Quest.UIScreenWorldQuestList>("Quest/UIScreenWorldQuestList", true, false, false, toList);
+            RsGUIManager.ReqScreen<UIScreenWorldQuestList>("Quest/UIScreenWorldQuestList", true, false, false, toList);
             masterDataManager.questWork.isFromMypage = false;
         }
         else

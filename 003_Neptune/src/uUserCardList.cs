@@ -68,6 +68,11 @@ public class uUserCardList : APIResponseBase
             card.Reflesh();
         }
     }
+
+    public uUserCard[] GetArray()
+    {
+        return userCardList == null ? new uUserCard[0] : userCardList.ToArray();
+    }
 }
 
 #endregion

@@ -48,7 +48,10 @@ public class APIDetect {
 		WORLD = 3,
 		STORY = 4,
 		COLOSSEUM = 5,
-		COLOSSEUM_LEAGUE_VERSION = 1001
+		COLOSSEUM_LEAGUE_VERSION = 1001,
+		HOME = 6,
+		QUEST = 7,
+		COMPANY = 8,
 	};
     
 	//! <summary>

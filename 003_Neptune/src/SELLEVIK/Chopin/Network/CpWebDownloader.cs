@@ -20,7 +20,7 @@ namespace SELLEVIK.Chopin.Network
 		public WebRequest Create (Uri uri)
 		{
 			// Used by the "http" prefix registered in Awake.
-			return new HttpWebRequest (uri);
+			return WebRequest.CreateHttp (uri);
 		}
 	}
 
