@@ -398,7 +398,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		
 		if(IsNewAPI()) {
 			QuestDebugLog(">@>@>@>@> SetStateAppear - TurnObjectCurrent.actionType : " + TurnObjectCurrent.actionType);
-			if(TurnObjectCurrent.actionType == uQuestExecutionDataBase.eQuestActionType.DROP_ITEM) {
+			if(TurnObjectCurrent.actionType == uQuestExecutionDataBase.eQuestActionType.EXIT) {
 				if (isAutoAttackMode) {
 					uiQuest.SetButtonActive(false, true, false);
 				} else if (isAttackSceduled) {

@@ -339,7 +339,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
             if (questMissionStartData.stageBossBattle != 1) //クリアした時は何もしない
             {
-                if (TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.EXIT ||
+                if (TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.NONE ||
 
                     TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.RAID_APPEAR ||
                     TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.RARERAID_APPEAR ||

@@ -169,7 +169,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			list.Add(new APIRequestSystemGetTime());
 			// The saved mine reward list is cleared and saved only after the batch succeeds, so a
 			// failed request leaves the rewards in save data for the next attempt.
-			return APIAgent.Instance.AccessHidden(list, delegate
+			return APIAgent.Instance.AccessHidden<APIResponseBase>(list, delegate
 			{
 				RsSingleton<SaveDataManager>.Instance.MineGetRewardListClear();
 				RsSingleton<SaveDataManager>.Instance.Save();
@@ -693,7 +693,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
 	private IEnumerator RunLittle()
 	{
-		MyCharacter.SetRun(_b: true);
+		MyCharacter.SetRun(isInner: true);
 		yield return new WaitForSeconds(0.5f);
 	}
 
@@ -782,7 +782,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			MyCharacter.IsFirstAttack = true;
 			UIDialogStatusRecovery _uiDialogAE = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery");
 			_uiDialogAE.IsHiddenComplete = true;
-			_uiDialogAE.BootQuest(UIDialogStatusRecovery.RECOVERY_STATUS_TYPE.AP, masterDataManager.Instance.UserStatus.playerInfo, is_max_lock: true, null, OnAPRecoveryUse, OnEndDialogReturnHome);
+			_uiDialogAE.BootQuest(UIDialogStatusRecovery.RECOVERY_STATUS_TYPE.AP, masterDataManager.Instance.UserStatus.playerInfo, _is_enough: true, null, OnAPRecoveryUse, OnEndDialogReturnHome);
 			AddLogForIlligalTurn();
 		}
 		yield break;

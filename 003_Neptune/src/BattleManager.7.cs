@@ -36,6 +36,13 @@ public partial class BattleManager : RsSingleton<BattleManager>
         ERRAND,         //子供の使いクエストが選択された
         DOOR,           //奥の扉のクエスト
         AVALON_WAR,
+        NONE,
+        TUTORIAL,
+        JOKERHOUSE,
+        MONKEY,
+        MINE_BEFORE,
+        OTHER,
+        _DEBUG = 9999,
     }
 
     IEnumerator co_CardAppear()

@@ -443,7 +443,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
         //ストーリー進行度はリセット
         masterDataManager.questWork.SelectStoryMissionProgress  = 0;
 
-        RsSingleton<BattleManager>.Instance.StartQuest(QUEST_TYPE.DOOR, isContinue: false);
+        RsSingleton<BattleManager>.Instance.StartQuest(QUEST_TYPE.DOOR, isOpSkip: false);
 
     }
 
@@ -860,7 +860,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
             Vector3 _uiCenterPos = RsGUIManager.ScreenToWorld(_pos);
 
             // 経験値の現在値設定
-            uiQuest.AddExp(exp: enemy.Exp, worldPositionOfGainedNumber: _uiCenterPos);
+            uiQuest.AddExp(enemy.Exp, _uiCenterPos);
 
             // マナの現在値設定
             uiQuest.AddMana(enemy.Mana);
@@ -905,7 +905,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                     // オープスポイント獲得演出
                     uiQuest.AddSubSpacePt(currentDataStepData.extra, _uiCenterPos);
 
-                    StartCoroutine(uiQuest.AddDoorPointTmp(extra: currentDataStepData.extra));
+                    StartCoroutine(uiQuest.AddDoorPointTmp(currentDataStepData.extra));
                 }
                 else
                 {

@@ -69,7 +69,7 @@ public class BattleManagerApi
 		int userRaidbossId = 0;
 		List<uUserRaidListData> Items = null;
 		// Other action types leave Items null, and requests are still built with userRaidbossId 0.
-		switch(data.actionType)
+		switch((ACTION_TYPE)data.actionType)
 		{
 		case ACTION_TYPE.RAID_APPEAR: // レイドボス
 			Items = masterDataManager.Instance.UserRaidbossList.raidbossList.areaRaidList.ownerRaidboss;

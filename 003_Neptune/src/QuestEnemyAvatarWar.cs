@@ -169,4 +169,18 @@ public partial class QuestEnemyAvatarWar : QuestEnemy {
 
 		skeleton.state.SetAnimation(0, name, isLoop);
 	}
+
+	/// <summary>
+	/// Loads each group enemy's avatar into its own skeleton (enemy id + 40000, as QuestEnemy.Init
+	/// maps an enemy) and shows it idling.
+	/// </summary>
+	private IEnumerator SetAvatarGroup()
+	{
+		for (int i = 0; i < groupEnemyIdList.Count && i < groupEnemyList.Count; i++)
+		{
+			groupEnemyList[i].gameObject.SetActive(true);
+			yield return RsUtil.StartCoroutineSafe(this, SetAvatar(groupEnemyIdList[i] + 40000, false, false, groupEnemyList[i]));
+			SetAnimaton(groupEnemyList[i], "idle_lp");
+		}
+	}
 }

@@ -39,7 +39,7 @@ public class QuestExtra : QuestTurnObject
 		// was set when Init began.
 		int jobAvatarId = JobAvatarId;
 
-		yield return RsUtil.StartCoroutineSafe(this, SetAvatar(jobAvatarId));
+		yield return RsUtil.StartCoroutineSafe(this, SetAvatar(jobAvatarId, false, false));
 		
 		// Holy-water effects are loaded only for Avalon War extras; otherwise ptclAttackEffect
 		// stays empty and the PlayEffectHolyWater methods would index past its end.

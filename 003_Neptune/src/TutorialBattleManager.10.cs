@@ -25,7 +25,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 			List<APIRequestBase> requests = new List<APIRequestBase>();
 			
 			APIRequestWorldQuestExecute request = new APIRequestWorldQuestExecute();
-			request.questId = this.masterDataManager.questWork.SelectQuestId;
+			request.questId = masterDataManager.questWork.SelectQuestId;
 			requests.Add(request);
 			
 			requests.Add(new APIRequestRaidbossOccurrence());
@@ -40,7 +40,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 			raidbossProgressRequst.raidbossIds = new List<object>();
 			// displayData2 of the selected area is sent as the single raidboss id, so
 			// SelectAreaData must be set before this runs.
-			raidbossProgressRequst.raidbossIds.Add(this.masterDataManager.questWork.SelectAreaData.displayData2);
+			raidbossProgressRequst.raidbossIds.Add(masterDataManager.questWork.SelectAreaData.displayData2);
 			requests.Add(raidbossProgressRequst);
 			
 			requests.Add(new APIRequestUserStatus());
@@ -77,7 +77,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestStoryMissionStart reqSMS = new APIRequestStoryMissionStart();
-            reqSMS.missionId = this.masterDataManager.questWork.SelectMissionId;
+            reqSMS.missionId = masterDataManager.questWork.SelectMissionId;
             requests.Add(reqSMS);
             requests.Add(new APIRequestRaidbossOccurrence());
 
@@ -96,7 +96,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestFullMoonQuestExecute request = new APIRequestFullMoonQuestExecute();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             return APIAgent.Instance.AccessHidden<uFullMoonQuestExecutionData>(requests, (uFullMoonQuestExecutionData res) => { this.OnSuccess_QuestExecute(); }, this.OnError_QuestExecute);
@@ -106,7 +106,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestErrandRodoriQuestEmulate request = new APIRequestErrandRodoriQuestEmulate();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             return APIAgent.Instance.AccessHidden<uErrandRodoriQuestEmulate>(requests, (uErrandRodoriQuestEmulate res) => { this.OnSuccess_QuestExecute(); }, this.OnError_QuestExecute);
@@ -116,7 +116,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestDoorQuestExecEmulate request = new APIRequestDoorQuestExecEmulate();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             return APIAgent.Instance.AccessHidden<uDoorQuestExecEmulate>(requests, (uDoorQuestExecEmulate res) => { this.OnSuccess_QuestExecute(); }, this.OnError_QuestExecute);
@@ -126,7 +126,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestJokerQuestExecute request = new APIRequestJokerQuestExecute();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             requests.Add(new APIRequestRaidbossOccurrence());
@@ -139,7 +139,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 
             APIRequestRaidbossProgress raidbossProgressRequst = new APIRequestRaidbossProgress();
             raidbossProgressRequst.raidbossIds = new List<object>();
-            raidbossProgressRequst.raidbossIds.Add(this.masterDataManager.questWork.SelectAreaData.displayData2);
+            raidbossProgressRequst.raidbossIds.Add(masterDataManager.questWork.SelectAreaData.displayData2);
             requests.Add(raidbossProgressRequst);
 
             requests.Add(new APIRequestUserStatus());
@@ -158,7 +158,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestMineQuestExecute request = new APIRequestMineQuestExecute();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             requests.Add(new APIRequestUserStatus());
@@ -171,7 +171,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             List<APIRequestBase> requests = new List<APIRequestBase>();
 
             APIRequestMineBeforeQuestExecute request = new APIRequestMineBeforeQuestExecute();
-            request.questId = this.masterDataManager.questWork.SelectQuestId;
+            request.questId = masterDataManager.questWork.SelectQuestId;
             requests.Add(request);
 
             requests.Add(new APIRequestRaidbossOccurrence());
@@ -180,7 +180,7 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 
             APIRequestRaidbossProgress raidbossProgressRequst = new APIRequestRaidbossProgress();
             raidbossProgressRequst.raidbossIds = new List<object>();
-            raidbossProgressRequst.raidbossIds.Add(this.masterDataManager.questWork.SelectAreaData.displayData2);
+            raidbossProgressRequst.raidbossIds.Add(masterDataManager.questWork.SelectAreaData.displayData2);
             requests.Add(raidbossProgressRequst);
 
             requests.Add(new APIRequestUserStatus());
@@ -193,15 +193,15 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             // Debug mode builds a fake mission-start result locally and sends no request. The
             // stamina fields copy the current player stamina and needStamina is 0, so a debug run
             // costs no stamina.
-            this.masterDataManager.Instance.QuestMissionStart = new uQuestMissionStart();
-            this.masterDataManager.Instance.QuestMissionStart.missionResult = new uQuestMissionResultData();
-            this.masterDataManager.Instance.QuestMissionStart.missionResult.beforeStamina = this.masterDataManager.Instance.UserStatus.playerInfo.stamina;
-            this.masterDataManager.Instance.QuestMissionStart.missionResult.needStamina = 0;
+            masterDataManager.Instance.QuestMissionStart = new uQuestMissionStart();
+            masterDataManager.Instance.QuestMissionStart.missionResult = new uQuestMissionResultData();
+            masterDataManager.Instance.QuestMissionStart.missionResult.beforeStamina = masterDataManager.Instance.UserStatus.playerInfo.stamina;
+            masterDataManager.Instance.QuestMissionStart.missionResult.needStamina = 0;
 
-            this.masterDataManager.Instance.QuestMissionStart.missionResult.specialZoneStockStatus = new uQuestSpecialZoneStockStatus();
+            masterDataManager.Instance.QuestMissionStart.missionResult.specialZoneStockStatus = new uQuestSpecialZoneStockStatus();
 
             //ターン版
-            this.masterDataManager.Instance.QuestMissionStart.missionResult.turn = new List<uQuestMissionTurnData>();
+            masterDataManager.Instance.QuestMissionStart.missionResult.turn = new List<uQuestMissionTurnData>();
             // Twenty identical fake turns are built, each with the same fixed enemy, rewards and
             // gauge values, and all marked as turn 1.
             for (int _i = 0; _i < 20; _i++) {
@@ -213,13 +213,13 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
                 data.exp = 3;
                 data.money = 10;
                 data.gauge = 5;
-                data.turnBeforeStamina = this.masterDataManager.Instance.UserStatus.playerInfo.stamina;
-                data.stamina = this.masterDataManager.Instance.UserStatus.playerInfo.stamina;
+                data.turnBeforeStamina = masterDataManager.Instance.UserStatus.playerInfo.stamina;
+                data.stamina = masterDataManager.Instance.UserStatus.playerInfo.stamina;
                 data.stockUp = 0;
                 data.stockGauge = 0;
                 data.addStockGauge = 0;
 
-                this.masterDataManager.Instance.QuestMissionStart.missionResult.turn.Add (data);
+                masterDataManager.Instance.QuestMissionStart.missionResult.turn.Add (data);
             }
 
             // The success handler is called synchronously before null is returned, so no coroutine

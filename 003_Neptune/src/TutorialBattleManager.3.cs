@@ -42,7 +42,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 				requests.Add(new APIRequestRaidbossOccurrence());
 				// On success the quest goes on through OnSuccess_QuestExecute; any failure goes to
 				// the save error handler.
-				return APIAgent.Instance.AccessHidden(requests, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
+				return APIAgent.Instance.AccessHidden<APIResponseBase>(requests, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
             case QUEST_TYPE.JOKERHOUSE:
                 List<APIRequestBase> requests_j = new List<APIRequestBase>();
                 APIRequestJokerQuestSaveCardChoice api_j = new APIRequestJokerQuestSaveCardChoice();
@@ -55,7 +55,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 				requests_j.Add(new APIRequestCardGetNum());
 				requests_j.Add(new APIRequestItemList());
 				requests_j.Add(new APIRequestRaidbossOccurrence());
-				return APIAgent.Instance.AccessHidden(requests_j, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
+				return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_j, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
             case QUEST_TYPE.FULLMOON:
                 List<APIRequestBase> requests_f = new List<APIRequestBase>();
                 APIRequestFullMoonQuestSaveSaveCardChoice api_f = new APIRequestFullMoonQuestSaveSaveCardChoice();
@@ -68,7 +68,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_f.Add(new APIRequestCardGetNum());
                 requests_f.Add(new APIRequestItemList());
                 requests_f.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests_f, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_f, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
             // The mine mode sends a reward list instead of a single actionData1 value.
             case QUEST_TYPE.MINE:
                 List<APIRequestBase> requests_m = new List<APIRequestBase>();
@@ -95,7 +95,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 				// The carried-over reward list is cleared and saved only after the server accepts
 				// the request; on error it stays in the save data so a later request can send it
 				// again.
-				return APIAgent.Instance.AccessHidden(requests_m, succes => {
+				return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_m, succes => {
 					//報酬引き継ぎのクリア
 					RsSingleton<SaveDataManager>.Instance.MineGetRewardListClear();
 					RsSingleton<SaveDataManager>.Instance.Save();
@@ -113,7 +113,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_mb.Add(new APIRequestCardGetNum());
                 requests_mb.Add(new APIRequestItemList());
 				requests_mb.Add(new APIRequestRaidbossOccurrence());
-				return APIAgent.Instance.AccessHidden(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
+				return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
 
             case QUEST_TYPE.ERRAND:
                 List<APIRequestBase> requests_er = new List<APIRequestBase>();
@@ -127,7 +127,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_er.Add(new APIRequestCardGetNum());
                 requests_er.Add(new APIRequestItemList());
 				requests_er.Add(new APIRequestRaidbossOccurrence());
-				return APIAgent.Instance.AccessHidden(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
+				return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecuteSave);
 
             default:
                 LogHelper.LogWarning("@@@ illigal AreaRaid");
@@ -194,7 +194,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 // Here the execution requests go after the status requests, while the card choice
                 // adds them right after the save request.
                 requests_fm.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_fm, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_fm, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
             case QUEST_TYPE.MINE_BEFORE:
                 List<APIRequestBase> requests_mb = new List<APIRequestBase>();
                 APIRequestMineBeforeQuestSaveMineAppear api_mb = new APIRequestMineBeforeQuestSaveMineAppear();
@@ -230,7 +230,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_mb.Add(new APIRequestUserStatus());
                 requests_mb.Add(new APIRequestRaidbossOccurrence());
                 requests_mb.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
 
             case QUEST_TYPE.ERRAND:
                 List<APIRequestBase> requests_er = new List<APIRequestBase>();
@@ -267,7 +267,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_er.Add(new APIRequestUserStatus());
                 requests_er.Add(new APIRequestRaidbossOccurrence());
                 requests_er.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
 
             default:
                 break;
@@ -293,7 +293,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_fm.Add(new APIRequestUserStatus());
                 requests_fm.Add(new APIRequestRaidbossOccurrence());
                 requests_fm.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_fm, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_fm, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
             case QUEST_TYPE.MINE_BEFORE:
                 List<APIRequestBase> requests_mb = new List<APIRequestBase>();
                 APIRequestMineBeforeQuestSaveBreak api_mb = new APIRequestMineBeforeQuestSaveBreak();
@@ -303,7 +303,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_mb.Add(new APIRequestUserStatus());
                 requests_mb.Add(new APIRequestRaidbossOccurrence());
                 requests_mb.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_mb, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
             case QUEST_TYPE.ERRAND:
                 List<APIRequestBase> requests_er = new List<APIRequestBase>();
                 APIRequestErrandRodoriQuestEmptyAP api_er = new APIRequestErrandRodoriQuestEmptyAP();
@@ -313,7 +313,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_er.Add(new APIRequestUserStatus());
                 requests_er.Add(new APIRequestRaidbossOccurrence());
                 requests_er.AddRange(GetRequestExec());
-                return APIAgent.Instance.AccessHidden(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_er, succes => OnSuccess_QuestExecute(), OnError_QuestExecute);
             default:
                 break;
         }
@@ -340,7 +340,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests.Add(new APIRequestRaidbossList());
                 requests.Add(new APIRequestUserStatus());
                 requests.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests,succes =>{}, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests,succes =>{}, OnError_QuestExecuteSave);
             default:
                 LogHelper.LogWarning("@@@ illigal AreaRaid");
                 break;
@@ -366,7 +366,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests.Add(new APIRequestRaidbossList());
                 requests.Add(new APIRequestUserStatus());
                 requests.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests, succes => { }, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests, succes => { }, OnError_QuestExecuteSave);
             case QUEST_TYPE.JOKERHOUSE:
                 List<APIRequestBase> requests_j = new List<APIRequestBase>();
                 APIRequestJokerQuestSaveRareRaidAppear api_j = new APIRequestJokerQuestSaveRareRaidAppear();
@@ -377,7 +377,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_j.Add(new APIRequestRaidbossList());
                 requests_j.Add(new APIRequestUserStatus());
                 requests_j.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests_j, succes => { }, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_j, succes => { }, OnError_QuestExecuteSave);
             case QUEST_TYPE.FULLMOON:
                 List<APIRequestBase> requests_f = new List<APIRequestBase>();
                 APIRequestFullMoonQuestSaveRareRaidAppear api_f = new APIRequestFullMoonQuestSaveRareRaidAppear();
@@ -388,7 +388,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_f.Add(new APIRequestRaidbossList());
                 requests_f.Add(new APIRequestUserStatus());
                 requests_f.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests_f, succes => { }, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_f, succes => { }, OnError_QuestExecuteSave);
             case QUEST_TYPE.ERRAND:
                 List<APIRequestBase> requests_er = new List<APIRequestBase>();
                 APIRequestErrandRodoriQuestRareRaid api_er = new APIRequestErrandRodoriQuestRareRaid();
@@ -399,7 +399,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_er.Add(new APIRequestRaidbossList());
                 requests_er.Add(new APIRequestUserStatus());
                 requests_er.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests_er, succes => { }, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_er, succes => { }, OnError_QuestExecuteSave);
             case QUEST_TYPE.MINE_BEFORE:
                 List<APIRequestBase> requests_mb = new List<APIRequestBase>();
                 APIRequestMineBeforeQuestSaveRareRaidAppear api_mb = new APIRequestMineBeforeQuestSaveRareRaidAppear();
@@ -410,7 +410,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests_mb.Add(new APIRequestRaidbossList());
                 requests_mb.Add(new APIRequestUserStatus());
                 requests_mb.Add(new APIRequestRaidbossOccurrence());
-                return APIAgent.Instance.AccessHidden(requests_mb, succes => { }, OnError_QuestExecuteSave);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests_mb, succes => { }, OnError_QuestExecuteSave);
             default:
                 break;
         }
@@ -435,7 +435,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 api.stepCount = m_CurrentTurn + 1;
                 requests.Add(api);
                 requests.Add(new APIRequestUserStatus());
-                return APIAgent.Instance.AccessHidden(requests, succes => { }, OnError_QuestExecute);
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests, succes => { }, OnError_QuestExecute);
             default:
                 break;
         }
@@ -460,7 +460,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
                 requests.Add(new APIRequestItemList());
                 // As with the card choice, the carried-over rewards are cleared and saved only on
                 // success, so a failed time-out request keeps them.
-                return APIAgent.Instance.AccessHidden(requests, succes => {
+                return APIAgent.Instance.AccessHidden<APIResponseBase>(requests, succes => {
                     //報酬引き継ぎのクリア
                     RsSingleton<SaveDataManager>.Instance.MineGetRewardListClear();
                     RsSingleton<SaveDataManager>.Instance.Save();

@@ -958,7 +958,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		yield return new WaitForSeconds( 1.8001f );
 		//////////////////////////////////
 		EasyTouch.On_SimpleTap -= OnOpeningSkip;
-		EndOp();
+		EndOp(false);
 	}
 
 	private void OnOpeningSkip( Gesture _g )

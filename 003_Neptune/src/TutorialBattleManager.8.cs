@@ -441,7 +441,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 
 		if (IsNewAPI()) {
 			QuestDebugLog(">@>@>@>@> SetStateAppear - TurnObjectCurrent.actionType : " + TurnObjectCurrent.actionType);
-			if (TurnObjectCurrent.actionType == uQuestExecutionDataBase.eQuestActionType.NONE) {
+			if (TurnObjectCurrent.actionType == uQuestExecutionDataBase.eQuestActionType.EXIT) {
 				if (this.isAutoAttackMode) {
 					uiQuest.SetButtonActive(false, true, false);
 				}
@@ -531,10 +531,10 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 				break;
 			}
 		} else {
-			// COMMAND and ENEMY_APPEAR are the normal fight turns; they set the buttons from the
+			// NONE and TEMP are the normal fight turns; they set the buttons from the
 			// auto and queued tap state.
-			if (this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.COMMAND 
-			    || this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.ENEMY_APPEAR) {
+			if (this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.NONE 
+			    || this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.TEMP) {
 				if (this.isAutoAttackMode) {
 					uiQuest.SetButtonActive(false, true, false);
 				}
@@ -764,7 +764,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 		} else {
 			if(this.questState == QUEST_STATE.APPEAR)
 			{
-				if (this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.COMMAND 
+				if (this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.NONE 
 				    || this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.RAID_APPEAR 
 				    || this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.RARERAID_APPEAR 
 				    || this.TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.FULLMOONRAID_APPEAR

@@ -1428,6 +1428,14 @@ public class TutorialManager : RsSingleton<TutorialManager>
 		OP3_START,
 		TUTORIAL_CLEAR_START,
 		FINAL_START,
+		// No monitor id list names the steps below; they take the numbers after FINAL_START.
+		RAID_FIRST_ATTACK,
+		RAID_REQUEST,
+		DUEL,
+		GUILD_BATTLE,
+		GUILD_BATTLE_TALK1,
+		GUILD_BATTLE_TALK2,
+		GUILD_BATTLE_MOVIE,
 	}
 
 	private enum SceneID
@@ -1499,6 +1507,9 @@ public class TutorialManager : RsSingleton<TutorialManager>
 		FINAL_START,
 		FINAL_ENDWAIT,
 		END,
+		// No step list shows where the shop step lies; it follows END, so every saved progress
+		// counts as before it.
+		SHOP_START,
 	}
 
 	public static void SaveStepByAPI(int id)

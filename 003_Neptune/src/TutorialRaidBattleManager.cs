@@ -344,7 +344,7 @@ public class TutorialRaidBattleManager : RsSingleton<TutorialRaidBattleManager>
     {
         // The loading barrier covers the screen change. The face is shown only once My Page is the
         // current UI.
-        UIDialogLoadingBarrier.ShowDialog(0f, false);
+        UIDialogLoadingBarrier.ShowDialog(0, false);
         // マイページに戻る
         UISupporter.ReqScreenMyPage(null);
         while (!(RsGUIManager.currentUI is UIScreenMyPage)) yield return null;

@@ -507,7 +507,7 @@ public class UIDialogPVPResult : UIDialog
                 viewSummaryMy.ApplyParam(_battleResultData.userStatus, masterDataManager.Instance.BattleTowerUserStatus.battleTowerRankStatus);
             }
         }
-        Debug.LogWarning("@@@@@@@@@", wrapByColorTag: false);
+        Debug.LogWarning("@@@@@@@@@", false);
         // The opponent's summary is filled from the pre-battle counters, so it shows the record
         // from before this match rather than the updated one.
         _battleResultData.vsUserStatus.challengedDraw = _battleResultData.beforeTargetRankStatus.challengedDraw;
@@ -519,8 +519,8 @@ public class UIDialogPVPResult : UIDialog
         _battleResultData.vsUserStatus.continuousChallengedWin = _battleResultData.beforeTargetRankStatus.continuousChallengedWin;
         _battleResultData.vsUserStatus.continuousWin = _battleResultData.beforeTargetRankStatus.continuousWin;
 
-        Debug.LogWarning("@@@ _battleResultData.vsUserStatus = " + _battleResultData.vsUserStatus.userData.nickname, wrapByColorTag: false);
-        Debug.LogWarning("@@@@@@@@@", wrapByColorTag: false);
+        Debug.LogWarning("@@@ _battleResultData.vsUserStatus = " + _battleResultData.vsUserStatus.userData.nickname, false);
+        Debug.LogWarning("@@@@@@@@@", false);
 
         foreach (UIViewPvpUserSummary viewSummaryVs in normal.View_VsSummaryList)
         {

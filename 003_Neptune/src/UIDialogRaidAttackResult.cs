@@ -412,7 +412,7 @@ public class UIDialogRaidAttackResult : UIDialog
 			{
 				SkillCards[_cnt].mainTexture = x;
 				WeakCards[_cnt].mainTexture = x;
-			}, prefetchUsage: true);
+			}, true);
 			_cnt++;
 		}
 		yield return null;

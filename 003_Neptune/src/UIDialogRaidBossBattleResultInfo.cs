@@ -351,7 +351,7 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 			if (this.textureLastGetRewardItem) {
 				AssetSupport.LoadAsync (this.textureLastGetRewardItem, raidbossRewardData.AssetCategoryId, raidbossRewardData.AssetValue, (Texture2D x) => {
 					this.textureLastGetRewardItem.mainTexture = x;
-				});
+				}, null);
 			}	
 
 			if (labelAllKill) {
@@ -409,7 +409,7 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 			if (this.textureLastGetRewardItem) {
 				AssetSupport.LoadAsync (this.textureLastGetRewardItem, masterRewardData.AssetCategoryId, masterRewardData.AssetValue, (Texture2D x) => {
 					this.textureLastGetRewardItem.mainTexture = x;
-				});
+				}, null);
 			}
 
 			if (labelAllKill) {

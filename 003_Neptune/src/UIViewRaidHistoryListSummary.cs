@@ -490,7 +490,7 @@ public class UIViewRaidHistoryListSummary : UIViewRaidListSummary
         {
             AssetSupport.LoadAsync(this.texturePlatinaRewardIcon,
                                     reward.AssetCategoryId, reward.AssetValue,
-                                    (x) => texturePlatinaRewardIcon.mainTexture = x);
+                                    (x) => texturePlatinaRewardIcon.mainTexture = x, null);
         }
         // 報酬名
         if (this.labelPlatinaRewardName)

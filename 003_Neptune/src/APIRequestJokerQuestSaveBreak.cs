@@ -1,0 +1,10 @@
+/// <summary>
+/// Saves a joker house quest left midway.
+/// No joker request code appears anywhere in the code: the code is JQ with the number the world
+/// quest (WQ) and full moon (FQ) requests of the same kind use.
+/// </summary>
+public class APIRequestJokerQuestSaveBreak : APIRequestQuestSaveBase
+{
+	/// <summary>アクティビティID</summary>
+	public override string activityId { get { return "JQ0021"; } }
+}
