@@ -21,6 +21,8 @@ public class UITable : MonoBehaviour
     public bool keepWithinPanel;
     public Vector2 padding = Vector2.zero;
     public OnReposition onReposition;
+    /// <summary>The order of the children, where a script sets one.</summary>
+    public Comparison<Transform> onCustomSort;
 
     protected UIPanel mPanel;
     protected bool mInitDone;
@@ -29,7 +31,12 @@ public class UITable : MonoBehaviour
     /// <summary>Asks for a Reposition at the end of this frame.</summary>
     public bool repositionNow { set { if (value) { mReposition = true; enabled = true; } } }
 
-    public List<Transform> GetChildList() { return Layout.Children(transform, hideInactive, (int)sorting); }
+    public List<Transform> GetChildList()
+    {
+        var list = Layout.Children(transform, hideInactive, (int)sorting);
+        if (onCustomSort != null) list.Sort(onCustomSort);
+        return list;
+    }
 
     protected virtual void Init()
     {

@@ -22,15 +22,18 @@ public abstract class UITweener : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     public GameObject eventReceiver;
     public string callWhenFinished;
+    /// <summary>Whether the tween runs on real time (true) or on game time, which Time.timeScale slows.</summary>
+    public bool ignoreTimeScale = true;
 
     /// <summary>How far along the tween is, from 0 to 1.</summary>
     public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     void Update()
     {
-        if (!mStarted) { mStarted = true; mStartTime = RealTime.time + delay; }
-        if (RealTime.time < mStartTime) return;
-        mFactor += (duration > 0f ? RealTime.deltaTime / duration : 1f) * mDirection;
+        float now = ignoreTimeScale ? RealTime.time : Time.time;
+        if (!mStarted) { mStarted = true; mStartTime = now + delay; }
+        if (now < mStartTime) return;
+        mFactor += (duration > 0f ? (ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime) / duration : 1f) * mDirection;
         if (mFactor > 0f && mFactor < 1f) { Sample(mFactor, false); return; }
         mFactor = Mathf.Clamp01(mFactor);
         Sample(mFactor, true);

@@ -6,6 +6,7 @@ using UnityEngine;
 public class SkeletonDataAsset : ScriptableObject
 {
     public float defaultMix;
+    public AtlasAsset[] atlasAssets = new AtlasAsset[0];
     SkeletonData skeletonData;
 
     public SkeletonData GetSkeletonData(bool quiet)
@@ -84,4 +85,10 @@ public class BoneFollower : MonoBehaviour
 public class SkeletonUtilityBone : MonoBehaviour
 {
     public string boneName;
+}
+
+/// <summary>A skeleton's texture atlas: the materials its pages are drawn with (none in the stand-in).</summary>
+public class AtlasAsset : ScriptableObject
+{
+    public Material[] materials = new Material[0];
 }

@@ -53,3 +53,28 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
     }
 }
+
+namespace UnityEngine
+{
+    public static class ColorUtility
+    {
+        /// <summary>Reads "#RGB", "#RGBA", "#RRGGBB" or "#RRGGBBAA"; false (and clear) for anything else.</summary>
+        public static bool TryParseHtmlString(string htmlString, out Color color)
+        {
+            color = new Color(0f, 0f, 0f, 0f);
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
+            var hex = htmlString.Substring(1);
+            if (hex.Length == 3 || hex.Length == 4)
+            {
+                var wide = "";
+                foreach (var ch in hex) wide += new string(ch, 2);
+                hex = wide;
+            }
+            if (hex.Length == 6) hex += "FF";
+            uint v;
+            if (hex.Length != 8 || !uint.TryParse(hex, System.Globalization.NumberStyles.HexNumber, null, out v)) return false;
+            color = new Color((v >> 24) / 255f, ((v >> 16) & 0xFF) / 255f, ((v >> 8) & 0xFF) / 255f, (v & 0xFF) / 255f);
+            return true;
+        }
+    }
+}
