@@ -13,12 +13,14 @@ public class GachaThemePriceTypeData : response_BASE
 	public enum PRICE_TYPE {
 		ITEM = 1,	//	アイテム
 		STAR_PIECE = 2,		//	ピース
+		NORMAL = 2,			//	通常
 	}
 
 	public enum ASSET_VALUE {
 		ITEM = 0,
 		RED_CRYSTAL = 1,
 		BLUE_CRYSTAL =2,
+		KPT,
 	}
 
 	/// <summary>

@@ -32,6 +32,7 @@ public class NormalMissionCategoryData : response_BASE
         FRIEND,						// 初フレンド
 
 		TARGET_ITEM_NUM,			// ターゲットアイテム数
+		NONE = 0,					// なし
     }
 }
 

@@ -51,7 +51,7 @@ public class UIPartsErrandRodoriRewardList : MonoBehaviour
 	{
 		if (reward != null && reward.rewardList != null && reward.rewardList.Count > 0)
 		{
-			AssetSupport.LoadIconAsync(tex2D, (masterDataManager.eAssetCategory)reward.rewardList[0].assetCategoryId, reward.rewardList[0].assetValue, reward.rewardList[0].assetNum, supportDefaultTexture: true);
+			AssetSupport.LoadIconAsync(tex2D, (masterDataManager.eAssetCategory)reward.rewardList[0].assetCategoryId, reward.rewardList[0].assetValue, reward.rewardList[0].assetNum);
 		}
 	}
 }

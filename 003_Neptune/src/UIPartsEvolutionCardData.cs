@@ -156,7 +156,7 @@ public class UIPartsEvolutionCardData : UIParts
         }
 
         // レアリティ
-		if (cardData.Rare == CardData.eCardRare.N )
+		if (cardData.Rare == CardData.eCardRare.STAR1 )
 		{
 			currentRarityToggle.gameObject.SetActive(false);
 		}

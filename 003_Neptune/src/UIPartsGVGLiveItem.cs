@@ -209,7 +209,7 @@ public class UIPartsGVGLiveItem : MonoBehaviour
 		var req = new APIRequestGuildBattleAttackResult();
 		req.actionHistoryId = _data.guildbattleActionHistoryId;
 		
-		APIAgent.Instance.Access(req, OnSuccess_AttackResult, (APIError) => { });
+		APIAgent.Instance.Access<APIResponseGuildBattleAttackResult>(req, OnSuccess_AttackResult, (APIError) => { });
 	}
 
 	void OnSuccess_AttackResult(APIResponseGuildBattleAttackResult _res)

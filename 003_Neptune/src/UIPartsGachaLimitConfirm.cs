@@ -9,8 +9,8 @@ public class UIPartsGachaLimitConfirm : UIParts
 	public void SetView(bool _IsMulti)
 	{
 		// Counts are shortened by NumberDisp.
-		this.CrystalNum.text = NumberDisp.Instance.ConvNum((long)masterDataManager.Instance.UserStatus.playerInfo.crystal, 4, false, false);
-		this.CrystalFreeNum.text = NumberDisp.Instance.ConvNum((long)masterDataManager.Instance.UserStatus.playerInfo.crystalFree, 4, false, false);
+		this.CrystalNum.text = NumberDisp.Instance.ConvNum(masterDataManager.Instance.UserStatus.playerInfo.crystal, 4, false, false);
+		this.CrystalFreeNum.text = NumberDisp.Instance.ConvNum(masterDataManager.Instance.UserStatus.playerInfo.crystalFree, 4, false, false);
 		// A multi draw costs ten times a single draw; with the default 5 each, it shows 50 of
 		// each.
 		if (_IsMulti)

@@ -407,7 +407,7 @@ public class UIPartsGuildListItem : MonoBehaviour
 				APIAgent.Instance.Access<uTeamInfo>(request, res =>
 				{
 					RsGUIManager.ReqScreen("Guild/UIScreenGuildTop", true);
-				});
+				}, null);
 			}
 		});
 	}

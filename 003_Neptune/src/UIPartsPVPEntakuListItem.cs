@@ -51,19 +51,17 @@ public class UIPartsPVPEntakuListItem : MonoBehaviour
 		Label_AllLose.text = data.lose.ToString();
 		Label_LeagueWin.text = data.challengedWin.ToString();
 		Label_LeagueLose.text = data.challengedLose.ToString();
-		// With convertNull2Default set, a failed or missing asset still yields a default texture
-		// instead of leaving the slot blank.
 		RsSingleton<RsAssetManager>.Instance.LoadAvatarTallIconAsync(data.jobData.jobAvatarId, delegate(Texture2D x)
 		{
 			Texture_Avatar.mainTexture = x;
-		}, convertNull2Default: true);
+		});
 		RsSingleton<RsAssetManager>.Instance.LoadCardIconAsync(data.leaderEquipment.leaderAttackCardId, Texture_EquipAttack, delegate(Texture2D x)
 		{
 			Texture_EquipAttack.mainTexture = x;
-		}, convertNull2Default: true);
+		});
 		RsSingleton<RsAssetManager>.Instance.LoadCardIconAsync(data.leaderEquipment.leaderDefenseCardId, Texture_EquipDefence, delegate(Texture2D x)
 		{
 			Texture_EquipDefence.mainTexture = x;
-		}, convertNull2Default: true);
+		});
 	}
 }

@@ -104,7 +104,7 @@ public class UIPartsShop : MonoBehaviour
 		AssetSupport.LoadAsync(crystalTexture, (masterDataManager.eAssetCategory)uShopListAssetData.assetCategoryId, uShopListAssetData.assetValue, delegate(Texture2D x)
 		{
 			crystalTexture.mainTexture = x;
-		});
+		}, null);
 		if (Toggle_Bonus != null)
 		{
 			Toggle_Bonus.indexValue = BonusPriority;

@@ -60,7 +60,7 @@ public class UIPartsStoryRewardInfo : MonoBehaviour {
 
         npcChapterLabel.text = chapterText;
 
-        AssetSupport.LoadAsync(rewardTexture, (masterDataManager.eAssetCategory)categoryId,assetValue, texture => rewardTexture.mainTexture = texture);
+        AssetSupport.LoadAsync(rewardTexture, (masterDataManager.eAssetCategory)categoryId,assetValue, texture => rewardTexture.mainTexture = texture, null);
     }
 
     /// <summary>

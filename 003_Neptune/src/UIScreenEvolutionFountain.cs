@@ -539,7 +539,7 @@ public class UIScreenEvolutionFountain : UIScreen
 				string otherParam = string.Format("【{0}】"
 					, masterDataManager.Instance.MessageForKey("NAME_" + parts.Id));
 
-				string message = RsResourceManager.GetMessage(mgsData.message,string.Empty,string.Empty, otherParam);
+				string message = RsResourceManager.GetMessage(mgsData.Message,string.Empty,string.Empty, otherParam);
 
 				UIDialogNotice notice = RsGUIManager.ReqDialog<UIDialogNotice>(
 					"Common/UIDialogNotice"

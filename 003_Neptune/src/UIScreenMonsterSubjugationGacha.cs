@@ -430,7 +430,7 @@ public class UIScreenMonsterSubjugationGacha : UIScreen
 		isShowDialogReview = false;
 		// The review prompt is armed only for an SSR or better that has not yet been recorded in
 		// the save data; SetViewCoroutine then shows it.
-		if (masterDataManager.AnimationGachaData.MaxCardRare >= RARITY_TYPE.SSR || debug )
+		if (masterDataManager.AnimationGachaData.MaxCardRare >= CardData.eCardRare.STAR5 || debug )
 		{
 			if (!RsSingleton<SaveDataManager>.Instance.localSaveData.isFirstSSRinRaid || debug)
 			{

@@ -2642,7 +2642,7 @@ public partial class UIScreenMyPage : UIScreen
     {
       HomeLocalNoticeData elm = list[i];
 
-      if (elm.HomeLocalNoticeId == HomeLocalNoticeData.NOTICE_ID.NULL)
+      if (elm.HomeLocalNoticeId == HomeLocalNoticeData.NOTICE_ID.NONE)
       {
         continue;
       }

@@ -1799,7 +1799,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     UIDialogWebView.ShowDialog("ジョブツリー", "simpleView/Index?page=JobTreeNormal&isNormalJob=1&isExternalWeb=1", UIDialog.CommandType.OK, null, UIDialogWebView.ePartsType.BGBLUEBTNCLOSE, false);
   }
   public static bool IsExistLoginNormal() {
-    uLoginBonus loginbonus = masterDataManager.Instance.Loginbonus;
+    uUserLoginBonus loginbonus = masterDataManager.Instance.Loginbonus;
     if (loginbonus != null && loginbonus.loginBonus != null) {
       uLoginBonusData normal = loginbonus.loginBonus.normal;
       if (normal != null && normal.rewardList != null && normal.rewardList.Count > 0) {
@@ -1809,7 +1809,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     return false;
   }
   public static bool IsExistLoginSpecial() {
-    uLoginBonus loginbonus = masterDataManager.Instance.Loginbonus;
+    uUserLoginBonus loginbonus = masterDataManager.Instance.Loginbonus;
     if (loginbonus != null && loginbonus.loginBonus != null) {
       System.Collections.Generic.List<uLoginBonusData> special = loginbonus.loginBonus.special;
       if (special != null && special.Count > 0) {

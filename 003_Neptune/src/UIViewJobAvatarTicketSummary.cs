@@ -36,7 +36,7 @@ public class UIViewJobAvatarTicketSummary : MonoBehaviour
                 AssetSupport.LoadAsync(textureIcon, (masterDataManager.eAssetCategory)CategoryId, TicketId, delegate (Texture2D x)
                 {
                     textureIcon.mainTexture = x;
-                });
+                }, null);
             }
             else
             {

@@ -628,10 +628,10 @@ public		bool	AllNazoFlag {
 
 			if( toggleAttackType ) {
 				switch( jobData.NormalAttack ) {
-					case eAttackType.PHYSICAL:
+					case (int)JobData.ATTACK_TYPE.PHYSICAL:
 						toggleAttackType.actived = true;
 						break;
-					case eAttackType.MAGIC:
+					case (int)JobData.ATTACK_TYPE.MAGIC:
 						toggleAttackType.actived = false;
 						break;
 				}
@@ -639,10 +639,10 @@ public		bool	AllNazoFlag {
 
 			if( cToggleAttackType ) {
 				switch( jobData.NormalAttack ) {
-					case eAttackType.PHYSICAL:
+					case (int)JobData.ATTACK_TYPE.PHYSICAL:
 						cToggleAttackType.booleanValue = true;
 						break;
-					case eAttackType.MAGIC:
+					case (int)JobData.ATTACK_TYPE.MAGIC:
 						cToggleAttackType.booleanValue = false;
 						break;
 				}

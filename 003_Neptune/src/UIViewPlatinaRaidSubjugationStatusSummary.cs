@@ -65,7 +65,7 @@ public class UIViewPlatinaRaidSubjugationStatusSummary : MonoBehaviour {
 			AssetSupport.LoadAsync(textureGreatSuccessItem, rewardFirstAttackOver.AssetCategoryId, rewardFirstAttackOver.AssetValue, (Texture2D x) => 
 				{
 					textureGreatSuccessItem.mainTexture = x;
-				});
+				}, null);
 		}
 		//サクセスダイアログ用テクスチャ
 		if (textureSuccessItem)
@@ -73,7 +73,7 @@ public class UIViewPlatinaRaidSubjugationStatusSummary : MonoBehaviour {
 			AssetSupport.LoadAsync(textureSuccessItem, rewardFirstAttack.AssetCategoryId, rewardFirstAttack.AssetValue, (Texture2D x) =>
 				{
 					textureSuccessItem.mainTexture = x;
-				});
+				}, null);
 		}
 		//グレイトサクセス
 		if(labelGreatSuccessItemName)

@@ -9,6 +9,7 @@ public partial class masterDataManager : MonoBehaviour
 		GrayScale,
 		TransparentColored,
 		SpineEtcAlphaCip,
+		Default,
 	}
 
 	public enum eBIT_FLAG

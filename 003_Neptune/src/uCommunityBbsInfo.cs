@@ -139,6 +139,24 @@ public class uCommunityBbsInfoComment : APIResponseBase
 			return communityBbsCategory == (int)uCommunityBbsInfoThreadData.eBbsCategory.GUILD_MEMBER_RECRUIT;
 		}
 	}
+
+	/// <summary>
+	/// メッセージ種類 (messageType)
+	/// </summary>
+	public enum MESSAGE_TYPE
+	{
+		TEXT = 1,		// テキスト
+		STAMP = 2,		// スタンプ
+		ITEM_INFO = 3,	// アイテム情報
+	}
+
+	/// <summary>
+	/// 投稿種類 (chatFlg)
+	/// </summary>
+	public enum POST_TYPE
+	{
+		Eigan = 1,
+	}
 }
 
 //ユーザーデータ

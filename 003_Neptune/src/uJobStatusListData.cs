@@ -38,4 +38,14 @@ public class uJobStatusListData : APIResponseBase
 	/// クラス解放段階.
 	/// </summary>
 	public int jobRank{ get; set; }
+
+	/// <summary>
+	/// ジョブの表示状態 (statusのビットフラグ).
+	/// </summary>
+	public enum eStatus
+	{
+		Unveiled = 1,	// 解禁
+		Avatar = 2,		// 現在アバター
+		Show = 4,		// 探知
+	}
 }

@@ -14,6 +14,7 @@ public class uMissionNormalDetailListData : APIResponseBase
 		NOT_CLEAR,
 		CLEAR,
 		RECEIVE,
+		LOCK,
 	}
 
 	/// <summary>

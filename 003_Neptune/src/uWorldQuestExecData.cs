@@ -86,7 +86,8 @@ public class uQuestActionData : APIResponseBase {
 			return dammyResult;
 		}
 	}
-	
+
+	public bool isWinBonus;						///< 勝利ボーナス(ゴールドカード)
 }
 
 
