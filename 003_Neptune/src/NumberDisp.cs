@@ -120,4 +120,12 @@ public class NumberDisp
         ret = string.Format("{0:#,###}", num);
         return ret;
     }
+
+    /// <summary>
+    /// 桁数の上限なしで数字を文字にする (an int has at most 10 digits)
+    /// </summary>
+    public string ConvNum(int num)
+    {
+        return ConvNum(num, 10);
+    }
 }
