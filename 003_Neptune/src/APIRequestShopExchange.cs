@@ -49,4 +49,20 @@ public class APIRequestShopExchange : APIRequestBase
 			return typeof(uRewardList);
 		}
 	}
+
+	/// <summary>
+	/// 交換回数 (exchangeCnt)
+	/// </summary>
+	public enum exchangeCntNum
+	{
+		ONE = 1,
+	}
+
+	/// <summary>
+	/// 交換パターン (pattern); the single-price exchanges send 1.
+	/// </summary>
+	public enum exchangePattern
+	{
+		CRYSTAL = 1,
+	}
 }

@@ -9,4 +9,12 @@ public class APIRequestTeamMissionList : APIRequestBase
 	public override Type    responseType { get { return typeof( uTeamMissionInfoList ); } }
 
 	public int categoryId;
+
+	/// <summary>
+	/// categoryId の値 (the guild mission dialog asks for category 2)
+	/// </summary>
+	public static class CategoryId
+	{
+		public const int GVG = 3;	// ギルドバトル
+	}
 }

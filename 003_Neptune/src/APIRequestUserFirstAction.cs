@@ -14,4 +14,12 @@ public class APIRequestUserFirstAction : APIRequestBase
 	public override Type responseType { get { return typeof(uUserFirstAction); } }
 
 	#endregion
+
+	/// <summary>
+	/// actionType の値
+	/// </summary>
+	public static class ActionType
+	{
+		public const int GVG_INFO = 5;	// ギルドバトル (the guild top reads its first battle from type 5)
+	}
 }

@@ -93,6 +93,12 @@ public class APIResponseGachaTheme : APIResponseBase
 		}
 		return v;
 	}
+
+	/// <summary>このテーマのマスターデータ (null when the master has no such theme)</summary>
+	public GachaThemeData GachaThemeData
+	{
+		get { return masterDataManager.Instance.GetGachaThemeData(gachaThemeId); }
+	}
 }
 
 public class APIResponseGachaCondition : APIResponseBase 

@@ -185,4 +185,11 @@ public class APIResponseSystemBannerListData : APIResponseBase
 	public int displayData5;									//!< 表示データ５
 	public string externalBrowserUrl;
 	public string description;
+	public int bannerType;					//!< バナー種別 (3:ストーリー、7:ガチャ)
+	public string bannerUrl;
+	public int bannerPlacement;
+	public long val1;						//!< ガチャバナーではガチャテーマID
+	public int val2;						//!< ガチャバナーのバージョン
+	public int adjustType;					//!< 1:boostEndDateTime で表示を終える
+	public DateTime boostEndDateTime;
 }

@@ -317,7 +317,8 @@ public class CollectionUserAbilityCategory
 		/// <summary>
 		/// MAX is the number of categories, not a category.
 		/// </summary>
-		MAX
+		MAX,
+		EQUIP,//装備スロット (not built by Change)
 	}
 	
 	public CATEGORY						Category;

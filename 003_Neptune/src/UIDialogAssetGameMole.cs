@@ -410,8 +410,7 @@ public class UIDialogAssetGameMole : UIDialog
 			},
 			                                                       (APIError error) =>
 			                                                       {
-			},
-			                                                       wwwCache: false);
+			});
 		} else {
 			ReqDestroy(true, false);
 		}

@@ -341,7 +341,7 @@ public class UIDialogAutoEquipConfirm : UIDialog
 				successApi();
 			}, delegate
 			{
-			}, isCheckErrorCode: false, isReAccess: false, canSkipReAccessAuth: false, isStopAccessDmm: false, -1, -1, 0f, isAccessTrophyAward: false);
+			});
 		}
 		else
 		{
@@ -376,7 +376,7 @@ public class UIDialogAutoEquipConfirm : UIDialog
 				successApi();
 			}, delegate
 			{
-			}, isCheckErrorCode: false, isReAccess: false, canSkipReAccessAuth: false, isStopAccessDmm: false, -1, -1, 0f, isAccessTrophyAward: false);
+			});
 		}
 	}
 
@@ -396,7 +396,7 @@ public class UIDialogAutoEquipConfirm : UIDialog
 			OnSuccessAPI();
 		}, delegate
 		{
-		}, isCheckErrorCode: false, isReAccess: false, canSkipReAccessAuth: false, isStopAccessDmm: false, -1, -1, 0f, isAccessTrophyAward: false);
+		});
 	}
 
 	private void OnSuccessAPI()

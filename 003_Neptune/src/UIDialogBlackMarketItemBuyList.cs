@@ -29,7 +29,7 @@ public class UIDialogBlackMarketItemBuyList : UIDialog
         }, e =>
         {
             base.InitFailed();
-        }, false);
+        });
 
         // The loop ends only when both flags are true, so a failed badge request never lets it
         // finish.

@@ -66,20 +66,17 @@ public partial class UIDialogCaptureInformation : UIDialog
 
 		yield return APIAgent.Instance.Access<APIResponseSystemBannerList>
 		(
-			_reqList			: requestList,
-			_succ				: (res) =>
+			requestList,
+			(res) =>
 			{
 				cbSuccessForAPI();
 				isSuccess = true;
 			},
-			_fail				: (error) =>
+			(error) =>
 			{
 				cbErrorForAPI(error);
 				isFailed = true;
-			},
-			_isParallelRequest	: false,
-			_isUseCache			: false,
-			_isIgnoreLoadingError: false
+			}
 		);
 		// If neither flag is set, neither callback ran, and the canvas still comes in without a
 		// banner list.
@@ -237,8 +234,8 @@ public partial class UIDialogCaptureInformation : UIDialog
 			APIRequestSystemUserMonitor _request = new APIRequestSystemUserMonitor();
 			_request.monitorId = _monitorId;
 			APIAgent.Instance.AccessHidden<uUserMonitor>(
-					_request	:	_request,
-					_succ		:	(uUserMonitor res) =>
+					_request,
+					(uUserMonitor res) =>
 					{
 						if(res != null)
 						{
@@ -260,16 +257,14 @@ public partial class UIDialogCaptureInformation : UIDialog
 
 								// ダイアログ表示
 								UIDialogNotice _dialog	= RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice");
-								// closedCallback releases the wait once the notice closes itself
-								// after autoCloseTime 1.
+								// callback releases the wait once the notice closes itself.
 								_dialog.Boot(
 									type				: UIDialogNotice.TYPE.MESSAGE_AUTO,
 									message				: _dialogMsg + "が\nプレゼントボックスへ送られました",
-									closedCallback		: () =>
+									callback			: () =>
 									{
 										m_isWaitNext	= true;
-									},
-									autoCloseTime		: 1
+									}
 								);
 							}
 							else
@@ -288,7 +283,7 @@ public partial class UIDialogCaptureInformation : UIDialog
 						RsSingleton<SaveDataManager>.Instance.SetNewEventBannerFlag(_bannerId, true);
 						RsSingleton<SaveDataManager>.Instance.SetRewardEventBannerFlag(_bannerId, true);
 					},
-					_fail		:	(APIError e) =>
+					(APIError e) =>
 					{
 						// The flags stay unset on failure, so the next tap sends the report again.
 						m_isWaitNext = true;

@@ -700,7 +700,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 				list2 = masterDataManager.Instance.UserCardList.userCardList.FindAll((uUserCard x) => (int)masterDataManager.Instance.GetCardData(x.cardId).Rare <= 1);
 				foreach (uUserCard cardData in list2)
 				{
-					if (cardData.statusFlgs == uUserCard.eStatusFlgs.none)
+					if (cardData.statusFlgs == uUserCard.eStatusFlgs.NONE)
 					{
 						masterDataManager.smithWork.SelectedUserCardIdList.Add(cardData.userCardId);
 					}
@@ -752,7 +752,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			// Decomposition lists equipped cards first and then the rest, keeping the sort order
 			// within each group.
 			list3.AddRange(list.FindAll((uUserCard x) => RsUtil.HasFlag(x.statusFlgs, uUserCard.eStatusFlgs.equip)));
-			list3.AddRange(list.FindAll((uUserCard x) => (x.statusFlgs & uUserCard.eStatusFlgs.equip) == uUserCard.eStatusFlgs.none));
+			list3.AddRange(list.FindAll((uUserCard x) => (x.statusFlgs & uUserCard.eStatusFlgs.equip) == uUserCard.eStatusFlgs.NONE));
 			list = list3;
 		}
 		else if (masterDataManager.Instance.CurrentCardInventoryType != masterDataManager.ProcessType.AllArms)
@@ -1319,7 +1319,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		{
 			// A card that gained a status in the detail dialog is removed from the decomposition
 			// selection.
-			if (userCard.statusFlgs != uUserCard.eStatusFlgs.none && masterDataManager.smithWork.SelectedUserCardIdList.Contains(this.currentUserIcon.UserCardId) && this.currentUserIcon.FrameSelected)
+			if (userCard.statusFlgs != uUserCard.eStatusFlgs.NONE && masterDataManager.smithWork.SelectedUserCardIdList.Contains(this.currentUserIcon.UserCardId) && this.currentUserIcon.FrameSelected)
 			{
 				masterDataManager.smithWork.SelectedUserCardIdList.Remove(this.currentUserIcon.UserCardId);
 			}
@@ -1329,7 +1329,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 				this.toggleOKButton.GetComponent<Collider>().enabled = false;
 			}
 		}
-		if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.LimitBreakMaterial && this.currentUserIcon.FrameSelected && userCard.statusFlgs != uUserCard.eStatusFlgs.none)
+		if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.LimitBreakMaterial && this.currentUserIcon.FrameSelected && userCard.statusFlgs != uUserCard.eStatusFlgs.NONE)
 		{
 			CardData cardData = masterDataManager.Instance.GetCardData(this.currentUserIcon.CardId);
 			uUserCard userCard2 = masterDataManager.Instance.GetUserCard(masterDataManager.smithWork.limitBreakData.userCardId);

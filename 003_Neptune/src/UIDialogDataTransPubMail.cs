@@ -49,9 +49,9 @@ public class UIDialogDataTransPubMail : UIDialog
 	{
 		APIRequestDataTransPubMailGet request	= new APIRequestDataTransPubMailGet();
 		APIAgent.Instance.Access<APIResponseDataTransPubMailGet>(
-			_req			: request,
-			_succ			: OnSuccess_PubMailGet,
-			_fail			: (x) => { }
+			request,
+			OnSuccess_PubMailGet,
+			(x) => { }
 		);
 	}
 
@@ -70,9 +70,9 @@ public class UIDialogDataTransPubMail : UIDialog
 			request.confirmPassword	= Input_PasswdConf.value;
 
 			APIAgent.Instance.Access<APIResponseDataTransPubMailChange>(
-				_req			: request,
-				_succ			: OnSuccess_Change,
-				_fail			: (x) => { }
+				request,
+				OnSuccess_Change,
+				(x) => { }
 			);
 		}
 		else
@@ -85,9 +85,9 @@ public class UIDialogDataTransPubMail : UIDialog
 			request.confirmPassword	= Input_PasswdConf.value;
 
 			APIAgent.Instance.Access<APIResponseDataTransPubMail>(
-				_req			: request,
-				_succ			: OnSuccess_Pub,
-				_fail			: (x) => { }
+				request,
+				OnSuccess_Pub,
+				(x) => { }
 			);
 		}
 	}

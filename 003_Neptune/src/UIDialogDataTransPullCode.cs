@@ -74,9 +74,9 @@ public class UIDialogDataTransPullCode : UIDialog
 		request.appVersion		= 7100800.ToString();
 
 		APIAgent.Instance.Access<APIResponseDataTransPullCode>(
-			_req			: request,
-			_succ			: OnSuccess_Pull,
-			_fail			: (x) => { }
+			request,
+			OnSuccess_Pull,
+			(x) => { }
 		);
 	}
 

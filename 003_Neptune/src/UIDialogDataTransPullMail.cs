@@ -77,9 +77,9 @@ public class UIDialogDataTransPullMail : UIDialog
 		request.appVersion		= 7100800.ToString();
 
 		APIAgent.Instance.Access<APIResponseDataTransPullMail>(
-			_req			: request,
-			_succ			: OnSuccess_Pull,
-			_fail			: (x) => { }
+			request,
+			OnSuccess_Pull,
+			(x) => { }
 		);
 	}
 

@@ -39,9 +39,9 @@ public class UIDialogDataTransResendPasswd : UIDialog
 		request.mail			= Input_Mail.value;
 
 		APIAgent.Instance.Access<APIResponseDataTransPubMailForget>(
-			_req			: request,
-			_succ			: OnSuccess_Resend,
-			_fail			: (x) => { }
+			request,
+			OnSuccess_Resend,
+			(x) => { }
 		);
 	}
 

@@ -131,10 +131,10 @@ public class UIDialogExchangeDetailItemSet : UIDialog
 		var needList = shopListProductList.needList;
 		if( needList == null ) return false;
 
-		// Blue is the INGAME_MONEY asset with value 2 and red is value 1, which matches the
+		// Blue is the STAR_PIECE asset with value 2 and red is value 1, which matches the
 		// crystalFree and crystal balances below.
-		var needListBlue = needList.Find(x=>x.assetCategoryId == (int)Constants.PresentCategory.INGAME_MONEY && x.assetValue == 2);
-		var needListRed  = needList.Find(x=>x.assetCategoryId == (int)Constants.PresentCategory.INGAME_MONEY && x.assetValue == 1);
+		var needListBlue = needList.Find(x=>x.assetCategoryId == (int)masterDataManager.eAssetCategory.STAR_PIECE && x.assetValue == 2);
+		var needListRed  = needList.Find(x=>x.assetCategoryId == (int)masterDataManager.eAssetCategory.STAR_PIECE && x.assetValue == 1);
 
 		var needNumBlue = needListBlue == null ? 0 : needListBlue.assetNum;
 		var needNumRed  = needListRed  == null ? 0 : needListRed.assetNum;

@@ -105,8 +105,8 @@ public class UIDialogGachaAvalonConfirm : UIDialog
 	private void SetView()
 	{
 		// Unit prices are read for theme 4 and are never taken from the caller.
-		this.m_CrystalNum = masterDataManager.Instance.GetGachaThemePriceTypeData(4L, GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL).Price;
-		this.m_CrystalFreeNum = masterDataManager.Instance.GetGachaThemePriceTypeData(4L, GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL).Price;
+		this.m_CrystalNum = masterDataManager.Instance.GetGachaThemePriceTypeData(4, GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL).Price;
+		this.m_CrystalFreeNum = masterDataManager.Instance.GetGachaThemePriceTypeData(4, GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL).Price;
 		// Try counts 0 and 1 share the first text variant, and every count from 3 up uses the
 		// third.
 		switch (this.m_gachaTryNum)

@@ -53,7 +53,7 @@ public class UIDialogHaveFullmoonList : UIDialog
             AssetSupport.LoadAsync(itemTexture[i], masterDataManager.eAssetCategory.ITEM, itemId, (Texture2D tex) =>
             {
                 itemTexture[i].mainTexture = tex;
-            });
+            }, null);
 
             // Waits until the texture is assigned, so items load one at a time and the fade starts
             // only after all four are loaded.

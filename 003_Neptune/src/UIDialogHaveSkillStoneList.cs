@@ -50,7 +50,7 @@ public class UIDialogHaveSkillStoneList : UIDialog
                 itemTexture[_idx], 
                 masterDataManager.eAssetCategory.ITEM, 
                 itemId, 
-                (Texture2D x) => { itemTexture[_idx].mainTexture = x; }
+                (Texture2D x) => { itemTexture[_idx].mainTexture = x; }, null
             );
             while( itemTexture[_idx].mainTexture == null ) yield return null;
             // The wait above only ends once the callback has set a texture, so if a load never

@@ -45,7 +45,7 @@ public class UIDialogJobAvatarOpenNeedTicket : UIDialog
 		JobData jobData = masterDataManager.Instance.GetJobData(jobAvatarData.JobId);
 		if(jobData == null){return;}
 		//必要アイテムの名前とその数
-		string assetNameAndNum = AssetSupport.GetAssetNameAndNum((masterDataManager.eAssetCategory)needData.assetCategoryId, needData.assetValue);
+		string assetNameAndNum = AssetSupport.GetAssetNameAndNum((masterDataManager.eAssetCategory)needData.assetCategoryId, needData.assetValue, needData.assetNum);
 		// The item lookup only gates display; if the ticket is not an item, the dialog stays
 		// hidden.
 		ItemData itemdata = masterDataManager.Instance.GetItemData(needData.assetValue);
@@ -57,7 +57,7 @@ public class UIDialogJobAvatarOpenNeedTicket : UIDialog
 				ticketTexture,
 				(masterDataManager.eAssetCategory)needData.assetCategoryId,
 				needData.assetValue,
-				(x)=>{ticketTexture.mainTexture = x;});
+				(x)=>{ticketTexture.mainTexture = x;}, null);
 		}
 		//開放できるアバター名
 		jobNameLabel.text = jobData.JobName + "のアバターを解放するには\n[ff9900]" + assetNameAndNum + "[-]が必要です";

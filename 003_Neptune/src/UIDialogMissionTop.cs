@@ -388,7 +388,7 @@ public class UIDialogMissionTop : UIDialog
 		{	// 受領ボタン(緑)押下 - ミッション達成お知らせモーダル
 			APIAccess_Receive(_missionData);
 		}
-		else if(_missionData.status == uMissionListData.STATUS.STAY)
+		else if(_missionData.status == uMissionListData.STATUS.NOT_CLEAR)
 		{	// 挑戦ボタン(青)押下 - ミッション詳細モーダルを表示
 			UIDialogMissionDetail dialog = RsGUIManager.ReqDialog<UIDialogMissionDetail>("Mission/UIDialogMissionDetail");
 			dialog.Boot(_missionData);

@@ -101,6 +101,6 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 	private void PlayBgm()
 	{
 		string fileName = "Sounds/omega_bgm_27";
-		SoundManager.BgmPlay(fileName, _isLoop: true, 1f, 3f);
+		SoundManager.BgmPlay(fileName, true, 1f, 3f);
 	}
 }

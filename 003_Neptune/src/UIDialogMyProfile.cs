@@ -61,8 +61,7 @@ public class UIDialogMyProfile : UIDialog
                 // The error path leaves connectFin false, so a failed profile request keeps Init
                 // waiting indefinitely.
                 cbErrorForUserProfile();
-            },
-            noSave: false
+            }
         );
 
         //自ユーザーの'からのメッセージリクエスト
@@ -265,7 +264,7 @@ public class UIDialogMyProfile : UIDialog
             request.lockFlg = Accept.m_nCardLockFlg;
             // The local flags and leaderAttack change before the response arrives and are not
             // rolled back if the request fails.
-            APIAgent.Instance.Access<APIResponseCardLock>(request, (res) => { this.OnSuccess_CardLock(); }, (e) => { this.OnFailed_CardLock(); }, noSave: false);
+            APIAgent.Instance.Access<APIResponseCardLock>(request, (res) => { this.OnSuccess_CardLock(); }, (e) => { this.OnFailed_CardLock(); });
 
             this.leaderAttack = user_card;
         }
@@ -296,7 +295,7 @@ public class UIDialogMyProfile : UIDialog
             APIRequestCardLock request = new APIRequestCardLock();
             request.userCardId = Accept.m_nBaseCard;
             request.lockFlg = Accept.m_nCardLockFlg;
-            APIAgent.Instance.Access<APIResponseCardLock>(request, (res) => { this.OnSuccess_CardLock(); }, (e) => { this.OnFailed_CardLock(); }, noSave: false);
+            APIAgent.Instance.Access<APIResponseCardLock>(request, (res) => { this.OnSuccess_CardLock(); }, (e) => { this.OnFailed_CardLock(); });
 
             this.leaderDeffence = user_card;
         }

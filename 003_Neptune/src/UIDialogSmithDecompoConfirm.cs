@@ -337,7 +337,7 @@ public class UIDialogSmithDecompoConfirm : UIDialog {
 				CardData cardData = masterDataManager.Instance.GetCardData(__userCard.cardId);
 					// Any card of SR or above triggers the SR warning. The kira warning takes
 					// priority over the SR one, so only one confirmation is shown.
-					if (cardData.Rare >= UnitData.RarityType.SR )
+					if (cardData.Rare >= CardData.eCardRare.STAR4 )
 					{
 						isRareOk = false;
 					}

@@ -83,15 +83,15 @@ public class UIDialogSocialRecommendFriend : UIDialog, UITableViewListener {
 
 		// 検索
 		yield return APIAgent.Instance.Access<uUserSearch>(
-			requestList: requestList,
-			successCallback: res => {
+			requestList,
+			res => {
 				// The remaining-request count comes from the friend info response requested in the
 				// same batch.
 				int emptyNum = masterDataManager.Instance.UserFriendInfo.friendInfo.friendApplicationFreeCount;
 				labelCanInviteFriendNum.text = string.Format( "あと[ffff00]{0}人[-]にフレンド申請できます", emptyNum );
 				this.friendList = masterDataManager.Instance.UserSocialSearch.userList;
 		    },
-			errorCallback: e => {
+			e => {
 			});
 		// The list is rebuilt even when the request fails. friendList then keeps its previous
 		// value, or stays null on the first load, which shows Go_NoData.
@@ -280,10 +280,10 @@ public class UIDialogSocialRecommendFriend : UIDialog, UITableViewListener {
 		requestList.Add(request); 
 		requestList.Add (new APIRequestFriendList ());
 		yield return APIAgent.Instance.Access<uFriendInfo>(
-			requestList: requestList,
-			successCallback: res => {				
+			requestList,
+			res => {				
 			},
-			errorCallback: e => {
+			e => {
 			});
 		
 		m_isReload = true;
@@ -332,12 +332,12 @@ public class UIDialogSocialRecommendFriend : UIDialog, UITableViewListener {
 			requestList.Add (request2); 
 
 			APIAgent.Instance.Access<uFriendInfo>(
-				requestList: requestList,
-				successCallback: res => {
+				requestList,
+				res => {
 					profile = masterDataManager.Instance.UserProfile;
 					ShowFrientApplyDialog ();
 				},
-				errorCallback: e => {
+				e => {
 					m_isApply = false;
 				}
 			);
@@ -397,8 +397,8 @@ public class UIDialogSocialRecommendFriend : UIDialog, UITableViewListener {
 			requestList.Add (new APIRequestFriendInfo ());
 			
 			APIAgent.Instance.Access<APIResponseFriendApplication>(
-				requestList: requestList,
-				successCallback: res => {
+				requestList,
+				res => {
 					// A non-null errorListKey means the server refused the request. m_isApply is
 					// cleared so the user can try again.
 					if( res.errorListKey == null ) {
@@ -412,7 +412,7 @@ public class UIDialogSocialRecommendFriend : UIDialog, UITableViewListener {
 						m_isApply = false;
 					}
 				},
-				errorCallback: e => {
+				e => {
 					m_isApply = false;		
 				}
 			);

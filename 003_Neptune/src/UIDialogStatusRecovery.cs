@@ -687,7 +687,7 @@ public class UIDialogStatusRecovery : UIDialog
 				labelBeforeRedCrystal.text = NumberDisp.Instance.ConvNum(currentCrystal, 4);
 			}
 
-			AssetSupport.LoadAsync(thumbUseRedCrystal, masterDataManager.eAssetCategory.STAR_PIECE, (int)GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL, x => { thumbUseRedCrystal.mainTexture = x; });
+			AssetSupport.LoadAsync(thumbUseRedCrystal, masterDataManager.eAssetCategory.STAR_PIECE, (int)GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL, x => { thumbUseRedCrystal.mainTexture = x; }, null);
 
 			// 状態表示
 			if (masterDataManager.Instance.UserStatus.playerInfo.crystal > 0)
@@ -716,7 +716,7 @@ public class UIDialogStatusRecovery : UIDialog
 				labelBeforeBlueCrystal.text = NumberDisp.Instance.ConvNum(currentCrystalFree, 4);
 			}
 
-			AssetSupport.LoadAsync(thumbUseBlueCrystal, masterDataManager.eAssetCategory.STAR_PIECE, (int)GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL, x => { thumbUseBlueCrystal.mainTexture = x; });
+			AssetSupport.LoadAsync(thumbUseBlueCrystal, masterDataManager.eAssetCategory.STAR_PIECE, (int)GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL, x => { thumbUseBlueCrystal.mainTexture = x; }, null);
 
 			// Blue crystals count as usable only when more than 2 are held.
 			if (masterDataManager.Instance.UserStatus.playerInfo.crystalFree > 2)
@@ -754,7 +754,7 @@ public class UIDialogStatusRecovery : UIDialog
 				_item_id = 20;
 			}
 
-			AssetSupport.LoadAsync(thumbElixir, masterDataManager.eAssetCategory.ITEM, _item_id, x => { thumbElixir.mainTexture = x; });
+			AssetSupport.LoadAsync(thumbElixir, masterDataManager.eAssetCategory.ITEM, _item_id, x => { thumbElixir.mainTexture = x; }, null);
 
 			int currentCrystalFree = masterDataManager.Instance.UserStatus.playerInfo.crystalFree;
 

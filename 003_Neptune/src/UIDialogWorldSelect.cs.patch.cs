@@ -298,7 +298,7 @@ foreach (APIResponseSystemBannerListData bannerData in new List<APIResponseSyste
 this.m_gachaThemeData = null;
 if (bannerData.adjustType == 1)
 {
-if (bannerData.boostEndDateTime <= TimeManager.Instance.Now)
+if (bannerData.boostEndDateTime <= AccessTimeManager.Instance.GetNowTime())
 {
 continue;
 }
@@ -344,7 +344,7 @@ if (bannerData.bannerType == 7)
 {
 foreach (APIResponseGachaTheme gachaTheme in this.m_themeList)
 {
-if ((int)bannerData.val1 != gachaTheme.themeId)
+if ((int)bannerData.val1 != gachaTheme.gachaThemeId)
 {
 continue;
 }

@@ -117,5 +117,11 @@ public class UserProfileRelation
         return (int)applyStatus;
     }
 
-
+    /// <summary>
+    /// 判定する内容 (Relation reads the stored profile whatever is passed)
+    /// </summary>
+    public enum eContentFlgs
+    {
+        FRIEND = 1 << 0,
+    }
 }

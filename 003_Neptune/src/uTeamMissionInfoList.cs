@@ -67,6 +67,15 @@ public class uTeamMissionInfoListData : APIResponseBase
 	///  ミッション達成報酬
 	/// </summary>
 	public List<uTeamMissionInfoListRewardData> rewardList = null;
+
+	/// <summary>
+	/// 報酬種別 (uTeamMissionInfoListRewardData.rewardType); the guild mission reward dialog
+	/// cannot show types 4 and 6.
+	/// </summary>
+	public enum RewardType
+	{
+		TEAM_PLAYER_MEDAL = 4,	// チーム副賞
+	}
 }
 
 /// <summary>
