@@ -1,8 +1,7 @@
 using System;
 
 /// <summary>
-/// API要求 [090305 表示するアバターの一覧].
-/// APIRequest.REQUEST_ID lists no code for it; this one is taken next to the job codes there.
+/// API要求 [090305 表示するアバター一覧]
 /// </summary>
 public class APIRequestAvatarShowList : APIRequestBase
 {

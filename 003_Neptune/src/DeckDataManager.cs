@@ -1,14 +1,14 @@
 /// <summary>
-/// Deck values named by the quest rewards that add deck cost.
+/// Ids of the decks' battle styles.
 /// </summary>
 public class DeckDataManager
 {
 	/// <summary>
-	/// The battle style a deck cost reward raises, numbered as uUserCardDeck.DECK_KIND.
+	/// No server code names these; they take the numbers of uUserCardDeck.DECK_KIND.
 	/// </summary>
 	public enum BattlestyleId
 	{
-		Attack = (int)uUserCardDeck.DECK_KIND.ATTACK,
-		Defense = (int)uUserCardDeck.DECK_KIND.DEFENSE,
+		Attack	= 1,
+		Defense	= 2,
 	}
 }

@@ -1,10 +1,10 @@
 /// <summary>
-/// Labels of master data values.
+/// マスターデータ定義ラベル
 /// </summary>
 public class MasterDataDefineLabel
 {
 	/// <summary>
-	/// categoryId of APIRequestUserBitStatus; the shop purchase flows refresh category 1.
+	/// ユーザーBit項目のカテゴリ (APIRequestUserBitStatus.categoryId); the shop exchanges refresh category 1.
 	/// </summary>
 	public enum UserBitStatusCategoryType
 	{

@@ -1,14 +1,13 @@
 /// <summary>
-/// UI values of the gacha screens.
+/// UIの定義
 /// </summary>
 public class UIDefines
 {
 	/// <summary>
-	/// BUTTON is the common back button's look the avatar gacha passes to ForceSetButtonFunc: the
-	/// gacha top's (UIPartsCommonBack.category), as the avatar list screen uses.
+	/// 戻るボタンの表示 (UIPartsCommonBackのトグル番号)
 	/// </summary>
 	public enum SE_ID
 	{
-		BUTTON = (int)UIPartsCommonBack.category.GACHATOP,
+		BUTTON,		// 直前の画面から決める
 	}
 }

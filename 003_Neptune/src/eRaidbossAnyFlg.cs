@@ -1,7 +1,7 @@
 /// <summary>
-/// isAnyRaidbossAppear of the raid boss occurrence: 0 when no raid boss has appeared.
+/// レイドボス出現フラグ (isAnyRaidbossAppear): 0 when no raid boss has appeared.
 /// </summary>
 public enum eRaidbossAnyFlg
 {
-	ABSENCE = 0,
+	ABSENCE = 0,	// 出現していない
 }
