@@ -440,9 +440,9 @@ public class BgmPlayer : RsSingleton<BgmPlayer>  {
         orderCommand = new OrderCommandPlay(intoroName, name, loop, volume, fadetime);
 		m_orderQueueList.Add(orderCommand);
 	}
-	public	void	CrossFade(string intoroName, string name, bool loop, float volume, float fadetime)
+	public	void	CrossFade(string intoroName, string name, bool loop, float volume, float fadetime, bool isForce = false)
 	{
-        if (IsPlay(name))
+        if (!isForce && IsPlay(name))
         {
             return;
         }

@@ -177,9 +177,10 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scenes are not there, so the level loads empty.
+	/// The scenes are not there, so the level loads empty; as nothing is downloaded, forceLocal
+	/// changes nothing.
 	/// </summary>
-	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback)
+	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
 		yield return null;
 		if (callback != null)

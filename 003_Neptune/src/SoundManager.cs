@@ -237,12 +237,15 @@ public class SoundManager : MonoBehaviour
 		Instance._BgmPlay("Sounds/" + introId.GetAlias(), "Sounds/" + bgmId.GetAlias(), true, volume, fadetime);
 	}
 	
-	public static void BgmCrossFade(BGM_ID bgmId, float fadetime=1f, bool loop=true, float volume=1f)
+	/// <summary>
+	/// isForce starts the track again even when it is already playing.
+	/// </summary>
+	public static void BgmCrossFade(BGM_ID bgmId, float fadetime=1f, bool loop=true, float volume=1f, bool isForce=false)
 	{
 		if (bgmId == BGM_ID._NONE)
 			return;
 
-		Instance._BgmCrossFade(string.Empty, "Sounds/" + bgmId.GetAlias(), loop, volume, fadetime);
+		Instance._BgmCrossFade(string.Empty, "Sounds/" + bgmId.GetAlias(), loop, volume, fadetime, isForce);
 	}
 
 	/// <summary>
@@ -621,9 +624,9 @@ public class SoundManager : MonoBehaviour
 		_BgmPlayer.Play(intoroName, name, loop, volume, fadetime);
 	}
 
-	private void _BgmCrossFade(string intoroName, string name, bool loop, float volume, float fadetime)
+	private void _BgmCrossFade(string intoroName, string name, bool loop, float volume, float fadetime, bool isForce = false)
 	{
-		_BgmPlayer.CrossFade(intoroName, name, loop, volume, fadetime);
+		_BgmPlayer.CrossFade(intoroName, name, loop, volume, fadetime, isForce);
 	}
 
 	private void _BgmQueueFade(string intoroName, string name, bool loop, float volume, float fadeouttime, float fadeintime)
