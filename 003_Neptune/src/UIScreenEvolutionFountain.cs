@@ -559,7 +559,7 @@ public class UIScreenEvolutionFountain : UIScreen
 
 				// ハイライトする
 				RsSingleton<UISupporter>.Instance.PlayCtrsHighlight(parts.transform, 0);
-				SoundManager.PlaySe(SoundManager.SE_ID.SE308);
+				SoundManager.SePlay(SoundManager.SE_ID.SE308);
 
 
 				// ペカ－つ

@@ -127,7 +127,7 @@ public class UIScreenLogo : UIScreen
 		}
 		else
 		{
-			SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM021, 1f, isForce: true);
+			SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM021, 1f);
 		}
 		// One frame passes before the frame rate is capped and particles reappear.
 		yield return null;
