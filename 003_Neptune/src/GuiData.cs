@@ -1,14 +1,14 @@
 /// <summary>
-/// 画面の定義
+/// Screen values of the gacha screens.
 /// </summary>
 public class GuiData
 {
 	/// <summary>
-	/// ガチャ演出のシーンID (GachaSceneData.SceneId)
+	/// Gacha scene ids, as GachaSceneData numbers them.
 	/// </summary>
 	public enum SCENE_ID
 	{
-		_Gacha_Avatar = 17,		// アバター召喚
-		_Gacha_AvalonWar = 18,	// アヴァロン戦召喚
+		_Gacha_Avatar = GachaSceneData.SCENE_ID_AVATAR,
+		_Gacha_AvalonWar = GachaSceneData.SCENE_ID_AVALON_WAR,
 	}
 }

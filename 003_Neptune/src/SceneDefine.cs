@@ -1,14 +1,14 @@
 /// <summary>
-/// シーンの定義
+/// Scene ids of the gacha screens.
 /// </summary>
 public static class SceneDefine
 {
 	/// <summary>
-	/// ガチャ演出のシーンID (GachaSceneData.SceneId)
+	/// Gacha scene ids, as GachaSceneData numbers them.
 	/// </summary>
 	public static class SceneID
 	{
-		public const int GACHA_STEPUP = 13;	// ステップアップ召喚
-		public const int GACHA_1000 = 22;	// 1000連召喚
+		public const int GACHA_STEPUP = GachaSceneData.SCENE_ID_STEP_UP;
+		public const int GACHA_1000 = GachaSceneData.SCENE_ID_THOUSAND;
 	}
 }

@@ -1,7 +1,8 @@
 /// <summary>
-/// バナーの表示場所 (displayPlaceBit)
+/// Banner display places of the status recovery dialog: the AP recovery banner's bit of
+/// APIResponseSystemBannerList.eBannerType.
 /// </summary>
 public enum eDisplayPriorityEnum
 {
-	AP_BP_STOCK = 1 << 8,	// AP・BP回復ダイアログ
+	AP_BP_STOCK = (int)APIResponseSystemBannerList.eBannerType.AP_RECOVERY,
 }
