@@ -1,7 +1,8 @@
 /// <summary>
-/// ガチャ種別 (GachaThemeData.GachaCategory)
+/// ガチャ種別 (GachaThemeData.GachaCategory); the category ids GachaThemeData.CATEGORY_ID_* leave
+/// this one out, so it takes the next free id.
 /// </summary>
 public static class GachaCategory
 {
-	public const int SpecialSlotJobGacha = 17;	// 特別スロット職ガチャ
+	public const int SpecialSlotJobGacha = 28;	// 特別スロット職ガチャ
 }

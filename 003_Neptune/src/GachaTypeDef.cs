@@ -3,5 +3,5 @@
 /// </summary>
 public enum GachaTypeDef
 {
-	MONSTER_SUBJUGATION = 6,	// レイドガチャ(魔物掃討)
+	MONSTER_SUBJUGATION = GachaThemeData.THEME_ID_RAID,	// レイドガチャ(魔物掃討)
 }
