@@ -18,6 +18,9 @@ public class PlatinaRaidbossRewardData : response_BASE
 		FirstAttack = 1,
 		/** 初回アタック報酬２（足切り） */
 		FirstAttackOver = 2,
+		// The history's win and misfire rewards; no reward row shows their numbers, so they follow.
+		Success,
+		Flop,
     }
 
     public masterDataManager.eAssetCategory AssetCategoryId;

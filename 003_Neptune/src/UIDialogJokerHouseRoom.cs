@@ -252,7 +252,7 @@ public class UIDialogJokerHouseRoom : UIDialog
 
 	private void GotoQuest(int needStamina, System.Action callbackGo)
 	{
-		UserStatus _statusData = masterDataManager.Instance.UserStatus;
+		uUserStatus _statusData = masterDataManager.Instance.UserStatus;
 
 		if (_statusData.playerInfo.Ap >= needStamina)
 		{
