@@ -465,7 +465,7 @@ storyBannerTime = storyBannerTime + 1f;
 }
 if (updateBanner.Count != 0)
 {
-SoundManager.SePlay("sse_ui_banner_update", "SE");
+SoundManager.SePlay("sse_ui_banner_update");
 }
 // Each accepted banner's indexValue is stored as a firstClick monitor so the next Init finds
 // hasClick for it.
