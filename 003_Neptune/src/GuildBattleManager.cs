@@ -75,9 +75,16 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
     /// </summary>
     IEnumerator EntryApiCall()
     {
+        // StartCoroutine runs up to the first yield before Update stores ApiCoroutine, so an exit
+        // before it would leave the finished handle set.
+        yield return null;
+
         // 止める
         if (ConnectStop)
+        {
+            ApiCoroutine = null;
             yield break;
+        }
 
         var entry = masterDataManager.Instance.UserGuildbattleEntryInfo;
 
