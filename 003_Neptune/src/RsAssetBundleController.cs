@@ -74,7 +74,10 @@ public class RsAssetBundleController : MonoBehaviour
 	/// </summary>
 	public static string RemoteUrl = string.Empty;
 
-	public static string CacheAssetBundleManifestName { get; set; }
+	/// <summary>
+	/// The manifest name in use; empty until one is set up (VersionDataMgr reads empty as the first load).
+	/// </summary>
+	public static string CacheAssetBundleManifestName { get; set; } = string.Empty;
 
 	private RsAssetBundleManifestInfoList manifest;
 

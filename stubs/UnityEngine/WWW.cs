@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.WWW and WWWForm: real HTTP through HttpClient (to host names; a fixed IP address
 // is not called). The request runs in the background; isDone turns true when it has finished, and a
 // coroutine that yields a WWW waits until then.
+// Setting: NEPTUNE_SERVER (e.g. http://127.0.0.1:8080/) takes the place of the scheme and host of the game's
+// server URLs (the *.example hosts of ConstantAddrDll), so that a local server of one's own answers them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +31,8 @@ namespace UnityEngine
         {
             Uri uri;
             System.Net.IPAddress ip;
+            var server = Environment.GetEnvironmentVariable("NEPTUNE_SERVER");
+            if (!string.IsNullOrEmpty(server) && Uri.TryCreate(url, UriKind.Absolute, out uri) && uri.Host.EndsWith(".example")) url = server.TrimEnd('/') + uri.PathAndQuery;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || System.Net.IPAddress.TryParse(uri.Host.Trim('[', ']'), out ip) && !System.Net.IPAddress.IsLoopback(ip))
             {
                 // Not a URL, or a fixed IP address that the scripts name: the player calls host names only.
