@@ -442,9 +442,9 @@ public class TutorialManager : RsSingleton<TutorialManager>
         // comparison after the tutorial starts from zero difference.
         RsSingleton<SaveDataManager>.Instance.localSaveData.recordPower = masterDataManager.Instance.UserStatus.playerInfo.userCardStatus.totalStatus;
 		RsSingleton<SaveDataManager>.Instance.SetStoryVersion(UISupporter.StoryVersion);
-		RsSingleton<SaveDataManager>.Instance.SetQuestJobVersion(UISupporter.QuestWorldVersion);
+		RsSingleton<SaveDataManager>.Instance.SetQuestWorldVersion(UISupporter.QuestWorldVersion);
 		RsSingleton<SaveDataManager>.Instance.SetQuestJobVersion(UISupporter.QuestJobVersion);
-		RsSingleton<SaveDataManager>.Instance.SetQuestJobVersion(UISupporter.QuestMaterialVersion);
+		RsSingleton<SaveDataManager>.Instance.SetQuestMaterialVersion(UISupporter.QuestMaterialVersion);
 		int[] tmp = RsSingleton<SaveDataManager>.Instance.localSaveData.homeNoticeIdArray;
 		// homeNoticeIdArray is indexed by position in the master list, so it must be at least as
 		// long as MasterHomeLocalNoticeList.

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -25,6 +28,44 @@ namespace Neptune.Tests
         static void SetField(object target, string name, object value)
         {
             target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        /// <summary>A loopback server that NEPTUNE_SERVER points the game's server URLs at; it gives every call the same reply.</summary>
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public int Calls;
+            readonly Dictionary<string, object> reply;
+
+            public Server(Dictionary<string, object> reply)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                this.reply = reply;
+                listener.Prefixes.Add(url);
+                listener.Start();
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", url);
+                Task.Run(async () =>
+                {
+                    while (listener.IsListening)
+                    {
+                        HttpListenerContext c;
+                        try { c = await listener.GetContextAsync(); } catch { return; }
+                        System.Threading.Interlocked.Increment(ref Calls);
+                        var bytes = new MsgPack.BoxingPacker().Pack(reply);
+                        c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        c.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
+                listener.Stop();
+            }
         }
 
         // ---------------------------------------------------------------- tutorial
@@ -65,6 +106,39 @@ namespace Neptune.Tests
             Assert.Equal(TutorialManager.UpdateStep.OP_PROLOGUE_ENDWAIT, tutorial.CurrentStep);
             Assert.Equal(1, logo);
             Assert.Null(tutorial.LogoMovieFinishCallback);
+        }
+
+        [Fact]
+        public void TutorialEndRecordsEachNoticeVersionUnderItsOwnName()
+        {
+            StartMain();
+            var m = masterDataManager.Instance;
+            m.DataBaseUnityConst = new uDataBaseUnityConst {
+                storyVersion = new uDataBaseUnityConstData { unityValue = "2" },
+                rankMax = new uDataBaseUnityConstData { unityValue = "200" },
+                maxMoney = new uDataBaseUnityConstData { unityValue = "999" } };
+            m.MasterHomeLocalNoticeList = new List<HomeLocalNoticeData> {
+                new HomeLocalNoticeData { HomeLocalNoticeId = HomeLocalNoticeData.NOTICE_ID.WORLD, NoticeVersion = 3 },
+                new HomeLocalNoticeData { HomeLocalNoticeId = HomeLocalNoticeData.NOTICE_ID.JOB, NoticeVersion = 5 },
+                new HomeLocalNoticeData { HomeLocalNoticeId = HomeLocalNoticeData.NOTICE_ID.MATERIAL, NoticeVersion = 7 } };
+            m.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userCardStatus = new uUserCardStatus() } };
+            m.UserWorldQuestList = new uWorldQuestList { worldList = new List<uWorldListData>() };
+            var save = RsSingleton<SaveDataManager>.Instance;
+
+            // The server turns the end call down three times (event over, which reaches the caller without a
+            // dialog); the tutorial then ends locally.
+            using (var server = new Server(new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } }))
+            {
+                TutorialManager.EndTutorial();
+                TestScene.RunUntil(() => save.GetTutorialEnd(), 1200);
+                Assert.Equal(3, server.Calls);
+            }
+
+            Assert.Equal(3, save.localSaveData.questWorldVersion);
+            Assert.Equal(5, save.localSaveData.questJobVersion);
+            Assert.Equal(7, save.localSaveData.questMaterialVersion);
+            Assert.Equal(2, save.localSaveData.storyVersion);
+            Assert.Equal(new[] { 3, 5, 7 }, new[] { save.localSaveData.homeNoticeIdArray[0], save.localSaveData.homeNoticeIdArray[1], save.localSaveData.homeNoticeIdArray[2] });
         }
 
         [Theory]
