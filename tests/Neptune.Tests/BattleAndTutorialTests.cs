@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -17,17 +16,14 @@ namespace Neptune.Tests
         static void StartMain()
         {
             TestScene.StartMain();
-            // The main scene's APIAgent has no APIAgentError/APIAgentAccessHistory beside it (scene gap); the
-            // agent reads them in Awake, so they are added and handed to it here.
-            var agent = APIAgent.Instance;
-            SetField(agent, "m_APIAgentError", agent.gameObject.AddComponent<APIAgentError>());
-            SetField(agent, "m_APIAgentAccessHistory", agent.gameObject.AddComponent<APIAgentAccessHistory>());
+            // The main scene's APIAgent lacks the error and history scripts that its Awake looks for beside it
+            // (scene gap); the object is made again with them, as the scene would hold it.
+            UnityEngine.Object.DestroyImmediate(APIAgent.Instance.gameObject);
+            var agent = new GameObject("APIAgent");
+            agent.AddComponent<APIAgentError>();
+            agent.AddComponent<APIAgentAccessHistory>();
+            agent.AddComponent<APIAgent>();
             RsSingleton<SaveDataManager>.Instance.Load();
-        }
-
-        static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
 
         /// <summary>A loopback server that NEPTUNE_SERVER points the game's server URLs at; it gives every call the same reply.</summary>
@@ -35,6 +31,8 @@ namespace Neptune.Tests
         {
             readonly HttpListener listener = new HttpListener();
             public int Calls;
+            /// <summary>The activity lists that the calls sent, in order.</summary>
+            public readonly List<string> Sent = new List<string>();
             readonly Dictionary<string, object> reply;
 
             public Server(Dictionary<string, object> reply)
@@ -54,6 +52,8 @@ namespace Neptune.Tests
                         HttpListenerContext c;
                         try { c = await listener.GetContextAsync(); } catch { return; }
                         System.Threading.Interlocked.Increment(ref Calls);
+                        foreach (var pair in new System.IO.StreamReader(c.Request.InputStream).ReadToEnd().Split('&'))
+                            if (pair.StartsWith("activityList=")) lock (Sent) Sent.Add(WebUtility.UrlDecode(pair.Substring(13)));
                         var bytes = new MsgPack.BoxingPacker().Pack(reply);
                         c.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         c.Response.Close();
@@ -139,6 +139,30 @@ namespace Neptune.Tests
             Assert.Equal(7, save.localSaveData.questMaterialVersion);
             Assert.Equal(2, save.localSaveData.storyVersion);
             Assert.Equal(new[] { 3, 5, 7 }, new[] { save.localSaveData.homeNoticeIdArray[0], save.localSaveData.homeNoticeIdArray[1], save.localSaveData.homeNoticeIdArray[2] });
+        }
+
+        [Fact]
+        public void TutorialSceneEndSavesTheNextStepSkippingTheEquipStepsAndReportsTheNextScene()
+        {
+            StartMain();
+            var save = RsSingleton<SaveDataManager>.Instance;
+            save.SetTutorialProgress((int)TutorialManager.UpdateStep.TUTORIAL_B_P1_ENDWAIT);
+            var tutorial = RsSingleton<TutorialManager>.Instance;
+            using (var server = new Server(new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                tutorial.StartTutorial(new GameObject("UIScreenTutorial").transform);
+                TestScene.RunUntil(() => tutorial.CurrentStep == TutorialManager.UpdateStep.TUTORIAL_B_P1_ENDWAIT, 30);
+
+                // The scene's end callback: the server stores the step after EQUIP_START/ENDWAIT, and the
+                // step machine goes on from there, reporting the monitor id of the scene it starts.
+                TutorialManager.NextSceneEvent();
+                TestScene.RunUntil(() => tutorial.CurrentStep == TutorialManager.UpdateStep.TUTORIAL_B2_ENDWAIT, 600);
+                TestScene.RunUntil(() => server.Calls >= 2, 600);
+
+                Assert.Equal("{\"TU0001\":{\"statusId\":19}}", server.Sent[0]);
+                Assert.Contains("\"monitorId\":100011", server.Sent[1]);
+            }
+            Assert.Equal(19, save.GetTutorialProgress());
         }
 
         [Theory]
