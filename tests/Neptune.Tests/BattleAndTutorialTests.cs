@@ -51,9 +51,9 @@ namespace Neptune.Tests
                     {
                         HttpListenerContext c;
                         try { c = await listener.GetContextAsync(); } catch { return; }
-                        System.Threading.Interlocked.Increment(ref Calls);
                         foreach (var pair in new System.IO.StreamReader(c.Request.InputStream).ReadToEnd().Split('&'))
                             if (pair.StartsWith("activityList=")) lock (Sent) Sent.Add(WebUtility.UrlDecode(pair.Substring(13)));
+                        System.Threading.Interlocked.Increment(ref Calls);
                         var bytes = new MsgPack.BoxingPacker().Pack(reply);
                         c.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         c.Response.Close();
