@@ -433,10 +433,9 @@ public partial class masterDataManager : MonoBehaviour
 	}
 
 	public static Coroutine WaitForLoadMaster(LoadMasterType type, Action callback, bool isParallel = false) {
-		// The callback runs at once and the method returns null. type and isParallel are not
-		// consulted, so callers get no wait on loading.
-		callback ();
-		return null;
+		// The callback runs once the masters of the type have loaded: at once when they already have.
+		Instance.isWaitLoadMaster = true;
+		return RsUtil.StartCoroutineSafe(Instance, _WaitForLoadMaster(type, callback));
 	}
 
 	private static IEnumerator _WaitForLoadMaster(LoadMasterType type, Action callback) {

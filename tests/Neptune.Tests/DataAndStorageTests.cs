@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    public class DataAndStorageTests
+    {
+        static SaveDataManager Saves { get { return RsSingleton<SaveDataManager>.Instance; } }
+        static masterDataManager Masters { get { return masterDataManager.Instance; } }
+
+        /// <summary>Places a master data asset where the game loads it from ("MasterData/NAME", asked for as a ScriptableObject).</summary>
+        static void PutMaster(string name, ScriptableObject asset)
+        {
+            var loaded = (System.Collections.IDictionary)typeof(Resources).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            loaded[("MasterData/" + name, typeof(ScriptableObject))] = asset;
+        }
+
+        static CardData Card(int id, int series, CardData.eCardRare rare, bool kira = false)
+        {
+            return new CardData { CardId = id, CardSeriesId = series, Rare = rare, KiraFlg = kira, EvolutionStep = 1 };
+        }
+
+        /// <summary>Loads the local data as the logo screen does and waits until it is there.</summary>
+        static void LoadLocal()
+        {
+            Saves.Load();
+            TestScene.RunUntil(() => Saves.IsLoaded);
+        }
+
+        static void SaveLocal()
+        {
+            Saves.Save();
+            RunUntilDone(() => !Saves.IsSaveing);
+        }
+
+        /// <summary>Runs frames until the condition holds, letting the worker thread's time pass between them.</summary>
+        static void RunUntilDone(Func<bool> condition)
+        {
+            for (int i = 0; i < 500 && !condition(); i++) { Engine.Frame(); System.Threading.Thread.Sleep(2); }
+            Assert.True(condition(), "not done in time");
+        }
+
+        [Fact]
+        public void AllMastersLoadThenTheWaitersRunAndLookupsFindTheRows()
+        {
+            TestScene.StartMain();
+            var cards = ScriptableObject.CreateInstance<CardMasterData>();
+            cards.list.Add(Card(101, 10, CardData.eCardRare.STAR3));
+            cards.list.Add(Card(102, 10, CardData.eCardRare.STAR3, kira: true));
+            PutMaster("card_m", cards);
+            var series = ScriptableObject.CreateInstance<CardSeriesMasterData>();
+            series.list.Add(new CardSeriesData { CardSeriesId = 10, CardName = "sword" });
+            PutMaster("card_series_m", series);
+
+            bool waited = false;
+            masterDataManager.WaitForLoadMaster(masterDataManager.LoadMasterType.ALL, () => waited = masterDataManager.IsLoadEnd(masterDataManager.LoadMasterType.ALL));
+            Masters.LoadAllMaster();
+            TestScene.RunUntil(() => waited, 2000);
+
+            Assert.Equal("sword", Masters.GetCardData(102).Name);
+            Assert.Equal(101, Masters.GetNormalCardData(102).CardId);
+        }
+
+        [Fact]
+        public void LocalDataSavedOnTheWorkerThreadLoadsBackEncrypted()
+        {
+            TestScene.StartMain();
+            LoadLocal();
+            var sound = Saves.GetSoundConfig();
+            sound.isInit = true; sound.seVolume = 0.25f; sound.bgmVolume = 0.75f; sound.masterVolume = 1f;
+            Saves.SetSoundConfig(sound);
+            Saves.SetTutorialProgress(7);
+            Saves.SetNewEventBannerFlag(33, true);
+            SaveLocal();
+
+            LoadLocal();
+            Assert.Equal(7, Saves.GetTutorialProgress());
+            Assert.Equal(0.75f, Saves.GetSoundConfig().bgmVolume);
+            Assert.True(Saves.GetNewEventBannerFlag(33));
+            Assert.False(Saves.GetNewEventBannerFlag(32));
+        }
+    }
+}
