@@ -141,8 +141,7 @@ public class TalkSaveDataManager : RsSingleton<TalkSaveDataManager>
 		// メッセージIDの一致のみセーブが必要 ( グループはこの用途では使用しない )
 		if(m_TalkSaveDataGroup!=null)
 		{
-			// A match needs both group id and message id.
-			talkSaveData = m_TalkSaveDataGroup.talkList.Find( x => x.groupId == MessageData.groupId && x.messageId == MessageData.messageId);
+			talkSaveData = m_TalkSaveDataGroup.talkList.Find( x => x.messageId == MessageData.messageId);
 		}
 		else
 		{

@@ -84,5 +84,41 @@ namespace Neptune.Tests
             Assert.True(Saves.GetNewEventBannerFlag(33));
             Assert.False(Saves.GetNewEventBannerFlag(32));
         }
+    
+        [Fact]
+        public void AnUnreadableSaveFileGivesAFreshRecordAfterItsRetries()
+        {
+            TestScene.StartMain();
+            var folder = Saves.GetFilePath();
+            Directory.CreateDirectory(folder);
+            var file = Path.Combine(folder, Neptune.Common.NpHash.GetHashString("LocalSaveData", Neptune.Common.NpHashMode.Sha1));
+            File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+
+            Saves.Load();
+            Assert.False(Saves.IsLoaded);
+            TestScene.RunUntil(() => Saves.IsLoaded, 10);
+            Assert.Equal(SaveDataManager.DATA_VERSION, Saves.localSaveData.version);
+            Assert.Equal(0, Saves.GetTutorialProgress());
+        }
+
+        [Fact]
+        public void TalkOpenIsSavedUnderItsEventAndReadBack()
+        {
+            TestScene.StartMain();
+            var talk = RsSingleton<TalkSaveDataManager>.Instance;
+            talk.SetEventId("evt_talk_001");
+            talk.OpenMessage(new TalkMessageData { groupId = "RANDOM_SELECT", messageId = 5, openNextInterval = 2 });
+            talk.Close();
+
+            talk.SetEventId("evt_talk_001");
+            Assert.Equal(5, talk.CheckRandomTalkRead());
+            Assert.Equal(1, talk.GetTalkOpenCountSum());
+            // The draw checks the message by its id in the RANDOM group: it opens again only after its interval.
+            Assert.Null(talk.GetCheckTalkNextOpenTime(new TalkMessageData { groupId = "RANDOM", messageId = 5 }));
+            Assert.NotNull(talk.GetCheckTalkNextOpenTime(new TalkMessageData { groupId = "RANDOM", messageId = 6 }));
+            talk.Close();
+            talk.SetEventId("evt_talk_002");
+            Assert.Equal(0, talk.GetTalkOpenCountSum() + talk.Load().openCountSum);
+        }
     }
 }
