@@ -610,9 +610,9 @@ public partial class masterDataManager : MonoBehaviour
 			val = Mathf.FloorToInt((targetLevel - nowLevel) * (maxValue - nowValue) / b2) + nowValue;
 			break;
 		case CardData.eCardGrowType.MATURE_LATE:
-			// Uses the complement of the log curve, so the factor is 1 at level 1 and 0 at
-			// maxLevel.
-			float a3 = 1.0f - Mathf.Log(targetLevel, maxLevel);
+			// The precocious curve mirrored, so the factor is 0 at level 1 and 1 at maxLevel and
+			// growth comes late.
+			float a3 = 1.0f - Mathf.Log(maxLevel - targetLevel + 1, maxLevel);
 			val = Mathf.FloorToInt((maxValue - nowValue) * a3 + nowValue);
 			break;
 		default:

@@ -120,5 +120,20 @@ namespace Neptune.Tests
             talk.SetEventId("evt_talk_002");
             Assert.Equal(0, talk.GetTalkOpenCountSum() + talk.Load().openCountSum);
         }
+    
+        [Theory]
+        [InlineData(CardData.eCardGrowType.PRECOCIOUS)]
+        [InlineData(CardData.eCardGrowType.NORMAL)]
+        [InlineData(CardData.eCardGrowType.MATURE_LATE)]
+        public void EveryGrowthCurveRunsFromTheFirstValueAtLevelOneToTheMaximumAtTheTop(CardData.eCardGrowType grow)
+        {
+            TestScene.StartMain();
+            Assert.Equal(100, Masters.GetCardStatusValue(1, 1, 50, 100, 1000, grow));
+            Assert.Equal(1000, Masters.GetCardStatusValue(50, 1, 50, 100, 1000, grow));
+            int middle = Masters.GetCardStatusValue(25, 1, 50, 100, 1000, grow);
+            int linear = Masters.GetCardStatusValue(25, 1, 50, 100, 1000, CardData.eCardGrowType.NORMAL);
+            if (grow == CardData.eCardGrowType.PRECOCIOUS) Assert.True(middle > linear);
+            if (grow == CardData.eCardGrowType.MATURE_LATE) Assert.True(middle < linear);
+        }
     }
 }
