@@ -135,5 +135,28 @@ namespace Neptune.Tests
             if (grow == CardData.eCardGrowType.PRECOCIOUS) Assert.True(middle > linear);
             if (grow == CardData.eCardGrowType.MATURE_LATE) Assert.True(middle < linear);
         }
+    
+        [Fact]
+        public void TheCardListKeepsTheKindAndFilterAskedForInTheOrderAskedFor()
+        {
+            TestScene.StartMain();
+            Masters.MasterCardSeriesList = new List<CardSeriesData> {
+                new CardSeriesData { CardSeriesId = 10, CardKindId = CardSeriesData.eCardKind.ATTACK, Attribute = CardSeriesData.eCardAttribute.FIRE, CardTypeId = CardSeriesData.eCardType.FIGHTER },
+                new CardSeriesData { CardSeriesId = 11, CardKindId = CardSeriesData.eCardKind.ATTACK, Attribute = CardSeriesData.eCardAttribute.ICE, CardTypeId = CardSeriesData.eCardType.MAGIC },
+                new CardSeriesData { CardSeriesId = 12, CardKindId = CardSeriesData.eCardKind.DEFENSE, Attribute = CardSeriesData.eCardAttribute.FIRE, CardTypeId = CardSeriesData.eCardType.FIGHTER },
+            };
+            Masters.MasterCardList = new List<CardData> { Card(101, 10, CardData.eCardRare.STAR3), Card(111, 11, CardData.eCardRare.STAR5), Card(121, 12, CardData.eCardRare.STAR3) };
+            var mine = new uUserCardList { userCardList = new List<uUserCard>() };
+            foreach (var c in new[] { new[] { 1, 101, 5 }, new[] { 2, 111, 9 }, new[] { 3, 101, 7 }, new[] { 4, 121, 3 } })
+                mine.userCardList.Add(new uUserCard { userCardId = c[0], cardId = c[1], level = c[2], cardData = Masters.GetCardData(c[1]) });
+            mine.PostProc(null);
+
+            const int all = 0x7FFF, noIce = all & ~0x02;
+            masterDataManager.SetUserCardListSort(CardData.eCardKind.ATTACK, false, all, (int)GameGlobalVariable.SelectedSortType.TypeLv, true);
+            Assert.Equal(new[] { 2, 3, 1 }, masterDataManager.userAttackCardListSort.ConvertAll(x => x.userCardId));
+            masterDataManager.SetUserCardListSort(CardData.eCardKind.ATTACK, false, noIce, (int)GameGlobalVariable.SelectedSortType.TypeLv, false);
+            Assert.Equal(new[] { 1, 3 }, masterDataManager.userAttackCardListSort.ConvertAll(x => x.userCardId));
+            Assert.Equal(new[] { 4 }, masterDataManager.userDefenseCardListSort.ConvertAll(x => x.userCardId));
+        }
     }
 }
