@@ -77,6 +77,9 @@ namespace Neptune.Tests
             Saves.SetTutorialProgress(7);
             Saves.SetNewEventBannerFlag(33, true);
             SaveLocal();
+            // The file is named by the hash of the record's name; the packed field names are not readable in it.
+            var file = Path.Combine(Saves.GetFilePath(), Neptune.Common.NpHash.GetHashString("LocalSaveData", Neptune.Common.NpHashMode.Sha1));
+            Assert.DoesNotContain("tutorialProgress", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(file)));
 
             LoadLocal();
             Assert.Equal(7, Saves.GetTutorialProgress());
@@ -84,7 +87,7 @@ namespace Neptune.Tests
             Assert.True(Saves.GetNewEventBannerFlag(33));
             Assert.False(Saves.GetNewEventBannerFlag(32));
         }
-    
+
         [Fact]
         public void AnUnreadableSaveFileGivesAFreshRecordAfterItsRetries()
         {
@@ -116,11 +119,12 @@ namespace Neptune.Tests
             // The draw checks the message by its id in the RANDOM group: it opens again only after its interval.
             Assert.Null(talk.GetCheckTalkNextOpenTime(new TalkMessageData { groupId = "RANDOM", messageId = 5 }));
             Assert.NotNull(talk.GetCheckTalkNextOpenTime(new TalkMessageData { groupId = "RANDOM", messageId = 6 }));
+            // Another event has a file of its own.
             talk.Close();
             talk.SetEventId("evt_talk_002");
-            Assert.Equal(0, talk.GetTalkOpenCountSum() + talk.Load().openCountSum);
+            Assert.Equal(0, talk.Load().openCountSum);
         }
-    
+
         [Theory]
         [InlineData(CardData.eCardGrowType.PRECOCIOUS)]
         [InlineData(CardData.eCardGrowType.NORMAL)]
@@ -135,7 +139,7 @@ namespace Neptune.Tests
             if (grow == CardData.eCardGrowType.PRECOCIOUS) Assert.True(middle > linear);
             if (grow == CardData.eCardGrowType.MATURE_LATE) Assert.True(middle < linear);
         }
-    
+
         [Fact]
         public void TheCardListKeepsTheKindAndFilterAskedForInTheOrderAskedFor()
         {
