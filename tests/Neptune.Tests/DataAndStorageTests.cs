@@ -49,11 +49,11 @@ namespace Neptune.Tests
         public void AllMastersLoadThenTheWaitersRunAndLookupsFindTheRows()
         {
             TestScene.StartMain();
-            var cards = ScriptableObject.CreateInstance<CardMasterData>();
+            var cards = new CardMasterData();
             cards.list.Add(Card(101, 10, CardData.eCardRare.STAR3));
             cards.list.Add(Card(102, 10, CardData.eCardRare.STAR3, kira: true));
             PutMaster("card_m", cards);
-            var series = ScriptableObject.CreateInstance<CardSeriesMasterData>();
+            var series = new CardSeriesMasterData();
             series.list.Add(new CardSeriesData { CardSeriesId = 10, CardName = "sword" });
             PutMaster("card_series_m", series);
 
