@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>The story scripts (TalkManager and its UITalkMain) and the sound (SoundManager, BgmPlayer, SePlayer).</summary>
+    public class TalkAndSoundTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) return f;
+            }
+            throw new ArgumentException(name);
+        }
+        static void Set(object target, string name, object value) { Field(target.GetType(), name).SetValue(target, value); }
+        static T Get<T>(object target, string name) { return (T)Field(target.GetType(), name).GetValue(target); }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
+        }
+
+        /// <summary>The script on a prefab's object, each of its serialized object fields a child of its own.</summary>
+        static T Prefab<T>(GameObject go) where T : Component
+        {
+            var script = go.AddComponent<T>();
+            for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                {
+                    if (f.FieldType == typeof(GameObject)) f.SetValue(script, Child(go, f.Name));
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(script, Child(go, f.Name).AddComponent(f.FieldType));
+                }
+            return script;
+        }
+
+        /// <summary>The UI prefab that RsGUIManager.CreateUI loads by this id.</summary>
+        static GameObject UIPrefab(string id) { return (GameObject)Resources.Load("UI/Common/" + id); }
+
+        /// <summary>The main scene, with SoundManager's BGM and SE players as the scene sets them.</summary>
+        static void StartMain()
+        {
+            TestScene.StartMain();
+            var sound = UnityEngine.Object.FindObjectOfType<SoundManager>();
+            Set(sound, "_BgmPlayer", RsSingleton<BgmPlayer>.Instance);
+            Set(sound, "_SePlayer", RsSingleton<SePlayer>.Instance);
+        }
+
+        // ---- talk ----
+
+        /// <summary>
+        /// The main scene with what the talk's prefabs hold: TalkManager's UITalkMain and the talk window; the event's
+        /// master data (messages and commands) as its asset would hold them; a talk started on a point under the UI root.
+        /// </summary>
+        static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands)
+        {
+            StartMain();
+            var main = new GameObject("UITalkMain");
+            main.SetActive(false);
+            main.AddComponent<UIPanel>();
+            var talkMain = main.AddComponent<UITalkMain>();
+            Set(talkMain, "m_ButtonMainGueadCollider", Child(main, "Guard").AddComponent<UIButtonTween>());
+            Set(TalkManager.Instance, "TalkMainPrefab", talkMain);
+            Prefab<UIPartsTalkWindow>(UIPrefab("Talk/UIPartsTalkWindow"));
+
+            var master = Resources.Load<TalkMasterData>("MasterData/TalkData/evt_test");
+            master.messageList = messages;
+            master.commandList = commands;
+            var basePoint = Child(UnityEngine.Object.FindObjectOfType<UIRoot>().gameObject, "TalkBase");
+            var ended = new List<int>();
+            TalkManager.Instance.SetEventData(basePoint.transform, "evt_test");
+            TalkManager.Instance.StartTalk("G1", ended.Add);
+            return ended;
+        }
+
+        static TalkMessageData Message(string group, int id, string title, string text)
+        {
+            return new TalkMessageData { groupId = group, messageId = id, title = title, charaId = "0", message = text };
+        }
+
+        static TalkCommandData Command(string group, TalkCommand.TYPE type, params string[] args)
+        {
+            var c = new TalkCommandData { groupId = group, commandType = type };
+            for (int i = 0; i < args.Length; i++) Set(c, "arg" + (i + 1), args[i]);
+            return c;
+        }
+
+        static string Text(string label) { return Get<UILabel>(TalkManager.Instance.TalkWindow, label).text; }
+
+        /// <summary>A tap on the talk window once the page has been shown a moment (a tap while typing shows the page at once).</summary>
+        static void Tap()
+        {
+            Engine.Run(3);
+            TalkManager.Instance.TalkWindow.gameObject.SendMessage("OnClick_Input");
+        }
+
+        [Fact]
+        public void TalkTypesItsTextWaitsOnCommandsAndPagesAndEndsOnTheLastTap()
+        {
+            var ended = StartTalk(
+                new List<TalkMessageData> { Message("G1", 1, "[#NOAH]", "Hi[W1]yo\\pNext"), Message("G1", 2, "0", "End") },
+                new List<TalkCommandData> { Command("W1", TalkCommand.TYPE.WAIT, "0.5") });
+
+            // The title's macro is the character's name; the text is typed a letter a frame up to the wait command.
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOnName") == "Hi", 10);
+            Assert.Equal("ノア", Text("m_LabelOnName"));
+            Engine.Run(10);
+            Assert.Equal("Hi", Text("m_LabelMessageOnName"));
+            TestScene.RunUntil(() => Text("m_LabelMessageOnName") == "Hiyo", 20);
+
+            // The page break waits for a tap; the next message, with no name, goes to the nameless window.
+            Engine.Run(30);
+            Assert.Equal("Hiyo", Text("m_LabelMessageOnName"));
+            Tap();
+            TestScene.RunUntil(() => Text("m_LabelMessageOnName") == "Next", 10);
+            Tap();
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "End", 10);
+            Assert.Empty(ended);
+            Tap();
+            Assert.Equal(new[] { 0 }, ended);
+            Assert.True(TalkManager.Instance.GetIsEnd());
+            Assert.Null(TalkManager.Instance.TalkWindow);
+        }
+    }
+}
