@@ -132,5 +132,81 @@ namespace Neptune.Tests
             Assert.True(TalkManager.Instance.GetIsEnd());
             Assert.Null(TalkManager.Instance.TalkWindow);
         }
+
+        // ---- sound ----
+
+        static AudioSource[] BgmSources() { return RsSingleton<BgmPlayer>.Instance.GetComponents<AudioSource>(); }
+
+        static AudioSource Sounding(AudioSource[] sources, string clip)
+        {
+            return sources.SingleOrDefault(s => s.isPlaying && s.clip != null && s.clip.name == clip);
+        }
+
+        [Fact]
+        public void BgmPlaysAtTheSetVolumesAndCrossFadesToTheNextTrack()
+        {
+            StartMain();
+            SoundManager.SetBgmVolume(0.5f);
+            SoundManager.SetMasterVolume(0.8f);
+            SoundManager.BgmPlay(SoundManager.BGM_ID._BGM001);
+            TestScene.RunUntil(() => Sounding(BgmSources(), "omega_bgm_01") != null, 10);
+            Engine.Run(1);
+            Assert.Equal(0.4f, Sounding(BgmSources(), "omega_bgm_01").volume, 3);
+
+            // The old track fades out over the fade time and stops; the new one fades in to its full volume.
+            SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM002, 1f);
+            Engine.Run(10);
+            var old = Sounding(BgmSources(), "omega_bgm_01");
+            var next = Sounding(BgmSources(), "omega_bgm_02");
+            Assert.InRange(old.volume, 0.01f, 0.39f);
+            Assert.InRange(next.volume, 0.001f, 0.39f);
+            Engine.Run(25);
+            Assert.Null(Sounding(BgmSources(), "omega_bgm_01"));
+            Assert.Equal(0.4f, next.volume, 3);
+            Assert.Equal("Sounds/omega_bgm_02", SoundManager.GetBgmPlayName());
+
+            SoundManager.BgmStop(0.5f);
+            TestScene.RunUntil(() => !SoundManager.IsBgmPlay(), 20);
+            Assert.Null(Sounding(BgmSources(), "omega_bgm_02"));
+        }
+
+        /// <summary>The SE player as its prefab holds it: its AudioSources, one for each sound that may play at once.</summary>
+        static AudioSource[] SePlayerWithSources(int count)
+        {
+            UnityEngine.Object.Destroy(RsSingleton<SePlayer>.Instance.gameObject);
+            var go = new GameObject("SePlayer");
+            for (int i = 0; i < count; i++) Child(go, "Source" + i).AddComponent<AudioSource>();
+            Set(UnityEngine.Object.FindObjectOfType<SoundManager>(), "_SePlayer", go.AddComponent<SePlayer>());
+            Engine.Run(1);
+            return go.GetComponentsInChildren<AudioSource>();
+        }
+
+        [Fact]
+        public void SePlaysOnAFreeSourceOnceAnInstantAtTheSeVolumeAndIsDroppedWhenAllAreBusy()
+        {
+            StartMain();
+            var sources = SePlayerWithSources(2);
+            SoundManager.SetSeVolume(0.5f);
+            SoundManager.SeAddAudioClipCache(SoundManager.SE_ID._ACCEPT);
+            Engine.Run(2);
+
+            // A cached SE sounds at once, and the same SE asked for twice in an instant sounds once.
+            uint accept = SoundManager.SePlay(SoundManager.SE_ID._ACCEPT);
+            Assert.NotNull(Sounding(sources, "se_kettei"));
+            SoundManager.SePlay(SoundManager.SE_ID._ACCEPT);
+            SoundManager.SePlay(SoundManager.SE_ID._CANCEL);
+            SoundManager.SePlay(SoundManager.SE_ID._gacha_item);
+            Engine.Run(2);
+            Assert.Equal(0.5f, Sounding(sources, "se_kettei").volume, 3);
+            Assert.NotNull(Sounding(sources, "se_cancel"));
+            Engine.Run(5);
+            Assert.Null(Sounding(sources, "se_gacha_item"));
+
+            SoundManager.SeStop(accept);
+            Assert.Null(Sounding(sources, "se_kettei"));
+            SoundManager.SePlay(SoundManager.SE_ID._gacha_item);
+            Engine.Run(2);
+            Assert.NotNull(Sounding(sources, "se_gacha_item"));
+        }
     }
 }
