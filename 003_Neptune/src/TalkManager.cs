@@ -1649,7 +1649,7 @@ public class TalkManager : RsSingleton<TalkManager> {
 				float shake_time = float.Parse(CommandData.arg1);
 				float shake_range_x = float.Parse(CommandData.arg2);
 				float shake_range_y = float.Parse(CommandData.arg3);
-				m_TalkMain.ShakeTalkWindow(shake_time, shake_range_x, shake_range_y);
+				m_TalkMain.ShakeTalkWindow(shake_range_x, shake_range_y, shake_time);
 				break;
 
 			case TalkCommand.TYPE.GRP_JUMP:

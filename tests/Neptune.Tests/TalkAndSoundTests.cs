@@ -66,8 +66,7 @@ namespace Neptune.Tests
         static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands)
         {
             StartMain();
-            var main = new GameObject("UITalkMain");
-            main.SetActive(false);
+            var main = (GameObject)Resources.Load("Talk/UITalkMain");
             main.AddComponent<UIPanel>();
             var talkMain = main.AddComponent<UITalkMain>();
             Set(talkMain, "m_ButtonMainGueadCollider", Child(main, "Guard").AddComponent<UIButtonTween>());
@@ -131,6 +130,22 @@ namespace Neptune.Tests
             Assert.Equal(new[] { 0 }, ended);
             Assert.True(TalkManager.Instance.GetIsEnd());
             Assert.Null(TalkManager.Instance.TalkWindow);
+        }
+
+        [Fact]
+        public void ShakeCommandShakesTheWindowByItsRangesForItsTime()
+        {
+            // MSG_SHAKE's arguments: time, then the x and y ranges.
+            StartTalk(
+                new List<TalkMessageData> { Message("G1", 1, "0", "[S]Whoa") },
+                new List<TalkCommandData> { Command("S", TalkCommand.TYPE.MSG_SHAKE, "0.5", "10", "20") });
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "W", 10);
+            var animation = Get<GameObject>(TalkManager.Instance.TalkWindow, "m_ObjAnimation");
+            Assert.NotNull(animation.GetComponent<iTween>());
+            float widest = 0f;
+            for (int i = 0; i < 20; i++, Engine.Frame()) widest = Math.Max(widest, Math.Abs(animation.transform.localPosition.x));
+            Assert.InRange(widest, 2f, 10f);
+            Assert.Null(animation.GetComponent<iTween>());
         }
 
         // ---- sound ----
