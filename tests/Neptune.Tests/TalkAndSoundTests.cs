@@ -63,9 +63,10 @@ namespace Neptune.Tests
         /// The main scene with what the talk's prefabs hold: TalkManager's UITalkMain and the talk window; the event's
         /// master data (messages and commands) as its asset would hold them; a talk started on a point under the UI root.
         /// </summary>
-        static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands)
+        static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands, Action morePrefabs = null)
         {
             StartMain();
+            morePrefabs?.Invoke();
             var main = (GameObject)Resources.Load("Talk/UITalkMain");
             main.AddComponent<UIPanel>();
             var talkMain = main.AddComponent<UITalkMain>();
@@ -130,6 +131,37 @@ namespace Neptune.Tests
             Assert.Equal(new[] { 0 }, ended);
             Assert.True(TalkManager.Instance.GetIsEnd());
             Assert.Null(TalkManager.Instance.TalkWindow);
+        }
+
+        [Fact]
+        public void ChoiceRunsThePickedMessagesJumpAndHandsItsIndexToTheEnd()
+        {
+            var ended = StartTalk(
+                new List<TalkMessageData> {
+                    Message("G1", 1, "0", "Which?[SEL]"), Message("G1", 2, "0", "Left way"),
+                    Message("SELECT", 1, "Left", ""), Message("SELECT", 2, "Right", "[J]"), Message("R", 1, "0", "Right way") },
+                new List<TalkCommandData> { Command("SEL", TalkCommand.TYPE.SELECT, "1,2"), Command("J", TalkCommand.TYPE.GRP_JUMP, "R", "1") },
+                () =>
+                {
+                    // The tutorial's choice buttons and the select window, as their prefabs hold them.
+                    var choices = UIPrefab("UIPartsTutorialSelectionBtn");
+                    var buttons = Enumerable.Range(0, 3).Select(i => Child(choices, "Button" + i).AddComponent<UIButtonTween>()).ToArray();
+                    Set(choices.AddComponent<UIPartsTutorialSelectionBtn>(), "buttonList", buttons);
+                    Set(choices.GetComponent<UIPartsTutorialSelectionBtn>(), "labelList", buttons.Select(b => b.gameObject.AddComponent<UILabel>()).ToArray());
+                    Prefab<UIPartsTalkSelectWindow>(UIPrefab("Talk/UIPartsTalkSelectWindow"));
+                });
+
+            TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>() != null, 20);
+            var shown = UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>();
+            var labels = Get<UILabel[]>(shown, "labelList");
+            Assert.Equal(new[] { "Left", "Right" }, labels.Take(2).Select(l => l.text));
+            Assert.False(labels[2].gameObject.activeSelf);
+            Engine.Run(20);
+            Get<UIButtonTween[]>(shown, "buttonList")[1].OnClick();
+
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Right way", 30);
+            Tap();
+            Assert.Equal(new[] { 1 }, ended);
         }
 
         [Fact]
