@@ -133,6 +133,30 @@ namespace Neptune.Tests
             Assert.Null(TalkManager.Instance.TalkWindow);
         }
 
+        /// <summary>The tutorial's choice buttons and the select window, as their prefabs hold them.</summary>
+        static void ChoicePrefabs()
+        {
+            var choices = UIPrefab("UIPartsTutorialSelectionBtn");
+            var buttons = Enumerable.Range(0, 3).Select(i => Child(choices, "Button" + i).AddComponent<UIButtonTween>()).ToArray();
+            Set(choices.AddComponent<UIPartsTutorialSelectionBtn>(), "buttonList", buttons);
+            Set(choices.GetComponent<UIPartsTutorialSelectionBtn>(), "labelList", buttons.Select(b => b.gameObject.AddComponent<UILabel>()).ToArray());
+            Prefab<UIPartsTalkSelectWindow>(UIPrefab("Talk/UIPartsTalkSelectWindow"));
+        }
+
+        /// <summary>The choice buttons' labels, once the talk shows them.</summary>
+        static UILabel[] Choices()
+        {
+            TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>() != null, 20);
+            return Get<UILabel[]>(UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>(), "labelList");
+        }
+
+        /// <summary>A press on a choice button: what the button calls once its press has played.</summary>
+        static void Choose(int index)
+        {
+            Engine.Run(3);
+            EventDelegate.Execute(Get<UIButtonTween[]>(UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>(), "buttonList")[index].CallbackOnClick);
+        }
+
         [Fact]
         public void ChoiceRunsThePickedMessagesJumpAndHandsItsIndexToTheEnd()
         {
@@ -141,27 +165,39 @@ namespace Neptune.Tests
                     Message("G1", 1, "0", "Which?[SEL]"), Message("G1", 2, "0", "Left way"),
                     Message("SELECT", 1, "Left", ""), Message("SELECT", 2, "Right", "[J]"), Message("R", 1, "0", "Right way") },
                 new List<TalkCommandData> { Command("SEL", TalkCommand.TYPE.SELECT, "1,2"), Command("J", TalkCommand.TYPE.GRP_JUMP, "R", "1") },
-                () =>
-                {
-                    // The tutorial's choice buttons and the select window, as their prefabs hold them.
-                    var choices = UIPrefab("UIPartsTutorialSelectionBtn");
-                    var buttons = Enumerable.Range(0, 3).Select(i => Child(choices, "Button" + i).AddComponent<UIButtonTween>()).ToArray();
-                    Set(choices.AddComponent<UIPartsTutorialSelectionBtn>(), "buttonList", buttons);
-                    Set(choices.GetComponent<UIPartsTutorialSelectionBtn>(), "labelList", buttons.Select(b => b.gameObject.AddComponent<UILabel>()).ToArray());
-                    Prefab<UIPartsTalkSelectWindow>(UIPrefab("Talk/UIPartsTalkSelectWindow"));
-                });
+                ChoicePrefabs);
 
-            TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>() != null, 20);
-            var shown = UnityEngine.Object.FindObjectOfType<UIPartsTutorialSelectionBtn>();
-            var labels = Get<UILabel[]>(shown, "labelList");
+            var labels = Choices();
             Assert.Equal(new[] { "Left", "Right" }, labels.Take(2).Select(l => l.text));
             Assert.False(labels[2].gameObject.activeSelf);
-            Engine.Run(20);
-            Get<UIButtonTween[]>(shown, "buttonList")[1].OnClick();
+            Choose(1);
 
             TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Right way", 30);
             Tap();
             Assert.Equal(new[] { 1 }, ended);
+        }
+
+        [Fact]
+        public void RandomChoiceDrawsAnOpenTalkAndSavesItAsTheDaysPick()
+        {
+            // Of the random talks, the first asks more opened talks than there are; the third is not open again until tomorrow.
+            var random = new[] { Message("RANDOM", 1, "Locked", ""), Message("RANDOM", 2, "Open", ""), Message("RANDOM", 3, "Shut", "") };
+            random[0].openCountSelect = 1;
+            random[1].openNextInterval = 1;
+            StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "Today[SEL]") }.Concat(random).ToList(),
+                new List<TalkCommandData> { Command("SEL", TalkCommand.TYPE.SELECT, "RANDOM") }, ChoicePrefabs);
+            var save = RsSingleton<TalkSaveDataManager>.Instance;
+            save.GetCheckTalkNextOpenTime(random[2]).nextOpenTime = DateTime.Now.AddDays(1).ToBinary();
+
+            Assert.Equal("Open", Choices()[0].text);
+            Choose(0);
+            TestScene.RunUntil(() => TalkManager.Instance.GetIsEnd(), 30);
+
+            // Saved: it is the day's pick, closed until its next open time, counted as opened.
+            save.SetEventId("evt_test");
+            Assert.Equal(2, save.CheckRandomTalkRead());
+            Assert.Equal(1, save.GetTalkOpenCountSum());
+            Assert.Null(save.GetCheckTalkNextOpenTime(random[1]));
         }
 
         [Fact]
@@ -255,5 +291,6 @@ namespace Neptune.Tests
             Engine.Run(2);
             Assert.NotNull(Sounding(sources, "se_gacha_item"));
         }
+
     }
 }
