@@ -63,7 +63,8 @@ namespace Neptune.Tests
         /// The main scene with what the talk's prefabs hold: TalkManager's UITalkMain and the talk window; the event's
         /// master data (messages and commands) as its asset would hold them; a talk started on a point under the UI root.
         /// </summary>
-        static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands, Action morePrefabs = null)
+        static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands, Action morePrefabs = null,
+            TalkManager.REMAIN_TYPE remain = TalkManager.REMAIN_TYPE.RESET)
         {
             StartMain();
             morePrefabs?.Invoke();
@@ -80,7 +81,7 @@ namespace Neptune.Tests
             var basePoint = Child(UnityEngine.Object.FindObjectOfType<UIRoot>().gameObject, "TalkBase");
             var ended = new List<int>();
             TalkManager.Instance.SetEventData(basePoint.transform, "evt_test");
-            TalkManager.Instance.StartTalk("G1", ended.Add);
+            TalkManager.Instance.StartTalk("G1", ended.Add, TalkCommand.POSITION.CENTER_BOTTOM, remain);
             return ended;
         }
 
@@ -131,6 +132,52 @@ namespace Neptune.Tests
             Assert.Equal(new[] { 0 }, ended);
             Assert.True(TalkManager.Instance.GetIsEnd());
             Assert.Null(TalkManager.Instance.TalkWindow);
+        }
+
+        [Fact]
+        public void InputWaitRefusesTapsInItsFirstHalfSecondAndGoesOnAtATap()
+        {
+            StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "Hi[I]yo") },
+                new List<TalkCommandData> { Command("I", TalkCommand.TYPE.WAIT_INPUT) });
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "Hi", 10);
+            Tap();
+            Engine.Run(20);
+            Assert.Equal("Hi", Text("m_LabelMessageOffName"));
+            Tap();
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Hiyo", 10);
+        }
+
+        [Fact]
+        public void NextEventAndNextMessageGoOnUntappedAndMacrosAndMusicCommandsApply()
+        {
+            var ended = StartTalk(
+                new List<TalkMessageData> { Message("G1", 1, "0", "[#FRIEND][E]"), Message("G1", 2, "0", "[M]Two[N]\\pThree") },
+                new List<TalkCommandData> {
+                    Command("E", TalkCommand.TYPE.NEXT_EVENT), Command("N", TalkCommand.TYPE.NEXT_MESSAGE, "0.3"),
+                    Command("M", TalkCommand.TYPE.BGM_PLAY, "_BGM004") });
+            TalkManager.Instance.AddMacro("FRIEND", "Bob");
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "Bob", 10);
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Two", 10);
+            Assert.Equal("Sounds/omega_bgm_04", SoundManager.GetBgmPlayName());
+            Engine.Run(5);
+            Assert.Equal("Two", Text("m_LabelMessageOffName"));
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Three", 20);
+            Assert.Empty(ended);
+        }
+
+        [Fact]
+        public void TalkLeftWithoutCollidersEndsByItselfAfterItsLastMessageAndStaysShown()
+        {
+            var ended = StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "One"), Message("G1", 2, "0", "Two") },
+                new List<TalkCommandData>(), null, TalkManager.REMAIN_TYPE.NO_COLLIDER_EX);
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "One", 10);
+            Engine.Run(10);
+            Assert.Empty(ended);
+            Tap();
+            TestScene.RunUntil(() => ended.Count == 1, 10);
+            Assert.Equal("Two", Text("m_LabelMessageOffName"));
+            Assert.True(TalkManager.Instance.TalkWindow.gameObject.activeInHierarchy);
+            Assert.False(Get<BoxCollider>(TalkManager.Instance.TalkWindow, "m_InputCollider").enabled);
         }
 
         /// <summary>The tutorial's choice buttons and the select window, as their prefabs hold them.</summary>
@@ -291,6 +338,7 @@ namespace Neptune.Tests
             Engine.Run(2);
             Assert.NotNull(Sounding(sources, "se_gacha_item"));
         }
+
 
     }
 }
