@@ -1360,8 +1360,8 @@ public class TalkManager : RsSingleton<TalkManager> {
 	}
 
 	/// <summary>
-	/// Prints the rest of the page at once, running commands as it goes, and stops early only at an
-	/// input wait. An interrupt leaves m_CurrentMessage unchanged, so this loop would not end.
+	/// Prints the rest of the page at once, running commands as it goes, and stops early at an input
+	/// wait or an interrupt, as Analyze does when it skips.
 	/// </summary>
 	public void SkipMessage()
 	{
@@ -1372,7 +1372,7 @@ public class TalkManager : RsSingleton<TalkManager> {
 		{
 			UpdateMessage(true);
 
-			if (m_WaitInput == true)
+			if (m_WaitInput == true || m_Interrupt == true)
 			{
 				break;
 			}

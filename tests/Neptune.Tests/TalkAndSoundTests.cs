@@ -166,6 +166,22 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TapWhileTypingStopsAtACharacterStillLoadingAndTheTextGoesOnOnceItHasLoaded()
+        {
+            StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "ab[C]cd") },
+                new List<TalkCommandData> { Command("C", TalkCommand.TYPE.SPINE_LOAD, "NOAH", "1", "0", "0", "100", "100", "10") });
+            masterDataManager.Instance.MasterAvatarSkeletonList.Add(new AvatarSkeletonData { AvatarId = 1, Filename = "noah" });
+            TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "a", 10);
+
+            // The tap shows the page at once up to the character, whose load takes frames (it is run apart, as it hung).
+            var tap = new System.Threading.Thread(() => TalkManager.Instance.TalkWindow.gameObject.SendMessage("OnClick_Input")) { IsBackground = true };
+            tap.Start();
+            Assert.True(tap.Join(3000), "the tap never came back");
+            Assert.Equal("ab", Text("m_LabelMessageOffName"));
+            TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "abcd", 20);
+        }
+
+        [Fact]
         public void TalkLeftWithoutCollidersEndsByItselfAfterItsLastMessageAndStaysShown()
         {
             var ended = StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "One"), Message("G1", 2, "0", "Two") },
@@ -338,6 +354,7 @@ namespace Neptune.Tests
             Engine.Run(2);
             Assert.NotNull(Sounding(sources, "se_gacha_item"));
         }
+
 
 
     }
