@@ -2838,8 +2838,7 @@ public class UITalkMain : MonoBehaviour
 
 				// クローンを作成
 				lbl = RsGUIManager.CreateUI<UIPartsTalkPickUp>( "Talk/UIPartsTalkPickUp" , m_ObjTalkParent );
-				// The frame spotlight always passes true for its last setting. The no-black
-				// version passes the collider flag twice.
+				// The frame spotlight blacks out the screen around it; the no-black version does not.
 				lbl.Initialize( width , height , offset_x , offset_y , time , col , true );
 				lbl.SetParameter( path , depth );
 				lbl.StartAnimation();
@@ -2884,9 +2883,8 @@ public class UITalkMain : MonoBehaviour
 
 				// クローンを作成
 				lbl = RsGUIManager.CreateUI<UIPartsTalkPickUp>( "Talk/UIPartsTalkPickUp" , m_ObjTalkParent );
-				// BACKMASK is not touched here. Passing col in both places ties the black fill to
-				// the collider flag.
-				lbl.Initialize( width , height , offset_x , offset_y , time , col , col );
+				// BACKMASK is not touched here, and the frame has no black fill around it.
+				lbl.Initialize( width , height , offset_x , offset_y , time , col , false );
 				lbl.SetParameter( path , depth );
 				lbl.StartAnimation();
 				m_TalkPickUpList.Add( lbl );

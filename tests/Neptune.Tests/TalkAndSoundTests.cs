@@ -181,6 +181,18 @@ namespace Neptune.Tests
             TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "abcd", 20);
         }
 
+        [Theory]
+        [InlineData(TalkCommand.TYPE.PICKUP_LOAD, true)]
+        [InlineData(TalkCommand.TYPE.PICKUP_NOBLACK_LOAD, false)]
+        public void SpotlightBlacksOutAroundItsFrameUnlessItIsTheNoBlackOne(TalkCommand.TYPE type, bool black)
+        {
+            StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "[P]Look") },
+                new List<TalkCommandData> { Command("P", type, "SPOT", "100", "100", "0", "0", "0.2", "10", "0") },
+                () => Prefab<UIPartsTalkPickUp>(UIPrefab("Talk/UIPartsTalkPickUp")));
+            TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTalkPickUp>() != null, 10);
+            Assert.Equal(black, Get<GameObject>(UnityEngine.Object.FindObjectOfType<UIPartsTalkPickUp>(), "objBlackMask").activeSelf);
+        }
+
         [Fact]
         public void TalkLeftWithoutCollidersEndsByItselfAfterItsLastMessageAndStaysShown()
         {
