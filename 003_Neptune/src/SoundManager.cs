@@ -259,9 +259,8 @@ public class SoundManager : MonoBehaviour
 
 	public static void BgmCrossFadeByName(System.String bgmName, float fadetime = 1f, bool loop = true, float volume = 1f)
 	{
-		// Only the exact empty string is ignored; a null name still goes on to be concatenated
-		// with "Sounds/".
-		if (bgmName == string.Empty)
+		// No name (a key that names no track) is ignored.
+		if (string.IsNullOrEmpty(bgmName))
 			return;
 
 		Instance._BgmCrossFade(string.Empty, "Sounds/" + bgmName, loop, volume, fadetime);
@@ -469,12 +468,10 @@ public class SoundManager : MonoBehaviour
 		Instance._BgmPlayer.Init();
 	}
 
-	/// <summary>
-	/// Unlike the BGM and SE setters, this waits for the next Update to reach the players.
-	/// </summary>
 	public static void SetMasterVolume(float volume)
 	{
 		Instance.MasterVolume = volume;
+		Instance.Update();
 	}
 
 	public static void SetBgmVolume(float volume)

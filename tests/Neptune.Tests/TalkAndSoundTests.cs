@@ -328,6 +328,38 @@ namespace Neptune.Tests
             Assert.Null(Sounding(BgmSources(), "omega_bgm_02"));
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MasterOrMusicVolumeReachesThePlayingMusicOnTheNextFrame(bool master)
+        {
+            StartMain();
+            SoundManager.BgmPlay(SoundManager.BGM_ID._BGM001);
+            TestScene.RunUntil(() => Sounding(BgmSources(), "omega_bgm_01") != null, 10);
+            Engine.Run(1);
+            if (master) SoundManager.SetMasterVolume(0.25f); else SoundManager.SetBgmVolume(0.25f);
+            Engine.Run(1);
+            Assert.Equal(0.25f, Sounding(BgmSources(), "omega_bgm_01").volume, 3);
+        }
+
+        [Fact]
+        public void MusicByAKeyThatNamesNoTrackLeavesThePlayingMusicOn()
+        {
+            StartMain();
+            masterDataManager.Instance.MasterSimpleBgmList.Add(new SimpleBgmData { Key = "TOWN", Value = "omega_bgm_05" });
+            SoundManager.BgmPlay(SoundManager.BGM_ID._BGM001);
+            Engine.Run(5);
+            SoundManager.BgmCrossFadeSimple("NO_SUCH_KEY");
+            Engine.Run(40);
+            Assert.Equal("Sounds/omega_bgm_01", SoundManager.GetBgmPlayName());
+            Assert.Equal(1f, Sounding(BgmSources(), "omega_bgm_01").volume, 3);
+
+            SoundManager.BgmCrossFadeSimple("TOWN");
+            Engine.Run(40);
+            Assert.NotNull(Sounding(BgmSources(), "omega_bgm_05"));
+            Assert.Null(Sounding(BgmSources(), "omega_bgm_01"));
+        }
+
         /// <summary>The SE player as its prefab holds it: its AudioSources, one for each sound that may play at once.</summary>
         static AudioSource[] SePlayerWithSources(int count)
         {
