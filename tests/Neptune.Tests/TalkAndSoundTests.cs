@@ -173,7 +173,7 @@ namespace Neptune.Tests
             masterDataManager.Instance.MasterAvatarSkeletonList.Add(new AvatarSkeletonData { AvatarId = 1, Filename = "noah" });
             TestScene.RunUntil(() => TalkManager.Instance.TalkWindow != null && Text("m_LabelMessageOffName") == "a", 10);
 
-            // The tap shows the page at once up to the character, whose load takes frames (it is run apart, as it hung).
+            // The tap shows the page at once up to the character, whose load takes frames (on a thread of its own, so that a hang fails).
             var tap = new System.Threading.Thread(() => TalkManager.Instance.TalkWindow.gameObject.SendMessage("OnClick_Input")) { IsBackground = true };
             tap.Start();
             Assert.True(tap.Join(3000), "the tap never came back");
@@ -398,8 +398,5 @@ namespace Neptune.Tests
             Engine.Run(2);
             Assert.NotNull(Sounding(sources, "se_gacha_item"));
         }
-
-
-
     }
 }
