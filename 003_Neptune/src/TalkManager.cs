@@ -1360,8 +1360,8 @@ public class TalkManager : RsSingleton<TalkManager> {
 	}
 
 	/// <summary>
-	/// Prints the rest of the page at once, running commands as it goes, and stops early only at an
-	/// input wait. An interrupt leaves m_CurrentMessage unchanged, so this loop would not end.
+	/// Prints the rest of the page at once, running commands as it goes, and stops early at an input
+	/// wait or an interrupt, as Analyze does when it skips.
 	/// </summary>
 	public void SkipMessage()
 	{
@@ -1372,7 +1372,7 @@ public class TalkManager : RsSingleton<TalkManager> {
 		{
 			UpdateMessage(true);
 
-			if (m_WaitInput == true)
+			if (m_WaitInput == true || m_Interrupt == true)
 			{
 				break;
 			}
@@ -1649,7 +1649,7 @@ public class TalkManager : RsSingleton<TalkManager> {
 				float shake_time = float.Parse(CommandData.arg1);
 				float shake_range_x = float.Parse(CommandData.arg2);
 				float shake_range_y = float.Parse(CommandData.arg3);
-				m_TalkMain.ShakeTalkWindow(shake_time, shake_range_x, shake_range_y);
+				m_TalkMain.ShakeTalkWindow(shake_range_x, shake_range_y, shake_time);
 				break;
 
 			case TalkCommand.TYPE.GRP_JUMP:
