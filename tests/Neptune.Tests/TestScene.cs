@@ -8,13 +8,16 @@ namespace Neptune.Tests
     /// <summary>Starts the program as the player does: StartupScene, then the main scene with its managers.</summary>
     static class TestScene
     {
-        /// <summary>A fresh player with an empty data folder of its own, run until the main scene has started.</summary>
-        public static void StartMain()
+        /// <summary>A fresh player with an empty data folder of its own, run until the main scene has started;
+        /// beforeWake runs once the main scene's objects are built, before they wake (to set what a scene file would).</summary>
+        public static void StartMain(Action beforeWake = null)
         {
             Engine.Reset();
             var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data);
             Player.Scenes.Start();
+            var build = Engine.SceneBuilder;
+            if (beforeWake != null) Engine.SceneBuilder = scene => { build(scene); if (scene == "main") beforeWake(); };
             Engine.Run(3);
         }
 

@@ -1,6 +1,6 @@
 // The stand-in's Instantiate: a copy of an object with its components and children. As in Unity, serialized
 // fields (public or [SerializeField], not [NonSerialized]) are copied, and references into the copied
-// hierarchy are pointed at the copies.
+// hierarchy are pointed at the copies; a serialized string is never null (Unity's serializer gives "").
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,7 +60,7 @@ namespace UnityEngine.StandIn
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
                     object value;
-                    if (Remap(f.GetValue(src), map, depth, out value)) f.SetValue(dst, value);
+                    if (Remap(f.GetValue(src), map, depth, out value)) f.SetValue(dst, value ?? (f.FieldType == typeof(string) ? "" : null));
                 }
         }
 
