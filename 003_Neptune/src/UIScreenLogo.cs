@@ -127,7 +127,7 @@ public class UIScreenLogo : UIScreen
 		}
 		else
 		{
-			SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM021, 1f);
+			SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM021, 1f, isForce: true);
 		}
 		// One frame passes before the frame rate is capped and particles reappear.
 		yield return null;
