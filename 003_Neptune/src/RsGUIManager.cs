@@ -302,7 +302,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		// holder first and then the old one.
 		UIBase uibase = this.currentFocusX;
 		this.current = RsGUIManager.currentUI;
-		this.currentScreen = RsGUIManager.currentScreen2;
+		this._currentScreen = this.currentScreen = RsGUIManager.currentScreen2;
 		this.currentFocusX = RsGUIManager.currentFocus2;
 		if (this.currentFocusX != uibase)
 		{
