@@ -21,8 +21,8 @@ public class APIAccessServer
 			MethodInfo methodInfo = requestData.main.request.GetType ().GetMethod ("PreProc");
 			methodInfo.Invoke(requestData.main.request, new object[]{});
 
-			// For the main request, PreProc runs before SetRequest. Post requests below use the
-			// reverse order.
+			// PreProc runs before SetRequest, so the values it fills in are sent; post requests
+			// below do the same.
 			requestData.main.request.SetRequest(request.RequestParam);
 		}
 
@@ -35,9 +35,9 @@ public class APIAccessServer
 			{
 				if (unit.request != null)
 				{
-					unit.request.SetRequest(request.RequestParam);
 					MethodInfo methodInfo = unit.request.GetType ().GetMethod ("PreProc");
 					methodInfo.Invoke(unit.request, new object[]{});
+					unit.request.SetRequest(request.RequestParam);
 				}
 
 				// This runs even when unit.request is null, so a null post entry throws here
