@@ -227,14 +227,13 @@ public class APIAgentError : MonoBehaviour
                 else if (dicErrorResult.ContainsKey(value))
                 {
                     var error_type2 = dicErrorResult[value];
-                    // In this queued path a retry error needs value 5, while the main dialog uses
-                    // value 1.
+                    // The same button as on the main dialog: 1 retries.
                     if (this.isTimeOut && value == 1)
                     {
                         error_type2 = APIError.ERROR_TYPE.TIMEOUT;
                         this.isTimeOut = false;
                     }
-                    else if (this.isErrorRetry && value == 5)
+                    else if (this.isErrorRetry && value == 1)
                     {
                         error_type2 = APIError.ERROR_TYPE.RETRY_ERROR;
                         this.isErrorRetry = false;
