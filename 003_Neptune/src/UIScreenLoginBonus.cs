@@ -78,7 +78,7 @@ public class UIScreenLoginBonus : UIScreen
 
 	protected override IEnumerator Init()
 	{
-		SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM001, 1f);
+		SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM001, 1f, isForce: true);
 		UIDialogLoadingConnect.SetIgnoreHide(isIgnoreHide: true);
 		// Both success and error set wwwFinish, so this loop ends either way.
 		while (!wwwFinish)

@@ -16,13 +16,6 @@ namespace Neptune.Tests
         static void StartMain()
         {
             TestScene.StartMain();
-            // The main scene's APIAgent lacks the error and history scripts that its Awake looks for beside it
-            // (scene gap); the object is made again with them, as the scene would hold it.
-            UnityEngine.Object.DestroyImmediate(APIAgent.Instance.gameObject);
-            var agent = new GameObject("APIAgent");
-            agent.AddComponent<APIAgentError>();
-            agent.AddComponent<APIAgentAccessHistory>();
-            agent.AddComponent<APIAgent>();
             RsSingleton<SaveDataManager>.Instance.Load();
         }
 

@@ -48,14 +48,7 @@ namespace Neptune.Tests
         /// <summary>The UI prefab that RsGUIManager.CreateUI loads by this id.</summary>
         static GameObject UIPrefab(string id) { return (GameObject)Resources.Load("UI/Common/" + id); }
 
-        /// <summary>The main scene, with SoundManager's BGM and SE players as the scene sets them.</summary>
-        static void StartMain()
-        {
-            TestScene.StartMain();
-            var sound = UnityEngine.Object.FindObjectOfType<SoundManager>();
-            Set(sound, "_BgmPlayer", RsSingleton<BgmPlayer>.Instance);
-            Set(sound, "_SePlayer", RsSingleton<SePlayer>.Instance);
-        }
+        static void StartMain() { TestScene.StartMain(); }
 
         // ---- talk ----
 
