@@ -4,7 +4,8 @@ using System.Collections;
 
 /// <summary>
 /// 起動時のセットアップ. The data is read from the local resources, so there is nothing to fetch
-/// before the game starts: each setup reports itself complete on the next frame.
+/// before the game starts: the set-up loads the master data, and the other setups report themselves
+/// complete on the next frame.
 /// </summary>
 public class SetUpManager : RsSingleton<SetUpManager>
 {
@@ -23,7 +24,13 @@ public class SetUpManager : RsSingleton<SetUpManager>
 	/// </summary>
 	public void StartSetUp(Action<float> progress, Action finish)
 	{
-		RsUtil.StartCoroutineSafe(this, Finish(progress, 100f, finish));
+		RsUtil.StartCoroutineSafe(this, SetUp(progress, finish));
+	}
+
+	private IEnumerator SetUp(Action<float> progress, Action finish)
+	{
+		yield return masterDataManager.Instance.LoadAllMaster();
+		yield return Finish(progress, 100f, finish);
 	}
 
 	public void StartSetUpScreenshot(Action finish)
