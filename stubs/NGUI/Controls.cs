@@ -1,8 +1,7 @@
 // Stand-in for NGUI's controls and events (UIProgressBar, UISlider, UIScrollBar, UIInput, UIPopupList,
-// UIButtonMessage, UICamera, EventDelegate). The controls keep their value and run their onChange (and the
-// input its onSubmit) delegates; UICamera finds the widget under a screen point and delivers OnPress and OnClick
-// to it, as the scripts' buttons expect. Nobody touches the stand-in's screen: a caller delivers a touch with
-// UICamera.Raycast and UICamera.Notify.
+// UIButtonMessage, UICamera, EventDelegate). The controls keep their value and run their onChange delegates;
+// UICamera.Raycast finds the widget under a screen point, as the back key's check of a button expects. Nobody
+// touches the stand-in's screen, so no touch is delivered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,9 +71,6 @@ public class UIInput : MonoBehaviour
     public string defaultText { get { return mDefaultText; } set { mDefaultText = value ?? ""; ShowText(); } }
 
     void ShowText() { if (label != null) label.text = mValue.Length == 0 ? mDefaultText : mValue; }
-
-    /// <summary>The input is done (the return key): runs onSubmit.</summary>
-    public void Submit() { EventDelegate.Execute(onSubmit); }
 }
 
 public class UIPopupList : MonoBehaviour
@@ -156,12 +152,6 @@ public class UICamera : MonoBehaviour
                 if (depth > best) { best = depth; touch.current = w.gameObject; }
             }
         }
-    }
-
-    /// <summary>Delivers an event (OnPress, OnClick, ...) to the object's scripts, as a touch does.</summary>
-    public static void Notify(GameObject go, string funcName, object obj)
-    {
-        if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 }
 

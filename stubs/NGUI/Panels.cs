@@ -273,12 +273,6 @@ public class UIWrapContent : MonoBehaviour
 public class UIDragScrollView : MonoBehaviour
 {
     public UIScrollView scrollView;
-
-    void OnPress(bool pressed)
-    {
-        var sv = scrollView ?? NGUITools.FindInParents<UIScrollView>(gameObject);
-        if (sv != null && sv.enabled) sv.Press(pressed);
-    }
 }
 
 public class UIDragDropItem : MonoBehaviour

@@ -11,7 +11,6 @@ namespace UnityEngine
         Dictionary<int, object> values = new Dictionary<int, object>();
 
         Material() { } // for the blank material that Resources.Load answers
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
             shader = source.shader;

@@ -6,10 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-    }
+    public class ScriptableObject : Object { }
 
     public sealed class ResourceRequest : AsyncOperation
     {

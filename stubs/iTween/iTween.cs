@@ -49,7 +49,6 @@ public class iTween : MonoBehaviour
     }
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, false); }
     public static void ScaleTo(GameObject target, Vector3 scale, float time) { Launch(target, Hash("scale", scale, "time", time), Kind.Scale, false); }
-    public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate, false); }
     public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value, false); }
     /// <summary>Swings the scale by x, y, z about where it is, back to it at the end.</summary>
     public static void PunchScale(GameObject target, Hashtable args) { Launch(target, args, Kind.Punch, false); }
