@@ -6,7 +6,7 @@ using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
 {
-    public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
+    public enum AnchorUpdate { OnEnable, OnUpdate }
 
     /// <summary>One side's anchor: held, not applied (nothing is laid out by anchors here).</summary>
     [Serializable]
@@ -115,7 +115,7 @@ public class UIWidget : UIRect
 
 public abstract class UIBasicSprite : UIWidget
 {
-    public enum Flip { Nothing, Horizontally, Vertically, Both }
+    public enum Flip { Nothing, Horizontally }
 
     public Flip flip = Flip.Nothing;
     public float fillAmount = 1f;

@@ -3,7 +3,7 @@
 // clip's length has passed on the stand-in's clock (unless it loops). Nothing is heard.
 namespace UnityEngine
 {
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded, Failed }
+    public enum AudioDataLoadState { Unloaded, Loaded, Failed }
 
     public sealed class AudioClip : Object
     {

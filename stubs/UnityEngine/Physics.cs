@@ -2,7 +2,7 @@
 // Unity's physics engine moves bodies and sends the collision and trigger messages; nothing collides here.
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Force }
 
     public class Collider : Component
     {

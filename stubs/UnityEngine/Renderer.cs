@@ -47,7 +47,7 @@ namespace UnityEngine
     /// <summary>The renderer of Unity's old particle system.</summary>
     public class ParticleRenderer : Renderer { }
 
-    public enum ParticleSystemRenderMode { Billboard, Stretch, HorizontalBillboard, VerticalBillboard, Mesh }
+    public enum ParticleSystemRenderMode { Billboard, Mesh }
 
     public sealed class ParticleSystemRenderer : Renderer
     {

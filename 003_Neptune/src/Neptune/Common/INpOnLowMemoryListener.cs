@@ -5,6 +5,5 @@ namespace Neptune.Common
 	/// </summary>
 	public interface INpOnLowMemoryListener
 	{
-		void OnLowMemory();
 	}
 }

@@ -10,8 +10,6 @@ namespace Neptune.Movie
 		public interface INpMovieListener
 		{
 			void OnMovieFinish();
-
-			void OnMovieErr(string errCode);
 		}
 
 		public static bool ControllerEnabled { get; set; }

@@ -5,6 +5,5 @@ namespace Neptune.WebView
 	/// </summary>
 	public interface INpActionListener
 	{
-		void OnActionEvent(string webEvent);
 	}
 }

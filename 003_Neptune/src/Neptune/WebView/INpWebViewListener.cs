@@ -5,12 +5,8 @@ namespace Neptune.WebView
 	/// </summary>
 	public interface INpWebViewListener
 	{
-		void OnShouldOverrideUrlLoading(string url);
-
 		void OnPageStarted(string url);
 
 		void OnPageFinished(string url);
-
-		void OnReceivedError(string url);
 	}
 }
