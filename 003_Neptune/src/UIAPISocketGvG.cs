@@ -78,56 +78,14 @@ public class UIAPISocketGvG : APISocket
 	{
 		// The close handler keeps the entries across a disconnect and reconnects while a key is open.
 		base.SetClose(this.OnClose);
-		base.Entry(APISocketId.REQUEST_ID.GVG_INFO, delegate(object o)
-		{
-			Call(this.OnReceiveInfoCallback, o as APISocketCallbackGvGInfo);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnReceiveInfoErrorCallback, e);
-		});
-		base.Entry(APISocketId.REQUEST_ID.GVG_ATTACK, delegate(object o)
-		{
-			Call(this.OnReceiveAttackCallback, o as APISocketCallbackGvGAttack);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnReceiveAttackErrorCallback, e);
-		});
-		base.Entry(APISocketId.REQUEST_ID.GVG_GBP_RECOVERY, delegate(object o)
-		{
-			Call(this.OnReceiveGBPRecoveryCallback, o as APISocketCallbackGvGGBPRecovery);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnReceiveGBPRecoveryErrorCallback, e);
-		});
-		base.Entry(APISocketId.REQUEST_ID.GVG_JOIN, delegate(object o)
-		{
-			Call(this.OnReceiveJoinCallback, o as APISocketCallbackGvGJoin);
-		}, (APISocket.APISocketCallbackError)null);
-		base.Entry(APISocketId.REQUEST_ID.GVG_LIVE_LIST, delegate(object o)
-		{
-			Call(this.OnReceiveLiveListCallback, o as APISocketCallbackGvGLiveList);
-		}, (APISocket.APISocketCallbackError)null);
-		base.Entry(APISocketId.REQUEST_ID.GVG_ABILITY_LIST, delegate(object o)
-		{
-			Call(this.OnReceiveAbilityListCallback, o as APISocketCallbackGvGAbilityList);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnReceiveAbilityListErrorCallback, e);
-		});
-		base.Entry(APISocketId.REQUEST_ID.GVG_REVENGE_LIST, delegate(object o)
-		{
-			Call(this.OnReceiveRevengeListCallback, o as APISocketCallbackGvGRevengeList);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnReceiveRevengeListErrorCallback, e);
-		});
-		base.Entry(APISocketId.REQUEST_ID.GUILD_CHAT_LIST, delegate(object o)
-		{
-			Call(this.OnSuccessChatListCallback, o as APISocketCallbackGuildChatList);
-		}, delegate(APISocketErrorParam e)
-		{
-			Call(this.OnErrorChatListCallback, e);
-		});
+		this.Entry<APISocketCallbackGvGInfo>(APISocketId.REQUEST_ID.GVG_INFO, () => this.OnReceiveInfoCallback, () => this.OnReceiveInfoErrorCallback);
+		this.Entry<APISocketCallbackGvGAttack>(APISocketId.REQUEST_ID.GVG_ATTACK, () => this.OnReceiveAttackCallback, () => this.OnReceiveAttackErrorCallback);
+		this.Entry<APISocketCallbackGvGGBPRecovery>(APISocketId.REQUEST_ID.GVG_GBP_RECOVERY, () => this.OnReceiveGBPRecoveryCallback, () => this.OnReceiveGBPRecoveryErrorCallback);
+		this.Entry<APISocketCallbackGvGJoin>(APISocketId.REQUEST_ID.GVG_JOIN, () => this.OnReceiveJoinCallback, null);
+		this.Entry<APISocketCallbackGvGLiveList>(APISocketId.REQUEST_ID.GVG_LIVE_LIST, () => this.OnReceiveLiveListCallback, null);
+		this.Entry<APISocketCallbackGvGAbilityList>(APISocketId.REQUEST_ID.GVG_ABILITY_LIST, () => this.OnReceiveAbilityListCallback, () => this.OnReceiveAbilityListErrorCallback);
+		this.Entry<APISocketCallbackGvGRevengeList>(APISocketId.REQUEST_ID.GVG_REVENGE_LIST, () => this.OnReceiveRevengeListCallback, () => this.OnReceiveRevengeListErrorCallback);
+		this.Entry<APISocketCallbackGuildChatList>(APISocketId.REQUEST_ID.GUILD_CHAT_LIST, () => this.OnSuccessChatListCallback, () => this.OnErrorChatListCallback);
 		base.Entry(APISocketId.REQUEST_ID.GUILD_CHAT, delegate(object o)
 		{
 			// A message that arrives while the chat tab is closed counts as unread.
@@ -140,10 +98,21 @@ public class UIAPISocketGvG : APISocket
 		{
 			Call(this.OnErrorChatCallback, e);
 		});
-		base.Entry(APISocketId.REQUEST_ID.GUILD_CHAT_DEL, delegate(object o)
+		this.Entry<APISocketCallbackGuildChatDel>(APISocketId.REQUEST_ID.GUILD_CHAT_DEL, () => this.OnReceiveChatDelCallback, null);
+	}
+
+	/// <summary>
+	/// Hands a reply to the callback (and an error to the error callback) set at the time it arrives.
+	/// </summary>
+	private void Entry<T>(APISocketId.REQUEST_ID id, Func<Action<T>> callback, Func<Action<APISocketErrorParam>> error) where T : class
+	{
+		base.Entry(id, delegate(object o)
 		{
-			Call(this.OnReceiveChatDelCallback, o as APISocketCallbackGuildChatDel);
-		}, (APISocket.APISocketCallbackError)null);
+			Call(callback(), o as T);
+		}, error == null ? null : (APISocket.APISocketCallbackError)delegate(APISocketErrorParam e)
+		{
+			Call(error(), e);
+		});
 	}
 
 	private static void Call<T>(Action<T> callback, T value)
