@@ -8,14 +8,11 @@ using System.Collections;
 /// </summary>
 public class SetUpManager : RsSingleton<SetUpManager>
 {
-	private bool isBack;
-
 	/// <summary>
-	/// Whether the logo screen is showing behind the setup.
+	/// Whether the logo screen is showing behind the setup; nothing here shows differently for it.
 	/// </summary>
 	public void SetBack(bool isBack)
 	{
-		this.isBack = isBack;
 	}
 
 	/// <summary>

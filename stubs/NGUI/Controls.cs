@@ -109,12 +109,6 @@ public class UIButtonMessage : MonoBehaviour
     public string functionName;
     public Trigger trigger = Trigger.OnClick;
     public object param;
-
-    void OnClick()
-    {
-        if (!enabled || trigger != Trigger.OnClick || string.IsNullOrEmpty(functionName)) return;
-        (target != null ? target : gameObject).SendMessage(functionName, param ?? gameObject, SendMessageOptions.DontRequireReceiver);
-    }
 }
 
 public class UICamera : MonoBehaviour

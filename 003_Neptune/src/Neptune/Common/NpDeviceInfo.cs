@@ -8,8 +8,6 @@ namespace Neptune.Common
 	/// </summary>
 	public static class NpDeviceInfo
 	{
-		private static INpOnLowMemoryListener lowMemoryListener;
-
 		public static string GetAppVersion()
 		{
 			return Application.version;
@@ -31,11 +29,10 @@ namespace Neptune.Common
 		}
 
 		/// <summary>
-		/// The listener is told when the device runs low on memory.
+		/// The listener would be told when the device runs low on memory; no device tells it here.
 		/// </summary>
 		public static void SetLowMemoryCallBack(string objectName, INpOnLowMemoryListener listener)
 		{
-			lowMemoryListener = listener;
 		}
 
 		public static int GetMemoryUse()
