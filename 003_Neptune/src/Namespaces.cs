@@ -18,6 +18,7 @@ namespace chopin { }
 namespace Chopin { }
 namespace CHOPIN.Log { }
 namespace coderwall { }
+namespace CodeStage.AntiCheat.ObscuredTypes { }
 namespace CommonEnum { }
 namespace CommonLogic { }
 namespace Constant { }
@@ -25,12 +26,15 @@ namespace ConstantAssetInfo { }
 namespace ConstantEnum { }
 namespace CounterBoard { }
 namespace CountersReset { }
+namespace CriWare { }
 namespace CustomAnimation { }
 namespace Datas.Battle { }
 namespace DataTable { }
 namespace DebugMode { }
+namespace DeviceKit { }
 namespace enums { }
 namespace EventToNotification { }
+namespace FlatBuffers { }
 namespace Friend { }
 namespace Galvitia { }
 namespace GameDataEnums { }
@@ -81,6 +85,8 @@ namespace SERVER_API { }
 namespace SGNetwork { }
 namespace Shop { }
 namespace SmallModule { }
+namespace SmartLocalization { }
+namespace Spine.Unity { }
 namespace SpriteEffect.SpriteLoader { }
 namespace StaticConstants { }
 namespace SupportCS { }
@@ -95,6 +101,13 @@ namespace UICaption { }
 namespace UIExWidget { }
 namespace UIWidgets { }
 namespace UnityEditor { }
+namespace UnityEngine.Events { }
+namespace UnityEngine.EventSystems { }
+namespace UnityEngine.Networking { }
+namespace UnityEngine.Rendering { }
+namespace UnityEngine.SceneManagement { }
+namespace UnityEngine.Serialization { }
+namespace UnityEngine.UI { }
 namespace USR { }
 namespace Util { }
 namespace VikingProject { }

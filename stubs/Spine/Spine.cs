@@ -155,9 +155,3 @@ namespace Spine
         }
     }
 }
-
-namespace Spine.Unity
-{
-    // The game names this namespace in using lines; a namespace exists in an assembly only with a type in it.
-    static class Namespace { }
-}

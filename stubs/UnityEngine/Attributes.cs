@@ -58,6 +58,3 @@ namespace UnityEngine
         public AddComponentMenu(string menuName) { }
     }
 }
-
-// Scripts name UnityEngine.Serialization in `using` lines and take nothing from it; this type makes it exist.
-namespace UnityEngine.Serialization { static class NamespaceHolder { } }

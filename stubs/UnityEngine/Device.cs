@@ -36,9 +36,3 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { }
     }
 }
-
-namespace UnityEngine.Networking
-{
-    /// <summary>Holds the namespace, which a script names in a using line and takes nothing from.</summary>
-    static class NamespaceHolder { }
-}
