@@ -1,7 +1,7 @@
-// Stand-in for iTween: tweens of position, scale, rotation and values, run as a component on the target on the frame
+// Stand-in for iTween: tweens of position, scale and values, run as a component on the target on the frame
 // loop. Arguments are read by name (any case) from the Hashtable; a tween sends "onstart", "onupdate" (with
 // the value) and "oncomplete" (with "oncompleteparams") to its "...target" object, or to the tweened one.
-// A new move, scale or rotation on an object stops the one it has running.
+// A new move or scale on an object stops the one it has running.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +24,7 @@ public class iTween : MonoBehaviour
         public const string onupdatetarget = "onupdatetarget", oncomplete = "oncomplete", oncompletetarget = "oncompletetarget";
     }
 
-    enum Kind { Move, Scale, Rotate, Value, Punch, Shake }
+    enum Kind { Move, Scale, Value, Punch, Shake }
 
     Kind kind;
     Dictionary<string, object> args;
@@ -79,7 +79,7 @@ public class iTween : MonoBehaviour
     {
         var args = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         foreach (DictionaryEntry e in table) args[e.Key.ToString()] = e.Value;
-        if (kind == Kind.Move || kind == Kind.Scale || kind == Kind.Rotate)
+        if (kind == Kind.Move || kind == Kind.Scale)
             foreach (var t in target.GetComponents<iTween>()) if (t.kind == kind) t.Halt();
         var tween = target.AddComponent<iTween>();
         tween.kind = kind;
@@ -109,7 +109,6 @@ public class iTween : MonoBehaviour
     Vector3 Current()
     {
         var t = transform;
-        if (kind == Kind.Rotate) return isLocal ? t.localEulerAngles : t.eulerAngles;
         return kind == Kind.Scale || kind == Kind.Punch ? t.localScale : isLocal ? t.localPosition : t.position;
     }
 
@@ -118,17 +117,15 @@ public class iTween : MonoBehaviour
         if (kind == Kind.Value) return;
         var v = (Vector3)value;
         if (kind == Kind.Scale || kind == Kind.Punch) transform.localScale = v;
-        else if (kind == Kind.Rotate && isLocal) transform.localEulerAngles = v;
-        else if (kind == Kind.Rotate) transform.eulerAngles = v;
         else if (isLocal) transform.localPosition = v;
         else transform.position = v;
     }
 
-    /// <summary>The end of a move, scale or rotation: "position"/"scale"/"rotation", else x, y, z over the start.</summary>
+    /// <summary>The end of a move or scale: "position"/"scale", else x, y, z over the start.</summary>
     Vector3 Target(Vector3 start)
     {
         object whole;
-        if (args.TryGetValue(kind == Kind.Scale ? "scale" : kind == Kind.Rotate ? "rotation" : "position", out whole)) return (Vector3)whole;
+        if (args.TryGetValue(kind == Kind.Scale ? "scale" : "position", out whole)) return (Vector3)whole;
         return new Vector3(Axis("x", start.x), Axis("y", start.y), Axis("z", start.z));
     }
 
