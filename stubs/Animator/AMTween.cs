@@ -78,7 +78,7 @@ public class AMTween : MonoBehaviour
             return;
         }
         float t = time <= 0f ? 1f : Math.Min(1f, (elapsed - delay) / time);
-        var value = Lerp(args["from"], args["to"], iTween.Ease(ease, t));
+        var value = iTween.Lerp(args["from"], args["to"], iTween.Ease(ease, t));
         var property = args["propertyinfo"] as PropertyInfo;
         var field = args["fieldinfo"] as FieldInfo;
         if (component != null && property != null) property.SetValue(component, Fit(value, property.PropertyType), null);
@@ -98,14 +98,6 @@ public class AMTween : MonoBehaviour
     {
         var method = args[message] as string;
         if (method != null) gameObject.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-    }
-
-    static object Lerp(object a, object b, float e)
-    {
-        if (a is Vector3) return Vector3.LerpUnclamped((Vector3)a, (Vector3)b, e);
-        if (a is Color) return (Color)a + ((Color)b - (Color)a) * e;
-        float fa = Convert.ToSingle(a), fb = Convert.ToSingle(b);
-        return fa + (fb - fa) * e;
     }
 
     static object Fit(object value, Type type)

@@ -190,7 +190,7 @@ public class iTween : MonoBehaviour
         Send("onupdate", kind == Kind.Value ? value : null);
     }
 
-    static object Lerp(object a, object b, float e)
+    internal static object Lerp(object a, object b, float e)
     {
         if (a is Vector3) return Vector3.LerpUnclamped((Vector3)a, (Vector3)b, e);
         if (a is Color) return (Color)a + ((Color)b - (Color)a) * e;
