@@ -65,5 +65,54 @@ namespace Neptune.Tests
             Assert.Equal(42, back.Level);
             Assert.Equal(new List<int> { 1, 300 }, back.Items);
         }
-    }
+    
+
+        static byte[] Packed(object data)
+        {
+            var stream = new System.IO.MemoryStream();
+            CpInazumaMsgPack.Pack(data, stream);
+            return stream.ToArray();
+        }
+
+        [Theory]
+        [InlineData(31, 0xBF, 1)]    // up to 31 bytes: FixStr, the length in the tag
+        [InlineData(32, 0xD9, 2)]    // then Str8 with a one-byte length
+        [InlineData(256, 0xDA, 3)]   // then Str16
+        public void StringsTakeTheSmallestHeaderThatHoldsTheirLength(int length, int tag, int header)
+        {
+            var text = new string('a', length);
+            var packed = Packed(text);
+            Assert.Equal(tag, packed[0]);
+            Assert.Equal(header + length, packed.Length);
+            Assert.Equal(text, CpInazumaMsgPack.Unpack<string>(packed));
+        }
+
+        [Theory]
+        [InlineData(-32, new byte[] { 0xE0 })]              // negative fixint
+        [InlineData(-33, new byte[] { 0xD2, 0xFF, 0xFF, 0xFF, 0xDF })]
+        public void IntsPackBigEndianAndReadBack(int value, byte[] expected)
+        {
+            Assert.Equal(expected, Packed(value));
+            Assert.Equal(value, CpInazumaMsgPack.Unpack<int>(expected));
+        }
+
+        [Fact]
+        public void OlderModeWritesEveryHeaderWith32Bits()
+        {
+            CpInazumaMsgPack.PushSetting();
+            CpInazumaMsgPack.PackMode = CpCustomDataPackMode.Older;
+            var packed = Packed(new List<int> { 7 });
+            CpInazumaMsgPack.PopSetting();
+            Assert.Equal(new byte[] { 0xDD, 0, 0, 0, 1, 0xD2, 0, 0, 0, 7 }, packed);
+            Assert.Equal(CpCustomDataPackMode.Map, CpInazumaMsgPack.PackMode);
+        }
+
+        [Fact]
+        public void AFieldNameTheTypeLacksIsSkippedAndALengthPastTheEndIsRefused()
+        {
+            var map = new Dictionary<string, object> { { "old", "gone" }, { "lv", 3 } };
+            Assert.Equal(3, ((Saved)CpInazumaMsgPack.Unpack(Packed(map), typeof(Saved))).Level);
+            Assert.Throws<System.IO.IOException>(() => CpInazumaMsgPack.Unpack<string>(new byte[] { 0xD9, 200, (byte)'a' }));
+        }
+}
 }

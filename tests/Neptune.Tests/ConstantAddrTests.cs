@@ -25,5 +25,24 @@ namespace Neptune.Tests
             ConstantAddrDll.SetIsDevPreDll(false);
             ConstantAddrDll.SetIsDevVerification(false);
         }
-    }
+    
+
+        [Theory]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.IPHONE, ConstantAddrDll.BUILD_TYPE.LIVE, false, false, "YOUR_IOS_PUSH_SENDER_ID")]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.ANDROID, ConstantAddrDll.BUILD_TYPE.DEV, true, false, "YOUR_PRE_PUSH_SENDER_ID")]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.ANDROID, ConstantAddrDll.BUILD_TYPE.DEV, false, false, "YOUR_DEV_PUSH_SENDER_ID")]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.ANDROID, ConstantAddrDll.BUILD_TYPE.LIVE, false, true, "YOUR_CBT_PUSH_SENDER_ID")]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.ANDROID, ConstantAddrDll.BUILD_TYPE.LIVE, false, false, "YOUR_LIVE_PUSH_SENDER_ID")]
+        [InlineData(ConstantAddrDll.PHONE_TYPE.EDITOR, ConstantAddrDll.BUILD_TYPE.LIVE, false, false, "")]
+        public void PushSenderFollowsPhoneBuildAndFlags(ConstantAddrDll.PHONE_TYPE phone, ConstantAddrDll.BUILD_TYPE build, bool devPre, bool cbt, string expected)
+        {
+            ConstantAddrDll.SetPhoneTypeDll((int)phone);
+            ConstantAddrDll.SetBuildTypeDll((int)build);
+            ConstantAddrDll.SetIsDevPreDll(devPre);
+            ConstantAddrDll.SetIsCbt(cbt);
+            Assert.Equal(expected, ConstantAddrDll.PushApiSenderidDll());
+            ConstantAddrDll.SetIsDevPreDll(false);
+            ConstantAddrDll.SetIsCbt(false);
+        }
+}
 }
