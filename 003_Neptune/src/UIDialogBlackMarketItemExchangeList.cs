@@ -561,10 +561,10 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 			return;
 		}
 		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
 		foreach (uShopListProductList product in shopListDataExchange.productList)
 		{
+			int num2 = 0;
+			int num3 = 0;
 			foreach (uShopListAssetData need in product.needList)
 			{
 				// Only the first matching entry in each list is used.
@@ -582,8 +582,7 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 					break;
 				}
 			}
-			// num2 and num3 are only set to zero before the loop, so a value found in an earlier
-			// product still counts toward a later one.
+			// Both must come from this same product.
 			if (num3 != 0 && num2 != 0)
 			{
 				// Integer division gives the cost of one reward. A need of 10 and an acquire of 1

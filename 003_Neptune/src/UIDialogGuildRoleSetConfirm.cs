@@ -118,7 +118,6 @@ public class UIDialogGuildRoleSetConfirm : UIDialog
 
 		var request = new APIRequestTeamRoleSet();
 		request.teamId = masterDataManager.Instance.UserTeamInfo.teamData.teamId;
-		// The caller passes the logged-in player's id here, not the target member's id.
 		request.userId = _userId;
 		request.teamRoleId = _roleId;
 		request.check = 1;
@@ -148,7 +147,7 @@ public class UIDialogGuildRoleSetConfirm : UIDialog
 		// call fails, the flag stays true and nothing is sent.
 		m_isNoError = true;
 
-		yield return RsUtil.StartCoroutineSafe(this, CheckTeamRoleSetAPI(masterDataManager.Instance.UserStatus.playerInfo.userId, masterDataManager.guildWork.CurrentSelectChangeRoleData.TeamRoleId));
+		yield return RsUtil.StartCoroutineSafe(this, CheckTeamRoleSetAPI(masterDataManager.guildWork.targetChangeMemberData.userId, masterDataManager.guildWork.CurrentSelectChangeRoleData.TeamRoleId));
 
 		if(!m_isNoError)
 		{

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the dialogs (UIDialog*.cs), each through the dialog's own code.</summary>
+    public class DialogFaultTests
+    {
+        /// <summary>A loopback server that keeps each request's activity list and answers success.</summary>
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly List<string> Activities = new List<string>();
+
+            public Server()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", "http://127.0.0.1:" + port + "/");
+                Task.Run(Loop);
+            }
+
+            async Task Loop()
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext c;
+                    try { c = await listener.GetContextAsync(); } catch { return; }
+                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
+                    foreach (var pair in body.Split('&'))
+                    {
+                        var kv = pair.Split('=');
+                        if (kv.Length == 2 && WebUtility.UrlDecode(kv[0]) == "activityList")
+                            lock (Activities) Activities.Add(WebUtility.UrlDecode(kv[1]));
+                    }
+                    var reply = new MsgPack.BoxingPacker().Pack(new Dictionary<string, object> {
+                        { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } });
+                    c.Response.OutputStream.Write(reply, 0, reply.Length);
+                    c.Response.Close();
+                }
+            }
+
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
+                listener.Stop();
+            }
+        }
+
+        static void SetField(object o, string field, object value)
+        {
+            o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
+        }
+
+        static object GetField(object o, string field)
+        {
+            return o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        [Fact]
+        public void GuildRoleChangeIsCheckedForTheChosenMember()
+        {
+            TestScene.StartMain();
+            using (var server = new Server())
+            {
+                var data = masterDataManager.Instance;
+                data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101 } };
+                data.UserTeamInfo = new uTeamInfo { teamData = new uTeamData { teamId = 7 } };
+                masterDataManager.guildWork.targetChangeMemberData = new uTeamMemberList { userId = 202, userData = new uUserStatusData { userId = 202 } };
+                masterDataManager.guildWork.CurrentSelectChangeRoleData = new TeamRoleData { TeamRoleId = 3 };
+
+                // The change button: the server first checks the change (check 1), then it is made, both for member 202.
+                new GameObject("UIDialogGuildRoleSetConfirm").AddComponent<UIDialogGuildRoleSetConfirm>().gameObject.SendMessage("OnClick_ChangeButton");
+                TestScene.RunUntil(() => { lock (server.Activities) return server.Activities.Count >= 2; });
+                Assert.Contains("\"check\":1", server.Activities[0]);
+                Assert.Contains("\"userId\":202", server.Activities[0]);
+                Assert.Contains("\"userId\":202", server.Activities[1]);
+            }
+        }
+
+        static uShopListProductList Product(int id, int needItem, int needNum, int getItem, int getNum)
+        {
+            return new uShopListProductList {
+                shopExchangeId = id, prizeReceiveFlg = id % 2,
+                needList = new List<uShopListAssetData> { new uShopListAssetData { assetValue = needItem, assetNum = needNum } },
+                acquireList = new List<uShopListAssetData> { new uShopListAssetData { assetValue = getItem, assetNum = getNum } },
+            };
+        }
+
+        [Fact]
+        public void BlackMarketRateIsTakenFromTheProductThatTradesThePairOfItems()
+        {
+            TestScene.StartMain();
+            // R full moons (13) for RR (14): only product 33 takes one and gives the other, 6 for 2.
+            masterDataManager.Instance.ShopList = new uShopList { exchange = new List<uShopListData> { new uShopListData {
+                productList = new List<uShopListProductList> {
+                    Product(11, 13, 3, 99, 1),
+                    Product(22, 50, 5, 14, 1),
+                    Product(33, 13, 6, 14, 2),
+                } } } };
+            var dialog = new GameObject("UIDialogBlackMarketItemExchangeList").AddComponent<UIDialogBlackMarketItemExchangeList>();
+            SetField(dialog, "payUserData", new uUserItemListData { itemId = 13 });
+            SetField(dialog, "getItemData", new ItemData { ItemId = 14 });
+
+            typeof(UIDialogBlackMarketItemExchangeList).GetMethod("ExchangeCalc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
+
+            Assert.Equal(33, GetField(dialog, "shopExchangeId"));
+            Assert.Equal(3, GetField(dialog, "oneNeedNum"));
+            Assert.Equal(1, GetField(dialog, "prizeReceiveFlg"));
+        }
+    }
+}
