@@ -34,7 +34,6 @@ public class UIPartsBlackMarketRecipeList : MonoBehaviour
 	void OnClick_DetailButton()
 	{
 		var dialog = RsGUIManager.ReqDialog<UIDialogCardDetail>("UIDialogCardDetail", true);
-		// The category ID, not the asset value, is passed as the card ID.
-		dialog.CardId = AssetCategoryId;
+		dialog.CardId = AssetValue;
 	}
 }

@@ -61,14 +61,13 @@ public class UIPartsItemIconBlockSummary : UIViewItemSummary
 						labelOwnedNumView.gameObject.SetActive (false);
 				}
 		
-				// When isUseLabel is set, the same label is written again with the use count, so
-				// the owned text is replaced.
-				if (labelOwnedNumView && isUseLabel) {
-						labelOwnedNumView.gameObject.SetActive (true);
+				// When isUseLabel is set, the use count goes to its own label beside the owned one.
+				if (labelUseNumView && isUseLabel) {
+						labelUseNumView.gameObject.SetActive (true);
 						if (OwnedNum < UseItemNum) {
-								labelOwnedNumView.text = "使用 [ffff00]" + NumberDisp.Instance.ConvNumItemMax (UseItemNum, DispNumMax);
+								labelUseNumView.text = "使用 [ffff00]" + NumberDisp.Instance.ConvNumItemMax (UseItemNum, DispNumMax);
 						} else {
-								labelOwnedNumView.text = "使用 " + NumberDisp.Instance.ConvNumItemMax (UseItemNum, DispNumMax);
+								labelUseNumView.text = "使用 " + NumberDisp.Instance.ConvNumItemMax (UseItemNum, DispNumMax);
 						}
 				}
 

@@ -78,12 +78,13 @@ public class UIPartsRankingMetalPt : UIPartsRankingBase
 		foreach (KeyValuePair<int, popdata> elm in sortdic)
 		{
 			dic[elm.Key] = UISupporter.FormatTimeFromToDateTime(elm.Value.start, elm.Value.end);
-			// count is never incremented, so every pass matches and m_worldId ends up as the world
-			// with the latest start; with no open worlds it keeps its previous value.
+			// The world with the earliest start is selected first; with no open worlds m_worldId
+			// keeps its previous value.
 			if (count == 0)
 			{
 				m_worldId = elm.Key;
 			}
+			count++;
 		}
 		m_popupList.IsEnableStartAutoSelect = false;
 		BuildCustomPopupList(m_popupList, "期間", dic);

@@ -157,9 +157,7 @@ public class UIPartsStoryNoahsMemory : MonoBehaviour, NpMovie.INpMovieListener
         RsGUIManager.ReqScreen<UIScreenStoryTop>("Story/UIScreenStoryTop", true, false, false, //必ず新規に作る
                 (screen)=>
                 {
-                    // After a streamed movie the memory view opens on category 1, not this cell's
-                    // category.
-                    screen.BootMemory(1);
+                    screen.BootMemory(this.categoryId);
                     RsGUIManager.CameraFadeBlackIn(RsGUIManager.FADE_SPEED.NORMAL);
                 });
     }

@@ -88,8 +88,8 @@ public class UIPartsTalkTimeline : UIPartsTalkBase
     void CameraFadeAutoStart(float time, AnimationOpening.FadeType playStartFadeType, EndCallback FadeEndCallback = null)
     {
         // Start fades call the opposite-named camera fade from the end fades: BlackFadeIn starts
-        // with CameraFadeBlackOut and ends with CameraFadeBlackIn. FadeType Non matches no case,
-        // so its callback never runs and the scene would not start.
+        // with CameraFadeBlackOut and ends with CameraFadeBlackIn. FadeType Non and any unlisted
+        // type run the callback at once without a fade.
         switch (playStartFadeType)
         {
             case AnimationOpening.FadeType.BlackFadeIn:
@@ -103,6 +103,9 @@ public class UIPartsTalkTimeline : UIPartsTalkBase
                 break;
             case AnimationOpening.FadeType.WhiteFadeOut:
                 RsGUIManager.CameraFadeWhiteIn(time, FadeEndCallback, false);  //クロスフェードなし
+                break;
+            default:
+                if (FadeEndCallback != null) FadeEndCallback();
                 break;
         }
     }
