@@ -70,8 +70,7 @@ public class UICanvasMyStatus : UICanvasBase {
 
 	/// <summary>
 	/// Stages overlap: stage 1 waits its full fade time, stage 2 waits only 0.1 seconds, and stage
-	/// 3 does not wait before the slide. The footer panels fade in only when isFooter is true, so
-	/// FadeIn as written never shows them.
+	/// 3 does not wait before the slide. The footer panels fade in only when isFooter is true.
 	/// </summary>
 	public IEnumerator FadeInCore(bool isFooter=false)
 	{
@@ -127,7 +126,7 @@ public class UICanvasMyStatus : UICanvasBase {
 
 	public override IEnumerator FadeIn (bool toRight = false)
 	{
-		yield return RsUtil.StartCoroutineSafe(this, FadeInCore());
+		yield return RsUtil.StartCoroutineSafe(this, FadeInCore(toRight));
 	}
 
 	public override IEnumerator FadeOut (bool toRight = false, bool isLastWait = false)

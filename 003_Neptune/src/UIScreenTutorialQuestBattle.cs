@@ -1425,10 +1425,7 @@ public class UIScreenTutorialQuestBattle : UIScreen
 		}
 
 		if( !_isNoAnim ) {
-			// The stop uses the name "SetComp", but the tween below is named "ValueToComp". A
-			// running comp tween is therefore not stopped here, and two tweens can both call
-			// SetComp at once.
-			iTween.StopByName(gameObject, "SetComp");
+			iTween.StopByName(gameObject, "ValueToComp");
 			iTween.ValueTo(gameObject, iTween.Hash(
 				"name", "ValueToComp",
 				"from", m_preComp,

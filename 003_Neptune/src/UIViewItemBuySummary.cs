@@ -41,9 +41,9 @@ public class UIViewItemBuySummary : UIViewItemSummary
 		}
 
 		if( LabelResultItemNum ){
-			// The result count is the owned count minus the buy count, so it is only meaningful
+			// The result count is the owned count plus the buy count, so it is only meaningful
 			// after the owned count is set.
-			LabelResultItemNum.text = ( _ownedNum - BuyItemNum ).ToString();
+			LabelResultItemNum.text = ( _ownedNum + BuyItemNum ).ToString();
 		}
 
 		if( LabelConfirm ){
