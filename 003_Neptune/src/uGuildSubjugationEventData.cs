@@ -19,9 +19,7 @@ public class uGuildSubjugationEventData : APIResponseBase
     public List<uGuildSubjugationRound> battleTimeList;
 
     /// <summary>
-    /// Start of the next upcoming round. Its selection test compares the round's end with the
-    /// candidate's start rather than start with start, so the choice depends on list order. It
-    /// returns now when no round is upcoming.
+    /// Earliest start among rounds that have not started yet, or now when there are none.
     /// </summary>
     public DateTime BattleStartTime
     {
@@ -36,7 +34,7 @@ public class uGuildSubjugationEventData : APIResponseBase
                 {
                     if (_time.StartTime > DateTime.Now)
                     {
-                        if (_time.EndTime < _dateTime || _isInit)
+                        if (_time.StartTime < _dateTime || _isInit)
                         {
                             _dateTime = _time.StartTime;
                             _isInit = false;

@@ -35,8 +35,7 @@ public class uGuildbattleTeamResult : APIResponseBase
     /// <param name="_isEnemy"></param>
     public void __UpdateInstance(bool _isEnemy)
 	{
-		// Requires teamStatus and its memberList to be set; overDriveMvp is not marked here, so
-		// IsOverDriveMvp stays false.
+		// Requires teamStatus and its memberList to be set.
 		foreach (uGuildbattleTeamResultMember mem in teamStatus.memberList)
 		{
 			mem.IsEnemy = _isEnemy;
@@ -46,6 +45,7 @@ public class uGuildbattleTeamResult : APIResponseBase
 			mem.IsAttackMvp = mem.userId == frontMvp;
 			mem.IsRevengeMvp = mem.userId == revengeMvp;
 			mem.IsBackMvp = mem.userId == backMvp;
+			mem.IsOverDriveMvp = mem.userId == overDriveMvp;
 		}
 	}
 

@@ -54,8 +54,7 @@ public class uRaidbossAttackResultDamageData : APIResponseBase
 	public uRaidbossAttackResultValues defenseValues;
 	public List<uBattleDeckData> defenseDeck;
 	/// <summary>
-	/// Creates a new object on every read; throws if either side is null. passiveBonus is not
-	/// summed, so it stays 0 in the merged result.
+	/// Creates a new object on every read; throws if either side is null.
 	/// </summary>
 	public uRaidbossAttackResultValues mergeValues {
 		get {
@@ -64,6 +63,7 @@ public class uRaidbossAttackResultDamageData : APIResponseBase
 			values.jobLevelBonus = attackValues.jobLevelBonus + defenseValues.jobLevelBonus;
 			values.weakBonus = attackValues.weakBonus + defenseValues.weakBonus;
 			values.abilityBonus = attackValues.abilityBonus + defenseValues.abilityBonus;
+			values.passiveBonus = attackValues.passiveBonus + defenseValues.passiveBonus;
 			values.skillBonus = attackValues.skillBonus + defenseValues.skillBonus;
 			values.chainBonus = attackValues.chainBonus + defenseValues.chainBonus;
 			values.extraBonus = attackValues.extraBonus + defenseValues.extraBonus;

@@ -307,8 +307,7 @@ public class uUserCardDeck : APIResponseBase
 	public bool changeMainCard(int userCardId)
 	{
 		LogHelper.Log("dev_log @@@@@ changeMainCard : "+userCardId);
-		// On a match, the leader is swapped with the target slot in both lists. reCalc is not
-		// called, and the result is always false, even after a swap.
+		// On a match, the leader is swapped with the target slot in both lists.
 		if (userCardIdList.Contains(userCardId) && userCardId != 0)
 		{
 			// 先頭のリーダー格だけ入れ替える
@@ -342,6 +341,10 @@ public class uUserCardDeck : APIResponseBase
 			// This is written after the swap so that slot 0 ends up with the new leader id, even
 			// when the target is already at index 0.
 			userCardIdList[0] = userCardId;
+
+			this.reCalc();
+
+			return true;
 		}
 		return false;
 	}
@@ -625,8 +628,7 @@ public class uUserCardDeck : APIResponseBase
         }
         for (int index = 0; index < MAX_CARD_NUMBER; index++)
         {
-            // The size check uses < index, so a list exactly index long still reaches the indexer.
-            if (this.cards.Count < index || this.userCardIdList.Count < index)
+            if (this.cards.Count <= index || this.userCardIdList.Count <= index)
                 break;
 
             if (index < _cards.Count)
