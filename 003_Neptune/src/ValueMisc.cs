@@ -365,10 +365,8 @@ public class ValueMisc : APIResponseBase
 
 		if ( _pvp )
 		{
-			// In pvp, both decks are looked up with battleTowerAttackDeckNum. The kind argument
-			// still chooses the attack or defense deck.
 			attackDeckNum  = masterDataManager.Instance.UserCardDeckInfo.battleTowerAttackDeckNum;
-			defenseDeckNum = masterDataManager.Instance.UserCardDeckInfo.battleTowerAttackDeckNum;
+			defenseDeckNum = masterDataManager.Instance.UserCardDeckInfo.battleTowerDefenseDeckNum;
 		}
 		else
 		{
