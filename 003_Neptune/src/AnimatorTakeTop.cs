@@ -532,14 +532,12 @@ public class AnimatorTakeTop : AnimatorTakeBase {
 		// The cooldown ends 0.2s before the track does, which matches the 0.2s mix into idle.
 		m_AnimationTimer = lastTrack.EndTime - 0.2f;
 		
+		_skel_attackSE();
+
 		m_AnimationCount++;
 		if ( m_AnimationCount >= 3) {
 			m_AnimationCount = 0;
 		}
-
-		// Called after the counter moves on, so the sound and voice come from the next table index
-		// rather than the move just started, and attack_00 plays with the skill_pose sound.
-		_skel_attackSE();
 
 	}
 

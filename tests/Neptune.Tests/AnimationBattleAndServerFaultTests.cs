@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended along the animation takes, the battle managers and the server access.</summary>
+    public class AnimationBattleAndServerFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static void Set(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new ArgumentException(name);
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child;
+        }
+
+        static bool Sounding(AudioSource[] sources, string clip)
+        {
+            return sources.Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
+        }
+
+        [Fact]
+        public void MyPageTapAttackPlaysTheSoundAndVoiceOfTheMoveItStarts()
+        {
+            // The home staging take as its prefab holds it under the animator manager, with the avatar's skeleton.
+            GameObject character = null;
+            TestScene.StartMain(() =>
+            {
+                var take = Child(UnityEngine.Object.FindObjectOfType<AnimatorManager>().gameObject, "Top");
+                character = Child(take, "Character");
+                var skeleton = character.AddComponent<SkeletonAnimation>();
+                skeleton.skeletonDataAsset = new SkeletonDataAsset();
+                Set(take.AddComponent<AnimatorTakeTop>(), "_Character", character);
+            });
+            // The SE player as its prefab holds it; the player's main job and the battle sounds of its avatar.
+            UnityEngine.Object.Destroy(RsSingleton<SePlayer>.Instance.gameObject);
+            var player = new GameObject("SePlayer");
+            for (int i = 0; i < 4; i++) Child(player, "Source" + i).AddComponent<AudioSource>();
+            Set(UnityEngine.Object.FindObjectOfType<SoundManager>(), "_SePlayer", player.AddComponent<SePlayer>());
+            var sources = player.GetComponentsInChildren<AudioSource>();
+            new uJobList { userJobList = new System.Collections.Generic.List<uJobListData> { new uJobListData { jobAvatarId = 7, equipFlg = 1 } } }.PostProc("JB0001");
+            masterDataManager.Instance.MasterBattleSEList = new[] { "attack_00", "attack_01", "skill_pose", "vo_attack_00", "vo_attack_01", "vo_attack_02" }
+                .Select(kind => new BattleSEData { AvatarId = 7, Kindname = kind, Filename = "Sounds/se_" + kind }).ToList();
+            Engine.Run(2);
+
+            // The first tap starts attack_00 and sounds attack_00 with its voice, not the next move's.
+            var top = (AnimatorTakeTop)RsSingleton<AnimatorManager>.Instance.GetTake(AnimatorManager.TAKE_NAME.TOP);
+            top.AnimationAttack();
+            Assert.Equal("attack_00", character.GetComponent<SkeletonAnimation>().AnimationName);
+            TestScene.RunUntil(() => Sounding(sources, "se_attack_00"), 10);
+            Assert.True(Sounding(sources, "se_vo_attack_00"));
+            Assert.False(Sounding(sources, "se_attack_01"));
+        }
+    }
+}
