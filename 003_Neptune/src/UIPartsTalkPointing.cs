@@ -23,10 +23,10 @@ public class UIPartsTalkPointing : UIPartsTalkBase
 	{
 		//位置調整
 		Vector3 pos = m_DefaultPosition;
-		// Other positions leave the label, line and flip as they were; the RIGHT flip is never
-		// cleared by LEFT.
+		// Other positions leave the label, line and flip as they were.
 		switch(PosType) {
 		case TalkCommand.POSITION.LEFT:
+			spriteBalloon.flip = UIBasicSprite.Flip.Nothing;
 			toggleLine.booleanValue = true;
 			pos.x = pos.x * -1.0f;
 			labelMessage.transform.localPosition = pos;

@@ -1,0 +1,58 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the UI parts and screens of the third sweep: each test drives the part as its prefab and callers would.</summary>
+    public class PartsAndScreenFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static void Set(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new ArgumentException(name);
+        }
+
+        /// <summary>A component on a child of its own, set on the part's serialized field, as the prefab holds it.</summary>
+        static C Child<C>(Component part, string field) where C : Component
+        {
+            var child = new GameObject(field);
+            child.transform.parent = part.transform;
+            var c = child.AddComponent<C>();
+            Set(part, field, c);
+            return c;
+        }
+
+        // ---- talk pointing balloon: LEFT and RIGHT ----
+
+        /// <summary>A pointing balloon set up again (the same path in a later POINTING command) faces the side it is
+        /// given: LEFT after RIGHT takes the balloon's flip back, as it takes back the line and the label's place.</summary>
+        [Fact]
+        public void TalkPointingFacesTheSideItIsGivenAgain()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("Talk/UIPartsTalkPointing");
+            go.SetActive(false);
+            var pointing = go.AddComponent<UIPartsTalkPointing>();
+            var label = Child<UILabel>(pointing, "labelMessage");
+            label.transform.localPosition = new Vector3(40f, 0f, 0f);
+            var balloon = Child<UISprite>(pointing, "spriteBalloon");
+            var line = Child<UICompositeToggle>(pointing, "toggleLine");
+            go.SetActive(true);
+
+            pointing.Initialize("here", 20, TalkCommand.POSITION.RIGHT);
+            Assert.Equal(UIBasicSprite.Flip.Horizontally, balloon.flip);
+            pointing.Initialize("there", 20, TalkCommand.POSITION.LEFT);
+            Assert.Equal(UIBasicSprite.Flip.Nothing, balloon.flip);
+            Assert.Equal(-40f, label.transform.localPosition.x);
+            Assert.Equal("there", label.text);
+        }
+    }
+}
