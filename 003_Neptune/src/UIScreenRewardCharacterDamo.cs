@@ -99,11 +99,9 @@ public class UIScreenRewardCharacterDamo : UIScreenRewardCharacterBase
 				RsGUIManager.ReqScreen<UIScreenEventOp>("UIScreenEventOp", true, false, false);
 				masterDataManager.eventWork.EventType = UIScreenEventOp.MISSION_ED_TALK_ID;
 
-				// callback is never assigned in the code shown here; the Callback passed to Boot
-				// is kept in m_Callback instead.
-				if( callback != null )
+				if( m_Callback != null )
 				{
-					callback.Invoke() ;
+					m_Callback.Invoke() ;
 				}
 			}, false);
 		}, 6);

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in screens and in what they hand on to their callers.</summary>
+    public class ScreenAndReplyFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static void Set(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new System.MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>The script on a prefab's object, each of its serialized object fields a child of its own (as in TalkAndSoundTests).</summary>
+        static T Prefab<T>(GameObject go) where T : Component
+        {
+            var script = go.AddComponent<T>();
+            for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                {
+                    var child = new GameObject(f.Name);
+                    child.transform.parent = go.transform;
+                    if (f.FieldType == typeof(GameObject)) f.SetValue(script, child);
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(script, child.AddComponent(f.FieldType));
+                }
+            return script;
+        }
+
+        static string TalkText()
+        {
+            var label = typeof(UIPartsTalkWindow).GetField("m_LabelMessageOffName", Fields);
+            return TalkManager.Instance.TalkWindow == null ? null : ((UILabel)label.GetValue(TalkManager.Instance.TalkWindow)).text;
+        }
+
+        [Fact]
+        public void DamoclesRewardHandsBackToTheBootCallbackOnceItsTalkAndFadeAreDone()
+        {
+            // The main scene with the fade barrier its scene file holds, the manager's static fade state as it starts
+            // (as in BootAndScreensTests).
+            foreach (var f in new[] { "latestScreenName", "latestScreen", "isFadeSingleTon", "latestFadeCallback" })
+                typeof(RsGUIManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            TestScene.StartMain(() =>
+            {
+                var kept = UIBase.UIAttribute.dontRemove | UIBase.UIAttribute.dontHistory | UIBase.UIAttribute.dontCurrent | UIBase.UIAttribute.dontFocus;
+                RsGUIManager.Instance.screenDataList.Add(new UIScreen.UIScreenPlain { name = "[Barrier]", taaag = UIScreen.Tag.Barrier, attribute = kept, depth = -20 });
+                RsGUIManager.Instance.barrierDataList.Add(new UIBarrier.UIBarrierPlain { name = "[Barrier_Fading]", barrierType = UIBarrier.BarrierType.Fading });
+            });
+
+            // The talk's prefabs and the sub-tutorial talk that OK plays, as its asset would hold it.
+            var talkMain = (GameObject)Resources.Load("Talk/UITalkMain");
+            talkMain.AddComponent<UIPanel>();
+            var script = talkMain.AddComponent<UITalkMain>();
+            Set(script, "m_ButtonMainGueadCollider", new GameObject("Guard").AddComponent<UIButtonTween>());
+            Set(TalkManager.Instance, "TalkMainPrefab", script);
+            Prefab<UIPartsTalkWindow>((GameObject)Resources.Load("UI/Common/Talk/UIPartsTalkWindow"));
+            ((GameObject)Resources.Load("UI/Common/Talk/UITalkGuardCollider")).AddComponent<UITalkGuardCollider>();
+            var master = Resources.Load<TalkMasterData>("MasterData/TalkData/evt_talk_tutorial_001");
+            master.messageList = new List<TalkMessageData> {
+                new TalkMessageData { groupId = "TALK_SUB_CHARA_EQUIP_006", messageId = 1, title = "0", charaId = "0", message = "Got it" } };
+            master.commandList = new List<TalkCommandData>();
+
+            // The screen as its prefab holds it, booted by its caller with a callback.
+            var go = new GameObject("UIScreenRewardCharacterDamo");
+            go.transform.parent = Object.FindObjectOfType<UIRoot>().transform;
+            go.AddComponent<UIPanel>();
+            var screen = go.AddComponent<UIScreenRewardCharacterDamo>();
+            Set(screen, "_anim", go.AddComponent<AnimationTransformController>());
+            Set(screen, "_main", new GameObject("main"));
+            bool called = false;
+            screen.Boot(masterDataManager.eAssetCategory.CARD, 1, 1, "", 3, () => called = true);
+            Engine.Run(3);
+
+            // OK plays the talk; a tap once its page is shown ends it; the fade-out then hides the screen and hands back.
+            go.SendMessage("OnClick_Ok");
+            TestScene.RunUntil(() => TalkText() == "Got it", 30);
+            Engine.Run(3);
+            TalkManager.Instance.TalkWindow.gameObject.SendMessage("OnClick_Input");
+            TestScene.RunUntil(() => called, 100);
+            Assert.Equal(0f, go.GetComponent<UIPanel>().alpha);
+        }
+    }
+}
