@@ -180,9 +180,7 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 		{
 			LogHelper.Log(">@>@>@>@> createTime : " + masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.createTime);
 			System.DateTime createTimeDt = System.DateTime.Parse(masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.createTime);
-			// The format uses the 12-hour "hh", so 15:05 on 3 April shows as "4/03 03:05" with no
-			// AM or PM mark.
-			labelDiscovererTime.text = createTimeDt.ToString("M/dd hh:mm");
+			labelDiscovererTime.text = createTimeDt.ToString("M/dd HH:mm");
 		}
 		//発見者 アタック力
 		if(tmpDiscovererPowerNum)
