@@ -610,6 +610,7 @@ public class UIScreenColosseumTop : UIScreen, UITableViewListener
 			// コロシアムユーザーのランキング情報
 			APIRequestBattleTowerUserRanking rankingRequest = new APIRequestBattleTowerUserRanking();
 			rankingRequest.userId = masterDataManager.Instance.UserStatus.playerInfo.userId;
+			requestList.Add( rankingRequest );
 		}
 		requestList.Add( new APIRequestBattleTowerPointReward() );
 		requestList.Add( new APIRequestBattleTowerDailyHistory() );
