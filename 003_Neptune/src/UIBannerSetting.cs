@@ -105,8 +105,7 @@ public class UIBannerSetting : MonoBehaviour
 		set
 		{
 			bool flag = _hide;
-			// flag equals _hide, so this comparison never holds and the body never runs.
-			if (flag != !_hide)
+			if (flag != !value)
 			{
 				_hide = !value;
 				if (_hide)
