@@ -301,10 +301,8 @@ public class TutorialRaidBattleManager : RsSingleton<TutorialRaidBattleManager>
 
 
         // ガイ用リザルトデータを先頭に差し込む
-        masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.Add(new uRaidbossAttackLogData());
+        masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.Insert(0, new uRaidbossAttackLogData());
 
-        // Writes to index 0. With a non-empty list this is an existing entry, not the one added
-        // above.
         masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList[0].name = "ガイ";
         masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList[0].jobAvatarId = 41;
         masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList[0].winFlg = true;

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 namespace Neptune.Tests
@@ -32,6 +34,28 @@ namespace Neptune.Tests
             UIBannerSetting.Display = true;
             Assert.True(UIBannerSetting.Display);
             Assert.True((bool)Static<UIBannerSetting>("_refresh_trigger"));
+        }
+        [Fact]
+        public void TutorialGuyResultIsInsertedAtTheHeadOfTheRaidLog()
+        {
+            TestScene.StartMain();
+            var data = masterDataManager.Instance;
+            data.MasterRaidbossList.Add(new RaidbossData { RaidbossId = 9 });
+            data.UserJobAvatarList = new uJobAvatarList { userJobAvatar = new List<uJobAvatarListData>() };
+            data.UserRaidbossAttack = new uRaidbossAttack { battleResult = new uRaidbossAttackResult { userRaidbossData = new uRaidbossData { raidbossId = 9 } } };
+            var own = new uRaidbossAttackLogData { name = "own", jobAvatarId = 3 };
+            data.UserRaidbossInfo = new uRaidbossInfo { userRaidbossLogList = new List<uRaidbossAttackLogData> { own } };
+
+            var manager = new GameObject("TutorialRaidBattleManager").AddComponent<TutorialRaidBattleManager>();
+            typeof(TutorialRaidBattleManager).GetMethod("TutorialAttackGuyAnimationSet", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, null);
+
+            var log = data.UserRaidbossInfo.userRaidbossLogList;
+            Assert.Equal(2, log.Count);
+            Assert.Equal(41, log[0].jobAvatarId);
+            Assert.True(log[0].winFlg);
+            Assert.Same(own, log[1]);
+            Assert.Equal("own", own.name);
+            Assert.Equal(3, own.jobAvatarId);
         }
     }
 }
