@@ -34,7 +34,7 @@ public class APIRequestFullMoonQuestSave : APIRequestWorldQuestSave	{
 				id = "FQ0051";
 				break;
             case uQuestExecutionDataBase.eQuestActionType.MINE_APPEAR:
-				id = "FQ0052";
+				id = "FQ0071";
 				break;
 			}
 			return id;

@@ -66,5 +66,15 @@ namespace Neptune.Tests
             Assert.True(Sounding(sources, "se_vo_attack_00"));
             Assert.False(Sounding(sources, "se_attack_01"));
         }
+
+        [Fact]
+        public void AFullMoonSaveOfAFoundMineGoesToTheMineActivity()
+        {
+            // The shared full moon save picks its activity from the current quest action, as the
+            // dedicated mine save and the other quests' saves do for a found mine.
+            TestScene.StartMain();
+            masterDataManager.questWork.QuestActionType = uQuestExecutionDataBase.eQuestActionType.MINE_APPEAR;
+            Assert.Equal("FQ0071", new APIRequestFullMoonQuestSave().activityId);
+        }
     }
 }
