@@ -1507,8 +1507,7 @@ public class UIScreenQuestBattle : UIScreen
 	void SetBpBarRecovery( int nowBp, int beforeBp, int maxBp )
 	{
 		bpBarRecovery.value = (float)nowBp / (float)maxBp;
-		// Positions the BP particle from apBar's width and the AP particle's y and z.
-		particleRecoveryBpBar.transform.localPosition = new Vector3( (apBar.foregroundWidget.width * ((float)nowBp / (float)maxBp)) + 5f, particleRecoveryApBar.transform.localPosition.y, particleRecoveryApBar.transform.localPosition.z );
+		particleRecoveryBpBar.transform.localPosition = new Vector3( (bpBar.foregroundWidget.width * ((float)nowBp / (float)maxBp)) + 5f, particleRecoveryBpBar.transform.localPosition.y, particleRecoveryBpBar.transform.localPosition.z );
 	}
 	#endregion // BP
 

@@ -550,12 +550,11 @@ public partial class masterDataManager : MonoBehaviour
 	//ガチャテーマに指定の消費アイテムが入っているか
 	public bool IsGachaThemePriceTypeData(int gachaThemeId ,GachaThemePriceTypeData.ASSET_VALUE assetValue)
 	{
-		// Matches only rows with a non-zero DeleteFlg. A price type for the theme whose DeleteFlg
-		// is 0 makes this return false.
+		// Matches only rows that are not deleted (DeleteFlg 0), as the gacha buttons check.
 		GachaThemePriceTypeData data = MasterGachaThemePriceTypeList.Find(x => {
 			if ( x.GachaThemeId == gachaThemeId  
 				&& x.AssetValue == assetValue
-				&& x.DeleteFlg != 0){
+				&& x.DeleteFlg == 0){
 				return true;
 			}
 			return false;

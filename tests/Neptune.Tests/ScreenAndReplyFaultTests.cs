@@ -89,5 +89,61 @@ namespace Neptune.Tests
             TestScene.RunUntil(() => called, 100);
             Assert.Equal(0f, go.GetComponent<UIPanel>().alpha);
         }
+
+        [Fact]
+        public void AGachaThemeHoldsThePriceTypesThatAreNotDeleted()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterGachaThemePriceTypeList = new List<GachaThemePriceTypeData> {
+                new GachaThemePriceTypeData { GachaThemeId = 7, AssetValue = GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL, DeleteFlg = 0 },
+                new GachaThemePriceTypeData { GachaThemeId = 7, AssetValue = GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL, DeleteFlg = 1 } };
+
+            Assert.True(masterDataManager.Instance.IsGachaThemePriceTypeData(7, GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL));
+            Assert.False(masterDataManager.Instance.IsGachaThemePriceTypeData(7, GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL));
+        }
+
+        [Fact]
+        public void TheBpRecoveryParticleRunsAlongTheBpBar()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { bpMax = 100 } };
+
+            // The quest screen's AP and BP bars as its prefab holds them: two rows of different width, each with its particle.
+            var go = new GameObject("UIScreenQuestBattle");
+            go.SetActive(false);
+            var screen = go.AddComponent<UIScreenQuestBattle>();
+            screen.enabled = false;
+            System.Func<string, System.Type, Component> part = (name, type) =>
+            {
+                var child = new GameObject(name);
+                child.transform.parent = go.transform;
+                var c = child.AddComponent(type);
+                Set(screen, name, c);
+                return c;
+            };
+            foreach (var name in new[] { "apBar", "bpBar", "bpBarRecovery", "bpBarOver" }) part(name, typeof(UIProgressBar));
+            screen.apBar.foregroundWidget = new GameObject("apFg").AddComponent<UISprite>();
+            screen.apBar.foregroundWidget.width = 300;
+            screen.bpBar.foregroundWidget = new GameObject("bpFg").AddComponent<UISprite>();
+            screen.bpBar.foregroundWidget.width = 200;
+            part("particleRecoveryApBar", typeof(ParticleSystem)).transform.localPosition = new Vector3(0, 40, 0);
+            var bpParticle = part("particleRecoveryBpBar", typeof(ParticleSystem)).transform;
+            bpParticle.localPosition = new Vector3(0, -40, 0);
+            part("toggleBpRecovery", typeof(UICompositeToggle));
+            part("effectBarrier", typeof(UITexture));
+            var canvas = part("canvasRecoveryBp", typeof(UICanvasWidgetBase));
+            Set(canvas, "canvasWidgetList", System.Activator.CreateInstance(typeof(UICanvasWidgetBase).GetField("canvasWidgetList", Fields).FieldType));
+            part("labelRecoveryBp", typeof(TMPro.TextMeshPro));
+            part("labelRecoveryBp2", typeof(UILabel));
+            part("labelBP", typeof(UILabel));
+
+            go.SetActive(true);
+
+            // BP goes from 20 to 70 of 100: the particle ends at 70% of the BP bar, on the BP row.
+            screen.SetBP(20);
+            screen.StartCoroutine(screen.PlayBpRecovery(70, true));
+            TestScene.RunUntil(() => screen.labelBP.text == "70/100", 300);
+            Assert.Equal(new Vector3(145, -40, 0), bpParticle.localPosition);
+        }
     }
 }
