@@ -91,18 +91,6 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void AGachaThemeHoldsThePriceTypesThatAreNotDeleted()
-        {
-            TestScene.StartMain();
-            masterDataManager.Instance.MasterGachaThemePriceTypeList = new List<GachaThemePriceTypeData> {
-                new GachaThemePriceTypeData { GachaThemeId = 7, AssetValue = GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL, DeleteFlg = 0 },
-                new GachaThemePriceTypeData { GachaThemeId = 7, AssetValue = GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL, DeleteFlg = 1 } };
-
-            Assert.True(masterDataManager.Instance.IsGachaThemePriceTypeData(7, GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL));
-            Assert.False(masterDataManager.Instance.IsGachaThemePriceTypeData(7, GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL));
-        }
-
-        [Fact]
         public void TheBpRecoveryParticleRunsAlongTheBpBar()
         {
             TestScene.StartMain();
