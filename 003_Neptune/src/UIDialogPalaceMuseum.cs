@@ -51,7 +51,7 @@ public class UIDialogPalaceMuseum : UIDialog {
 
 		//素材コレクション
 		APIRequestAbilityList requestAbility = new APIRequestAbilityList();
-		// This request sends no target id, unlike the two above.
+		requestAbility.targetUserId = targetUserId;
 		yield return APIAgent.Instance.Access<uAbilityList>(requestAbility,
 			res => { },
 			error => {InitFailed(); });

@@ -118,5 +118,29 @@ namespace Neptune.Tests
             Assert.Equal(3, GetField(dialog, "oneNeedNum"));
             Assert.Equal(1, GetField(dialog, "prizeReceiveFlg"));
         }
+
+        [Fact]
+        public void MuseumOfAnotherPlayerAsksForThatPlayersMaterials()
+        {
+            TestScene.StartMain();
+            using (var server = new Server())
+            {
+                var data = masterDataManager.Instance;
+                data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101 } };
+                data.UserProfile = new uUserProfile { userData = new uUserProfileData { userId = 505, nickname = "other" } };
+                var museum = new GameObject("UIDialogPalaceMuseum").AddComponent<UIDialogPalaceMuseum>();
+                SetField(museum, "toggleMySelf", new GameObject().AddComponent<UICompositeToggle>());
+                SetField(museum, "labelOtherName", new GameObject().AddComponent<UILabel>());
+                museum.targetUserId = 505;
+
+                // Cards, apparel and materials are all asked for the player whose museum is shown.
+                var init = (System.Collections.IEnumerator)typeof(UIDialogPalaceMuseum)
+                    .GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(museum, null);
+                museum.StartCoroutine(init);
+                string materials = null;
+                TestScene.RunUntil(() => { lock (server.Activities) return (materials = server.Activities.Find(a => a.Contains("AB0001"))) != null; });
+                Assert.Contains("\"AB0001\":{\"targetUserId\":505}", materials);
+            }
+        }
     }
 }
