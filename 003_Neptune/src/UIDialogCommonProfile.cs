@@ -1537,8 +1537,8 @@ public class UIDialogCommonProfile : UIDialog
 					(this.FootMsgList[bbsMessageCount].transform.FindChild("Label_userName")).GetComponent<UILabel>().text = userBbsData.nickname;
 					(this.FootMsgList[bbsMessageCount].transform.FindChild("Label_Message")).GetComponent<UILabel>().text = userBbsData.comment;
 					(this.FootMsgList[bbsMessageCount].transform.FindChild("Label_Time")).GetComponent<UILabel>().text = System.DateTime.Parse(userBbsData.createTime).ToString("M/dd H:mm");
-					// A click delegate is added on every refresh and never removed, so repeated
-					// reloads stack more handlers on the same button.
+					// Old click handlers are cleared first, so a refreshed slot opens only its new sender.
+					this.buttonProfList[bbsMessageCount].CallbackOnClick.Clear();
 					EventDelegate.Add(this.buttonProfList[bbsMessageCount].CallbackOnClick, new EventDelegate(this, "OnClick_ProfileIcon", userBbsData.userId));
 					bbsMessageCount++;
 				}

@@ -142,5 +142,39 @@ namespace Neptune.Tests
                 Assert.Contains("\"AB0001\":{\"targetUserId\":505}", materials);
             }
         }
+
+        [Fact]
+        public void ProfileMessageIconOpensTheSenderShownAfterAReload()
+        {
+            TestScene.StartMain();
+            var profile = new GameObject("UIDialogCommonProfile").AddComponent<UIDialogCommonProfile>();
+            var slots = new List<GameObject>();
+            var buttons = new List<UIButtonTween>();
+            var icons = new List<UITexture>();
+            for (int i = 0; i < 3; i++)
+            {
+                var slot = new GameObject("Msg" + i);
+                foreach (var name in new[] { "Label_userName", "Label_Message", "Label_Time" })
+                    new GameObject(name).AddComponent<UILabel>().transform.parent = slot.transform;
+                slots.Add(slot);
+                buttons.Add(new GameObject().AddComponent<UIButtonTween>());
+                icons.Add(new GameObject().AddComponent<UITexture>());
+            }
+            SetField(profile, "FootMsgList", slots);
+            SetField(profile, "buttonProfList", buttons);
+            SetField(profile, "textureIconList", icons);
+            var refresh = typeof(UIDialogCommonProfile).GetMethod("PostProcApiAccessMessageList", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            // The footer is rebuilt after the player writes a message: the newest sender is now 8, not 7.
+            foreach (int sender in new[] { 7, 8 })
+            {
+                masterDataManager.Instance.UserBbs = new uUserBbs { receiveList = new List<uUserBbsData> {
+                    new uUserBbsData { userId = sender, nickname = "n", comment = "c", createTime = "2026-01-02 03:04:05" } } };
+                refresh.Invoke(profile, null);
+            }
+            EventDelegate.Execute(buttons[0].CallbackOnClick);
+
+            Assert.Equal(8, masterDataManager.profileWork.TargetUserId);
+        }
     }
 }
