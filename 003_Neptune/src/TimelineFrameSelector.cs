@@ -78,9 +78,7 @@ public class TimelineFrameSelector : MonoBehaviour {
         // instead.
         int maxCount = GetSubjugationCount();
 
-        // A total of exactly 1 always takes the zero branch, even when count is 1 or less. For
-        // example, count 1 and total 1 gives zeroTakeName, not moreTakeName.
-        if( maxCount == 1)
+        if( maxCount == 0)
         {
             CancelAndPlay(zeroTakeName, zeroFrame);
         }

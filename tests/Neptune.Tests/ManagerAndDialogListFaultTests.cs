@@ -57,5 +57,20 @@ namespace Neptune.Tests
             Assert.Equal("own", own.name);
             Assert.Equal(3, own.jobAvatarId);
         }
+
+        [Theory]
+        [InlineData(0, "zero")]
+        [InlineData(1, "less")]
+        public void SubjugationSelectorTakesTheZeroTakeOnlyWithoutAnyResult(int results, string take)
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserTutorialUseInfo = new uTutorialUseInfo { raidResultCnt = results };
+            var selector = new GameObject("TimelineFrameSelector").AddComponent<TimelineFrameSelector>();
+
+            selector.SubjugationSelector(2, "more", 10, "less", 20, "zero", 30);
+
+            Assert.Equal(take, AnimatorTimeline.nowPlayingTake);
+            Time.timeScale = 1f;
+        }
     }
 }
