@@ -784,8 +784,7 @@ public partial class UICanvasJobTop : UICanvasBase
 			}
 
 			masterDataManager.statusWork.jobEditData.jobId = m_iJobId;
-			// Reads m_JobId, which still holds the previous selection rather than the clicked job,
-			// because SetStatusAbility is not called here.
+			m_JobId = m_iJobId;
 			masterDataManager.statusWork.jobEditData.avatarId = GetDefaultAvatarId();
 
 			jobSelect = RsGUIManager.CreateUI<UIPartsJobSelect>("UIPartsJobSelect", widgetJobSelectPos.gameObject);

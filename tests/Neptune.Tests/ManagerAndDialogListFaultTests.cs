@@ -72,5 +72,31 @@ namespace Neptune.Tests
             Assert.Equal(take, AnimatorTimeline.nowPlayingTake);
             Time.timeScale = 1f;
         }
+
+        [Fact]
+        public void JobTopOpensAClickedJobWithThatJobsDefaultAvatar()
+        {
+            TestScene.StartMain();
+            var data = masterDataManager.Instance;
+            data.MasterJobAvatarList = new List<JobAvatarData> { new JobAvatarData { JobId = 1, JobAvatarId = 101 }, new JobAvatarData { JobId = 2, JobAvatarId = 201 } };
+            data.UserJobStatusList = new uJobStatusList { jobList = new List<uJobStatusListData>() };
+            Resources.Load<GameObject>("UI/Common/UIPartsJobSelect").AddComponent<UIPartsJobSelect>();
+
+            var top = new GameObject("UICanvasJobTop").AddComponent<UICanvasJobTop>();
+            Set(top, "widgetJobSelectPos", new GameObject("pos").AddComponent<UIWidget>());
+            Set(top, "toggleAvatarSelect", new GameObject("avatar").AddComponent<UICompactToggle>());
+            Set(top, "toggleJobChange", new GameObject("change").AddComponent<UICompactToggle>());
+            Set(top, "m_JobId", 1);
+
+            typeof(UICanvasJobTop).GetMethod("OnClick_PartsJobList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(top, new object[] { new JobData { JobId = 2 } });
+
+            Assert.Equal(2, masterDataManager.statusWork.jobEditData.jobId);
+            Assert.Equal(201, masterDataManager.statusWork.jobEditData.avatarId);
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
     }
 }
