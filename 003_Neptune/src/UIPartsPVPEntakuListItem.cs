@@ -32,12 +32,11 @@ public class UIPartsPVPEntakuListItem : MonoBehaviour
 	{
 		Label_UserName.text = data.nickname;
 		Label_Rank.text = data.level.ToString();
-		// The streak label and its caption appear only for a positive streak. The true branch
-		// never re-activates Label_Defence, so a row that was hidden once stays hidden when it is
-		// reused.
+		// The streak label and its caption appear only for a positive streak.
 		if (data.continuousWin > 0)
 		{
 			Label_Defence.text = data.continuousWin.ToString();
+			Label_Defence.gameObject.SetActive(true);
 			Label_DefenceStr.gameObject.SetActive(true);
 		}
 		else

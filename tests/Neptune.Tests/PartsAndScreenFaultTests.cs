@@ -54,5 +54,31 @@ namespace Neptune.Tests
             Assert.Equal(-40f, label.transform.localPosition.x);
             Assert.Equal("there", label.text);
         }
+
+        // ---- arena entaku opponent row: defence streak ----
+
+        /// <summary>An opponent row filled again (a pooled row, as CreateUI spawns them) shows the defence streak
+        /// once the opponent has one, after a row without a streak had hidden the number with its caption.</summary>
+        [Fact]
+        public void EntakuRowShowsTheStreakAgainAfterARowWithoutOne()
+        {
+            TestScene.StartMain();
+            var row = new GameObject("UIPartsPVPEntakuListItem").AddComponent<UIPartsPVPEntakuListItem>();
+            foreach (var f in new[] { "Label_UserName", "Label_Rank", "Label_DefenceStr", "Label_AllWin", "Label_AllLose", "Label_LeagueWin", "Label_LeagueLose" })
+                Child<UILabel>(row, f);
+            var defence = Child<UILabel>(row, "Label_Defence");
+            foreach (var f in new[] { "Texture_Avatar", "Texture_EquipAttack", "Texture_EquipDefence" })
+                Child<UITexture>(row, f);
+            Func<int, uBattleTowerRankUserListData> user = wins => new uBattleTowerRankUserListData
+            {
+                nickname = "rival", continuousWin = wins, jobData = new uJobListData(), leaderEquipment = new leaderEquipmentData()
+            };
+
+            row.SetData(user(0));
+            Assert.False(defence.gameObject.activeSelf);
+            row.SetData(user(4));
+            Assert.True(defence.gameObject.activeSelf);
+            Assert.Equal("4", defence.text);
+        }
     }
 }
