@@ -333,12 +333,12 @@ public class UIPartsJokerHouseCardSelect : UIBase
 		// Reopens the back button, which closes the screen before the automatic close.
 		m_isResult = false;
 
-		// After autoTouchSecond the screen closes by itself; m_isResult is not set here, so a back
-		// tap during the wait can also start co_CloseCardSelect.
+		// After autoTouchSecond the screen closes by itself, through the back button's guard, so a
+		// back tap during the wait closes it only once.
 		yield return new WaitForSeconds(autoTouchSecond);
 
 		//パネルをフェードアウトして戻る
-		RsUtil.StartCoroutineSafe(this, "co_CloseCardSelect", null);
+		OnClick_BackButton();
 
 		yield return 0;
 	}

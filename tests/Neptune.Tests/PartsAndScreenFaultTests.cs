@@ -80,5 +80,30 @@ namespace Neptune.Tests
             Assert.True(defence.gameObject.activeSelf);
             Assert.Equal("4", defence.text);
         }
+
+        // ---- joker house card select: closing after the pick ----
+
+        /// <summary>After the picked card's animation, a back tap during the wait before the automatic close closes
+        /// the card select once: the picked reward is handed back once, not again when the wait ends.</summary>
+        [Fact]
+        public void JokerCardSelectClosesOnceWhenBackIsTappedBeforeTheAutoClose()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("UIPartsJokerHouseCardSelect");
+            go.AddComponent<UIPanel>();
+            var select = go.AddComponent<UIPartsJokerHouseCardSelect>();
+            Set(select, "autoTouchSecond", 0.5f);
+            int handedBack = 0;
+            Set(select, "m_callback", (Action)(() => handedBack++));   // the caller's callback, as Boot keeps it
+            select.ResultCard = new uQuestActionData();
+            UnityEngine.StandIn.Engine.Run(2);
+
+            // the card animation's end callback, as UIAnimationJokerHouseCardSelect calls it
+            typeof(UIPartsJokerHouseCardSelect).GetMethod("cb_EndCardSelectAnimation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(select, null);
+            UnityEngine.StandIn.Engine.Run(2);
+            select.OnClick_BackButton();
+            UnityEngine.StandIn.Engine.Run(180);
+            Assert.Equal(1, handedBack);
+        }
     }
 }
