@@ -54,5 +54,56 @@ namespace Neptune.Tests
             Assert.Equal(-40f, label.transform.localPosition.x);
             Assert.Equal("there", label.text);
         }
+
+        // ---- arena entaku opponent row: defence streak ----
+
+        /// <summary>An opponent row filled again (a pooled row, as CreateUI spawns them) shows the defence streak
+        /// once the opponent has one, after a row without a streak had hidden the number with its caption.</summary>
+        [Fact]
+        public void EntakuRowShowsTheStreakAgainAfterARowWithoutOne()
+        {
+            TestScene.StartMain();
+            var row = new GameObject("UIPartsPVPEntakuListItem").AddComponent<UIPartsPVPEntakuListItem>();
+            foreach (var f in new[] { "Label_UserName", "Label_Rank", "Label_DefenceStr", "Label_AllWin", "Label_AllLose", "Label_LeagueWin", "Label_LeagueLose" })
+                Child<UILabel>(row, f);
+            var defence = Child<UILabel>(row, "Label_Defence");
+            foreach (var f in new[] { "Texture_Avatar", "Texture_EquipAttack", "Texture_EquipDefence" })
+                Child<UITexture>(row, f);
+            Func<int, uBattleTowerRankUserListData> user = wins => new uBattleTowerRankUserListData
+            {
+                nickname = "rival", continuousWin = wins, jobData = new uJobListData(), leaderEquipment = new leaderEquipmentData()
+            };
+
+            row.SetData(user(0));
+            Assert.False(defence.gameObject.activeSelf);
+            row.SetData(user(4));
+            Assert.True(defence.gameObject.activeSelf);
+            Assert.Equal("4", defence.text);
+        }
+
+        // ---- joker house card select: closing after the pick ----
+
+        /// <summary>After the picked card's animation, a back tap during the wait before the automatic close closes
+        /// the card select once: the picked reward is handed back once, not again when the wait ends.</summary>
+        [Fact]
+        public void JokerCardSelectClosesOnceWhenBackIsTappedBeforeTheAutoClose()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("UIPartsJokerHouseCardSelect");
+            go.AddComponent<UIPanel>();
+            var select = go.AddComponent<UIPartsJokerHouseCardSelect>();
+            Set(select, "autoTouchSecond", 0.5f);
+            int handedBack = 0;
+            Set(select, "m_callback", (Action)(() => handedBack++));   // the caller's callback, as Boot keeps it
+            select.ResultCard = new uQuestActionData();
+            UnityEngine.StandIn.Engine.Run(2);
+
+            // the card animation's end callback, as UIAnimationJokerHouseCardSelect calls it
+            typeof(UIPartsJokerHouseCardSelect).GetMethod("cb_EndCardSelectAnimation", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(select, null);
+            UnityEngine.StandIn.Engine.Run(2);
+            select.OnClick_BackButton();
+            UnityEngine.StandIn.Engine.Run(180);
+            Assert.Equal(1, handedBack);
+        }
     }
 }
