@@ -48,9 +48,6 @@ public class UIDialogProfileMessageSend : UIDialog
 		// Cleans the input first, so the count below is taken from the cleaned text.
 		this.inputMessage.value = InputMessageController.CorrectUserInputSingleLine(this.inputMessage.value);
 		string text = this.inputMessage.value;
-		// The count is worked out before the height check, so it reflects the text even if that
-		// text is then rolled back.
-		this.labelLimitedCount.text = "残り" + (this.inputMessage.characterLimit - text.Length) + "文字";
 		// Taller than 96 means the text is too long, so the last accepted text is restored.
 		if (this.labelMessage != null && this.labelMessage.height > 96)
 		{
@@ -58,6 +55,7 @@ public class UIDialogProfileMessageSend : UIDialog
 		}
 		this.inputMessage.value = text;
 		this.m_beforeComment = text;
+		this.labelLimitedCount.text = "残り" + (this.inputMessage.characterLimit - text.Length) + "文字";
 		if (string.IsNullOrEmpty(this.inputMessage.value))
 		{
 			this.toggleConfirm.Deactive(true, true);

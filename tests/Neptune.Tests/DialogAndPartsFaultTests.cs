@@ -32,5 +32,32 @@ namespace Neptune.Tests
 
             Assert.Equal("4/03 15:05", label.text);
         }
+
+        /// <summary>The message dialog counts the characters left from the text it keeps: a line rolled back for being too tall
+        /// does not count, as in the comment and self-introduction editors.</summary>
+        [Fact]
+        public void MessageSendCountsTheCharactersLeftFromTheTextItKeeps()
+        {
+            UnityEngine.StandIn.Engine.Reset();
+            var dialog = new GameObject("UIDialogProfileMessageSend").AddComponent<UIDialogProfileMessageSend>();
+            var input = new GameObject("inputMessage").AddComponent<UIInput>();
+            input.characterLimit = 50;
+            var message = new GameObject("labelMessage").AddComponent<UILabel>();
+            var count = new GameObject("labelLimitedCount").AddComponent<UILabel>();
+            Set(dialog, "inputMessage", input);
+            Set(dialog, "labelMessage", message);
+            Set(dialog, "labelLimitedCount", count);
+            Set(dialog, "toggleConfirm", new GameObject("toggleConfirm").AddComponent<UICompactToggle>());
+
+            message.height = 24;
+            input.value = "abc";
+            dialog.MessageChanged();
+            message.height = 120;
+            input.value = "abcdefgh";
+            dialog.MessageChanged();
+
+            Assert.Equal("abc", input.value);
+            Assert.Equal("残り47文字", count.text);
+        }
     }
 }
