@@ -361,12 +361,7 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 		{
 			toggleExecbutton.booleanValue = true;
 			buttonExecEnhance.animPreset = UIButtonTween.AnimationPreset.ButtonToSmall;
-
-			// The enabled state still writes the money message into the alert label, and
-			// SetupLabelAlert never hides it when active.
-			execAlertMsg = masterDataManager.Instance.MessageForKey("SMITH_EVOEXE_MANA_EMP");
-
-			SetupLabelAlert(true, execAlertMsg);
+			SetupLabelAlert(false, string.Empty);
 		}
 
 		// The preset is applied after the branch so the disabled NoneAnime or the enabled

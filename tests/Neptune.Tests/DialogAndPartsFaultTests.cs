@@ -59,5 +59,34 @@ namespace Neptune.Tests
             Assert.Equal("abc", input.value);
             Assert.Equal("残り47文字", count.text);
         }
+
+        /// <summary>Limit break by card with enough mana: no "not enough mana" alert stays on the dialog, as in the item
+        /// limit break dialog and the limit break part.</summary>
+        [Fact]
+        public void LimitBreakByCardWithEnoughManaShowsNoManaAlert()
+        {
+            TestScene.StartMain();
+            var limitBreak = masterDataManager.smithWork.limitBreakData;
+            var type = limitBreak.type;
+            limitBreak.type = LimitBreakData.Type.ByCard;
+            try
+            {
+                var dialog = new GameObject("UIDialogSmithEnhanceSelectLimitArms").AddComponent<UIDialogSmithEnhanceSelectLimitArms>();
+                var alert = new GameObject("labelAlertArmsEnhance").AddComponent<UILabel>();
+                Set(dialog, "labelAlertArmsEnhance", alert);
+                Set(dialog, "tableWindow", new GameObject("tableWindow").AddComponent<UITable>());
+                Set(dialog, "viewSimulationLimitBreak", new GameObject("viewSimulation").AddComponent<UIViewEnhanceSimulationSummary>());
+                dialog.toggleExecbutton = new GameObject("toggleExecbutton").AddComponent<UICompositeToggle>();
+                dialog.buttonExecEnhance = new GameObject("buttonExecEnhance").AddComponent<UIButtonTween>();
+
+                dialog.CheckCanValue();
+
+                Assert.False(alert.gameObject.activeSelf);
+            }
+            finally
+            {
+                limitBreak.type = type;
+            }
+        }
     }
 }
