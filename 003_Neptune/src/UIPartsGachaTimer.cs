@@ -108,11 +108,10 @@ public class UIPartsGachaTimer : MonoBehaviour {
             DateTime now = DateTime.Parse(nowTime);
             DateTime target = DateTime.Parse(targetTime);
             TimeSpan span = target - now;
-            // TimeSpan is immutable and the result of Add is discarded, so span is unchanged.
-            span.Add(new TimeSpan(0, 0, 1));
+            span = span.Add(new TimeSpan(0, 0, 1));
             long remainTimeTicks = span.Ticks;
-            // A target already in the past is stored as 0, so Update never fires a callback for
-            // it.
+            // A target more than a second in the past is stored as 0, so Update never fires a
+            // callback for it.
             AddRemineTime(label, target.Ticks, ( remainTimeTicks < 0 ) ? 0 : remainTimeTicks );
 
         }

@@ -88,5 +88,19 @@ namespace Neptune.Tests
                 limitBreak.type = type;
             }
         }
+
+        /// <summary>A gacha timer entry holds the time left plus the one extra second its end time is given, as the count-down
+        /// timer adds it: 10 seconds to go are stored as 11.</summary>
+        [Fact]
+        public void GachaTimerAddsTheExtraSecondToTheTimeLeft()
+        {
+            UnityEngine.StandIn.Engine.Reset();
+            var timer = new GameObject("UIPartsGachaTimer").AddComponent<UIPartsGachaTimer>();
+
+            timer.AddEndTime("exec_end", "2026/04/03 12:00:10", "2026/04/03 12:00:00");
+
+            Assert.Equal(11 * System.TimeSpan.TicksPerSecond, timer.GetRemineTime("exec_end").remainTime);
+            Assert.Equal(11L, timer.displayTimer[0]);
+        }
     }
 }
