@@ -32,5 +32,75 @@ namespace Neptune.Tests
 
             Assert.Equal("4/03 15:05", label.text);
         }
+
+        /// <summary>The message dialog counts the characters left from the text it keeps: a line rolled back for being too tall
+        /// does not count, as in the comment and self-introduction editors.</summary>
+        [Fact]
+        public void MessageSendCountsTheCharactersLeftFromTheTextItKeeps()
+        {
+            UnityEngine.StandIn.Engine.Reset();
+            var dialog = new GameObject("UIDialogProfileMessageSend").AddComponent<UIDialogProfileMessageSend>();
+            var input = new GameObject("inputMessage").AddComponent<UIInput>();
+            input.characterLimit = 50;
+            var message = new GameObject("labelMessage").AddComponent<UILabel>();
+            var count = new GameObject("labelLimitedCount").AddComponent<UILabel>();
+            Set(dialog, "inputMessage", input);
+            Set(dialog, "labelMessage", message);
+            Set(dialog, "labelLimitedCount", count);
+            Set(dialog, "toggleConfirm", new GameObject("toggleConfirm").AddComponent<UICompactToggle>());
+
+            message.height = 24;
+            input.value = "abc";
+            dialog.MessageChanged();
+            message.height = 120;
+            input.value = "abcdefgh";
+            dialog.MessageChanged();
+
+            Assert.Equal("abc", input.value);
+            Assert.Equal("残り47文字", count.text);
+        }
+
+        /// <summary>Limit break by card with enough mana: no "not enough mana" alert stays on the dialog, as in the item
+        /// limit break dialog and the limit break part.</summary>
+        [Fact]
+        public void LimitBreakByCardWithEnoughManaShowsNoManaAlert()
+        {
+            TestScene.StartMain();
+            var limitBreak = masterDataManager.smithWork.limitBreakData;
+            var type = limitBreak.type;
+            limitBreak.type = LimitBreakData.Type.ByCard;
+            try
+            {
+                var dialog = new GameObject("UIDialogSmithEnhanceSelectLimitArms").AddComponent<UIDialogSmithEnhanceSelectLimitArms>();
+                var alert = new GameObject("labelAlertArmsEnhance").AddComponent<UILabel>();
+                Set(dialog, "labelAlertArmsEnhance", alert);
+                Set(dialog, "tableWindow", new GameObject("tableWindow").AddComponent<UITable>());
+                Set(dialog, "viewSimulationLimitBreak", new GameObject("viewSimulation").AddComponent<UIViewEnhanceSimulationSummary>());
+                dialog.toggleExecbutton = new GameObject("toggleExecbutton").AddComponent<UICompositeToggle>();
+                dialog.buttonExecEnhance = new GameObject("buttonExecEnhance").AddComponent<UIButtonTween>();
+
+                dialog.CheckCanValue();
+
+                Assert.False(alert.gameObject.activeSelf);
+            }
+            finally
+            {
+                limitBreak.type = type;
+            }
+        }
+
+        /// <summary>A gacha timer entry holds the time left plus the one extra second its end time is given, as the count-down
+        /// timer adds it: 10 seconds to go are stored as 11.</summary>
+        [Fact]
+        public void GachaTimerAddsTheExtraSecondToTheTimeLeft()
+        {
+            UnityEngine.StandIn.Engine.Reset();
+            var timer = new GameObject("UIPartsGachaTimer").AddComponent<UIPartsGachaTimer>();
+
+            timer.AddEndTime("exec_end", "2026/04/03 12:00:10", "2026/04/03 12:00:00");
+
+            Assert.Equal(11 * System.TimeSpan.TicksPerSecond, timer.GetRemineTime("exec_end").remainTime);
+            Assert.Equal(11L, timer.displayTimer[0]);
+        }
     }
 }
