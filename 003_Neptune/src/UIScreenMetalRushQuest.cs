@@ -275,9 +275,7 @@ public class UIScreenMetalRushQuest : UIScreen
 			// treasureEffects needs at least five entries, one per normal area, or this indexing
 			// throws.
 			treasureEffects[areaCount - 1].SetActive(true);
-			// Uses the raw priority, not objPriority, so stageEffects must hold at least as many
-			// entries as the highest displayPriority in an area.
-			stageEffects[priority - 1].SetActive(true);
+			stageEffects[objPriority - 1].SetActive(true);
 
 			// progress is a percentage from 0 to 100; 45 fills the bar to 0.45.
 			normalStageProgressBar.ValueRate = currentQuestData.progress / 100f;

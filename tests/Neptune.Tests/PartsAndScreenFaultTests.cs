@@ -105,5 +105,46 @@ namespace Neptune.Tests
             UnityEngine.StandIn.Engine.Run(180);
             Assert.Equal(1, handedBack);
         }
+
+        // ---- metal rush quest top: the stage effect ----
+
+        /// <summary>The quest top of a normal area marks the current stage with the stage effect of the same one of the
+        /// five stage objects that it lights: stage 7 (the second of its area) lights the second effect.</summary>
+        [Fact]
+        public void MetalRushQuestTopLightsTheEffectOfTheCurrentStageObject()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("MetalRush/UIScreenMetalRushQuest");
+            go.SetActive(false);
+            var screen = go.AddComponent<UIScreenMetalRushQuest>();
+            Child<UIScrollStringFont>(screen, "Marquee");
+            foreach (var f in new[] { "toggleTitle", "toggleBG", "toggleHeaderBG", "toggleBottom", "toggleRaidState", "toggleAreaArrow" })
+                Child<UICompositeToggle>(screen, f);
+            foreach (var f in new[] { "raidMaxSubjugationCountLabel", "raidNowSubjugationCountLabel", "subjugationRewardTitleLabel",
+                "subjugationRewardLabel", "nowStageLabel", "nowAreaRewardTitleLabel", "nowAreaRewardNameLabel", "normalStageProgressLabel" })
+                Child<UILabel>(screen, f);
+            Set(screen, "normalStageAnimation", new GameObject("normalStageAnimation"));
+            var barObject = new GameObject("normalStageProgressBar");
+            barObject.AddComponent<UIProgressBar>();
+            Set(screen, "normalStageProgressBar", barObject.AddComponent<UIBar>());
+            var effects = new System.Collections.Generic.List<GameObject>();
+            var toggles = new System.Collections.Generic.List<UICompositeToggle>();
+            for (int i = 0; i < 5; i++)
+            {
+                effects.Add(new GameObject("stageEffect" + i));
+                toggles.Add(new GameObject("stageObject" + i).AddComponent<UICompositeToggle>());
+            }
+            Set(screen, "stageEffects", effects);
+            Set(screen, "toggleStageObject", toggles);
+            Set(screen, "treasureEffects", new System.Collections.Generic.List<GameObject> { new GameObject(), new GameObject(), new GameObject(), new GameObject(), new GameObject() });
+            Set(screen, "toggleTreasure", new System.Collections.Generic.List<UICompositeToggle>());
+            Set(screen, "toggleEncountableEgg", new System.Collections.Generic.List<UICompositeToggle>());
+            Set(screen, "currentQuestData", new uQuestListData { worldAreaId = 1202, displayPriority = 7, progress = 40 });
+            masterDataManager.Instance.UserMarquee = new APIResponseUserMarquee();
+
+            typeof(UIScreenMetalRushQuest).GetMethod("SettingGameObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, null);
+            Assert.True(effects[1].activeSelf);
+            Assert.Equal("2-7", screen.transform.Find("nowStageLabel").GetComponent<UILabel>().text);
+        }
     }
 }
