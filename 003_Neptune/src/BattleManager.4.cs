@@ -482,7 +482,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		{
 			var reqList = new List<APIRequestBase>();
 			// ERRAND has its own request type for a found mine, but it fills the same fields as
-			// the other modes apart from hash.
+			// the other modes.
 			var reqSave = new APIRequestErrandRodoriQuestFindMine();
 
 			//発掘するワールドクエストIDを取得
@@ -494,6 +494,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			reqSave.questId = m_questExecutionData.questId;
 			reqSave.actionType = (int)m_questExecutionData.actionType;
 			reqSave.stepCount = m_CurrentTurn + 1;
+			reqSave.hash = m_questExecutionData.hash;
 
 			// Steps 0 through m_CurrentTurn are copied, so the list length equals stepCount; later
 			// steps are left out.
