@@ -282,9 +282,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				(uTeamIsRecruit res) =>
 				{
 					var value = masterDataManager.Instance.HasRecruitTeam.hasRecruit; 
-					// Both this and the member request below write the same toggle, so whichever
-					// response arrives last decides its value.
-					cToggleMemberHasFlg.indexValue = value; 
+					cToggleScoutHasFlg.indexValue = value; 
 					
 					accessCompletionNum ++;
 

@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +33,53 @@ namespace Neptune.Tests
             var c = child.AddComponent<C>();
             Set(part, field, c);
             return c;
+        }
+
+        /// <summary>A loopback server of the test's own: NEPTUNE_SERVER points the game's server URLs at it.</summary>
+        sealed class Server : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly List<Dictionary<string, string>> Forms = new List<Dictionary<string, string>>();
+            public Func<Dictionary<string, string>, object> Answer;
+
+            public Server(Func<Dictionary<string, string>, object> answer)
+            {
+                Answer = answer;
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", "http://127.0.0.1:" + port + "/");
+                Task.Run(Loop);
+            }
+
+            async Task Loop()
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext c;
+                    try { c = await listener.GetContextAsync(); } catch { return; }
+                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
+                    var form = new Dictionary<string, string>();
+                    foreach (var pair in body.Split('&'))
+                    {
+                        var kv = pair.Split('=');
+                        if (kv.Length == 2) form[WebUtility.UrlDecode(kv[0])] = WebUtility.UrlDecode(kv[1]);
+                    }
+                    lock (Forms) Forms.Add(form);
+                    var reply = new MsgPack.BoxingPacker().Pack(Answer(form));
+                    c.Response.OutputStream.Write(reply, 0, reply.Length);
+                    c.Response.Close();
+                }
+            }
+
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
+                listener.Stop();
+            }
         }
 
         // ---- talk pointing balloon: LEFT and RIGHT ----
@@ -145,6 +197,63 @@ namespace Neptune.Tests
             typeof(UIScreenMetalRushQuest).GetMethod("SettingGameObject", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, null);
             Assert.True(effects[1].activeSelf);
             Assert.Equal("2-7", screen.transform.Find("nowStageLabel").GetComponent<UILabel>().text);
+        }
+            // ---- guild information top: the two recruit flags ----
+
+        static IEnumerator Then(IEnumerator inner, MonoBehaviour owner, Action after)
+        {
+            yield return owner.StartCoroutine(inner);
+            after();
+        }
+
+        /// <summary>The guild information top shows the guild-side recruit news on the scout flag and the member-side
+        /// news on the member flag, each from its own request (TM0030, TM0031).</summary>
+        [Fact]
+        public void GuildInformationTopShowsEachRecruitFlagFromItsOwnRequest()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101 } };
+            var poco = Resources.Load<GameObject>("UI/Common/UIPartsPocoSystem");
+            poco.AddComponent<UIPanel>();
+            poco.AddComponent<UIPartsPocoSystem>();
+            var replies = new Dictionary<string, Dictionary<string, object>> {
+                { "TM0011", new Dictionary<string, object> { { "teamSolicitationList", new List<object>() } } },
+                { "TM0012", new Dictionary<string, object> { { "userRecruitData", new Dictionary<string, object> { { "openFlg", 0 } } } } },
+                { "TM0029", new Dictionary<string, object> { { "activeNum", 3 } } },
+                { "TM0030", new Dictionary<string, object> { { "hasRecruit", 1 } } },
+                { "TM0031", new Dictionary<string, object> { { "hasRecruit", 0 } } },
+            };
+            using (new Server(form =>
+            {
+                var resData = new Dictionary<string, object>();
+                foreach (var r in replies) if (form["activityList"].Contains(r.Key)) resData[r.Key] = r.Value;
+                return new Dictionary<string, object> { { "venus_status", 1 }, { "resData", resData } };
+            }))
+            {
+                var go = new GameObject("Guild/UIScreenGuildInformationTop");
+                go.SetActive(false);
+                var screen = go.AddComponent<UIScreenGuildInformationTop>();
+                foreach (var f in new[] { "cToggleSubTitleName", "cToggleScoutButton", "cToggleScoutHasFlg", "cToggleMemberWantedButton", "cToggleMemberHasFlg" })
+                {
+                    var toggle = Child<UICompositeToggle>(screen, f);
+                    toggle.toggleList.Add(new UICompositeToggle.ToggleData());
+                    toggle.toggleList.Add(new UICompositeToggle.ToggleData());
+                }
+                Child<UILabel>(screen, "labelSubTitleGuildName");
+                Child<UISprite>(screen, "spriteTitleArrow");
+                Child<UIButtonTween>(screen, "buttonScoutFromGuild");
+                foreach (var f in new[] { "textureCreateGuild", "textureSearchGuild", "textureSearchMember" })
+                    Child<UITexture>(screen, f);
+                Child<TMPro.TextMeshPro>(screen, "tmTotalGuildNum");
+                go.SetActive(true);
+
+                bool done = false;
+                var init = (IEnumerator)typeof(UIScreenGuildInformationTop).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, null);
+                screen.StartCoroutine(Then(init, screen, () => done = true));
+                TestScene.RunUntil(() => done);
+                Assert.Equal(1, screen.transform.Find("cToggleScoutHasFlg").GetComponent<UICompositeToggle>().indexValue);
+                Assert.Equal(0, screen.transform.Find("cToggleMemberHasFlg").GetComponent<UICompositeToggle>().indexValue);
+            }
         }
     }
 }
