@@ -1410,8 +1410,7 @@ public class UISupporter : RsSingleton<UISupporter> {
               if (UISupporter.IsIncludeBetweenStartEndTime(nowTime, this.m_displayStartTime, this.m_execEndTime, 0, false)) {
                 LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP時間内");
                 // Slot 1 is the first opening. The second opening is only considered when the
-                // first was not added, and slot 2 is not marked as played here, so it can be
-                // offered again on later calls.
+                // first was not added, and each slot is marked played as it is added.
                 if (num != 0 && eventLocalMovieData.OpId1st != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1)) {
                   LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP1 OK");
                   if (!dictionary.ContainsKey(eventLocalMovieData.OpId1st)) {
@@ -1422,9 +1421,10 @@ public class UISupporter : RsSingleton<UISupporter> {
                   }
                 } else {
                   LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP1 NG");
-                  if (num2 != 0 && eventLocalMovieData.OpId2nd != 0) {
+                  if (num2 != 0 && eventLocalMovieData.OpId2nd != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2)) {
                     LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP2 OK");
                     if (!dictionary.ContainsKey(eventLocalMovieData.OpId2nd)) {
+                      RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2, true);
                       dictionary.Add(eventLocalMovieData.OpId2nd, eventLocalMovieData.Op2ndMemoryFlg);
                     }
                   }

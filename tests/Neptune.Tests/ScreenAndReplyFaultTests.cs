@@ -133,5 +133,30 @@ namespace Neptune.Tests
             TestScene.RunUntil(() => screen.labelBP.text == "70/100", 300);
             Assert.Equal(new Vector3(145, -40, 0), bpParticle.localPosition);
         }
+
+        [Fact]
+        public void AnEventsSecondOpeningMoviePlaysOnlyOnce()
+        {
+            TestScene.StartMain();
+            // An event movie row whose first opening has played; its second opening plays at the event top (point 256)
+            // while the opening window is open.
+            masterDataManager.Instance.UserTime = new uTime { dateTime = "2026/01/10 12:00:00" };
+            masterDataManager.Instance.MasterExtendStartEndTimeList = new List<ExtendStartEndTimeData> { new ExtendStartEndTimeData {
+                ExtendStartEndTimeId = 7, DisplayStartTime = "2026/01/01 00:00:00", ExecStartTime = "2026/01/05 00:00:00",
+                ExecEndTime = "2026/01/20 00:00:00", DisplayEndTime = "2026/01/25 00:00:00" } };
+            masterDataManager.Instance.MasterEventLocalMovieList = new List<EventLocalMovieData> { new EventLocalMovieData {
+                EventLocalMovieId = 3, ExtendStartEndTimeId = 7, OpId1st = 101, OpId1stPoint = 256, OpId2nd = 102, OpId2ndPoint = 256 } };
+            RsSingleton<SaveDataManager>.Instance.Load();
+            // Every sub-tutorial done, so the after-event one does not hold the movies back.
+            masterDataManager.Instance.UserBitStatus = new uBitStatus { bitStatusList = Enumerable.Range(1, 8).Select(i => new uBitStatusList { bitStatusId = i, status = uint.MaxValue }).ToList() };
+            RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(3, 1, true);
+            masterDataManager.eventWork.TapBannerId = 50;
+            masterDataManager.eventWork.TapBannerData = new APIResponseSystemBannerListData { bannerId = 50, displayData1 = 3 };
+
+            // The first visit plays the second opening; a later visit finds it played.
+            Assert.True(RsSingleton<UISupporter>.Instance.CheckPlayEventMovie());
+            Assert.False(RsSingleton<UISupporter>.Instance.CheckPlayEventMovie());
+            masterDataManager.eventWork.TapBannerData = null;
+        }
     }
 }
