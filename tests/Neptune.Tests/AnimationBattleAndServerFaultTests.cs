@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -36,44 +33,6 @@ namespace Neptune.Tests
         static bool Sounding(AudioSource[] sources, string clip)
         {
             return sources.Any(s => s.isPlaying && s.clip != null && s.clip.name == clip);
-        }
-
-        /// <summary>Points the game's server URLs (NEPTUNE_SERVER) at a loopback listener that answers every call
-        /// with an empty success and keeps the activity lists sent; dispose to stop it.</summary>
-        sealed class Server : IDisposable
-        {
-            readonly HttpListener listener = new HttpListener();
-            public readonly List<string> Sent = new List<string>();
-
-            public Server()
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-                probe.Stop();
-                listener.Prefixes.Add(url);
-                listener.Start();
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", url);
-                var reply = new MsgPack.BoxingPacker().Pack(new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } });
-                Task.Run(async () =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext c;
-                        try { c = await listener.GetContextAsync(); } catch { return; }
-                        foreach (var pair in new System.IO.StreamReader(c.Request.InputStream).ReadToEnd().Split('&'))
-                            if (pair.StartsWith("activityList=")) lock (Sent) Sent.Add(WebUtility.UrlDecode(pair.Substring(13)));
-                        c.Response.OutputStream.Write(reply, 0, reply.Length);
-                        c.Response.Close();
-                    }
-                });
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
-                listener.Stop();
-            }
         }
 
         [Fact]
@@ -132,12 +91,12 @@ namespace Neptune.Tests
                 questId = 5, hash = "h123", stepList = new List<uQuestActionStepListData>(),
                 action = new List<uQuestActionData> { new uQuestActionData { worldQuestId = 9 } },
             });
-            using (var server = new Server())
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
             {
                 battle.AccessMineAppear();
-                TestScene.RunUntil(() => { lock (server.Sent) return server.Sent.Count > 0; }, 300);
-                Assert.Contains("\"RQ0071\"", server.Sent[0]);
-                Assert.Contains("\"hash\":\"h123\"", server.Sent[0]);
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count > 0; }, 300);
+                Assert.Contains("\"RQ0071\"", server.Forms[0]["activityList"]);
+                Assert.Contains("\"hash\":\"h123\"", server.Forms[0]["activityList"]);
             }
         }
     }

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -17,48 +14,6 @@ namespace Neptune.Tests
         {
             TestScene.StartMain();
             RsSingleton<SaveDataManager>.Instance.Load();
-        }
-
-        /// <summary>A loopback server that NEPTUNE_SERVER points the game's server URLs at; it gives every call the same reply.</summary>
-        sealed class Server : IDisposable
-        {
-            readonly HttpListener listener = new HttpListener();
-            public int Calls;
-            /// <summary>The activity lists that the calls sent, in order.</summary>
-            public readonly List<string> Sent = new List<string>();
-            readonly Dictionary<string, object> reply;
-
-            public Server(Dictionary<string, object> reply)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-                probe.Stop();
-                this.reply = reply;
-                listener.Prefixes.Add(url);
-                listener.Start();
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", url);
-                Task.Run(async () =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext c;
-                        try { c = await listener.GetContextAsync(); } catch { return; }
-                        foreach (var pair in new System.IO.StreamReader(c.Request.InputStream).ReadToEnd().Split('&'))
-                            if (pair.StartsWith("activityList=")) lock (Sent) Sent.Add(WebUtility.UrlDecode(pair.Substring(13)));
-                        System.Threading.Interlocked.Increment(ref Calls);
-                        var bytes = new MsgPack.BoxingPacker().Pack(reply);
-                        c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                        c.Response.Close();
-                    }
-                });
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
-                listener.Stop();
-            }
         }
 
         // ---------------------------------------------------------------- tutorial
@@ -120,11 +75,11 @@ namespace Neptune.Tests
 
             // The server turns the end call down three times (event over, which reaches the caller without a
             // dialog); the tutorial then ends locally.
-            using (var server = new Server(new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } }))
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } }))
             {
                 TutorialManager.EndTutorial();
                 TestScene.RunUntil(() => save.GetTutorialEnd(), 1200);
-                Assert.Equal(3, server.Calls);
+                Assert.Equal(3, server.Forms.Count);
             }
 
             Assert.Equal(3, save.localSaveData.questWorldVersion);
@@ -141,7 +96,7 @@ namespace Neptune.Tests
             var save = RsSingleton<SaveDataManager>.Instance;
             save.SetTutorialProgress((int)TutorialManager.UpdateStep.TUTORIAL_B_P1_ENDWAIT);
             var tutorial = RsSingleton<TutorialManager>.Instance;
-            using (var server = new Server(new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
             {
                 tutorial.StartTutorial(new GameObject("UIScreenTutorial").transform);
                 TestScene.RunUntil(() => tutorial.CurrentStep == TutorialManager.UpdateStep.TUTORIAL_B_P1_ENDWAIT, 30);
@@ -150,10 +105,10 @@ namespace Neptune.Tests
                 // step machine goes on from there, reporting the monitor id of the scene it starts.
                 TutorialManager.NextSceneEvent();
                 TestScene.RunUntil(() => tutorial.CurrentStep == TutorialManager.UpdateStep.TUTORIAL_B2_ENDWAIT, 600);
-                TestScene.RunUntil(() => server.Calls >= 2, 600);
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count >= 2; }, 600);
 
-                Assert.Equal("{\"TU0001\":{\"statusId\":19}}", server.Sent[0]);
-                Assert.Contains("\"monitorId\":100011", server.Sent[1]);
+                Assert.Equal("{\"TU0001\":{\"statusId\":19}}", server.Forms[0]["activityList"]);
+                Assert.Contains("\"monitorId\":100011", server.Forms[1]["activityList"]);
             }
             Assert.Equal(19, save.GetTutorialProgress());
         }

@@ -1,9 +1,5 @@
-using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -12,51 +8,6 @@ namespace Neptune.Tests
     /// <summary>Faults mended in the dialogs (UIDialog*.cs), each through the dialog's own code.</summary>
     public class DialogFaultTests
     {
-        /// <summary>A loopback server that keeps each request's activity list and answers success.</summary>
-        sealed class Server : IDisposable
-        {
-            readonly HttpListener listener = new HttpListener();
-            public readonly List<string> Activities = new List<string>();
-
-            public Server()
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", "http://127.0.0.1:" + port + "/");
-                Task.Run(Loop);
-            }
-
-            async Task Loop()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext c;
-                    try { c = await listener.GetContextAsync(); } catch { return; }
-                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
-                    foreach (var pair in body.Split('&'))
-                    {
-                        var kv = pair.Split('=');
-                        if (kv.Length == 2 && WebUtility.UrlDecode(kv[0]) == "activityList")
-                            lock (Activities) Activities.Add(WebUtility.UrlDecode(kv[1]));
-                    }
-                    var reply = new MsgPack.BoxingPacker().Pack(new Dictionary<string, object> {
-                        { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } });
-                    c.Response.OutputStream.Write(reply, 0, reply.Length);
-                    c.Response.Close();
-                }
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
-                listener.Stop();
-            }
-        }
-
         static void SetField(object o, string field, object value)
         {
             o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
@@ -71,7 +22,7 @@ namespace Neptune.Tests
         public void GuildRoleChangeIsCheckedForTheChosenMember()
         {
             TestScene.StartMain();
-            using (var server = new Server())
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
             {
                 var data = masterDataManager.Instance;
                 data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101 } };
@@ -81,10 +32,10 @@ namespace Neptune.Tests
 
                 // The change button: the server first checks the change (check 1), then it is made, both for member 202.
                 new GameObject("UIDialogGuildRoleSetConfirm").AddComponent<UIDialogGuildRoleSetConfirm>().gameObject.SendMessage("OnClick_ChangeButton");
-                TestScene.RunUntil(() => { lock (server.Activities) return server.Activities.Count >= 2; });
-                Assert.Contains("\"check\":1", server.Activities[0]);
-                Assert.Contains("\"userId\":202", server.Activities[0]);
-                Assert.Contains("\"userId\":202", server.Activities[1]);
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count >= 2; });
+                Assert.Contains("\"check\":1", server.Forms[0]["activityList"]);
+                Assert.Contains("\"userId\":202", server.Forms[0]["activityList"]);
+                Assert.Contains("\"userId\":202", server.Forms[1]["activityList"]);
             }
         }
 
@@ -123,7 +74,7 @@ namespace Neptune.Tests
         public void MuseumOfAnotherPlayerAsksForThatPlayersMaterials()
         {
             TestScene.StartMain();
-            using (var server = new Server())
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
             {
                 var data = masterDataManager.Instance;
                 data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101 } };
@@ -137,9 +88,9 @@ namespace Neptune.Tests
                 var init = (System.Collections.IEnumerator)typeof(UIDialogPalaceMuseum)
                     .GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(museum, null);
                 museum.StartCoroutine(init);
-                string materials = null;
-                TestScene.RunUntil(() => { lock (server.Activities) return (materials = server.Activities.Find(a => a.Contains("AB0001"))) != null; });
-                Assert.Contains("\"AB0001\":{\"targetUserId\":505}", materials);
+                Dictionary<string, string> materials = null;
+                TestScene.RunUntil(() => { lock (server.Forms) return (materials = server.Forms.Find(f => f["activityList"].Contains("AB0001"))) != null; });
+                Assert.Contains("\"AB0001\":{\"targetUserId\":505}", materials["activityList"]);
             }
         }
 

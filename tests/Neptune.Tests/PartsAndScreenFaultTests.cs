@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -33,53 +30,6 @@ namespace Neptune.Tests
             var c = child.AddComponent<C>();
             Set(part, field, c);
             return c;
-        }
-
-        /// <summary>A loopback server of the test's own: NEPTUNE_SERVER points the game's server URLs at it.</summary>
-        sealed class Server : IDisposable
-        {
-            readonly HttpListener listener = new HttpListener();
-            public readonly List<Dictionary<string, string>> Forms = new List<Dictionary<string, string>>();
-            public Func<Dictionary<string, string>, object> Answer;
-
-            public Server(Func<Dictionary<string, string>, object> answer)
-            {
-                Answer = answer;
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", "http://127.0.0.1:" + port + "/");
-                Task.Run(Loop);
-            }
-
-            async Task Loop()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext c;
-                    try { c = await listener.GetContextAsync(); } catch { return; }
-                    var body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd();
-                    var form = new Dictionary<string, string>();
-                    foreach (var pair in body.Split('&'))
-                    {
-                        var kv = pair.Split('=');
-                        if (kv.Length == 2) form[WebUtility.UrlDecode(kv[0])] = WebUtility.UrlDecode(kv[1]);
-                    }
-                    lock (Forms) Forms.Add(form);
-                    var reply = new MsgPack.BoxingPacker().Pack(Answer(form));
-                    c.Response.OutputStream.Write(reply, 0, reply.Length);
-                    c.Response.Close();
-                }
-            }
-
-            public void Dispose()
-            {
-                Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
-                listener.Stop();
-            }
         }
 
         // ---- talk pointing balloon: LEFT and RIGHT ----
@@ -223,7 +173,7 @@ namespace Neptune.Tests
                 { "TM0030", new Dictionary<string, object> { { "hasRecruit", 1 } } },
                 { "TM0031", new Dictionary<string, object> { { "hasRecruit", 0 } } },
             };
-            using (new Server(form =>
+            using (new LoopbackServer(form =>
             {
                 var resData = new Dictionary<string, object>();
                 foreach (var r in replies) if (form["activityList"].Contains(r.Key)) resData[r.Key] = r.Value;
