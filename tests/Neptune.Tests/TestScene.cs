@@ -13,6 +13,8 @@ namespace Neptune.Tests
         public static void StartMain(Action beforeWake = null)
         {
             Engine.Reset();
+            // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
+            RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
             var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data);
             Player.Scenes.Start();
