@@ -464,8 +464,6 @@ public class UITableViewController : MonoBehaviour
 		nowNumberOfCell = idxCount;
 			
 		index = startIndex;
-		// The index is clamped to minimam..maximam here, but below it is reset to the unclamped
-		// startIndex.
 		if (index > maximam)
 		{
 			index = maximam;
@@ -506,7 +504,6 @@ public class UITableViewController : MonoBehaviour
 		basePosition = tableTopOffset;
 		scrollView.Press(false);
 
-		index = startIndex;
 		min = index;
 		max = index;
 

@@ -158,5 +158,31 @@ namespace Neptune.Tests
             Assert.False(RsSingleton<UISupporter>.Instance.CheckPlayEventMovie());
             masterDataManager.eventWork.TapBannerData = null;
         }
+    
+        /// <summary>The rows a chat tab hands its table: three messages, each row's index noted as it is asked for.</summary>
+        class ChatRows : UITableViewListener
+        {
+            public readonly List<int> Asked = new List<int>();
+            public int NumberOfCell() { return 3; }
+            public GameObject CellForRowAtIndexPath(int index) { Asked.Add(index); return new GameObject("row" + index); }
+            public void CellRemove(int index, GameObject obj) { Object.Destroy(obj); }
+        }
+
+        [Fact]
+        public void ATableRebuiltPastItsLastRowStopsAtTheLastRow()
+        {
+            // A table in its scroll panel, as the guild chat's prefab holds it; after a delete its current index (5)
+            // lies past the last of the three rows, and it is rebuilt from there twelve rows up.
+            var panel = new GameObject("panel");
+            panel.AddComponent<UIPanel>();
+            panel.AddComponent<UIScrollView>();
+            var go = new GameObject("table");
+            go.transform.parent = panel.transform;
+            var table = go.AddComponent<UITableViewWrapper>();
+            var rows = new ChatRows();
+            table.Listener = rows;
+            table.RebuildFixed(5, -12);
+            Assert.Equal(new[] { 0, 1, 2 }, rows.Asked);
+        }
     }
 }
