@@ -40,8 +40,7 @@ public class UIDialogAnimationGuildBattleOpenEffect : UIDialog {
 			ownAvatarId = overwriteOwnAvatarId;
 			enemyAvatarId = overwriteEnemyAvatarId;
 		} else {
-			// The field used for the start time here is BattleEndTime.
-			startTime = guildBattleData.BattleEndTime;
+			startTime = guildBattleData.BattleStartTime;
 			ownRank = ownTeamInfo.GvgRankingRank;
 			ownName = ownTeamInfo.teamData.teamName;
 			// Defaults the effect gets if the enemy request fails, since the error handler does

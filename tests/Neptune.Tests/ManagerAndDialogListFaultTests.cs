@@ -94,6 +94,37 @@ namespace Neptune.Tests
             Assert.Equal(201, masterDataManager.statusWork.jobEditData.avatarId);
         }
 
+        [Fact]
+        public void GuildBattleOpeningCountsDownToTheBattleStart()
+        {
+            TestScene.StartMain();
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object> {
+                { "TM0001", new Dictionary<string, object> { { "teamData", new Dictionary<string, object> { { "teamName", "enemy" } } }, { "memberList", new List<object>() } } } } } }))
+            {
+                var data = masterDataManager.Instance;
+                var battle = new uGuildbattleData { BattleStartTime = System.DateTime.Now.AddMinutes(10), BattleEndTime = System.DateTime.Now.AddMinutes(70), targetTeamId = 5 };
+                data.UserGuildbattleEntryInfo = new uGuildbattleEntryInfo { guildbattleData = battle };
+                data.UserTeamInfo = new uTeamInfo { teamData = new uTeamData { teamName = "own" }, memberList = new List<uTeamMemberList>() };
+                var effect = Resources.Load<GameObject>("Prefab/UI/UIAnimationGuildBattleOpenEffect01").AddComponent<UIAnimationGuildBattleOpenEffect>();
+                var timer = new GameObject("startTimer").AddComponent<UIPartsCountDownTimer>();
+                Set(effect, "Obj_ownRank", new GameObject("ownRank"));
+                Set(effect, "Obj_enemyRank", new GameObject("enemyRank"));
+                Set(effect, "ownNameLabel", new GameObject("ownName").AddComponent<UILabel>());
+                Set(effect, "enemyNameLabel", new GameObject("enemyName").AddComponent<UILabel>());
+                Set(effect, "spineOwnAvatar", new GameObject("ownAvatar").AddComponent<NGUIForSpine>());
+                Set(effect, "spineEnemyAvatar", new GameObject("enemyAvatar").AddComponent<NGUIForSpine>());
+                Set(effect, "startTimer", timer);
+
+                var dialog = new GameObject("UIDialogAnimationGuildBattleOpenEffect").AddComponent<UIDialogAnimationGuildBattleOpenEffect>();
+                dialog.StartCoroutine((System.Collections.IEnumerator)typeof(UIDialogAnimationGuildBattleOpenEffect)
+                    .GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null));
+                var endTime = typeof(UIPartsCountDownTimer).GetField("endTime", BindingFlags.Instance | BindingFlags.NonPublic);
+                TestScene.RunUntil(() => (long)endTime.GetValue(timer) != 0);
+
+                Assert.Equal(battle.BattleStartTime.AddSeconds(1).Ticks, (long)endTime.GetValue(timer));
+            }
+        }
+
         static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
