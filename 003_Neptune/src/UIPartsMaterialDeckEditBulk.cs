@@ -544,8 +544,7 @@ public class UIPartsMaterialDeckEditBulk : MonoBehaviour, UITableViewListener {
 		ItemBootCntx cntx = ListForTableView[index];
 		obj.abilityId = cntx.abilityId;
 		obj.deckIndex = cntx.deckIndex;
-		// Always false here, whatever the context holds.
-		obj.iconEquippedOnly = false;
+		obj.iconEquippedOnly = cntx.iconEquippedOnly;
 		obj.iconSelectedBulk = cntx.iconSelectedBulk;
 		obj.SetView();
 

@@ -59,5 +59,34 @@ namespace Neptune.Tests
             Assert.Equal("所持 [ffff00]5", owned.text);
             Assert.Equal("使用 [ffff00]7", use.text);
         }
+        // ---- material deck bulk edit: equipped marks ----
+
+        /// <summary>A bulk-edit row shows the "already in a deck" mark its row context carries, as the single edit rows do.</summary>
+        [Fact]
+        public void MaterialBulkEditRowShowsTheEquippedMark()
+        {
+            Engine.Reset();
+            var bulk = new GameObject("UIPartsMaterialDeckEditBulk").AddComponent<UIPartsMaterialDeckEditBulk>();
+            var table = Child<UITableViewWrapper>(bulk, "TableView");
+            var item = new GameObject("UIPartsMaterialListItem").AddComponent<UIPartsMaterialListItem>();
+            var equip = Child<UICompositeToggle>(item, "toggleEquip");
+            equip.mToggleList.Add(new UICompositeToggle.ToggleData());
+            equip.mToggleList.Add(new UICompositeToggle.ToggleData());
+            Child<UICompositeToggle>(item, "toggleSelectedStatus");
+            Child<UILabel>(item, "labelSelectedCnt");
+            Child<UIViewMaterialSummary>(item, "viewMaterialSummary");
+            item.itemButton = new GameObject("itemButton").AddComponent<UIButtonTween>();
+            table.AddObjToPool(item.gameObject);
+
+            var cntxType = typeof(UIPartsMaterialDeckEditBulk).GetNestedType("ItemBootCntx", BindingFlags.NonPublic);
+            var cntx = Activator.CreateInstance(cntxType, true);
+            cntxType.GetField("iconEquippedOnly").SetValue(cntx, true);
+            var rows = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(cntxType));
+            rows.Add(cntx);
+            Set(bulk, "ListForTableView", rows);
+
+            Assert.Same(item.gameObject, bulk.CellForRowAtIndexPath(0));
+            Assert.True(equip.booleanValue);
+        }
     }
 }
