@@ -797,7 +797,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
             // prevents the new request from racing the blackout.
             while ( RsGUIManager.currentScreen2 != null && 
                 screenNameToBeRequested.Equals (RsGUIManager.currentScreen2.name) &&
-                Array.IndexOf (stateToWait, RsGUIManager.currentScreen2.currentState) > 0) 
+                Array.IndexOf (stateToWait, RsGUIManager.currentScreen2.currentState) >= 0) 
             {
                 LogHelper.LogWarning ("current sreen is " + RsGUIManager.currentScreen2.name + "(state : " + RsGUIManager.currentScreen2.currentState + "), so waiting to call reqScreen<" + screenNameToBeRequested + ">");
                 yield return null;

@@ -99,5 +99,35 @@ namespace Neptune.Tests
                 Assert.Contains("\"hash\":\"h123\"", server.Forms[0]["activityList"]);
             }
         }
+
+        [Fact]
+        public void TheQuestScreenIsNotRequestedAgainWhileTheOldOneIsStillHiding()
+        {
+            // The quest's start waits while a quest screen of the same name is being hidden or
+            // destroyed: both states are listed as ones to wait for.
+            TestScene.StartMain();
+            var old = new GameObject("Quest/UIScreenQuestBattle").AddComponent<UIScreen>();
+            typeof(RsGUIManager).GetProperty("_orderedScreenList", BindingFlags.Static | BindingFlags.NonPublic)
+                .SetValue(null, new List<UIScreen> { old });
+            old.IsStatePaused = true;
+            var state = typeof(UIBase).GetField("sm", Fields).GetValue(old);
+            var current = state.GetType().BaseType.GetField("mCurrentState", Fields);
+            current.SetValue(state, UIBase.UIState.Hide);
+            var requested = new List<string>();
+            Func<string, bool> record = id => { requested.Add(id); return true; };
+            RsGUIManager.OnValidRequest += record;
+            try
+            {
+                var proc = Activator.CreateInstance(typeof(BattleManager).GetNestedType("ProcInit", BindingFlags.NonPublic), new object[] { RsSingleton<BattleManager>.Instance });
+                var start = (System.Collections.IEnumerator)proc.GetType().GetMethod("CreateUIScreen").Invoke(proc, new object[] { null });
+                start.MoveNext();
+                start.MoveNext();
+                Assert.Empty(requested);
+                current.SetValue(state, UIBase.UIState.Idle);
+                start.MoveNext();
+                Assert.Equal(new[] { "Quest/UIScreenQuestBattle" }, requested);
+            }
+            finally { RsGUIManager.OnValidRequest -= record; }
+        }
     }
 }
