@@ -293,9 +293,7 @@ public class UIDialogGuildApply : UIDialog
 		// チームに参加を申請しているuserId一覧
 		var _userTeamJoinList = masterDataManager.Instance.UserTeamJoinRequestMember.joinRequestList;
 		this.applyCount = _userTeamJoinList.Count;
-		// Only a count above 1 clears the empty message here; ViewGuildApply below sets the label
-		// again from the row count.
-		if (this.applyCount > 1) {
+		if (this.applyCount > 0) {
 			labelAlertApply.text = string.Empty;
 		}else{
 			labelAlertApply.text = "承認待ちのメンバーはいません";

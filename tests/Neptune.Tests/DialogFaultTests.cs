@@ -127,5 +127,38 @@ namespace Neptune.Tests
 
             Assert.Equal(8, masterDataManager.profileWork.TargetUserId);
         }
+
+        [Fact]
+        public void GuildApplyReloadWithOneRequestLeftDropsTheNoneWaitingMessage()
+        {
+            TestScene.StartMain();
+            // The reload asks the server again (TM0006): one player still asks to join.
+            var waiting = new Dictionary<string, object> { { "TM0006", new Dictionary<string, object> {
+                { "joinRequestList", new List<object> { new Dictionary<string, object> { { "userId", 202 } } } } } } };
+            using (new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", waiting } }))
+            {
+                var data = masterDataManager.Instance;
+                data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 101, teamId = 7 } };
+                data.UserTeamInfo = new uTeamInfo { teamData = new uTeamData { teamId = 7 } };
+                var apply = new GameObject("UIDialogGuildApply").AddComponent<UIDialogGuildApply>();
+                var label = new GameObject().AddComponent<UILabel>();
+                var canvas2 = new GameObject().AddComponent<UICanvasWidgetBase>();
+                var widgets = typeof(UICanvasWidgetBase).GetField("canvasWidgetList", BindingFlags.Instance | BindingFlags.NonPublic);
+                widgets.SetValue(canvas2, System.Activator.CreateInstance(widgets.FieldType));
+                SetField(apply, "canvas2", canvas2);
+                SetField(apply, "tableApply", new GameObject().AddComponent<UITable>());
+                SetField(apply, "guildCommonSummary", new GameObject().AddComponent<UIViewGuildCommonSummary>());
+                SetField(apply, "labelAlertApply", label);
+                bool reloaded = false;
+                apply.ReloadCallback = () => reloaded = true;
+
+                // A row is handled and the list reloaded with one request still waiting.
+                label.text = "x";
+                apply.ReloadMemberList();
+                TestScene.RunUntil(() => reloaded);
+
+                Assert.Equal(string.Empty, label.text);
+            }
+        }
     }
 }
