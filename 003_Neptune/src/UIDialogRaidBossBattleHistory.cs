@@ -150,21 +150,20 @@ public class UIDialogRaidBossBattleHistory : UIDialog
 		if ((bool)toggleBossType)
 		{
 			int num = 0;
-			// Maps WeakType to a toggle index: 1→3, 2→0, 3→1, 4→2. Any other value keeps 0, which
-			// shows the same as type 2.
+			// Maps WeakType to a toggle index: 1→0, 2→1, 3→2, 4→3. Any other value keeps 0.
 			switch (raidbossData.WeakType)
 			{
 			case 1:
-				num = 3;
-				break;
-			case 2:
 				num = 0;
 				break;
-			case 3:
+			case 2:
 				num = 1;
 				break;
-			case 4:
+			case 3:
 				num = 2;
+				break;
+			case 4:
+				num = 3;
 				break;
 			}
 			toggleBossType.SetIndexValue(num);

@@ -102,5 +102,28 @@ namespace Neptune.Tests
             Assert.Equal(11 * System.TimeSpan.TicksPerSecond, timer.GetRemineTime("exec_end").remainTime);
             Assert.Equal(11L, timer.displayTimer[0]);
         }
+
+        /// <summary>The rare raid history shows the boss's weak card type on the toggle index the other raid dialogs use:
+        /// fighter (1) on 0 up to machine (4) on 3.</summary>
+        [Theory]
+        [InlineData(1, 0)]
+        [InlineData(4, 3)]
+        public void RaidBossHistoryShowsTheWeakTypeOnTheSameToggleAsTheOtherRaidDialogs(int weakType, int index)
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterRaidbossList = new System.Collections.Generic.List<RaidbossData> { new RaidbossData { RaidbossId = 7, WeakType = weakType } };
+            var dialog = new GameObject("UIDialogRaidBossBattleHistory").AddComponent<UIDialogRaidBossBattleHistory>();
+            dialog.openHistoryData = new APIResponseRaidbossOpenHistoryData { raidbossId = 7, openTime = "2026/04/01 12:00:00", closeTime = "2026/04/08 12:00:00" };
+            dialog.toggleBossType = new GameObject("toggleBossType").AddComponent<UICompositeToggle>();
+            for (int i = 0; i < 4; i++)
+            {
+                dialog.toggleBossType.toggleList.Add(new UICompositeToggle.ToggleData());
+            }
+
+            dialog.GetType().GetMethod("cbSuccessForRaidbossProgress", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(dialog, new object[] { new APIResponseRaidbossOpenHistoryRanking() });
+
+            Assert.Equal(index, dialog.toggleBossType.indexValue);
+        }
     }
 }
