@@ -42,11 +42,9 @@ public class UIPartsSocialRecommendList : MonoBehaviour
 		// Total status is shown with thousands separators, so 12345 displays as 12,345.
 		labelPower.text = $"{m_UserStatusData.userData.userCardStatus.totalStatus:#,0}";
 		labelRank.text = $"{m_UserStatusData.userData.level}";
-		// Checks battleTowerStatus on the list data but reads the rank from
-		// userData.battleTowerStatus.
 		if (m_UserStatusData.battleTowerStatus != null)
 		{
-			labelBattleTowerRankName.text = masterDataManager.Instance.GetBattleTowerRankData(m_UserStatusData.userData.battleTowerStatus.rank).RankName;
+			labelBattleTowerRankName.text = masterDataManager.Instance.GetBattleTowerRankData(m_UserStatusData.battleTowerStatus.rank).RankName;
 		}
 		RsSingleton<RsAssetManager>.Instance.LoadAvatarIconAsync(m_UserStatusData.userData.jobData.jobAvatarId, delegate(Texture2D x)
 		{

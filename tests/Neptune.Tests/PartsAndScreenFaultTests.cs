@@ -205,5 +205,28 @@ namespace Neptune.Tests
                 Assert.Equal(0, screen.transform.Find("cToggleMemberHasFlg").GetComponent<UICompositeToggle>().indexValue);
             }
         }
+    
+
+        // ---- social recommend row: the league rank ----
+
+        /// <summary>A recommended player's row names the league rank the friend list gives with the player
+        /// (its battleTowerStatus), the same entry the row checks before it reads the rank.</summary>
+        [Fact]
+        public void RecommendRowNamesTheRankOfTheListEntry()
+        {
+            TestScene.StartMain();
+            var row = new GameObject("UIPartsSocialRecommendList").AddComponent<UIPartsSocialRecommendList>();
+            foreach (var f in new[] { "labelMsg", "labelName", "labelPower", "labelRank" })
+                Child<UILabel>(row, f);
+            var rankName = Child<UILabel>(row, "labelBattleTowerRankName");
+            Child<UITexture>(row, "textureAvatar");
+
+            row.SetData(new uFriendListData
+            {
+                userData = new uUserStatusData { nickname = "rival", jobData = new uJobListData(), userCardStatus = new uUserCardStatus() },
+                battleTowerStatus = new uFriendListBattleTowerStatusData { rank = 0 }
+            });
+            Assert.Equal(masterDataManager.Instance.GetBattleTowerRankData(0).RankName, rankName.text);
+        }
     }
 }
