@@ -1036,10 +1036,8 @@ public class UIScreenBattleLeague : UIScreen
             && masterDataManager.Instance.DataBaseUnityConst.changeRank != null
             && !string.IsNullOrEmpty(masterDataManager.Instance.DataBaseUnityConst.changeRank.unityValue))
             {
-                // The change settings are read from the constant's description as JSON, while the
-                // value field only has to be non-empty.
                 System.Collections.Generic.Dictionary<string, object> dic
-                    = MiniJSON.Json.Deserialize(masterDataManager.Instance.DataBaseUnityConst.changeRank.description)
+                    = MiniJSON.Json.Deserialize(masterDataManager.Instance.DataBaseUnityConst.changeRank.unityValue)
                     as Dictionary<string, object>;
 
                 UIDialogPVPLeagueChange.ChangeData changeData

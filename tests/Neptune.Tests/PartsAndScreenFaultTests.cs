@@ -228,5 +228,31 @@ namespace Neptune.Tests
             });
             Assert.Equal(masterDataManager.Instance.GetBattleTowerRankData(0).RankName, rankName.text);
         }
+    
+
+        // ---- battle league: the league change notice ----
+
+        /// <summary>The league screen reads the league change notice from the "ChangeRank" constant's value, as the
+        /// other JSON constants are read, and notes that it has taken it in (under its change time).</summary>
+        [Fact]
+        public void BattleLeagueReadsTheLeagueChangeFromTheConstantsValue()
+        {
+            TestScene.StartMain();
+            const string changeTime = "2001/02/03 04:05:06";
+            PlayerPrefs.DeleteKey(changeTime);
+            var value = "{\"changeTime\":\"" + changeTime + "\",\"startTime\":\"2001/01/01 00:00:00\",\"endTime\":\"2001/01/02 00:00:00\",\"leagues\":[]}";
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object> {
+                { "MA0901", new Dictionary<string, object> { { "changeRank", new Dictionary<string, object> {
+                    { "unityKey", "ChangeRank" }, { "unityValue", value }, { "description", "league change notice" } } } } } } } }))
+            {
+                var go = new GameObject("Colosseum/UIScreenBattleLeague");
+                go.SetActive(false);
+                var screen = go.AddComponent<UIScreenBattleLeague>();
+                typeof(UIScreenBattleLeague).GetMethod("EndEffectsChangeRanks", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, new object[] { 0 });
+                TestScene.RunUntil(() => masterDataManager.Instance.DataBaseUnityConst != null && masterDataManager.Instance.DataBaseUnityConst.changeRank != null);
+                UnityEngine.StandIn.Engine.Run(2);
+            }
+            Assert.Equal(1, PlayerPrefs.GetInt(changeTime));
+        }
     }
 }
