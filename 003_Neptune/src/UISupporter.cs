@@ -3493,9 +3493,9 @@ public class UISupporter : RsSingleton<UISupporter> {
         using (List<uGachaBonus>.Enumerator enumerator = bonusList.GetEnumerator()) {
           while (enumerator.MoveNext()) {
             uGachaBonus bonus = enumerator.Current;
-            // Only bonus entries with IsBonus false are packed into the bonus arrays, from index
+            // Only bonus entries with IsBonus true are packed into the bonus arrays, from index
             // 0, and BonusTimes holds how many were packed.
-            if (!bonus.IsBonus) {
+            if (bonus.IsBonus) {
               int extendRewardId = bonus.extendRewardId;
               LogHelper.LogWarning("UISupporterTimeline : extendRewardId : " + extendRewardId);
               ExtendRewardData rewardData = UISupporter.GetExtendRewardGachaData(extendRewardId);

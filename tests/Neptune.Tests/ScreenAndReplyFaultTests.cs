@@ -184,5 +184,25 @@ namespace Neptune.Tests
             table.RebuildFixed(5, -12);
             Assert.Equal(new[] { 0, 1, 2 }, rows.Asked);
         }
+
+        [Fact]
+        public void TheGachaBonusSceneShowsOnlyTheBonusesThatWereDrawn()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterExtendRewardGachaList = new List<ExtendRewardData> {
+                new ExtendRewardData { ExtendRewardId = 11, AssetCategoryId = masterDataManager.eAssetCategory.CARD, AssetValue = 501 },
+                new ExtendRewardData { ExtendRewardId = 12, AssetCategoryId = masterDataManager.eAssetCategory.CARD, AssetValue = 502 } };
+            // A draw's two bonus lots as the reply holds them: the first not drawn (bonusFlg 0), the second drawn.
+            var bonuses = new List<uGachaBonus> {
+                new uGachaBonus { extendRewardId = 11, bonusLevel = 1, bonusFlg = 0 },
+                new uGachaBonus { extendRewardId = 12, bonusLevel = 2, bonusFlg = 1, decideFlg = 1 } };
+            var gacha = masterDataManager.AnimationGachaData;
+            gacha.isWaiting = true;
+            RsSingleton<UISupporter>.Instance.StartCoroutine(RsSingleton<UISupporter>.Instance.SetPlayGacha(new List<uGachaCard>(), bonuses));
+            TestScene.RunUntil(() => !gacha.isWaiting, 30);
+            Assert.Equal(1, gacha.BonusTimes);
+            Assert.Equal(502, gacha.OutBonusCardID[0]);
+            Assert.Equal(2, gacha.OutBonusLevel[0]);
+        }
     }
 }
