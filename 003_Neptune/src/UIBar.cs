@@ -45,9 +45,8 @@ public class UIBar : UtilRate
 	protected void SetProgressBarValue(float _x) {
 		uiProgressBar.value = _x;
 		if(valueLabel != null) {
-			// With ValueMin 10, ValueMax 100 and rate 0.5 this shows 60; the min is added to max
-			// times rate.
-			valueLabel.text = Mathf.RoundToInt(ValueMin + ValueMax * _x).ToString();
+			// With ValueMin 10, ValueMax 100 and rate 0.5 this shows 55, as getCurrentValue maps it.
+			valueLabel.text = Mathf.RoundToInt((ValueMax - ValueMin) * _x + ValueMin).ToString();
 		}
 		if(valueMinLabel != null) {
 			valueMinLabel.text = ((int)ValueMin).ToString();

@@ -125,6 +125,24 @@ namespace Neptune.Tests
             }
         }
 
+        [Fact]
+        public void BarLabelShowsTheValueBetweenItsBounds()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("ExpBar");
+            var progress = go.AddComponent<UIProgressBar>();
+            var bar = go.AddComponent<UIBar>();
+            var label = new GameObject("value").AddComponent<UILabel>();
+            Set(bar, "valueLabel", label);
+
+            bar.ValueMin = 10f;
+            bar.ValueMax = 100f;
+            bar.Value = 55f;
+            TestScene.RunUntil(() => progress.value == 0.5f);
+
+            Assert.Equal("55", label.text);
+        }
+
         static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
