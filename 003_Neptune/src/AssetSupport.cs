@@ -880,8 +880,7 @@ public class AssetSupport
       }
       case masterDataManager.eAssetCategory.CARD_LIMIT: {
         if (icon) {
-          // Both the icon and the image cases load the image asset.
-          return RsSingleton<RsAssetManager>.Instance.LoadCardNumAddImageAsync(
+          return RsSingleton<RsAssetManager>.Instance.LoadCardNumAddIconAsync(
               (Texture2D x) => { texture.mainTexture = x; });
         } else {
           return RsSingleton<RsAssetManager>.Instance.LoadCardNumAddImageAsync(

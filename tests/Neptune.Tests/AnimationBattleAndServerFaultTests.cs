@@ -129,5 +129,20 @@ namespace Neptune.Tests
             }
             finally { RsGUIManager.OnValidRequest -= record; }
         }
+
+        [Fact]
+        public void ACardLimitRewardIconLoadsTheIconArt()
+        {
+            // The reward icon of a card limit raise loads the icon art, as LoadAsync and the
+            // other limit categories' icons do; the image art is for the image only.
+            TestScene.StartMain();
+            var icon = new GameObject("Icon").AddComponent<UITexture>();
+            var image = new GameObject("Image").AddComponent<UITexture>();
+            AssetSupport.LoadIconAsync(icon, masterDataManager.eAssetCategory.CARD_LIMIT, 0);
+            AssetSupport.LoadImageAsync(image, masterDataManager.eAssetCategory.CARD_LIMIT, 0);
+            TestScene.RunUntil(() => icon.mainTexture != null && image.mainTexture != null, 10);
+            Assert.Equal("RewardDeckAdd_I", icon.mainTexture.name);
+            Assert.Equal("RewardDeckAdd", image.mainTexture.name);
+        }
     }
 }
