@@ -113,9 +113,7 @@ public class UIDialogExchangeDetailJob : UIDialog
 			foreach(uShopListAssetData shopassets in product.needList) {
 				needNum += shopassets.assetNum;
 			}
-			// Only the gold case clamps at 0. The other types keep negative values, which drive
-			// the shortage colour below.
-			resultNum = Mathf.Max(0, ownCnt - needNum);
+			resultNum = ownCnt - needNum;
 			LabelNeedNum.text = "[ffffff]" + needNum.ToString("N0") + "[-]";
 
 			UISupporter.SetToggleLabel(toggleLabelNeedNum, needNum.ToString("N0"));

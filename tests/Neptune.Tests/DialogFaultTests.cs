@@ -160,5 +160,30 @@ namespace Neptune.Tests
                 Assert.Equal(string.Empty, label.text);
             }
         }
+    
+
+        [Fact]
+        public void JobExchangeForGoldMedalsIsRefusedWhenTheMedalsAreShort()
+        {
+            TestScene.StartMain();
+            var data = masterDataManager.Instance;
+            data.MasterJobList = new List<JobData> { new JobData { JobId = 9 } };
+            data.UserItemList = new uUserItemList { userItemList = new List<uUserItemListData> { new uUserItemListData { itemId = 67, itemLife = 3 } } };
+            var dialog = new GameObject("UIDialogExchangeDetailJob").AddComponent<UIDialogExchangeDetailJob>();
+            var own = new GameObject().AddComponent<UILabel>();
+            SetField(dialog, "ToggleNeedArray", new UICompositeToggle[0]);
+            SetField(dialog, "LabelNeedNum", new GameObject().AddComponent<UILabel>());
+            SetField(dialog, "toggleLabelNeedNum", new GameObject().AddComponent<UICompositeToggle>());
+            SetField(dialog, "LabelOwnNum", own);
+            SetField(dialog, "ToggleBtnYes", new GameObject().AddComponent<UICompositeToggle>());
+            dialog.NeedType = UIPartsExchangeItem.ExchangeNeedType.GOLD_COIN;
+            dialog.Product = new uShopListProductList { shopExchangeId = 1,
+                acquireList = new List<uShopListAssetData> { new uShopListAssetData { assetValue = 9 } },
+                needList = new List<uShopListAssetData> { new uShopListAssetData { assetNum = 5 } } };
+
+            // 3 gold medals held, 5 needed: shown as short (red), as for every other medal.
+            dialog.SetView();
+            Assert.Equal("[ff005a]3[-]", own.text);
+        }
     }
 }
