@@ -133,9 +133,7 @@ public class UIScreenQuestAreaOp : UIScreen
 			requestWorldMoviePlaySave,
 			(APIResponseBase res) => {
 				APIRequestWorldQuestMovieList requestWorldQuestMovieList = new APIRequestWorldQuestMovieList();
-				// This line sets the ID on the save request, which has already been sent; the list
-				// request carries no movie ID.
-				requestWorldMoviePlaySave.worldMovieId = masterDataManager.questWork.WatchMovieId;
+				requestWorldQuestMovieList.worldMovieId = masterDataManager.questWork.WatchMovieId;
 				APIAgent.Instance.AccessHidden(
 					requestWorldQuestMovieList,
 					(uWorldQuestMovieList res2) => {

@@ -254,5 +254,31 @@ namespace Neptune.Tests
             }
             Assert.Equal(1, PlayerPrefs.GetInt(changeTime));
         }
+
+        // ---- quest area opening: the movie list after the watched movie ----
+
+        /// <summary>When the area opening scene ends, the screen tells the server the movie was watched and then
+        /// asks for the movie list again with the same movie id on the list request (WQ0005).</summary>
+        [Fact]
+        public void AreaOpeningAsksTheMovieListWithTheWatchedMovie()
+        {
+            TestScene.StartMain();
+            masterDataManager.questWork.WatchMovieId = 10123;
+            masterDataManager.questWork.SelectAreaData = new uAreaListData();
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object> {
+                { "WQ0002", new Dictionary<string, object>() }, { "WQ0005", new Dictionary<string, object> { { "movieList", new List<object>() } } } } } }))
+            {
+                var go = new GameObject("QuestUI/UIScreenQuestAreaOp");
+                go.SetActive(false);
+                var screen = go.AddComponent<UIScreenQuestAreaOp>();
+                typeof(UIScreenQuestAreaOp).GetMethod("GotoNextScreen", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, null);
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count >= 2; });
+                lock (server.Forms)
+                {
+                    Assert.Contains("\"WQ0002\":{\"worldMovieId\":10123}", server.Forms[0]["activityList"]);
+                    Assert.Contains("\"WQ0005\":{\"worldMovieId\":10123}", server.Forms[1]["activityList"]);
+                }
+            }
+        }
     }
 }
