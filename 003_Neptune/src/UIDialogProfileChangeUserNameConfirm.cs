@@ -37,9 +37,8 @@ public class UIDialogProfileChangeUserNameConfirm : UIDialog
 		this.canvas.CanvasIn();
 		if (this.toggleFree)
 		{
-			// This is the reverse of the free flag in the rename dialog: a flag at or below zero
-			// turns the toggle on.
-			this.isFree = (masterDataManager.Instance.UserStatus.playerInfo.nicknameFreeChangeFlg <= 0);
+			// As in the rename dialog, a free-change flag above zero means the rename is free.
+			this.isFree = (masterDataManager.Instance.UserStatus.playerInfo.nicknameFreeChangeFlg > 0);
 			this.toggleFree.booleanValue = this.isFree;
 		}
 		yield return null;

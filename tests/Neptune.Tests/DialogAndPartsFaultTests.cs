@@ -125,5 +125,29 @@ namespace Neptune.Tests
 
             Assert.Equal(index, dialog.toggleBossType.indexValue);
         }
+
+        /// <summary>The rename confirmation shows the free rename when the free-change flag is above zero, as the rename
+        /// dialog that opens it decides.</summary>
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(0, false)]
+        public void RenameConfirmShowsFreeWhenTheRenameDialogDoes(int freeFlag, bool free)
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { nicknameFreeChangeFlg = freeFlag } };
+            var dialog = new GameObject("UIDialogProfileChangeUserNameConfirm").AddComponent<UIDialogProfileChangeUserNameConfirm>();
+            var toggle = new GameObject("toggleFree").AddComponent<UICompositeToggle>();
+            toggle.toggleList.Add(new UICompositeToggle.ToggleData());
+            toggle.toggleList.Add(new UICompositeToggle.ToggleData());
+            var canvas = new GameObject("canvas").AddComponent<UICanvasWidgetBase>();
+            var widgets = typeof(UICanvasWidgetBase).GetField("canvasWidgetList", BindingFlags.Instance | BindingFlags.NonPublic);
+            widgets.SetValue(canvas, System.Activator.CreateInstance(widgets.FieldType));
+            Set(dialog, "canvas", canvas);
+            Set(dialog, "toggleFree", toggle);
+
+            ((System.Collections.IEnumerator)dialog.GetType().GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null)).MoveNext();
+
+            Assert.Equal(free, toggle.booleanValue);
+        }
     }
 }
