@@ -133,8 +133,8 @@ public class UIDialogSmithDecompoConfirm : UIDialog {
 			gridWepon.gameObject.GetComponent<UIWidget>().topAnchor.absolute = -50;
 			gridWepon.gameObject.GetComponent<UIWidget>().bottomAnchor.absolute = -52;
 
-			// With fewer than 3 icons (one row of 3), the header is kept short.
-			if (_checkItemCnt < 3) {
+			// With up to 3 icons (one row of 3), the header is kept short.
+			if (_checkItemCnt < 4) {
 				spriteHeadBg.height = 190;
 			} else {
 				spriteHeadBg.height = 370;

@@ -149,5 +149,65 @@ namespace Neptune.Tests
 
             Assert.Equal(free, toggle.booleanValue);
         }
+
+        /// <summary>Breaking down three alloys fills one row of three icons, so the header stays one row high, as the card
+        /// branch keeps it for one row of five.</summary>
+        [Fact]
+        public void DecompoConfirmKeepsTheHeaderShortForOneFullRowOfAlloys()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.UserStatus = new uUserStatus { playerInfo = new uUserStatusData() };
+            m.UserItemList = new uUserItemList { userItemList = new System.Collections.Generic.List<uUserItemListData>() };
+            m.MasterItemList = new System.Collections.Generic.List<ItemData>();
+            var decompo = masterDataManager.smithWork.decompositionData;
+            var type = decompo.type;
+            decompo.type = DecompositionData.Type.ForItem;
+            decompo.materialUserItemMap.Clear();
+            for (int i = 1; i <= 3; i++)
+            {
+                m.UserItemList.userItemList.Add(new uUserItemListData { userItemId = i, itemId = 100 + i, itemLife = 5 });
+                m.MasterItemList.Add(new ItemData { ItemId = 100 + i });
+                decompo.materialUserItemMap.Add(i, 1);
+            }
+            var icon = Resources.Load<GameObject>("UI/Common/UIPartsItemIconBlockSummary").AddComponent<UIPartsItemIconBlockSummary>();
+            Set(icon, "labelOwnedNumView", new GameObject("labelOwnedNumView").AddComponent<UILabel>());
+            try
+            {
+                var dialog = new GameObject("UIDialogSmithDecompoConfirm").AddComponent<UIDialogSmithDecompoConfirm>();
+                var canvas = new GameObject("canvasAnim").AddComponent<UICanvasWidgetBase>();
+                var widgets = typeof(UICanvasWidgetBase).GetField("canvasWidgetList", BindingFlags.Instance | BindingFlags.NonPublic);
+                widgets.SetValue(canvas, System.Activator.CreateInstance(widgets.FieldType));
+                Set(dialog, "canvasAnim", canvas);
+                Set(dialog, "labelLimitList", new System.Collections.Generic.List<UILabel>());
+                Set(dialog, "toggleLimit", new GameObject("toggleLimit").AddComponent<UICompositeToggle>());
+                foreach (var name in new[] { "labelCardUseAlert", "labelDecompoNum", "haveMana", "haveRareCoin", "labelTitle", "labelUseItemTitle", "labelGenerateMana" })
+                {
+                    Set(dialog, name, new GameObject(name).AddComponent<UILabel>());
+                }
+                Set(dialog, "spriteFirstLineMana", new GameObject("spriteFirstLineMana").AddComponent<UISprite>());
+                Set(dialog, "spriteGenerateMedal", new GameObject("spriteGenerateMedal").AddComponent<UIWidget>());
+                Set(dialog, "spriteItemList", new GameObject("spriteItemList"));
+                var grid = new GameObject("gridWepon").AddComponent<UIGrid>();
+                grid.gameObject.AddComponent<UIWidget>();
+                Set(dialog, "gridWepon", grid);
+                var scroll = new GameObject("scrollView").AddComponent<UIScrollView>();
+                scroll.gameObject.AddComponent<UIPanel>();
+                Set(dialog, "scrollView", scroll);
+                var head = new GameObject("spriteHeadBg").AddComponent<UISprite>();
+                Set(dialog, "spriteHeadBg", head);
+
+                ((System.Collections.IEnumerator)dialog.GetType().GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null)).MoveNext();
+
+                Assert.Equal(3, grid.transform.childCount);
+                Assert.Equal(190, head.height);
+            }
+            finally
+            {
+                decompo.type = type;
+                decompo.materialUserItemMap.Clear();
+                Object.DestroyImmediate(icon);
+            }
+        }
     }
 }
