@@ -266,11 +266,11 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					{
 						idList.Add( m_questExecutionData.action[0].warpWorldQuestId1 );
 					}
-					if(m_questExecutionData.action[0].warpWorldQuestId1 > 0)
+					if(m_questExecutionData.action[0].warpWorldQuestId2 > 0)
 					{
 						idList.Add( m_questExecutionData.action[0].warpWorldQuestId2 );
 					}
-					if(m_questExecutionData.action[0].warpWorldQuestId1 > 0)
+					if(m_questExecutionData.action[0].warpWorldQuestId3 > 0)
 					{
 						idList.Add( m_questExecutionData.action[0].warpWorldQuestId3 );
 					}
