@@ -117,9 +117,9 @@ public class UIDialogGuildRanking : UIDialog
 			obj.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 
 			// X spreads the points evenly across the width, and Y drops by height/(bottom-1) per
-			// rank; with a height of 400 and a bottom rank of 5, rank 2 sits 200 below the top
-			// edge. Max(...,1) avoids dividing by zero with one point or one rank.
-			obj.transform.localPosition = new Vector3(spriteGraphBgTate + ((spriteGraphBg.width / Mathf.Max(pointCount - 1, 1)) * i), spriteGraphBgYoko - (spriteGraphBg.height / Mathf.Max(rankingBottom - 1, 1) * rankingList[i].rank), 0.0f);
+			// rank below the top; with a height of 400 and a bottom rank of 5, rank 2 sits 100 below
+			// the top edge. Max(...,1) avoids dividing by zero with one point or one rank.
+			obj.transform.localPosition = new Vector3(spriteGraphBgTate + ((spriteGraphBg.width / Mathf.Max(pointCount - 1, 1)) * i), spriteGraphBgYoko - (spriteGraphBg.height / Mathf.Max(rankingBottom - 1, 1) * (rankingList[i].rank - rankingTop)), 0.0f);
 			convertScreenIos.Add(RsUtil.toVector2(RsGUIManager.WorldToScreen(obj)));		
 			
 			LogHelper.Log  ("i = " + i + " : objectX = " + obj.transform.localPosition.x + " : objectY = " + obj.transform.localPosition.y +
