@@ -504,10 +504,13 @@ public class UIButtonTween : MonoBehaviour
 		} else {
 			longtaptriggered = false;
             
-            Current = this.gameObject;
-            // Release callbacks run whatever the mask holds, including on drag-out, because
+            // Release callbacks run when the mask holds PressRelease, also on drag-out, because
             // OnDragOut sends a release.
-            EventDelegate.Execute(CallbackOnPressRelease);
+            if ((callbackMask & CallbackMask.PressRelease) != 0)
+            {
+                Current = this.gameObject;
+                EventDelegate.Execute(CallbackOnPressRelease);
+            }
 		}
 		tw = tw ?? UITweener.Begin<TweenComp>(gameObject, onPressProp.time);
         tw.followTweenObject = followTweenObject;

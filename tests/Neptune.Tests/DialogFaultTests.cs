@@ -185,5 +185,24 @@ namespace Neptune.Tests
             dialog.SetView();
             Assert.Equal("[ff005a]3[-]", own.text);
         }
+
+        [Theory]
+        [InlineData(UIButtonTween.CallbackMask.Click, 0)]
+        [InlineData(UIButtonTween.CallbackMask.Click | UIButtonTween.CallbackMask.PressRelease, 1)]
+        public void ButtonReleaseCallbacksRunOnlyWhenTheMaskAsksForThem(UIButtonTween.CallbackMask mask, int expected)
+        {
+            TestScene.StartMain();
+            UIButtonTween.ForceResetPressId();
+            var button = new GameObject("button").AddComponent<UIButtonTween>();
+            button.blockType = UIButtonTween.BlockType.DontBlock;
+            button.IsDisableGlobalBlock = true;
+            button.callbackMask = mask;
+            int released = 0;
+            button.CallbackOnPressRelease.Add(new EventDelegate(() => released++));
+
+            button.gameObject.SendMessage("OnPress", true);
+            button.gameObject.SendMessage("OnPress", false);
+            Assert.Equal(expected, released);
+        }
     }
 }
