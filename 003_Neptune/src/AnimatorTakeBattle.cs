@@ -1689,8 +1689,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AMInvoke(ViewTop, 3.1f);
 		GameObject gameObject = GameObject.Find("Camera");
 		AnimatorBase.DestroyFXChild(gameObject);
-		// zero is always zero here, so the start position is the fixed (52, 9, -4).
-		Vector3 zero = Vector3.zero;
+		Vector3 zero = GetRaidBossOffset_StartTransform();
 		float raidBossOffset_Time = GetRaidBossOffset_Time();
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidAppear, 1.9f, true);
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidAura, 2.5f, true);

@@ -144,5 +144,35 @@ namespace Neptune.Tests
             Assert.Equal("RewardDeckAdd_I", icon.mainTexture.name);
             Assert.Equal("RewardDeckAdd", image.mainTexture.name);
         }
+
+        [Fact]
+        public void TheFirstRaidBossAppearanceStartsTheCraneAtTheBossStartOffset()
+        {
+            // The first appearance lowers the crane from the boss's start offset (sx, sy) over its
+            // time offset t, both read from the boss's master data, as the later appearances read them.
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterRaidbossList = new List<RaidbossData>
+            {
+                new RaidbossData { RaidbossId = 7, raidBossJson = new RaidBossJson { sx = 3f, sy = 4f, t = 0.5f } },
+            };
+            masterDataManager.AnimationRaidBattleData.RaidBossId = 7;
+            // The battle take as its prefab holds it, with the objects this sequence moves.
+            var holder = new GameObject("Battle");
+            holder.SetActive(false);
+            var take = holder.AddComponent<AnimatorTakeBattle>();
+            Set(take, "m_battleMode", Enum.Parse(typeof(AnimatorTakeBattle).GetNestedType("BattleMode", BindingFlags.NonPublic), "Raid"));
+            var enemy = Child(holder, "RaidEnemy");
+            enemy.AddComponent<SkeletonAnimation>();
+            Set(take, "_RaidEnemy", enemy);
+            foreach (var name in new[] { "_SpriteBlack", "_RaidBlackBack" })
+            {
+                var sprite = Child(holder, name);
+                sprite.AddComponent<SpriteRenderer>();
+                Set(take, name, sprite);
+            }
+            foreach (var name in new[] { "_CameraMAIN", "_CranePosition", "_CraneAngleX", "_CraneAngleY" }) Set(take, name, Child(holder, name));
+            typeof(AnimatorTakeBattle).GetMethod("RaidCodeView_RaidAppear1st", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(take, null);
+            Assert.Equal(new Vector3(55f, 13f, -4f), holder.transform.Find("_CranePosition").localPosition);
+        }
     }
 }
