@@ -130,7 +130,6 @@ public class UIAnimationCommonJobGet : AnimatorTakeBase
 		//	FX
 		AnimatorBase.PlayOneShotParticle(_UIJobGet_Light, 0);	//	シーン毎に何もなくても初期化
 
-		// Both branches show only the first name string.
 		if (this._TextLinePiecesType == PiecesType.One)
 		{
 			_labelJobName.gameObject.SetActive(true);
@@ -139,7 +138,7 @@ public class UIAnimationCommonJobGet : AnimatorTakeBase
 		else
 		{
 			_labelJobName.gameObject.SetActive(true);
-			_labelJobName.text = TMPro_JobNameString[0];
+			_labelJobName.text = TMPro_JobNameString[0] + "\n" + TMPro_JobNameString[1];
 		}
 
 		//	炎、チャット吹き出し更新完了を待ってからアニメーション開始

@@ -143,6 +143,22 @@ namespace Neptune.Tests
             Assert.Equal("55", label.text);
         }
 
+        [Fact]
+        public void JobGetShowsATwoLineJobNameOnTwoLines()
+        {
+            TestScene.StartMain();
+            var anim = new GameObject("UIAnimationCommonJobGet").AddComponent<UIAnimationCommonJobGet>();
+            var label = new GameObject("jobName").AddComponent<UILabel>();
+            Set(anim, "_labelJobName", label);
+            Set(anim, "buttonList", new List<UIButtonTween>());
+            anim._TextLinePiecesType = UIAnimationCommonJobGet.PiecesType.Two;
+            anim.TMPro_JobNameString = new[] { "Phantom Treasure", "Hunter" };
+
+            anim.InitializeData();
+
+            Assert.Equal("Phantom Treasure\nHunter", label.text);
+        }
+
         static void Set(object target, string field, object value)
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
