@@ -154,9 +154,9 @@ public class UIViewPvpResultsRoundSummary : MonoBehaviour
         uRaidbossAttackResultValues rMyStatus = null;
         uRaidbossAttackResultValues rVsStatus = null;
 
-        var myRank = _result.vsUserStatus.rank;
+        var myRank = _result.userStatus.rank;
         bool isBeginnerLeague = false;
-        // The beginner-league check uses the rank taken from vsUserStatus. This flag alone is
+        // The beginner-league check uses the player's own current rank. This flag alone is
         // enough to reveal the opponent's hidden power figures.
         BattleTowerRankData battleTowerRankData = masterDataManager.Instance.GetBattleTowerRankData(myRank);
         if (battleTowerRankData.IsBeginnerLeague)

@@ -204,5 +204,26 @@ namespace Neptune.Tests
             Assert.Equal(502, gacha.OutBonusCardID[0]);
             Assert.Equal(2, gacha.OutBonusLevel[0]);
         }
+
+        [Fact]
+        public void ABattleResultShowsTheOpponentsPowerWhileThePlayerIsInTheBeginnerLeague()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterBattleRankList = new List<BattleTowerRankData> {
+                new BattleTowerRankData { Rank = 1, IsBeginnerLeague = true }, new BattleTowerRankData { Rank = 5 } };
+            masterDataManager.Instance.MasterJobList = new List<JobData> { new JobData { JobId = 1 } };
+            // The player, now in the beginner league (rank 1), beat an opponent from league 5, as the battle reply holds it.
+            var battle = new uBattleTowerBattle {
+                result = new uBattleTowerBattleResult { total = uBattleTowerBattleResult.eResult.Win },
+                userStatus = new uBattleTowerUserStatusData { rank = 1 },
+                beforeUserRankStatus = new uBattleTowerUserStatusData { userData = new uUserStatusData() },
+                vsUserStatus = new uBattleTowerUserStatusData { rank = 5, userData = new uUserStatusData { jobData = new uJobListData { jobId = 1 } } },
+                userDeck = new uBattleTowerBattleUserDeck { attackValues = new uRaidbossAttackResultValues() },
+                vsUserDeck = new uBattleTowerBattleUserDeck { defenseValues = new uRaidbossAttackResultValues { total = 12345 } } };
+            var round = Prefab<UIViewPvpResultsRoundSummary>(new GameObject("UIViewPvpResultsRoundSummary"));
+            round.ApplyParam(battle);
+            var power = (UILabel)typeof(UIViewPvpResultsRoundSummary).GetField("Label_VsPower", Fields).GetValue(round);
+            Assert.Equal("12,345", power.text);
+        }
     }
 }
