@@ -217,10 +217,8 @@ public class UIDialogSmithDecompoConfirm : UIDialog {
 							__tmpDictRareLocal[__itemId] = __tmpDictRareLocal.ContainsKey(__itemId) ?
 								__tmpDictRareLocal[__itemId] + __assetData.itemList[j].num: __assetData.itemList[j].num;
 							if (__itemData.ItemId == 67)	{
-								// Holds only the most recent coin entry, while __coin adds up all
-								// of them.
-								masterDataManager.smithWork.decompositionData.resultGetRareCoinNum = __assetData.itemList[j].num;
 								__coin += __assetData.itemList[j].num;
+								masterDataManager.smithWork.decompositionData.resultGetRareCoinNum = __coin;
 							} else
 							{
 								__itemIdDict[__itemId] = __itemIdDict.ContainsKey(__itemId)?

@@ -209,5 +209,66 @@ namespace Neptune.Tests
                 Object.DestroyImmediate(icon);
             }
         }
+
+        /// <summary>Breaking down two cards that yield 2 and 3 gold medals (item 67) stores 5 as the medals got, the same sum
+        /// the dialog shows and the result part shows as the gain when the player owns medals.</summary>
+        [Fact]
+        public void DecompoConfirmStoresTheMedalsOfAllCardsAsTheMedalsGot()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.UserStatus = new uUserStatus { playerInfo = new uUserStatusData() };
+            m.UserItemList = new uUserItemList { userItemList = new System.Collections.Generic.List<uUserItemListData>() };
+            m.MasterItemList = new System.Collections.Generic.List<ItemData> { new ItemData { ItemId = 67 } };
+            m.MasterCardList = new System.Collections.Generic.List<CardData>
+            {
+                new CardData { CardId = 1, Rare = CardData.eCardRare.STAR1, EvolutionStep = 1 },
+                new CardData { CardId = 2, Rare = CardData.eCardRare.STAR2, EvolutionStep = 1 },
+            };
+            m.MasterCardDivideList = new System.Collections.Generic.List<CardDivideData>
+            {
+                new CardDivideData { Rare = CardData.eCardRare.STAR1, EvolutionStep = 1, AssetCategoryId = masterDataManager.eAssetCategory.ITEM, AssetValue = 67, AssetNum = 2 },
+                new CardDivideData { Rare = CardData.eCardRare.STAR2, EvolutionStep = 1, AssetCategoryId = masterDataManager.eAssetCategory.ITEM, AssetValue = 67, AssetNum = 3 },
+            };
+            m.UserCardList = new uUserCardList { userCardList = new System.Collections.Generic.List<uUserCard> { new uUserCard { userCardId = 11, cardId = 1 }, new uUserCard { userCardId = 12, cardId = 2 } } };
+            var decompo = masterDataManager.smithWork.decompositionData;
+            var type = decompo.type;
+            decompo.type = DecompositionData.Type.ForCard;
+            decompo.materialUserCardIdList.AddRange(new[] { 11, 12 });
+            var icon = Resources.Load<GameObject>("UI/Common/UIPartsCardIcon").AddComponent<UIPartsCardIcon>();
+            Set(icon, "textureIcon", new GameObject("textureIcon").AddComponent<UITexture>());
+            try
+            {
+                var dialog = new GameObject("UIDialogSmithDecompoConfirm").AddComponent<UIDialogSmithDecompoConfirm>();
+                var canvas = new GameObject("canvasAnim").AddComponent<UICanvasWidgetBase>();
+                var widgets = typeof(UICanvasWidgetBase).GetField("canvasWidgetList", BindingFlags.Instance | BindingFlags.NonPublic);
+                widgets.SetValue(canvas, System.Activator.CreateInstance(widgets.FieldType));
+                Set(dialog, "canvasAnim", canvas);
+                Set(dialog, "labelLimitList", new System.Collections.Generic.List<UILabel>());
+                Set(dialog, "toggleLimit", new GameObject("toggleLimit").AddComponent<UICompositeToggle>());
+                foreach (var name in new[] { "labelCardUseAlert", "labelDecompoNum", "haveMana", "haveRareCoin", "labelTitle", "labelGenerateMana", "labelGenerateRareCoin" })
+                {
+                    Set(dialog, name, new GameObject(name).AddComponent<UILabel>());
+                }
+                Set(dialog, "gridWepon", new GameObject("gridWepon").AddComponent<UIGrid>());
+                Set(dialog, "spriteHeadBg", new GameObject("spriteHeadBg").AddComponent<UISprite>());
+                Set(dialog, "tableMain", new GameObject("tableMain").AddComponent<UITable>());
+                Set(dialog, "spriteItemList", new GameObject("spriteItemList"));
+                Set(dialog, "gridItem", new GameObject("gridItem").AddComponent<UIGrid>());
+                var init = (System.Collections.IEnumerator)dialog.GetType().GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
+                init.MoveNext();
+                decompo.resultGetRareCoinNum = 0;
+
+                init.MoveNext();
+
+                Assert.Equal(5, decompo.resultGetRareCoinNum);
+            }
+            finally
+            {
+                decompo.type = type;
+                decompo.Clear();
+                Object.DestroyImmediate(icon);
+            }
+        }
     }
 }
