@@ -25,7 +25,9 @@ namespace UnityEngine
         {
             Object asset;
             if (loaded.TryGetValue((path, systemTypeInstance), out asset) && asset != null) return asset;
-            asset = Placeholder(path.Substring(path.LastIndexOf('/') + 1), systemTypeInstance);
+            // A data asset (a master data table, ...) is read from its data file, not made blank.
+            if (!StandIn.DataFiles.TryLoad(path, systemTypeInstance, out asset))
+                asset = Placeholder(path.Substring(path.LastIndexOf('/') + 1), systemTypeInstance);
             loaded[(path, systemTypeInstance)] = asset;
             return asset;
         }
