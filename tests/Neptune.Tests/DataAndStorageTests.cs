@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -64,6 +66,26 @@ namespace Neptune.Tests
 
             Assert.Equal("sword", Masters.GetCardData(102).Name);
             Assert.Equal(101, Masters.GetNormalCardData(102).CardId);
+        }
+
+        /// <summary>The set-up loads the master data that ships with the game: every table stores its list,
+        /// and the blocker builds its screens from the shipped rows.</summary>
+        [Fact]
+        public void SetUpLoadsEveryShippedTable()
+        {
+            TestScene.StartMain();
+            var lists = typeof(masterDataManager).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => typeof(IList).IsAssignableFrom(f.FieldType)).ToList();
+            var before = lists.Select(f => f.GetValue(Masters)).ToList();
+            bool done = false;
+            RsSingleton<SetUpManager>.Instance.StartSetUp(null, () => done = true);
+            TestScene.RunUntil(() => done, 2000);
+
+            var settings = (IList)typeof(masterDataManager).GetField("MasterSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Masters);
+            Assert.Equal(settings.Count, lists.Where((f, i) => !ReferenceEquals(f.GetValue(Masters), before[i])).Count());
+            // A screen whose content id the server lists as closed is blocked, by the name the shipped row gives it.
+            RsGUIBlocker.Instance.RegisterBlockList("Gacha/UIScreenGachaTop");
+            Assert.False(RsGUIBlocker.Instance.IsBlockGUI("Gacha/UIScreenGachaTop"));
+            Assert.True(RsGUIBlocker.Instance.IsBlockGUI("Guild/UIScreenGuildTop"));
         }
 
         [Fact]
