@@ -1,6 +1,7 @@
 // Stand-in for the Unity player, the program's start (Unity is the host and is not rebuilt).
 // `dotnet run --project stubs/Player -- FRAMES` builds the first scene (StartupScene), runs that many frames
-// on the engine stand-in and prints what the scripts log.
+// on the engine stand-in and prints what the scripts log. When its standard input is not a terminal, it first
+// runs the commands read from it (taps, typing, waits: see Touches.cs).
 using System;
 using UnityEngine.StandIn;
 
@@ -12,6 +13,7 @@ namespace Player
         {
             int frames = args.Length > 0 ? int.Parse(args[0]) : 300;
             Scenes.Start();
+            if (Console.IsInputRedirected) Touches.Run(Console.In);
             Console.WriteLine("[Player] ran " + Engine.Run(frames) + " frames");
             return 0;
         }

@@ -1,0 +1,101 @@
+// Stand-in for the phone's touch screen and keyboard (devices, not rebuilt): the Player reads commands, one a
+// line, and runs them between frames, sending what NGUI's UICamera and UIInput would on a real tap or typing.
+//   wait N                 runs N frames
+//   tap NAME               a tap on the active widget named NAME (the one in front, by depth, if several):
+//                          OnPress(true), OnPress(false) and OnClick sent to its object, as UICamera.Notify does
+//   click SCRIPT.METHOD    the tap on the button that a prefab wires to that handler (prefab data, not written):
+//                          the method runs on the live, active component of that script through an EventDelegate
+//   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace Player
+{
+    public static class Touches
+    {
+        /// <summary>Runs each command of the list in order, echoing it and saying what it reached, or that it found nothing.</summary>
+        public static void Run(TextReader commands)
+        {
+            string line;
+            while ((line = commands.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0) continue;
+                Console.WriteLine("[Player] > " + line);
+                var words = line.Split(new[] { ' ' }, 2);
+                var rest = words.Length > 1 ? words[1].Trim() : "";
+                int frames;
+                if (words[0] == "wait") { if (int.TryParse(rest, out frames)) Engine.Run(frames); else Say("give the frames as a number"); }
+                else if (words[0] == "tap") Tap(rest);
+                else if (words[0] == "click") Click(rest);
+                else if (words[0] == "type") Type(rest);
+                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT)");
+            }
+        }
+
+        /// <summary>UICamera's messages for a touch that goes down and up on the object: press, release, click.</summary>
+        static void Tap(string name)
+        {
+            var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+                .Where(c => c.enabled && c.gameObject.name == name));
+            if (front == null) { Say("nothing to press: no active widget named " + name); return; }
+            Said("pressed", front);
+            Notify(front.gameObject, "OnPress", true);
+            Notify(front.gameObject, "OnPress", false);
+            Notify(front.gameObject, "OnClick", null);
+        }
+
+        static void Click(string handler)
+        {
+            int dot = handler.LastIndexOf('.');
+            if (dot <= 0) { Say("give the handler as SCRIPT.METHOD"); return; }
+            var script = handler.Substring(0, dot);
+            var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
+                .Where(b => b.GetType().Name == script || b.GetType().FullName == script));
+            if (front == null) { Say("nothing to press: no active " + script); return; }
+            Said("runs on", front);
+            new EventDelegate(front, handler.Substring(dot + 1)).Execute();
+        }
+
+        static void Type(string nameAndText)
+        {
+            var words = nameAndText.Split(new[] { ' ' }, 2);
+            var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(UIInput)).Cast<UIInput>().Where(i => i.gameObject.name == words[0]));
+            if (front == null) { Say("nothing to type into: no active input named " + words[0]); return; }
+            Said("typed into", front);
+            front.value = words.Length > 1 ? words[1] : "";
+            EventDelegate.Execute(front.onSubmit);
+        }
+
+        static void Say(string what) { Console.WriteLine("[Player]   " + what); }
+
+        /// <summary>Says what the command reached: the object's path in the scene and its scripts.</summary>
+        static void Said(string what, Component reached)
+        {
+            var path = reached.name;
+            for (var t = reached.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            Say(what + " " + path + " (" + string.Join(", ", reached.GetComponents<MonoBehaviour>().Select(b => b.GetType().Name)) + ")");
+        }
+
+        /// <summary>The one in front: the highest depth of its panel and widget (as UICamera's raycast counts), the last made of equals.</summary>
+        static T Front<T>(IEnumerable<T> found) where T : Component
+        {
+            return found.OrderBy(c =>
+            {
+                var widget = c.GetComponentInChildren<UIWidget>();
+                var panel = NGUITools.FindInParents<UIPanel>(c.transform);
+                return (panel != null ? panel.depth : 0) * 1000 + (widget != null ? widget.depth : 0);
+            }).LastOrDefault();
+        }
+
+        /// <summary>As UICamera.Notify: the message goes to the object while it is active, whether or not a script takes it.</summary>
+        static void Notify(GameObject go, string message, object value)
+        {
+            if (go != null && go.activeInHierarchy) go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
