@@ -1,7 +1,7 @@
 // Stand-in for NGUI's controls and events (UIProgressBar, UISlider, UIScrollBar, UIInput, UIPopupList,
 // UIButtonMessage, UICamera, EventDelegate). The controls keep their value and run their onChange delegates;
-// UICamera.Raycast finds the widget under a screen point, as the back key's check of a button expects. Nobody
-// touches the stand-in's screen, so no touch is delivered.
+// UICamera.Raycast finds the widget under a screen point, as the back key's check of a button expects. No touch
+// device is read: the Player's touch commands (stubs/Player/Touches.cs) send a tap's messages themselves.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,6 +109,12 @@ public class UIButtonMessage : MonoBehaviour
     public string functionName;
     public Trigger trigger = Trigger.OnClick;
     public object param;
+
+    void OnClick()
+    {
+        if (enabled && trigger == Trigger.OnClick && !string.IsNullOrEmpty(functionName))
+            (target != null ? target : gameObject).SendMessage(functionName, param, SendMessageOptions.DontRequireReceiver);
+    }
 }
 
 public class UICamera : MonoBehaviour
