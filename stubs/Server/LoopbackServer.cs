@@ -1,0 +1,91 @@
+// Stand-in for the game's server, which is not rebuilt: plain HTTP on loopback. It takes the game's POST to
+// /app/ActiveController (the activity ids as JSON in the form field "activityList") and answers in the game's
+// MessagePack form: venus_status 1 and resData keyed by activity id, each activity's data read from its reply
+// file replies/<activityId>.json (an activity with no file gets an empty map). It computes no game rules and
+// keeps no game state; a test may answer with its own replies in place of the files. While it runs,
+// NEPTUNE_SERVER points the game's server hosts at it (see stubs/UnityEngine/WWW.cs).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+
+namespace Server
+{
+    public sealed class LoopbackServer : IDisposable
+    {
+        static readonly string replies = Path.Combine(AppContext.BaseDirectory, "replies");
+        readonly HttpListener listener = new HttpListener();
+        /// <summary>The decoded form fields of each request, in order (the activity list is "activityList"); lock it to read it while calls come in.</summary>
+        public readonly List<Dictionary<string, string>> Forms = new List<Dictionary<string, string>>();
+        /// <summary>The path of each request, as Forms.</summary>
+        public readonly List<string> Paths = new List<string>();
+        /// <summary>The reply to a request's form, sent as MessagePack.</summary>
+        public Func<Dictionary<string, string>, object> Answer;
+        public int Status = 200;
+
+        /// <summary>Listens on the port given, else on a free one, and answers with answer, else from the reply files.</summary>
+        public LoopbackServer(Func<Dictionary<string, string>, object> answer = null, int port = 0)
+        {
+            Answer = answer ?? FromReplyFiles;
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Environment.SetEnvironmentVariable("NEPTUNE_SERVER", "http://127.0.0.1:" + port + "/");
+            Task.Run(Loop);
+        }
+
+        async Task Loop()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext c;
+                try { c = await listener.GetContextAsync(); } catch { return; }
+                var body = new StreamReader(c.Request.InputStream).ReadToEnd();
+                var form = new Dictionary<string, string>();
+                foreach (var pair in body.Split('&'))
+                {
+                    var kv = pair.Split('=');
+                    if (kv.Length == 2) form[WebUtility.UrlDecode(kv[0])] = WebUtility.UrlDecode(kv[1]);
+                }
+                lock (Forms) { Forms.Add(form); Paths.Add(c.Request.Url.AbsolutePath); }
+                c.Response.StatusCode = Status;
+                var reply = new MsgPack.BoxingPacker().Pack(Answer(form));
+                c.Response.OutputStream.Write(reply, 0, reply.Length);
+                c.Response.Close();
+            }
+        }
+
+        /// <summary>Success, with each listed activity's reply file as its data; prints the activities and which had a file.</summary>
+        static object FromReplyFiles(Dictionary<string, string> form)
+        {
+            string list;
+            form.TryGetValue("activityList", out list);
+            var activities = MiniJSON.Json.Deserialize(list) as Dictionary<string, object> ?? new Dictionary<string, object>();
+            var resData = new Dictionary<string, object>();
+            var printed = new List<string>();
+            foreach (var activityId in activities.Keys)
+            {
+                var file = Path.Combine(replies, activityId + ".json");
+                bool hasFile = File.Exists(file);
+                resData[activityId] = hasFile ? MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
+                printed.Add(activityId + (hasFile ? " (reply file)" : " (empty)"));
+            }
+            Console.WriteLine("[Server] " + string.Join(", ", printed));
+            return new Dictionary<string, object> { { "venus_status", 1 }, { "resData", resData } };
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
+            listener.Stop();
+        }
+    }
+}
