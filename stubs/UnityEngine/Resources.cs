@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: the game's art is not here, so each path loads as a blank placeholder
-// of the type asked for (a prefab is an empty GameObject asset, outside the scene until instantiated). The
-// same path and type give the same object back, as Unity does.
+// of the type asked for (a prefab is a GameObject asset, outside the scene until instantiated, that the host's
+// PrefabMade dresses). The same path and type give the same object back, as Unity does.
 using System;
 using System.Collections.Generic;
 
@@ -18,11 +18,21 @@ namespace UnityEngine
     {
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
+        /// <summary>Set by the host: dresses a prefab that is loaded (the empty GameObject asset, named after the path's last part).</summary>
+        public static Action<GameObject> PrefabMade;
+
         /// <summary>Without a type Unity answers whatever the path holds; the stand-in answers a prefab.</summary>
         public static Object Load(string path) { return Load(path, typeof(GameObject)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
+            // A prefab is one asset, whatever type it is asked as: the component asked for is the prefab's own.
+            if (systemTypeInstance == typeof(Object)) systemTypeInstance = typeof(GameObject);
+            if (typeof(Component).IsAssignableFrom(systemTypeInstance))
+            {
+                var prefab = (GameObject)Load(path, typeof(GameObject));
+                return systemTypeInstance == typeof(Transform) ? prefab.transform : prefab.GetComponent(systemTypeInstance) ?? prefab.AddComponent(systemTypeInstance);
+            }
             Object asset;
             if (loaded.TryGetValue((path, systemTypeInstance), out asset) && asset != null) return asset;
             asset = Placeholder(path.Substring(path.LastIndexOf('/') + 1), systemTypeInstance);
@@ -36,11 +46,11 @@ namespace UnityEngine
 
         static Object Placeholder(string name, Type type)
         {
-            if (type == typeof(Object) || type == typeof(GameObject)) return new GameObject(name, asset: true);
-            if (typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject))
             {
                 var prefab = new GameObject(name, asset: true);
-                return type == typeof(Transform) ? prefab.transform : prefab.AddComponent(type);
+                PrefabMade?.Invoke(prefab);
+                return prefab;
             }
             if (type.IsAbstract) return null;
             var o = type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
