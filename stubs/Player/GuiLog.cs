@@ -1,0 +1,24 @@
+// Part of the Unity player stand-in: so that a run can be followed, it prints each screen and dialog as it
+// opens, read from RsGUIManager (the latest screen, and the dialogs in each screen's chain).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+    sealed class GuiLog : MonoBehaviour
+    {
+        readonly HashSet<UIBase> printed = new HashSet<UIBase>();
+
+        void LateUpdate()
+        {
+            var screen = RsGUIManager.LatestScreen;
+            if (screen != null && printed.Add(screen)) Console.WriteLine("[Player] screen " + screen.name);
+            foreach (var shown in RsGUIManager.ScreenList)
+                if (shown != null)
+                    foreach (var dialog in shown.nodes<UIDialog>(true))
+                        if (printed.Add(dialog)) Console.WriteLine("[Player] dialog " + dialog.name);
+            printed.RemoveWhere(ui => ui == null);
+        }
+    }
+}
