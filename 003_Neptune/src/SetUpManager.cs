@@ -1,11 +1,12 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// 起動時のセットアップ. The data is read from the local resources, so there is nothing to fetch
-/// before the game starts: the set-up loads the master data, and the other setups report themselves
-/// complete on the next frame.
+/// before the game starts: the set-up loads the master data and logs in, and the other setups report
+/// themselves complete on the next frame.
 /// </summary>
 public class SetUpManager : RsSingleton<SetUpManager>
 {
@@ -27,7 +28,42 @@ public class SetUpManager : RsSingleton<SetUpManager>
 	private IEnumerator SetUp(Action<float> progress, Action finish)
 	{
 		yield return masterDataManager.Instance.LoadAllMaster();
+		yield return Login();
 		yield return Finish(progress, 100f, finish);
+	}
+
+	/// <summary>
+	/// The login, with the user's status beside it, as the tutorial's end sends them: its reply sets
+	/// the login that the logo screen reads when the set-up is over. A failed login shows the
+	/// request's error dialog and is asked again until it succeeds.
+	/// </summary>
+	private IEnumerator Login()
+	{
+		bool loggedIn = false;
+		while (!loggedIn)
+		{
+			bool answered = false;
+			APIRequestSystemLogin login = new APIRequestSystemLogin();
+			login.osType = (int)APIAgent.Instance.OsType;
+			login.osVersion = Neptune.Common.NpDeviceInfo.GetOSVersion();
+			login.modelName = Neptune.Common.NpDeviceInfo.GetPlatform();
+			login.appVersion = 7100800.ToString();
+			List<APIRequestBase> requestList = new List<APIRequestBase>();
+			requestList.Add(login);
+			requestList.AddRange(APIAgent.Instance.GetUserStatusRequestList());
+			APIAgent.Instance.Access<uLogin>(requestList, delegate
+			{
+				loggedIn = true;
+				answered = true;
+			}, delegate
+			{
+				answered = true;
+			});
+			while (!answered)
+			{
+				yield return null;
+			}
+		}
 	}
 
 	public void StartSetUpScreenshot(Action finish)
