@@ -170,8 +170,7 @@ namespace Neptune.Tests
                 m.MasterItemList.Add(new ItemData { ItemId = 100 + i });
                 decompo.materialUserItemMap.Add(i, 1);
             }
-            var icon = Resources.Load<GameObject>("UI/Common/UIPartsItemIconBlockSummary").AddComponent<UIPartsItemIconBlockSummary>();
-            Set(icon, "labelOwnedNumView", new GameObject("labelOwnedNumView").AddComponent<UILabel>());
+            var icon = Resources.Load<UIPartsItemIconBlockSummary>("UI/Common/UIPartsItemIconBlockSummary");
             try
             {
                 var dialog = new GameObject("UIDialogSmithDecompoConfirm").AddComponent<UIDialogSmithDecompoConfirm>();
@@ -235,8 +234,7 @@ namespace Neptune.Tests
             var type = decompo.type;
             decompo.type = DecompositionData.Type.ForCard;
             decompo.materialUserCardIdList.AddRange(new[] { 11, 12 });
-            var icon = Resources.Load<GameObject>("UI/Common/UIPartsCardIcon").AddComponent<UIPartsCardIcon>();
-            Set(icon, "textureIcon", new GameObject("textureIcon").AddComponent<UITexture>());
+            var icon = Resources.Load<UIPartsCardIcon>("UI/Common/UIPartsCardIcon");
             try
             {
                 var dialog = new GameObject("UIDialogSmithDecompoConfirm").AddComponent<UIDialogSmithDecompoConfirm>();

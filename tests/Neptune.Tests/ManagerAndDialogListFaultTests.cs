@@ -80,7 +80,6 @@ namespace Neptune.Tests
             var data = masterDataManager.Instance;
             data.MasterJobAvatarList = new List<JobAvatarData> { new JobAvatarData { JobId = 1, JobAvatarId = 101 }, new JobAvatarData { JobId = 2, JobAvatarId = 201 } };
             data.UserJobStatusList = new uJobStatusList { jobList = new List<uJobStatusListData>() };
-            Resources.Load<GameObject>("UI/Common/UIPartsJobSelect").AddComponent<UIPartsJobSelect>();
 
             var top = new GameObject("UICanvasJobTop").AddComponent<UICanvasJobTop>();
             Set(top, "widgetJobSelectPos", new GameObject("pos").AddComponent<UIWidget>());

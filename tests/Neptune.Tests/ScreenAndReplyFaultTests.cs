@@ -46,25 +46,13 @@ namespace Neptune.Tests
         [Fact]
         public void DamoclesRewardHandsBackToTheBootCallbackOnceItsTalkAndFadeAreDone()
         {
-            // The main scene with the fade barrier its scene file holds, the manager's static fade state as it starts
-            // (as in BootAndScreensTests).
+            // The main scene (with its fade barrier), the manager's static fade state as it starts (as in BootAndScreensTests).
             foreach (var f in new[] { "latestScreenName", "latestScreen", "isFadeSingleTon", "latestFadeCallback" })
                 typeof(RsGUIManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            TestScene.StartMain(() =>
-            {
-                var kept = UIBase.UIAttribute.dontRemove | UIBase.UIAttribute.dontHistory | UIBase.UIAttribute.dontCurrent | UIBase.UIAttribute.dontFocus;
-                RsGUIManager.Instance.screenDataList.Add(new UIScreen.UIScreenPlain { name = "[Barrier]", taaag = UIScreen.Tag.Barrier, attribute = kept, depth = -20 });
-                RsGUIManager.Instance.barrierDataList.Add(new UIBarrier.UIBarrierPlain { name = "[Barrier_Fading]", barrierType = UIBarrier.BarrierType.Fading });
-            });
+            TestScene.StartMain();
 
-            // The talk's prefabs and the sub-tutorial talk that OK plays, as its asset would hold it.
-            var talkMain = (GameObject)Resources.Load("Talk/UITalkMain");
-            talkMain.AddComponent<UIPanel>();
-            var script = talkMain.AddComponent<UITalkMain>();
-            Set(script, "m_ButtonMainGueadCollider", new GameObject("Guard").AddComponent<UIButtonTween>());
-            Set(TalkManager.Instance, "TalkMainPrefab", script);
-            Prefab<UIPartsTalkWindow>((GameObject)Resources.Load("UI/Common/Talk/UIPartsTalkWindow"));
-            ((GameObject)Resources.Load("UI/Common/Talk/UITalkGuardCollider")).AddComponent<UITalkGuardCollider>();
+            // The talk's prefab and the sub-tutorial talk that OK plays, as its asset would hold it.
+            Set(TalkManager.Instance, "TalkMainPrefab", Resources.Load<UITalkMain>("Talk/UITalkMain"));
             var master = Resources.Load<TalkMasterData>("MasterData/TalkData/evt_talk_tutorial_001");
             master.messageList = new List<TalkMessageData> {
                 new TalkMessageData { groupId = "TALK_SUB_CHARA_EQUIP_006", messageId = 1, title = "0", charaId = "0", message = "Got it" } };

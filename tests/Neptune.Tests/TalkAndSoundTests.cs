@@ -32,19 +32,6 @@ namespace Neptune.Tests
             return child;
         }
 
-        /// <summary>The script on a prefab's object, each of its serialized object fields a child of its own.</summary>
-        static T Prefab<T>(GameObject go) where T : Component
-        {
-            var script = go.AddComponent<T>();
-            for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (var f in t.GetFields(Fields).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
-                {
-                    if (f.FieldType == typeof(GameObject)) f.SetValue(script, Child(go, f.Name));
-                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(script, Child(go, f.Name).AddComponent(f.FieldType));
-                }
-            return script;
-        }
-
         /// <summary>The UI prefab that RsGUIManager.CreateUI loads by this id.</summary>
         static GameObject UIPrefab(string id) { return (GameObject)Resources.Load("UI/Common/" + id); }
 
@@ -53,7 +40,7 @@ namespace Neptune.Tests
         // ---- talk ----
 
         /// <summary>
-        /// The main scene with what the talk's prefabs hold: TalkManager's UITalkMain and the talk window; the event's
+        /// The main scene with what the talk's prefabs hold: TalkManager's UITalkMain; the event's
         /// master data (messages and commands) as its asset would hold them; a talk started on a point under the UI root.
         /// </summary>
         static List<int> StartTalk(List<TalkMessageData> messages, List<TalkCommandData> commands, Action morePrefabs = null,
@@ -61,12 +48,7 @@ namespace Neptune.Tests
         {
             StartMain();
             morePrefabs?.Invoke();
-            var main = (GameObject)Resources.Load("Talk/UITalkMain");
-            main.AddComponent<UIPanel>();
-            var talkMain = main.AddComponent<UITalkMain>();
-            Set(talkMain, "m_ButtonMainGueadCollider", Child(main, "Guard").AddComponent<UIButtonTween>());
-            Set(TalkManager.Instance, "TalkMainPrefab", talkMain);
-            Prefab<UIPartsTalkWindow>(UIPrefab("Talk/UIPartsTalkWindow"));
+            Set(TalkManager.Instance, "TalkMainPrefab", Resources.Load<UITalkMain>("Talk/UITalkMain"));
 
             var master = Resources.Load<TalkMasterData>("MasterData/TalkData/evt_test");
             master.messageList = messages;
@@ -180,8 +162,7 @@ namespace Neptune.Tests
         public void SpotlightBlacksOutAroundItsFrameUnlessItIsTheNoBlackOne(TalkCommand.TYPE type, bool black)
         {
             StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "[P]Look") },
-                new List<TalkCommandData> { Command("P", type, "SPOT", "100", "100", "0", "0", "0.2", "10", "0") },
-                () => Prefab<UIPartsTalkPickUp>(UIPrefab("Talk/UIPartsTalkPickUp")));
+                new List<TalkCommandData> { Command("P", type, "SPOT", "100", "100", "0", "0", "0.2", "10", "0") });
             TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTalkPickUp>() != null, 10);
             Assert.Equal(black, Get<GameObject>(UnityEngine.Object.FindObjectOfType<UIPartsTalkPickUp>(), "objBlackMask").activeSelf);
         }
@@ -201,14 +182,13 @@ namespace Neptune.Tests
             Assert.False(Get<BoxCollider>(TalkManager.Instance.TalkWindow, "m_InputCollider").enabled);
         }
 
-        /// <summary>The tutorial's choice buttons and the select window, as their prefabs hold them.</summary>
+        /// <summary>The tutorial's choice buttons, as their prefab holds them.</summary>
         static void ChoicePrefabs()
         {
             var choices = UIPrefab("UIPartsTutorialSelectionBtn");
             var buttons = Enumerable.Range(0, 3).Select(i => Child(choices, "Button" + i).AddComponent<UIButtonTween>()).ToArray();
-            Set(choices.AddComponent<UIPartsTutorialSelectionBtn>(), "buttonList", buttons);
+            Set(choices.GetComponent<UIPartsTutorialSelectionBtn>(), "buttonList", buttons);
             Set(choices.GetComponent<UIPartsTutorialSelectionBtn>(), "labelList", buttons.Select(b => b.gameObject.AddComponent<UILabel>()).ToArray());
-            Prefab<UIPartsTalkSelectWindow>(UIPrefab("Talk/UIPartsTalkSelectWindow"));
         }
 
         /// <summary>The choice buttons' labels, once the talk shows them.</summary>

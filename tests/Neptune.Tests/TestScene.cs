@@ -9,8 +9,9 @@ namespace Neptune.Tests
     static class TestScene
     {
         /// <summary>A fresh player with an empty data folder of its own, run until the main scene has started;
-        /// beforeWake runs once the main scene's objects are built, before they wake (to set what a scene file would).</summary>
-        public static void StartMain(Action beforeWake = null)
+        /// beforeWake runs once the main scene's objects are built, before they wake (to set what a scene file would).
+        /// Unless boot is set, RsGUIManager opens no startup screen, so the logo's set-up does not run beside the test.</summary>
+        public static void StartMain(Action beforeWake = null, bool boot = false)
         {
             Engine.Reset();
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
@@ -19,7 +20,13 @@ namespace Neptune.Tests
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data);
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;
-            if (beforeWake != null) Engine.SceneBuilder = scene => { build(scene); if (scene == "main") beforeWake(); };
+            Engine.SceneBuilder = scene =>
+            {
+                build(scene);
+                if (scene != "main") return;
+                if (!boot) typeof(RsGUIManager).GetField("enableStartupScreen", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(RsGUIManager.Instance, false);
+                beforeWake?.Invoke();
+            };
             Engine.Run(3);
         }
 
