@@ -77,8 +77,11 @@ namespace Neptune.Tests
             var lists = typeof(masterDataManager).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => typeof(IList).IsAssignableFrom(f.FieldType)).ToList();
             var before = lists.Select(f => f.GetValue(Masters)).ToList();
             bool done = false;
-            RsSingleton<SetUpManager>.Instance.StartSetUp(null, () => done = true);
-            TestScene.RunUntil(() => done, 2000);
+            using (new LoopbackServer())
+            {
+                RsSingleton<SetUpManager>.Instance.StartSetUp(null, () => done = true);
+                TestScene.RunUntil(() => done, 2000);
+            }
 
             var settings = (IList)typeof(masterDataManager).GetField("MasterSettings", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Masters);
             Assert.Equal(settings.Count, lists.Where((f, i) => !ReferenceEquals(f.GetValue(Masters), before[i])).Count());

@@ -24,10 +24,6 @@ namespace Neptune.Tests
             typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
             TestScene.StartMain(() =>
             {
-                // The scene's fade barrier, which the screen changes go through.
-                var kept = UIBase.UIAttribute.dontRemove | UIBase.UIAttribute.dontHistory | UIBase.UIAttribute.dontCurrent | UIBase.UIAttribute.dontFocus;
-                RsGUIManager.Instance.screenDataList.Add(new UIScreen.UIScreenPlain { name = "[Barrier]", taaag = UIScreen.Tag.Barrier, attribute = kept, depth = -20 });
-                RsGUIManager.Instance.barrierDataList.Add(new UIBarrier.UIBarrierPlain { name = "[Barrier_Fading]", barrierType = UIBarrier.BarrierType.Fading });
                 Resources.Load<GameObject>("UI/Screen/UIScreenA").AddComponent<UIScreen>();
                 Child<UIButtonTween>(Resources.Load<GameObject>("UI/Screen/UIScreenB").AddComponent<UIScreen>(), "OkButton");
                 var dialog = Resources.Load<GameObject>("UI/Dialog/UIDialogX").AddComponent<UIDialog>();
