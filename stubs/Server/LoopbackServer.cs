@@ -2,7 +2,10 @@
 // /app/ActiveController (the activity ids as JSON in the form field "activityList") and answers in the game's
 // MessagePack form: venus_status 1 and resData keyed by activity id, each activity's data read from its reply
 // file replies/<activityId>.json (an activity with no file gets an empty map). It computes no game rules and
-// keeps no game state; a test may answer with its own replies in place of the files. While it runs,
+// keeps no game state; a test may answer with its own replies in place of the files. A file
+// replies/<activityId>.reply.json holds fields of the whole reply (venus_status, errorList, maintenance, update)
+// sent when that activity is asked. NEPTUNE_REPLIES names a folder whose files are read in place of the
+// shipped ones of the same name (another answer for a run: a new user, a maintenance). While it runs,
 // NEPTUNE_SERVER points the game's server hosts at it (see stubs/UnityEngine/WWW.cs).
 using System;
 using System.Collections.Generic;
@@ -70,16 +73,30 @@ namespace Server
             form.TryGetValue("activityList", out list);
             var activities = MiniJSON.Json.Deserialize(list) as Dictionary<string, object> ?? new Dictionary<string, object>();
             var resData = new Dictionary<string, object>();
+            var reply = new Dictionary<string, object> { { "venus_status", 1 }, { "resData", resData } };
             var printed = new List<string>();
             foreach (var activityId in activities.Keys)
             {
-                var file = Path.Combine(replies, activityId + ".json");
-                bool hasFile = File.Exists(file);
-                resData[activityId] = hasFile ? MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
-                printed.Add(activityId + (hasFile ? " (reply file)" : " (empty)"));
+                var file = ReplyFile(activityId + ".json");
+                resData[activityId] = file != null ? MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
+                printed.Add(activityId + (file == null ? " (empty)" : file.StartsWith(replies) ? " (reply file)" : " (NEPTUNE_REPLIES file)"));
+                var whole = ReplyFile(activityId + ".reply.json");
+                if (whole == null) continue;
+                var fields = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(whole));
+                foreach (var field in fields) reply[field.Key] = field.Value;
+                printed.Add(activityId + " (whole reply: " + string.Join(", ", fields.Keys) + ")");
             }
             Console.WriteLine("[Server] " + string.Join(", ", printed));
-            return new Dictionary<string, object> { { "venus_status", 1 }, { "resData", resData } };
+            return reply;
+        }
+
+        /// <summary>The reply file of that name: the one in NEPTUNE_REPLIES if it holds it, else the shipped one; null if neither.</summary>
+        static string ReplyFile(string name)
+        {
+            var other = Environment.GetEnvironmentVariable("NEPTUNE_REPLIES");
+            if (!string.IsNullOrEmpty(other) && File.Exists(Path.Combine(other, name))) return Path.GetFullPath(Path.Combine(other, name));
+            var file = Path.Combine(replies, name);
+            return File.Exists(file) ? file : null;
         }
 
         public void Dispose()

@@ -10,10 +10,16 @@ namespace Neptune.Tests
     {
         /// <summary>A fresh player with an empty data folder of its own, run until the main scene has started;
         /// beforeWake runs once the main scene's objects are built, before they wake (to set what a scene file would).
-        /// Unless boot is set, RsGUIManager opens no startup screen, so the logo's set-up does not run beside the test.</summary>
-        public static void StartMain(Action beforeWake = null, bool boot = false)
+        /// Unless boot is set, RsGUIManager opens no startup screen, so the logo's set-up does not run beside the test.
+        /// The server stand-in reads the reply files of the folder replies in place of its own (NEPTUNE_REPLIES).</summary>
+        public static void StartMain(Action beforeWake = null, bool boot = false, string replies = null)
         {
+            Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", replies);
             Engine.Reset();
+            // RsGUIManager's static request and fade state as a fresh program starts (an earlier test's startup
+            // request would otherwise read as a refresh of the same screen).
+            foreach (var f in new[] { "latestScreenName", "latestScreen", "isFadeSingleTon", "latestFadeCallback" })
+                typeof(RsGUIManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
             var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
@@ -28,6 +34,31 @@ namespace Neptune.Tests
                 beforeWake?.Invoke();
             };
             Engine.Run(3);
+        }
+
+        /// <summary>The Player's start as `dotnet run --project stubs/Player` makes it: the server stand-in answering from its
+        /// reply files (from the folder replies, relative to the project root, in place of those it holds, as
+        /// NEPTUNE_REPLIES does), run until the screen that the boot opens first after the logo; dispose the server.</summary>
+        public static Server.LoopbackServer Boot(string replies = null, string screen = "UIScreenTop")
+        {
+            var root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs", "Server"))) root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            var server = new Server.LoopbackServer();
+            StartMain(boot: true, replies: replies == null ? null : Path.Combine(root, replies));
+            RunUntil(() => RsGUIManager.LatestScreen != null && RsGUIManager.LatestScreen.name == screen && RsGUIManager.LatestScreen.isOnShowned, 3000);
+            return server;
+        }
+
+        /// <summary>Runs the Player's commands (wait, tap, click, type) as its standard input gives them; answers what it printed.</summary>
+        public static string Commands(string commands)
+        {
+            var printed = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(printed);
+            try { Player.Touches.Run(new StringReader(commands)); }
+            finally { Console.SetOut(console); }
+            console.Write(printed.ToString());
+            return printed.ToString().Replace("\r", "");
         }
 
         /// <summary>Runs frames until the condition holds; fails after that many.</summary>
