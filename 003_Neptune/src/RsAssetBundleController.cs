@@ -180,21 +180,24 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scenes are not there, so the level loads empty; as nothing is downloaded, forceLocal
-	/// changes nothing.
+	/// The level is loaded by its name, the last part of its path, beside the loaded ones; as
+	/// nothing is downloaded, forceLocal changes nothing.
 	/// </summary>
 	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
-		yield return null;
+		yield return Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
 		if (callback != null)
 		{
 			callback(true);
 		}
 	}
 
+	/// <summary>
+	/// No path (a take's result prefab asked before its scene data names it) loads nothing: null.
+	/// </summary>
 	public T LoadResource<T>(string assetPath) where T : UnityEngine.Object
 	{
-		return Resources.Load<T>(assetPath);
+		return assetPath == null ? null : Resources.Load<T>(assetPath);
 	}
 
 	public bool IsCached(string assetPath)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: the player's settings, its data folder, URLs opened (printed),
-// and scene loads by name, which the frame loop carries out at the end of the frame.
+// and scene loads by name (alone or beside the loaded ones), which the frame loop carries out at the end of the frame.
 using System;
 using System.IO;
 
@@ -35,6 +35,8 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Console.WriteLine("[Player] open URL " + url); }
         public static void LoadLevel(string name) { StandIn.Engine.RequestScene(name); }
+        /// <summary>Builds the named scene beside the loaded ones at the end of the frame.</summary>
+        public static AsyncOperation LoadLevelAdditiveAsync(string name) { return StandIn.Engine.RequestAdditiveScene(name); }
         /// <summary>Ends the run after this frame; each script gets OnApplicationQuit.</summary>
         public static void Quit() { StandIn.Engine.RequestQuit(); }
 

@@ -16,6 +16,7 @@ namespace UnityEngine.StandIn
         static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
         static readonly List<Invocation> invocations = new List<Invocation>();
         static string pendingScene;
+        static readonly List<string> pendingAdditive = new List<string>();
         static bool quitting, loading;
 
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
@@ -201,6 +202,11 @@ namespace UnityEngine.StandIn
                 pendingScene = null;
                 LoadScene(scene);
             }
+            foreach (var scene in pendingAdditive.ToList())
+            {
+                pendingAdditive.Remove(scene);
+                Build(scene, true);
+            }
             Time.NextFrame();
             if (WWW.AnyLoading) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
         }
@@ -222,12 +228,25 @@ namespace UnityEngine.StandIn
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
+        /// <summary>The scene of that name is built beside the loaded ones at the end of the frame; the operation is done then.</summary>
+        internal static AsyncOperation RequestAdditiveScene(string name)
+        {
+            pendingAdditive.Add(name);
+            return new AsyncOperation { finished = () => !pendingAdditive.Contains(name) };
+        }
+
         /// <summary>Destroys every root object not kept by DontDestroyOnLoad, then builds the named scene.</summary>
         public static void LoadScene(string name)
         {
             foreach (var g in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad).ToList()) DestroyNow(g);
-            Debug.Log("[Player] load scene \"" + name + "\"");
-            Application.loadedLevelName = name;
+            Build(name, false);
+        }
+
+        /// <summary>Builds the named scene's objects, beside the loaded ones when additive (the loaded level keeps its name).</summary>
+        static void Build(string name, bool additive)
+        {
+            Debug.Log("[Player] load scene \"" + name + "\"" + (additive ? " (additive)" : ""));
+            if (!additive) Application.loadedLevelName = name;
             // As in Unity, every object of the scene exists before the first Awake.
             loading = true;
             try { SceneBuilder?.Invoke(name); }
@@ -241,6 +260,7 @@ namespace UnityEngine.StandIn
             foreach (var g in objects.ToList()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
             pendingScene = null;
+            pendingAdditive.Clear();
             quitting = false;
             Time.Reset();
         }
