@@ -35,6 +35,7 @@ namespace Player
             { "UIPartsGVGAttackResultCardSkill2", "UIPartsGVGAttackResultCardSkill" }, { "UIPartsGVGCutinItemMax", "UIPartsGVGCutinItem" },
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
+            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -49,7 +50,66 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The gacha top fades its banners in as the canvas's first group.
+            { "UIScreenGachaTop", script => Group(script, "canvas") },
+            // Parts that are panels of their own, set over the screen's (their callers set the panel's depth).
+            { "UIPartsPocoSystem", script => script.gameObject.AddComponent<UIPanel>() },
+            { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
+            { "UIPartsCardDetailStatus10", script => script.gameObject.AddComponent<UIPanel>() },
+            // The confirmation shows or hides the note and each currency's button by its frame, the parent of the label and button.
+            { "UIDialogGachaCommonConfirm", script => Framed(script, "LabelNoteText", "MultiCrystalBlueBtn", "MultiCrystalRedBtn") },
+            // The ten-draw result copies its template row, a result part whose card picture opens the card's detail.
+            { "UIDialogGachaRareResult", script =>
+                {
+                    Group(script, "Canvas");
+                    var row = Part(script, "ListOriginal", "UIPartsGachaRareResultList");
+                    row.transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton"));
+                } },
+            // A banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
+            { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
         };
+
+        /// <summary>One widget group, empty, in the canvas child that the prefab's script names: the group its code fills.</summary>
+        static void Group(Component script, string canvas)
+        {
+            script.transform.Find(canvas).GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE,
+                UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NORMAL);
+        }
+
+        /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
+        /// place of its blank child.</summary>
+        static void Own(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var f = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var child = ((Component)f.GetValue(script)).gameObject;
+                f.SetValue(script, script.gameObject.AddComponent(f.FieldType));
+                UnityEngine.Object.DestroyImmediate(child);
+            }
+        }
+
+        /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
+        static Component Part(Component script, string field, string part)
+        {
+            var child = script.transform.Find(field).gameObject;
+            child.AddComponent<UIWidget>();
+            var made = child.AddComponent(game.GetType(part));
+            Fill(made, 1);
+            return made;
+        }
+
+        /// <summary>The serialized fields whose parent the code shows or hides: each blank child goes into a frame of its own.</summary>
+        static void Framed(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var part = script.transform.Find(name);
+                var frame = new GameObject(name + "Frame");
+                frame.transform.parent = script.transform;
+                part.parent = frame.transform;
+            }
+        }
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
@@ -70,7 +130,7 @@ namespace Player
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
         /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        internal static void Fill(Component script, int depth)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
