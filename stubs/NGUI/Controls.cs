@@ -155,17 +155,20 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>A call to make later: a callback, or a script's method by name with the arguments given.</summary>
+/// <summary>A call to make later: a callback, or a script's method by name with the arguments given. As in NGUI, the
+/// target and method are serialized, so a copy of a prefab calls the copy's script.</summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     readonly Callback mCallback;
-    readonly MonoBehaviour mTarget;
-    readonly string mMethodName;
-    readonly object[] mParameters;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+    readonly object[] mParameters = new object[0];
     bool oneShot;
 
+    EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName, params object[] parameters)
     {
