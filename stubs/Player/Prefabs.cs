@@ -35,7 +35,8 @@ namespace Player
             { "UIPartsGVGAttackResultCardSkill2", "UIPartsGVGAttackResultCardSkill" }, { "UIPartsGVGCutinItemMax", "UIPartsGVGCutinItem" },
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
-            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -65,8 +66,30 @@ namespace Player
                     var row = Part(script, "ListOriginal", "UIPartsGachaRareResultList");
                     row.transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton"));
                 } },
+            // The message dialog's toggle shows one of its parts (with a title, without, a server error) by its index.
+            // Its yes and close buttons give OK to the callback, no gives NG; each closes the dialog through its handler.
+            { "UIDialogMsg", script =>
+                {
+                    Switch(script, "toggle", "partsTitleExist", "partsTitleNone", "partsServerError");
+                    foreach (var part in new[] { "partsTitleExist", "partsTitleNone", "partsServerError" })
+                    {
+                        Button(script, part + "/yesButton", RsCommandValue.OK, "OnClick_OKButton");
+                        Button(script, part + "/closeButton", RsCommandValue.OK, "OnClick_OKButton");
+                        Button(script, part + "/noButton", RsCommandValue.NG, "OnClick_BackButton");
+                    }
+                } },
+            // The draw's bonus list is a table copied into a scrolled panel, between its top and bottom markers.
+            { "UIDialogGachaAttributeBackToTop", script =>
+                {
+                    script.transform.Find("ListBoxOriginal").gameObject.AddComponent<UITable>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                } },
             // A banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
         };
 
         /// <summary>One widget group, empty, in the canvas child that the prefab's script names: the group its code fills.</summary>
@@ -87,6 +110,23 @@ namespace Player
                 f.SetValue(script, script.gameObject.AddComponent(f.FieldType));
                 UnityEngine.Object.DestroyImmediate(child);
             }
+        }
+
+        /// <summary>The button child at path gives that command value and calls the script's handler when clicked.</summary>
+        static void Button(Component script, string path, int value, string handler)
+        {
+            var button = script.transform.Find(path).GetComponent<UIButtonTween>();
+            button.commandValue = value;
+            button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The toggle child switches the children named by the fields on and off, one for each index.</summary>
+        static void Switch(Component script, string toggle, params string[] fields)
+        {
+            var switcher = script.transform.Find(toggle).GetComponent<UICompositeToggle>();
+            typeof(UICompositeToggle).GetField("mToggleType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(switcher, UICompositeToggle.ToggleType.ActiveSwitch);
+            foreach (var name in fields)
+                switcher.mToggleList.Add(new UICompositeToggle.ToggleData { gameObject = script.transform.Find(name).gameObject });
         }
 
         /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
