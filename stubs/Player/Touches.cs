@@ -6,6 +6,7 @@
 //   click SCRIPT.METHOD    the tap on the button that a prefab wires to that handler (prefab data, not written):
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
+//   hold NAME              a long press on the active widget named NAME: OnPress(true), a second of frames, OnPress(false)
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
 using System;
 using System.Collections.Generic;
@@ -32,10 +33,11 @@ namespace Player
                 int frames;
                 if (words[0] == "wait") { if (int.TryParse(rest, out frames)) Engine.Run(frames); else Say("give the frames as a number"); }
                 else if (words[0] == "tap") Tap(rest);
+                else if (words[0] == "hold") Hold(rest);
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
                 else if (words[0] == "read") Read(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
+                else Say("not a command (wait N, tap NAME, hold NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
             }
         }
 
@@ -49,6 +51,18 @@ namespace Player
             Notify(front.gameObject, "OnPress", true);
             Notify(front.gameObject, "OnPress", false);
             Notify(front.gameObject, "OnClick", null);
+        }
+
+        /// <summary>A touch held down on the object for a second, then lifted: a long press, sent without a click.</summary>
+        static void Hold(string name)
+        {
+            var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+                .Where(c => c.enabled && c.gameObject.name == name));
+            if (front == null) { Say("nothing to press: no active widget named " + name); return; }
+            Said("held", front);
+            Notify(front.gameObject, "OnPress", true);
+            Engine.Run((int)Math.Ceiling(1.1f / Time.unscaledDeltaTime));
+            Notify(front.gameObject, "OnPress", false);
         }
 
         static void Click(string handler)
