@@ -86,7 +86,23 @@ namespace Player
                     list.AddComponent<UIPanel>();
                     list.AddComponent<UIScrollView>();
                 } },
+            // The deck top's icons call the screen's handlers with the icon: a tap edits that slot, a long press shows the card.
+            { "UIScreenDeckTop", script =>
+                {
+                    var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
+                    trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                    trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                } },
+            // The deck change fades its deck rows in as its change canvas's first group; a row is a widget.
+            { "UIDialogDeckChange", script => Group(script, "CanvasChange") },
+            { "UIPartsDeckListItem", script => script.gameObject.AddComponent<UIWidget>() },
             // A banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
+            // A card icon is itself the button tapped, and held (its long press shows the card).
+            { "UIPartsCardIcon", script =>
+                {
+                    Own(script, "_button");
+                    script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
+                } },
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
@@ -181,6 +197,14 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    // A part's screen or dialog is the one it is in (none if it is in another), not one of its own.
+                    if (typeof(UIBase).IsAssignableFrom(type))
+                    {
+                        Component owner = null;
+                        for (var up = script.transform; owner == null && up != null; up = up.parent) owner = up.GetComponent(type);
+                        f.SetValue(script, owner);
+                        continue;
+                    }
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
