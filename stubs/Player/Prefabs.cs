@@ -96,6 +96,9 @@ namespace Player
             // The deck change fades its deck rows in as its change canvas's first group; a row is a widget.
             { "UIDialogDeckChange", script => Group(script, "CanvasChange") },
             { "UIPartsDeckListItem", script => script.gameObject.AddComponent<UIWidget>() },
+            // The material top fades its ability rows in as its deck part's second canvas's first group.
+            { "UIScreenMaterialTop", script => Group(script.transform.Find("DeckTop"), "canvas2") },
+            { "UIPartsMaterialDeckListItem", script => script.gameObject.AddComponent<UIWidget>() },
             // A banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
