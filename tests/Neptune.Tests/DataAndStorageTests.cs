@@ -66,6 +66,9 @@ namespace Neptune.Tests
 
             Assert.Equal("sword", Masters.GetCardData(102).Name);
             Assert.Equal(101, Masters.GetNormalCardData(102).CardId);
+            // The shipped tables again for the tests after this one (the replies' cards are rows of the shipped table).
+            PutMaster("card_m", null);
+            PutMaster("card_series_m", null);
         }
 
         /// <summary>The set-up loads the master data that ships with the game: every table stores its list,
