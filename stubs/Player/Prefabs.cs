@@ -44,11 +44,34 @@ namespace Player
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
         };
 
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
+            { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+        };
+
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
+            { "UIDialogMsg", script =>
+                {
+                    foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+                    {
+                        if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                        button.gameObject.AddComponent<BoxCollider>();
+                        if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                        EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
+            // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
+            { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -61,16 +84,26 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
-                Fill(script, 0);
+                AddWidget(script);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
         }
 
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -81,12 +114,16 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
+                    if (typeof(UIBase).IsAssignableFrom(type) && !(root is UIBase)) continue;
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
                     f.SetValue(script, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
