@@ -51,6 +51,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -70,6 +71,8 @@ namespace Player
                     }
                 }
             },
+            // The present box's list canvas holds the list's cells as its group 0.
+            { "UIDialogPresentBox", script => script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE) },
             // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
             { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
         };
