@@ -51,7 +51,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
-            { "UIPartsPresent", new[] { typeof(UIWidget) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -71,8 +71,6 @@ namespace Player
                     }
                 }
             },
-            // The present box's list canvas holds the list's cells as its group 0.
-            { "UIDialogPresentBox", script => script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE) },
             // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
             { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
         };
@@ -102,6 +100,21 @@ namespace Player
                     if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
         }
 
+        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
+        static object Group(object group, Transform parent)
+        {
+            foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                var child = new GameObject(f.Name);
+                child.transform.parent = parent;
+                var part = child.AddComponent(f.FieldType);
+                AddWidget(part);
+                f.SetValue(group, part);
+            }
+            return group;
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
@@ -116,6 +129,10 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
@@ -125,6 +142,9 @@ namespace Player
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
                     AddWidget(part);
+                    // A canvas's widget groups are prefab data; the code fills and clears group 0.
+                    var canvas = part as UICanvasWidgetBase;
+                    if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
