@@ -42,6 +42,8 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
+            { "UIDialogFriendSort", "UIDialog" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -53,6 +55,10 @@ namespace Player
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
         };
+
+        /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
+        /// parts sit beside them.</summary>
+        static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
@@ -68,6 +74,20 @@ namespace Player
                         button.gameObject.AddComponent<BoxCollider>();
                         if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
                         EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
+            // The web view dialog's parts, one for each of its part types (UIDialogWebView.ePartsType), each a page with its web view.
+            { "UIDialogWebView", script =>
+                {
+                    var list = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var type in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                    {
+                        var page = new GameObject(type);
+                        page.transform.parent = script.transform;
+                        var parts = (UIWebViewParts)Group(new UIWebViewParts(), page.transform);
+                        parts.Parent = page;
+                        list.Add(parts);
                     }
                 }
             },
@@ -138,13 +158,16 @@ namespace Player
                     // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
                     if (typeof(UIBase).IsAssignableFrom(type) && !(root is UIBase)) continue;
                     var child = new GameObject(f.Name);
-                    child.transform.parent = script.transform;
+                    child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
                     AddWidget(part);
                     // A canvas's widget groups are prefab data; the code fills and clears group 0.
                     var canvas = part as UICanvasWidgetBase;
                     if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                    // A composite toggle's states are prefab data; blank states let the value the code sets hold.
+                    var toggle = part as UICompositeToggle;
+                    if (toggle != null) for (int i = 0; i < 16; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
