@@ -7,6 +7,8 @@
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
+//   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
+//   resume [LINK]          the app comes back (OnApplicationPause(false)), opened from LINK if given (its URL scheme)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +37,9 @@ namespace Player
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
                 else if (words[0] == "read") Read(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
+                else if (words[0] == "pause") Pause(true);
+                else if (words[0] == "resume") { if (rest.Length > 0) Neptune.UrlScheme.NpUrlScheme.Launch(rest); Pause(false); }
+                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, pause, resume [LINK])");
             }
         }
 
@@ -78,6 +82,13 @@ namespace Player
             var labels = UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.gameObject.activeInHierarchy && l.gameObject.name == name).ToList();
             if (labels.Count == 0) Say("nothing to read: no active label named " + name);
             foreach (var label in labels) Say(name + ": " + label.text);
+        }
+
+        /// <summary>As the phone's system does: each active object's scripts hear that the app is paused or back.</summary>
+        static void Pause(bool paused)
+        {
+            foreach (var go in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Select(b => b.gameObject).Where(g => g.activeInHierarchy).Distinct().ToList())
+                go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
         }
 
         static void Say(string what) { Console.WriteLine("[Player]   " + what); }

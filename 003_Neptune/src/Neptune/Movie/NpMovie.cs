@@ -16,7 +16,7 @@ namespace Neptune.Movie
 
 		public static void PlayStreaming(string url, GameObject gameObject, INpMovieListener listener)
 		{
-			Debug.Log("NpMovie PlayStreaming " + url);
+			UnityEngine.Debug.Log("NpMovie PlayStreaming " + url);
 			listener.OnMovieFinish();
 		}
 	}

@@ -42,7 +42,7 @@ namespace Neptune.WebView
 
 		public void Open(string url, Dictionary<string, string> header, string postData)
 		{
-			Debug.Log("NpWebView Open " + url);
+			UnityEngine.Debug.Log("NpWebView Open " + url);
 			if (listener != null)
 			{
 				listener.OnPageStarted(url);
