@@ -9,7 +9,11 @@ namespace Neptune.Purchase
 	/// </summary>
 	public class NpPurchase : NpSingleton<NpPurchase>
 	{
-		private const string kNoStore = "billing is not available";
+		/// <summary>
+		/// The store's status of a failed purchase, a number as the callers read it (402 cancelled,
+		/// 405 unfinished, 400 failed): without a store, every purchase fails.
+		/// </summary>
+		private const string kNoStore = "400";
 
 		/// <summary>
 		/// Product details come back as JSON through success; without a store it is failed.
