@@ -49,6 +49,24 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            { "UIDialogShop", script => script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE) },
+            { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row, a widget with
+            // a new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE); } },
+            { "UIPartsExchangeItem", script => { script.gameObject.AddComponent<UIWidget>(); Children(script, "toggleNewMarkList", 3); } },
+            // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
+            { "UIDialogMsg", script =>
+                {
+                    foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+                    {
+                        if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                        button.gameObject.AddComponent<BoxCollider>();
+                        if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                        EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -65,6 +83,28 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
+        static void Children(Component script, string field, int count)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var items = Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
+            {
+                var child = new GameObject(field + i);
+                child.transform.parent = script.transform;
+                items.SetValue(child.AddComponent(type), i);
+            }
+            f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>The toggle that the script's field holds, with that many states.</summary>
+        static void Toggle(Component script, string field, int count)
+        {
+            var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
