@@ -42,6 +42,7 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -49,12 +50,19 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
-            { "UIDialogShop", script => script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE) },
             { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
-            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row, a widget with
-            // a new mark for each of its layouts (TOGGLE_LIST_TYPE).
-            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); script.transform.Find("canvas2").GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE); } },
-            { "UIPartsExchangeItem", script => { script.gameObject.AddComponent<UIWidget>(); Children(script, "toggleNewMarkList", 3); } },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
+            // new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
+            { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
+            // A ticket banner is a widget; an arms row (Row).
+            { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
+            { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
+            // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
+            { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
@@ -100,6 +108,14 @@ namespace Player
             f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
         }
 
+        /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
+        static void Row(Component script, string handler)
+        {
+            script.gameObject.AddComponent<UIWidget>();
+            script.gameObject.AddComponent<BoxCollider>();
+            script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
         static void Toggle(Component script, string field, int count)
         {
@@ -125,6 +141,9 @@ namespace Player
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    // A canvas's widget groups are prefab data; the code fills and clears group 0.
+                    var canvas = part as UICanvasWidgetBase;
+                    if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
                 }
