@@ -44,6 +44,7 @@ namespace Player
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
+            { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -65,6 +66,19 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
+            // new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
+            { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
+            // A ticket banner is a widget; an arms row (Row).
+            { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
+            { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
+            // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
+            { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
@@ -133,6 +147,37 @@ namespace Player
                 f.SetValue(group, part);
             }
             return group;
+        }
+
+        /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
+        static void Children(Component script, string field, int count)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var items = Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
+            {
+                var child = new GameObject(field + i);
+                child.transform.parent = script.transform;
+                items.SetValue(child.AddComponent(type), i);
+            }
+            f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
+        static void Row(Component script, string handler)
+        {
+            script.gameObject.AddComponent<UIWidget>();
+            script.gameObject.AddComponent<BoxCollider>();
+            script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The toggle that the script's field holds, with that many states.</summary>
+        static void Toggle(Component script, string field, int count)
+        {
+            var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            toggle.mToggleList.Clear();
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
