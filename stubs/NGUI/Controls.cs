@@ -155,20 +155,19 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>A call to make later: a callback, or a script's method by name with the arguments given. As in NGUI, the
-/// target and method are serialized, so a copy of a prefab calls the copy's script.</summary>
-[System.Serializable]
+/// <summary>A call to make later: a callback, or a script's method by name with the arguments given. Serialized as
+/// NGUI's: a prefab's copy calls the method on the copy's script; a callback is not serialized.</summary>
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    readonly Callback mCallback;
+    [NonSerialized] Callback mCallback;
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
-    readonly object[] mParameters = new object[0];
+    [SerializeField] object[] mParameters;
     bool oneShot;
 
-    EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName, params object[] parameters)
     {

@@ -44,40 +44,77 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
+            { "UIDialogFriendSort", "UIDialog" },
+            { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
+
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
+            { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
+        };
+
+        /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
+        /// parts sit beside them.</summary>
+        static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
-            // The gacha top fades its banners in as the canvas's first group.
-            { "UIScreenGachaTop", script => Group(script, "canvas") },
-            // Parts that are panels of their own, set over the screen's (their callers set the panel's depth).
-            { "UIPartsPocoSystem", script => script.gameObject.AddComponent<UIPanel>() },
-            { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
-            { "UIPartsCardDetailStatus10", script => script.gameObject.AddComponent<UIPanel>() },
+            { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
+            // new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
+            { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
+            // A ticket banner is a widget; an arms row (Row).
+            { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
+            { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
+            // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
+            { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
+            { "UIDialogMsg", script =>
+                {
+                    foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+                    {
+                        if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                        button.gameObject.AddComponent<BoxCollider>();
+                        if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                        EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
+            // The web view dialog's parts, one for each of its part types (UIDialogWebView.ePartsType), each a page with its web view.
+            { "UIDialogWebView", script =>
+                {
+                    var list = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var type in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                    {
+                        var page = new GameObject(type);
+                        page.transform.parent = script.transform;
+                        var parts = (UIWebViewParts)Group(new UIWebViewParts(), page.transform);
+                        parts.Parent = page;
+                        list.Add(parts);
+                    }
+                }
+            },
+            // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
+            { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
             // The confirmation shows or hides the note and each currency's button by its frame, the parent of the label and button.
             { "UIDialogGachaCommonConfirm", script => Framed(script, "LabelNoteText", "MultiCrystalBlueBtn", "MultiCrystalRedBtn") },
             // The ten-draw result copies its template row, a result part whose card picture opens the card's detail.
-            { "UIDialogGachaRareResult", script =>
-                {
-                    Group(script, "Canvas");
-                    var row = Part(script, "ListOriginal", "UIPartsGachaRareResultList");
-                    row.transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton"));
-                } },
-            // The message dialog's toggle shows one of its parts (with a title, without, a server error) by its index.
-            // Its yes and close buttons give OK to the callback, no gives NG; each closes the dialog through its handler.
-            { "UIDialogMsg", script =>
-                {
-                    Switch(script, "toggle", "partsTitleExist", "partsTitleNone", "partsServerError");
-                    foreach (var part in new[] { "partsTitleExist", "partsTitleNone", "partsServerError" })
-                    {
-                        Button(script, part + "/yesButton", RsCommandValue.OK, "OnClick_OKButton");
-                        Button(script, part + "/closeButton", RsCommandValue.OK, "OnClick_OKButton");
-                        Button(script, part + "/noButton", RsCommandValue.NG, "OnClick_BackButton");
-                    }
-                } },
+            { "UIDialogGachaRareResult", script => Part(script, "ListOriginal", "UIPartsGachaRareResultList").transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton")) },
             // The draw's bonus list is a table copied into a scrolled panel, between its top and bottom markers.
             { "UIDialogGachaAttributeBackToTop", script =>
                 {
@@ -93,30 +130,17 @@ namespace Player
                     trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
                     trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
                 } },
-            // The deck change fades its deck rows in as its change canvas's first group; a row is a widget.
-            { "UIDialogDeckChange", script => Group(script, "CanvasChange") },
-            { "UIPartsDeckListItem", script => script.gameObject.AddComponent<UIWidget>() },
-            // The material top fades its ability rows in as its deck part's second canvas's first group.
-            { "UIScreenMaterialTop", script => Group(script.transform.Find("DeckTop"), "canvas2") },
-            { "UIPartsMaterialDeckListItem", script => script.gameObject.AddComponent<UIWidget>() },
-            // A banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
                 {
                     Own(script, "_button");
                     script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
                 } },
+            // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
         };
-
-        /// <summary>One widget group, empty, in the canvas child that the prefab's script names: the group its code fills.</summary>
-        static void Group(Component script, string canvas)
-        {
-            script.transform.Find(canvas).GetComponent<UICanvasWidgetBase>().AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE,
-                UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NORMAL);
-        }
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
         /// place of its blank child.</summary>
@@ -131,30 +155,13 @@ namespace Player
             }
         }
 
-        /// <summary>The button child at path gives that command value and calls the script's handler when clicked.</summary>
-        static void Button(Component script, string path, int value, string handler)
-        {
-            var button = script.transform.Find(path).GetComponent<UIButtonTween>();
-            button.commandValue = value;
-            button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
-        }
-
-        /// <summary>The toggle child switches the children named by the fields on and off, one for each index.</summary>
-        static void Switch(Component script, string toggle, params string[] fields)
-        {
-            var switcher = script.transform.Find(toggle).GetComponent<UICompositeToggle>();
-            typeof(UICompositeToggle).GetField("mToggleType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(switcher, UICompositeToggle.ToggleType.ActiveSwitch);
-            foreach (var name in fields)
-                switcher.mToggleList.Add(new UICompositeToggle.ToggleData { gameObject = script.transform.Find(name).gameObject });
-        }
-
         /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
         static Component Part(Component script, string field, string part)
         {
             var child = script.transform.Find(field).gameObject;
             child.AddComponent<UIWidget>();
             var made = child.AddComponent(game.GetType(part));
-            Fill(made, 1);
+            Fill(made, 1, script);
             return made;
         }
 
@@ -180,16 +187,72 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
-                Fill(script, 0);
+                AddWidget(script);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
         }
 
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
+        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
+        static object Group(object group, Transform parent)
+        {
+            foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                var child = new GameObject(f.Name);
+                child.transform.parent = parent;
+                var part = child.AddComponent(f.FieldType);
+                AddWidget(part);
+                f.SetValue(group, part);
+            }
+            return group;
+        }
+
+        /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
+        static void Children(Component script, string field, int count)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var items = Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
+            {
+                var child = new GameObject(field + i);
+                child.transform.parent = script.transform;
+                items.SetValue(child.AddComponent(type), i);
+            }
+            f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
+        static void Row(Component script, string handler)
+        {
+            script.gameObject.AddComponent<UIWidget>();
+            script.gameObject.AddComponent<BoxCollider>();
+            script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The toggle that the script's field holds, with that many states.</summary>
+        static void Toggle(Component script, string field, int count)
+        {
+            var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            toggle.mToggleList.Clear();
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        internal static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        internal static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -199,21 +262,34 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
-                    // A part's screen or dialog is the one it is in (none if it is in another), not one of its own.
-                    if (typeof(UIBase).IsAssignableFrom(type))
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
+                    // that makes the part; not a new one of its own (the deck edit's parent screen would run a second deck top).
+                    if (typeof(UIBase).IsAssignableFrom(type) && (depth > 0 || !(root is UIBase)))
                     {
                         Component owner = null;
                         for (var up = script.transform; owner == null && up != null; up = up.parent) owner = up.GetComponent(type);
-                        f.SetValue(script, owner);
+                        if (owner != null) f.SetValue(script, owner);
                         continue;
                     }
                     var child = new GameObject(f.Name);
-                    child.transform.parent = script.transform;
+                    child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
+                    // A canvas's widget groups are prefab data; the code fills and clears group 0.
+                    var canvas = part as UICanvasWidgetBase;
+                    if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                    // A composite toggle's states are prefab data; blank states let the value the code sets hold.
+                    var toggle = part as UICompositeToggle;
+                    if (toggle != null) for (int i = 0; i < 16; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
                     f.SetValue(script, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
