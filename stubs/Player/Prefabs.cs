@@ -140,6 +140,8 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            // A rainbow orb arms row is a widget and its own button (Row).
+            { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
