@@ -142,6 +142,18 @@ namespace Player
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
             // A rainbow orb arms row is a widget and its own button (Row).
             { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
+            // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.
+            { "UIScreenTownEnhanceTop", script =>
+                {
+                    for (int i = 1; i <= 7; i++)
+                    {
+                        var building = new GameObject("UIButton_" + i);
+                        building.transform.parent = script.transform;
+                        building.AddComponent<BoxCollider>();
+                        var button = building.AddComponent<UIButtonTween>();
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_NextAction", button));
+                    }
+                } },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
