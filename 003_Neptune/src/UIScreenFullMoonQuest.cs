@@ -31,4 +31,10 @@ public class UIScreenFullMoonQuest : UIScreen
 		}
 		yield return null;
 	}
+
+	//! クエスト開始: the current floor's quest (UIFullMoon.GotoQuest checks the AP it needs).
+	private void OnClick_Quest()
+	{
+		UIFullMoon.GotoQuest();
+	}
 }
