@@ -50,6 +50,16 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The web view dialog's parts, one for each ePartsType that SetParts indexes: a frame, its title and its web view.
+            { "UIDialogWebView", script => {
+                var parts = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                foreach (var name in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                {
+                    var frame = new GameObject(name);
+                    frame.transform.parent = script.transform;
+                    parts.Add(new UIWebViewParts { Parent = frame, labelTitle = Part<UILabel>(frame, "labelTitle"), webview = Part<UIWebView>(frame, "webview") });
+                }
+            } },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -66,6 +76,13 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static T Part<T>(GameObject parent, string name) where T : Component
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child.AddComponent<T>();
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
