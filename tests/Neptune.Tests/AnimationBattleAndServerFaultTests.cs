@@ -38,16 +38,12 @@ namespace Neptune.Tests
         [Fact]
         public void MyPageTapAttackPlaysTheSoundAndVoiceOfTheMoveItStarts()
         {
-            // The home staging take as its prefab holds it under the animator manager, with the avatar's skeleton.
-            GameObject character = null;
-            TestScene.StartMain(() =>
-            {
-                var take = Child(UnityEngine.Object.FindObjectOfType<AnimatorManager>().gameObject, "Top");
-                character = Child(take, "Character");
-                var skeleton = character.AddComponent<SkeletonAnimation>();
-                skeleton.skeletonDataAsset = new SkeletonDataAsset();
-                Set(take.AddComponent<AnimatorTakeTop>(), "_Character", character);
-            });
+            // The home staging take of the Player's scene, with the avatar's skeleton loaded (as SetAvatar does).
+            TestScene.StartMain();
+            var character = RsSingleton<AnimatorManager>.Instance.GetTake(AnimatorManager.TAKE_NAME.TOP).transform.Find("_Character").gameObject;
+            var skeleton = character.GetComponent<SkeletonAnimation>();
+            skeleton.skeletonDataAsset = new SkeletonDataAsset();
+            skeleton.Reset();
             // The SE player as its prefab holds it; the player's main job and the battle sounds of its avatar.
             UnityEngine.Object.Destroy(RsSingleton<SePlayer>.Instance.gameObject);
             var player = new GameObject("SePlayer");
