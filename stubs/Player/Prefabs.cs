@@ -50,6 +50,8 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The back button part is a panel of its own, which Create sets above the one it is made on.
+            { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
             // The web view dialog's parts, one for each ePartsType that SetParts indexes: a frame, its title and its web view.
             { "UIDialogWebView", script => {
                 var parts = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
@@ -72,7 +74,7 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
-                Fill(script, 0);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
@@ -86,9 +88,10 @@ namespace Player
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        internal static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -99,12 +102,13 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
                     f.SetValue(script, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
