@@ -52,9 +52,38 @@ namespace Player
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
             // The back button part is a panel of its own, which Create sets above the one it is made on.
             { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
+            // The rename dialog checks the name as it is typed; its confirm button is the toggle whose states turn its
+            // collider off for an empty name (0) and on to apply (1) or to go to the shop (2).
+            { "UIDialogProfileChangeUserName", script => {
+                Field<UIInput>(script, "inputUserName").onChange.Add(new EventDelegate((MonoBehaviour)script, "OnValidate_InputName"));
+                var button = Field<UICompositeToggle>(script, "toggleEnable");
+                button.gameObject.AddComponent<BoxCollider>();
+                var message = button.gameObject.AddComponent<UIButtonMessage>();
+                message.target = script.gameObject;
+                message.functionName = "OnClick_ApplyConfirm";
+                button.toggleList.AddRange(new[] { new UICompositeToggle.ToggleData { enableCollider = false }, new UICompositeToggle.ToggleData(), new UICompositeToggle.ToggleData() });
+            } },
+            // The comment dialog's input counts and checks the comment as it is typed.
+            { "UIDialogProfileCommentEdit", script => Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged")) },
+            // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
+            // its summary's count labels each on a badge, which the summary hides when the count is 0.
+            { "UIDialogCommonProfile", script => {
+                var summary = Field<UIViewUserProfileSummary>(script, "viewUserProfileSummary");
+                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
+                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
+                for (int i = 0; i < 3; i++)
+                {
+                    var slot = new GameObject("FootMsg" + i);
+                    slot.transform.parent = script.transform;
+                    foreach (var label in new[] { "Label_userName", "Label_Message", "Label_Time" }) Part<UILabel>(slot, label);
+                    Field<List<GameObject>>(script, "FootMsgList").Add(slot);
+                    Field<List<UIButtonTween>>(script, "buttonProfList").Add(Part<UIButtonTween>(slot, "ButtonProfile"));
+                    Field<List<UITexture>>(script, "textureIconList").Add(Part<UITexture>(slot, "TextureIcon"));
+                }
+            } },
             // The web view dialog's parts, one for each ePartsType that SetParts indexes: a frame, its title and its web view.
             { "UIDialogWebView", script => {
-                var parts = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                var parts = Field<List<UIWebViewParts>>(script, "PartsList");
                 foreach (var name in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
                 {
                     var frame = new GameObject(name);
@@ -78,6 +107,11 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static T Field<T>(Component script, string name)
+        {
+            return (T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
         }
 
         static T Part<T>(GameObject parent, string name) where T : Component
