@@ -1,6 +1,7 @@
 // Stand-in for NGUI's widgets (UIRect, UIWidget, UISprite, UITexture, UI2DSprite, UILabel) and their atlas and
 // font: MonoBehaviours that draw nothing and keep what is set on them. A widget's rectangle (width, height,
-// pivot) is real, as the tables, grids and scroll views lay out and measure by it.
+// pivot) is real, as the tables, grids and scroll views lay out and measure by it, and serialized as NGUI's (a copy
+// keeps its size).
 using System;
 using UnityEngine;
 
@@ -61,7 +62,7 @@ public class UIWidget : UIRect
 {
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
-    int mWidth = 100, mHeight = 100;
+    [SerializeField] int mWidth = 100, mHeight = 100;
 
     public Pivot pivot = Pivot.Center;
     public int depth;

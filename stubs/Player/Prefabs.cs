@@ -64,12 +64,18 @@ namespace Player
                 message.functionName = "OnClick_ApplyConfirm";
                 button.toggleList.AddRange(new[] { new UICompositeToggle.ToggleData { enableCollider = false }, new UICompositeToggle.ToggleData(), new UICompositeToggle.ToggleData() });
             } },
-            // The comment dialog's input counts and checks the comment as it is typed.
-            { "UIDialogProfileCommentEdit", script => Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged")) },
+            // The comment dialog's input counts and checks the comment as it is typed; its label is one line high (a comment
+            // that makes it taller than 96 is refused).
+            { "UIDialogProfileCommentEdit", script => {
+                Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged"));
+                Field<UILabel>(script, "labelComment").height = 32;
+            } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
-            // its summary's count labels each on a badge, which the summary hides when the count is 0.
+            // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
+            // as the dialog's own comment label is made for the player's profile.
             { "UIDialogCommonProfile", script => {
                 var summary = Field<UIViewUserProfileSummary>(script, "viewUserProfileSummary");
+                Field<UILabel>(summary, "labelComment").width = 464;
                 foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
                     Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
                 for (int i = 0; i < 3; i++)
