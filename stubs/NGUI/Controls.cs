@@ -155,8 +155,9 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>A call to make later: a callback, or a script's method by name with the arguments given. Serialized as
-/// NGUI's: a prefab's copy calls the method on the copy's script; a callback is not serialized.</summary>
+/// <summary>A call to make later: a callback, or a script's method by name with the arguments given (a Parameter is read
+/// as the call is made). Serialized as NGUI's: a prefab's copy calls the method on the copy's script; a callback is not
+/// serialized.</summary>
 [Serializable]
 public class EventDelegate
 {
@@ -176,6 +177,25 @@ public class EventDelegate
         mParameters = parameters ?? new object[0];
     }
 
+    /// <summary>An argument read when the call is made: the named field or property of an object (a slider's value).</summary>
+    [Serializable]
+    public class Parameter
+    {
+        public UnityEngine.Object obj;
+        public string field;
+
+        public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
+
+        public object value
+        {
+            get
+            {
+                var f = obj.GetType().GetField(this.field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                return f != null ? f.GetValue(obj) : obj.GetType().GetProperty(this.field).GetValue(obj, null);
+            }
+        }
+    }
+
     public MonoBehaviour target { get { return mTarget; } }
     public string methodName { get { return mMethodName; } }
 
@@ -190,7 +210,7 @@ public class EventDelegate
             m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                 .FirstOrDefault(x => x.Name == mMethodName && x.GetParameters().Length == mParameters.Length);
         if (m == null) { Debug.LogError("EventDelegate: " + mTarget.GetType() + " has no method " + mMethodName + " taking " + mParameters.Length + " argument(s)"); return; }
-        try { m.Invoke(mTarget, mParameters); }
+        try { m.Invoke(mTarget, mParameters.Select(p => p is Parameter ? ((Parameter)p).value : p).ToArray()); }
         catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
     }
 

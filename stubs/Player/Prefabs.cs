@@ -70,6 +70,11 @@ namespace Player
                 Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged"));
                 Field<UILabel>(script, "labelComment").height = 32;
             } },
+            // The sound settings' sliders hand their value to the dialog as they change.
+            { "UIDialogSettingSound", script => {
+                foreach (var slider in new[] { "SliderBgm", "SliderSe" })
+                    Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
+            } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
             // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
             // as the dialog's own comment label is made for the player's profile.
