@@ -51,6 +51,9 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
+            // history (the back from the status screen would come back to it and be sent on to the status again).
+            { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
             // The back button part is a panel of its own, which Create sets above the one it is made on.
             { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
             // The rename dialog checks the name as it is typed; its confirm button is the toggle whose states turn its

@@ -10,12 +10,15 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot())
             {
-                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 100\n"
-                    + "click UIFaceFooter.OnClick_MyStatus\nwait 200\nclick UIScreenMyStatus.OnClick_Ability\nwait 200\n"
-                    + "click UIScreenStatusAbility.OnClick_BackButton\nwait 200\nclick UIPartsCommonBack.OnClick_back\nwait 200\n");
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\n");
+                // The campaign page that opens on my page asks for the way to my status, as a web page's action does.
+                UnityEngine.Object.FindObjectOfType<UIDialogWebView>().GetComponentInChildren<UIWebView>().OnActionEvent("{\"np_action\":\"reqscreen\",\"param1\":\"UIScreenGoStatus\"}");
+                printed += TestScene.Commands("wait 300\nclick UIScreenMyStatus.OnClick_Ability\nwait 200\nclick UIScreenStatusAbility.OnClick_BackButton\nwait 200\n"
+                    + "click UIPartsCommonBack.OnClick_back\nwait 300\nclick UIFaceFooter.OnClick_MyStatus\nwait 200\nclick UIPartsCommonBack.OnClick_back\nwait 200\n");
                 Assert.Contains("[Player] screen UIScreenLoginBonus\n", printed);
                 Assert.Contains("[Player] dialog UIDialogWebView\n", printed);
-                Assert.Matches("screen UIScreenMyPage(.|\n)*screen UIScreenMyStatus(.|\n)*screen UIScreenStatusAbility(.|\n)*screen UIScreenMyStatus(.|\n)*screen UIScreenMyPage", printed);
+                Assert.Matches("screen UIScreenMyPage(.|\n)*screen UIScreenGoStatus\n(.|\n)*screen UIScreenMyStatus(.|\n)*screen UIScreenStatusAbility(.|\n)*"
+                    + "screen UIScreenMyStatus(.|\n)*screen UIScreenMyPage(.|\n)*screen UIScreenMyStatus(.|\n)*screen UIScreenMyPage", printed);
                 Assert.DoesNotContain("Exception", printed);
                 // My page's own requests, and the header shows the player that the user status reply names.
                 Assert.Contains(server.Forms, form => form["activityList"].Contains("\"000600\""));
