@@ -35,6 +35,8 @@ namespace Player
             { "UIPartsGVGAttackResultCardSkill2", "UIPartsGVGAttackResultCardSkill" }, { "UIPartsGVGCutinItemMax", "UIPartsGVGCutinItem" },
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
+            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -43,8 +45,26 @@ namespace Player
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
             { "UIScreenMyPage", "UIScreenMyPage AnimationTransformController" },
+            { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
+            { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
+
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
+            { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
+        };
+
+        /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
+        /// parts sit beside them.</summary>
+        static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
@@ -54,18 +74,15 @@ namespace Player
             // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
             // history (the back from the status screen would come back to it and be sent on to the status again).
             { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
-            // The back button part is a panel of its own, which Create sets above the one it is made on.
-            { "UIPartsCommonBack", script => script.gameObject.AddComponent<UIPanel>() },
-            // The rename dialog checks the name as it is typed; its confirm button is the toggle whose states turn its
-            // collider off for an empty name (0) and on to apply (1) or to go to the shop (2).
+            // The rename dialog checks the name as it is typed; its confirm button is the toggle whose first state turns its
+            // collider off (an empty name), the others on (to apply, to go to the shop).
             { "UIDialogProfileChangeUserName", script => {
                 Field<UIInput>(script, "inputUserName").onChange.Add(new EventDelegate((MonoBehaviour)script, "OnValidate_InputName"));
                 var button = Field<UICompositeToggle>(script, "toggleEnable");
-                button.gameObject.AddComponent<BoxCollider>();
                 var message = button.gameObject.AddComponent<UIButtonMessage>();
                 message.target = script.gameObject;
                 message.functionName = "OnClick_ApplyConfirm";
-                button.toggleList.AddRange(new[] { new UICompositeToggle.ToggleData { enableCollider = false }, new UICompositeToggle.ToggleData(), new UICompositeToggle.ToggleData() });
+                button.toggleList[0].enableCollider = false;
             } },
             // The comment dialog's input counts and checks the comment as it is typed; its label is one line high (a comment
             // that makes it taller than 96 is refused).
@@ -96,16 +113,6 @@ namespace Player
                     Field<List<UITexture>>(script, "textureIconList").Add(Part<UITexture>(slot, "TextureIcon"));
                 }
             } },
-            // The web view dialog's parts, one for each ePartsType that SetParts indexes: a frame, its title and its web view.
-            { "UIDialogWebView", script => {
-                var parts = Field<List<UIWebViewParts>>(script, "PartsList");
-                foreach (var name in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
-                {
-                    var frame = new GameObject(name);
-                    frame.transform.parent = script.transform;
-                    parts.Add(new UIWebViewParts { Parent = frame, labelTitle = Part<UILabel>(frame, "labelTitle"), webview = Part<UIWebView>(frame, "webview") });
-                }
-            } },
             { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
             // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
             // new mark for each of its layouts (TOGGLE_LIST_TYPE).
@@ -131,7 +138,87 @@ namespace Player
                     }
                 }
             },
+            // The web view dialog's parts, one for each of its part types (UIDialogWebView.ePartsType), each a page with its web view.
+            { "UIDialogWebView", script =>
+                {
+                    var list = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var type in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                    {
+                        var page = new GameObject(type);
+                        page.transform.parent = script.transform;
+                        var parts = (UIWebViewParts)Group(new UIWebViewParts(), page.transform);
+                        parts.Parent = page;
+                        list.Add(parts);
+                    }
+                }
+            },
+            // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
+            { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
+            // The confirmation shows or hides the note and each currency's button by its frame, the parent of the label and button.
+            { "UIDialogGachaCommonConfirm", script => Framed(script, "LabelNoteText", "MultiCrystalBlueBtn", "MultiCrystalRedBtn") },
+            // The ten-draw result copies its template row, a result part whose card picture opens the card's detail.
+            { "UIDialogGachaRareResult", script => Part(script, "ListOriginal", "UIPartsGachaRareResultList").transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton")) },
+            // The draw's bonus list is a table copied into a scrolled panel, between its top and bottom markers.
+            { "UIDialogGachaAttributeBackToTop", script =>
+                {
+                    script.transform.Find("ListBoxOriginal").gameObject.AddComponent<UITable>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                } },
+            // The deck top's icons call the screen's handlers with the icon: a tap edits that slot, a long press shows the card.
+            { "UIScreenDeckTop", script =>
+                {
+                    var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
+                    trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                    trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                } },
+            // A card icon is itself the button tapped, and held (its long press shows the card).
+            { "UIPartsCardIcon", script =>
+                {
+                    Own(script, "_button");
+                    script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
+                } },
+            // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
+            { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
         };
+
+        /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
+        /// place of its blank child.</summary>
+        static void Own(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var f = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var child = ((Component)f.GetValue(script)).gameObject;
+                f.SetValue(script, script.gameObject.AddComponent(f.FieldType));
+                UnityEngine.Object.DestroyImmediate(child);
+            }
+        }
+
+        /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
+        static Component Part(Component script, string field, string part)
+        {
+            var child = script.transform.Find(field).gameObject;
+            child.AddComponent<UIWidget>();
+            var made = child.AddComponent(game.GetType(part));
+            Fill(made, 1, script);
+            return made;
+        }
+
+        /// <summary>The serialized fields whose parent the code shows or hides: each blank child goes into a frame of its own.</summary>
+        static void Framed(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var part = script.transform.Find(name);
+                var frame = new GameObject(name + "Frame");
+                frame.transform.parent = script.transform;
+                part.parent = frame.transform;
+            }
+        }
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
@@ -143,6 +230,7 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
+                AddWidget(script);
                 Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
@@ -159,6 +247,29 @@ namespace Player
             var child = new GameObject(name);
             child.transform.parent = parent.transform;
             return child.AddComponent<T>();
+        }
+
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
+        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
+        static object Group(object group, Transform parent)
+        {
+            foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                var child = new GameObject(f.Name);
+                child.transform.parent = parent;
+                var part = child.AddComponent(f.FieldType);
+                AddWidget(part);
+                f.SetValue(group, part);
+            }
+            return group;
         }
 
         /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
@@ -188,6 +299,7 @@ namespace Player
         static void Toggle(Component script, string field, int count)
         {
             var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            toggle.mToggleList.Clear();
             for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
@@ -195,7 +307,7 @@ namespace Player
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
         /// set while it runs.</summary>
-        static void Fill(Component script, int depth, Component root)
+        internal static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -205,15 +317,32 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
+                    // that makes the part; not a new one of its own (the deck edit's parent screen would run a second deck top).
+                    if (typeof(UIBase).IsAssignableFrom(type) && (depth > 0 || !(root is UIBase)))
+                    {
+                        Component owner = null;
+                        for (var up = script.transform; owner == null && up != null; up = up.parent) owner = up.GetComponent(type);
+                        if (owner != null) f.SetValue(script, owner);
+                        continue;
+                    }
                     var child = new GameObject(f.Name);
-                    child.transform.parent = script.transform;
+                    child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
                     // A canvas's widget groups are prefab data; the code fills and clears group 0.
                     var canvas = part as UICanvasWidgetBase;
                     if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                    // A composite toggle's states are prefab data; blank states let the value the code sets hold.
+                    var toggle = part as UICompositeToggle;
+                    if (toggle != null) for (int i = 0; i < 16; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
