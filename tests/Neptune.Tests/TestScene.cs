@@ -22,6 +22,9 @@ namespace Neptune.Tests
                 typeof(RsGUIManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
+            // No button clicked yet: an earlier test's last click, stamped on its own clock, would block this one's.
+            foreach (var f in new[] { "GlobalLastClickedTime", "LayerLastClickedTime" })
+                typeof(UIButtonTween).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
             var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data);
             Player.Scenes.Start();
