@@ -48,6 +48,7 @@ namespace Player
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
+            { "UIScreenJokerHouseTop", "UIScreenJokerHouseTop UIAnimationJokerHouseTop" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -185,6 +186,8 @@ namespace Player
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
             // A rainbow orb arms row is a widget and its own button (Row).
             { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
+            // A joker room's fourteen cards (the joker is the fourteenth): each a toggle with its suit and number.
+            { "UIDialogJokerHouseRoom", script => { Children(script, "cardList", 14); Children(script, "suitList", 14); Children(script, "labelList", 14); } },
             // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.
             { "UIScreenTownEnhanceTop", script =>
                 {
@@ -195,6 +198,30 @@ namespace Player
                         building.AddComponent<BoxCollider>();
                         var button = building.AddComponent<UIButtonTween>();
                         button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_NextAction", button));
+                    }
+                } },
+            // The joker's four room cards (JokerAreaIndex's order), buttons whose own command is the room (11-14), each calling
+            // the screen's handler with itself.
+            { "UIScreenJokerHouseTop", script =>
+                {
+                    // The top's animation: the emblem and the joker play their motions, the emblem's effect its particles.
+                    if (script is UIAnimationJokerHouseTop)
+                    {
+                        foreach (var name in new[] { "IconEmblem", "AvatarJoker" }) script.transform.Find(name).gameObject.AddComponent<AnimationTransformController>();
+                        script.transform.Find("IconEmblemFx").gameObject.AddComponent<ParticleActivation>();
+                        return;
+                    }
+                    var rooms = (List<UIButtonTween>)typeof(UIScreenJokerHouseTop).GetField("roomSelectButtons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var name in new[] { "RoomDiamond", "RoomClover", "RoomSpade", "RoomHeart" })
+                    {
+                        var room = new GameObject(name);
+                        room.transform.parent = script.transform;
+                        room.AddComponent<BoxCollider>();
+                        var button = room.AddComponent<UIButtonTween>();
+                        button.preset = UIButtonTween.Preset.Custom;
+                        button.commandValue = 11 + rooms.Count;
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Room", button));
+                        rooms.Add(button);
                     }
                 } },
         };
