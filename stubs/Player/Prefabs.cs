@@ -188,6 +188,37 @@ namespace Player
             { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
             // A joker room's fourteen cards (the joker is the fourteenth): each a toggle with its suit and number.
             { "UIDialogJokerHouseRoom", script => { Children(script, "cardList", 14); Children(script, "suitList", 14); Children(script, "labelList", 14); } },
+            // The area monsters' page of four raids in the grid the top centres; each raid is its icon and a button that calls
+            // the top's handler with the raid boss the code gives it (its command).
+            { "UIScreenAreaMonsterTop", script =>
+                {
+                    var page = new GameObject("RaidGroup0");
+                    page.transform.parent = script.transform.Find("gridRaid");
+                    ((List<GameObject>)Field(script, "objectRaidGroupList")).Add(page);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var raid = new GameObject("Raid" + i);
+                        raid.transform.parent = page.transform;
+                        raid.AddComponent<BoxCollider>();
+                        var button = raid.AddComponent<UIButtonTween>();
+                        button.preset = UIButtonTween.Preset.Custom;
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_RaidDetail", new EventDelegate.Parameter(button, "commandValue")));
+                        ((List<GameObject>)Field(script, "objectRaidList")).Add(raid);
+                        ((List<UITexture>)Field(script, "textureRaidList")).Add(raid.AddComponent<UITexture>());
+                    }
+                } },
+            // A raid's detail pages, one for each raid, in the grid it centres.
+            { "UIDialogAreaMonsterDetail", script =>
+                {
+                    var views = (List<UIViewRaidSubjugationStatusSummary>)Field(script, "viewRaidList");
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var view = new GameObject("viewRaid" + i);
+                        view.transform.parent = script.transform.Find("gridRaid");
+                        views.Add(view.AddComponent<UIViewRaidSubjugationStatusSummary>());
+                        Fill(views[i], 1, script);
+                    }
+                } },
             // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.
             { "UIScreenTownEnhanceTop", script =>
                 {
@@ -326,6 +357,12 @@ namespace Player
                 items.SetValue(child.AddComponent(type), i);
             }
             f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>The value of the script's serialized field.</summary>
+        static object Field(Component script, string field)
+        {
+            return script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
         }
 
         /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
