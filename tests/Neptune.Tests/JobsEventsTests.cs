@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Issue 16's job 5 from the title, as the Player runs it: the castle's raid office and its rainbow orbs, and the
+    /// events that the social carousel's banner opens.</summary>
+    public class JobsEventsTests
+    {
+        const string ToMyPage = "click UIScreenTop.OnClick_Start\nwait 600\n";
+        const string ByBanner = "click UIScreenMyPage.OnClick_Social\nwait 600\nclick UIPartsBannerSocialBase.OnClick_Banner\nwait 600\n";
+
+        public JobsEventsTests()
+        {
+            // A fresh program: an earlier test's click, on its own clock, does not block this one's buttons.
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        }
+
+        /// <summary>The server's data from this step on: the reply files of that folder in place of its own, as the game's
+        /// server holds other data (here, the banner of another event) after a step.</summary>
+        static void Replies(string folder)
+        {
+            var root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs", "Server"))) root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", Path.Combine(root, "stubs", "Server", folder));
+        }
+
+        static string Sent(Server.LoopbackServer server, string activityId)
+        {
+            lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"]).Where(a => a.Contains("\"" + activityId + "\"")));
+        }
+
+        [Fact]
+        public void TheRaidOfficesOrbsAndTheEventsABannerOpensShowTheirData()
+        {
+            using (var server = TestScene.Boot())
+            {
+                // The castle's raid office, its first orb talk, then the orb exchange: too few orbs for the SSR arms, the SR arms got.
+                var printed = TestScene.Commands(ToMyPage + "click UIFaceFooter.OnClick_Menu\nwait 60\nclick UIDialogMenu.OnClick_Castle\nwait 300\n"
+                    + "click UIScreenCastleTop.OnClick_Raid\nwait 300\nclick UIScreenMonsterSubjugationTop.OnClick_MoveOrb\nwait 100\nclick UIPartsTalkWindow.OnClick_Input\nwait 300\n"
+                    + "read Label_HaveOrb\nclick UIScreenSubjugationRainbowOrb.OnClick_OrbExchangeSSR\nwait 200\ntap UIPartsOrbExchangeItem\nwait 200\n"
+                    + "click UIPartsCardDetailStatus.OnClick_OrbExchange\nwait 100\nread mainLabel\ntap closeButton\nwait 60\nclick UIPartsCardDetailStatus.OnClick_OrbExchangeCancel\nwait 60\n"
+                    + "click UIDilaogOrbExchangeArmorList.OnClick_BackButton\nwait 60\nclick UIScreenSubjugationRainbowOrb.OnClick_OrbExchangeSR\nwait 200\ntap UIPartsOrbExchangeItem\nwait 200\n"
+                    + "click UIPartsCardDetailStatus.OnClick_OrbExchange\nwait 100\nread Label_afterOrb\nclick UIDialogOrbExchangeConfirm.OnClick_OrbExchange\nwait 200\nread mainLabel\ntap closeButton\nwait 60\n");
+                Assert.Contains("screen Town/UIScreenCastleTop", printed);
+                Assert.Contains("screen Town/UIScreenMonsterSubjugationTop", printed);
+                Assert.Contains("Label_HaveOrb: 40/999", printed);
+                Assert.Contains("mainLabel: 虹のオーブが不足しています", printed);
+                Assert.Contains("Label_afterOrb: 10", printed);
+                Assert.Contains("\"SH0201\":{\"shopExchangeId\":11001", Sent(server, "SH0201"));
+                Assert.Contains("mainLabel: 交換が完了しました", printed);
+
+                // Each event from its banner, back to my page after it.
+                Replies("replies-banner-full-moon");
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
+                    + "read labelClearReward\nclick UIScreenFullMoonTop.OnClick_Quest\nwait 200\nread rewardLabel\nclick UIScreenFullMoonQuest.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("labelClearReward: 2階クリア報酬 Moon stone", printed);
+                Assert.Contains("rewardLabel: 3階到達報酬 Moon stone", printed);
+
+                Replies("replies-banner-metal-rush");
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\n");
+                Assert.Contains("NormalQuestQuestLabel: 1-2", printed);
+                Assert.Contains("HaveMetalPointLabel: 1,500", printed);
+                Assert.Contains("SubjugationRewardLabel: Metal egg×1", printed);
+
+                Replies("replies-banner-mine");
+                printed = TestScene.Commands("click UIScreenMetalRashTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelTodayLeftNum\nread labelClearReward\n");
+                Assert.Contains("labelTodayLeftNum: 2", printed);
+                Assert.Contains("labelClearReward: Alloy ore×5", printed);
+
+                Replies("replies-banner-errand");
+                printed = TestScene.Commands("click UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenMineTop.OnClick_BackButton\nwait 300\n" + ByBanner
+                    + "read Label_NextPt\nread NextItemNameLabel\nclick UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenErrandRodoriTop.OnClick_EventQuest\nwait 300\n");
+                Assert.Contains("Label_NextPt: 700", printed);
+                Assert.Contains("NextItemNameLabel: Great key×1", printed);
+                Assert.Contains("screen ErrandRodori/UIScreenErrandRodoriQuest", printed);
+
+                // The joker's rooms: the clover room's cards, then the spade room asks for more AP than the player has.
+                Replies("replies-banner-joker-house");
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
+                    + "tap RoomClover\nwait 200\nread roomRewardItemLabel\nread labelRemainingCard\nclick UIDialogJokerHouseRoom.OnClick_BackButton\nwait 100\n"
+                    + "tap RoomSpade\nwait 200\nclick UIDialogJokerHouseRoom.OnClick_GoRoom\nwait 100\n");
+                Assert.Contains("roomRewardItemLabel: Joker cardx2", printed);
+                Assert.Contains("labelRemainingCard: 12", printed);
+                Assert.Contains("dialog QuestUI/UIDialogStatusRecovery", printed);
+
+                Replies("replies-banner-avalon-war");
+                printed = TestScene.Commands("click UIDialogStatusRecovery.OnClick_BackButton\nwait 60\nclick UIDialogJokerHouseRoom.OnClick_BackButton\nwait 60\nclick UIScreenJokerHouseTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\n"
+                    + "click UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
+                Assert.Contains("labelRestPoint: 600", printed);
+                Assert.Contains("labelNextQuestReward: Avalon stone×5", printed);
+                Assert.Contains("labelHolyWaterNum: 3", printed);
+                Assert.Contains("screen AvalonWar/UIScreenAvalonWarQuestTop", printed);
+
+                // The town's buildings, the palace evolution's confirmation, the rare monster's notice, the area monsters' raids.
+                Replies("replies-banner-town-enhance");
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap UIButton_7\nwait 60\nread label_facilityTitle\n"
+                    + "click UIDialogTownEnhance.OnClick_BackButton\nwait 60\nclick UIScreenTownEnhanceTop.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("label_facilityTitle: 闘技場", printed);
+                Replies("replies-banner-palace");
+                printed = TestScene.Commands(ByBanner + "click UIScreenPalaceSPEvoTop.OnClick_EvolutionButton\nwait 60\nclick UIDialogPalaceSPEvoConfirm.OnClick_Ok\nwait 60\n"
+                    + "click UIScreenPalaceSPEvoTop.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("dialog Palace/UIDialogPalaceSPEvoConfirm", printed);
+                Replies("replies-banner-rare-appear");
+                printed = TestScene.Commands(ByBanner + "read raidBossButtonText\nclick UIScreenMonsterSubjugationRareAppear.OnClick_GachaButton\nwait 300\n");
+                Assert.Contains("raidBossButtonText: レアモンスターを探す", printed);
+                Assert.Contains("screen Town/UIScreenMonsterSubjugationGacha", printed);
+                Replies("replies-banner-area-monster");
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap Raid1\nwait 200\nread labelRaidName\n");
+                Assert.Contains("labelRaidName: Stone Golem\n[Player]   labelRaidName: Fire Wyrm", printed);
+            }
+        }
+    }
+}
