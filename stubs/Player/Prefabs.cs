@@ -45,6 +45,12 @@ namespace Player
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
 
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+        };
+
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
@@ -87,10 +93,19 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
+                AddWidget(script);
                 Fill(script, 0);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
         }
 
         /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
@@ -141,6 +156,7 @@ namespace Player
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
                     // A canvas's widget groups are prefab data; the code fills and clears group 0.
                     var canvas = part as UICanvasWidgetBase;
                     if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
