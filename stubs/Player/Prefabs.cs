@@ -49,6 +49,7 @@ namespace Player
         static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
         {
             { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
