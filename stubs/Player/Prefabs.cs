@@ -49,7 +49,7 @@ namespace Player
         static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
         {
             { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
-            { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -95,7 +95,7 @@ namespace Player
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
                 AddWidget(script);
-                Fill(script, 0);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
@@ -140,9 +140,10 @@ namespace Player
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -153,6 +154,9 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
+                    if (typeof(UIBase).IsAssignableFrom(type) && !(root is UIBase)) continue;
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
@@ -162,7 +166,7 @@ namespace Player
                     var canvas = part as UICanvasWidgetBase;
                     if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                     f.SetValue(script, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
