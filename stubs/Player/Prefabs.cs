@@ -50,6 +50,8 @@ namespace Player
         {
             { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -70,6 +72,8 @@ namespace Player
             { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
             // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // The ranking's left and right tabs and their active marks, which the code indexes from the first.
+            { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
