@@ -72,6 +72,8 @@ namespace Player
             { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
             // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // A guild search result's row (Row).
+            { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
             // The ranking's left and right tabs and their active marks, which the code indexes from the first.
             { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.

@@ -7,6 +7,8 @@
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
+//   replies FOLDER         the server's data from now on: its reply files are read from FOLDER (NEPTUNE_REPLIES), as the
+//                          game's server holds other data after a step (a guild made or joined)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +37,8 @@ namespace Player
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
                 else if (words[0] == "read") Read(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
+                else if (words[0] == "replies") { Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", Path.GetFullPath(rest)); Say("the server answers from " + rest); }
+                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, replies FOLDER)");
             }
         }
 
