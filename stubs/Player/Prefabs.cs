@@ -74,6 +74,8 @@ namespace Player
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
             // A guild search result's row (Row).
             { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
+            // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
+            { "UIDialogGuildInformationTop", script => Guide(script) }, { "UIScreenGuildInformationTop", script => Guide(script) },
             // The ranking's left and right tabs and their active marks, which the code indexes from the first.
             { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
@@ -136,6 +138,13 @@ namespace Player
             script.gameObject.AddComponent<UIWidget>();
             script.gameObject.AddComponent<BoxCollider>();
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>
+        static void Guide(Component script)
+        {
+            var guide = (UIPartsTalkCharaEx)script.GetType().GetField("NaviChara", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+            typeof(UIPartsTalkCharaEx).GetField("m_FileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(guide, "Chara/Noah");
         }
 
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
