@@ -85,6 +85,19 @@ namespace Player
             { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
             // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // The no-guild dialog's recommended guilds: three summaries, each its own button (the code adds its click and
+            // turns off the collider of an empty one).
+            { "UIDialogMypageNoGuildData", script =>
+                {
+                    Children(script, "viewGuildSummaryList", 3);
+                    foreach (var view in ((UIDialogMypageNoGuildData)script).viewGuildSummaryList)
+                    {
+                        view.gameObject.AddComponent<BoxCollider>();
+                        view.gameObject.AddComponent<UIButtonTween>();
+                        Fill(view, 1, script);
+                    }
+                }
+            },
             // A guild search result's row (Row).
             { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
             // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).

@@ -1,0 +1,98 @@
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Issue 18's guild job from the title, as the Player runs it: my page's guild button, then the guild's screens.</summary>
+    public class JobsGuildTests
+    {
+        const string ToGuild = "click UIScreenTop.OnClick_Start\nwait 600\nclick UIPartsMypageGuildButton.OnClick_GuildButton\nwait 300\n";
+
+        public JobsGuildTests()
+        {
+            // A fresh program: an earlier test's click, on its own clock, does not block this one's buttons.
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        }
+
+        /// <summary>The activity lists the game posted that name the activity.</summary>
+        static string Sent(Server.LoopbackServer server, string activityId)
+        {
+            lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"]).Where(a => a.Contains("\"" + activityId + "\"")));
+        }
+
+        /// <summary>The server's reply folder of that name, for the replies command: the data it holds after a step.</summary>
+        static string Folder(string name)
+        {
+            var root = System.AppContext.BaseDirectory;
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(root, "stubs", "Server"))) root = System.IO.Path.GetDirectoryName(root.TrimEnd(System.IO.Path.DirectorySeparatorChar));
+            return System.IO.Path.Combine(root, "stubs", "Server", name);
+        }
+
+        [Fact]
+        public void AGuildMasterSeesTheMembersAppointsASubMasterAcceptsAnApplicantAndReadsTheRanking()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-guild-member"))
+            {
+                var printed = TestScene.Commands(ToGuild + "read labelTeamMasterName\nclick UIScreenGuildTop.OnClick_GuildMember\nwait 200\nread Label_UserName\nclick UIDialogGuildMember.OnClick_BackButton\nwait 100\n"
+                    + "click UIScreenGuildTop.OnClick_GuildTopMenu\nwait 200\nclick UIDialogGuildTopMenu.OnClick_GuildPostLilst\nwait 200\nclick UIPartsGuildPostList.OnClick_SelectBtn\nwait 200\n"
+                    + "click UIPartsGuildPostMember.OnClick_SelectBtn\nwait 100\nclick UIDialogGuildRoleSetConfirm.OnClick_ChangeButton\nwait 100\nread mainLabel\ntap closeButton\nwait 100\n"
+                    + "click UIDialogGuildPostList.OnClick_BackButton\nwait 100\nclick UIDialogGuildTopMenu.OnClick_Ranking\nwait 300\nread Label_Name1\nread Label_RankOrder\n"
+                    + "click UIDialogCommonRanking.OnClick_BackButton\nwait 100\nclick UIDialogGuildTopMenu.OnClick_BackButton\nwait 100\n"
+                    + "click UIScreenGuildTop.OnClick_GuildManagement\nwait 200\nclick UIDialogGuildMasterMenu.OnClick_Apply\nwait 200\nclick UIPartsGuildApplyCommon.OnClick_ApplyOK\nwait 100\ntap yesButton\nwait 100\nread mainLabel\n");
+                Assert.Contains("screen Guild/UIScreenGuildTop", printed);
+                Assert.Contains("labelTeamMasterName: Player", printed);
+                Assert.Contains("Label_UserName: Player\n[Player]   Label_UserName: Kai\n[Player]   Label_UserName: Lena", printed);
+                Assert.Contains("mainLabel: [ff9900]Lena[-]さんに\n[ff9900]Sub master[-]を\n任命しました", printed);
+                Assert.Contains("\"TM0022\":{\"teamId\":9100,\"userId\":9102,\"teamRoleId\":3,\"check\":0}", Sent(server, "TM0022"));
+                Assert.Contains("Label_Name1: Dawn Knights", printed);
+                Assert.Contains("Label_RankOrder: [ffff00]2[-]位", printed);
+                Assert.Contains("mainLabel: 承認しました", printed);
+                Assert.Contains("\"userId\":[9104],\"decide\":1", Sent(server, "TM0007"));
+            }
+        }
+
+        [Fact]
+        public void APlayerWithNoGuildSearchesByNameThenLaunchesAGuildAfterAnEmptyName()
+        {
+            using (var server = TestScene.Boot())
+            {
+                var printed = TestScene.Commands(ToGuild + "read labelTeamName\nclick UIDialogMypageNoGuildData.OnClick_SearchGuild\nwait 100\n"
+                    + "type Input_GuildName Owls\nclick UIDialogGuildInfoSearchGuild.OnClick_Search\nwait 200\nread labelTitle\nread labelTeamName\n"
+                    + "click UIDialogGuildSearchResult.OnClick_BackButton\nwait 100\nclick UIDialogGuildInfoSearchGuild.OnClick_BackButton\nwait 100\n"
+                    + "click UIDialogMypageNoGuildData.OnClick_CreateGuild\nwait 100\ntype inputUserName\nclick UIDialogGuildMake.OnClick_GuildOk\nwait 60\nread mainLabel\ntap closeButton\nwait 60\n"
+                    + "type inputUserName Morning Star\nclick UIDialogGuildMake.OnClick_GuildOk\nwait 60\nclick UIDialogGuildMake.OnClick_ConfirmOk\n"
+                    + "replies " + Folder("replies-guild-member") + "\nwait 300\nread labelTeamName\n");
+                Assert.Contains("labelTeamName: Dawn Knights\n[Player]   labelTeamName: Silver Owls", printed);
+                Assert.Contains("\"search\":{\"searchField_4\":0,\"teamName\":\"Owls\"}", Sent(server, "TM0019"));
+                Assert.Contains("labelTitle: ギルド検索結果", printed);
+                Assert.Contains("mainLabel: ギルド名が入力されていません", printed);
+                Assert.Contains("\"TM0002\":{\"teamName\":\"Morning Star\"", Sent(server, "TM0002"));
+                Assert.Contains("screen Guild/UIScreenGuildTop", printed);
+                Assert.Contains("labelTeamName: Morning Star", printed);
+            }
+        }
+
+        [Fact]
+        public void APlayerJoinsTheGuildThatScoutedThemAndLeavesIt()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-guild-scout"))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_Social\nwait 600\nclick UIScreenSocialTop.OnClick_ScoutGuildBtn\nwait 100\n"
+                    + "read labelTeamName\nclick UIPartsGuildListItem.OnClick_Join\nwait 100\ntap yesButton\nwait 100\nread mainLabel\n"
+                    + "replies " + Folder("replies-guild-joined") + "\ntap closeButton\nwait 300\nread labelTeamMasterName\n"
+                    + "click UIScreenGuildTop.OnClick_GuildManagement\nwait 200\nclick UIDialogGuildMasterMenu.OnClick_Retire\nwait 100\nread mainLabel\n"
+                    + "replies " + Folder("replies-guild-left") + "\ntap yesButton\nwait 100\nread mainLabel\n");
+                Assert.Contains("labelTeamName: Silver Owls", printed);
+                Assert.Contains("\"TM0032\":{\"teamId\":9002,\"check\":0,\"decide\":1}", Sent(server, "TM0032"));
+                Assert.Contains("mainLabel: Silver Owlsに\n加入しました", printed);
+                Assert.Contains("screen Guild/UIScreenGuildTop", printed);
+                Assert.Contains("labelTeamMasterName: Sora", printed);
+                Assert.Contains("脱退してよろしいですか？", printed);
+                Assert.Contains("\"TM0008\":{\"teamId\":9002,\"userId\":0,\"check\":0}", Sent(server, "TM0008"));
+                Assert.Contains("mainLabel: 脱退しました", printed);
+            }
+        }
+    }
+}
