@@ -94,5 +94,20 @@ namespace Neptune.Tests
                 Assert.Contains("mainLabel: 脱退しました", printed);
             }
         }
+
+        [Fact]
+        public void TheGuildChatFindsNoSocketServerRetriesAndSaysItCouldNotConnectEachTimeItOpens()
+        {
+            using (TestScene.Boot("stubs/Server/replies-guild-member"))
+            {
+                var printed = TestScene.Commands(ToGuild + "click UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\ntap closeButton\nwait 60\n"
+                    + "click UIPartsTabChat.OnClick_CloseButton\nwait 100\nclick UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\n");
+                var opened = printed.IndexOf("> click UIScreenGuildTop.OnClick_Chat");
+                var notice = printed.IndexOf("mainLabel: 接続できませんでした");
+                // The first try and its retry, before the notice; then the notice again when the chat opens again.
+                Assert.True(printed.Substring(opened, notice - opened).Split("[WebSocket] no connection to ws://game-socket.example/socket").Length > 2);
+                Assert.True(printed.LastIndexOf("mainLabel: 接続できませんでした") > printed.LastIndexOf("> click UIScreenGuildTop.OnClick_Chat"));
+            }
+        }
     }
 }
