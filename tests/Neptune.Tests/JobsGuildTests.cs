@@ -109,5 +109,33 @@ namespace Neptune.Tests
                 Assert.True(printed.LastIndexOf("mainLabel: 接続できませんでした") > printed.LastIndexOf("> click UIScreenGuildTop.OnClick_Chat"));
             }
         }
+
+        [Fact]
+        public void TheRaidAndEventRankingsShowTheirPagesAndTheGuildRankingOffersAGuildToAPlayerWithout()
+        {
+            using (var server = TestScene.Boot())
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_RankingButton\nwait 200\n"
+                    + "click UIDialogRankingTop.OnClick_RankingRaidPersonalDamage\nwait 300\nread Label_Name1\nread Label_Name3\nread Label_RankOrder\n"
+                    + "click UIDialogCommonRanking.OnClick_NearMyTeam\nwait 200\nclick UIDialogCommonRanking.OnClick_RefreashRanking\nwait 200\nclick UIDialogCommonRanking.OnClick_BackButton\nwait 100\n"
+                    + "click UIDialogRankingTop.OnClick_RankingMetalRushPt\nwait 300\nread Label_Name1\nclick UIDialogCommonRanking.OnClick_BackButton\nwait 100\n"
+                    + "click UIDialogRankingTop.OnClick_RankingMetalRushDamage\nwait 300\nread Label_Name4\nclick UIDialogCommonRanking.OnClick_BackButton\nwait 100\n"
+                    + "click UIDialogRankingTop.OnClick_RankingGvgGuildTotal\nwait 300\nclick UIDialogCommonRanking.OnClick_NearMyTeam\nwait 100\n");
+                Assert.Contains("Label_Name1: Kai", printed);
+                Assert.Contains("Label_Name3: Lena", printed);
+                Assert.Contains("Label_RankOrder: [ffff00]2[-]位", printed);
+                // The first page (20 from the top), the next page as the list's end shows, the page around the
+                // player's own rank (50), and the top again.
+                var pages = Sent(server, "RB0305");
+                Assert.Contains("\"RB0305\":{\"eventId\":9001,\"leagueId\":9001,\"offset\":0,\"limit\":20}", pages);
+                Assert.Contains("\"offset\":3,\"limit\":200", pages);
+                Assert.Contains("\"limit\":50", pages);
+                Assert.Contains("Label_Name1: Lena", printed);
+                Assert.Contains("\"IQ0201\":{\"worldId\":9001", Sent(server, "IQ0201"));
+                Assert.Contains("Label_Name4: Player", printed);
+                var ranking = UnityEngine.Object.FindObjectOfType<UIDialogCommonRanking>();
+                Assert.True(((UnityEngine.GameObject)typeof(UIDialogCommonRanking).GetField("Go_NoGuild", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ranking)).activeSelf);
+            }
+        }
     }
 }
