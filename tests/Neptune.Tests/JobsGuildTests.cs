@@ -54,16 +54,22 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void APlayerWithNoGuildSearchesByNameThenLaunchesAGuildAfterAnEmptyName()
+        public void APlayerWithNoGuildSeesTheGuildInformationSearchesByNameThenLaunchesAGuildAfterAnEmptyName()
         {
-            using (var server = TestScene.Boot())
+            using (var server = TestScene.Boot("stubs/Server/replies-banner-guild-information"))
             {
-                var printed = TestScene.Commands(ToGuild + "read labelTeamName\nclick UIDialogMypageNoGuildData.OnClick_SearchGuild\nwait 100\n"
+                // The guild information screen, which a social banner opens (screen 9001): no guild, so no member search.
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_Social\nwait 600\nclick UIPartsBannerSocialBase.OnClick_Banner\nwait 300\n"
+                    + "read labelSubTitleGuildName\nclick UIScreenGuildInformationTop.OnClick_SearchMember\nwait 60\nread mainLabel\ntap closeButton\nwait 60\nclick UIScreenGuildInformationTop.OnClick_BackButton\nwait 600\n"
+                    + "click UIPartsMypageGuildButton.OnClick_GuildButton\nwait 300\nread labelTeamName\nclick UIDialogMypageNoGuildData.OnClick_SearchGuild\nwait 100\n"
                     + "type Input_GuildName Owls\nclick UIDialogGuildInfoSearchGuild.OnClick_Search\nwait 200\nread labelTitle\nread labelTeamName\n"
                     + "click UIDialogGuildSearchResult.OnClick_BackButton\nwait 100\nclick UIDialogGuildInfoSearchGuild.OnClick_BackButton\nwait 100\n"
                     + "click UIDialogMypageNoGuildData.OnClick_CreateGuild\nwait 100\ntype inputUserName\nclick UIDialogGuildMake.OnClick_GuildOk\nwait 60\nread mainLabel\ntap closeButton\nwait 60\n"
                     + "type inputUserName Morning Star\nclick UIDialogGuildMake.OnClick_GuildOk\nwait 60\nclick UIDialogGuildMake.OnClick_ConfirmOk\n"
                     + "replies " + Folder("replies-guild-member") + "\nwait 300\nread labelTeamName\n");
+                Assert.Contains("screen Guild/UIScreenGuildInformationTop", printed);
+                Assert.Contains("labelSubTitleGuildName: [cccccc]無所属[-]", printed);
+                Assert.Contains("mainLabel: ギルドに所属していない方は\nギルドメンバーを探せません", printed);
                 Assert.Contains("labelTeamName: Dawn Knights\n[Player]   labelTeamName: Silver Owls", printed);
                 Assert.Contains("\"search\":{\"searchField_4\":0,\"teamName\":\"Owls\"}", Sent(server, "TM0019"));
                 Assert.Contains("labelTitle: ギルド検索結果", printed);
