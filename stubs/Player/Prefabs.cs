@@ -141,6 +141,14 @@ namespace Player
                     }
                 }
             },
+            // The guild member dialog's character is a Spine skeleton drawn in NGUI.
+            { "UIDialogGuildMember", script =>
+                {
+                    var character = (GameObject)typeof(UIDialogGuildMember).GetField("SkelCharacter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    character.AddComponent<SkeletonAnimation>();
+                    character.AddComponent<NGUIForSpine>();
+                }
+            },
             // A guild search result's row (Row).
             { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
             // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
