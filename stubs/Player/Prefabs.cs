@@ -49,6 +49,23 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            { "UIPartsPocoSystem", script => script.gameObject.AddComponent<UIPanel>() },
+            // A talk's choices: three buttons, each with its label and collider (the ones past the choices are hidden).
+            { "UIPartsTutorialSelectionBtn", script =>
+                {
+                    var buttons = new UIButtonTween[3];
+                    var labels = new UILabel[3];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        var button = new GameObject("Choice" + i);
+                        button.transform.parent = script.transform;
+                        button.AddComponent<BoxCollider>();
+                        buttons[i] = button.AddComponent<UIButtonTween>();
+                        labels[i] = button.AddComponent<UILabel>();
+                    }
+                    typeof(UIPartsTutorialSelectionBtn).GetField("buttonList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, buttons);
+                    typeof(UIPartsTutorialSelectionBtn).GetField("labelList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, labels);
+                } },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -68,24 +85,35 @@ namespace Player
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); empty serialized arrays and lists; a serialized class
+        /// of the game's, which Unity's serializer keeps inline and never null, with its own fields filled the same way.
+        /// UIBase's own references are set while it runs.</summary>
+        static void Fill(Component script, int depth) { Fill(script, script.transform, depth); }
+
+        static void Fill(object holder, Transform at, int depth)
         {
-            for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
+            for (var t = holder.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
                     var type = f.FieldType;
                     // As Unity's serializer gives them, a serialized array or list is never null.
-                    if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
-                        f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(holder) == null)
+                        f.SetValue(holder, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    if (depth < 2 && type.Assembly == game && type.IsClass && type.IsSerializable && !type.IsAbstract
+                        && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        var inner = f.GetValue(holder) ?? Activator.CreateInstance(type);
+                        f.SetValue(holder, inner);
+                        Fill(inner, at, depth + 1);
+                        continue;
+                    }
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     var child = new GameObject(f.Name);
-                    child.transform.parent = script.transform;
-                    if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
+                    child.transform.parent = at;
+                    if (type == typeof(GameObject)) { f.SetValue(holder, child); continue; }
                     var part = child.AddComponent(type);
-                    f.SetValue(script, part);
+                    f.SetValue(holder, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
                 }
         }

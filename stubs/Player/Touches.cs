@@ -6,6 +6,7 @@
 //   click SCRIPT.METHOD    the tap on the button that a prefab wires to that handler (prefab data, not written):
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
+//   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +34,8 @@ namespace Player
                 else if (words[0] == "tap") Tap(rest);
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT)");
+                else if (words[0] == "read") Read(rest);
+                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
             }
         }
 
@@ -69,6 +71,13 @@ namespace Player
             Said("typed into", front);
             front.value = words.Length > 1 ? words[1] : "";
             EventDelegate.Execute(front.onSubmit);
+        }
+
+        static void Read(string name)
+        {
+            var labels = UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.gameObject.activeInHierarchy && l.gameObject.name == name).ToList();
+            if (labels.Count == 0) Say("nothing to read: no active label named " + name);
+            foreach (var label in labels) Say(name + ": " + label.text);
         }
 
         static void Say(string what) { Console.WriteLine("[Player]   " + what); }
