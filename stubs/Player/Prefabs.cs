@@ -42,15 +42,30 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
+            { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
+
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
+            { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+        };
+
+        /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
+        /// parts sit beside them.</summary>
+        static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
-            { "UIPartsPocoSystem", script => script.gameObject.AddComponent<UIPanel>() },
             // A talk's choices: three buttons, each with its label and collider (the ones past the choices are hidden).
             { "UIPartsTutorialSelectionBtn", script =>
                 {
@@ -92,6 +107,22 @@ namespace Player
                     }
                 }
             },
+            // The web view dialog's parts, one for each of its part types (UIDialogWebView.ePartsType), each a page with its web view.
+            { "UIDialogWebView", script =>
+                {
+                    var list = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var type in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                    {
+                        var page = new GameObject(type);
+                        page.transform.parent = script.transform;
+                        var parts = (UIWebViewParts)Group(new UIWebViewParts(), page.transform);
+                        parts.Parent = page;
+                        list.Add(parts);
+                    }
+                }
+            },
+            // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
+            { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -104,10 +135,34 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
-                Fill(script, 0);
+                AddWidget(script);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
+        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
+        static object Group(object group, Transform parent)
+        {
+            foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                var child = new GameObject(f.Name);
+                child.transform.parent = parent;
+                var part = child.AddComponent(f.FieldType);
+                AddWidget(part);
+                f.SetValue(group, part);
+            }
+            return group;
         }
 
         /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
@@ -137,43 +192,45 @@ namespace Player
         static void Toggle(Component script, string field, int count)
         {
             var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            toggle.mToggleList.Clear();
             for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists; a serialized class
-        /// of the game's, which Unity's serializer keeps inline and never null, with its own fields filled the same way.
-        /// UIBase's own references are set while it runs.</summary>
-        static void Fill(Component script, int depth) { Fill(script, script.transform, depth); }
-
-        static void Fill(object holder, Transform at, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        static void Fill(Component script, int depth, Component root)
         {
-            for (var t = holder.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
+            for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
                     var type = f.FieldType;
                     // As Unity's serializer gives them, a serialized array or list is never null.
-                    if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(holder) == null)
-                        f.SetValue(holder, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
-                    if (depth < 2 && type.Assembly == game && type.IsClass && type.IsSerializable && !type.IsAbstract
-                        && !typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
-                    {
-                        var inner = f.GetValue(holder) ?? Activator.CreateInstance(type);
-                        f.SetValue(holder, inner);
-                        Fill(inner, at, depth + 1);
-                        continue;
-                    }
+                    if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
+                        f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
+                    if (typeof(UIBase).IsAssignableFrom(type) && !(root is UIBase)) continue;
                     var child = new GameObject(f.Name);
-                    child.transform.parent = at;
-                    if (type == typeof(GameObject)) { f.SetValue(holder, child); continue; }
+                    child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
+                    if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
                     // A canvas's widget groups are prefab data; the code fills and clears group 0.
                     var canvas = part as UICanvasWidgetBase;
                     if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
-                    f.SetValue(holder, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    // A composite toggle's states are prefab data; blank states let the value the code sets hold.
+                    var toggle = part as UICompositeToggle;
+                    if (toggle != null) for (int i = 0; i < 16; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+                    f.SetValue(script, part);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
