@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Xunit;
 
 namespace Neptune.Tests
@@ -8,6 +9,16 @@ namespace Neptune.Tests
     {
         const string ToStoryTop = "click UIScreenTop.OnClick_Start\nwait 900\nclick UIScreenMyPage.OnClick_Quest\nwait 300\n"
             + "read storyLabel\nclick UIDialogWorldSelect.OnClick_StoryButton\nwait 600\n";
+
+        /// <summary>The tap on a story movie's skip button and the confirmation (the movie's scene is not there, so it plays on).</summary>
+        const string Skip = "tap Skip\nwait 60\nclick UIDialogTutorialSkip.OnClick_Skip\nwait 300\n";
+
+        public JobsStoryTests()
+        {
+            // A fresh program: no button pressed yet, and an earlier test's click does not block this one's buttons.
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        }
 
         /// <summary>Each of the lines is printed, in this order.</summary>
         static void InOrder(string printed, params string[] lines)
@@ -30,14 +41,16 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot())
             {
-                var printed = TestScene.Commands(ToStoryTop + "read m_LabelMessageLobby\nclick UIScreenStoryTop.OnClick_Quest\nwait 900\n");
+                var printed = TestScene.Commands(ToStoryTop + "read m_LabelMessageLobby\nclick UIScreenStoryTop.OnClick_Quest\nwait 600\n"
+                    + Skip + Skip + "wait 300\n" + Skip + "wait 300\n");
 
                 // The world select names the current stage; the story top's navigator speaks one of its lines.
                 Assert.Contains("storyLabel: サクラ Chapter 1", printed);
                 Assert.Matches("m_LabelMessageLobby: (Welcome back, Player|The library|Every book|Shall we go on)", printed);
                 // The area's opening, then the chosen NPC's title card and the episode, then the stage select again.
                 InOrder(printed, "screen Story/UIScreenStoryTop", "screen Story/UIScreenStoryEzTimeline", "screen UIScreenStory",
-                    "screen Story/UIScreenStorySelectTop", "screen Story/UIScreenStoryEzTimeline", "dialog UIDialogNotice",
+                    "load scene \"story_5001\"", "load scene \"story_5002\"", "screen Story/UIScreenStorySelectTop",
+                    "screen Story/UIScreenStoryEzTimeline", "load scene \"story_5001\"", "dialog UIDialogNotice",
                     "screen Story/UIScreenStoryTop");
                 Assert.True(Sent(server, "\"SQ0005\":{\"stageId\":5001}"));
                 Assert.True(Sent(server, "\"SQ0003\":{\"missionId\":5001}"));
@@ -49,7 +62,8 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot("stubs/Server/replies-story-epilogue"))
             {
-                var printed = TestScene.Commands(ToStoryTop + "click UIScreenStoryTop.OnClick_Quest\nwait 900\nread Label_ItemName\n"
+                var printed = TestScene.Commands(ToStoryTop + "click UIScreenStoryTop.OnClick_Quest\nwait 600\n" + Skip
+                    + "wait 600\nread Label_ItemName\n"
                     + "click UIDialogCommonReward.OnClick_BackButton\nwait 300\nclick UIPartsTalkWindow.OnClick_Input\nwait 100\n"
                     + "read m_LabelMessageFace\nclick UIPartsTalkWindow.OnClick_Input\nwait 100\nread Choice1\ntap Choice0\nwait 200\n"
                     + "read m_LabelMessageFace\nclick UIPartsTalkWindow.OnClick_Input\nwait 600\n");
