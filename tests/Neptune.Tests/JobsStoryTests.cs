@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Xunit;
 
 namespace Neptune.Tests
@@ -12,13 +11,6 @@ namespace Neptune.Tests
 
         /// <summary>The tap on a story movie's skip button and the confirmation (the movie's scene is not there, so it plays on).</summary>
         const string Skip = "tap Skip\nwait 60\nclick UIDialogTutorialSkip.OnClick_Skip\nwait 300\n";
-
-        public JobsStoryTests()
-        {
-            // A fresh program: no button pressed yet, and an earlier test's click does not block this one's buttons.
-            UIButtonTween.lastButtonClicked = 0;
-            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
-        }
 
         /// <summary>Each of the lines is printed, in this order.</summary>
         static void InOrder(string printed, params string[] lines)
@@ -63,9 +55,12 @@ namespace Neptune.Tests
             using (var server = TestScene.Boot("stubs/Server/replies-story-epilogue"))
             {
                 var printed = TestScene.Commands(ToStoryTop + "click UIScreenStoryTop.OnClick_Quest\nwait 600\n" + Skip
-                    + "wait 600\nread Label_ItemName\n"
-                    + "click UIDialogCommonReward.OnClick_BackButton\nwait 300\nclick UIPartsTalkWindow.OnClick_Input\nwait 100\n"
-                    + "read m_LabelMessageFace\nclick UIPartsTalkWindow.OnClick_Input\nwait 100\nread Choice1\ntap Choice0\nwait 200\n"
+                    + "wait 600\nread Label_ItemName\nclick UIDialogCommonReward.OnClick_BackButton\n");
+                // The reward talk starts once the server has the talk event's end: its first line, typed out.
+                TestScene.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>()
+                    .Any(l => l.name == "m_LabelMessageFace" && l.text == "You have read Sakura's first chapter to its end!"), 1200);
+                printed += TestScene.Commands("wait 30\nclick UIPartsTalkWindow.OnClick_Input\nwait 100\nread m_LabelMessageFace\n"
+                    + "click UIPartsTalkWindow.OnClick_Input\nwait 100\nread Choice1\ntap Choice0\nwait 200\n"
                     + "read m_LabelMessageFace\nclick UIPartsTalkWindow.OnClick_Input\nwait 600\n");
 
                 InOrder(printed, "screen Story/UIScreenStoryEzTimeline", "screen Story/UIScreenStoryClear",

@@ -51,12 +51,11 @@ namespace Neptune.Tests
                 typeof(RsGUIManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             TestScene.StartMain();
 
-            // The talk's prefab and the sub-tutorial talk that OK plays, as its asset would hold it.
+            // The talk's prefab and the sub-tutorial talk that OK plays, added to the shipped script (which later tests read).
             Set(TalkManager.Instance, "TalkMainPrefab", Resources.Load<UITalkMain>("Talk/UITalkMain"));
             var master = Resources.Load<TalkMasterData>("MasterData/TalkData/evt_talk_tutorial_001");
-            master.messageList = new List<TalkMessageData> {
-                new TalkMessageData { groupId = "TALK_SUB_CHARA_EQUIP_006", messageId = 1, title = "0", charaId = "0", message = "Got it" } };
-            master.commandList = new List<TalkCommandData>();
+            master.messageList.Add(
+                new TalkMessageData { groupId = "TALK_SUB_CHARA_EQUIP_006", messageId = 1, title = "0", charaId = "0", message = "Got it" });
 
             // The screen as its prefab holds it, booted by its caller with a callback.
             var go = new GameObject("UIScreenRewardCharacterDamo");

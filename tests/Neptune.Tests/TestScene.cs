@@ -20,6 +20,10 @@ namespace Neptune.Tests
             // request would otherwise read as a refresh of the same screen).
             foreach (var f in new[] { "latestScreenName", "latestScreen", "isFadeSingleTon", "latestFadeCallback" })
                 typeof(RsGUIManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            // A button's last click, stamped on the clock that Engine.Reset starts again: an earlier test's late click would
+            // otherwise block this one's buttons.
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
             var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
