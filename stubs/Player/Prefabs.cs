@@ -61,6 +61,8 @@ namespace Player
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -72,6 +74,22 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // A talk's choices: three buttons, each with its label and collider (the ones past the choices are hidden).
+            { "UIPartsTutorialSelectionBtn", script =>
+                {
+                    var buttons = new UIButtonTween[3];
+                    var labels = new UILabel[3];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        var button = new GameObject("Choice" + i);
+                        button.transform.parent = script.transform;
+                        button.AddComponent<BoxCollider>();
+                        buttons[i] = button.AddComponent<UIButtonTween>();
+                        labels[i] = button.AddComponent<UILabel>();
+                    }
+                    typeof(UIPartsTutorialSelectionBtn).GetField("buttonList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, buttons);
+                    typeof(UIPartsTutorialSelectionBtn).GetField("labelList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, labels);
+                } },
             // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
             // history (the back from the status screen would come back to it and be sent on to the status again).
             { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
@@ -127,6 +145,33 @@ namespace Player
             { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
             // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // The no-guild dialog's recommended guilds: three summaries, each its own button (the code adds its click and
+            // turns off the collider of an empty one).
+            { "UIDialogMypageNoGuildData", script =>
+                {
+                    Children(script, "viewGuildSummaryList", 3);
+                    foreach (var view in ((UIDialogMypageNoGuildData)script).viewGuildSummaryList)
+                    {
+                        view.gameObject.AddComponent<BoxCollider>();
+                        view.gameObject.AddComponent<UIButtonTween>();
+                        Fill(view, 1, script);
+                    }
+                }
+            },
+            // The guild member dialog's character is a Spine skeleton drawn in NGUI.
+            { "UIDialogGuildMember", script =>
+                {
+                    var character = (GameObject)typeof(UIDialogGuildMember).GetField("SkelCharacter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    character.AddComponent<SkeletonAnimation>();
+                    character.AddComponent<NGUIForSpine>();
+                }
+            },
+            // A guild search result's row (Row).
+            { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
+            // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
+            { "UIDialogGuildInformationTop", script => Guide(script) }, { "UIScreenGuildInformationTop", script => Guide(script) },
+            // The ranking's left and right tabs and their active marks, which the code indexes from the first.
+            { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
@@ -371,6 +416,13 @@ namespace Player
             script.gameObject.AddComponent<UIWidget>();
             script.gameObject.AddComponent<BoxCollider>();
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>
+        static void Guide(Component script)
+        {
+            var guide = (UIPartsTalkCharaEx)script.GetType().GetField("NaviChara", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+            typeof(UIPartsTalkCharaEx).GetField("m_FileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(guide, "Chara/Noah");
         }
 
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
