@@ -229,8 +229,9 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
-            // A rainbow orb arms row is a widget and its own button (Row).
+            // A rainbow orb arms row and an evolution fountain's arms are widgets and their own buttons (Row).
             { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
+            { "UIPartsEvolutionRingTableItem", script => Row(script, "OnClick_Parts") },
             // A joker room's fourteen cards (the joker is the fourteenth): each a toggle with its suit and number.
             { "UIDialogJokerHouseRoom", script => { Children(script, "cardList", 14); Children(script, "suitList", 14); Children(script, "labelList", 14); } },
             // The area monsters' page of four raids in the grid the top centres; each raid is its icon and a button that calls
