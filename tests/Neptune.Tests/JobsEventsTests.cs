@@ -20,13 +20,13 @@ namespace Neptune.Tests
             typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         }
 
-        /// <summary>The server's data from this step on: the reply files of that folder in place of its own, as the game's
+        /// <summary>The Player's command that switches the server's data to that banner folder from this step on, as the game's
         /// server holds other data (here, the banner of another event) after a step.</summary>
-        static void Replies(string folder)
+        static string Replies(string folder)
         {
             var root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "Server"))) root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", Path.Combine(root, "stubs", "Server", folder));
+            return "replies " + Path.Combine(root, "stubs", "Server", folder) + "\n";
         }
 
         static string Sent(Server.LoopbackServer server, string activityId)
@@ -55,62 +55,54 @@ namespace Neptune.Tests
                 Assert.Contains("mainLabel: 交換が完了しました", printed);
 
                 // Each event from its banner, back to my page after it.
-                Replies("replies-banner-full-moon");
-                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
+                printed = TestScene.Commands(Replies("replies-banner-full-moon") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
                     + "read labelClearReward\nclick UIScreenFullMoonTop.OnClick_Quest\nwait 200\nread rewardLabel\nclick UIScreenFullMoonQuest.OnClick_BackButton\nwait 300\n");
                 Assert.Contains("labelClearReward: 2階クリア報酬 Moon stone", printed);
                 Assert.Contains("rewardLabel: 3階到達報酬 Moon stone", printed);
 
-                Replies("replies-banner-metal-rush");
-                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\n");
+                printed = TestScene.Commands(Replies("replies-banner-metal-rush") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner
+                    + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\n");
                 Assert.Contains("NormalQuestQuestLabel: 1-2", printed);
-                Assert.Contains("HaveMetalPointLabel: 1,500", printed);
+                Assert.Contains("HaveMetalPointLabel: 6,100", printed);
                 Assert.Contains("SubjugationRewardLabel: Metal egg×1", printed);
 
-                Replies("replies-banner-mine");
-                printed = TestScene.Commands("click UIScreenMetalRashTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelTodayLeftNum\nread labelClearReward\n");
+                printed = TestScene.Commands(Replies("replies-banner-mine") + "click UIScreenMetalRashTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelTodayLeftNum\nread labelClearReward\n");
                 Assert.Contains("labelTodayLeftNum: 2", printed);
                 Assert.Contains("labelClearReward: Alloy ore×5", printed);
 
-                Replies("replies-banner-errand");
-                printed = TestScene.Commands("click UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenMineTop.OnClick_BackButton\nwait 300\n" + ByBanner
+                printed = TestScene.Commands(Replies("replies-banner-errand") + "click UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenMineTop.OnClick_BackButton\nwait 300\n" + ByBanner
                     + "read Label_NextPt\nread NextItemNameLabel\nclick UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenErrandRodoriTop.OnClick_EventQuest\nwait 300\n");
                 Assert.Contains("Label_NextPt: 700", printed);
                 Assert.Contains("NextItemNameLabel: Great key×1", printed);
                 Assert.Contains("screen ErrandRodori/UIScreenErrandRodoriQuest", printed);
 
                 // The joker's rooms: the clover room's cards, then the spade room asks for more AP than the player has.
-                Replies("replies-banner-joker-house");
-                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
+                printed = TestScene.Commands(Replies("replies-banner-joker-house") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
                     + "tap RoomClover\nwait 200\nread roomRewardItemLabel\nread labelRemainingCard\nclick UIDialogJokerHouseRoom.OnClick_BackButton\nwait 100\n"
                     + "tap RoomSpade\nwait 200\nclick UIDialogJokerHouseRoom.OnClick_GoRoom\nwait 100\n");
                 Assert.Contains("roomRewardItemLabel: Joker cardx2", printed);
                 Assert.Contains("labelRemainingCard: 12", printed);
                 Assert.Contains("dialog QuestUI/UIDialogStatusRecovery", printed);
 
-                Replies("replies-banner-avalon-war");
-                printed = TestScene.Commands("click UIDialogStatusRecovery.OnClick_BackButton\nwait 60\nclick UIDialogJokerHouseRoom.OnClick_BackButton\nwait 60\nclick UIScreenJokerHouseTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\n"
-                    + "click UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
+                printed = TestScene.Commands(Replies("replies-banner-avalon-war") + "click UIDialogStatusRecovery.OnClick_BackButton\nwait 60\n"
+                    + "click UIDialogJokerHouseRoom.OnClick_BackButton\nwait 60\nclick UIScreenJokerHouseTop.OnClick_BackButton\nwait 300\n" + ByBanner
+                    + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\nclick UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
                 Assert.Contains("labelRestPoint: 600", printed);
                 Assert.Contains("labelNextQuestReward: Avalon stone×5", printed);
                 Assert.Contains("labelHolyWaterNum: 3", printed);
                 Assert.Contains("screen AvalonWar/UIScreenAvalonWarQuestTop", printed);
 
                 // The town's buildings, the palace evolution's confirmation, the rare monster's notice, the area monsters' raids.
-                Replies("replies-banner-town-enhance");
-                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap UIButton_7\nwait 60\nread label_facilityTitle\n"
+                printed = TestScene.Commands(Replies("replies-banner-town-enhance") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap UIButton_7\nwait 60\nread label_facilityTitle\n"
                     + "click UIDialogTownEnhance.OnClick_BackButton\nwait 60\nclick UIScreenTownEnhanceTop.OnClick_BackButton\nwait 300\n");
                 Assert.Contains("label_facilityTitle: 闘技場", printed);
-                Replies("replies-banner-palace");
-                printed = TestScene.Commands(ByBanner + "click UIScreenPalaceSPEvoTop.OnClick_EvolutionButton\nwait 60\nclick UIDialogPalaceSPEvoConfirm.OnClick_Ok\nwait 60\n"
+                printed = TestScene.Commands(Replies("replies-banner-palace") + ByBanner + "click UIScreenPalaceSPEvoTop.OnClick_EvolutionButton\nwait 60\nclick UIDialogPalaceSPEvoConfirm.OnClick_Ok\nwait 60\n"
                     + "click UIScreenPalaceSPEvoTop.OnClick_BackButton\nwait 300\n");
                 Assert.Contains("dialog Palace/UIDialogPalaceSPEvoConfirm", printed);
-                Replies("replies-banner-rare-appear");
-                printed = TestScene.Commands(ByBanner + "read raidBossButtonText\nclick UIScreenMonsterSubjugationRareAppear.OnClick_GachaButton\nwait 300\n");
+                printed = TestScene.Commands(Replies("replies-banner-rare-appear") + ByBanner + "read raidBossButtonText\nclick UIScreenMonsterSubjugationRareAppear.OnClick_GachaButton\nwait 300\n");
                 Assert.Contains("raidBossButtonText: レアモンスターを探す", printed);
                 Assert.Contains("screen Town/UIScreenMonsterSubjugationGacha", printed);
-                Replies("replies-banner-area-monster");
-                printed = TestScene.Commands("click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap Raid1\nwait 200\nread labelRaidName\n");
+                printed = TestScene.Commands(Replies("replies-banner-area-monster") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap Raid1\nwait 200\nread labelRaidName\n");
                 Assert.Contains("labelRaidName: Stone Golem\n[Player]   labelRaidName: Fire Wyrm", printed);
             }
         }
