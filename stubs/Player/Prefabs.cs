@@ -23,6 +23,8 @@ namespace Player
             { "UIDialogSmithExtend", "UIDialogSmithExtendArms" }, { "UIDialogPVPNextLeague", "UIDialogPVPRankListDialog" },
             { "UIDialogAssetBundleDownload_UpdateTAIOU", "UIDialogAssetBundleDownload" },
             { "UIDialogEventJokerHouseGetSpecialItem_BU0303", "UIDialogJokerHouseGetSpecialItem" },
+            { "UIDialogLoginBonusFirst", "UIDialogLoginBonus" }, { "UIDialogLoginBonus2Day", "UIDialogLoginBonus" },
+            { "UIDialogLoginBonusWith15Days", "UIDialogLoginBonus" }, { "UIDialogLoginBonusNormal", "UIDialogLoginBonus" },
             { "UIAnimationGetItemRecipe", "UIAnimationGetItem" }, { "UIAnimationCommonJobGet_02", "UIAnimationCommonJobGet" },
             { "UIAnimationSubjugationEmergencyOP_CBT", "UIAnimationSubjugationEmergencyOP" },
             { "UIMonsterSubjugationMissonShort", "UIMonsterSubjugationMisson" },
