@@ -1,5 +1,5 @@
 // Part of the Unity player stand-in: so that a run can be followed, it prints each screen and dialog as it
-// opens, read from RsGUIManager (the latest screen, and the dialogs in each screen's chain).
+// opens, read from RsGUIManager (the latest screen, and the dialogs and alerts in each screen's chain).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +18,10 @@ namespace Player
                 if (shown != null)
                     foreach (var dialog in shown.nodes<UIDialog>(true))
                         if (printed.Add(dialog)) Console.WriteLine("[Player] dialog " + dialog.name);
+            foreach (var shown in RsGUIManager.ScreenList)
+                if (shown != null)
+                    foreach (var alert in shown.nodes<UIAlert>(true))
+                        if (printed.Add(alert)) Console.WriteLine("[Player] alert " + alert.name);
             printed.RemoveWhere(ui => ui == null);
         }
     }

@@ -51,6 +51,8 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // An alert's buttons: yes and close answer OK, no answers Cancel; each with its collider, and each closes the alert.
+            { "UIAlertMsg", AlertButtons },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -66,6 +68,19 @@ namespace Player
                 Fill(script, 0);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
+            }
+        }
+
+        static void AlertButtons(Component script)
+        {
+            foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+            {
+                if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                button.gameObject.AddComponent<BoxCollider>();
+                var message = button.gameObject.AddComponent<UIButtonMessage>();
+                message.target = script.gameObject;
+                message.functionName = "OnClick_OKButton";
             }
         }
 
