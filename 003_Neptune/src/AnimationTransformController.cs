@@ -6,7 +6,8 @@ using UnityEngine;
 /// Plays, from one start and on its own clock, the AnimationTransforms on the objects of objList
 /// that belong to animationProcessType. It starts by itself when enabled unless playAnimationType
 /// is Non. Callback is called CallBackTime seconds after the start, or at the end when
-/// CallBackTime is 0.
+/// CallBackTime is 0, at the earliest on the next frame, so a caller that starts the sequence
+/// and then sets Callback gets it.
 /// </summary>
 public class AnimationTransformController : MonoBehaviour
 {
@@ -75,8 +76,8 @@ public class AnimationTransformController : MonoBehaviour
 		foreach (AnimationTransform step in Steps())
 		{
 			step.ResetStep();
+			step.Step(0f);
 		}
-		Advance(0f);
 	}
 
 	public void PauseAnimationSequence()

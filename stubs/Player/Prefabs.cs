@@ -87,7 +87,7 @@ namespace Player
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
         /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        internal static void Fill(Component script, int depth)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
