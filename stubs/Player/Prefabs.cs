@@ -44,6 +44,7 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -51,8 +52,33 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
-            // An alert's buttons: yes and close answer OK, no answers Cancel; each with its collider, and each closes the alert.
-            { "UIAlertMsg", AlertButtons },
+            { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
+            // new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
+            { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
+            // A ticket banner is a widget; an arms row (Row).
+            { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
+            { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
+            // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
+            { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
+            { "UIDialogMsg", script =>
+                {
+                    foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+                    {
+                        if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                        button.gameObject.AddComponent<BoxCollider>();
+                        if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                        EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
+            // An alert's buttons, as a message's.
+            { "UIAlertMsg", script => values["UIDialogMsg"](script) },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -71,17 +97,34 @@ namespace Player
             }
         }
 
-        static void AlertButtons(Component script)
+        /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
+        static void Children(Component script, string field, int count)
         {
-            foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var items = Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
             {
-                if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
-                if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
-                button.gameObject.AddComponent<BoxCollider>();
-                var message = button.gameObject.AddComponent<UIButtonMessage>();
-                message.target = script.gameObject;
-                message.functionName = "OnClick_OKButton";
+                var child = new GameObject(field + i);
+                child.transform.parent = script.transform;
+                items.SetValue(child.AddComponent(type), i);
             }
+            f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
+        static void Row(Component script, string handler)
+        {
+            script.gameObject.AddComponent<UIWidget>();
+            script.gameObject.AddComponent<BoxCollider>();
+            script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The toggle that the script's field holds, with that many states.</summary>
+        static void Toggle(Component script, string field, int count)
+        {
+            var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
@@ -102,6 +145,9 @@ namespace Player
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    // A canvas's widget groups are prefab data; the code fills and clears group 0.
+                    var canvas = part as UICanvasWidgetBase;
+                    if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
                 }
