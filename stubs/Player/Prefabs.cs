@@ -79,6 +79,12 @@ namespace Player
             },
             // An alert's buttons, as a message's.
             { "UIAlertMsg", script => values["UIDialogMsg"](script) },
+            // The login bonus's normal, weekly and consecutive-day layouts: serialized structs, their parts blank children, as Unity's
+            // serializer gives them.
+            { "UICanvasLoginBonusNormal", script => { foreach (var parts in new[] { "normalCntx", "weeklyCntx", "continuousCntx" }) StructParts(script, parts); } },
+            // A login bonus dialog's pickup canvas, in the dialog, shows the days to the pickup day and its reward.
+            { "UIDialogLoginBonusFirst", LoginBonusPickup }, { "UIDialogLoginBonus2Day", LoginBonusPickup },
+            { "UIDialogLoginBonusWith15Days", LoginBonusPickup }, { "UIDialogLoginBonusNormal", LoginBonusPickup },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -95,6 +101,30 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static void LoginBonusPickup(Component script)
+        {
+            var pickup = script.transform.Find("canvasPickup").GetComponent<UICanvasLoginBonusPickup>();
+            typeof(UICanvasLoginBonusPickup).GetField("rootObj", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pickup, script);
+            Children(pickup, "listLabelDays", 1);
+            Children(pickup, "listDetailTexture", 1);
+        }
+
+        /// <summary>The script's serialized struct or plain class, with a blank child for each of its component or GameObject fields and empty lists.</summary>
+        static void StructParts(Component script, string field)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            var parts = f.GetValue(script) ?? Activator.CreateInstance(f.FieldType);
+            foreach (var part in f.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (part.FieldType.IsGenericType && part.FieldType.GetGenericTypeDefinition() == typeof(List<>)) part.SetValue(parts, Activator.CreateInstance(part.FieldType));
+                if (part.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(part.FieldType)) continue;
+                var child = new GameObject(part.Name);
+                child.transform.parent = script.transform;
+                part.SetValue(parts, part.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(part.FieldType));
+            }
+            f.SetValue(script, parts);
         }
 
         /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
@@ -141,6 +171,8 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    // A screen or dialog is a prefab of its own, which the code links (a canvas's dialog); no blank one.
+                    if (typeof(UIScreen).IsAssignableFrom(type) || typeof(UIDialog).IsAssignableFrom(type)) continue;
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
