@@ -11,8 +11,9 @@ namespace Neptune.Tests
         /// <summary>A fresh player with an empty data folder of its own, run until the main scene has started;
         /// beforeWake runs once the main scene's objects are built, before they wake (to set what a scene file would).
         /// Unless boot is set, RsGUIManager opens no startup screen, so the logo's set-up does not run beside the test.
-        /// The server stand-in reads the reply files of the folder replies in place of its own (NEPTUNE_REPLIES).</summary>
-        public static void StartMain(Action beforeWake = null, bool boot = false, string replies = null)
+        /// The server stand-in reads the reply files of the folder replies in place of its own (NEPTUNE_REPLIES).
+        /// data, when given, is the data folder of an earlier start, kept as a second run on the device keeps it.</summary>
+        public static void StartMain(Action beforeWake = null, bool boot = false, string replies = null, string data = null)
         {
             Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", replies);
             Engine.Reset();
@@ -22,8 +23,7 @@ namespace Neptune.Tests
                 typeof(RsGUIManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
-            var data = Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("NEPTUNE_DATA", data);
+            Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;
             Engine.SceneBuilder = scene =>
@@ -38,13 +38,14 @@ namespace Neptune.Tests
 
         /// <summary>The Player's start as `dotnet run --project stubs/Player` makes it: the server stand-in answering from its
         /// reply files (from the folder replies, relative to the project root, in place of those it holds, as
-        /// NEPTUNE_REPLIES does), run until the screen that the boot opens first after the logo; dispose the server.</summary>
-        public static Server.LoopbackServer Boot(string replies = null, string screen = "UIScreenTop")
+        /// NEPTUNE_REPLIES does), run until the screen that the boot opens first after the logo; dispose the server.
+        /// data, when given, is an earlier start's data folder.</summary>
+        public static Server.LoopbackServer Boot(string replies = null, string screen = "UIScreenTop", string data = null)
         {
             var root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "Server"))) root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             var server = new Server.LoopbackServer();
-            StartMain(boot: true, replies: replies == null ? null : Path.Combine(root, replies));
+            StartMain(boot: true, replies: replies == null ? null : Path.Combine(root, replies), data: data);
             RunUntil(() => RsGUIManager.LatestScreen != null && RsGUIManager.LatestScreen.name == screen && RsGUIManager.LatestScreen.isOnShowned, 3000);
             return server;
         }

@@ -1,0 +1,112 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Jobs from the start: the title's way to the login bonus, the server's maintenance and update answers,
+    /// the local save data kept across two runs, the data transfer.</summary>
+    public class JobsBootTests
+    {
+        const string NewUser = "stubs/Server/replies-new-user";
+
+        /// <summary>A fresh program: no button pressed yet, and an earlier test's click does not block this one's buttons.</summary>
+        static void FreshButtons()
+        {
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        }
+
+        /// <summary>Runs until the logo screen shows the title (the tutorial way), faded in.</summary>
+        static void UntilTitle()
+        {
+            TestScene.RunUntil(() => masterDataManager.Instance.IsBootTitle && RsGUIManager.GetFadeFlag() == UIBarrier.FADE_FLAG.FADE_IN, 3000);
+        }
+
+        [Fact]
+        public void TitleStartShowsTheDaysLoginBonus()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-login-bonus"))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 300\nread labelLoginReward\nread restDayLabel\n"
+                    + "click UICanvasLoginBonusNormal.OnClick_FinishNormal\nwait 200\nread listLabelDays0\nclick UICanvasLoginBonusPickup.OnClick\nwait 300\n");
+                Assert.Contains("[Player] screen UIScreenLoginBonus\n", printed);
+                Assert.Contains("[Player] dialog LoginBonus/UIDialogLoginBonusNormal\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].Contains("\"000008\""));
+                // Day 5 of 7: the day's 3,000 mana, two days to go to the pickup day; then the bonus is reported received.
+                Assert.Contains("labelLoginReward: 3,000マナ\n", printed);
+                Assert.Contains("restDayLabel: 2日\n", printed);
+                Assert.Contains("listLabelDays0: 2\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].Contains("\"000010\""));
+                Assert.Contains("[Player] screen UIScreenMyPage\n", printed);
+            }
+        }
+
+        [Theory]
+        [InlineData("stubs/Server/replies-maintenance", "UIScreenLogo", "[Player] dialog UIDialogMaintenance\n")]
+        [InlineData("stubs/Server/replies-update", "UIScreenUpdateWarn", "[Player] screen UIScreenUpdateWarn\n")]
+        public void TheServersMaintenanceOrUpdateStopsTheLogin(string replies, string screen, string shown)
+        {
+            var printed = new System.IO.StringWriter();
+            var console = Console.Out;
+            Console.SetOut(printed);
+            try
+            {
+                using (TestScene.Boot(replies, screen))
+                    TestScene.Commands("wait 900\n");
+            }
+            finally { Console.SetOut(console); }
+            Assert.Contains(shown, printed.ToString().Replace("\r", ""));
+            Assert.Null(masterDataManager.Instance.UserLogin);
+        }
+
+        [Fact]
+        public void ASecondRunWithTheSameDataKeepsTheTermsAndTheTutorialsStep()
+        {
+            string data;
+            int saved;
+            using (TestScene.Boot(NewUser, "UIScreenLogo"))
+            {
+                UntilTitle();
+                TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialTermsOfUse.OnClick_Ok\n");
+                TestScene.RunUntil(() => RsSingleton<SaveDataManager>.Instance.GetTutorialProgress() >= (int)TutorialManager.UpdateStep.TUTORIAL_A_START, 3000);
+                TestScene.RunUntil(() => !RsSingleton<SaveDataManager>.Instance.IsSaveing);
+                saved = RsSingleton<SaveDataManager>.Instance.GetTutorialProgress();
+                data = Environment.GetEnvironmentVariable("NEPTUNE_DATA");
+            }
+            using (var server = TestScene.Boot(NewUser, "UIScreenLogo", data))
+            {
+                UntilTitle();
+                // The terms agreed to before are not asked again; the tutorial asks to go on where it was.
+                var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\n");
+                Assert.Contains("[Player] dialog Tutorial/UIDialogTutorialSkip\n", printed);
+                Assert.DoesNotContain("UIDialogTutorialTermsOfUse", printed);
+                TestScene.Commands("click UIDialogTutorialSkip.OnClick_StartContinue\n");
+                TestScene.RunUntil(() => RsSingleton<TutorialManager>.Instance.CurrentStep >= (TutorialManager.UpdateStep)saved, 600);
+                Assert.DoesNotContain(server.Forms, f => f["activityList"].StartsWith("{\"TU0001\":{\"statusId\":5}"));
+            }
+        }
+
+        [Theory]
+        [InlineData(null, true)]
+        [InlineData("stubs/Server/replies-transfer-wrong-code", false)]
+        public void TheDataTransferSendsTheCodesAndStartsAgain(string replies, bool startsAgain)
+        {
+            FreshButtons();
+            using (var server = TestScene.Boot(replies))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Option\nwait 30\nclick UIDialogOpningOption.OnClick_DataTransfer\nwait 30\n"
+                    + "click UIDialogDataTransPull.OnClick_PullCode\nwait 30\ntype Input_userCode 000000001\ntype Input_transferCode abc123\n"
+                    + "click UIDialogDataTransPullCode.OnClick_PullFinalConf\nwait 30\ntap yesButton\nwait 60\nclick UIDialogMsg.OnClick_OKButton\nwait 300\n");
+                Assert.Contains("[Player] alert UIAlertMsg\n", printed);
+                var transfer = server.Forms.Single(f => f["activityList"].Contains("\"000103\""))["activityList"];
+                Assert.Contains("\"transferUserId\":\"000000001\"", transfer);
+                Assert.Contains("\"transferCode\":\"abc123\"", transfer);
+                // The server's refusal shows its message, and the game stays where it was.
+                Assert.Equal(startsAgain, printed.Contains("[Player] screen UIScreenReset\n"));
+            }
+        }
+    }
+}
