@@ -180,21 +180,26 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scenes are not there, so the level does not load (a take that waits on it ends at once);
-	/// as nothing is downloaded, forceLocal changes nothing.
+	/// The level is loaded by its name, the last part of its path, beside the loaded ones, when the
+	/// build has it; a level that it does not have does not load (callback false: a take that waits
+	/// on it ends at once). As nothing is downloaded, forceLocal changes nothing.
 	/// </summary>
 	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
-		yield return null;
+		AsyncOperation load = Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
+		yield return load;
 		if (callback != null)
 		{
-			callback(false);
+			callback(load != null);
 		}
 	}
 
+	/// <summary>
+	/// No path (a take's result prefab asked before its scene data names it) loads nothing: null.
+	/// </summary>
 	public T LoadResource<T>(string assetPath) where T : UnityEngine.Object
 	{
-		return Resources.Load<T>(assetPath);
+		return assetPath == null ? null : Resources.Load<T>(assetPath);
 	}
 
 	public bool IsCached(string assetPath)

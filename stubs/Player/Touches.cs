@@ -6,7 +6,10 @@
 //   click SCRIPT.METHOD    the tap on the button that a prefab wires to that handler (prefab data, not written):
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
+//   hold NAME              a long press on the active widget named NAME: OnPress(true), a second of frames, OnPress(false)
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
+//   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
+//   resume [LINK]          the app comes back (OnApplicationPause(false)), opened from LINK if given (its URL scheme)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,10 +35,13 @@ namespace Player
                 int frames;
                 if (words[0] == "wait") { if (int.TryParse(rest, out frames)) Engine.Run(frames); else Say("give the frames as a number"); }
                 else if (words[0] == "tap") Tap(rest);
+                else if (words[0] == "hold") Hold(rest);
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
                 else if (words[0] == "read") Read(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
+                else if (words[0] == "pause") Pause(true);
+                else if (words[0] == "resume") { if (rest.Length > 0) Neptune.UrlScheme.NpUrlScheme.Launch(rest); Pause(false); }
+                else Say("not a command (wait N, tap NAME, hold NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, pause, resume [LINK])");
             }
         }
 
@@ -49,6 +55,18 @@ namespace Player
             Notify(front.gameObject, "OnPress", true);
             Notify(front.gameObject, "OnPress", false);
             Notify(front.gameObject, "OnClick", null);
+        }
+
+        /// <summary>A touch held down on the object for a second, then lifted: a long press, sent without a click.</summary>
+        static void Hold(string name)
+        {
+            var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
+                .Where(c => c.enabled && c.gameObject.name == name));
+            if (front == null) { Say("nothing to press: no active widget named " + name); return; }
+            Said("held", front);
+            Notify(front.gameObject, "OnPress", true);
+            Engine.Run((int)Math.Ceiling(1.1f / Time.unscaledDeltaTime));
+            Notify(front.gameObject, "OnPress", false);
         }
 
         static void Click(string handler)
@@ -78,6 +96,13 @@ namespace Player
             var labels = UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.gameObject.activeInHierarchy && l.gameObject.name == name).ToList();
             if (labels.Count == 0) Say("nothing to read: no active label named " + name);
             foreach (var label in labels) Say(name + ": " + label.text);
+        }
+
+        /// <summary>As the phone's system does: each active object's scripts hear that the app is paused or back.</summary>
+        static void Pause(bool paused)
+        {
+            foreach (var go in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Select(b => b.gameObject).Where(g => g.activeInHierarchy).Distinct().ToList())
+                go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
         }
 
         static void Say(string what) { Console.WriteLine("[Player]   " + what); }
