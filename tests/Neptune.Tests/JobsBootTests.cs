@@ -89,6 +89,35 @@ namespace Neptune.Tests
             }
         }
 
+        [Fact]
+        public void TheTutorialGoesOnFromItsSavedStepThroughItsEndToMyPage()
+        {
+            // A first run that saved the tutorial after its battles (TUTORIAL_LOAD_3_START), as its step save does.
+            string data;
+            using (TestScene.Boot(NewUser, "UIScreenLogo"))
+            {
+                TestScene.RunUntil(() => RsSingleton<SaveDataManager>.Instance.IsLoaded, 3000);
+                RsSingleton<SaveDataManager>.Instance.localSaveData.agreeTermsOfUse = true;
+                RsSingleton<SaveDataManager>.Instance.SetTutorialProgress((int)TutorialManager.UpdateStep.TUTORIAL_LOAD_3_START);
+                RsSingleton<SaveDataManager>.Instance.Save();
+                TestScene.RunUntil(() => !RsSingleton<SaveDataManager>.Instance.IsSaveing);
+                data = Environment.GetEnvironmentVariable("NEPTUNE_DATA");
+            }
+            using (var server = TestScene.Boot(NewUser, "UIScreenLogo", data))
+            {
+                UntilTitle();
+                var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialSkip.OnClick_StartContinue\nwait 1500\n");
+                // Each scene's step is saved as it ends, the clear screen shows, the end is sent and my page opens.
+                foreach (var step in new[] { TutorialManager.UpdateStep.GUILD_BATTLE_START, TutorialManager.UpdateStep.OP3_START, TutorialManager.UpdateStep.TUTORIAL_CLEAR_START, TutorialManager.UpdateStep.FINAL_START })
+                    Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0001\":{\"statusId\":" + (int)step + "}"));
+                Assert.Contains("[Player] screen UIScreenTutorialClear\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0002\""));
+                Assert.True(RsSingleton<SaveDataManager>.Instance.GetTutorialEnd());
+                Assert.False(RsSingleton<TutorialManager>.Instance.IsTutorial);
+                Assert.Contains("[Player] screen UIScreenMyPage\n", printed);
+            }
+        }
+
         [Theory]
         [InlineData(null, true)]
         [InlineData("stubs/Server/replies-transfer-wrong-code", false)]
