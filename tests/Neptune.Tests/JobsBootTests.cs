@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -11,13 +10,6 @@ namespace Neptune.Tests
     public class JobsBootTests
     {
         const string NewUser = "stubs/Server/replies-new-user";
-
-        /// <summary>A fresh program: no button pressed yet, and an earlier test's click does not block this one's buttons.</summary>
-        static void FreshButtons()
-        {
-            UIButtonTween.lastButtonClicked = 0;
-            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
-        }
 
         /// <summary>Runs until the logo screen shows the title (the tutorial way), faded in.</summary>
         static void UntilTitle()
@@ -123,7 +115,6 @@ namespace Neptune.Tests
         [InlineData("stubs/Server/replies-transfer-wrong-code", false)]
         public void TheDataTransferSendsTheCodesAndStartsAgain(string replies, bool startsAgain)
         {
-            FreshButtons();
             using (var server = TestScene.Boot(replies))
             {
                 var printed = TestScene.Commands("click UIScreenTop.OnClick_Option\nwait 30\nclick UIDialogOpningOption.OnClick_DataTransfer\nwait 30\n"

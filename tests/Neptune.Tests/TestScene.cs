@@ -23,6 +23,11 @@ namespace Neptune.Tests
                 typeof(RsGUIManager).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             // A static of the game that a test's reply can leave null; a fresh player starts with none cached.
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
+            // A fresh player has gone through no tutorial in this run (the login bonus would show its first bonus first).
+            UISupporter.IsTutorialEntry = false;
+            // A fresh player has pressed no button yet: an earlier test's last click, later on its clock, would block this one's taps.
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;
