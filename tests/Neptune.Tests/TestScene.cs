@@ -25,9 +25,9 @@ namespace Neptune.Tests
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
             // A fresh player has gone through no tutorial in this run (the login bonus would show its first bonus first).
             UISupporter.IsTutorialEntry = false;
-            // A fresh player has pressed no button yet: an earlier test's last click, later on its clock, would block this one's taps.
-            UIButtonTween.lastButtonClicked = 0;
-            typeof(UIButtonTween).GetField("GlobalLastClickedTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
+            // No button clicked yet: an earlier test's last click, stamped on its own clock, would block this one's.
+            foreach (var f in new[] { "GlobalLastClickedTime", "LayerLastClickedTime" })
+                typeof(UIButtonTween).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;
