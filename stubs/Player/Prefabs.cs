@@ -107,6 +107,11 @@ namespace Player
             },
             // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
             { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
+            // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM).
+            { "UIScreenBattleLeague", script => ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
+                = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3)) },
+            // An opponent's row is a widget and its own button, which the enemy list wires.
+            { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); ((UIPartsPVPEnemyListItem)script).buttonTween = script.gameObject.AddComponent<UIButtonTween>(); } },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -178,6 +183,21 @@ namespace Player
             var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
             toggle.mToggleList.Clear();
             for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+        }
+
+        /// <summary>A blank child of the script's object.</summary>
+        static GameObject Child(Component script, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = script.transform;
+            return child;
+        }
+
+        /// <summary>The toggle, with that many blank states.</summary>
+        static UICompositeToggle States(UICompositeToggle toggle, int count)
+        {
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+            return toggle;
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
