@@ -35,6 +35,8 @@ namespace Player
             { "UIPartsGVGAttackResultCardSkill2", "UIPartsGVGAttackResultCardSkill" }, { "UIPartsGVGCutinItemMax", "UIPartsGVGCutinItem" },
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
+            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -55,6 +57,8 @@ namespace Player
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -107,12 +111,76 @@ namespace Player
             },
             // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
             { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
+            // The confirmation shows or hides the note and each currency's button by its frame, the parent of the label and button.
+            { "UIDialogGachaCommonConfirm", script => Framed(script, "LabelNoteText", "MultiCrystalBlueBtn", "MultiCrystalRedBtn") },
+            // The ten-draw result copies its template row, a result part whose card picture opens the card's detail.
+            { "UIDialogGachaRareResult", script => Part(script, "ListOriginal", "UIPartsGachaRareResultList").transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton")) },
+            // The draw's bonus list is a table copied into a scrolled panel, between its top and bottom markers.
+            { "UIDialogGachaAttributeBackToTop", script =>
+                {
+                    script.transform.Find("ListBoxOriginal").gameObject.AddComponent<UITable>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                } },
+            // The deck top's icons call the screen's handlers with the icon: a tap edits that slot, a long press shows the card.
+            { "UIScreenDeckTop", script =>
+                {
+                    var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
+                    trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                    trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                } },
+            // A card icon is itself the button tapped, and held (its long press shows the card).
+            { "UIPartsCardIcon", script =>
+                {
+                    Own(script, "_button");
+                    script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
+                } },
+            // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
+            { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
             // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM).
             { "UIScreenBattleLeague", script => ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
                 = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3)) },
             // An opponent's row is a widget and its own button, which the enemy list wires.
-            { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); ((UIPartsPVPEnemyListItem)script).buttonTween = script.gameObject.AddComponent<UIButtonTween>(); } },
+            { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
         };
+
+        /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
+        /// place of its blank child.</summary>
+        static void Own(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var f = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var child = ((Component)f.GetValue(script)).gameObject;
+                f.SetValue(script, script.gameObject.AddComponent(f.FieldType));
+                UnityEngine.Object.DestroyImmediate(child);
+            }
+        }
+
+        /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
+        static Component Part(Component script, string field, string part)
+        {
+            var child = script.transform.Find(field).gameObject;
+            child.AddComponent<UIWidget>();
+            var made = child.AddComponent(game.GetType(part));
+            Fill(made, 1, script);
+            return made;
+        }
+
+        /// <summary>The serialized fields whose parent the code shows or hides: each blank child goes into a frame of its own.</summary>
+        static void Framed(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var part = script.transform.Find(name);
+                var frame = new GameObject(name + "Frame");
+                frame.transform.parent = script.transform;
+                part.parent = frame.transform;
+            }
+        }
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
@@ -204,7 +272,7 @@ namespace Player
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
         /// set while it runs.</summary>
-        static void Fill(Component script, int depth, Component root)
+        internal static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -220,8 +288,15 @@ namespace Player
                         f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
-                    // A part's field for a screen or dialog (another prefab) is set by the code that makes the part.
-                    if (typeof(UIBase).IsAssignableFrom(type) && !(root is UIBase)) continue;
+                    // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
+                    // that makes the part; not a new one of its own (the deck edit's parent screen would run a second deck top).
+                    if (typeof(UIBase).IsAssignableFrom(type) && (depth > 0 || !(root is UIBase)))
+                    {
+                        Component owner = null;
+                        for (var up = script.transform; owner == null && up != null; up = up.parent) owner = up.GetComponent(type);
+                        if (owner != null) f.SetValue(script, owner);
+                        continue;
+                    }
                     var child = new GameObject(f.Name);
                     child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
