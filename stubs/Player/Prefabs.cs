@@ -140,9 +140,14 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
-            // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM).
-            { "UIScreenBattleLeague", script => ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
-                = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3)) },
+            // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
+            // the wins left to the next league, drawn twice for its glow.
+            { "UIScreenBattleLeague", script =>
+                {
+                    ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
+                        = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3));
+                    Children(script, "TM_LeftBattleNumEffect", 2);
+                } },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
         };
@@ -207,17 +212,21 @@ namespace Player
                     if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
         }
 
-        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
-        static object Group(object group, Transform parent)
+        /// <summary>A blank child under parent for each component or GameObject field of a serialized plain class, and its
+        /// lists empty; the game's scripts on them filled as a script's fields are (two levels down).</summary>
+        static object Group(object group, Transform parent, int depth = 2, Component root = null)
         {
             foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(group) == null) f.SetValue(group, Activator.CreateInstance(f.FieldType));
+                if (f.IsNotSerialized || f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
                 var child = new GameObject(f.Name);
                 child.transform.parent = parent;
+                if (f.FieldType == typeof(GameObject)) { f.SetValue(group, child); continue; }
                 var part = child.AddComponent(f.FieldType);
                 AddWidget(part);
                 f.SetValue(group, part);
+                if (depth < 2 && f.FieldType.Assembly == game) Fill(part, depth + 1, root);
             }
             return group;
         }
@@ -282,10 +291,11 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
-                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    // A serialized plain class or struct is a new object, as Unity's serializer gives it, with its parts as blank children.
                     if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
-                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
-                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null
+                        || type.IsValueType && !type.IsEnum && type.Assembly == game && type.IsSerializable)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform, depth, root));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code

@@ -68,7 +68,10 @@ namespace UnityEngine.StandIn
         static bool Remap(object value, Dictionary<Object, Object> map, int depth, out object result)
         {
             result = value;
-            if (value == null || value is string || value.GetType().IsValueType) return true;
+            // A value of the engine's or the runtime's is copied as it is; a serialized struct of the scripts' own holds
+            // references, which are pointed at the copies as a class's are.
+            if (value == null || value is string || value.GetType().IsValueType && (!value.GetType().IsSerializable || value.GetType().IsPrimitive
+                || value.GetType().IsEnum || value.GetType().Assembly == typeof(Object).Assembly || value.GetType().Assembly == typeof(object).Assembly)) return true;
             var o = value as Object;
             if (!ReferenceEquals(o, null)) { Object m; if (map.TryGetValue(o, out m)) result = m; return true; }
             if (depth > 7) return false;
