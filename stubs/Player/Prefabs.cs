@@ -44,6 +44,7 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIScreenMyPage", "UIScreenMyPage AnimationTransformController" },
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
@@ -70,6 +71,48 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
+            // history (the back from the status screen would come back to it and be sent on to the status again).
+            { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
+            // The rename dialog checks the name as it is typed; its confirm button is the toggle whose first state turns its
+            // collider off (an empty name), the others on (to apply, to go to the shop).
+            { "UIDialogProfileChangeUserName", script => {
+                Field<UIInput>(script, "inputUserName").onChange.Add(new EventDelegate((MonoBehaviour)script, "OnValidate_InputName"));
+                var button = Field<UICompositeToggle>(script, "toggleEnable");
+                var message = button.gameObject.AddComponent<UIButtonMessage>();
+                message.target = script.gameObject;
+                message.functionName = "OnClick_ApplyConfirm";
+                button.toggleList[0].enableCollider = false;
+            } },
+            // The comment dialog's input counts and checks the comment as it is typed; its label is one line high (a comment
+            // that makes it taller than 96 is refused).
+            { "UIDialogProfileCommentEdit", script => {
+                Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged"));
+                Field<UILabel>(script, "labelComment").height = 32;
+            } },
+            // The sound settings' sliders hand their value to the dialog as they change.
+            { "UIDialogSettingSound", script => {
+                foreach (var slider in new[] { "SliderBgm", "SliderSe" })
+                    Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
+            } },
+            // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
+            // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
+            // as the dialog's own comment label is made for the player's profile.
+            { "UIDialogCommonProfile", script => {
+                var summary = Field<UIViewUserProfileSummary>(script, "viewUserProfileSummary");
+                Field<UILabel>(summary, "labelComment").width = 464;
+                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
+                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
+                for (int i = 0; i < 3; i++)
+                {
+                    var slot = new GameObject("FootMsg" + i);
+                    slot.transform.parent = script.transform;
+                    foreach (var label in new[] { "Label_userName", "Label_Message", "Label_Time" }) Part<UILabel>(slot, label);
+                    Field<List<GameObject>>(script, "FootMsgList").Add(slot);
+                    Field<List<UIButtonTween>>(script, "buttonProfList").Add(Part<UIButtonTween>(slot, "ButtonProfile"));
+                    Field<List<UITexture>>(script, "textureIconList").Add(Part<UITexture>(slot, "TextureIcon"));
+                }
+            } },
             { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
             // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
             // new mark for each of its layouts (TOGGLE_LIST_TYPE).
@@ -202,6 +245,18 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static T Field<T>(Component script, string name)
+        {
+            return (T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+        }
+
+        static T Part<T>(GameObject parent, string name) where T : Component
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child.AddComponent<T>();
         }
 
         static void AddWidget(Component script)
