@@ -211,7 +211,9 @@ public class APIObjectScriptableBase : System.ICloneable
 	/// <param name="data">Data.</param>
 	protected bool SetField(string key, object data)
 	{
-		FieldInfo info = this.GetType().GetField(key, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public);
+		// The field of that exact name comes first, as the first declared match does in Unity's runtime
+		// (uGuildbattleEntryInfo has selectionBattleHistory and SelectionBattleHistory).
+		FieldInfo info = this.GetType().GetField(key, BindingFlags.Instance | BindingFlags.Public) ?? this.GetType().GetField(key, BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public);
 		if (info == null)
 		{
 			return false;

@@ -1,5 +1,6 @@
 // Stand-in for UniWeb's HTTP.WebSocket. This workplace reaches no game server, so a connection is never
-// made: Connect finishes at once, unconnected, with the reason in exception, and no message arrives.
+// made: Connect finishes at once, unconnected, with the reason in exception (and says so on the console, so a
+// run shows each try), and no message arrives.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,7 @@ namespace HTTP
         public void Connect(string url, Dictionary<string, string> headers)
         {
             exception = new InvalidOperationException("no connection to " + url + " in the stand-in");
+            Console.WriteLine("[WebSocket] " + exception.Message);
             isDone = true;
         }
 
