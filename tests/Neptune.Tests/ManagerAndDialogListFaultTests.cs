@@ -104,7 +104,7 @@ namespace Neptune.Tests
                 var battle = new uGuildbattleData { BattleStartTime = System.DateTime.Now.AddMinutes(10), BattleEndTime = System.DateTime.Now.AddMinutes(70), targetTeamId = 5 };
                 data.UserGuildbattleEntryInfo = new uGuildbattleEntryInfo { guildbattleData = battle };
                 data.UserTeamInfo = new uTeamInfo { teamData = new uTeamData { teamName = "own" }, memberList = new List<uTeamMemberList>() };
-                var effect = Resources.Load<GameObject>("Prefab/UI/UIAnimationGuildBattleOpenEffect01").AddComponent<UIAnimationGuildBattleOpenEffect>();
+                var effect = Resources.Load<GameObject>("Prefab/UI/UIAnimationGuildBattleOpenEffect01").GetComponent<UIAnimationGuildBattleOpenEffect>();
                 var timer = new GameObject("startTimer").AddComponent<UIPartsCountDownTimer>();
                 Set(effect, "Obj_ownRank", new GameObject("ownRank"));
                 Set(effect, "Obj_enemyRank", new GameObject("enemyRank"));
