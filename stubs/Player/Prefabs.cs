@@ -58,7 +58,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
-            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsGVGFormationUser", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
         };
@@ -191,6 +191,14 @@ namespace Player
                     ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
                         = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3));
                     Children(script, "TM_LeftBattleNumEffect", 2);
+                } },
+            // A guild member's slot in the battle formation: its button (which the formation wires) carries the collider it turns on.
+            { "UIPartsGVGFormationUser", script =>
+                {
+                    var slot = (UIPartsGVGFormationUser)script;
+                    UnityEngine.Object.DestroyImmediate(slot.buttonCollider.gameObject);
+                    slot.buttonObj.gameObject.AddComponent<UIWidget>();
+                    slot.buttonCollider = slot.buttonObj.gameObject.AddComponent<BoxCollider>();
                 } },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
