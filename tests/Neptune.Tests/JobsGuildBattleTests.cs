@@ -27,5 +27,35 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] screen UIScreenResetGuildTop", battle);
             }
         }
+
+        [Fact]
+        public void TheNextEnemysFormationSwapsTwoMembersAndTheGuildTopShowsTheLastBattlesResult()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-guild-battle-matched"))
+            {
+                var formation = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 600\nread battleStartLabel\n"
+                    + "click UIDialogGuildBattleNextEnemy.OnClick_NextFormationDisp\nwait 300\nclick UIDialogGuildNextFormation.OnClick_ChangeFormation\nwait 30\n"
+                    + "tap gridFrontMember/UIPartsGVGFormationUser/buttonObj\nwait 30\ntap gridBackMember/UIPartsGVGFormationUser/buttonObj\nwait 30\n"
+                    + "click UIDialogGuildNextFormation.OnClick_ConfirmFormation\nwait 30\nread mainLabel\ntap noButton\nwait 30\n");
+                Assert.Contains("[Player] dialog UIDialogGuildBattleNextEnemy", formation);
+                Assert.Contains("battleStartLabel: 12:30開戦", formation);
+                Assert.Contains("[Player] dialog Guild/UIDialogGuildNextFormation", formation);
+                Assert.Contains("mainLabel: Ayaと\nKaiを\n入れ替えますが、よろしいですか？", formation);
+                // Said no: nothing is changed.
+                Assert.DoesNotContain("GG0007", Activities(server));
+
+                TestScene.Commands("tap gridFrontMember/UIPartsGVGFormationUser/buttonObj\nwait 30\ntap gridBackMember/UIPartsGVGFormationUser/buttonObj\nwait 30\n"
+                    + "click UIDialogGuildNextFormation.OnClick_ConfirmFormation\nwait 30\ntap yesButton\nwait 100\n");
+                Assert.Contains("\"GG0007\":{\"userId1\":10108,\"userId2\":10112}", Activities(server));
+
+                var result = TestScene.Commands("click UIDialogGuildNextFormation.OnClick_BackButton\nwait 100\nclick UIDialogGuildBattleNextEnemy.OnClick_BackButton\nwait 100\n"
+                    + "click UIPartsMypageGuildButton.OnClick_GuildButton\nwait 300\nread mainLabel\ntap yesButton\nwait 300\nread Label_VsTeamGuildName\nread Label_MyTeamGetGP\n");
+                Assert.Contains("[Player] screen Guild/UIScreenGuildTop", result);
+                Assert.Contains("mainLabel: ギルドバトルの結果がでました", result);
+                Assert.Contains("[Player] dialog Guild/UIDialogGVGTeamResult", result);
+                Assert.Contains("Label_VsTeamGuildName: Red Foxes", result);
+                Assert.Contains("Label_MyTeamGetGP: +120", result);
+            }
+        }
     }
 }
