@@ -29,7 +29,7 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void TheNextEnemysFormationSwapsTwoMembersAndTheGuildTopShowsTheLastBattlesResult()
+        public void TheNextEnemysFormationSwapsTwoMembersTheGuildTopShowsTheLastResultAndTheBattleIsNotOpenYet()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-guild-battle-matched"))
             {
@@ -55,6 +55,10 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] dialog Guild/UIDialogGVGTeamResult", result);
                 Assert.Contains("Label_VsTeamGuildName: Red Foxes", result);
                 Assert.Contains("Label_MyTeamGetGP: +120", result);
+
+                // The battle is not open yet: the guild top's battle button says so.
+                var early = TestScene.Commands("click UIDialogGVGTeamResult.OnClick_BackButton\nwait 200\nclick UIScreenGuildTop.OnClick_BattleButton\nwait 60\nread mainLabel\n");
+                Assert.Contains("mainLabel: 開戦までしばらくお待ちください", early);
             }
         }
     }
