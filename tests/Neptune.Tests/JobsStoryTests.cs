@@ -40,9 +40,9 @@ namespace Neptune.Tests
                 Assert.Contains("storyLabel: サクラ Chapter 1", printed);
                 Assert.Matches("m_LabelMessageLobby: (Welcome back, Player|The library|Every book|Shall we go on)", printed);
                 // The area's opening, then the chosen NPC's title card and the episode, then the stage select again.
-                InOrder(printed, "screen Story/UIScreenStoryTop", "screen Story/UIScreenStoryEzTimeline", "screen UIScreenStory",
-                    "load scene \"story_5001\"", "load scene \"story_5002\"", "screen Story/UIScreenStorySelectTop",
-                    "screen Story/UIScreenStoryEzTimeline", "load scene \"story_5001\"", "dialog UIDialogNotice",
+                InOrder(printed, "screen Story/UIScreenStoryTop", "screen Story/UIScreenStoryEzTimeline", "Scene 'story_5001'",
+                    "screen UIScreenStory", "Scene 'story_5002'", "screen Story/UIScreenStorySelectTop",
+                    "screen Story/UIScreenStoryEzTimeline", "Scene 'story_5001'", "dialog UIDialogNotice",
                     "screen Story/UIScreenStoryTop");
                 Assert.True(Sent(server, "\"SQ0005\":{\"stageId\":5001}"));
                 Assert.True(Sent(server, "\"SQ0003\":{\"missionId\":5001}"));

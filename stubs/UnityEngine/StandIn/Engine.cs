@@ -22,6 +22,9 @@ namespace UnityEngine.StandIn
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
         public static Action<string> SceneBuilder;
 
+        /// <summary>Set by the host: whether the build has the scene of that name (unset: every scene).</summary>
+        public static Func<string, bool> HasScene;
+
         class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
 
         internal static void Register(GameObject go) { objects.Add(go); }
@@ -228,9 +231,15 @@ namespace UnityEngine.StandIn
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
-        /// <summary>The scene of that name is built beside the loaded ones at the end of the frame; the operation is done then.</summary>
+        /// <summary>The scene of that name is built beside the loaded ones at the end of the frame; the operation is done then.
+        /// A scene that the build does not have is not loaded, as in Unity: an error, and no operation.</summary>
         internal static AsyncOperation RequestAdditiveScene(string name)
         {
+            if (HasScene != null && !HasScene(name))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
             pendingAdditive.Add(name);
             return new AsyncOperation { finished = () => !pendingAdditive.Contains(name) };
         }
