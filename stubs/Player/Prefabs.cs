@@ -66,6 +66,7 @@ namespace Player
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
+            { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -235,6 +236,8 @@ namespace Player
             // A rainbow orb arms row and an evolution fountain's arms are widgets and their own buttons (Row).
             { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
             { "UIPartsEvolutionRingTableItem", script => Row(script, "OnClick_Parts") },
+            // The evolution fountain shows its background, which it hides while the evolution plays.
+            { "UIScreenEvolutionFountain", script => typeof(UIScreen).GetField("BaseBackground", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, "EvolutionFountain") },
             // A joker room's fourteen cards (the joker is the fourteenth): each a toggle with its suit and number.
             { "UIDialogJokerHouseRoom", script => { Children(script, "cardList", 14); Children(script, "suitList", 14); Children(script, "labelList", 14); } },
             // The area monsters' page of four raids in the grid the top centres; each raid is its icon and a button that calls
