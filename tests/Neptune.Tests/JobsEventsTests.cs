@@ -106,5 +106,33 @@ namespace Neptune.Tests
                 Assert.Contains("labelRaidName: Stone Golem\n[Player]   labelRaidName: Fire Wyrm", printed);
             }
         }
+    
+
+        [Fact]
+        public void TheFullMoonsOpeningAndTheEvolutionFountainsEvolution()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-full-moon-op"))
+            {
+                // The full moon's movie not yet seen: its opening plays before the top, and is saved seen (the server then holds it).
+                var printed = TestScene.Commands(ToMyPage + "click UIScreenMyPage.OnClick_Social\nwait 600\n" + Replies("replies-banner-full-moon")
+                    + "click UIPartsBannerSocialBase.OnClick_Banner\nwait 600\nclick UIDialogWebView.OnClick_BackButton\nwait 60\n");
+                Assert.Contains("[Player] screen UIScreenEventOp", printed);
+                Assert.Contains("\"IN0004\":{\"eventMovieId\":11001", Sent(server, "IN0004"));
+                Assert.Contains("[Player] screen Fullmoon/UIScreenFullMoonTop", printed);
+
+                // The evolution fountain: the bow needs more mana than the player has, the blade evolves to its second step.
+                printed = TestScene.Commands("click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_EvolutionFountain\nwait 600\n"
+                    + "click UIScreenEvolutionFountain.OnClick_ManaEnhanceSelect\nwait 100\nread NeedMana\nclick UIDialogManaEnhanceSelect.OnClick_EvolutionButton\nwait 100\n"
+                    + "read mainLabel\ntap closeButton\nwait 100\ntap UIPartsEvolutionRingTableItem\nwait 200\nclick UIScreenEvolutionFountain.OnClick_ManaEnhanceSelect\nwait 100\n"
+                    + "read CardNameLabel\n" + Replies("replies-fountain-evolved") + "click UIDialogManaEnhanceSelect.OnClick_EvolutionButton\nwait 300\nread labelLevelMax\nread labelLimit\n");
+                Assert.Contains("NeedMana: 900,000", printed);
+                Assert.Contains("mainLabel: Not enough mana.", printed);
+                Assert.Contains("CardNameLabel: Fountain Blade", printed);
+                Assert.Contains("\"010302\":{\"baseCard\":11001,\"selectEvolutionStep\":2", Sent(server, "010302"));
+                Assert.Contains("[Player] dialog Town/UIDialogPalaceManaFountainResult", printed);
+                Assert.Contains("labelLevelMax: 80", printed);
+                Assert.Contains("labelLimit: 2/2", printed);
+            }
+        }
     }
 }
