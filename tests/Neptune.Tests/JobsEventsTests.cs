@@ -102,6 +102,14 @@ namespace Neptune.Tests
                 printed = TestScene.Commands(Replies("replies-banner-rare-appear") + ByBanner + "read raidBossButtonText\nclick UIScreenMonsterSubjugationRareAppear.OnClick_GachaButton\nwait 300\n");
                 Assert.Contains("raidBossButtonText: レアモンスターを探す", printed);
                 Assert.Contains("screen Town/UIScreenMonsterSubjugationGacha", printed);
+                // The rare monster search: 3 dimension stones are too few for a draw of 5; the free draw is sent.
+                printed = TestScene.Commands("read labelStoneNum\nclick UIScreenMonsterSubjugationGacha.OnClick_SingleButton\nwait 100\nread mainLabel\ntap closeButton\nwait 60\n"
+                    + "click UIScreenMonsterSubjugationGacha.OnClick_MuryoButton\nwait 300\nclick UIDialogMonsterSubjugationGachaConfirm.OnClick_YesButton\nwait 600\n"
+                    + "click UIScreenMonsterSubjugationGacha.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("labelStoneNum: 3/999", printed);
+                Assert.Contains("mainLabel: 次元石が足りません", printed);
+                Assert.Contains("\"gachaThemeId\":6", Sent(server, "GA0102"));
+                Assert.Contains("screen Town/UIScreenMonsterSubjugationRareAppear", printed);
                 printed = TestScene.Commands(Replies("replies-banner-area-monster") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap Raid1\nwait 200\nread labelRaidName\n");
                 Assert.Contains("labelRaidName: Stone Golem\n[Player]   labelRaidName: Fire Wyrm", printed);
             }
