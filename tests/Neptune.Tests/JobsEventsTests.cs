@@ -86,10 +86,18 @@ namespace Neptune.Tests
 
                 printed = TestScene.Commands(Replies("replies-banner-avalon-war") + "click UIDialogStatusRecovery.OnClick_BackButton\nwait 60\n"
                     + "click UIDialogJokerHouseRoom.OnClick_BackButton\nwait 60\nclick UIScreenJokerHouseTop.OnClick_BackButton\nwait 300\n" + ByBanner
-                    + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\nclick UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
+                    + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\nclick UIScreenAvalonWarTop.OnClick_HolyWaterPay\nwait 200\n"
+                    + "click UIDialogAvalonWarExchangeTop.OnClick_Exchange\nwait 200\nclick UIDialogAvalonWarExchangeCore.OnClick_PlusFree\nwait 30\nclick UIDialogAvalonWarExchangeCore.OnClick_PlusFree\nwait 30\n"
+                    + "click UIDialogAvalonWarExchangeCore.OnClick_Confirm\nwait 200\nread labelExchangeCrystalFreeNum\nread labelHaveWaterPayNum\nclick UIDialogAvalonWarExchangeConfirm.OnClick_Exchange\nwait 300\n"
+                    + "click UIDialogAvalonWarExchangeResult.OnClick_Ok\nwait 100\nclick UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
                 Assert.Contains("labelRestPoint: 600", printed);
                 Assert.Contains("labelNextQuestReward: Avalon stone×5", printed);
                 Assert.Contains("labelHolyWaterNum: 3", printed);
+                // Two holy waters for 20 blue crystals (200 to 180, 3 to 5 held), exchanged: the result dialog.
+                Assert.Contains("labelExchangeCrystalFreeNum: 180", printed);
+                Assert.Contains("labelHaveWaterPayNum: 5", printed);
+                Assert.Contains("\"SH0201\":{\"shopExchangeId\":11003,\"pattern\":1,\"exchangeCnt\":2", Sent(server, "SH0201"));
+                Assert.Contains("dialog AvalonWar/UIDialogAvalonWarExchangeResult", printed);
                 Assert.Contains("screen AvalonWar/UIScreenAvalonWarQuestTop", printed);
 
                 // The town's buildings, the palace evolution's confirmation, the rare monster's notice, the area monsters' raids.
