@@ -109,7 +109,7 @@ public class UIScreenMetalRashTop : UIScreen
         isDone = false;
 		List<APIRequestBase> requestList = new List<APIRequestBase>();
 		requestList.Add(new APIRequestMetalRushList());
-		requestList.Add(new APIRequestMetalRushMovie());
+		requestList.Add(new APIRequestMetalRushMovieList());
 		
 		// API
 		APIAgent.Instance.Access<uMetalRushQuestList>(

@@ -61,10 +61,15 @@ namespace Neptune.Tests
                 Assert.Contains("rewardLabel: 3階到達報酬 Moon stone", printed);
 
                 printed = TestScene.Commands(Replies("replies-banner-metal-rush") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner
-                    + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\n");
+                    + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\nclick UIScreenMetalRashTop.OnClick_EventQuest\nwait 300\nread nowStageLabel\n"
+                    + "click UIScreenMetalRushQuest.OnClick_EventTop\nwait 300\n");
                 Assert.Contains("NormalQuestQuestLabel: 1-2", printed);
                 Assert.Contains("HaveMetalPointLabel: 6,100", printed);
                 Assert.Contains("SubjugationRewardLabel: Metal egg×1", printed);
+                // The top asks its movie list (IQ0005), not a movie's save; its quest screen shows the player's stage.
+                Assert.Contains("\"IQ0005\"", Sent(server, "IQ0005"));
+                Assert.Equal("", Sent(server, "IQ0002"));
+                Assert.Contains("nowStageLabel: 1-2", printed);
 
                 printed = TestScene.Commands(Replies("replies-banner-mine") + "click UIScreenMetalRashTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelTodayLeftNum\nread labelClearReward\n");
                 Assert.Contains("labelTodayLeftNum: 2", printed);
