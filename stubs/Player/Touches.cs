@@ -6,6 +6,8 @@
 //   click SCRIPT.METHOD    the tap on the button that a prefab wires to that handler (prefab data, not written):
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
+// NAME, and SCRIPT as OBJECT/SCRIPT, may begin with the names of the objects above it (PARENT/NAME), to tell apart
+// equals such as a list's rows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +43,7 @@ namespace Player
         static void Tap(string name)
         {
             var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>()
-                .Where(c => c.enabled && c.gameObject.name == name));
+                .Where(c => c.enabled && Named(c.transform, name)));
             if (front == null) { Say("nothing to press: no active widget named " + name); return; }
             Said("pressed", front);
             Notify(front.gameObject, "OnPress", true);
@@ -54,8 +56,11 @@ namespace Player
             int dot = handler.LastIndexOf('.');
             if (dot <= 0) { Say("give the handler as SCRIPT.METHOD"); return; }
             var script = handler.Substring(0, dot);
+            int slash = script.LastIndexOf('/');
+            var objects = slash < 0 ? null : script.Substring(0, slash);
+            script = script.Substring(slash + 1);
             var front = Front(UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
-                .Where(b => b.GetType().Name == script || b.GetType().FullName == script));
+                .Where(b => (b.GetType().Name == script || b.GetType().FullName == script) && (objects == null || Named(b.transform, objects))));
             if (front == null) { Say("nothing to press: no active " + script); return; }
             Said("runs on", front);
             new EventDelegate(front, handler.Substring(dot + 1)).Execute();
@@ -71,14 +76,26 @@ namespace Player
             EventDelegate.Execute(front.onSubmit);
         }
 
+        /// <summary>Whether the object's path in the scene ends with the given names.</summary>
+        static bool Named(Transform t, string names)
+        {
+            var path = PathOf(t);
+            return path == names || path.EndsWith("/" + names);
+        }
+
+        static string PathOf(Transform t)
+        {
+            var path = t.name;
+            for (t = t.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+
         static void Say(string what) { Console.WriteLine("[Player]   " + what); }
 
         /// <summary>Says what the command reached: the object's path in the scene and its scripts.</summary>
         static void Said(string what, Component reached)
         {
-            var path = reached.name;
-            for (var t = reached.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-            Say(what + " " + path + " (" + string.Join(", ", reached.GetComponents<MonoBehaviour>().Select(b => b.GetType().Name)) + ")");
+            Say(what + " " + PathOf(reached.transform) + " (" + string.Join(", ", reached.GetComponents<MonoBehaviour>().Select(b => b.GetType().Name)) + ")");
         }
 
         /// <summary>The one in front: the highest depth of its panel and widget (as UICamera's raycast counts), the last made of equals.</summary>
