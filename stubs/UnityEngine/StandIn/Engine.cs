@@ -103,6 +103,10 @@ namespace UnityEngine.StandIn
             try { more = c.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more || c.done) { c.done = true; return; }
+            // As Unity's scheduler, coroutines resume in the order they yielded (one started inside another's step
+            // yields first, so it resumes first).
+            coroutines.Remove(c);
+            coroutines.Add(c);
             var y = c.routine.Current;
             if (y is WaitForSeconds)
             {
