@@ -1,7 +1,8 @@
 // Stand-in for the Spine runtime (spine-csharp): skeleton data, skeleton and animation state. Nothing is
 // drawn. The skeleton data is a blank placeholder that has every animation and skin asked of it (each
-// animation one second long); the animation state plays them by name on time and raises Start, Complete and
-// End as the frame loop steps it.
+// animation one second long), and the events that its asset's data file gives its animations (none without
+// one); the animation state plays them by name on time and raises Start, Event (as its time passes), Complete
+// and End as the frame loop steps it.
 using System;
 using System.Collections.Generic;
 
@@ -24,6 +25,8 @@ namespace Spine
     public class SkeletonData
     {
         public List<Animation> animations = new List<Animation>();
+        /// <summary>The keyed events of the animations: at which time of which animation each is raised.</summary>
+        internal List<(Animation animation, float time, Event e)> events = new List<(Animation, float, Event)>();
         readonly List<Skin> skins = new List<Skin>();
         public List<Animation> Animations { get { return animations; } }
 
@@ -97,9 +100,7 @@ namespace Spine
 
         public event StartEndDelegate Start;
         public event StartEndDelegate End;
-#pragma warning disable CS0067 // the blank skeleton data has no events
         public event EventDelegate Event;
-#pragma warning restore CS0067
         public event CompleteDelegate Complete;
 
         readonly SkeletonData data;
@@ -147,8 +148,16 @@ namespace Spine
                 if (entry == null) continue;
                 float duration = entry.animation.duration;
                 int before = (int)(entry.time / duration);
+                float from = entry.time - before * duration;
                 entry.time += delta;
                 int after = (int)(entry.time / duration);
+                // The events keyed in the part of the animation this step passes (each pass of a loop).
+                foreach (var keyed in data.events)
+                {
+                    if (Event == null || keyed.animation != entry.animation || !entry.loop && before > 0) continue;
+                    if (from < keyed.time && keyed.time <= from + delta || entry.loop && after > before && keyed.time <= entry.time - after * duration)
+                        Event(this, i, keyed.e);
+                }
                 if (after > before && (entry.loop || before == 0) && Complete != null) Complete(this, i, after);
                 if (tracks[i] == entry && entry.next != null && entry.time >= entry.next.delay) SetCurrent(i, entry.next);
             }

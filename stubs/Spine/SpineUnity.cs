@@ -1,5 +1,5 @@
 // Stand-in for spine-unity: the components that hold a skeleton and play its animations on the frame loop.
-// The skeleton data asset is a blank placeholder (see Spine.cs); nothing is drawn.
+// The skeleton data asset is a blank placeholder (see Spine.cs), or its data file's events; nothing is drawn.
 using Spine;
 using UnityEngine;
 
@@ -7,11 +7,27 @@ public class SkeletonDataAsset : ScriptableObject
 {
     public float defaultMix;
     public AtlasAsset[] atlasAssets = new AtlasAsset[0];
+    /// <summary>The stand-in's events of the animations, which its data file gives (the skeleton's art is not here).</summary>
+    public KeyedEvent[] events = new KeyedEvent[0];
     SkeletonData skeletonData;
+
+    [System.Serializable]
+    public class KeyedEvent
+    {
+        public string animation;
+        public float time;
+        public string name;
+    }
 
     public SkeletonData GetSkeletonData(bool quiet)
     {
-        return skeletonData ?? (skeletonData = new SkeletonData());
+        if (skeletonData != null) return skeletonData;
+        skeletonData = new SkeletonData();
+        foreach (var keyed in events)
+        {
+            skeletonData.events.Add((skeletonData.FindAnimation(keyed.animation), keyed.time, new Spine.Event { Data = new EventData { name = keyed.name } }));
+        }
+        return skeletonData;
     }
 
     public AnimationStateData GetAnimationStateData() { return new AnimationStateData(GetSkeletonData(false)); }
