@@ -59,6 +59,7 @@ namespace Player
                     Part(script, "questInfo").gameObject.AddComponent<UIWidget>();
                     Part(script, "buttonAutoActive").gameObject.AddComponent<UISprite>();
                     Part(script, "buttonAutoInActive").gameObject.AddComponent<UISprite>();
+                    ((UIProgressBar)Part(script, "apBar")).foregroundWidget = Part(script, "apBar").gameObject.AddComponent<UISprite>();
                     Slots(script, 5, "floatManaList");
                     foreach (Component mana in (System.Collections.IList)Field(script, "floatManaList")) mana.gameObject.AddComponent<UILabel>();
                     // The boss battle's five buttons, sprites to tap.
