@@ -9,6 +9,8 @@
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
 // NAME, and SCRIPT as OBJECT/SCRIPT, may begin with the names of the objects above it (PARENT/NAME), to tell apart
 // equals such as a list's rows.
+//   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
+//   resume [LINK]          the app comes back (OnApplicationPause(false)), opened from LINK if given (its URL scheme)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +39,9 @@ namespace Player
                 else if (words[0] == "click") Click(rest);
                 else if (words[0] == "type") Type(rest);
                 else if (words[0] == "read") Read(rest);
-                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME)");
+                else if (words[0] == "pause") Pause(true);
+                else if (words[0] == "resume") { if (rest.Length > 0) Neptune.UrlScheme.NpUrlScheme.Launch(rest); Pause(false); }
+                else Say("not a command (wait N, tap NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, pause, resume [LINK])");
             }
         }
 
@@ -97,6 +101,13 @@ namespace Player
             var path = t.name;
             for (t = t.parent; t != null; t = t.parent) path = t.name + "/" + path;
             return path;
+        }
+
+        /// <summary>As the phone's system does: each active object's scripts hear that the app is paused or back.</summary>
+        static void Pause(bool paused)
+        {
+            foreach (var go in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Select(b => b.gameObject).Where(g => g.activeInHierarchy).Distinct().ToList())
+                go.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
         }
 
         static void Say(string what) { Console.WriteLine("[Player]   " + what); }
