@@ -58,6 +58,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "ParticleActivation", new[] { typeof(ParticleSystem) } },
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
@@ -91,6 +92,7 @@ namespace Player
                 } },
             { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
+            { "UIPartsWorldQuestListItem", script => Part(script, "controllerClear").gameObject.AddComponent<AnimationTransform>() },
             { "UIPartsWorldStageListItem", script => Slots(script, 5, "questListParent", "questClearToggle", "questFocusEffect", "particlePlusList") },
             { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
             // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
@@ -261,6 +263,7 @@ namespace Player
                     var part = new GameObject(type.Name);
                     part.transform.parent = slot.transform;
                     var component = part.AddComponent(type);
+                    AddWidget(component);
                     if (type.Assembly == game) Fill(component, 1, script);
                     list.Add(component);
                 }
