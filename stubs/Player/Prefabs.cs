@@ -92,6 +92,7 @@ namespace Player
                 } },
             { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
+            { "UIPartsWorldAreaListItem", script => Slots(script, 5, "questNumberList") },
             { "UIPartsWorldQuestListItem", script => Part(script, "controllerClear").gameObject.AddComponent<AnimationTransform>() },
             { "UIPartsWorldStageListItem", script => Slots(script, 5, "questListParent", "questClearToggle", "questFocusEffect", "particlePlusList") },
             { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
