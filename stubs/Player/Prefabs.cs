@@ -59,7 +59,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
-            { "ParticleActivation", new[] { typeof(ParticleSystem) } },
+            { "ParticleActivation", new[] { typeof(ParticleSystem) } }, { "UIPartsQuestCardSelect", new[] { typeof(UIPanel) } },
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
@@ -93,6 +93,12 @@ namespace Player
                 } },
             { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
+            // The card choice's three cards (left, centre, right) and its BP bar's foreground.
+            { "UIPartsQuestCardSelect", script =>
+                {
+                    Slots(script, 3, "cardItemTexture", "cardItemName", "getItemTexture");
+                    ((UIProgressBar)Part(script, "progressBarBP")).foregroundWidget = Part(script, "progressBarBP").gameObject.AddComponent<UISprite>();
+                } },
             { "UIPartsWorldAreaListItem", script => Slots(script, 5, "questNumberList") },
             { "UIPartsWorldQuestListItem", script => Part(script, "controllerClear").gameObject.AddComponent<AnimationTransform>() },
             { "UIPartsWorldStageListItem", script => Slots(script, 5, "questListParent", "questClearToggle", "questFocusEffect", "particlePlusList") },
