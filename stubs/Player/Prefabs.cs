@@ -102,6 +102,22 @@ namespace Player
             { "UIPartsWorldAreaListItem", script => Slots(script, 5, "questNumberList") },
             { "UIPartsWorldQuestListItem", script => Part(script, "controllerClear").gameObject.AddComponent<AnimationTransform>() },
             { "UIPartsWorldStageListItem", script => Slots(script, 5, "questListParent", "questClearToggle", "questFocusEffect", "particlePlusList") },
+            // A talk's choices: three buttons, each with its label and collider (the ones past the choices are hidden).
+            { "UIPartsTutorialSelectionBtn", script =>
+                {
+                    var buttons = new UIButtonTween[3];
+                    var labels = new UILabel[3];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        var button = new GameObject("Choice" + i);
+                        button.transform.parent = script.transform;
+                        button.AddComponent<BoxCollider>();
+                        buttons[i] = button.AddComponent<UIButtonTween>();
+                        labels[i] = button.AddComponent<UILabel>();
+                    }
+                    typeof(UIPartsTutorialSelectionBtn).GetField("buttonList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, buttons);
+                    typeof(UIPartsTutorialSelectionBtn).GetField("labelList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, labels);
+                } },
             // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
             // history (the back from the status screen would come back to it and be sent on to the status again).
             { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
