@@ -54,6 +54,29 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void AQuestClearRaisesTheDeckCostsAndAQuestLeftMidwayIsSaved()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-quest-clear"))
+            {
+                const string ToWalk = "tap 1/BtStageBanner\nwait 100\nclick 1/questListParent0/Quest/UIPartsWorldQuestListItem/UIPartsWorldQuestListItem.OnClick_GoQuest\nwait 300\n";
+                var shown = TestScene.Commands(ToArea + ToWalk + TwoEnemies + "read _labelQuestName\nread labelCostMessage\nread labelWeaponCostAfter\nread labelArmorCostAfter\n"
+                    + "click UIAnimationQuestClear.OnClick_Touch\nwait 100\nclick UIAnimationQuestClear.OnClick_TopButton\nwait 600\n");
+                // The quest's two deck cost rewards (attack 2, defense 1) are sent with its clear and shown on the decks' costs of 40 and 30.
+                Assert.True(Asked(server, "\"WQ0024\":{\"rewardList\":[{\"prizeMessage\":\"Field Walk cleared\""));
+                Assert.True(Asked(server, "{\"prizeMessage\":\"Attack deck cost up\",\"assetCategoryId\":\"26\",\"assetValue\":\"1\",\"assetNum\":\"2\""));
+                Assert.Contains("[Player]   _labelQuestName: Field Walk\n", shown);
+                Assert.Contains("[Player]   labelCostMessage: 武具コスト 3 獲得\n", shown);
+                Assert.Contains("[Player]   labelWeaponCostAfter: 42\n[Player] > read labelArmorCostAfter\n[Player]   labelArmorCostAfter: 31\n", shown);
+                Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("OnClick_TopButton")));
+
+                // Left after its first enemy: the quest is saved as broken off (WQ0021) and the list is back.
+                shown = TestScene.Commands(ToWalk + "click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_BackQuest\nwait 600\n");
+                Assert.True(Asked(server, "\"WQ0021\""));
+                Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("OnClick_BackQuest")));
+            }
+        }
+
+        [Fact]
         public void ABattleOutOfApContinuesWithRedCrystalsAndIsLeftForHome()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-quest-ap-empty"))
