@@ -11,6 +11,7 @@ namespace Neptune.Tests
         const string ToArea = "click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_Quest\nwait 300\n"
             + "click UIDialogWorldSelect.OnClick_WorldButton\nwait 300\nclick 002/UIPartsWorldAreaListItem.OnClick_Area\nwait 200\n";
         const string ToBattle = "tap 2/BtStageBanner\nwait 100\nclick 2/questListParent0/Quest/UIPartsWorldQuestListItem/UIPartsWorldQuestListItem.OnClick_GoQuest\nwait 300\n";
+        const string ToWalk = "tap 1/BtStageBanner\nwait 100\nclick 1/questListParent0/Quest/UIPartsWorldQuestListItem/UIPartsWorldQuestListItem.OnClick_GoQuest\nwait 300\n";
         const string TwoEnemies = "click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_TouchObject\nwait 600\n";
 
         public JobsQuestTests()
@@ -54,11 +55,10 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void AQuestClearRaisesTheDeckCostsAndAQuestLeftMidwayIsSaved()
+        public void AQuestClearRaisesTheDeckCosts()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-quest-clear"))
             {
-                const string ToWalk = "tap 1/BtStageBanner\nwait 100\nclick 1/questListParent0/Quest/UIPartsWorldQuestListItem/UIPartsWorldQuestListItem.OnClick_GoQuest\nwait 300\n";
                 var shown = TestScene.Commands(ToArea + ToWalk + TwoEnemies + "read _labelQuestName\nread labelCostMessage\nread labelWeaponCostAfter\nread labelArmorCostAfter\n"
                     + "click UIAnimationQuestClear.OnClick_Touch\nwait 100\nclick UIAnimationQuestClear.OnClick_TopButton\nwait 600\n");
                 // The quest's two deck cost rewards (attack 2, defense 1) are sent with its clear and shown on the decks' costs of 40 and 30.
@@ -68,11 +68,23 @@ namespace Neptune.Tests
                 Assert.Contains("[Player]   labelCostMessage: 武具コスト 3 獲得\n", shown);
                 Assert.Contains("[Player]   labelWeaponCostAfter: 42\n[Player] > read labelArmorCostAfter\n[Player]   labelArmorCostAfter: 31\n", shown);
                 Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("OnClick_TopButton")));
+            }
+        }
 
-                // Left after its first enemy: the quest is saved as broken off (WQ0021) and the list is back.
-                shown = TestScene.Commands(ToWalk + "click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_BackQuest\nwait 600\n");
+        [Fact]
+        public void ALevelUpInAQuestIsShownAndTheQuestLeftMidwayIsSaved()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-quest-level-up"))
+            {
+                var shown = TestScene.Commands(ToArea + ToWalk + TwoEnemies + "read labelBeforeRank\nread labelAfterRank\nclick UIDialogQuestRankUp.OnClick_TouchObject\nwait 300\n");
+                Assert.Contains("[Player] dialog QuestUI/UIDialogQuestRankUp\n", shown);
+                Assert.True(Asked(server, "\"WQ0022\":{\"hash\":\"4001-3\""));
+                Assert.Contains("[Player]   labelBeforeRank: 20\n[Player] > read labelAfterRank\n[Player]   labelAfterRank: 21\n", shown);
+
+                // The quest goes on; left after its next enemy, it is saved as broken off (WQ0021) and the list is back.
+                shown = TestScene.Commands("click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_BackQuest\nwait 600\n");
                 Assert.True(Asked(server, "\"WQ0021\""));
-                Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("OnClick_BackQuest")));
+                Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown);
             }
         }
 
