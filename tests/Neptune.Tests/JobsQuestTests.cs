@@ -42,7 +42,7 @@ namespace Neptune.Tests
                 shown = TestScene.Commands("click UIDialogStatusRecovery.OnClick_BackButton\nwait 200\n" + ToBattle + TwoEnemies
                     + "click UIPartsTalkTouch.OnClick\nwait 100\nclick UIButtonQuestBossBattle.OnClick_QBB\nwait 20\nclick UIButtonQuestBossBattle.OnClick_QBB\nwait 20\n"
                     + "click UIButtonQuestBossBattle.OnClick_QBB\nwait 600\nread labelMana\nread _labelClearTitle\nread _labelQuestName\n"
-                    + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\n");
+                    + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\nclick UIScreenWorldQuestList.OnClick_AreaOp\nwait 300\n");
                 Assert.True(Asked(server, "\"WQ0011\":{\"questId\":4002"));
                 Assert.Contains("[Player] screen Quest/UIScreenQuestBattle\n", shown);
                 // The two enemies' mana and three boss hits of 10: 50,000 + 40 + 60 + 30.
@@ -51,6 +51,10 @@ namespace Neptune.Tests
                 // The boss win is sent with its hits and the area's and quest's rewards.
                 Assert.True(Asked(server, "\"WQ0031\":{\"actionData1\":4001,\"actionData2\":3,\"rewardList\":[{\"prizeMessage\":\"Green Field cleared\""));
                 Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("OnClick_TopButton")));
+                // The area's opening played again from the list (its scene is art the build does not have), saved as watched, and the list back.
+                Assert.Contains("[Player] screen UIScreenQuestAreaOp\n", shown);
+                Assert.True(Asked(server, "\"WQ0002\""));
+                Assert.Contains("[Player] screen Quest/UIScreenWorldQuestList\n", shown.Substring(shown.IndexOf("screen UIScreenQuestAreaOp")));
             }
         }
 
