@@ -34,7 +34,8 @@ public class SetUpManager : RsSingleton<SetUpManager>
 
 	/// <summary>
 	/// The login, with the user's status beside it, as the tutorial's end sends them: its reply sets
-	/// the login that the logo screen reads when the set-up is over. A failed login shows the
+	/// the login that the logo screen reads when the set-up is over, and the status the user's id,
+	/// which APIAgent hands to the requests about the user's own profile. A failed login shows the
 	/// request's error dialog and is asked again until it succeeds.
 	/// </summary>
 	private IEnumerator Login()
@@ -53,6 +54,7 @@ public class SetUpManager : RsSingleton<SetUpManager>
 			requestList.AddRange(APIAgent.Instance.GetUserStatusRequestList());
 			APIAgent.Instance.Access<uLogin>(requestList, delegate
 			{
+				APIAgent.Instance.SetUserId(masterDataManager.Instance.UserStatus.playerInfo.userId);
 				loggedIn = true;
 				answered = true;
 			}, delegate

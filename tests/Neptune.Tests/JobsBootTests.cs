@@ -36,6 +36,19 @@ namespace Neptune.Tests
             }
         }
 
+        [Fact]
+        public void TheSignedInUsersOwnProfileIsTheirs()
+        {
+            using (var server = TestScene.Boot())
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_ProfileButton\nwait 200\n");
+                Assert.Contains("[Player] dialog Profile/UIDialogCommonProfile\n", printed);
+                // The login's user (user 1) is the profile's: its own, so no other user's recruit data (TM0012) is asked.
+                Assert.Contains(server.Forms, f => f["activityList"].Contains("\"020002\":{\"targetUserId\":1"));
+                Assert.DoesNotContain(server.Forms, f => f["activityList"].Contains("\"TM0012\""));
+            }
+        }
+
         [Theory]
         [InlineData("stubs/Server/replies-maintenance", "UIScreenLogo", "[Player] dialog UIDialogMaintenance\n")]
         [InlineData("stubs/Server/replies-update", "UIScreenUpdateWarn", "[Player] screen UIScreenUpdateWarn\n")]
