@@ -172,6 +172,15 @@ namespace Player
                     var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
                     trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
                     trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                    // The edit view's row: a widget in the edit view whose icons call the edit view's handlers.
+                    var edit = script.transform.Find("partsDeckEdit").GetComponent<UIPartsDeckEdit>();
+                    var row = edit.transform.Find("PartsPrefab").GetComponent<UIPartsCardInventoryLine>();
+                    UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
+                    typeof(UIPartsCardInventoryLine).GetField("ParentInventory2", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(row, edit);
+                    row.gameObject.AddComponent<UIWidget>();
+                    var rowTrigger = row.gameObject.AddComponent<UIPageTrigger>();
+                    rowTrigger.onIconClick.Add(new EventDelegate(edit, "OnClick_Icon"));
+                    rowTrigger.onIconLongPress.Add(new EventDelegate(edit, "OnLongPress_Icon"));
                 } },
             // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
@@ -309,6 +318,9 @@ namespace Player
         /// set while it runs.</summary>
         internal static void Fill(Component script, int depth, Component root)
         {
+            // A table view's children are its rows: its panel and scroll view are the ones it carries, and it has no end markers.
+            var table = script as UITableViewController;
+            if (table != null) { table.panel = table.GetComponent<UIPanel>(); table.scrollView = table.GetComponent<UIScrollView>(); return; }
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
