@@ -36,7 +36,9 @@ namespace Player
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
             { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
-            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_004", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_005", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_006", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_007", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -192,6 +194,10 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_004", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_005", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_006", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_007", script => Own(script, "widget", "boxCollider") },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
