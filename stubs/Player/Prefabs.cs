@@ -190,6 +190,8 @@ namespace Player
                     Own(script, "_button");
                     script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
                 } },
+            // The step-up's step, button and title toggles and its price labels, one for each of its kinds (SR, SSR).
+            { "UIScreenGachaStepUp", script => { foreach (var kinds in new[] { "toggleSteps", "toggleButtons", "toggleButtonTitles", "labelHas_Do", "labelHas_DoNot" }) Children(script, kinds, 2); } },
             // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
