@@ -192,6 +192,43 @@ namespace Player
                 } },
             // The step-up's step, button and title toggles and its price labels, one for each of its kinds (SR, SSR).
             { "UIScreenGachaStepUp", script => { foreach (var kinds in new[] { "toggleSteps", "toggleButtons", "toggleButtonTitles", "labelHas_Do", "labelHas_DoNot" }) Children(script, kinds, 2); } },
+            // The avatar gacha's layout of two jobs (pattern 0): its canvas and its pattern, with an avatar item for each job's
+            // card, and each job's image, count labels and grid.
+            { "UIScreenGachaAvatar", script =>
+                {
+                    Children(script, "ListCanvas", 1);
+                    Fill(((UICanvasWidgetBase[])script.GetType().GetField("ListCanvas", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0], 1, script);
+                    Children(script, "layout", 1);
+                    var pattern = ((UIPartsGachaAvatarPattern[])script.GetType().GetField("layout", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0];
+                    Fill(pattern, 1, script);
+                    foreach (var job in new[] { "List_1", "List_2" })
+                    {
+                        Children(pattern, job, 1);
+                        foreach (var item in Field<List<UIPartsGachaAvatarItem>>(pattern, job)) Fill(item, 2, script);
+                    }
+                    foreach (var perJob in new[] { "gridList", "texMainImageList", "labelGetNumList", "labelTypeNumList", "labelAttackNumList", "labelDefenceNumList" }) Children(pattern, perJob, 2);
+                } },
+            // The avatar's detail shows its skeleton in NGUI (NGUIForSpine beside it).
+            { "UIDialogGachaAvatarDetail", script => Field<SkeletonAnimation>(script, "skelAvatar").gameObject.AddComponent<NGUIForSpine>() },
+            // The avatar result copies its avatar row (a panel that is dragged in the list, its result part with the line under
+            // it) and its orb row into a copy of its list box (a table that scrolls), within its framed, scrolled list.
+            { "UIDialogGachaResultAvatar", script =>
+                {
+                    foreach (var original in new[] { "ListAvatarOriginal", "ListOrbOriginal" })
+                    {
+                        var row = Part(script, original, "UIPartsGachaAvalonResultAvatarList");
+                        row.gameObject.AddComponent<UIPanel>();
+                        row.gameObject.AddComponent<UIDragScrollView>();
+                        ((UIPartsGachaAvalonResultAvatarList)row).goLine_Orb.AddComponent<UISprite>();
+                    }
+                    var box = script.transform.Find("ListBoxOriginal").gameObject;
+                    box.AddComponent<UITable>();
+                    box.AddComponent<UIScrollView>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                    foreach (var frame in new[] { "DialogFrameObject", "InnerFrameObject" }) script.transform.Find(frame).gameObject.AddComponent<UISprite>();
+                } },
             // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
