@@ -245,6 +245,14 @@ namespace Player
                     list.AddComponent<UIScrollView>();
                     foreach (var frame in new[] { "DialogFrameObject", "InnerFrameObject" }) script.transform.Find(frame).gameObject.AddComponent<UISprite>();
                 } },
+            // The gacha message's button is the sprite that closes it, with its label.
+            { "UIDialogMsgGacha", script =>
+                {
+                    var button = Field<UISprite>(script, "sprButton1").gameObject;
+                    Part<UILabel>(button, "Label");
+                    button.AddComponent<BoxCollider>();
+                    button.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_BackButton"));
+                } },
             // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
