@@ -11,7 +11,7 @@ namespace Neptune.Tests
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
 
         [Fact]
-        public void GachaTopRareDrawOfTenTicketBonusAndTooFewBlueCrystals()
+        public void GachaTopRareDrawOfTenTicketBonusAndExchangeStepUpAndTooFewBlueCrystals()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-gacha-ten"))
             {
@@ -37,13 +37,61 @@ namespace Neptune.Tests
                 Assert.Contains("\"gachaThemeId\":6002", Activities(server));
                 Assert.Contains("[Player] dialog Gacha/UIDialogGachaAttributeBackToTop", ticket);
                 Assert.Contains("labelAssetNameAndNum: SSR交換チケット×1", ticket);
+
+                // The ticket gacha's exchange: its start-up screen, an arms ticket for a sword, and back to the ticket gacha.
+                var exchange = TestScene.Commands("click UIDialogGachaAttributeBackToTop.OnClick_BackButton\nwait 100\nclick UIScreenGachaSSRTicket.OnClick_ExchangeTicket\nwait 300\n"
+                    + "click UIPartsExchangeTicketBanner.OnClick_ButtonScaleFolder\nwait 100\ntap Button_Banner\nwait 300\ntap BlackMarket/UIPartsExchangeTicketArms\nwait 200\n"
+                    + "click UIPartsCardDetailStatus.OnClick_TicketExchange\nwait 200\nread mainLabel\ntap closeButton\nwait 100\n"
+                    + "click UIDialogExchangeTicketItemList.OnClick_BackButton\nwait 100\nclick UIPartsCommonBack.OnClick_back\nwait 300\n");
+                Assert.Contains("[Player] screen Town/UIScreenExchangeTicketStartUp", exchange);
+                Assert.Contains("\"SH0201\":{\"shopExchangeId\":8301", Activities(server));
+                Assert.Contains("mainLabel: 交換が完了しました", exchange);
+                Assert.Contains("[Player] screen Gacha/UIScreenGachaSSRTicket", exchange);
+
+                // The step-up's first step of ten red draws, and its bonus.
+                var stepUp = TestScene.Commands("click UIScreenGachaSSRTicket.OnClick_GachaTop\nwait 300\ntap Gacha/UIPartsGachaPanel_004\nwait 300\nread labelHas_Do0\n"
+                    + "click UIScreenGachaStepUp.OnClick_DoTen\nwait 100\nclick UIDialogGachaCommonConfirm.OnClick_RedCrystal\nwait 600\nclick SceneResultTextureCardGacha2.EndTouchEvent\nwait 300\n"
+                    + "click UIDialogGachaRareResult.OnClick_TouchObject\nwait 300\nread labelTitle\nread labelItemName\n");
+                Assert.Contains("labelHas_Do0: 250", stepUp);
+                Assert.Contains("\"gachaThemeId\":6501,\"priceType\":2,\"assetValue\":1,\"playCount\":10", Activities(server));
+                Assert.Contains("labelTitle: ステップ1 特典", stepUp);
+                Assert.Contains("labelItemName: ブルークリスタル×50", stepUp);
             }
         }
 
         [Fact]
-        public void DeckChangeDeckTopCardDetailAndLock()
+        public void AvatarRecipeAndPlayGachasFromTheirBanners()
         {
-            using (var server = TestScene.Boot())
+            using (var server = TestScene.Boot("stubs/Server/replies-gacha-avatar"))
+            {
+                var avatar = TestScene.Commands(ToMyPage + "click UIFaceFooter.OnClick_Gacha\nwait 300\ntap Gacha/UIPartsGachaPanel_005\nwait 300\n"
+                    + "click UIPartsGachaAvatarItem.OnClick_AvatarDetail\nwait 100\nread labelAvatarName\nclick UIDialogGachaAvatarDetail.OnClick_BackButton\nwait 100\n"
+                    + "click UIScreenGachaAvatar.OnClick_DoSingle\nwait 100\nclick UIDialogGachaCommonConfirm.OnClick_RedCrystal\nwait 600\nclick SceneResultTextureCardGacha2.EndTouchEvent\nwait 300\nread LabelAvatarName\n");
+                Assert.Contains("[Player] screen Gacha/UIScreenGachaAvatar", avatar);
+                Assert.Contains("labelAvatarName: Blue Mage", avatar);
+                Assert.Contains("\"gachaThemeId\":6502,\"priceType\":3,\"assetValue\":1,\"playCount\":1", Activities(server));
+                Assert.Contains("LabelAvatarName: Red Fighter", avatar);
+
+                // Recipes: too few SR recipes for ten, then one SR recipe drawn and its result's take ended by a tap.
+                var recipe = TestScene.Commands("click UIDialogGachaResultAvatar.OnClick_OkButton\nwait 100\nclick UIScreenGachaAvatar.OnClick_GachaTop\nwait 300\ntap Gacha/UIPartsGachaPanel_006\nwait 300\n"
+                    + "read SRLabel\nclick UIScreenGachaRecipe.OnClick_SRRecipeSelectButton\nwait 100\nclick UIDialogBlackMarketRecipeSelect.OnClick_ChangeTenButton\nwait 100\nread labelMessage\ntap sprButton1\nwait 100\n"
+                    + "click UIDialogBlackMarketRecipeSelect.OnClick_ChangeOneButton\nwait 100\nclick UIDialogBlackMarketRecipeConfirm.OnClick_OkButton\nwait 600\nclick SceneResultTextureCardGacha2.EndTouchEvent\nwait 300\n");
+                Assert.Contains("SRLabel: 3", recipe);
+                Assert.Contains("labelMessage: レシピが足りません", recipe);
+                Assert.Contains("\"gachaThemeId\":4,\"priceType\":1,\"assetValue\":0,\"playCount\":1", Activities(server));
+                Assert.Equal(6003, masterDataManager.AnimationGachaData.OutCardID[0]);
+                Assert.False(AnimatorManager.CheckStage(AnimatorManager.TAKE_NAME.BLACKMARKET_RECIPE));
+
+                var play = TestScene.Commands("click UIScreenGachaRecipe.OnClick_GachaTop\nwait 300\ntap Gacha/UIPartsGachaPanel_007\nwait 300\nclick UIScreenGachaPlay.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("[Player] screen Gacha/UIScreenGachaPlay", play);
+                Assert.Equal("Gacha/UIScreenGachaTop", RsGUIManager.LatestScreen.name);
+            }
+        }
+
+        [Fact]
+        public void DeckChangeDeckTopCardDetailLockDeckEditAndTheWeaponScreen()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-banner-weapon"))
             {
                 var change = TestScene.Commands(ToMyPage + "click UIScreenMyPage.OnClick_Equip\nwait 200\nclick UIDialogEquipMyPage.OnClick_DeffenceDeckChange\nwait 300\n"
                     + "tap buttonSelect\nwait 300\nread mainLabel\ntap closeButton\nwait 300\n");
@@ -59,6 +107,21 @@ namespace Neptune.Tests
                 var activities = Activities(server);
                 Assert.Contains("010511", activities);
                 Assert.Contains("010701", activities);
+
+                // Deck edit: the icon's slot takes another card; then every card taken off is refused.
+                var edit = TestScene.Commands("click UIDialogCardDetail.OnClick_BackButton\nwait 100\ntap UIPartsCardIcon_1\nwait 300\nread labelCostNum\ntap card3(6003)\nwait 100\n"
+                    + "click UIPartsDeckEdit.OnClick_OK\nwait 300\nread mainLabel\ntap closeButton\nwait 100\n"
+                    + "click UIScreenDeckTop.OnClick_DeckEditBulk\nwait 300\ntap card0(6001)\nwait 30\ntap card1(6002)\nwait 30\nclick UIPartsDeckEdit.OnClick_OK\nwait 100\nread mainLabel\n");
+                Assert.Contains("labelCostNum: 10", edit);
+                Assert.Contains("\"010501\":{\"deckType\":1,\"deckNum\":1,\"deckList\":[6001,6003,0", Activities(server));
+                Assert.Contains("mainLabel: 装備を変更しました", edit);
+                Assert.Contains("mainLabel: 最低1つの武具を装備してください", edit);
+
+                // The weapon screen, which only a banner's redirect opens, and back.
+                var weapon = TestScene.Commands("tap closeButton\nwait 100\nclick UIFaceFooter.OnClick_Home\nwait 300\nclick UIScreenMyPage.OnClick_Social\nwait 600\n"
+                    + "click UIPartsBannerSocialBase.OnClick_Banner\nwait 300\nclick UIScreenWeapon.OnClick_BackButton\nwait 300\n");
+                Assert.Contains("[Player] screen UIScreenWeapon", weapon);
+                Assert.Equal("UIScreenMyPage", RsGUIManager.LatestScreen.name);
             }
         }
     }
