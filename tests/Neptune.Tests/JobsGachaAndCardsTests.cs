@@ -10,6 +10,13 @@ namespace Neptune.Tests
 
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
 
+        /// <summary>The name of the edit view's icon that shows the user's card (its place in the list follows the sort).</summary>
+        static string Icon(int userCardId)
+        {
+            return UnityEngine.Object.FindObjectsOfType(typeof(UIPartsCardIcon)).Cast<UIPartsCardIcon>()
+                .First(i => i.gameObject.activeInHierarchy && i.UserCardId == userCardId && i.name.StartsWith("card")).name;
+        }
+
         [Fact]
         public void GachaTopRareDrawOfTenTicketBonusAndExchangeStepUpAndTooFewBlueCrystals()
         {
@@ -109,9 +116,10 @@ namespace Neptune.Tests
                 Assert.Contains("010701", activities);
 
                 // Deck edit: the icon's slot takes another card; then every card taken off is refused.
-                var edit = TestScene.Commands("click UIDialogCardDetail.OnClick_BackButton\nwait 100\ntap UIPartsCardIcon_1\nwait 300\nread labelCostNum\ntap card3(6003)\nwait 100\n"
-                    + "click UIPartsDeckEdit.OnClick_OK\nwait 300\nread mainLabel\ntap closeButton\nwait 100\n"
-                    + "click UIScreenDeckTop.OnClick_DeckEditBulk\nwait 300\ntap card0(6001)\nwait 30\ntap card1(6002)\nwait 30\nclick UIPartsDeckEdit.OnClick_OK\nwait 100\nread mainLabel\n");
+                var edit = TestScene.Commands("click UIDialogCardDetail.OnClick_BackButton\nwait 100\ntap UIPartsCardIcon_1\nwait 300\nread labelCostNum\n");
+                edit += TestScene.Commands("tap " + Icon(6003) + "\nwait 100\nclick UIPartsDeckEdit.OnClick_OK\nwait 300\nread mainLabel\ntap closeButton\nwait 100\n"
+                    + "click UIScreenDeckTop.OnClick_DeckEditBulk\nwait 300\n");
+                edit += TestScene.Commands("tap " + Icon(6001) + "\nwait 30\ntap " + Icon(6002) + "\nwait 30\nclick UIPartsDeckEdit.OnClick_OK\nwait 100\nread mainLabel\n");
                 Assert.Contains("labelCostNum: 10", edit);
                 Assert.Contains("\"010501\":{\"deckType\":1,\"deckNum\":1,\"deckList\":[6001,6003,0", Activities(server));
                 Assert.Contains("mainLabel: 装備を変更しました", edit);
