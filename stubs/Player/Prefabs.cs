@@ -293,6 +293,10 @@ namespace Player
             { "UIPartsGachaPanel_005", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_006", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_007", script => Own(script, "widget", "boxCollider") },
+            // The material dialog's two action and two support slots (the avatars' ability slots): a toggle and an icon each.
+            { "UIDialogEquipMaterial", script => { foreach (var slots in new[] { "toggleActMaterialList", "toggleSupMaterialList", "iconActMaterialList", "iconSupMaterialList" }) Children(script, slots, 2); } },
+            // A material edit list's row is a widget and its own button.
+            { "UIPartsMaterialListItem", script => Row(script, "OnClick_Icon") },
             // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
             // the wins left to the next league, drawn twice for its glow.
             { "UIScreenBattleLeague", script =>
