@@ -679,10 +679,9 @@ public class UIScreenMyStatus : UIScreen
         }
         else
         {
-            masterDataManager.statusWork.abilityEditData.SelectingDeckCategory = uAbilityDeck.eDeckCategory.Regular;
-
             masterDataManager.statusWork.RefleshCallback = Reset;
             UIDialogEquipMaterial dialog = RsGUIManager.ReqDialog<UIDialogEquipMaterial>("UIDialogEquipMaterial", false, Callback_DialogMaterial);
+            dialog.DeckCategory = uAbilityDeck.eDeckCategory.Regular;
             dialog.DeckChange = Reset;
         }
     }
