@@ -67,7 +67,7 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void AvatarRecipeAndPlayGachasFromTheirBanners()
+        public void AvatarRecipePlayAndResetGachasFromTheirBanners()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-gacha-avatar"))
             {
@@ -89,21 +89,28 @@ namespace Neptune.Tests
                 Assert.Equal(6003, masterDataManager.AnimationGachaData.OutCardID[0]);
                 Assert.False(AnimatorManager.CheckStage(AnimatorManager.TAKE_NAME.BLACKMARKET_RECIPE));
 
-                var play = TestScene.Commands("click UIScreenGachaRecipe.OnClick_GachaTop\nwait 300\ntap Gacha/UIPartsGachaPanel_007\nwait 300\nclick UIScreenGachaPlay.OnClick_BackButton\nwait 300\n");
+                // The gacha play screen and back; then the ended banner, whose reset gacha screen opens the top again.
+                var play = TestScene.Commands("click UIScreenGachaRecipe.OnClick_GachaTop\nwait 300\ntap Gacha/UIPartsGachaPanel_007\nwait 300\nclick UIScreenGachaPlay.OnClick_BackButton\nwait 300\n"
+                    + "tap Gacha/UIPartsGachaPanel_003\nwait 100\nread mainLabel\ntap closeButton\nwait 300\n");
                 Assert.Contains("[Player] screen Gacha/UIScreenGachaPlay", play);
+                Assert.Contains("mainLabel: このガチャの表示期間は終了しました", play);
+                Assert.Contains("[Player] screen Gacha/UIScreenResetGachaTop", play);
                 Assert.Equal("Gacha/UIScreenGachaTop", RsGUIManager.LatestScreen.name);
             }
         }
 
         [Fact]
-        public void DeckChangeDeckTopCardDetailLockDeckEditAndTheWeaponScreen()
+        public void DeckChangeDeckTopCardDetailLockDeckEditWeaponAndMaterialScreens()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-banner-weapon"))
             {
                 var change = TestScene.Commands(ToMyPage + "click UIScreenMyPage.OnClick_Equip\nwait 200\nclick UIDialogEquipMyPage.OnClick_DeffenceDeckChange\nwait 300\n"
-                    + "tap buttonSelect\nwait 300\nread mainLabel\ntap closeButton\nwait 300\n");
+                    + "tap buttonSelect\nwait 300\nread mainLabel\ntap closeButton\nwait 300\n"
+                    + "click UIDialogEquipMyPage.OnClick_DeffenceDeckChange\nwait 300\ntap buttonSelect\nwait 300\nclick UIDialogDeckChange.OnClick_BackButton\nwait 100\n");
                 Assert.Contains("[Player] dialog Deck/UIDialogDeckChange", change);
                 Assert.Contains("mainLabel: デッキを変更しました", change);
+                // The deck just chosen, chosen again: not sent.
+                Assert.Single(Activities(server).Split('\n'), a => a.Contains("010511"));
 
                 var deck = TestScene.Commands("click UIDialogEquipMyPage.OnClick_AttackDeckEdit\nwait 300\nread labelDeckName\n"
                     + "hold UIPartsCardIcon_1\nwait 100\nread labelName\nclick UIDialogCardDetail.OnClick_Favorite\nwait 100\n");
@@ -130,6 +137,15 @@ namespace Neptune.Tests
                     + "click UIPartsBannerSocialBase.OnClick_Banner\nwait 300\nclick UIScreenWeapon.OnClick_BackButton\nwait 300\n");
                 Assert.Contains("[Player] screen UIScreenWeapon", weapon);
                 Assert.Equal("UIScreenMyPage", RsGUIManager.LatestScreen.name);
+
+                // The material screen: the empty second action slot takes Fire Rain beside Power Strike, and the deck is sent.
+                var material = TestScene.Commands("click UIFaceFooter.OnClick_MyStatus\nwait 300\nclick UIScreenMyStatus.OnClick_MaterialDetail\nwait 200\nread labelActCurrentDeck\n"
+                    + "click UIDialogEquipMaterial.OnClick_AttackDeckEdit\nwait 400\nclick UIPartsMaterialDeckListItem.OnClick_Change\nwait 300\n"
+                    + "tap UIPartsMaterialListItem1\nwait 30\nread matSummaryAfter/Label_MaterialName\nclick UIScreenMaterialTop.OnClick_FooterEditButton\nwait 300\n");
+                Assert.Contains("[Player] screen Deck/UIScreenMaterialTop", material);
+                Assert.Contains("labelActCurrentDeck: 1/2", material);
+                Assert.Contains("matSummaryAfter/Label_MaterialName: Fire Rain", material);
+                Assert.Contains("\"AB0102\":{\"deckList\":[6501,6502],\"deckType\":1,\"deckNum\":1}", Activities(server));
             }
         }
     }
