@@ -39,7 +39,9 @@ namespace Player
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
             { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
-            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_004", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_005", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_006", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_007", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -251,6 +253,15 @@ namespace Player
                     var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
                     trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
                     trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                    // The edit view's row: a widget in the edit view whose icons call the edit view's handlers.
+                    var edit = script.transform.Find("partsDeckEdit").GetComponent<UIPartsDeckEdit>();
+                    var row = edit.transform.Find("PartsPrefab").GetComponent<UIPartsCardInventoryLine>();
+                    UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
+                    typeof(UIPartsCardInventoryLine).GetField("ParentInventory2", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(row, edit);
+                    row.gameObject.AddComponent<UIWidget>();
+                    var rowTrigger = row.gameObject.AddComponent<UIPageTrigger>();
+                    rowTrigger.onIconClick.Add(new EventDelegate(edit, "OnClick_Icon"));
+                    rowTrigger.onIconLongPress.Add(new EventDelegate(edit, "OnLongPress_Icon"));
                 } },
             // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
@@ -258,10 +269,65 @@ namespace Player
                     Own(script, "_button");
                     script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
                 } },
+            // The step-up's step, button and title toggles and its price labels, one for each of its kinds (SR, SSR).
+            { "UIScreenGachaStepUp", script => { foreach (var kinds in new[] { "toggleSteps", "toggleButtons", "toggleButtonTitles", "labelHas_Do", "labelHas_DoNot" }) Children(script, kinds, 2); } },
+            // The avatar gacha's layout of two jobs (pattern 0): its canvas and its pattern, with an avatar item for each job's
+            // card, and each job's image, count labels and grid.
+            { "UIScreenGachaAvatar", script =>
+                {
+                    Children(script, "ListCanvas", 1);
+                    Fill(((UICanvasWidgetBase[])script.GetType().GetField("ListCanvas", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0], 1, script);
+                    Children(script, "layout", 1);
+                    var pattern = ((UIPartsGachaAvatarPattern[])script.GetType().GetField("layout", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0];
+                    Fill(pattern, 1, script);
+                    foreach (var job in new[] { "List_1", "List_2" })
+                    {
+                        Children(pattern, job, 1);
+                        foreach (var item in Field<List<UIPartsGachaAvatarItem>>(pattern, job)) Fill(item, 2, script);
+                    }
+                    foreach (var perJob in new[] { "gridList", "texMainImageList", "labelGetNumList", "labelTypeNumList", "labelAttackNumList", "labelDefenceNumList" }) Children(pattern, perJob, 2);
+                } },
+            // The avatar's detail shows its skeleton in NGUI (NGUIForSpine beside it).
+            { "UIDialogGachaAvatarDetail", script => Field<SkeletonAnimation>(script, "skelAvatar").gameObject.AddComponent<NGUIForSpine>() },
+            // The avatar result copies its avatar row (a panel that is dragged in the list, its result part with the line under
+            // it) and its orb row into a copy of its list box (a table that scrolls), within its framed, scrolled list.
+            { "UIDialogGachaResultAvatar", script =>
+                {
+                    foreach (var original in new[] { "ListAvatarOriginal", "ListOrbOriginal" })
+                    {
+                        var row = Part(script, original, "UIPartsGachaAvalonResultAvatarList");
+                        row.gameObject.AddComponent<UIPanel>();
+                        row.gameObject.AddComponent<UIDragScrollView>();
+                        ((UIPartsGachaAvalonResultAvatarList)row).goLine_Orb.AddComponent<UISprite>();
+                    }
+                    var box = script.transform.Find("ListBoxOriginal").gameObject;
+                    box.AddComponent<UITable>();
+                    box.AddComponent<UIScrollView>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                    foreach (var frame in new[] { "DialogFrameObject", "InnerFrameObject" }) script.transform.Find(frame).gameObject.AddComponent<UISprite>();
+                } },
+            // The gacha message's button is the sprite that closes it, with its label.
+            { "UIDialogMsgGacha", script =>
+                {
+                    var button = Field<UISprite>(script, "sprButton1").gameObject;
+                    Part<UILabel>(button, "Label");
+                    button.AddComponent<BoxCollider>();
+                    button.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_BackButton"));
+                } },
             // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_004", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_005", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_006", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_007", script => Own(script, "widget", "boxCollider") },
+            // The material dialog's two action and two support slots (the avatars' ability slots): a toggle and an icon each.
+            { "UIDialogEquipMaterial", script => { foreach (var slots in new[] { "toggleActMaterialList", "toggleSupMaterialList", "iconActMaterialList", "iconSupMaterialList" }) Children(script, slots, 2); } },
+            // A material edit list's row is a widget and its own button.
+            { "UIPartsMaterialListItem", script => Row(script, "OnClick_Icon") },
             // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
             // the wins left to the next league, drawn twice for its glow.
             { "UIScreenBattleLeague", script =>
@@ -515,6 +581,9 @@ namespace Player
         /// set while it runs.</summary>
         internal static void Fill(Component script, int depth, Component root)
         {
+            // A table view's children are its rows: its panel and scroll view are the ones it carries, and it has no end markers.
+            var table = script as UITableViewController;
+            if (table != null) { table.panel = table.GetComponent<UIPanel>(); table.scrollView = table.GetComponent<UIScrollView>(); return; }
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
