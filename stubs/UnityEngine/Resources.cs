@@ -26,6 +26,8 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
+            // No asset has an empty path (a caller that found no file name for its asset asks for one).
+            if (string.IsNullOrEmpty(path)) return null;
             // A prefab is one asset, whatever type it is asked as: the component asked for is the prefab's own.
             if (systemTypeInstance == typeof(Object)) systemTypeInstance = typeof(GameObject);
             if (typeof(Component).IsAssignableFrom(systemTypeInstance))
