@@ -199,6 +199,9 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
+            { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
+            { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
