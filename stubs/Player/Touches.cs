@@ -10,6 +10,8 @@
 //   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
 //   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
 //   resume [LINK]          the app comes back (OnApplicationPause(false)), opened from LINK if given (its URL scheme)
+//   replies FOLDER         the server's data from now on: its reply files are read from FOLDER (NEPTUNE_REPLIES), as the
+//                          game's server holds other data after a step (a guild made or joined)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +43,8 @@ namespace Player
                 else if (words[0] == "read") Read(rest);
                 else if (words[0] == "pause") Pause(true);
                 else if (words[0] == "resume") { if (rest.Length > 0) Neptune.UrlScheme.NpUrlScheme.Launch(rest); Pause(false); }
-                else Say("not a command (wait N, tap NAME, hold NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, pause, resume [LINK])");
+                else if (words[0] == "replies") { Environment.SetEnvironmentVariable("NEPTUNE_REPLIES", Path.GetFullPath(rest)); Say("the server answers from " + rest); }
+                else Say("not a command (wait N, tap NAME, hold NAME, click SCRIPT.METHOD, type NAME TEXT, read NAME, pause, resume [LINK], replies FOLDER)");
             }
         }
 
