@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.ParticleSystem: a component that keeps its settings. Unity simulates and draws the
-// particles; there are none here, so Play, Pause, Stop, Simulate and Emit have nothing to do.
+// particles; there are none here, so Play, Pause, Stop, Simulate and Emit have nothing to do. As in Unity, it
+// comes with its renderer.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public sealed class ParticleSystem : Component
     {
         public float duration { get { return 5f; } }
