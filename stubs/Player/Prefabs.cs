@@ -23,6 +23,7 @@ namespace Player
             { "UIDialogSmithExtend", "UIDialogSmithExtendArms" }, { "UIDialogPVPNextLeague", "UIDialogPVPRankListDialog" },
             { "UIDialogAssetBundleDownload_UpdateTAIOU", "UIDialogAssetBundleDownload" },
             { "UIDialogEventJokerHouseGetSpecialItem_BU0303", "UIDialogJokerHouseGetSpecialItem" },
+            { "UIAnimationGuildBattleOpenEffect01", "UIAnimationGuildBattleOpenEffect" },
             { "UIAnimationGetItemRecipe", "UIAnimationGetItem" }, { "UIAnimationCommonJobGet_02", "UIAnimationCommonJobGet" },
             { "UIAnimationSubjugationEmergencyOP_CBT", "UIAnimationSubjugationEmergencyOP" },
             { "UIMonsterSubjugationMissonShort", "UIMonsterSubjugationMisson" },
@@ -57,7 +58,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
-            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsGVGFormationUser", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
@@ -228,6 +229,24 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
+            // the wins left to the next league, drawn twice for its glow.
+            { "UIScreenBattleLeague", script =>
+                {
+                    ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
+                        = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3));
+                    Children(script, "TM_LeftBattleNumEffect", 2);
+                } },
+            // A guild member's slot in the battle formation: its button (which the formation wires) carries the collider it turns on.
+            { "UIPartsGVGFormationUser", script =>
+                {
+                    var slot = (UIPartsGVGFormationUser)script;
+                    UnityEngine.Object.DestroyImmediate(slot.buttonCollider.gameObject);
+                    slot.buttonObj.gameObject.AddComponent<UIWidget>();
+                    slot.buttonCollider = slot.buttonObj.gameObject.AddComponent<BoxCollider>();
+                } },
+            // An opponent's row is a widget and its own button, which the enemy list wires.
+            { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
@@ -305,17 +324,21 @@ namespace Player
                     if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
         }
 
-        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
-        static object Group(object group, Transform parent)
+        /// <summary>A blank child under parent for each component or GameObject field of a serialized plain class, and its
+        /// lists empty; the game's scripts on them filled as a script's fields are (two levels down).</summary>
+        static object Group(object group, Transform parent, int depth = 2, Component root = null)
         {
             foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(group) == null) f.SetValue(group, Activator.CreateInstance(f.FieldType));
+                if (f.IsNotSerialized || f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
                 var child = new GameObject(f.Name);
                 child.transform.parent = parent;
+                if (f.FieldType == typeof(GameObject)) { f.SetValue(group, child); continue; }
                 var part = child.AddComponent(f.FieldType);
                 AddWidget(part);
                 f.SetValue(group, part);
+                if (depth < 2 && f.FieldType.Assembly == game) Fill(part, depth + 1, root);
             }
             return group;
         }
@@ -358,6 +381,21 @@ namespace Player
             for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
         }
 
+        /// <summary>A blank child of the script's object.</summary>
+        static GameObject Child(Component script, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = script.transform;
+            return child;
+        }
+
+        /// <summary>The toggle, with that many blank states.</summary>
+        static UICompositeToggle States(UICompositeToggle toggle, int count)
+        {
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+            return toggle;
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
@@ -372,10 +410,11 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
-                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    // A serialized plain class or struct is a new object, as Unity's serializer gives it, with its parts as blank children.
                     if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
-                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
-                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null
+                        || type.IsValueType && !type.IsEnum && type.Assembly == game && type.IsSerializable)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform, depth, root));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
