@@ -247,6 +247,33 @@ namespace Player
                 } },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
+            // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
+            // with its collider, calling the part's handler.
+            { "UIPartsCommonBack", script =>
+                {
+                    var toggle = Field<UICompositeToggle>(script, "cToggleButton");
+                    typeof(UICompositeToggle).GetField("mToggleType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(toggle, UICompositeToggle.ToggleType.ActiveSwitch);
+                    toggle.mToggleList.Clear();
+                    foreach (var way in Enum.GetNames(typeof(UIPartsCommonBack.category)))
+                    {
+                        var button = Part<BoxCollider>(toggle.gameObject, "Back" + way).gameObject.AddComponent<UIButtonTween>();
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_back"));
+                        toggle.mToggleList.Add(new UICompositeToggle.ToggleData { gameObject = button.gameObject });
+                    }
+                } },
+            // A raid attack's result: its skill and weakness card slots (two decks of 15), the particle it copies onto a weak
+            // card, its reward message's canvas with a widget group for each of its sections (title, raid points, first attack
+            // reward, chain bonus).
+            { "UIDialogRaidAttackResult", script =>
+                {
+                    Children(script, "SkillCards", 30);
+                    Children(script, "WeakCards", 30);
+                    Field<ParticleSystem>(script, "ParticleObj").gameObject.AddComponent<ParticleActivation>();
+                    var canvas = Field<UIViewRaidBattleResultMessageItem>(script, "m_Reward").canvas;
+                    for (int i = 1; i < 4; i++) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                } },
+            // The recovery dialog's elixir icon is a sprite (as h/j-quest has it).
+            { "UIDialogStatusRecovery", script => Field<UICompositeToggle>(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },

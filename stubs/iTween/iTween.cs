@@ -195,6 +195,8 @@ public class iTween : MonoBehaviour
         if (a is Vector3) return Vector3.LerpUnclamped((Vector3)a, (Vector3)b, e);
         if (a is Color) return (Color)a + ((Color)b - (Color)a) * e;
         float fa = Convert.ToSingle(a), fb = Convert.ToSingle(b);
+        // Between ints the value stays an int, as the receivers of such tweens take it.
+        if (a is int && b is int) return (int)Math.Round(fa + (fb - fa) * e);
         return fa + (fb - fa) * e;
     }
 
