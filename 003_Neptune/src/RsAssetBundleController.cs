@@ -180,15 +180,17 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The level is loaded by its name, the last part of its path, beside the loaded ones; as
-	/// nothing is downloaded, forceLocal changes nothing.
+	/// The level is loaded by its name, the last part of its path, beside the loaded ones, when the
+	/// build has it; a level that it does not have does not load (callback false: a take that waits
+	/// on it ends at once). As nothing is downloaded, forceLocal changes nothing.
 	/// </summary>
 	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
-		yield return Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
+		AsyncOperation load = Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
+		yield return load;
 		if (callback != null)
 		{
-			callback(true);
+			callback(load != null);
 		}
 	}
 

@@ -24,6 +24,8 @@ namespace Player
             { "UIDialogAssetBundleDownload_UpdateTAIOU", "UIDialogAssetBundleDownload" },
             { "UIDialogEventJokerHouseGetSpecialItem_BU0303", "UIDialogJokerHouseGetSpecialItem" },
             { "UIAnimationGuildBattleOpenEffect01", "UIAnimationGuildBattleOpenEffect" },
+            { "UIDialogLoginBonusFirst", "UIDialogLoginBonus" }, { "UIDialogLoginBonus2Day", "UIDialogLoginBonus" },
+            { "UIDialogLoginBonusWith15Days", "UIDialogLoginBonus" }, { "UIDialogLoginBonusNormal", "UIDialogLoginBonus" },
             { "UIAnimationGetItemRecipe", "UIAnimationGetItem" }, { "UIAnimationCommonJobGet_02", "UIAnimationCommonJobGet" },
             { "UIAnimationSubjugationEmergencyOP_CBT", "UIAnimationSubjugationEmergencyOP" },
             { "UIMonsterSubjugationMissonShort", "UIMonsterSubjugationMisson" },
@@ -277,6 +279,14 @@ namespace Player
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
+            // An alert's buttons, as a message's.
+            { "UIAlertMsg", script => values["UIDialogMsg"](script) },
+            // The login bonus's normal, weekly and consecutive-day layouts: serialized structs, their parts blank children, as Unity's
+            // serializer gives them.
+            { "UICanvasLoginBonusNormal", script => { foreach (var parts in new[] { "normalCntx", "weeklyCntx", "continuousCntx" }) StructParts(script, parts); } },
+            // A login bonus dialog's pickup canvas, in the dialog, shows the days to the pickup day and its reward.
+            { "UIDialogLoginBonusFirst", LoginBonusPickup }, { "UIDialogLoginBonus2Day", LoginBonusPickup },
+            { "UIDialogLoginBonusWith15Days", LoginBonusPickup }, { "UIDialogLoginBonusNormal", LoginBonusPickup },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
@@ -329,6 +339,29 @@ namespace Player
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
+        }
+
+        static void LoginBonusPickup(Component script)
+        {
+            var pickup = script.transform.Find("canvasPickup").GetComponent<UICanvasLoginBonusPickup>();
+            Children(pickup, "listLabelDays", 1);
+            Children(pickup, "listDetailTexture", 1);
+        }
+
+        /// <summary>The script's serialized struct or plain class, with a blank child for each of its component or GameObject fields and empty lists.</summary>
+        static void StructParts(Component script, string field)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            var parts = f.GetValue(script) ?? Activator.CreateInstance(f.FieldType);
+            foreach (var part in f.FieldType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (part.FieldType.IsGenericType && part.FieldType.GetGenericTypeDefinition() == typeof(List<>)) part.SetValue(parts, Activator.CreateInstance(part.FieldType));
+                if (part.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(part.FieldType)) continue;
+                var child = new GameObject(part.Name);
+                child.transform.parent = script.transform;
+                part.SetValue(parts, part.FieldType == typeof(GameObject) ? (object)child : child.AddComponent(part.FieldType));
+            }
+            f.SetValue(script, parts);
         }
 
         static T Field<T>(Component script, string name)
