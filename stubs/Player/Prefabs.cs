@@ -51,6 +51,7 @@ namespace Player
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
+            { "UIDialogRaidSupportRequest", "UIDialogRaidSupport" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -279,6 +280,8 @@ namespace Player
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
+            // A notice banner writes its message into its labels (one here).
+            { "UIPartsNotice", script => Children(script, "noticeLabelList", 1) },
             // An alert's buttons, as a message's.
             { "UIAlertMsg", script => values["UIDialogMsg"](script) },
             // The login bonus's normal, weekly and consecutive-day layouts: serialized structs, their parts blank children, as Unity's
