@@ -7,7 +7,8 @@
 //                          the method runs on the live, active component of that script through an EventDelegate
 //   type NAME TEXT         TEXT typed into the active UIInput named NAME, then submitted (its onSubmit delegates)
 //   hold NAME              a long press on the active widget named NAME: OnPress(true), a second of frames, OnPress(false)
-//   read NAME              prints the text of each active UILabel named NAME, as the screen shows it (the player's eyes)
+//   read NAME              prints the text of each active UILabel or TextMesh Pro text named NAME, as the screen shows it
+//                          (the player's eyes)
 // NAME, and SCRIPT as OBJECT/SCRIPT, may begin with the names of the objects above it (PARENT/NAME), to tell apart
 // equals such as a list's rows.
 //   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
@@ -101,7 +102,9 @@ namespace Player
 
         static void Read(string name)
         {
-            var labels = UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Where(l => l.gameObject.activeInHierarchy && Named(l.transform, name)).ToList();
+            var labels = UnityEngine.Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>().Select(l => new { l.transform, l.text })
+                .Concat(UnityEngine.Object.FindObjectsOfType(typeof(TMPro.TMP_Text)).Cast<TMPro.TMP_Text>().Select(l => new { l.transform, l.text }))
+                .Where(l => l.transform.gameObject.activeInHierarchy && Named(l.transform, name)).ToList();
             if (labels.Count == 0) Say("nothing to read: no active label named " + name);
             foreach (var label in labels) Say(name + ": " + label.text);
         }
