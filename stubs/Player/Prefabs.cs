@@ -80,7 +80,14 @@ namespace Player
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
-            { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
+            // The header's summary shows the player's name, level and currencies; the card counts are the card inventory's
+            // (its summary reads the sorted card lists, which the boot's card reply sets after the user status).
+            { "UIFaceHeader", script =>
+                {
+                    ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header;
+                    ((UIFaceHeader)script).viewUserSummary.OwnedCardNumArms = null;
+                    ((UIFaceHeader)script).viewUserSummary.OwnedCardNumDeffence = null;
+                } },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
             { "UIScreenQuestBattle", script =>
                 {
