@@ -368,6 +368,8 @@ namespace Player
                         Fill(views[i], 1, script);
                     }
                 } },
+            // The full moon's stair choices after a floor's clear: left, centre and right.
+            { "UIPartsFullMoonStairSelect", script => typeof(UIPartsFullMoonStairSelect).GetField("chice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, new[] { Child(script, "Left"), Child(script, "Center"), Child(script, "Right") }) },
             // The metal rush quest screen's effects: one on each of the five areas' treasures and of an area's five stage objects.
             { "UIScreenMetalRashQuest", script => { foreach (var list in new[] { "treasureEffects", "stageEffects" }) for (int i = 0; i < 5; i++) ((List<GameObject>)Field(script, list)).Add(Child(script, list + i)); } },
             // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.

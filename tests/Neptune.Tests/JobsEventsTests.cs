@@ -130,7 +130,7 @@ namespace Neptune.Tests
     
 
         [Fact]
-        public void TheFullMoonsOpeningAndTheEvolutionFountainsEvolution()
+        public void TheFullMoonsOpeningAndQuestAndTheEvolutionFountainsEvolution()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-full-moon-op"))
             {
@@ -140,6 +140,16 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] screen UIScreenEventOp", printed);
                 Assert.Contains("\"IN0004\":{\"eventMovieId\":11001", Sent(server, "IN0004"));
                 Assert.Contains("[Player] screen Fullmoon/UIScreenFullMoonTop", printed);
+
+                // The current floor's quest: its battle of two enemies, the floor cleared, the stairs chosen and the warp sent.
+                printed = TestScene.Commands("click UIScreenFullMoonTop.OnClick_Quest\nwait 200\nclick UIScreenFullMoonQuest.OnClick_Quest\nwait 600\n"
+                    + "click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_TouchObject\nwait 600\nread _labelQuestName\n"
+                    + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\nread nextFloorInfoLabel\nclick UIPartsFullMoonStairSelect.OnClick_Left\nwait 600\n");
+                Assert.Contains("\"FQ0011\":{\"questId\":11002", Sent(server, "FQ0011"));
+                Assert.Contains("_labelQuestName: Floor 2", printed);
+                Assert.Contains("nextFloorInfoLabel: 最大で現在の階層から2階層上へ行く事ができます！", printed);
+                Assert.Contains("\"FQ0051\"", Sent(server, "FQ0051"));
+                Assert.Contains("[Player] screen FullMoon/UIScreenFullMoonQuest", printed.Substring(printed.IndexOf("OnClick_Left")));
 
                 // The evolution fountain: the bow needs more mana than the player has, the blade evolves to its second step.
                 printed = TestScene.Commands("click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_EvolutionFountain\nwait 600\n"
