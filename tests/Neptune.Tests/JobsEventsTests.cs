@@ -11,6 +11,9 @@ namespace Neptune.Tests
     public class JobsEventsTests
     {
         const string ToMyPage = "click UIScreenTop.OnClick_Start\nwait 600\n";
+        const string TwoEnemies = "click UIScreenQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenQuestBattle.OnClick_TouchObject\nwait 600\n";
+        const string BossHits = "click UIPartsTalkTouch.OnClick\nwait 100\nclick UIButtonQuestBossBattle.OnClick_QBB\nwait 20\nclick UIButtonQuestBossBattle.OnClick_QBB\nwait 20\n"
+            + "click UIButtonQuestBossBattle.OnClick_QBB\nwait 600\n";
         const string ByBanner = "click UIScreenMyPage.OnClick_Social\nwait 600\nclick UIPartsBannerSocialBase.OnClick_Banner\nwait 600\n";
 
         public JobsEventsTests()
@@ -62,6 +65,8 @@ namespace Neptune.Tests
 
                 printed = TestScene.Commands(Replies("replies-banner-metal-rush") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner
                     + "read NormalQuestQuestLabel\nread HaveMetalPointLabel\nread SubjugationRewardLabel\nclick UIScreenMetalRashTop.OnClick_EventQuest\nwait 300\nread nowStageLabel\n"
+                    + "click UIScreenMetalRushQuest.OnClick_EventQuest\nwait 600\n" + TwoEnemies + BossHits + "read _labelClearTitle\nclick UIAnimationQuestClear.OnClick_TopButton\nwait 600\n"
+                    + "click UIDialogCommonReward.OnClick_BackButton\nwait 600\nread Label_Title\nclick UIDialogCommonReward.OnClick_BackButton\nwait 300\n"
                     + "click UIScreenMetalRushQuest.OnClick_EventTop\nwait 300\n");
                 Assert.Contains("NormalQuestQuestLabel: 1-2", printed);
                 Assert.Contains("HaveMetalPointLabel: 6,100", printed);
@@ -70,6 +75,10 @@ namespace Neptune.Tests
                 Assert.Contains("\"IQ0005\"", Sent(server, "IQ0005"));
                 Assert.Equal("", Sent(server, "IQ0002"));
                 Assert.Contains("nowStageLabel: 1-2", printed);
+                // Its quest: two enemies and the boss won (IQ0031 with its three hits), the clear, then the area's reward on the quest screen.
+                Assert.Contains("\"IQ0031\":{\"actionData1\":4001,\"actionData2\":3", Sent(server, "IQ0031"));
+                Assert.Contains("_labelClearTitle: クエストCLEAR", printed);
+                Assert.Contains("Label_Title: Metal Hills cleared", printed.Substring(printed.IndexOf("screen MetalRash/UIScreenMetalRashQuest", printed.IndexOf("OnClick_TopButton"))));
 
                 printed = TestScene.Commands(Replies("replies-banner-mine") + "click UIScreenMetalRashTop.OnClick_BackButton\nwait 300\n" + ByBanner + "read labelTodayLeftNum\nread labelClearReward\n");
                 Assert.Contains("labelTodayLeftNum: 2", printed);
@@ -83,10 +92,14 @@ namespace Neptune.Tests
 
                 // The joker's rooms: the clover room's cards, then the spade room asks for more AP than the player has.
                 printed = TestScene.Commands(Replies("replies-banner-joker-house") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
-                    + "tap RoomClover\nwait 200\nread roomRewardItemLabel\nread labelRemainingCard\nclick UIDialogJokerHouseRoom.OnClick_BackButton\nwait 100\n"
+                    + "tap RoomClover\nwait 200\nread roomRewardItemLabel\nread labelRemainingCard\nclick UIDialogJokerHouseRoom.OnClick_GoRoom\nwait 600\n" + TwoEnemies
+                    + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\n"
                     + "tap RoomSpade\nwait 200\nclick UIDialogJokerHouseRoom.OnClick_GoRoom\nwait 100\n");
                 Assert.Contains("roomRewardItemLabel: Joker cardx2", printed);
                 Assert.Contains("labelRemainingCard: 12", printed);
+                // The clover game's run of two enemies: its clear sent (JQ0024) and the joker house's top back.
+                Assert.Contains("\"JQ0024\":{\"rewardList\":[{\"prizeMessage\":\"Clover game cleared\"", Sent(server, "JQ0024"));
+                Assert.Contains("screen JokerHouse/UIScreenJokerHouseTop", printed.Substring(printed.IndexOf("OnClick_TopButton")));
                 Assert.Contains("dialog QuestUI/UIDialogStatusRecovery", printed);
 
                 printed = TestScene.Commands(Replies("replies-banner-avalon-war") + "click UIDialogStatusRecovery.OnClick_BackButton\nwait 60\n"
@@ -150,6 +163,15 @@ namespace Neptune.Tests
                 Assert.Contains("nextFloorInfoLabel: 最大で現在の階層から2階層上へ行く事ができます！", printed);
                 Assert.Contains("\"FQ0051\"", Sent(server, "FQ0051"));
                 Assert.Contains("[Player] screen FullMoon/UIScreenFullMoonQuest", printed.Substring(printed.IndexOf("OnClick_Left")));
+
+                // A floor's run that ends in the warp (action 51): after the stairs, the result screen with the floor and the moon stones got.
+                printed = TestScene.Commands(Replies("replies-full-moon-warp") + "click UIScreenFullMoonQuest.OnClick_Quest\nwait 600\n" + TwoEnemies
+                    + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\nclick UIPartsFullMoonStairSelect.OnClick_Left\nwait 600\nread labelFloor\nread labelDropItem\n"
+                    + "click UIScreenFullMoonResult.OnClick_Next\nwait 600\n");
+                Assert.Contains("[Player] screen FullMoon/UIScreenFullMoonResult", printed);
+                Assert.Contains("labelFloor: 2/4", printed);
+                Assert.Contains("labelDropItem: 1", printed);
+                Assert.Contains("[Player] screen Fullmoon/UIScreenFullMoonTop", printed);
 
                 // The evolution fountain: the bow needs more mana than the player has, the blade evolves to its second step.
                 printed = TestScene.Commands("click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_EvolutionFountain\nwait 600\n"
