@@ -107,7 +107,8 @@ namespace Neptune.Tests
                     + "read labelRestPoint\nread labelNextQuestReward\nread labelHolyWaterNum\nclick UIScreenAvalonWarTop.OnClick_HolyWaterPay\nwait 200\n"
                     + "click UIDialogAvalonWarExchangeTop.OnClick_Exchange\nwait 200\nclick UIDialogAvalonWarExchangeCore.OnClick_PlusFree\nwait 30\nclick UIDialogAvalonWarExchangeCore.OnClick_PlusFree\nwait 30\n"
                     + "click UIDialogAvalonWarExchangeCore.OnClick_Confirm\nwait 200\nread labelExchangeCrystalFreeNum\nread labelHaveWaterPayNum\nclick UIDialogAvalonWarExchangeConfirm.OnClick_Exchange\nwait 300\n"
-                    + "click UIDialogAvalonWarExchangeResult.OnClick_Ok\nwait 100\nclick UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n");
+                    + "click UIDialogAvalonWarExchangeResult.OnClick_Ok\nwait 100\nclick UIScreenAvalonWarTop.OnClick_GoToQuestTop\nwait 300\n"
+                    + "click UIScreenAvalonWarQuestTop.OnClick_Quest\nwait 600\n" + TwoEnemies + BossHits + "read _labelQuestName\nclick UIAnimationQuestClear.OnClick_TopButton\nwait 600\n");
                 Assert.Contains("labelRestPoint: 600", printed);
                 Assert.Contains("labelNextQuestReward: Avalon stone×5", printed);
                 Assert.Contains("labelHolyWaterNum: 3", printed);
@@ -117,6 +118,10 @@ namespace Neptune.Tests
                 Assert.Contains("\"SH0201\":{\"shopExchangeId\":11003,\"pattern\":1,\"exchangeCnt\":2", Sent(server, "SH0201"));
                 Assert.Contains("dialog AvalonWar/UIDialogAvalonWarExchangeResult", printed);
                 Assert.Contains("screen AvalonWar/UIScreenAvalonWarQuestTop", printed);
+                // Its quest: two enemies and the boss won (AQ0031), the clear, and the quest top back.
+                Assert.Contains("\"AQ0031\":{\"actionData1\":4001,\"actionData2\":3", Sent(server, "AQ0031"));
+                Assert.Contains("_labelQuestName: Gate keeper", printed);
+                Assert.Contains("screen AvalonWar/UIScreenAvalonWarQuestTop", printed.Substring(printed.IndexOf("OnClick_TopButton")));
 
                 // The town's buildings, the palace evolution's confirmation, the rare monster's notice, the area monsters' raids.
                 printed = TestScene.Commands(Replies("replies-banner-town-enhance") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap UIButton_7\nwait 60\nread label_facilityTitle\n"
