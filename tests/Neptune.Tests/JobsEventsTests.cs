@@ -85,10 +85,16 @@ namespace Neptune.Tests
                 Assert.Contains("labelClearReward: Alloy ore×5", printed);
 
                 printed = TestScene.Commands(Replies("replies-banner-errand") + "click UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenMineTop.OnClick_BackButton\nwait 300\n" + ByBanner
-                    + "read Label_NextPt\nread NextItemNameLabel\nclick UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenErrandRodoriTop.OnClick_EventQuest\nwait 300\n");
+                    + "read Label_NextPt\nread NextItemNameLabel\nclick UIDialogWebView.OnClick_BackButton\nwait 60\nclick UIScreenErrandRodoriTop.OnClick_EventQuest\nwait 300\n"
+                    + "click UIScreenErrandRodoriQuest.OnClick_Quest\nwait 600\n" + TwoEnemies + "click UIAnimationQuestClear.OnClick_TopButton\nwait 600\nread Label_Title\n"
+                    + "click UIDialogCommonReward.OnClick_BackButton\nwait 600\nclick UIDialogCommonReward.OnClick_BackButton\nwait 300\n");
                 Assert.Contains("Label_NextPt: 700", printed);
                 Assert.Contains("NextItemNameLabel: Great key×1", printed);
                 Assert.Contains("screen ErrandRodori/UIScreenErrandRodoriQuest", printed);
+                // Its quest: two enemies, the clear sent (RQ0024), its reward and the quest screen back.
+                Assert.Contains("Errand 2 cleared", Sent(server, "RQ0024"));
+                Assert.Contains("地下2階クリア報酬", printed);
+                Assert.Contains("screen ErrandRodori/UIScreenErrandRodoriQuest", printed.Substring(printed.IndexOf("OnClick_TopButton")));
 
                 // The joker's rooms: the clover room's cards, then the spade room asks for more AP than the player has.
                 printed = TestScene.Commands(Replies("replies-banner-joker-house") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
