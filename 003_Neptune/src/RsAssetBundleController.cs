@@ -4,8 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// アセットバンドルのダウンロードと読み込み. Every asset is read from the local resources, so there
-/// is never anything to download: a label download has no tasks, and a load answers with what
+/// アセットバンドルのダウンロードと読み込み. The manifest that the server names (000005) is read
+/// from the asset server, under RemoteUrl; a label download fetches its bundles that are not yet
+/// cached (their version kept as the bundle's CacheVersion). A load answers with what
 /// Resources.Load gives for the path.
 /// </summary>
 public class RsAssetBundleController : MonoBehaviour
@@ -18,6 +19,7 @@ public class RsAssetBundleController : MonoBehaviour
 		public int MaxTasks;
 		public int CurrentTask;
 		public float ChildProgress;
+		internal long size;
 
 		public bool IsDone
 		{
@@ -29,7 +31,7 @@ public class RsAssetBundleController : MonoBehaviour
 		/// </summary>
 		public long GetSize()
 		{
-			return 0;
+			return size;
 		}
 
 		public void SetIgnoreErrorDialog()
@@ -70,7 +72,7 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// アセットサーバーの URL. There is none, so paths under it are plain relative paths.
+	/// アセットサーバーの URL: the game server's root, its folder assetbundle/.
 	/// </summary>
 	public static string RemoteUrl = string.Empty;
 
@@ -94,7 +96,18 @@ public class RsAssetBundleController : MonoBehaviour
 
 	public void SetupAssetBundleManifest(string manifestFileName, Action<bool> callback)
 	{
-		manifest = new RsAssetBundleManifestInfoList();
+		StartCoroutine(FetchManifest(manifestFileName, callback));
+	}
+
+	/// <summary>
+	/// The manifest is a JSON file of the manifest list; a server that has none leaves nothing to download.
+	/// </summary>
+	private IEnumerator FetchManifest(string manifestFileName, Action<bool> callback)
+	{
+		RemoteUrl = ConstantAddr.ApiRootUrl() + "assetbundle/";
+		WWW www = new WWW(RemoteUrl + manifestFileName + ".json");
+		yield return www;
+		manifest = string.IsNullOrEmpty(www.error) ? JsonFx.Json.JsonReader.Deserialize<RsAssetBundleManifestInfoList>(www.text) : new RsAssetBundleManifestInfoList();
 		if (callback != null)
 		{
 			callback(true);
@@ -126,12 +139,60 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Nothing is to be downloaded, so the tasks are done at once and callback is not called; the
-	/// callers finish the step themselves when there are no tasks.
+	/// The labels' bundles whose cached version is not the manifest's are downloaded one after the
+	/// other, and callback gets whether all came; with none to fetch the tasks are done at once and
+	/// callback is not called (the callers finish the step themselves).
 	/// </summary>
 	public LoadTasks DownloadLabel(string[] labels, bool userCard, Action<bool> callback, bool deleteCheck)
 	{
-		return new LoadTasks();
+		LoadTasks tasks = new LoadTasks();
+		List<RsAssetBundleManifestInfo> infos = new List<RsAssetBundleManifestInfo>();
+		if (manifest != null && labels != null)
+		{
+			foreach (string label in labels)
+			{
+				foreach (RsAssetBundleManifestInfo info in manifest.GetInfoListFromLabel(label))
+				{
+					if (info.CacheVersion != info.strVersion && !infos.Contains(info))
+					{
+						infos.Add(info);
+						tasks.size += info.fileSize;
+					}
+				}
+			}
+		}
+		tasks.MaxTasks = infos.Count;
+		if (infos.Count > 0)
+		{
+			StartCoroutine(Download(tasks, infos, callback));
+		}
+		return tasks;
+	}
+
+	private IEnumerator Download(LoadTasks tasks, List<RsAssetBundleManifestInfo> infos, Action<bool> callback)
+	{
+		foreach (RsAssetBundleManifestInfo info in infos)
+		{
+			WWW www = new WWW(RemoteUrl + info.bundleName);
+			yield return www;
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				Debug.LogError("asset bundle " + info.bundleName + ": " + www.error);
+				if (callback != null)
+				{
+					callback(false);
+				}
+				yield break;
+			}
+			info.CacheVersion = info.strVersion;
+			tasks.size -= info.fileSize;
+			tasks.CurrentTask++;
+		}
+		PlayerPrefs.Save();
+		if (callback != null)
+		{
+			callback(true);
+		}
 	}
 
 	public LoadTasks LoadLabel(string[] labels, bool userCard, Action<bool> callback)

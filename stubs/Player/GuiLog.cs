@@ -1,5 +1,6 @@
 // Part of the Unity player stand-in: so that a run can be followed, it prints each screen and dialog as it
-// opens, read from RsGUIManager (the latest screen, and the dialogs and alerts in each screen's chain).
+// opens, read from RsGUIManager (the latest screen, and the dialogs and alerts in each screen's chain), and the
+// other active dialogs.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +19,9 @@ namespace Player
                 if (shown != null)
                     foreach (var dialog in shown.nodes<UIDialog>(true))
                         if (printed.Add(dialog)) Console.WriteLine("[Player] dialog " + dialog.name);
+            // An independent dialog (the mole game while art downloads) is in no screen's chain, and a dialog of its own too.
+            foreach (UIDialog dialog in UnityEngine.Object.FindObjectsOfType(typeof(UIDialog)))
+                if (printed.Add(dialog)) Console.WriteLine("[Player] dialog " + dialog.name);
             foreach (var shown in RsGUIManager.ScreenList)
                 if (shown != null)
                     foreach (var alert in shown.nodes<UIAlert>(true))

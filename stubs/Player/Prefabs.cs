@@ -392,6 +392,24 @@ namespace Player
             // A login bonus dialog's pickup canvas, in the dialog, shows the days to the pickup day and its reward.
             { "UIDialogLoginBonusFirst", LoginBonusPickup }, { "UIDialogLoginBonus2Day", LoginBonusPickup },
             { "UIDialogLoginBonusWith15Days", LoginBonusPickup }, { "UIDialogLoginBonusNormal", LoginBonusPickup },
+            // The mole game's mole, which the dialog copies into its twelve holes (switched off: each copy is switched on): its
+            // animator, its Spine character (a blank skeleton) with its renderer, and its monster, a widget that a tap hits (On_TouchStart).
+            { "UIDialogAssetGameMole", script =>
+                {
+                    var mole = (MoleUnitControl)Part(script, "enemyPrefab", "MoleUnitControl");
+                    mole.gameObject.AddComponent<Animator>();
+                    var skeleton = Field<SkeletonAnimation>(mole, "skeltonAnimation");
+                    skeleton.skeletonDataAsset = new SkeletonDataAsset();
+                    var spine = skeleton.gameObject;
+                    spine.AddComponent<NGUIForSpine>();
+                    spine.AddComponent<MeshRenderer>();
+                    mole.monster.AddComponent<UIWidget>();
+                    mole.monster.AddComponent<BoxCollider>();
+                    var hit = mole.monster.AddComponent<UIButtonMessage>();
+                    hit.target = mole.gameObject;
+                    hit.functionName = "On_TouchStart";
+                    mole.gameObject.SetActive(false);
+                } },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in

@@ -51,6 +51,17 @@ namespace Server
             {
                 HttpListenerContext c;
                 try { c = await listener.GetContextAsync(); } catch { return; }
+                if (c.Request.HttpMethod == "GET")
+                {
+                    // The asset server's files (a manifest, its bundles): the reply folder's file at the path, else 404.
+                    var asset = ReplyFile(c.Request.Url.AbsolutePath.TrimStart('/'));
+                    Console.WriteLine("[Server] GET " + c.Request.Url.AbsolutePath + (asset != null ? " (file)" : " (none)"));
+                    c.Response.StatusCode = asset != null ? 200 : 404;
+                    var data = asset != null ? File.ReadAllBytes(asset) : new byte[0];
+                    c.Response.OutputStream.Write(data, 0, data.Length);
+                    c.Response.Close();
+                    continue;
+                }
                 var body = new StreamReader(c.Request.InputStream).ReadToEnd();
                 var form = new Dictionary<string, string>();
                 foreach (var pair in body.Split('&'))
