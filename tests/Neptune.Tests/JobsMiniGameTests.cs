@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Issue 16's mini-game: the mole game that a large art download opens, played with taps, its score sent and shown.</summary>
+    public class JobsMiniGameTests
+    {
+        public JobsMiniGameTests()
+        {
+            UIButtonTween.lastButtonClicked = 0;
+            typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+        }
+
+        [Fact]
+        public void ALargeDownloadOpensTheMoleGameWhoseHitsAreSentAsTheScore()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-mini-game"))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Gacha\nwait 300\n"
+                    + string.Concat(Enumerable.Range(0, 12).Select(i => "tap Unit" + i + "/monster\n")) + "read label_hit_count\n"
+                    + "click UIDialogAssetGameMole.OnClick_GameStart\nwait 90\nread Label_Title\n");
+                Assert.Contains("[Server] GET /assetbundle/gacha_avatar (file)", printed);
+                Assert.Contains("[Player] dialog AssetGame/UIDialogAssetGameMole", printed);
+                int hits = int.Parse(printed.Split('\n').Single(line => line.Contains("  label_hit_count: ")).Split(':')[1]);
+                Assert.True(hits > 0);
+                lock (server.Forms) Assert.Contains(server.Forms, f => f["activityList"].Contains("\"TU1202\":{\"score\":" + hits + "}"));
+                Assert.Contains("Label_Title: ミニゲーム報酬", printed);
+            }
+        }
+    }
+}
