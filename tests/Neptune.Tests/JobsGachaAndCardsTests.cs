@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -10,11 +11,14 @@ namespace Neptune.Tests
 
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
 
-        /// <summary>The name of the edit view's icon that shows the user's card (its place in the list follows the sort).</summary>
+        /// <summary>The name of the edit view's icon that shows the user's card (its place in the list follows the sort);
+        /// its view may still wait for the server's answer, which comes in real time, so the frames run until it shows.</summary>
         static string Icon(int userCardId)
         {
-            return UnityEngine.Object.FindObjectsOfType(typeof(UIPartsCardIcon)).Cast<UIPartsCardIcon>()
-                .First(i => i.gameObject.activeInHierarchy && i.UserCardId == userCardId && i.name.StartsWith("card")).name;
+            Func<UIPartsCardIcon> icon = () => UnityEngine.Object.FindObjectsOfType(typeof(UIPartsCardIcon)).Cast<UIPartsCardIcon>()
+                .FirstOrDefault(i => i.gameObject.activeInHierarchy && i.UserCardId == userCardId && i.name.StartsWith("card"));
+            TestScene.RunUntil(() => icon() != null, 3000);
+            return icon().name;
         }
 
         [Fact]
