@@ -112,7 +112,7 @@ public class QuestAttackEffect : MonoBehaviour
 		switch(state)
 		{
 		case STATE.MOVE:
-			var target = RsSingleton<BattleManager>.Instance.GetEnemyCurrent();
+			var target = RsSingleton<TutorialManager>.Instance.IsTutorial ? RsSingleton<TutorialBattleManager>.Instance.GetEnemyCurrent() : RsSingleton<BattleManager>.Instance.GetEnemyCurrent();
 			if (target == null) return;
 
 			// Reached the end of the screen/end position
