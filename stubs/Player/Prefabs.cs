@@ -56,6 +56,7 @@ namespace Player
             { "Stage_a001_01", "FieldObject ScrollableObject" }, { "Effect_ManaDrop_Full", "EffectManaDrop ParticleActivation" },
             { "Effect_Damage_Sword01", "QuestAttackEffect" }, { "Effect_Damage_Sword02", "QuestAttackEffect" }, { "Effect_Damage_Sword03", "QuestAttackEffect" },
             { "UIDialogRaidSupportRequest", "UIDialogRaidSupport" },
+            { "UIAnimationRaidAppear_normal", "UIAnimationRaidAppearBase AnimationTransformController" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -99,6 +100,8 @@ namespace Player
                         button.gameObject.AddComponent<BoxCollider>();
                     }
                 } },
+            // The tutorial's quest battle screen has the quest's parts.
+            { "UIScreenTutorialQuestBattle", script => values["UIScreenQuestBattle"](script) },
             { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
             // The card choice's three cards (left, centre, right) and its BP bar's foreground.
