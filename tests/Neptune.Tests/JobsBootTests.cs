@@ -95,6 +95,24 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TheTutorialsBattleIsWonWithTapsAndItsRaidAttacked()
+        {
+            using (var server = TestScene.Boot(NewUser, "UIScreenLogo"))
+            {
+                UntilTitle();
+                var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialTermsOfUse.OnClick_Ok\nwait 1800\n"
+                    + "click UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 300\n"
+                    + "click UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 600\nclick UIScreenTutorialRaidTop.OnClick_NormalAttack\nwait 300\n");
+                // The mission start kept for the tutorial (MA0911): two enemies beaten with a tap each, the third turn's raid appears.
+                Assert.Contains("[Player] screen Quest/UIScreenTutorialQuestBattle\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].Contains("\"MA0911\":{\"unityKey\":\"TU0501Count1\""));
+                Assert.Contains("[Player] screen Quest/UIScreenTutorialRaidTop\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0601\""));
+                Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"RB0101\""));
+            }
+        }
+
+        [Fact]
         public void TheTutorialGoesOnFromItsSavedStepThroughItsEndToMyPage()
         {
             // A first run that saved the tutorial after its battles (TUTORIAL_LOAD_3_START), as its step save does.
