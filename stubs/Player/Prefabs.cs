@@ -53,6 +53,7 @@ namespace Player
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
+            { "UIScreenJokerHouseTop", "UIScreenJokerHouseTop UIAnimationJokerHouseTop" },
             { "Stage_a001_01", "FieldObject ScrollableObject" }, { "Effect_ManaDrop_Full", "EffectManaDrop ParticleActivation" },
             { "Effect_Damage_Sword01", "QuestAttackEffect" }, { "Effect_Damage_Sword02", "QuestAttackEffect" }, { "Effect_Damage_Sword03", "QuestAttackEffect" },
             { "UIDialogRaidSupportRequest", "UIDialogRaidSupport" },
@@ -72,6 +73,7 @@ namespace Player
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
+            { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -331,6 +333,84 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            // A rainbow orb arms row and an evolution fountain's arms are widgets and their own buttons (Row).
+            { "UIPartsOrbExchangeItem", script => Row(script, "OnClick_Parts") },
+            { "UIPartsEvolutionRingTableItem", script => Row(script, "OnClick_Parts") },
+            // The evolution fountain shows its background, which it hides while the evolution plays.
+            { "UIScreenEvolutionFountain", script => typeof(UIScreen).GetField("BaseBackground", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, "EvolutionFountain") },
+            // A joker room's fourteen cards (the joker is the fourteenth): each a toggle with its suit and number.
+            { "UIDialogJokerHouseRoom", script => { Children(script, "cardList", 14); Children(script, "suitList", 14); Children(script, "labelList", 14); } },
+            // The area monsters' page of four raids in the grid the top centres; each raid is its icon and a button that calls
+            // the top's handler with the raid boss the code gives it (its command).
+            { "UIScreenAreaMonsterTop", script =>
+                {
+                    var page = new GameObject("RaidGroup0");
+                    page.transform.parent = script.transform.Find("gridRaid");
+                    ((List<GameObject>)Field(script, "objectRaidGroupList")).Add(page);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var raid = new GameObject("Raid" + i);
+                        raid.transform.parent = page.transform;
+                        raid.AddComponent<BoxCollider>();
+                        var button = raid.AddComponent<UIButtonTween>();
+                        button.preset = UIButtonTween.Preset.Custom;
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_RaidDetail", new EventDelegate.Parameter(button, "commandValue")));
+                        ((List<GameObject>)Field(script, "objectRaidList")).Add(raid);
+                        ((List<UITexture>)Field(script, "textureRaidList")).Add(raid.AddComponent<UITexture>());
+                    }
+                } },
+            // A raid's detail pages, one for each raid, in the grid it centres.
+            { "UIDialogAreaMonsterDetail", script =>
+                {
+                    var views = (List<UIViewRaidSubjugationStatusSummary>)Field(script, "viewRaidList");
+                    for (int i = 0; i < 4; i++)
+                    {
+                        var view = new GameObject("viewRaid" + i);
+                        view.transform.parent = script.transform.Find("gridRaid");
+                        views.Add(view.AddComponent<UIViewRaidSubjugationStatusSummary>());
+                        Fill(views[i], 1, script);
+                    }
+                } },
+            // The full moon's stair choices after a floor's clear: left, centre and right.
+            { "UIPartsFullMoonStairSelect", script => typeof(UIPartsFullMoonStairSelect).GetField("chice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, new[] { Child(script, "Left"), Child(script, "Center"), Child(script, "Right") }) },
+            // The metal rush quest screen's effects: one on each of the five areas' treasures and of an area's five stage objects.
+            { "UIScreenMetalRashQuest", script => { foreach (var list in new[] { "treasureEffects", "stageEffects" }) for (int i = 0; i < 5; i++) ((List<GameObject>)Field(script, list)).Add(Child(script, list + i)); } },
+            // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.
+            { "UIScreenTownEnhanceTop", script =>
+                {
+                    for (int i = 1; i <= 7; i++)
+                    {
+                        var building = new GameObject("UIButton_" + i);
+                        building.transform.parent = script.transform;
+                        building.AddComponent<BoxCollider>();
+                        var button = building.AddComponent<UIButtonTween>();
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_NextAction", button));
+                    }
+                } },
+            // The joker's four room cards (JokerAreaIndex's order), buttons whose own command is the room (11-14), each calling
+            // the screen's handler with itself.
+            { "UIScreenJokerHouseTop", script =>
+                {
+                    // The top's animation: the emblem and the joker play their motions, the emblem's effect its particles.
+                    if (script is UIAnimationJokerHouseTop)
+                    {
+                        foreach (var name in new[] { "IconEmblem", "AvatarJoker" }) script.transform.Find(name).gameObject.AddComponent<AnimationTransformController>();
+                        script.transform.Find("IconEmblemFx").gameObject.AddComponent<ParticleActivation>();
+                        return;
+                    }
+                    var rooms = (List<UIButtonTween>)typeof(UIScreenJokerHouseTop).GetField("roomSelectButtons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var name in new[] { "RoomDiamond", "RoomClover", "RoomSpade", "RoomHeart" })
+                    {
+                        var room = new GameObject(name);
+                        room.transform.parent = script.transform;
+                        room.AddComponent<BoxCollider>();
+                        var button = room.AddComponent<UIButtonTween>();
+                        button.preset = UIButtonTween.Preset.Custom;
+                        button.commandValue = 11 + rooms.Count;
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Room", button));
+                        rooms.Add(button);
+                    }
+                } },
             { "UIPartsGachaPanel_004", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_005", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_006", script => Own(script, "widget", "boxCollider") },
