@@ -21,7 +21,7 @@ namespace Neptune.Tests
                 var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Gacha\nwait 300\n"
                     + string.Concat(Enumerable.Range(0, 12).Select(i => "tap Unit" + i + "/monster\n")) + "read label_hit_count\n"
                     + "click UIDialogAssetGameMole.OnClick_GameStart\nwait 90\nread Label_Title\n");
-                Assert.Contains("[Server] GET /assetbundle/gacha_avatar (file)", printed);
+                Assert.Contains("[Server] GET /assetbundle/manifest1.json (file)", printed);
                 Assert.Contains("[Player] dialog AssetGame/UIDialogAssetGameMole", printed);
                 int hits = int.Parse(printed.Split('\n').Single(line => line.Contains("  label_hit_count: ")).Split(':')[1]);
                 Assert.True(hits > 0);

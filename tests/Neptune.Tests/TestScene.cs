@@ -58,13 +58,17 @@ namespace Neptune.Tests
         /// <summary>Runs the Player's commands (wait, tap, click, type) as its standard input gives them; answers what it printed.</summary>
         public static string Commands(string commands)
         {
+            // The server stand-in prints from its own threads: their lines go through the writer's lock.
             var printed = new StringWriter();
+            var synchronized = TextWriter.Synchronized(printed);
             var console = Console.Out;
-            Console.SetOut(printed);
+            Console.SetOut(synchronized);
             try { Player.Touches.Run(new StringReader(commands)); }
             finally { Console.SetOut(console); }
-            console.Write(printed.ToString());
-            return printed.ToString().Replace("\r", "");
+            string text;
+            lock (synchronized) text = printed.ToString();
+            console.Write(text);
+            return text.Replace("\r", "");
         }
 
         /// <summary>Runs frames until the condition holds; fails after that many.</summary>
