@@ -180,15 +180,15 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The scenes are not there, so the level loads empty; as nothing is downloaded, forceLocal
-	/// changes nothing.
+	/// The scenes are not there, so the level does not load (a take that waits on it ends at once);
+	/// as nothing is downloaded, forceLocal changes nothing.
 	/// </summary>
 	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
 		yield return null;
 		if (callback != null)
 		{
-			callback(true);
+			callback(false);
 		}
 	}
 
