@@ -155,15 +155,17 @@ public class UICamera : MonoBehaviour
     }
 }
 
-/// <summary>A call to make later: a callback, or a script's method by name with the arguments given.</summary>
+/// <summary>A call to make later: a callback, or a script's method by name with the arguments given. Serialized as
+/// NGUI's: a prefab's copy calls the method on the copy's script; a callback is not serialized.</summary>
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    readonly Callback mCallback;
-    readonly MonoBehaviour mTarget;
-    readonly string mMethodName;
-    readonly object[] mParameters;
+    [NonSerialized] Callback mCallback;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+    [SerializeField] object[] mParameters;
     bool oneShot;
 
     public EventDelegate(Callback call) { mCallback = call; }

@@ -42,6 +42,17 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
+        };
+
+        /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
+        static readonly Dictionary<string, Type[]> widgets = new Dictionary<string, Type[]>
+        {
+            { "UIPartsPocoSystem", new[] { typeof(UIPanel) } }, { "UIPartsCommonBack", new[] { typeof(UIPanel) } },
+            { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
+            { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
+            { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
@@ -49,6 +60,30 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor; a card
+            // icon is its own button.
+            { "UIDialogCommonCardInventory", script =>
+                {
+                    var row = script.transform.Find("PartsPrefab").gameObject;
+                    UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
+                    row.AddComponent<UIWidget>();
+                    row.AddComponent<UIPageTrigger>().onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                }
+            },
+            // The smith's level-up and skill buttons, and the confirm buttons of their dialogs.
+            { "UIDialogEnhanceBaseCard", script => { Button(script, "toggleButtonLvup", "OnClick_LeftButton"); Button(script, "toggleButtonSkill", "OnClick_RightButton"); } },
+            { "UIDialogSmithEnhanceSelect", script => ExecButton(script) },
+            { "UIDialogSmithEnhanceSelectSkill", script => ExecButton(script) },
+            // The limit break's material cards are buttons on their icons; its stars are sprites that tween in.
+            { "UIPartsLimitBreakSelectUseCard", script => ((UIViewCardEnhanceSummary)script).textureIcon.gameObject.AddComponent<UIButtonTween>() },
+            { "UIDialogLimitBreakSelectUseCard", script => Stars(script) },
+            { "UIPartsSmithEnhanceSelectLimitArms", script => { ExecButton(script); Stars(script); } },
+            { "UIPartsCardIcon", script =>
+                {
+                    script.gameObject.AddComponent<BoxCollider>();
+                    typeof(UIPartsCardIcon).GetField("_button", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, script.gameObject.AddComponent<UIButtonTween>());
+                }
+            },
         };
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
@@ -61,16 +96,71 @@ namespace Player
                 var type = game.GetType(name);
                 if (type == null || type.IsAbstract || !typeof(MonoBehaviour).IsAssignableFrom(type)) continue;
                 var script = prefab.AddComponent(type);
-                Fill(script, 0);
+                AddWidget(script);
+                Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
             }
         }
 
+        /// <summary>The button that the script's field holds, wired to the script's handler; a handler that takes the pressed
+        /// button's component (as NGUI passes it) gets the one of that type on the button's object.</summary>
+        static void Button(Component script, string field, string handler)
+        {
+            const BindingFlags member = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var go = ((Component)script.GetType().GetField(field, member).GetValue(script)).gameObject;
+            var button = go.GetComponent<UIButtonTween>() ?? go.AddComponent<UIButtonTween>();
+            if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
+            var parameters = new List<object>();
+            foreach (var parameter in script.GetType().GetMethod(handler, member).GetParameters())
+                parameters.Add(go.GetComponent(parameter.ParameterType) ?? go.AddComponent(parameter.ParameterType));
+            button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler, parameters.ToArray()));
+            // A button that is a toggle too stays pressable in both states.
+            var toggle = go.GetComponent<UICompactToggle>();
+            if (toggle != null) toggle.SetCollisionCheckboxMode();
+        }
+
+        /// <summary>The smith's confirm button (buttonExecEnhance), which is its toggle too (toggleExecbutton: the handler reads
+        /// the pressed button's toggle).</summary>
+        static void ExecButton(Component script)
+        {
+            var button = (Component)script.GetType().GetField("buttonExecEnhance").GetValue(script);
+            var toggle = button.gameObject.AddComponent<UICompositeToggle>();
+            AddWidget(toggle);
+            script.GetType().GetField("toggleExecbutton").SetValue(script, toggle);
+            Button(script, "buttonExecEnhance", "OnClick_ExecEnhance");
+        }
+
+        /// <summary>The limit break's five star sprites (LimitEffectSpriteList), each with its tween.</summary>
+        static void Stars(Component script)
+        {
+            var stars = new List<GameObject>();
+            for (int i = 0; i < 5; i++)
+            {
+                var star = new GameObject("LimitEffectSprite" + i);
+                star.transform.parent = script.transform;
+                star.AddComponent<TweenUI>();
+                stars.Add(star);
+            }
+            script.GetType().GetField("LimitEffectSpriteList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, stars);
+        }
+
+        static void AddWidget(Component script)
+        {
+            // A toggle carries its states: off and on.
+            var toggle = script as UICompositeToggle;
+            if (toggle != null && toggle.toggleList.Count == 0) toggle.toggleList.AddRange(new[] { new UICompositeToggle.ToggleData(), new UICompositeToggle.ToggleData() });
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
-        /// the game's scripts on those children (two levels down); empty serialized arrays and lists. UIBase's own
-        /// references are set while it runs.</summary>
-        static void Fill(Component script, int depth)
+        /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
+        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
+        /// set while it runs.</summary>
+        static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -81,12 +171,14 @@ namespace Player
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
+                    if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     var child = new GameObject(f.Name);
                     child.transform.parent = script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
+                    AddWidget(part);
                     f.SetValue(script, part);
-                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1);
+                    if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
         }
     }
