@@ -78,6 +78,43 @@ namespace Player
             { "UIPartsLimitBreakSelectUseCard", script => ((UIViewCardEnhanceSummary)script).textureIcon.gameObject.AddComponent<UIButtonTween>() },
             { "UIDialogLimitBreakSelectUseCard", script => Stars(script) },
             { "UIPartsSmithEnhanceSelectLimitArms", script => { ExecButton(script); Stars(script); } },
+            // The job canvas's avatar select and job change buttons, whose handlers its parts wire.
+            { "UIScreenMyStatus", script =>
+                {
+                    foreach (var name in new[] { "toggleAvatarSelect", "toggleJobChange" })
+                    {
+                        var toggle = script.transform.Find("canvasJobTop/" + name).GetComponent<UICompactToggle>();
+                        toggle.gameObject.AddComponent<UIButtonTween>();
+                        toggle.SetCollisionCheckboxMode();
+                    }
+                }
+            },
+            { "UIPartsJobAvatarSelect", script => Button(script, "buttonSelectList", "OnClick_SelectList") },
+            // The level-up's rows in its ability grid: one for each ability a level unlocks (levels 2 to 10), the
+            // master bonus and the extra bonus.
+            { "UIDialogJobLvUp", script =>
+                {
+                    const BindingFlags member = BindingFlags.Instance | BindingFlags.NonPublic;
+                    var grid = (UIGrid)typeof(UIDialogJobLvUp).GetField("gridAbilityList", member).GetValue(script);
+                    var rows = new List<UIPartsJobLvUp>();
+                    for (int i = 0; i < 11; i++)
+                    {
+                        var row = new GameObject("UIPartsJobLvUp" + i);
+                        row.transform.parent = grid.transform;
+                        rows.Add(row.AddComponent<UIPartsJobLvUp>());
+                        Fill(rows[i], 1, script);
+                    }
+                    typeof(UIDialogJobLvUp).GetField("m_PartsJobLvUpList", member).SetValue(script, rows);
+                }
+            },
+            // A job list's row is its own button (its SelectCollider).
+            { "UIPartsJobList", script =>
+                {
+                    var button = script.gameObject.AddComponent<UIButtonTween>();
+                    button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Select"));
+                    typeof(UIPartsJobList).GetField("SelectCollider", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, script.GetComponent<BoxCollider>());
+                }
+            },
             { "UIPartsCardIcon", script =>
                 {
                     script.gameObject.AddComponent<BoxCollider>();
