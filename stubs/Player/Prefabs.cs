@@ -60,6 +60,18 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
+            { "UIDialogMsg", script =>
+                {
+                    foreach (var button in script.GetComponentsInChildren<UIButtonTween>(true))
+                    {
+                        if (button.name != "yesButton" && button.name != "noButton" && button.name != "closeButton") continue;
+                        button.gameObject.AddComponent<BoxCollider>();
+                        if (button.name == "noButton") button.preset = UIButtonTween.Preset.Cancel;
+                        EventDelegate.Add(button.CallbackOnClick, new EventDelegate((MonoBehaviour)script, button.name == "noButton" ? "OnClick_BackButton" : "OnClick_OKButton"));
+                    }
+                }
+            },
             // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor; a card
             // icon is its own button.
             { "UIDialogCommonCardInventory", script =>
@@ -107,6 +119,8 @@ namespace Player
                     typeof(UIDialogJobLvUp).GetField("m_PartsJobLvUpList", member).SetValue(script, rows);
                 }
             },
+            // The job get's standing avatar is a Spine skeleton.
+            { "UIAnimationCommonJobGet_02", script => ((GameObject)typeof(UIAnimationCommonJobGet).GetField("_SpineAvatar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).AddComponent<SkeletonAnimation>() },
             // A job list's row is its own button (its SelectCollider).
             { "UIPartsJobList", script =>
                 {
