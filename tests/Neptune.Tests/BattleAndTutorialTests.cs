@@ -64,7 +64,7 @@ namespace Neptune.Tests
             m.DataBaseUnityConst = new uDataBaseUnityConst {
                 storyVersion = new uDataBaseUnityConstData { unityValue = "2" },
                 rankMax = new uDataBaseUnityConstData { unityValue = "200" },
-                maxMoney = new uDataBaseUnityConstData { unityValue = "999" } };
+                maxMoney = new uDataBaseUnityConstData { unityValue = "9999999" } };
             m.MasterHomeLocalNoticeList = new List<HomeLocalNoticeData> {
                 new HomeLocalNoticeData { HomeLocalNoticeId = HomeLocalNoticeData.NOTICE_ID.WORLD, NoticeVersion = 3 },
                 new HomeLocalNoticeData { HomeLocalNoticeId = HomeLocalNoticeData.NOTICE_ID.JOB, NoticeVersion = 5 },

@@ -19,7 +19,8 @@ namespace Neptune.Tests
         static void PutMaster(string name, ScriptableObject asset)
         {
             var loaded = (System.Collections.IDictionary)typeof(Resources).GetField("loaded", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            loaded[("MasterData/" + name, typeof(ScriptableObject))] = asset;
+            if (asset == null) loaded.Remove(("MasterData/" + name, typeof(ScriptableObject)));
+            else loaded[("MasterData/" + name, typeof(ScriptableObject))] = asset;
         }
 
         static CardData Card(int id, int series, CardData.eCardRare rare, bool kira = false)
@@ -63,6 +64,9 @@ namespace Neptune.Tests
             masterDataManager.WaitForLoadMaster(masterDataManager.LoadMasterType.ALL, () => waited = masterDataManager.IsLoadEnd(masterDataManager.LoadMasterType.ALL));
             Masters.LoadAllMaster();
             TestScene.RunUntil(() => waited, 2000);
+            // The tests that follow load the shipped tables again, whose rows the replies' cards are read against.
+            PutMaster("card_m", null);
+            PutMaster("card_series_m", null);
 
             Assert.Equal("sword", Masters.GetCardData(102).Name);
             Assert.Equal(101, Masters.GetNormalCardData(102).CardId);
