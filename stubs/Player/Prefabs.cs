@@ -35,6 +35,8 @@ namespace Player
             { "UIPartsGVGAttackResultCardSkill2", "UIPartsGVGAttackResultCardSkill" }, { "UIPartsGVGCutinItemMax", "UIPartsGVGCutinItem" },
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
+            { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -42,6 +44,9 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
+            { "UIScreenMyPage", "UIScreenMyPage AnimationTransformController" },
+            { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
+            { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
         };
 
@@ -52,14 +57,76 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
         };
+
+        /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
+        /// parts sit beside them.</summary>
+        static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The way to my status, which removes the status screen and asks for it again, is kept out of the screen
+            // history (the back from the status screen would come back to it and be sent on to the status again).
+            { "UIScreenGoStatus", script => ((UIBase)script).attribute |= UIBase.UIAttribute.dontHistory },
+            // The rename dialog checks the name as it is typed; its confirm button is the toggle whose first state turns its
+            // collider off (an empty name), the others on (to apply, to go to the shop).
+            { "UIDialogProfileChangeUserName", script => {
+                Field<UIInput>(script, "inputUserName").onChange.Add(new EventDelegate((MonoBehaviour)script, "OnValidate_InputName"));
+                var button = Field<UICompositeToggle>(script, "toggleEnable");
+                var message = button.gameObject.AddComponent<UIButtonMessage>();
+                message.target = script.gameObject;
+                message.functionName = "OnClick_ApplyConfirm";
+                button.toggleList[0].enableCollider = false;
+            } },
+            // The comment dialog's input counts and checks the comment as it is typed; its label is one line high (a comment
+            // that makes it taller than 96 is refused).
+            { "UIDialogProfileCommentEdit", script => {
+                Field<UIInput>(script, "inputComment").onChange.Add(new EventDelegate((MonoBehaviour)script, "CommentChanged"));
+                Field<UILabel>(script, "labelComment").height = 32;
+            } },
+            // The sound settings' sliders hand their value to the dialog as they change.
+            { "UIDialogSettingSound", script => {
+                foreach (var slider in new[] { "SliderBgm", "SliderSe" })
+                    Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
+            } },
+            // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
+            // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
+            // as the dialog's own comment label is made for the player's profile.
+            { "UIDialogCommonProfile", script => {
+                var summary = Field<UIViewUserProfileSummary>(script, "viewUserProfileSummary");
+                Field<UILabel>(summary, "labelComment").width = 464;
+                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
+                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
+                for (int i = 0; i < 3; i++)
+                {
+                    var slot = new GameObject("FootMsg" + i);
+                    slot.transform.parent = script.transform;
+                    foreach (var label in new[] { "Label_userName", "Label_Message", "Label_Time" }) Part<UILabel>(slot, label);
+                    Field<List<GameObject>>(script, "FootMsgList").Add(slot);
+                    Field<List<UIButtonTween>>(script, "buttonProfList").Add(Part<UIButtonTween>(slot, "ButtonProfile"));
+                    Field<List<UITexture>>(script, "textureIconList").Add(Part<UITexture>(slot, "TextureIcon"));
+                }
+            } },
+            { "UIPartsShop", script => script.gameObject.AddComponent<UIWidget>() },
+            // The medal lists: a scroll panel, a table and a toggle state for each medal (MEDAL_TYPE_INDEX); an item row (Row) with a
+            // new mark for each of its layouts (TOGGLE_LIST_TYPE).
+            { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
+            { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
+            // A ticket banner is a widget; an arms row (Row).
+            { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
+            { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
+            // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
+            { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
@@ -72,16 +139,49 @@ namespace Player
                     }
                 }
             },
-            // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor; a card
-            // icon is its own button.
+            // The web view dialog's parts, one for each of its part types (UIDialogWebView.ePartsType), each a page with its web view.
+            { "UIDialogWebView", script =>
+                {
+                    var list = (List<UIWebViewParts>)typeof(UIDialogWebView).GetField("PartsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    foreach (var type in Enum.GetNames(typeof(UIDialogWebView.ePartsType)))
+                    {
+                        var page = new GameObject(type);
+                        page.transform.parent = script.transform;
+                        var parts = (UIWebViewParts)Group(new UIWebViewParts(), page.transform);
+                        parts.Parent = page;
+                        list.Add(parts);
+                    }
+                }
+            },
+            // The social top's banner is the social carousel (UIBannerSetting's place 2, UIPartsBannerSocialBase).
+            { "UIScreenSocialTop", script => typeof(UIBannerSetting).GetField("displayPlaceIndex", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script.transform.Find("toggleBanner").GetComponent<UIBannerSetting>(), 2) },
+            // The confirmation shows or hides the note and each currency's button by its frame, the parent of the label and button.
+            { "UIDialogGachaCommonConfirm", script => Framed(script, "LabelNoteText", "MultiCrystalBlueBtn", "MultiCrystalRedBtn") },
+            // The ten-draw result copies its template row, a result part whose card picture opens the card's detail.
+            { "UIDialogGachaRareResult", script => Part(script, "ListOriginal", "UIPartsGachaRareResultList").transform.Find("Texture_Card").gameObject.AddComponent(game.GetType("UIAnimationCardDetailButton")) },
+            // The draw's bonus list is a table copied into a scrolled panel, between its top and bottom markers.
+            { "UIDialogGachaAttributeBackToTop", script =>
+                {
+                    script.transform.Find("ListBoxOriginal").gameObject.AddComponent<UITable>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                } },
+            // The deck top's icons call the screen's handlers with the icon: a tap edits that slot, a long press shows the card.
+            { "UIScreenDeckTop", script =>
+                {
+                    var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
+                    trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                    trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                } },
+            // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor.
             { "UIDialogCommonCardInventory", script =>
                 {
                     var row = script.transform.Find("PartsPrefab").gameObject;
                     UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
                     row.AddComponent<UIWidget>();
                     row.AddComponent<UIPageTrigger>().onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
-                }
-            },
+                } },
             // The smith's level-up and skill buttons, and the confirm buttons of their dialogs.
             { "UIDialogEnhanceBaseCard", script => { Button(script, "toggleButtonLvup", "OnClick_LeftButton"); Button(script, "toggleButtonSkill", "OnClick_RightButton"); } },
             { "UIDialogSmithEnhanceSelect", script => ExecButton(script) },
@@ -99,43 +199,70 @@ namespace Player
                         toggle.gameObject.AddComponent<UIButtonTween>();
                         toggle.SetCollisionCheckboxMode();
                     }
-                }
-            },
+                } },
+            // A job list's row and an avatar slot are buttons.
+            { "UIPartsJobList", script => Row(script, "OnClick_Select") },
             { "UIPartsJobAvatarSelect", script => Button(script, "buttonSelectList", "OnClick_SelectList") },
             // The level-up's rows in its ability grid: one for each ability a level unlocks (levels 2 to 10), the
             // master bonus and the extra bonus.
             { "UIDialogJobLvUp", script =>
                 {
-                    const BindingFlags member = BindingFlags.Instance | BindingFlags.NonPublic;
-                    var grid = (UIGrid)typeof(UIDialogJobLvUp).GetField("gridAbilityList", member).GetValue(script);
-                    var rows = new List<UIPartsJobLvUp>();
+                    var grid = Field<UIGrid>(script, "gridAbilityList");
+                    var rows = Field<List<UIPartsJobLvUp>>(script, "m_PartsJobLvUpList");
                     for (int i = 0; i < 11; i++)
                     {
-                        var row = new GameObject("UIPartsJobLvUp" + i);
-                        row.transform.parent = grid.transform;
-                        rows.Add(row.AddComponent<UIPartsJobLvUp>());
+                        rows.Add(Part<UIPartsJobLvUp>(grid.gameObject, "UIPartsJobLvUp" + i));
                         Fill(rows[i], 1, script);
                     }
-                    typeof(UIDialogJobLvUp).GetField("m_PartsJobLvUpList", member).SetValue(script, rows);
-                }
-            },
+                } },
             // The job get's standing avatar is a Spine skeleton.
-            { "UIAnimationCommonJobGet_02", script => ((GameObject)typeof(UIAnimationCommonJobGet).GetField("_SpineAvatar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).AddComponent<SkeletonAnimation>() },
-            // A job list's row is its own button (its SelectCollider).
-            { "UIPartsJobList", script =>
-                {
-                    var button = script.gameObject.AddComponent<UIButtonTween>();
-                    button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Select"));
-                    typeof(UIPartsJobList).GetField("SelectCollider", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, script.GetComponent<BoxCollider>());
-                }
-            },
+            { "UIAnimationCommonJobGet_02", script => Field<GameObject>(script, "_SpineAvatar").AddComponent<SkeletonAnimation>() },
+            // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
                 {
-                    script.gameObject.AddComponent<BoxCollider>();
-                    typeof(UIPartsCardIcon).GetField("_button", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, script.gameObject.AddComponent<UIButtonTween>());
-                }
-            },
+                    Own(script, "_button");
+                    script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
+                } },
+            // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
+            { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
         };
+
+        /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
+        /// place of its blank child.</summary>
+        static void Own(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var f = script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                var child = ((Component)f.GetValue(script)).gameObject;
+                f.SetValue(script, script.gameObject.AddComponent(f.FieldType));
+                UnityEngine.Object.DestroyImmediate(child);
+            }
+        }
+
+        /// <summary>The GameObject field's blank child made the part (a widget with that script) that the code takes from it.</summary>
+        static Component Part(Component script, string field, string part)
+        {
+            var child = script.transform.Find(field).gameObject;
+            child.AddComponent<UIWidget>();
+            var made = child.AddComponent(game.GetType(part));
+            Fill(made, 1, script);
+            return made;
+        }
+
+        /// <summary>The serialized fields whose parent the code shows or hides: each blank child goes into a frame of its own.</summary>
+        static void Framed(Component script, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var part = script.transform.Find(name);
+                var frame = new GameObject(name + "Frame");
+                frame.transform.parent = script.transform;
+                part.parent = frame.transform;
+            }
+        }
 
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
@@ -154,6 +281,72 @@ namespace Player
             }
         }
 
+        static T Field<T>(Component script, string name)
+        {
+            return (T)script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+        }
+
+        static T Part<T>(GameObject parent, string name) where T : Component
+        {
+            var child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            return child.AddComponent<T>();
+        }
+
+        static void AddWidget(Component script)
+        {
+            Type[] types;
+            if (widgets.TryGetValue(script.GetType().Name, out types))
+                foreach (var type in types)
+                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+        }
+
+        /// <summary>A blank child under parent for each component field of a serialized plain class.</summary>
+        static object Group(object group, Transform parent)
+        {
+            foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (f.IsNotSerialized || !typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                var child = new GameObject(f.Name);
+                child.transform.parent = parent;
+                var part = child.AddComponent(f.FieldType);
+                AddWidget(part);
+                f.SetValue(group, part);
+            }
+            return group;
+        }
+
+        /// <summary>The serialized array or list field of the script, holding that many blank children of its element type.</summary>
+        static void Children(Component script, string field, int count)
+        {
+            var f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var type = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            var items = Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++)
+            {
+                var child = new GameObject(field + i);
+                child.transform.parent = script.transform;
+                items.SetValue(child.AddComponent(type), i);
+            }
+            f.SetValue(script, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+        }
+
+        /// <summary>A list's row: a widget that is its own button, calling the script's handler.</summary>
+        static void Row(Component script, string handler)
+        {
+            script.gameObject.AddComponent<UIWidget>();
+            script.gameObject.AddComponent<BoxCollider>();
+            script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The toggle that the script's field holds, with that many states.</summary>
+        static void Toggle(Component script, string field, int count)
+        {
+            var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+            toggle.mToggleList.Clear();
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+        }
+
         /// <summary>The button that the script's field holds, wired to the script's handler; a handler that takes the pressed
         /// button's component (as NGUI passes it) gets the one of that type on the button's object.</summary>
         static void Button(Component script, string field, string handler)
@@ -161,7 +354,6 @@ namespace Player
             const BindingFlags member = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             var go = ((Component)script.GetType().GetField(field, member).GetValue(script)).gameObject;
             var button = go.GetComponent<UIButtonTween>() ?? go.AddComponent<UIButtonTween>();
-            if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
             var parameters = new List<object>();
             foreach (var parameter in script.GetType().GetMethod(handler, member).GetParameters())
                 parameters.Add(go.GetComponent(parameter.ParameterType) ?? go.AddComponent(parameter.ParameterType));
@@ -176,42 +368,23 @@ namespace Player
         static void ExecButton(Component script)
         {
             var button = (Component)script.GetType().GetField("buttonExecEnhance").GetValue(script);
-            var toggle = button.gameObject.AddComponent<UICompositeToggle>();
-            AddWidget(toggle);
-            script.GetType().GetField("toggleExecbutton").SetValue(script, toggle);
+            script.GetType().GetField("toggleExecbutton").SetValue(script, button.gameObject.AddComponent<UICompositeToggle>());
+            Toggle(script, "toggleExecbutton", 2);
             Button(script, "buttonExecEnhance", "OnClick_ExecEnhance");
         }
 
         /// <summary>The limit break's five star sprites (LimitEffectSpriteList), each with its tween.</summary>
         static void Stars(Component script)
         {
-            var stars = new List<GameObject>();
-            for (int i = 0; i < 5; i++)
-            {
-                var star = new GameObject("LimitEffectSprite" + i);
-                star.transform.parent = script.transform;
-                star.AddComponent<TweenUI>();
-                stars.Add(star);
-            }
-            script.GetType().GetField("LimitEffectSpriteList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, stars);
-        }
-
-        static void AddWidget(Component script)
-        {
-            // A toggle carries its states: off and on.
-            var toggle = script as UICompositeToggle;
-            if (toggle != null && toggle.toggleList.Count == 0) toggle.toggleList.AddRange(new[] { new UICompositeToggle.ToggleData(), new UICompositeToggle.ToggleData() });
-            Type[] types;
-            if (widgets.TryGetValue(script.GetType().Name, out types))
-                foreach (var type in types)
-                    if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
+            var stars = Field<List<GameObject>>(script, "LimitEffectSpriteList");
+            for (int i = 0; i < 5; i++) stars.Add(Part<TweenUI>(script.gameObject, "LimitEffectSprite" + i).gameObject);
         }
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
         /// set while it runs.</summary>
-        static void Fill(Component script, int depth, Component root)
+        internal static void Fill(Component script, int depth, Component root)
         {
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -221,13 +394,32 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
+                    // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
+                    // that makes the part; not a new one of its own (the deck edit's parent screen would run a second deck top).
+                    if (typeof(UIBase).IsAssignableFrom(type) && (depth > 0 || !(root is UIBase)))
+                    {
+                        Component owner = null;
+                        for (var up = script.transform; owner == null && up != null; up = up.parent) owner = up.GetComponent(type);
+                        if (owner != null) f.SetValue(script, owner);
+                        continue;
+                    }
                     var child = new GameObject(f.Name);
-                    child.transform.parent = script.transform;
+                    child.transform.parent = makersOfChildren.Contains(script.GetType().Name) && script.transform.parent != null ? script.transform.parent : script.transform;
                     if (type == typeof(GameObject)) { f.SetValue(script, child); continue; }
                     var part = child.AddComponent(type);
                     AddWidget(part);
+                    // A canvas's widget groups are prefab data; the code fills and clears group 0.
+                    var canvas = part as UICanvasWidgetBase;
+                    if (canvas != null) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                    // A composite toggle's states are prefab data; blank states let the value the code sets hold.
+                    var toggle = part as UICompositeToggle;
+                    if (toggle != null) for (int i = 0; i < 16; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
