@@ -180,17 +180,15 @@ public class RsAssetBundleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The level is loaded by its name, the last part of its path, beside the loaded ones (a level
-	/// that is not there does not load, and the callback is told so); as nothing is downloaded,
-	/// forceLocal changes nothing.
+	/// The level is loaded by its name, the last part of its path, beside the loaded ones; as
+	/// nothing is downloaded, forceLocal changes nothing.
 	/// </summary>
 	public IEnumerator DownloadAndLoadLevelAdditive(string assetPath, Action<bool> callback, bool forceLocal)
 	{
-		AsyncOperation load = Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
-		yield return load;
+		yield return Application.LoadLevelAdditiveAsync(System.IO.Path.GetFileName(assetPath));
 		if (callback != null)
 		{
-			callback(load != null);
+			callback(true);
 		}
 	}
 

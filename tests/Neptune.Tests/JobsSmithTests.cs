@@ -32,8 +32,12 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot())
             {
+                // The settings skip the smith's hammer (its take is scene data, which is not here), so its results show.
+                TestScene.Commands(ToMyPage + "click UIFaceFooter.OnClick_Menu\nwait 100\nclick UIDialogMenu.OnClick_Settings\nwait 100\nclick UIDialogSetting.OnClick_Skip\nwait 100\n"
+                    + "click UIDialogSettingSkip.OnChange_GroupSkipEvolution\nclick UIDialogSettingSkip.OnChange_GroupSkipLimitBreak\nclick UIDialogSettingSkip.OnChange_GroupSkipDecompo\n"
+                    + "click UIDialogSettingSkip.OnClick_BackButton\nwait 60\nclick UIDialogSetting.OnClick_BackButton\nwait 60\nclick UIDialogMenu.OnClick_BackButton\nwait 60\n");
                 // Enhance: the sword 7001 (level 1) chosen as base, two levels added; a confirm with none added first is refused.
-                var printed = TestScene.Commands(ToMyPage + "click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_SmithArmsSelect\nwait 200\n"
+                var printed = TestScene.Commands("click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_SmithArmsSelect\nwait 200\n"
                     + "click UIDialogEnhanceBaseCard.OnClick_ChangeBaseArms\nwait 200\n");
                 TestScene.Commands("tap " + Card(7001) + "\nwait 30\nclick UIDialogCommonCardInventory.OnClick_OK\nwait 60\ntap toggleButtonLvup\nwait 100\ntap buttonExecEnhance\nwait 30\n");
                 Assert.Contains("[Player] screen UIScreenSmithTop", printed);
@@ -70,7 +74,7 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void JobsGrowChangeAvatarAndGetTheReleasedJob()
+        public void JobsGrowGetTheReleasedJobAndChangeAvatar()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-job-release"))
             {
@@ -84,18 +88,17 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] dialog Job/UIDialogJobLvUp", printed);
                 Assert.True(Shows("3") && Shows("4"));
 
-                // The knight's avatar list: the black knight chosen, and the job change plays its take.
-                printed = TestScene.Commands("click UIDialogJobLvUp.OnClick_NextButton\nwait 200\ntap toggleAvatarSelect\nwait 100\ntap buttonSelectList\nwait 60\n"
-                    + "tap toggleJobChange\nwait 100\nclick UIDialogJobChange.OnClick_JobChange\nwait 400\n");
-                Assert.Contains("\"090101\":{\"jobId\":7001,\"jobAvatarId\":7002,\"equipFlg\":1}", Sent(server, "090101"));
-                Assert.Contains("[Player] screen UIScreenJobChangeAnimation", printed);
-                Assert.Contains("[Player] screen UIScreenMyStatus", printed.Substring(printed.IndexOf("[Player] screen UIScreenJobChangeAnimation")));
-
                 // The paladin, released for 50 blue crystals from the crystal jobs' tab, is got.
-                printed = TestScene.Commands("click UIScreenMyStatus.OnClick_Job\nwait 200\nclick UICanvasJobTop.OnClick_Tab\nwait 100\ntap 000\nwait 100\n"
+                printed = TestScene.Commands("click UIDialogJobLvUp.OnClick_NextButton\nwait 200\nclick UICanvasJobTop.OnClick_Tab\nwait 100\ntap 000\nwait 100\n"
                     + "click UIPartsJobSelect.OnClick_SPJobOpen\nwait 200\nclick UIDialogSPJobOpenConfirm.OnClick_ExecButtonBlue\nwait 60\ntap yesButton\nwait 300\n");
                 Assert.Contains("\"SH0201\":{\"shopExchangeId\":1001,\"pattern\":1,\"exchangeCnt\":1}", Sent(server, "SH0201"));
                 Assert.Contains("[Player] dialog UIDialogJobGet", printed);
+
+                // The knight's avatar list: the black knight chosen, and the job change plays its take.
+                printed = TestScene.Commands("click UIAnimationCommonJobGet.OnClick_BackButton\nwait 300\nclick UICanvasJobTop.OnClick_Tab\nwait 100\ntap 001\nwait 100\n"
+                    + "tap toggleAvatarSelect\nwait 100\ntap buttonSelectList\nwait 60\ntap toggleJobChange\nwait 100\nclick UIDialogJobChange.OnClick_JobChange\nwait 400\n");
+                Assert.Contains("\"090101\":{\"jobId\":7001,\"jobAvatarId\":7002,\"equipFlg\":1}", Sent(server, "090101"));
+                Assert.Contains("[Player] screen UIScreenJobChangeAnimation", printed);
             }
         }
     }

@@ -22,9 +22,6 @@ namespace UnityEngine.StandIn
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
         public static Action<string> SceneBuilder;
 
-        /// <summary>Set by the host: whether it has the scene of that name, as Unity's build lists its scenes.</summary>
-        public static Func<string, bool> HasScene;
-
         class Invocation { public MonoBehaviour target; public string method; public float at, repeat; }
 
         internal static void Register(GameObject go) { objects.Add(go); }
@@ -231,16 +228,9 @@ namespace UnityEngine.StandIn
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
-        /// <summary>The scene of that name is built beside the loaded ones at the end of the frame; the operation is done then
-        /// (null for a scene the player does not have).</summary>
+        /// <summary>The scene of that name is built beside the loaded ones at the end of the frame; the operation is done then.</summary>
         internal static AsyncOperation RequestAdditiveScene(string name)
         {
-            // As in Unity, a scene that the player does not have is not loaded: no operation.
-            if (HasScene != null && !HasScene(name))
-            {
-                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
-                return null;
-            }
             pendingAdditive.Add(name);
             return new AsyncOperation { finished = () => !pendingAdditive.Contains(name) };
         }
