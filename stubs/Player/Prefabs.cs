@@ -23,6 +23,7 @@ namespace Player
             { "UIDialogSmithExtend", "UIDialogSmithExtendArms" }, { "UIDialogPVPNextLeague", "UIDialogPVPRankListDialog" },
             { "UIDialogAssetBundleDownload_UpdateTAIOU", "UIDialogAssetBundleDownload" },
             { "UIDialogEventJokerHouseGetSpecialItem_BU0303", "UIDialogJokerHouseGetSpecialItem" },
+            { "UIAnimationGuildBattleOpenEffect01", "UIAnimationGuildBattleOpenEffect" },
             { "UIAnimationGetItemRecipe", "UIAnimationGetItem" }, { "UIAnimationCommonJobGet_02", "UIAnimationCommonJobGet" },
             { "UIAnimationSubjugationEmergencyOP_CBT", "UIAnimationSubjugationEmergencyOP" },
             { "UIMonsterSubjugationMissonShort", "UIMonsterSubjugationMisson" },
@@ -57,9 +58,11 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
-            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
+            { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsGVGFormationUser", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
+            { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
         };
 
@@ -143,6 +146,33 @@ namespace Player
             { "UIPartsExchangeTicketArms", script => Row(script, "OnClick_Parts") },
             // A card's detail in a ticket exchange: the exchange's confirm toggle, on or off.
             { "UIPartsCardDetailStatus", script => { if (script is UIPartsCardDetailStatus) Toggle(script, "Toggle_ticketExchangeConfirm", 2); } },
+            // The no-guild dialog's recommended guilds: three summaries, each its own button (the code adds its click and
+            // turns off the collider of an empty one).
+            { "UIDialogMypageNoGuildData", script =>
+                {
+                    Children(script, "viewGuildSummaryList", 3);
+                    foreach (var view in ((UIDialogMypageNoGuildData)script).viewGuildSummaryList)
+                    {
+                        view.gameObject.AddComponent<BoxCollider>();
+                        view.gameObject.AddComponent<UIButtonTween>();
+                        Fill(view, 1, script);
+                    }
+                }
+            },
+            // The guild member dialog's character is a Spine skeleton drawn in NGUI.
+            { "UIDialogGuildMember", script =>
+                {
+                    var character = (GameObject)typeof(UIDialogGuildMember).GetField("SkelCharacter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+                    character.AddComponent<SkeletonAnimation>();
+                    character.AddComponent<NGUIForSpine>();
+                }
+            },
+            // A guild search result's row (Row).
+            { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
+            // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
+            { "UIDialogGuildInformationTop", script => Guide(script) }, { "UIScreenGuildInformationTop", script => Guide(script) },
+            // The ranking's left and right tabs and their active marks, which the code indexes from the first.
+            { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
             { "UIDialogMsg", script =>
                 {
@@ -243,6 +273,24 @@ namespace Player
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
+            // the wins left to the next league, drawn twice for its glow.
+            { "UIScreenBattleLeague", script =>
+                {
+                    ((UIScreenBattleLeague.TodayBattle)typeof(UIScreenBattleLeague).GetField("todayBattle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script)).todayResults
+                        = Array.ConvertAll(new int[UIScreenBattleLeague.TodayBattle.BATTLE_NUM], _ => States(Child(script, "todayResult").AddComponent<UICompositeToggle>(), 3));
+                    Children(script, "TM_LeftBattleNumEffect", 2);
+                } },
+            // A guild member's slot in the battle formation: its button (which the formation wires) carries the collider it turns on.
+            { "UIPartsGVGFormationUser", script =>
+                {
+                    var slot = (UIPartsGVGFormationUser)script;
+                    UnityEngine.Object.DestroyImmediate(slot.buttonCollider.gameObject);
+                    slot.buttonObj.gameObject.AddComponent<UIWidget>();
+                    slot.buttonCollider = slot.buttonObj.gameObject.AddComponent<BoxCollider>();
+                } },
+            // An opponent's row is a widget and its own button, which the enemy list wires.
+            { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
@@ -317,11 +365,13 @@ namespace Player
                     if (script.GetComponent(type) == null) script.gameObject.AddComponent(type);
         }
 
-        /// <summary>A blank child under parent for each component or GameObject field of a serialized plain class.</summary>
-        static object Group(object group, Transform parent)
+        /// <summary>A blank child under parent for each component or GameObject field of a serialized plain class, and its
+        /// lists empty; the game's scripts on them filled as a script's fields are (two levels down).</summary>
+        static object Group(object group, Transform parent, int depth = 2, Component root = null)
         {
             foreach (var f in group.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(group) == null) f.SetValue(group, Activator.CreateInstance(f.FieldType));
                 if (f.IsNotSerialized || f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
                 var child = new GameObject(f.Name);
                 child.transform.parent = parent;
@@ -329,6 +379,7 @@ namespace Player
                 var part = child.AddComponent(f.FieldType);
                 AddWidget(part);
                 f.SetValue(group, part);
+                if (depth < 2 && f.FieldType.Assembly == game) Fill(part, depth + 1, root);
             }
             return group;
         }
@@ -354,6 +405,13 @@ namespace Player
             script.gameObject.AddComponent<UIWidget>();
             script.gameObject.AddComponent<BoxCollider>();
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>
+        static void Guide(Component script)
+        {
+            var guide = (UIPartsTalkCharaEx)script.GetType().GetField("NaviChara", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+            typeof(UIPartsTalkCharaEx).GetField("m_FileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(guide, "Chara/Noah");
         }
 
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
@@ -397,6 +455,21 @@ namespace Player
             for (int i = 0; i < 5; i++) stars.Add(Part<TweenUI>(script.gameObject, "LimitEffectSprite" + i).gameObject);
         }
 
+        /// <summary>A blank child of the script's object.</summary>
+        static GameObject Child(Component script, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.parent = script.transform;
+            return child;
+        }
+
+        /// <summary>The toggle, with that many blank states.</summary>
+        static UICompositeToggle States(UICompositeToggle toggle, int count)
+        {
+            for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+            return toggle;
+        }
+
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
         /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
@@ -411,10 +484,11 @@ namespace Player
                     // As Unity's serializer gives them, a serialized array or list is never null.
                     if ((type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) && f.GetValue(script) == null)
                         f.SetValue(script, type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
-                    // A serialized plain class is a new object, as Unity's serializer gives it, with its parts as blank children.
+                    // A serialized plain class or struct is a new object, as Unity's serializer gives it, with its parts as blank children.
                     if (type.IsClass && type.Assembly == game && type.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
-                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null)
-                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform));
+                        && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && f.GetValue(script) == null
+                        || type.IsValueType && !type.IsEnum && type.Assembly == game && type.IsSerializable)
+                        f.SetValue(script, Group(Activator.CreateInstance(type, true), script.transform, depth, root));
                     if (type != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)) continue;
                     if (depth > 0 && type == root.GetType()) { f.SetValue(script, root); continue; }
                     // A part's field for a screen or dialog is the one the part is in, or (another prefab) is set by the code
