@@ -32,10 +32,8 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot())
             {
-                // The settings skip the smith's hammer (its take is scene data, which is not here), so its results show.
-                TestScene.Commands(ToMyPage + "click UIFaceFooter.OnClick_Menu\nwait 100\nclick UIDialogMenu.OnClick_Settings\nwait 100\nclick UIDialogSetting.OnClick_Skip\nwait 100\n"
-                    + "click UIDialogSettingSkip.OnChange_GroupSkipEvolution\nclick UIDialogSettingSkip.OnChange_GroupSkipLimitBreak\nclick UIDialogSettingSkip.OnChange_GroupSkipDecompo\n"
-                    + "click UIDialogSettingSkip.OnClick_BackButton\nwait 60\nclick UIDialogSetting.OnClick_BackButton\nwait 60\nclick UIDialogMenu.OnClick_BackButton\nwait 60\n");
+                // The smith's hammer (its take's scene is not here) ends by its failed load, and the results show.
+                TestScene.Commands(ToMyPage);
                 // Enhance: the sword 7001 (level 1) chosen as base, two levels added; a confirm with none added first is refused.
                 var printed = TestScene.Commands("click UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_SmithArmsSelect\nwait 200\n"
                     + "click UIDialogEnhanceBaseCard.OnClick_ChangeBaseArms\nwait 200\n");
