@@ -39,7 +39,9 @@ namespace Player
             { "UIPartsGVGCutinItemSupport", "UIPartsGVGCutinItem" }, { "UIPartsGVGTeamResultMemberRear", "UIPartsGVGTeamResultMember" },
             { "UIPartsGVGTimeOver_GPX", "UIPartsGVGTimeOver" }, { "UIPartsGachaLimitDetailItem2", "UIPartsGachaLimitDetailItem" },
             { "UIPartsGachaPanel_001", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_002", "UIPartsGachaPanel" },
-            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_003", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_004", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_005", "UIPartsGachaPanel" }, { "UIPartsGachaPanel_006", "UIPartsGachaPanel" },
+            { "UIPartsGachaPanel_007", "UIPartsGachaPanel" },
             { "UIPartsGuildScoutCommon", "UIPartsGuildScoutCommon UIPartsGuildMemberSolicitation" },
             { "UIPartsItemIconBlockDecompoSummary", "UIPartsItemIconBlockSummary" }, { "UIPartsJobLvUpBonusListOff", "UIPartsJobLvUpBonusList" },
             { "UIPartsJokerHouseCardSelect_BU0203", "UIPartsJokerHouseCardSelect" }, { "UIPartsMissionDaily", "UIPartsMission" },
@@ -51,6 +53,9 @@ namespace Player
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
+            { "Stage_a001_01", "FieldObject ScrollableObject" }, { "Effect_ManaDrop_Full", "EffectManaDrop ParticleActivation" },
+            { "Effect_Damage_Sword01", "QuestAttackEffect" }, { "Effect_Damage_Sword02", "QuestAttackEffect" }, { "Effect_Damage_Sword03", "QuestAttackEffect" },
+            { "UIDialogRaidSupportRequest", "UIDialogRaidSupport" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -60,6 +65,7 @@ namespace Player
             { "UIBadge", new[] { typeof(UILabel) } }, { "UIDragDrawer", new[] { typeof(UIPanel), typeof(BoxCollider) } },
             { "UICompositeToggle", new[] { typeof(BoxCollider) } }, { "UICompactToggle", new[] { typeof(BoxCollider) } },
             { "UITableViewWrapper", new[] { typeof(UIPanel), typeof(UIScrollView) } },
+            { "ParticleActivation", new[] { typeof(ParticleSystem) } }, { "UIPartsQuestCardSelect", new[] { typeof(UIPanel) } },
             { "UIPartsPresent", new[] { typeof(UIWidget) } }, { "UIPartsGVGFormationUser", new[] { typeof(UIWidget) } }, { "UIPartsMission", new[] { typeof(UIWidget) } }, { "UIPartsMissionNormal", new[] { typeof(UIWidget) } },
             { "UIPartsCardDetailStatus10", new[] { typeof(UIPanel) } }, { "UIPartsDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
@@ -77,6 +83,34 @@ namespace Player
         {
             { "UIFaceHeader", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Header },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            { "UIScreenQuestBattle", script =>
+                {
+                    Part(script, "questInfo").gameObject.AddComponent<UIWidget>();
+                    Part(script, "buttonAutoActive").gameObject.AddComponent<UISprite>();
+                    Part(script, "buttonAutoInActive").gameObject.AddComponent<UISprite>();
+                    ((UIProgressBar)Part(script, "apBar")).foregroundWidget = Part(script, "apBar").gameObject.AddComponent<UISprite>();
+                    Slots(script, 5, "floatManaList");
+                    foreach (Component mana in (System.Collections.IList)Field(script, "floatManaList")) mana.gameObject.AddComponent<UILabel>();
+                    // The boss battle's five buttons, sprites to tap.
+                    var boss = Part(script, "partsBossBattle");
+                    Slots(boss, 5, "buttonQBB");
+                    foreach (Component button in (System.Collections.IList)Field(boss, "buttonQBB"))
+                    {
+                        button.gameObject.AddComponent<UISprite>();
+                        button.gameObject.AddComponent<BoxCollider>();
+                    }
+                } },
+            { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
+            { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
+            // The card choice's three cards (left, centre, right) and its BP bar's foreground.
+            { "UIPartsQuestCardSelect", script =>
+                {
+                    Slots(script, 3, "cardItemTexture", "cardItemName", "getItemTexture");
+                    ((UIProgressBar)Part(script, "progressBarBP")).foregroundWidget = Part(script, "progressBarBP").gameObject.AddComponent<UISprite>();
+                } },
+            { "UIPartsWorldAreaListItem", script => Slots(script, 5, "questNumberList") },
+            { "UIPartsWorldQuestListItem", script => Part(script, "controllerClear").gameObject.AddComponent<AnimationTransform>() },
+            { "UIPartsWorldStageListItem", script => Slots(script, 5, "questListParent", "questClearToggle", "questFocusEffect", "particlePlusList") },
             // A talk's choices: three buttons, each with its label and collider (the ones past the choices are hidden).
             { "UIPartsTutorialSelectionBtn", script =>
                 {
@@ -221,6 +255,15 @@ namespace Player
                     var trigger = script.transform.Find("partsDeckTop/trigger").GetComponent<UIPageTrigger>();
                     trigger.onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
                     trigger.onIconLongPress.Add(new EventDelegate((MonoBehaviour)script, "OnLongPress_Icon"));
+                    // The edit view's row: a widget in the edit view whose icons call the edit view's handlers.
+                    var edit = script.transform.Find("partsDeckEdit").GetComponent<UIPartsDeckEdit>();
+                    var row = edit.transform.Find("PartsPrefab").GetComponent<UIPartsCardInventoryLine>();
+                    UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
+                    typeof(UIPartsCardInventoryLine).GetField("ParentInventory2", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(row, edit);
+                    row.gameObject.AddComponent<UIWidget>();
+                    var rowTrigger = row.gameObject.AddComponent<UIPageTrigger>();
+                    rowTrigger.onIconClick.Add(new EventDelegate(edit, "OnClick_Icon"));
+                    rowTrigger.onIconLongPress.Add(new EventDelegate(edit, "OnLongPress_Icon"));
                 } },
             // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor.
             { "UIDialogCommonCardInventory", script =>
@@ -271,10 +314,65 @@ namespace Player
                     Own(script, "_button");
                     script.GetComponent<UIButtonTween>().callbackMask |= UIButtonTween.CallbackMask.LongPress;
                 } },
+            // The step-up's step, button and title toggles and its price labels, one for each of its kinds (SR, SSR).
+            { "UIScreenGachaStepUp", script => { foreach (var kinds in new[] { "toggleSteps", "toggleButtons", "toggleButtonTitles", "labelHas_Do", "labelHas_DoNot" }) Children(script, kinds, 2); } },
+            // The avatar gacha's layout of two jobs (pattern 0): its canvas and its pattern, with an avatar item for each job's
+            // card, and each job's image, count labels and grid.
+            { "UIScreenGachaAvatar", script =>
+                {
+                    Children(script, "ListCanvas", 1);
+                    Fill(((UICanvasWidgetBase[])script.GetType().GetField("ListCanvas", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0], 1, script);
+                    Children(script, "layout", 1);
+                    var pattern = ((UIPartsGachaAvatarPattern[])script.GetType().GetField("layout", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script))[0];
+                    Fill(pattern, 1, script);
+                    foreach (var job in new[] { "List_1", "List_2" })
+                    {
+                        Children(pattern, job, 1);
+                        foreach (var item in Field<List<UIPartsGachaAvatarItem>>(pattern, job)) Fill(item, 2, script);
+                    }
+                    foreach (var perJob in new[] { "gridList", "texMainImageList", "labelGetNumList", "labelTypeNumList", "labelAttackNumList", "labelDefenceNumList" }) Children(pattern, perJob, 2);
+                } },
+            // The avatar's detail shows its skeleton in NGUI (NGUIForSpine beside it).
+            { "UIDialogGachaAvatarDetail", script => Field<SkeletonAnimation>(script, "skelAvatar").gameObject.AddComponent<NGUIForSpine>() },
+            // The avatar result copies its avatar row (a panel that is dragged in the list, its result part with the line under
+            // it) and its orb row into a copy of its list box (a table that scrolls), within its framed, scrolled list.
+            { "UIDialogGachaResultAvatar", script =>
+                {
+                    foreach (var original in new[] { "ListAvatarOriginal", "ListOrbOriginal" })
+                    {
+                        var row = Part(script, original, "UIPartsGachaAvalonResultAvatarList");
+                        row.gameObject.AddComponent<UIPanel>();
+                        row.gameObject.AddComponent<UIDragScrollView>();
+                        ((UIPartsGachaAvalonResultAvatarList)row).goLine_Orb.AddComponent<UISprite>();
+                    }
+                    var box = script.transform.Find("ListBoxOriginal").gameObject;
+                    box.AddComponent<UITable>();
+                    box.AddComponent<UIScrollView>();
+                    var list = script.transform.Find("ListBoxParent").gameObject;
+                    list.AddComponent<UIPanel>();
+                    list.AddComponent<UIScrollView>();
+                    foreach (var frame in new[] { "DialogFrameObject", "InnerFrameObject" }) script.transform.Find(frame).gameObject.AddComponent<UISprite>();
+                } },
+            // The gacha message's button is the sprite that closes it, with its label.
+            { "UIDialogMsgGacha", script =>
+                {
+                    var button = Field<UISprite>(script, "sprButton1").gameObject;
+                    Part<UILabel>(button, "Label");
+                    button.AddComponent<BoxCollider>();
+                    button.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_BackButton"));
+                } },
             // A gacha banner is itself the widget the top fades in and the collider tapped, whose OnClick its script takes.
             { "UIPartsGachaPanel_001", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_002", script => Own(script, "widget", "boxCollider") },
             { "UIPartsGachaPanel_003", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_004", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_005", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_006", script => Own(script, "widget", "boxCollider") },
+            { "UIPartsGachaPanel_007", script => Own(script, "widget", "boxCollider") },
+            // The material dialog's two action and two support slots (the avatars' ability slots): a toggle and an icon each.
+            { "UIDialogEquipMaterial", script => { foreach (var slots in new[] { "toggleActMaterialList", "toggleSupMaterialList", "iconActMaterialList", "iconSupMaterialList" }) Children(script, slots, 2); } },
+            // A material edit list's row is a widget and its own button.
+            { "UIPartsMaterialListItem", script => Row(script, "OnClick_Icon") },
             // The battle league's results of today: a toggle (none, win, lose) for each of the day's battles (TodayBattle.BATTLE_NUM);
             // the wins left to the next league, drawn twice for its glow.
             { "UIScreenBattleLeague", script =>
@@ -293,6 +391,36 @@ namespace Player
                 } },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
+            // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
+            // with its collider, calling the part's handler.
+            { "UIPartsCommonBack", script =>
+                {
+                    var toggle = Field<UICompositeToggle>(script, "cToggleButton");
+                    typeof(UICompositeToggle).GetField("mToggleType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(toggle, UICompositeToggle.ToggleType.ActiveSwitch);
+                    toggle.mToggleList.Clear();
+                    foreach (var way in Enum.GetNames(typeof(UIPartsCommonBack.category)))
+                    {
+                        var button = Part<BoxCollider>(toggle.gameObject, "Back" + way).gameObject.AddComponent<UIButtonTween>();
+                        button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_back"));
+                        toggle.mToggleList.Add(new UICompositeToggle.ToggleData { gameObject = button.gameObject });
+                    }
+                } },
+            // A raid attack's result: its skill and weakness card slots (two decks of 15), the particle it copies onto a weak
+            // card, its reward message's canvas with a widget group for each of its sections (title, raid points, first attack
+            // reward, chain bonus).
+            { "UIDialogRaidAttackResult", script =>
+                {
+                    Children(script, "SkillCards", 30);
+                    Children(script, "WeakCards", 30);
+                    Field<ParticleSystem>(script, "ParticleObj").gameObject.AddComponent<ParticleActivation>();
+                    var canvas = Field<UIViewRaidBattleResultMessageItem>(script, "m_Reward").canvas;
+                    for (int i = 1; i < 4; i++) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
+                } },
+            // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
+            { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
+            { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
+            // A notice banner writes its message into its labels (one here).
+            { "UIPartsNotice", script => Children(script, "noticeLabelList", 1) },
             // An alert's buttons, as a message's.
             { "UIAlertMsg", script => values["UIDialogMsg"](script) },
             // The login bonus's normal, weekly and consecutive-day layouts: serialized structs, their parts blank children, as Unity's
@@ -352,6 +480,58 @@ namespace Player
                 Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
+            }
+        }
+
+        /// <summary>A toggle that shows one object of each pair at its index (an active switch); each object holds an
+        /// animation that plays as it shows and calls back once done (half a second: the art's steps are not here).</summary>
+        static void Shows(Component script, string toggle, params string[] animationsAndObjects)
+        {
+            var switched = (UICompositeToggle)Part(script, toggle);
+            typeof(UICompositeToggle).GetField("mToggleType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(switched, UICompositeToggle.ToggleType.ActiveSwitch);
+            switched.mToggleList.Clear();
+            for (int i = 0; i < animationsAndObjects.Length; i += 2)
+            {
+                var animation = (AnimationTransformController)Part(script, animationsAndObjects[i]);
+                var shown = (GameObject)Field(script, animationsAndObjects[i + 1]);
+                animation.transform.parent = shown.transform;
+                animation.CallBackTime = 0.5f;
+                shown.SetActive(false);
+                switched.AddToggleList(shown);
+            }
+        }
+
+        /// <summary>The script's serialized part of that name.</summary>
+        static Component Part(Component script, string field)
+        {
+            return (Component)Field(script, field);
+        }
+
+        static object Field(Component script, string field)
+        {
+            return script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
+        }
+
+        /// <summary>Fills each serialized list of the script with count slots, blank children (a component of a slot sits
+        /// in a holder of its own, as a row's parts do).</summary>
+        static void Slots(Component script, int count, params string[] fields)
+        {
+            foreach (var name in fields)
+            {
+                var list = (System.Collections.IList)Field(script, name);
+                var type = list.GetType().GetGenericArguments()[0];
+                for (int i = 0; i < count; i++)
+                {
+                    var slot = new GameObject(name + i);
+                    slot.transform.parent = script.transform;
+                    if (type == typeof(GameObject)) { list.Add(slot); continue; }
+                    var part = new GameObject(type.Name);
+                    part.transform.parent = slot.transform;
+                    var component = part.AddComponent(type);
+                    AddWidget(component);
+                    if (type.Assembly == game) Fill(component, 1, script);
+                    list.Add(component);
+                }
             }
         }
 
@@ -509,6 +689,9 @@ namespace Player
         /// set while it runs.</summary>
         internal static void Fill(Component script, int depth, Component root)
         {
+            // A table view's children are its rows: its panel and scroll view are the ones it carries, and it has no end markers.
+            var table = script as UITableViewController;
+            if (table != null) { table.panel = table.GetComponent<UIPanel>(); table.scrollView = table.GetComponent<UIScrollView>(); return; }
             for (var t = script.GetType(); t.Assembly == game && t != typeof(UIBase); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
