@@ -193,6 +193,8 @@ namespace Neptune.Tests
             masterDataManager.SetUserCardListSort(CardData.eCardKind.ATTACK, false, noIce, (int)GameGlobalVariable.SelectedSortType.TypeLv, false);
             Assert.Equal(new[] { 1, 3 }, masterDataManager.userAttackCardListSort.ConvertAll(x => x.userCardId));
             Assert.Equal(new[] { 4 }, masterDataManager.userDefenseCardListSort.ConvertAll(x => x.userCardId));
+            // The filter is the session's (static): the tests after this one list every card again (an ice card too).
+            masterDataManager.attackCardSortBitDisplay = all;
         }
     }
 }
