@@ -57,6 +57,7 @@ namespace Player
             { "Stage_a001_01", "FieldObject ScrollableObject" }, { "Effect_ManaDrop_Full", "EffectManaDrop ParticleActivation" },
             { "Effect_Damage_Sword01", "QuestAttackEffect" }, { "Effect_Damage_Sword02", "QuestAttackEffect" }, { "Effect_Damage_Sword03", "QuestAttackEffect" },
             { "UIDialogRaidSupportRequest", "UIDialogRaidSupport" },
+            { "UIAnimationRaidAppear_normal", "UIAnimationRaidAppearBase AnimationTransformController" },
         };
 
         /// <summary>The widgets that a script's object carries beside it, which its code takes with GetComponent.</summary>
@@ -108,6 +109,8 @@ namespace Player
                         button.gameObject.AddComponent<BoxCollider>();
                     }
                 } },
+            // The tutorial's quest battle screen has the quest's parts.
+            { "UIScreenTutorialQuestBattle", script => values["UIScreenQuestBattle"](script) },
             { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
             // The card choice's three cards (left, centre, right) and its BP bar's foreground.
@@ -515,6 +518,24 @@ namespace Player
             // A login bonus dialog's pickup canvas, in the dialog, shows the days to the pickup day and its reward.
             { "UIDialogLoginBonusFirst", LoginBonusPickup }, { "UIDialogLoginBonus2Day", LoginBonusPickup },
             { "UIDialogLoginBonusWith15Days", LoginBonusPickup }, { "UIDialogLoginBonusNormal", LoginBonusPickup },
+            // The mole game's mole, which the dialog copies into its twelve holes (switched off: each copy is switched on): its
+            // animator, its Spine character (a blank skeleton) with its renderer, and its monster, a widget that a tap hits (On_TouchStart).
+            { "UIDialogAssetGameMole", script =>
+                {
+                    var mole = (MoleUnitControl)Part(script, "enemyPrefab", "MoleUnitControl");
+                    mole.gameObject.AddComponent<Animator>();
+                    var skeleton = Field<SkeletonAnimation>(mole, "skeltonAnimation");
+                    skeleton.skeletonDataAsset = new SkeletonDataAsset();
+                    var spine = skeleton.gameObject;
+                    spine.AddComponent<NGUIForSpine>();
+                    spine.AddComponent<MeshRenderer>();
+                    mole.monster.AddComponent<UIWidget>();
+                    mole.monster.AddComponent<BoxCollider>();
+                    var hit = mole.monster.AddComponent<UIButtonMessage>();
+                    hit.target = mole.gameObject;
+                    hit.functionName = "On_TouchStart";
+                    mole.gameObject.SetActive(false);
+                } },
         };
 
         /// <summary>The serialized component fields that refer to the prefab's own object: each takes a component there in
