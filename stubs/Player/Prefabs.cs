@@ -276,6 +276,49 @@ namespace Player
                     rowTrigger.onIconClick.Add(new EventDelegate(edit, "OnClick_Icon"));
                     rowTrigger.onIconLongPress.Add(new EventDelegate(edit, "OnLongPress_Icon"));
                 } },
+            // The inventory's row: a widget whose icons call the inventory's OnClick_Icon, in no deck editor.
+            { "UIDialogCommonCardInventory", script =>
+                {
+                    var row = script.transform.Find("PartsPrefab").gameObject;
+                    UnityEngine.Object.DestroyImmediate(row.transform.Find("ParentInventory2").gameObject);
+                    row.AddComponent<UIWidget>();
+                    row.AddComponent<UIPageTrigger>().onIconClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Icon"));
+                } },
+            // The smith's level-up and skill buttons, and the confirm buttons of their dialogs.
+            { "UIDialogEnhanceBaseCard", script => { Button(script, "toggleButtonLvup", "OnClick_LeftButton"); Button(script, "toggleButtonSkill", "OnClick_RightButton"); } },
+            { "UIDialogSmithEnhanceSelect", script => ExecButton(script) },
+            { "UIDialogSmithEnhanceSelectSkill", script => ExecButton(script) },
+            // The limit break's material cards are buttons on their icons; its stars are sprites that tween in.
+            { "UIPartsLimitBreakSelectUseCard", script => ((UIViewCardEnhanceSummary)script).textureIcon.gameObject.AddComponent<UIButtonTween>() },
+            { "UIDialogLimitBreakSelectUseCard", script => Stars(script) },
+            { "UIPartsSmithEnhanceSelectLimitArms", script => { ExecButton(script); Stars(script); } },
+            // The job canvas's avatar select and job change buttons, whose handlers its parts wire.
+            { "UIScreenMyStatus", script =>
+                {
+                    foreach (var name in new[] { "toggleAvatarSelect", "toggleJobChange" })
+                    {
+                        var toggle = script.transform.Find("canvasJobTop/" + name).GetComponent<UICompactToggle>();
+                        toggle.gameObject.AddComponent<UIButtonTween>();
+                        toggle.SetCollisionCheckboxMode();
+                    }
+                } },
+            // A job list's row and an avatar slot are buttons.
+            { "UIPartsJobList", script => Row(script, "OnClick_Select") },
+            { "UIPartsJobAvatarSelect", script => Button(script, "buttonSelectList", "OnClick_SelectList") },
+            // The level-up's rows in its ability grid: one for each ability a level unlocks (levels 2 to 10), the
+            // master bonus and the extra bonus.
+            { "UIDialogJobLvUp", script =>
+                {
+                    var grid = Field<UIGrid>(script, "gridAbilityList");
+                    var rows = Field<List<UIPartsJobLvUp>>(script, "m_PartsJobLvUpList");
+                    for (int i = 0; i < 11; i++)
+                    {
+                        rows.Add(Part<UIPartsJobLvUp>(grid.gameObject, "UIPartsJobLvUp" + i));
+                        Fill(rows[i], 1, script);
+                    }
+                } },
+            // The job get's standing avatar is a Spine skeleton.
+            { "UIAnimationCommonJobGet_02", script => Field<GameObject>(script, "_SpineAvatar").AddComponent<SkeletonAnimation>() },
             // A card icon is itself the button tapped, and held (its long press shows the card).
             { "UIPartsCardIcon", script =>
                 {
@@ -697,6 +740,39 @@ namespace Player
             var toggle = (UICompositeToggle)script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(script);
             toggle.mToggleList.Clear();
             for (int i = 0; i < count; i++) toggle.mToggleList.Add(new UICompositeToggle.ToggleData());
+        }
+
+        /// <summary>The button that the script's field holds, wired to the script's handler; a handler that takes the pressed
+        /// button's component (as NGUI passes it) gets the one of that type on the button's object.</summary>
+        static void Button(Component script, string field, string handler)
+        {
+            const BindingFlags member = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var go = ((Component)script.GetType().GetField(field, member).GetValue(script)).gameObject;
+            var button = go.GetComponent<UIButtonTween>() ?? go.AddComponent<UIButtonTween>();
+            var parameters = new List<object>();
+            foreach (var parameter in script.GetType().GetMethod(handler, member).GetParameters())
+                parameters.Add(go.GetComponent(parameter.ParameterType) ?? go.AddComponent(parameter.ParameterType));
+            button.CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler, parameters.ToArray()));
+            // A button that is a toggle too stays pressable in both states.
+            var toggle = go.GetComponent<UICompactToggle>();
+            if (toggle != null) toggle.SetCollisionCheckboxMode();
+        }
+
+        /// <summary>The smith's confirm button (buttonExecEnhance), which is its toggle too (toggleExecbutton: the handler reads
+        /// the pressed button's toggle).</summary>
+        static void ExecButton(Component script)
+        {
+            var button = (Component)script.GetType().GetField("buttonExecEnhance").GetValue(script);
+            script.GetType().GetField("toggleExecbutton").SetValue(script, button.gameObject.AddComponent<UICompositeToggle>());
+            Toggle(script, "toggleExecbutton", 2);
+            Button(script, "buttonExecEnhance", "OnClick_ExecEnhance");
+        }
+
+        /// <summary>The limit break's five star sprites (LimitEffectSpriteList), each with its tween.</summary>
+        static void Stars(Component script)
+        {
+            var stars = Field<List<GameObject>>(script, "LimitEffectSpriteList");
+            for (int i = 0; i < 5; i++) stars.Add(Part<TweenUI>(script.gameObject, "LimitEffectSprite" + i).gameObject);
         }
 
         /// <summary>A blank child of the script's object.</summary>
