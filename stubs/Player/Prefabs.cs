@@ -416,6 +416,8 @@ namespace Player
                 } },
             // The full moon's stair choices after a floor's clear: left, centre and right.
             { "UIPartsFullMoonStairSelect", script => typeof(UIPartsFullMoonStairSelect).GetField("chice", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, new[] { Child(script, "Left"), Child(script, "Center"), Child(script, "Right") }) },
+            // The mine found dialog's find icons (a toggle and its animation each): one a find of the day's most (MA0902's 3).
+            { "UIDialogMineFound", script => { Children(script, "mineFoundIconToggle", 3); Children(script, "mineFoundIconAnim", 3); } },
             // The metal rush quest screen's effects: one on each of the five areas' treasures and of an area's five stage objects.
             { "UIScreenMetalRashQuest", script => { foreach (var list in new[] { "treasureEffects", "stageEffects" }) for (int i = 0; i < 5; i++) ((List<GameObject>)Field(script, list)).Add(Child(script, list + i)); } },
             // The town's buildings are buttons named UIButton_1 to UIButton_7, each calling the screen's handler with itself.
