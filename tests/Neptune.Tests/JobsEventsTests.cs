@@ -149,6 +149,15 @@ namespace Neptune.Tests
                 Assert.Contains("screen Town/UIScreenMonsterSubjugationRareAppear", printed);
                 printed = TestScene.Commands(Replies("replies-banner-area-monster") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "tap Raid1\nwait 200\nread labelRaidName\n");
                 Assert.Contains("labelRaidName: Stone Golem\n[Player]   labelRaidName: Fire Wyrm", printed);
+
+                // The mine's approach: its run of two enemies ends in a mine appearing; entering it sends the find (BQ0071, with the
+                // vein's quest) and starts the vein's quest (MQ0011).
+                printed = TestScene.Commands(Replies("replies-banner-mine") + "click UIFaceFooter.OnClick_Home\nwait 300\n" + ByBanner + "click UIDialogWebView.OnClick_BackButton\nwait 60\n"
+                    + "click UIScreenMineTop.OnClick_Quest\nwait 600\n" + TwoEnemies + "wait 300\nclick UIDialogMineFound.OnClick_Enter\nwait 300\nclick UIDialogMineFound.OnClick_TouchObject\nwait 600\n");
+                Assert.Contains("\"BQ0011\":{\"questId\":11201", Sent(server, "BQ0011"));
+                Assert.Contains("[Player] dialog Mine/UIDialogMineFound", printed);
+                Assert.Contains("\"BQ0071\":{\"actionData1\":11211", Sent(server, "BQ0071"));
+                Assert.Contains("\"MQ0011\"", Sent(server, "MQ0011"));
             }
         }
     
