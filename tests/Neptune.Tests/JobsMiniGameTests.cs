@@ -13,14 +13,23 @@ namespace Neptune.Tests
             typeof(UIButtonTween).GetField("GlobalLastClickedTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
         }
 
+        static bool Shown<T>() where T : UnityEngine.Component
+        {
+            return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().Any(dialog => dialog.gameObject.activeInHierarchy);
+        }
+
         [Fact]
         public void ALargeDownloadOpensTheMoleGameWhoseHitsAreSentAsTheScore()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-mini-game"))
             {
-                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Gacha\nwait 300\n"
-                    + string.Concat(Enumerable.Range(0, 12).Select(i => "tap Unit" + i + "/monster\n")) + "read label_hit_count\n"
-                    + "click UIDialogAssetGameMole.OnClick_GameStart\nwait 90\nread Label_Title\n");
+                // The bundles come from the server in real time: the frames run until the game and its reward show.
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Gacha\nwait 300\n");
+                TestScene.RunUntil(() => Shown<UIDialogAssetGameMole>(), 3000);
+                printed += TestScene.Commands(string.Concat(Enumerable.Range(0, 12).Select(i => "tap Unit" + i + "/monster\n")) + "read label_hit_count\n"
+                    + "click UIDialogAssetGameMole.OnClick_GameStart\nwait 90\n");
+                TestScene.RunUntil(() => Shown<UIDialogCommonReward>(), 3000);
+                printed += TestScene.Commands("read Label_Title\n");
                 Assert.Contains("[Server] GET /assetbundle/manifest1.json (file)", printed);
                 Assert.Contains("[Player] dialog AssetGame/UIDialogAssetGameMole", printed);
                 int hits = int.Parse(printed.Split('\n').Single(line => line.Contains("  label_hit_count: ")).Split(':')[1]);
