@@ -576,6 +576,13 @@ namespace Player
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
         {
+            // An ability's skill scene (ability_scene_m's Filename): the skeleton that the raid's command attack finds in it by name.
+            if (prefab.name.StartsWith("AbilityScene"))
+            {
+                var skeleton = new GameObject("SkelCharacterSP1");
+                skeleton.transform.parent = prefab.transform;
+                skeleton.AddComponent<SkeletonAnimation>();
+            }
             string names;
             if (!scripts.TryGetValue(prefab.name, out names)) names = prefab.name;
             foreach (var name in names.Split(' '))

@@ -1,5 +1,8 @@
 // Stand-in for Unity's animation. Animator keeps the state it was told to play (by name or hash) and the
-// parameters set on it; no controller or clip is loaded, so no state moves on by itself. Animation (the old
+// parameters set on it; no clip is loaded, so no state moves on by itself. A controller's data file (at its path
+// under Resources/) may key the animation events of the state it starts in
+// ({"type": "UnityEngine.RuntimeAnimatorController", "fields": {"events": [{"time": ..., "function": ...}]}}): once the
+// controller is set, the animator raises each at its time as SendMessage on its object. Animation (the old
 // component) has no clip to play. AnimationCurve holds keys and Evaluate interpolates them as Unity does.
 using System;
 using System.Collections.Generic;
@@ -11,6 +14,15 @@ namespace UnityEngine
     {
         /// <summary>A blank controller: no clip.</summary>
         public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
+        /// <summary>The stand-in's animation events of the state the controller starts in, which its data file gives (the clips are art).</summary>
+        public KeyedEvent[] events = new KeyedEvent[0];
+
+        [Serializable]
+        public class KeyedEvent
+        {
+            public float time;
+            public string function;
+        }
     }
 
     public sealed class AnimationClip : Object
@@ -36,8 +48,24 @@ namespace UnityEngine
     {
         readonly Dictionary<string, KeyValuePair<AnimatorControllerParameterType, object>> values = new Dictionary<string, KeyValuePair<AnimatorControllerParameterType, object>>();
         AnimatorStateInfo state;
+        RuntimeAnimatorController controller;
+        float time;
 
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        /// <summary>The animators whose controller has events still to raise; the frame loop steps them.</summary>
+        internal static readonly List<Animator> Playing = new List<Animator>();
+
+        /// <summary>Setting a controller starts its first state from its beginning.</summary>
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return controller; }
+            set
+            {
+                controller = value;
+                time = 0f;
+                Playing.Remove(this);
+                if (value != null && value.events.Length > 0) Playing.Add(this);
+            }
+        }
         public float speed { get; set; } = 1f;
 
         /// <summary>A name's hash (FNV-1a): the same name always gives the same number.</summary>
@@ -80,6 +108,18 @@ namespace UnityEngine
         public void PlayInFixedTime(int stateNameHash, int layer, float fixedTime) { Play(stateNameHash, layer, 0f); }
         /// <summary>Unity's old name for StopPlayback, which ends a recording's playback; there is none here.</summary>
         public void Stop() { }
+
+        /// <summary>One frame of the controller's first state: raises the events its time passes (an inactive animator holds still).</summary>
+        internal void Step()
+        {
+            if (destroyed) { Playing.Remove(this); return; }
+            if (!isActiveAndEnabled) return;
+            float from = time;
+            time += Time.deltaTime * speed;
+            var passed = controller.events.Where(e => from < e.time && e.time <= time).ToList();
+            if (controller.events.All(e => e.time <= time)) Playing.Remove(this);
+            foreach (var e in passed) gameObject.SendMessage(e.function);
+        }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject

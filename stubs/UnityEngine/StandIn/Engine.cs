@@ -1,6 +1,6 @@
 // The stand-in's frame loop, in place of the Unity player: it keeps the scene's objects, sends the messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), steps coroutines and Invoke calls on its
-// own clock, destroys at the end of the frame, and loads scenes through the host's SceneBuilder.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), steps animators, coroutines and Invoke calls
+// on its own clock, destroys at the end of the frame, and loads scenes through the host's SceneBuilder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -190,6 +190,7 @@ namespace UnityEngine.StandIn
                 }
             foreach (var b in behaviours.ToList()) if (b.started && b.enabled && IsLive(b)) Messages.Call(b, "FixedUpdate");
             foreach (var b in behaviours.ToList()) if (b.started && b.enabled && IsLive(b)) Messages.Call(b, "Update");
+            foreach (var a in Animator.Playing.ToList()) a.Step();
             StepCoroutines(false);
             foreach (var i in invocations.Where(i => Time.time >= i.at).ToList())
             {
