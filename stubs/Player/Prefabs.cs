@@ -505,6 +505,8 @@ namespace Player
                     var canvas = Field<UIViewRaidBattleResultMessageItem>(script, "m_Reward").canvas;
                     for (int i = 1; i < 4; i++) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                 } },
+            // The tutorial's raid attack result: the same parts.
+            { "UIDialogTutorialRaidBattleResult", script => values["UIDialogRaidAttackResult"](script) },
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
