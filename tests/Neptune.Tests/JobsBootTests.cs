@@ -109,6 +109,15 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] screen Quest/UIScreenTutorialRaidTop\n", printed);
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0601\""));
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"RB0101\""));
+                // The attack's take ends on its controller's keyed events; its result, the ally's scripted attack, the
+                // subjugation (TU0602), then tutorial scene C's failed load, the clear screen, the end (TU0002), my page.
+                printed = TestScene.Commands("wait 600\nclick UIDialogJobLvUp.OnClick_NextButton\nwait 300\nclick UIDialogTutorialRaidBattleResult.OnClick_BackButton\n"
+                    + "wait 900\nclick UIScreenTutorialRaidBattleResultAfter.OnClick_Tutorial\nwait 1500\n");
+                Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0602\""));
+                Assert.Contains("[Player] screen Quest/UIScreenTutorialRaidBattleResultAfter\n", printed);
+                Assert.Contains("[Player] screen UIScreenTutorialClear\n", printed);
+                Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0002\""));
+                Assert.Contains("[Player] screen UIScreenMyPage\n", printed);
             }
         }
 
