@@ -272,7 +272,7 @@ namespace UnityEngine.StandIn
         public static void Reset()
         {
             foreach (var g in objects.ToList()) if (g.transform.parent == null) DestroyNow(g);
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear(); Animator.Playing.Clear();
             pendingScene = null;
             pendingAdditive.Clear();
             quitting = false;
