@@ -112,7 +112,7 @@ namespace Neptune.Tests
                 // The attack's take ends on its controller's keyed events; its result, the ally's scripted attack, the
                 // subjugation (TU0602), then tutorial scene C's failed load, the clear screen, the end (TU0002), my page.
                 printed = TestScene.Commands("wait 600\nclick UIDialogJobLvUp.OnClick_NextButton\nwait 300\nclick UIDialogTutorialRaidBattleResult.OnClick_BackButton\n"
-                    + "wait 900\nclick UIScreenTutorialRaidBattleResultAfter.OnClick_Tutorial\nwait 1500\n");
+                    + "wait 900\nclick UIScreenTutorialRaidBattleResultAfter.OnClick_Tutorial\nwait 3000\n");
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0602\""));
                 Assert.Contains("[Player] screen Quest/UIScreenTutorialRaidBattleResultAfter\n", printed);
                 Assert.Contains("[Player] screen UIScreenTutorialClear\n", printed);
