@@ -507,6 +507,8 @@ namespace Player
                     var canvas = Field<UIViewRaidBattleResultMessageItem>(script, "m_Reward").canvas;
                     for (int i = 1; i < 4; i++) canvas.AddCntx(new List<UIWidget>(), UICanvasWidgetBase.FADE_TYPE.FADE, UIMotionSupport.SPEED_TYPE.NORMAL, UIMotionSupport.WAIT_TYPE.NORMAL, UIMotionSupport.DELAY_TYPE.NONE);
                 } },
+            // The tutorial's raid attack result: the same parts.
+            { "UIDialogTutorialRaidBattleResult", script => values["UIDialogRaidAttackResult"](script) },
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
@@ -578,6 +580,13 @@ namespace Player
         /// <summary>Dresses a prefab as it loads: its scripts, their blank children and their values.</summary>
         public static void Make(GameObject prefab)
         {
+            // An ability's skill scene (ability_scene_m's Filename): the skeleton that the raid's command attack finds in it by name.
+            if (prefab.name.StartsWith("AbilityScene"))
+            {
+                var skeleton = new GameObject("SkelCharacterSP1");
+                skeleton.transform.parent = prefab.transform;
+                skeleton.AddComponent<SkeletonAnimation>();
+            }
             string names;
             if (!scripts.TryGetValue(prefab.name, out names)) names = prefab.name;
             foreach (var name in names.Split(' '))
