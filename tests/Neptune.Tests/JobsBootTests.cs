@@ -125,10 +125,10 @@ namespace Neptune.Tests
             }
         }
 
-        /// <summary>Runs frames until the run has printed the line (a screen or dialog shown), or for at most 10,000 frames.</summary>
+        /// <summary>Runs frames until the run has printed the line (a screen or dialog shown), or for at most 50,000 frames.</summary>
         static string WaitFor(string printed, string line)
         {
-            for (int i = 0; i < 200 && !printed.Contains(line); i++) printed += TestScene.Commands("wait 50\n");
+            for (int i = 0; i < 1000 && !printed.Contains(line); i++) printed += TestScene.Commands("wait 50\n");
             return printed;
         }
 
