@@ -111,25 +111,14 @@ namespace Neptune.Tests
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"RB0101\""));
                 // The attack's take ends on its controller's keyed events; its result, the ally's scripted attack, the
                 // subjugation (TU0602), then tutorial scene C's failed load, the clear screen, the end (TU0002), my page.
-                // Its requests and the replies' worker threads run in real time: each tap waits until what it presses shows.
-                printed = WaitFor(printed, "[Player] dialog Job/UIDialogJobLvUp\n");
-                printed += TestScene.Commands("wait 30\nclick UIDialogJobLvUp.OnClick_NextButton\nwait 300\nclick UIDialogTutorialRaidBattleResult.OnClick_BackButton\n");
-                printed = WaitFor(printed, "[Player] screen Quest/UIScreenTutorialRaidBattleResultAfter\n");
-                printed += TestScene.Commands("wait 300\nclick UIScreenTutorialRaidBattleResultAfter.OnClick_Tutorial\n");
-                printed = WaitFor(printed, "[Player] screen UIScreenMyPage\n");
+                printed = TestScene.Commands("wait 600\nclick UIDialogJobLvUp.OnClick_NextButton\nwait 300\nclick UIDialogTutorialRaidBattleResult.OnClick_BackButton\n"
+                    + "wait 900\nclick UIScreenTutorialRaidBattleResultAfter.OnClick_Tutorial\nwait 3000\n");
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0602\""));
                 Assert.Contains("[Player] screen Quest/UIScreenTutorialRaidBattleResultAfter\n", printed);
                 Assert.Contains("[Player] screen UIScreenTutorialClear\n", printed);
                 Assert.Contains(server.Forms, f => f["activityList"].StartsWith("{\"TU0002\""));
                 Assert.Contains("[Player] screen UIScreenMyPage\n", printed);
             }
-        }
-
-        /// <summary>Runs frames until the run has printed the line (a screen or dialog shown), or for at most 50,000 frames.</summary>
-        static string WaitFor(string printed, string line)
-        {
-            for (int i = 0; i < 1000 && !printed.Contains(line); i++) printed += TestScene.Commands("wait 50\n");
-            return printed;
         }
 
         [Fact]

@@ -23,15 +23,12 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot("stubs/Server/replies-mini-game"))
             {
-                // The manifest and bundles come from the server in real time: the frames run until the manifest is read, then
-                // until the game and its reward show.
-                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\n");
-                TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<RsAssetBundleController>().GetAssetBundleManifestInfoList() != null, 60000);
-                printed += TestScene.Commands("click UIFaceFooter.OnClick_Gacha\nwait 300\n");
-                TestScene.RunUntil(() => Shown<UIDialogAssetGameMole>(), 60000);
+                // The bundles come from the server in real time: the frames run until the game and its reward show.
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Gacha\nwait 300\n");
+                TestScene.RunUntil(() => Shown<UIDialogAssetGameMole>(), 3000);
                 printed += TestScene.Commands(string.Concat(Enumerable.Range(0, 12).Select(i => "tap Unit" + i + "/monster\n")) + "read label_hit_count\n"
                     + "click UIDialogAssetGameMole.OnClick_GameStart\nwait 90\n");
-                TestScene.RunUntil(() => Shown<UIDialogCommonReward>(), 60000);
+                TestScene.RunUntil(() => Shown<UIDialogCommonReward>(), 3000);
                 printed += TestScene.Commands("read Label_Title\n");
                 Assert.Contains("[Server] GET /assetbundle/manifest1.json (file)", printed);
                 Assert.Contains("[Player] dialog AssetGame/UIDialogAssetGameMole", printed);
