@@ -92,6 +92,14 @@ namespace Player
                     ((UIFaceHeader)script).viewUserSummary.OwnedCardNumDeffence = null;
                 } },
             { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The main scene's barriers: kept when the screen they hang under is removed, as the screens tagged to hold them
+            // are; their full-screen texture, which blocks touches, is the prefab's own (a copy wakes before it is under
+            // the UI root, whose size a texture that it made would take).
+            { "UIBarrier", script =>
+                {
+                    ((UIBase)script).attribute = UIBase.UIAttribute.dontRemove;
+                    NGUITools.AddWidgetCollider(NGUITools.AddWidget<UITexture>(script.gameObject, int.MaxValue).gameObject);
+                } },
             { "UIScreenQuestBattle", script =>
                 {
                     Part(script, "questInfo").gameObject.AddComponent<UIWidget>();

@@ -38,5 +38,12 @@ namespace UnityEngine
         {
             if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
         }
+
+        /// <summary>The player exits: its values are written; the next one reads them from its own data folder.</summary>
+        internal static void Unload()
+        {
+            Save();
+            values = null;
+        }
     }
 }

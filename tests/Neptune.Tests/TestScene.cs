@@ -28,6 +28,13 @@ namespace Neptune.Tests
             // No button clicked yet: an earlier test's last click, stamped on its own clock, would block this one's.
             foreach (var f in new[] { "GlobalLastClickedTime", "LayerLastClickedTime" })
                 typeof(UIButtonTween).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
+            // A take of an earlier run left on the animator's static stack, with its end callback, and the tutorial raid's
+            // boss data taken as answered, would be this run's: a fresh player has none.
+            var statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static;
+            ((System.Collections.Generic.Stack<AnimatorManager.TAKE_NAME>)typeof(AnimatorManager).GetField("_currentTakeStack", statics).GetValue(null)).Clear();
+            AnimatorManager.callbackFunction = null;
+            typeof(AnimatorBase).GetField("instance", statics).SetValue(null, null);
+            TutorialRaidBattleManager.isRaidbossInfoAccessSuccess = false;
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;

@@ -268,7 +268,8 @@ namespace UnityEngine.StandIn
             foreach (var b in behaviours.ToList()) if (!b.awoken && IsLive(b)) Wake(b);
         }
 
-        /// <summary>Forgets every object and clock: a fresh player (the tests start each case from here).</summary>
+        /// <summary>Forgets every object and clock, and the prefs read (written first, as the player exits): a fresh player (the
+        /// tests start each case from here).</summary>
         public static void Reset()
         {
             foreach (var g in objects.ToList()) if (g.transform.parent == null) DestroyNow(g);
@@ -277,6 +278,7 @@ namespace UnityEngine.StandIn
             pendingAdditive.Clear();
             quitting = false;
             Time.Reset();
+            PlayerPrefs.Unload();
         }
     }
 }
