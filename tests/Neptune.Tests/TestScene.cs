@@ -25,6 +25,9 @@ namespace Neptune.Tests
             RsAssetBundleController.CacheAssetBundleManifestName = string.Empty;
             // A fresh player has gone through no tutorial in this run (the login bonus would show its first bonus first).
             UISupporter.IsTutorialEntry = false;
+            // Nor checked the asset bundles: an earlier test's check cut off midway, or its refresh left for the next
+            // screen, would stop this one's check, and with it the manifest's download.
+            UISupporter.IsLoad = UISupporter.IsAssetBundleInfoRefresh = false;
             // No button clicked yet: an earlier test's last click, stamped on its own clock, would block this one's.
             foreach (var f in new[] { "GlobalLastClickedTime", "LayerLastClickedTime" })
                 typeof(UIButtonTween).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
