@@ -49,7 +49,7 @@ namespace Player
             { "UIPartsQuestRewardItem", "UIViewQuestAreaRewardSummary" }, { "UIPartsQuestStageRewardItem", "UIViewQuestStageRewardSummary" },
             { "UIPartsSocialStampOtherItem", "UIViewSocialItemSummary" }, { "UIPartsSocialStampSelfItem", "UIViewSocialItemSummary" },
             { "UIPartsStoryStoryWithoutGlow", "UIPartsStoryStory" },
-            { "UIScreenMyPage", "UIScreenMyPage AnimationTransformController" },
+            { "UIScreenMyPage", "UIScreenMyPage AnimationTransformController" }, { "UIDialogGVGAttackResult", "UIDialogGVGAttackResult AnimationTransformController" },
             { "UIPartsBannerHomeBase", "UIPartsBannerBase" }, { "UIPartsBannerCastleBase", "UIPartsBannerBase" },
             { "UIDialogFriendSort", "UIDialog" },
             { "UIPartsCardDetailStatus", "UIPartsCardDetailStatus UIAnimationCardDetailStatus" },
@@ -73,7 +73,7 @@ namespace Player
             { "UIPartsMaterialDeckListItem", new[] { typeof(UIWidget) } },
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
-            { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } },
+            { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -488,6 +488,15 @@ namespace Player
                     slot.buttonObj.gameObject.AddComponent<UIWidget>();
                     slot.buttonCollider = slot.buttonObj.gameObject.AddComponent<BoxCollider>();
                 } },
+            // A guild battle target's row pages its effects, as icons and as texts: a first page of three slots each, which it copies.
+            { "UIPartsGVGTargetItem", script =>
+                {
+                    Slots(script, 1, "EffectIconContainer", "EffectContainer");
+                    foreach (var pages in new[] { "EffectIconContainer", "EffectContainer" }) Slots(Field<List<UIPartsGVGTargetItemEffectContainer>>(script, pages)[0], 3, "ItemList");
+                } },
+            // The guild battle's live list and ability list copy their row; a live row writes its message and time in one label each.
+            { "UIDialogGVGLiveList", script => Slots(Part(script, "PartsPrefab", "UIPartsGVGLiveItem"), 1, "listLabel_Message", "listLabel_Time") },
+            { "UIDialogGVGAbilityList", script => Part(script, "PartsPrefab", "UIPartsGVGAbilityItem") },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
             // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
