@@ -7,11 +7,19 @@
 // sent when that activity is asked. NEPTUNE_REPLIES names a folder whose files are read in place of the
 // shipped ones of the same name (another answer for a run: a new user, a maintenance). While it runs,
 // NEPTUNE_SERVER points the game's server hosts at it (see stubs/UnityEngine/WWW.cs).
+// The game's socket (a WebSocket upgrade on the same port) is answered the same way: each message (the activity's
+// alias, me and params, as MessagePack or JSON as the URL's transmethod says) gets that activity's reply file
+// replies/<alias>.json in the same form, with activityId and status 1 added unless the file sets them (no file: an
+// empty answer). A chat post (WS0101) is relayed back to its sender, as the game's socket server does: its file's
+// message with the post's comment and messageType.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Server
@@ -27,6 +35,7 @@ namespace Server
         /// <summary>The reply to a request's form, sent as MessagePack.</summary>
         public Func<Dictionary<string, string>, object> Answer;
         public int Status = 200;
+        readonly List<WebSocket> sockets = new List<WebSocket>();
 
         /// <summary>Listens on the port given, else on a free one, and answers with answer, else from the reply files.</summary>
         public LoopbackServer(Func<Dictionary<string, string>, object> answer = null, int port = 0)
@@ -51,6 +60,11 @@ namespace Server
             {
                 HttpListenerContext c;
                 try { c = await listener.GetContextAsync(); } catch { return; }
+                if (c.Request.IsWebSocketRequest)
+                {
+                    var _ = Socket(c);
+                    continue;
+                }
                 if (c.Request.HttpMethod == "GET")
                 {
                     // The asset server's files (a manifest, its bundles): the reply folder's file at the path, else 404.
@@ -75,6 +89,52 @@ namespace Server
                 c.Response.OutputStream.Write(reply, 0, reply.Length);
                 c.Response.Close();
             }
+        }
+
+        /// <summary>Answers each message of the socket until it closes, in the form that the URL's transmethod asks.</summary>
+        async Task Socket(HttpListenerContext c)
+        {
+            var msgpack = c.Request.QueryString["transmethod"] == "msgpack";
+            var socket = (await c.AcceptWebSocketAsync(null)).WebSocket;
+            lock (sockets) sockets.Add(socket);
+            var buffer = new byte[8192];
+            var message = new MemoryStream();
+            while (true)
+            {
+                WebSocketReceiveResult r;
+                try { r = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None); } catch { break; }
+                if (r.MessageType == WebSocketMessageType.Close)
+                {
+                    try { await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None); } catch { }
+                    break;
+                }
+                message.Write(buffer, 0, r.Count);
+                if (!r.EndOfMessage) continue;
+                var data = message.ToArray();
+                message.SetLength(0);
+                var sent = r.MessageType == WebSocketMessageType.Binary ? new MiniMessagePack.MiniMessagePacker().Unpack(data) : MiniJSON.Json.Deserialize(Encoding.UTF8.GetString(data));
+                var answer = SocketAnswer((((Dictionary<string, object>)sent)["content"]) as Dictionary<string, object>);
+                var reply = msgpack ? new MsgPack.BoxingPacker().Pack(answer) : Encoding.UTF8.GetBytes(MiniJSON.Json.Serialize(answer));
+                try { await socket.SendAsync(new ArraySegment<byte>(reply), msgpack ? WebSocketMessageType.Binary : WebSocketMessageType.Text, true, CancellationToken.None); } catch { break; }
+            }
+            lock (sockets) sockets.Remove(socket);
+        }
+
+        /// <summary>The answer to a socket message (its activityId, me and params): the activity's reply file, with a chat
+        /// post's comment and messageType; prints the activity and its params.</summary>
+        static Dictionary<string, object> SocketAnswer(Dictionary<string, object> content)
+        {
+            var activityId = Convert.ToString(content["activityId"]);
+            var parameters = content.ContainsKey("params") ? content["params"] as Dictionary<string, object> : null;
+            Console.WriteLine("[Server] socket " + activityId + " " + MiniJSON.Json.Serialize(parameters ?? new Dictionary<string, object>()));
+            var file = ReplyFile(activityId + ".json");
+            var answer = file != null ? (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
+            if (activityId == "WS0101" && parameters != null)
+                foreach (var key in new[] { "comment", "messageType" })
+                    if (parameters.ContainsKey(key)) answer[key] = parameters[key];
+            if (!answer.ContainsKey("activityId")) answer["activityId"] = activityId;
+            if (!answer.ContainsKey("status")) answer["status"] = 1;
+            return answer;
         }
 
         /// <summary>Success, with each listed activity's reply file as its data; prints the activities and which had a file.</summary>
@@ -113,6 +173,7 @@ namespace Server
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("NEPTUNE_SERVER", null);
+            lock (sockets) foreach (var socket in sockets) socket.Abort();
             listener.Stop();
         }
     }

@@ -1,6 +1,7 @@
 // The stand-in's frame loop, in place of the Unity player: it keeps the scene's objects, sends the messages
 // (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), steps animators, coroutines and Invoke calls
-// on its own clock, destroys at the end of the frame, and loads scenes through the host's SceneBuilder.
+// on its own clock, destroys at the end of the frame, and loads scenes through the host's SceneBuilder. Work that a
+// plug-in's own thread hands on (a socket's message) runs at the start of a frame, on the loop's thread.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,6 +19,8 @@ namespace UnityEngine.StandIn
         static string pendingScene;
         static readonly List<string> pendingAdditive = new List<string>();
         static bool quitting, loading;
+        static List<Action> handed = new List<Action>();
+        static readonly HashSet<object> awaited = new HashSet<object>();
 
         /// <summary>Set by the host: builds the root objects of the scene of that name.</summary>
         public static Action<string> SceneBuilder;
@@ -176,11 +179,28 @@ namespace UnityEngine.StandIn
             if (comp != null && !(comp is Transform)) comp.gameObject.components.Remove(comp);
         }
 
+        // ---- work of other threads ----
+
+        /// <summary>Hands actions of another thread on to the frame loop, which runs them at the start of the next frame, in
+        /// order. What a reset finds still handed on, or what comes later through a poster taken before it, is dropped.</summary>
+        public static Action<Action> Poster() { var list = handed; return a => { lock (list) list.Add(a); }; }
+
+        /// <summary>Work of another thread that a script waits for (a socket's connect or answer) is under way, or over: the
+        /// frame loop then keeps to real time, as for a WWW.</summary>
+        public static void Awaiting(object work, bool on) { lock (awaited) if (on) awaited.Add(work); else awaited.Remove(work); }
+
         // ---- the frame ----
 
         /// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, end of frame, destroys, scene load.</summary>
         public static void Frame()
         {
+            List<Action> actions;
+            lock (handed) { actions = handed.ToList(); handed.Clear(); }
+            foreach (var a in actions)
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             foreach (var b in behaviours.ToList())
                 if (!b.started && b.enabled && IsLive(b))
                 {
@@ -216,7 +236,9 @@ namespace UnityEngine.StandIn
                 Build(scene, true);
             }
             Time.NextFrame();
-            if (WWW.AnyLoading) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
+            bool waiting;
+            lock (awaited) waiting = awaited.Count > 0;
+            if (WWW.AnyLoading || waiting) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
         }
 
         /// <summary>Runs that many frames, or fewer when a script quits; answers how many ran.</summary>
@@ -276,6 +298,8 @@ namespace UnityEngine.StandIn
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); invocations.Clear(); Animator.Playing.Clear();
             pendingScene = null;
             pendingAdditive.Clear();
+            handed = new List<Action>();
+            lock (awaited) awaited.Clear();
             quitting = false;
             Time.Reset();
             PlayerPrefs.Unload();
