@@ -9,7 +9,7 @@ namespace Neptune.Tests
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
 
         [Fact]
-        public void AnOpenBattleNoticedOnMyPageGoesToTheBattleWhoseSocketDoesNotConnect()
+        public void AnOpenBattleNoticedOnMyPageGoesToTheBattleWhoseInfoIsMissing()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-guild-battle"))
             {
@@ -22,7 +22,8 @@ namespace Neptune.Tests
                 Assert.Contains("[Player] screen UIScreenGuildBattle", battle);
                 Assert.Contains("\"GG0001\"", Activities(server));
                 Assert.Contains("\"TM0001\":{\"teamId\":10200}", Activities(server));
-                // The socket stand-in connects to nothing: the battle's own failure message, then back to the guild.
+                // The socket asks the battle's info; with no info to read (no WS0204 file), the battle's own failure message, then back to the guild.
+                Assert.Contains("[Server] socket WS0204 {\"guildbattleId\":\"10001\"}", battle);
                 Assert.Contains("mainLabel: ギルドバトルに接続できませんでした", battle);
                 Assert.Contains("[Player] screen UIScreenResetGuildTop", battle);
             }

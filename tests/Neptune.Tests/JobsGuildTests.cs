@@ -104,14 +104,27 @@ namespace Neptune.Tests
         [Fact]
         public void TheGuildChatFindsNoSocketServerRetriesAndSaysItCouldNotConnectEachTimeItOpens()
         {
-            using (TestScene.Boot("stubs/Server/replies-guild-member"))
+            using (var server = TestScene.Boot("stubs/Server/replies-guild-member"))
             {
+                // The socket's address (000701) names a loopback port that nothing serves.
+                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+                probe.Start();
+                var url = "ws://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/socket";
+                probe.Stop();
+                var files = server.Answer;
+                server.Answer = form =>
+                {
+                    var reply = (System.Collections.Generic.Dictionary<string, object>)files(form);
+                    var data = (System.Collections.Generic.Dictionary<string, object>)reply["resData"];
+                    if (data.ContainsKey("000701")) data["000701"] = new System.Collections.Generic.Dictionary<string, object> { { "url", url + "?meId={0}" } };
+                    return reply;
+                };
                 var printed = TestScene.Commands(ToGuild + "click UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\ntap closeButton\nwait 60\n"
                     + "click UIPartsTabChat.OnClick_CloseButton\nwait 100\nclick UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\n");
                 var opened = printed.IndexOf("> click UIScreenGuildTop.OnClick_Chat");
                 var notice = printed.IndexOf("mainLabel: 接続できませんでした");
                 // The first try and its retry, before the notice; then the notice again when the chat opens again.
-                Assert.True(printed.Substring(opened, notice - opened).Split("[WebSocket] no connection to ws://game-socket.example/socket").Length > 2);
+                Assert.True(printed.Substring(opened, notice - opened).Split("[WebSocket] no connection to " + url).Length > 2);
                 Assert.True(printed.LastIndexOf("mainLabel: 接続できませんでした") > printed.LastIndexOf("> click UIScreenGuildTop.OnClick_Chat"));
             }
         }
