@@ -7,6 +7,8 @@
 // sent when that activity is asked. NEPTUNE_REPLIES names a folder whose files are read in place of the
 // shipped ones of the same name (another answer for a run: a new user, a maintenance). While it runs,
 // NEPTUNE_SERVER points the game's server hosts at it (see stubs/UnityEngine/WWW.cs).
+// A file replies/<activityId>.<param>-<value>.json answers, in place of <activityId>.json, a request whose params
+// hold that value (another guild's team info, asked by its teamId).
 // The game's socket (a WebSocket upgrade on the same port) is answered the same way: each message (the activity's
 // alias, me and params, as MessagePack or JSON as the URL's transmethod says) gets that activity's reply file
 // replies/<alias>.json in the same form, with activityId and status 1 added unless the file sets them (no file: an
@@ -148,7 +150,7 @@ namespace Server
             var printed = new List<string>();
             foreach (var activityId in activities.Keys)
             {
-                var file = ReplyFile(activityId + ".json");
+                var file = ParamFile(activityId, activities[activityId] as Dictionary<string, object>) ?? ReplyFile(activityId + ".json");
                 resData[activityId] = file != null ? MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
                 printed.Add(activityId + (file == null ? " (empty)" : file.StartsWith(replies) ? " (reply file)" : " (NEPTUNE_REPLIES file)"));
                 var whole = ReplyFile(activityId + ".reply.json");
@@ -159,6 +161,19 @@ namespace Server
             }
             Console.WriteLine("[Server] " + string.Join(", ", printed));
             return reply;
+        }
+
+        /// <summary>The reply file for one of the activity's params, <activityId>.<param>-<value>.json (another guild's
+        /// team info, asked by its teamId), if there is one.</summary>
+        static string ParamFile(string activityId, Dictionary<string, object> parameters)
+        {
+            if (parameters == null) return null;
+            foreach (var param in parameters)
+            {
+                var file = ReplyFile(activityId + "." + param.Key + "-" + param.Value + ".json");
+                if (file != null) return file;
+            }
+            return null;
         }
 
         /// <summary>The reply file of that name: the one in NEPTUNE_REPLIES if it holds it, else the shipped one; null if neither.</summary>
