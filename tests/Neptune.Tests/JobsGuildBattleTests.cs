@@ -1,31 +1,110 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 18's guild battle job, from the title's start through the Player's commands against the server's reply files.</summary>
+    /// <summary>Issue 18's and 23's guild battle job, from the title's start through the Player's commands against the server's reply files (the battle's socket too).</summary>
     public class JobsGuildBattleTests
     {
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
 
+        /// <summary>Runs frames until the condition holds (the socket's answers come in real time); answers what was printed meanwhile.</summary>
+        static string Until(Func<bool> condition)
+        {
+            var printed = new StringWriter();
+            var synchronized = TextWriter.Synchronized(printed);
+            var console = Console.Out;
+            Console.SetOut(synchronized);
+            try { TestScene.RunUntil(condition, 1200); }
+            finally { Console.SetOut(console); }
+            lock (synchronized) return printed.ToString();
+        }
+
+        static bool Shown<T>() where T : UIDialog
+        {
+            var dialog = (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+            return dialog != null && dialog.isShown;
+        }
+
+        /// <summary>From the title to the open battle that my page notices, its animations skipped in the battle's menu (its
+        /// attacks' take waits for the animation's events, which are art); answers what was printed.</summary>
+        static string ToTheBattle()
+        {
+            var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 600\n"
+                + "read ownNameLabel\nread enemyNameLabel\nclick UIAnimationGuildBattleOpenEffect.OnClick_ToGuild\n");
+            printed += Until(() => UIScreenGuildBattle.CurrentTake == AnimatorManager.TAKE_NAME.GVGTOP);
+            return printed + TestScene.Commands("click UIScreenGuildBattle.OnClick_BattleMenu\nwait 30\nclick UIDialogGVGBattleMenu.OnChange_SkipSetting\n"
+                + "click UIDialogGVGBattleMenu.OnClick_BackButton\nwait 30\n");
+        }
+
+        /// <summary>The normal attack on the target list's last row, Bram; answers what was printed until its result shows (and its
+        /// animation has played, which its OK button waits for).</summary>
+        static string Attack()
+        {
+            return TestScene.Commands("click UIScreenGuildBattle.OnClick_BattleUserList\nwait 60\nclick UIPartsGVGTargetItem.OnClick_Self\n")
+                + Until(() => Shown<UIDialogGVGAttackResult>()) + TestScene.Commands("wait 60\n");
+        }
+
         [Fact]
-        public void AnOpenBattleNoticedOnMyPageGoesToTheBattleWhoseInfoIsMissing()
+        public void TheOpenBattleShowsItsInfoAnAttackOnATargetShowsItsResultAndTheLiveListItsEvents()
         {
             using (var server = TestScene.Boot("stubs/Server/replies-guild-battle"))
             {
-                // GuildBattleManager finds the battle open once my page's own notices are done, and my page opens its opening effect.
-                var notice = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 600\nread ownNameLabel\n");
-                Assert.Contains("[Player] dialog UIDialogAnimationGuildBattleOpenEffect", notice);
-                Assert.Contains("ownNameLabel: Iron Lions", notice);
-
-                var battle = TestScene.Commands("click UIAnimationGuildBattleOpenEffect.OnClick_ToGuild\nwait 300\nread mainLabel\ntap yesButton\nwait 300\n");
-                Assert.Contains("[Player] screen UIScreenGuildBattle", battle);
-                Assert.Contains("\"GG0001\"", Activities(server));
+                // My page notices the open battle (its opening effect: the two guilds, the enemy's info asked by its teamId);
+                // the battle's socket asks its info.
+                var battle = ToTheBattle() + TestScene.Commands("read labelMyTeamName\nread labelEnemyTeamName\nread labelMyTeamPoint\nread labelEnemyTeamPoint\n");
+                Assert.Contains("ownNameLabel: Iron Lions", battle);
+                Assert.Contains("enemyNameLabel: Red Foxes", battle);
                 Assert.Contains("\"TM0001\":{\"teamId\":10200}", Activities(server));
-                // The socket asks the battle's info; with no info to read (no WS0204 file), the battle's own failure message, then back to the guild.
+                Assert.Contains("[Player] screen UIScreenGuildBattle", battle);
+                Assert.Contains("[WebSocket] connected to ws://127.0.0.1:", battle);
                 Assert.Contains("[Server] socket WS0204 {\"guildbattleId\":\"10001\"}", battle);
-                Assert.Contains("mainLabel: ギルドバトルに接続できませんでした", battle);
-                Assert.Contains("[Player] screen UIScreenResetGuildTop", battle);
+                Assert.Contains("labelMyTeamName: Iron Lions", battle);
+                Assert.Contains("labelEnemyTeamName: Red Foxes", battle);
+                Assert.Contains("labelMyTeamPoint: 1,200", battle);
+                Assert.Contains("labelEnemyTeamPoint: 950", battle);
+
+                var attack = Attack() + TestScene.Commands("read Label_MainMessageWithRank\nread Label_PointTotal\nclick UIDialogGVGAttackResult.OnClick_BackButton\n")
+                    + Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null) + TestScene.Commands("read labelMyTeamPoint\n");
+                Assert.Contains("[Player] dialog Guild/UIDialogGVGTargetList", attack);
+                Assert.Contains("[Server] socket WS0201 {\"guildbattleId\":\"10001\",\"abilityId\":\"1\",\"targetUserId\":\"10203\"}", attack);
+                Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に攻撃！", attack);
+                Assert.Contains("Label_PointTotal: +35", attack);
+                Assert.Contains("labelMyTeamPoint: 1,235", attack);
+
+                var live = TestScene.Commands("click UIScreenGuildBattle.OnClick_LiveList\n")
+                    + Until(() => UnityEngine.Object.FindObjectsOfType(typeof(UIPartsGVGLiveItem)).Length > 2) + TestScene.Commands("read listLabel_Message0/UILabel\n");
+                Assert.Contains("[Server] socket WS0205 {\"guildbattleId\":\"10001\",\"historyType\":\"1\"}", live);
+                Assert.Contains("[ff8a00]Vex[-]が[ff8a00]Rin[-]に攻撃！\n勲章を[00ffff]25個[-]奪った！", live);
+                Assert.DoesNotContain("[WebSocket] no connection", battle + attack + live);
+            }
+        }
+
+        [Fact]
+        public void AnAttackWithTooLittleGbpLeftAsksForTheRecoveryFirstAndIsSentOnceItIsRecovered()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-guild-battle"))
+            {
+                // The first attack's answer leaves 10 GBP; the next normal attack costs 20.
+                ToTheBattle();
+                Attack();
+                TestScene.Commands("click UIDialogGVGAttackResult.OnClick_BackButton\n");
+                Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null);
+                var refused = TestScene.Commands("click UIScreenGuildBattle.OnClick_BattleUserList\nwait 60\nclick UIPartsGVGTargetItem.OnClick_Self\n")
+                    + Until(() => Shown<UIDialogRecovery>()) + TestScene.Commands("read labelTitle\nread LabelPointNow\n");
+                Assert.Contains("[Player] dialog QuestUI/UIDialogRecovery", refused);
+                Assert.Contains("labelTitle: BPが不足しています", refused);
+                Assert.Contains("LabelPointNow: 10", refused);
+                Assert.DoesNotContain("socket WS0201", refused);
+
+                // The elixir fills the GBP (WS0301), and the attack goes.
+                var recovered = TestScene.Commands("click UIDialogRecovery.OnClick_Recovery\n") + Until(() => Shown<UIDialogMsg>()) + TestScene.Commands("read mainLabel\nclick UIDialogMsg.OnClick_OKButton\n")
+                    + Until(() => Shown<UIDialogGVGAttackResult>());
+                Assert.Contains("[Server] socket WS0301", recovered);
+                Assert.Contains("mainLabel: BPが全回復しました", recovered);
+                Assert.Contains("[Server] socket WS0201 {\"guildbattleId\":\"10001\",\"abilityId\":\"1\",\"targetUserId\":\"10203\"}", recovered);
             }
         }
 

@@ -38,6 +38,9 @@ namespace Neptune.Tests
             AnimatorManager.callbackFunction = null;
             typeof(AnimatorBase).GetField("instance", statics).SetValue(null, null);
             TutorialRaidBattleManager.isRaidbossInfoAccessSuccess = false;
+            // Nor in a guild battle: an earlier run's battle status and take would be taken as this battle's.
+            UIScreenGuildBattle.GvgStatus = null;
+            UIScreenGuildBattle.CurrentTake = AnimatorManager.TAKE_NAME.NONE;
             // Nor signed in: the login sets the user's id.
             Neptune.OAuth.NpOAuth.Instance.Clear();
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
