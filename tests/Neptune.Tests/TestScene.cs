@@ -28,6 +28,9 @@ namespace Neptune.Tests
             // Nor checked the asset bundles: an earlier test's check cut off midway, or its refresh left for the next
             // screen, would stop this one's check, and with it the manifest's download.
             UISupporter.IsLoad = UISupporter.IsAssetBundleInfoRefresh = false;
+            // Nor in a guild battle: an earlier run's battle status and take would be taken as this battle's.
+            UIScreenGuildBattle.GvgStatus = null;
+            UIScreenGuildBattle.CurrentTake = AnimatorManager.TAKE_NAME.NONE;
             // No button clicked yet: an earlier test's last click, stamped on its own clock, would block this one's.
             foreach (var f in new[] { "GlobalLastClickedTime", "LayerLastClickedTime" })
                 typeof(UIButtonTween).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
@@ -38,9 +41,6 @@ namespace Neptune.Tests
             AnimatorManager.callbackFunction = null;
             typeof(AnimatorBase).GetField("instance", statics).SetValue(null, null);
             TutorialRaidBattleManager.isRaidbossInfoAccessSuccess = false;
-            // Nor in a guild battle: an earlier run's battle status and take would be taken as this battle's.
-            UIScreenGuildBattle.GvgStatus = null;
-            UIScreenGuildBattle.CurrentTake = AnimatorManager.TAKE_NAME.NONE;
             // Nor signed in: the login sets the user's id.
             Neptune.OAuth.NpOAuth.Instance.Clear();
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
