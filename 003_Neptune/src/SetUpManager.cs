@@ -35,7 +35,8 @@ public class SetUpManager : RsSingleton<SetUpManager>
 	/// <summary>
 	/// The login, with the user's status beside it, as the tutorial's end sends them: its reply sets
 	/// the login that the logo screen reads when the set-up is over, and the status the user's id,
-	/// which APIAgent hands to the requests about the user's own profile. A failed login shows the
+	/// which APIAgent hands to the requests about the user's own profile and NpOAuth holds as the
+	/// signed-in user (the socket's me, the own posts of the chats). A failed login shows the
 	/// request's error dialog and is asked again until it succeeds.
 	/// </summary>
 	private IEnumerator Login()
@@ -55,6 +56,7 @@ public class SetUpManager : RsSingleton<SetUpManager>
 			APIAgent.Instance.Access<uLogin>(requestList, delegate
 			{
 				APIAgent.Instance.SetUserId(masterDataManager.Instance.UserStatus.playerInfo.userId);
+				Neptune.OAuth.NpOAuth.Instance.UserId = masterDataManager.Instance.UserStatus.playerInfo.userId;
 				loggedIn = true;
 				answered = true;
 			}, delegate

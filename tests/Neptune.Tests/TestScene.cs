@@ -38,6 +38,8 @@ namespace Neptune.Tests
             AnimatorManager.callbackFunction = null;
             typeof(AnimatorBase).GetField("instance", statics).SetValue(null, null);
             TutorialRaidBattleManager.isRaidbossInfoAccessSuccess = false;
+            // Nor signed in: the login sets the user's id.
+            Neptune.OAuth.NpOAuth.Instance.Clear();
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;

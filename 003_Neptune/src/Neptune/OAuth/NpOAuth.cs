@@ -14,7 +14,7 @@ namespace Neptune.OAuth
 			get { return instance; }
 		}
 
-		public int UserId { get; private set; }
+		public int UserId { get; set; }
 
 		/// <summary>
 		/// The request headers for a call to url. Without a signed-in user there is no token to
