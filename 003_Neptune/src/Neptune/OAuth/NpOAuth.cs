@@ -17,7 +17,7 @@ namespace Neptune.OAuth
 		public int UserId { get; set; }
 
 		/// <summary>
-		/// The request headers for a call to url. Without a signed-in user there is no token to
+		/// The request headers for a call to url. The stand-in holds no OAuth token to
 		/// sign with, so no header is added.
 		/// </summary>
 		public Dictionary<string, string> RequestHeaderDic(string method, string url, Dictionary<string, object> param)
