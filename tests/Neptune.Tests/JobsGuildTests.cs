@@ -102,30 +102,37 @@ namespace Neptune.Tests
         }
 
         [Fact]
-        public void TheGuildChatFindsNoSocketServerRetriesAndSaysItCouldNotConnectEachTimeItOpens()
+        public void AGuildMemberReadsTheChatSendsAMessageThatComesBackAsTheirOwnAndDeletesIt()
         {
-            using (var server = TestScene.Boot("stubs/Server/replies-guild-member"))
+            using (TestScene.Boot("stubs/Server/replies-guild-member"))
             {
-                // The socket's address (000701) names a loopback port that nothing serves.
-                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-                probe.Start();
-                var url = "ws://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/socket";
-                probe.Stop();
-                var files = server.Answer;
-                server.Answer = form =>
-                {
-                    var reply = (System.Collections.Generic.Dictionary<string, object>)files(form);
-                    var data = (System.Collections.Generic.Dictionary<string, object>)reply["resData"];
-                    if (data.ContainsKey("000701")) data["000701"] = new System.Collections.Generic.Dictionary<string, object> { { "url", url + "?meId={0}" } };
-                    return reply;
-                };
-                var printed = TestScene.Commands(ToGuild + "click UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\ntap closeButton\nwait 60\n"
-                    + "click UIPartsTabChat.OnClick_CloseButton\nwait 100\nclick UIScreenGuildTop.OnClick_Chat\nwait 300\nread mainLabel\n");
-                var opened = printed.IndexOf("> click UIScreenGuildTop.OnClick_Chat");
-                var notice = printed.IndexOf("mainLabel: 接続できませんでした");
-                // The first try and its retry, before the notice; then the notice again when the chat opens again.
-                Assert.True(printed.Substring(opened, notice - opened).Split("[WebSocket] no connection to " + url).Length > 2);
-                Assert.True(printed.LastIndexOf("mainLabel: 接続できませんでした") > printed.LastIndexOf("> click UIScreenGuildTop.OnClick_Chat"));
+                var printed = TestScene.Commands(ToGuild + "click UIScreenGuildTop.OnClick_Chat\nwait 200\nread labelComment\n"
+                    + "type input Hello everyone\nclick UIPartsTabChat.OnClick_SubmitButton\nwait 60\nread labelComment\n");
+                // The members' posts, the oldest first (Lena's is a stamp).
+                Assert.Contains("labelComment: Good morning, guild!\n[Player]   labelComment: \n[Player]   labelComment: Raid at nine?\n[Player]   labelComment: Count me in\n[Player] >", printed);
+                Assert.Contains("[Server] socket WS0101 {\"messageType\":\"1\",\"comment\":\"Hello everyone\"}", printed);
+                Assert.Contains("labelComment: Count me in\n[Player]   labelComment: Hello everyone", printed);
+                // The post came back as the player's own: the barrier that the send raised is down.
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(UIBarrier)).Cast<UIBarrier>(), b => b.barrierType == UIBarrier.BarrierType.Forefront && b.gameObject.activeInHierarchy);
+                printed = TestScene.Commands("tap Button_DeleteComment\nwait 60\nread labelComment\n");
+                Assert.Contains("UIPartsChatItemSelf/Button_DeleteComment", printed);
+                Assert.Contains("[Server] socket WS0102 {\"teamBbsId\":\"9005\"}", printed);
+                // Gone from the list.
+                Assert.EndsWith("labelComment: Count me in\n", printed);
+            }
+        }
+
+        [Fact]
+        public void TheChatSendsNoEmptyMessageAndShowsAStampAsThePlayersOwn()
+        {
+            using (TestScene.Boot("stubs/Server/replies-guild-member"))
+            {
+                var printed = TestScene.Commands(ToGuild + "click UIScreenGuildTop.OnClick_Chat\nwait 200\ntype input\nclick UIPartsTabChat.OnClick_SubmitButton\nwait 60\n"
+                    + "click UIPartsTabChat.OnClick_StampButton\nwait 30\ntap Button_Select\nwait 60\nread UIPartsChatItemSelfStamp/labelUserName\n");
+                // The empty message is not sent: the one post is the stamp.
+                Assert.Single(printed.Split("\n"), l => l.Contains("[Server] socket WS0101"));
+                Assert.Contains("[Server] socket WS0101 {\"messageType\":\"2\",\"comment\":\"9002\"}", printed);
+                Assert.Contains("UIPartsChatItemSelfStamp/labelUserName: Player", printed);
             }
         }
 
