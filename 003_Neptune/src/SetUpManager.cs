@@ -4,9 +4,11 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// 起動時のセットアップ. The data is read from the local resources, so there is nothing to fetch
-/// before the game starts: the set-up loads the master data and logs in, and the other setups report
-/// themselves complete on the next frame.
+/// 起動時のセットアップ. The master data is read from the local resources: the set-up loads it, logs
+/// in, and reads the asset bundle manifest that the server names and the sizes that a download is
+/// weighed against; the first start's download (StartSetUpBackground) fetches in the background the
+/// bundles that the title, the opening and the tutorial's first part need, and the screenshot's setup
+/// reports itself complete on the next frame.
 /// </summary>
 public class SetUpManager : RsSingleton<SetUpManager>
 {
@@ -29,7 +31,26 @@ public class SetUpManager : RsSingleton<SetUpManager>
 	{
 		yield return masterDataManager.Instance.LoadAllMaster();
 		yield return Login();
+		yield return UISupporter.UpdateAssetBundle();
+		yield return DownloadSizes();
 		yield return Finish(progress, 100f, finish);
+	}
+
+	/// <summary>
+	/// The sizes that a download is weighed against: from GameAssetDownloadMinSize on, it shows the
+	/// mole game (the logo screen's first download too), from ShowAssetDownloadMinSize on, its progress.
+	/// </summary>
+	private IEnumerator DownloadSizes()
+	{
+		APIRequestDatabaseUnityConstList request = new APIRequestDatabaseUnityConstList();
+		request.unityKeyList = new List<string>();
+		request.unityKeyList.Add("ShowAssetDownloadMinSize");
+		request.unityKeyList.Add("GameAssetDownloadMinSize");
+		yield return APIAgent.Instance.AccessHiddenForever(request, delegate(uDataBaseUnityConst res)
+		{
+		}, delegate(APIError error)
+		{
+		});
 	}
 
 	/// <summary>
@@ -74,12 +95,46 @@ public class SetUpManager : RsSingleton<SetUpManager>
 	}
 
 	/// <summary>
-	/// Starts the downloads the game needs in the background. There are none, so the tasks are
-	/// done at once and the callers go on without waiting for finish.
+	/// Starts the first start's download in the background: the bundles of the first load's and the
+	/// initial sounds', atlases' and fonts' labels, the title's, the opening's and the tutorial's first
+	/// part's (TutorialManager's own download takes the tutorial on from TUTORIAL_B), that are not yet
+	/// cached. progress gets the rate done, 0 to 1, and finish runs once they came; with none to fetch
+	/// the tasks are done at once and the callers go on without waiting for finish.
 	/// </summary>
 	public RsAssetBundleController.LoadTasks StartSetUpBackground(Action<float> progress, Action finish)
 	{
-		return new RsAssetBundleController.LoadTasks();
+		string low = PerformanceManager.isLowPerformance ? "_LOW" : string.Empty;
+		string[] labels = new string[] {
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.FirstLoad),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.InitSE),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.InitAtlas),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.InitFont),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.InitTMesh),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.Title),
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.OP1) + low,
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.OP_PROLOGUE) + low,
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.TUTORIAL_A) + low,
+			RsEnumAliasExt.GetAlias(RsAssetManager.ASSET_LABEL.TUTORIAL_A_P1) + low,
+		};
+		RsAssetBundleController.LoadTasks tasks = RsSingleton<RsAssetManager>.Instance.DownloadLabel(labels);
+		if (tasks.MaxTasks > 0)
+		{
+			RsUtil.StartCoroutineSafe(this, Background(tasks, progress, finish));
+		}
+		return tasks;
+	}
+
+	private IEnumerator Background(RsAssetBundleController.LoadTasks tasks, Action<float> progress, Action finish)
+	{
+		while (!tasks.IsDone)
+		{
+			if (progress != null)
+			{
+				progress((tasks.CurrentTask + tasks.ChildProgress) / tasks.MaxTasks);
+			}
+			yield return null;
+		}
+		yield return Finish(progress, 1f, finish);
 	}
 
 	private IEnumerator Finish(Action<float> progress, float percent, Action finish)
