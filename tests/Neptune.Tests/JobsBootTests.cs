@@ -11,12 +11,6 @@ namespace Neptune.Tests
     {
         const string NewUser = "stubs/Server/replies-new-user";
 
-        /// <summary>Runs until the logo screen shows the title (the tutorial way), faded in.</summary>
-        static void UntilTitle()
-        {
-            TestScene.RunUntil(() => masterDataManager.Instance.IsBootTitle && RsGUIManager.GetFadeFlag() == UIBarrier.FADE_FLAG.FADE_IN, 3000);
-        }
-
         [Fact]
         public void TitleStartShowsTheDaysLoginBonus()
         {
@@ -74,7 +68,7 @@ namespace Neptune.Tests
             int saved;
             using (TestScene.Boot(NewUser, "UIScreenLogo"))
             {
-                UntilTitle();
+                TestScene.UntilTitle();
                 TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialTermsOfUse.OnClick_Ok\n");
                 TestScene.RunUntil(() => RsSingleton<SaveDataManager>.Instance.GetTutorialProgress() >= (int)TutorialManager.UpdateStep.TUTORIAL_A_START, 3000);
                 TestScene.RunUntil(() => !RsSingleton<SaveDataManager>.Instance.IsSaveing);
@@ -83,7 +77,7 @@ namespace Neptune.Tests
             }
             using (var server = TestScene.Boot(NewUser, "UIScreenLogo", data))
             {
-                UntilTitle();
+                TestScene.UntilTitle();
                 // The terms agreed to before are not asked again; the tutorial asks to go on where it was.
                 var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\n");
                 Assert.Contains("[Player] dialog Tutorial/UIDialogTutorialSkip\n", printed);
@@ -99,7 +93,7 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot(NewUser, "UIScreenLogo"))
             {
-                UntilTitle();
+                TestScene.UntilTitle();
                 var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialTermsOfUse.OnClick_Ok\nwait 1800\n"
                     + "click UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 300\nclick UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 300\n"
                     + "click UIScreenTutorialQuestBattle.OnClick_TouchObject\nwait 600\nclick UIScreenTutorialRaidTop.OnClick_NormalAttack\nwait 300\n");
@@ -137,7 +131,7 @@ namespace Neptune.Tests
             }
             using (var server = TestScene.Boot(NewUser, "UIScreenLogo", data))
             {
-                UntilTitle();
+                TestScene.UntilTitle();
                 var printed = TestScene.Commands("click UIScreenLogo.OnClick_Next\nwait 30\nclick UIDialogTutorialSkip.OnClick_StartContinue\nwait 1500\n");
                 // Each scene's step is saved as it ends, the clear screen shows, the end is sent and my page opens.
                 foreach (var step in new[] { TutorialManager.UpdateStep.GUILD_BATTLE_START, TutorialManager.UpdateStep.OP3_START, TutorialManager.UpdateStep.TUTORIAL_CLEAR_START, TutorialManager.UpdateStep.FINAL_START })

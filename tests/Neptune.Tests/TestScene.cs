@@ -38,6 +38,9 @@ namespace Neptune.Tests
             AnimatorManager.callbackFunction = null;
             typeof(AnimatorBase).GetField("instance", statics).SetValue(null, null);
             TutorialRaidBattleManager.isRaidbossInfoAccessSuccess = false;
+            // Nor a frame rate set: an earlier run's battle can leave 60, which doubles the frames of the logo's fades (the first
+            // download's mole game opens after one, while the download runs).
+            Application.targetFrameRate = -1;
             Environment.SetEnvironmentVariable("NEPTUNE_DATA", data ?? Path.Combine(Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N")));
             Player.Scenes.Start();
             var build = Engine.SceneBuilder;
@@ -63,6 +66,27 @@ namespace Neptune.Tests
             StartMain(boot: true, replies: replies == null ? null : Path.Combine(root, replies), data: data);
             RunUntil(() => RsGUIManager.LatestScreen != null && RsGUIManager.LatestScreen.name == screen && RsGUIManager.LatestScreen.isOnShowned, 3000);
             return server;
+        }
+
+        /// <summary>The mole game that a large download opens, once it plays (its opening over, the moles coming out).</summary>
+        public static bool MoleGamePlays()
+        {
+            var game = UnityEngine.Object.FindObjectOfType<UIDialogAssetGameMole>();
+            return game != null && game.isOnShowned && !MoleUnitControl.CloseTouch;
+        }
+
+        /// <summary>Runs until the logo screen shows the title (the tutorial way), faded in. A first start's download
+        /// large enough opens the mole game on the way: the player ends it with its button once it plays and closes its
+        /// reward.</summary>
+        public static void UntilTitle()
+        {
+            Func<bool> title = () => masterDataManager.Instance.IsBootTitle && RsGUIManager.GetFadeFlag() == UIBarrier.FADE_FLAG.FADE_IN;
+            RunUntil(() => title() || MoleGamePlays(), 3000);
+            if (title()) return;
+            Commands("click UIDialogAssetGameMole.OnClick_GameStart\n");
+            RunUntil(() => UnityEngine.Object.FindObjectOfType<UIDialogCommonReward>() != null && UnityEngine.Object.FindObjectOfType<UIDialogCommonReward>().isOnShowned, 3000);
+            Commands("click UIDialogCommonReward.OnClick_BackButton\n");
+            RunUntil(title, 3000);
         }
 
         /// <summary>Runs the Player's commands (wait, tap, click, type) as its standard input gives them; answers what it printed.</summary>
