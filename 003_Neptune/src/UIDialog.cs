@@ -27,6 +27,12 @@ public class UIDialog : UIBase
 		RsGUIManager.RemoveDialog(this, true, false);
 	}
 
+	protected override void Awake()
+	{
+		base.Awake();
+		OnShownE += OnShowDialogHideBarrier;
+	}
+
 	protected override void OnAwake()
 	{
 	}
@@ -76,7 +82,7 @@ public class UIDialog : UIBase
 		yield return null;
 	}
 
-	//! 表示時にインターセプターを外す (as UIAlert does on every show; a dialog calls it itself).
+	//! 表示時にインターセプターを外す (on every show, as UIAlert does).
 	protected virtual void OnShowDialogHideBarrier()
 	{
 		RsGUIManager.HideBarrier(false);

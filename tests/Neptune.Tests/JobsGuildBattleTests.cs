@@ -73,6 +73,8 @@ namespace Neptune.Tests
                 Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に攻撃！", attack);
                 Assert.Contains("Label_PointTotal: +35", attack);
                 Assert.Contains("labelMyTeamPoint: 1,235", attack);
+                // The barrier that the attack raised came down as its result showed: the player can touch the battle again.
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(UIBarrier)).Cast<UIBarrier>(), b => b.barrierType == UIBarrier.BarrierType.Forefront && b.gameObject.activeInHierarchy);
 
                 var live = TestScene.Commands("click UIScreenGuildBattle.OnClick_LiveList\n")
                     + Until(() => UnityEngine.Object.FindObjectsOfType(typeof(UIPartsGVGLiveItem)).Length > 2) + TestScene.Commands("read listLabel_Message0/UILabel\n");
