@@ -47,8 +47,9 @@ public class AnimationGVGBattle {
 	public int diceNo = 0;
 
 	/// <summary>
-	/// Fills every field from an attack result; false when the result has no battle or its
-	/// attacker is not in the battle status.
+	/// Fills every field from an attack result and sets the battle take's process type (a normal
+	/// attack or an ability's); false when the result has no battle or its attacker is not in the
+	/// battle status.
 	/// </summary>
 	public bool SetData(APISocketCallbackGvGAttack _attack, GVGStatus _status)
 	{
@@ -84,6 +85,7 @@ public class AnimationGVGBattle {
 		AbilityId = _attack.abilityId;
 		AbilityData ability = masterDataManager.Instance.GetAbilityData(AbilityId);
 		IsSupportAbility = (ability != null) && ability.IsSupportAbility;
+		masterDataManager.Instance.CurrentBattleProcessType = (ability != null && !ability.IsNormalAttack) ? masterDataManager.ProcessType.GvGCommandAttack : masterDataManager.ProcessType.GvGNormalAttack;
 		Damage = _attack.result.TotalDamage;
 		trampNo = _attack.result.abilityRandomNo;
 		diceNo = _attack.result.abilityRandomNo;

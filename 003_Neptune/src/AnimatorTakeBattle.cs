@@ -807,17 +807,27 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	}
 
 	/// <summary>
-	/// Preloads everything the chosen mode needs before the animation starts. It runs after
-	/// GetMasterDataParameter has set m_battleMode and m_PlayerNum.
+	/// Preloads everything the chosen mode needs before the animation starts, once
+	/// GetMasterDataParameter has set m_battleMode and m_PlayerNum from the process type. The take
+	/// may still be off, so the guild battle's loads run on the given behaviour.
 	/// </summary>
 	public override IEnumerator PreLoadInit(MonoBehaviour monoBehaviour)
 	{
 		AbilitySceneData data;
 		int j;
 		int currentSceneId;
+		GetMasterDataParameter();
 		if (m_battleMode == BattleMode.GvG)
 		{
-			yield return StartCoroutine(LoadGvGAvatarsForYield(monoBehaviour));
+			yield return monoBehaviour.StartCoroutine(LoadGvGAvatarsForYield(monoBehaviour));
+			yield return monoBehaviour.StartCoroutine(RsResourceManager.LoadFromAssetBundle(GetAbilitySceneData(out data), delegate(GameObject x)
+			{
+				RsSingleton<AnimatorManager>.Instance.TakeBattle.PreloadedSp = x;
+			}));
+			yield return monoBehaviour.StartCoroutine(RsResourceManager.LoadFromAssetBundle(GetAbilityAnimatorData(out data), delegate(RuntimeAnimatorController x)
+			{
+				RsSingleton<AnimatorManager>.Instance.TakeBattle.PreloadedASM = x;
+			}));
 		}
 		else if (m_battleMode == BattleMode.PvP)
 		{

@@ -10,7 +10,7 @@
 //   read NAME              prints the text of each active UILabel or TextMesh Pro text named NAME, as the screen shows it
 //                          (the player's eyes)
 // NAME, and SCRIPT as OBJECT/SCRIPT, may begin with the names of the objects above it (PARENT/NAME), to tell apart
-// equals such as a list's rows.
+// equals such as a list's rows; a name that ends with #N is the Nth of the equally named objects under its parent.
 //   pause                  the phone's home button: the app goes to the background (OnApplicationPause(true) to its scripts)
 //   resume [LINK]          the app comes back (OnApplicationPause(false)), opened from LINK if given (its URL scheme)
 //   replies FOLDER         the server's data from now on: its reply files are read from FOLDER (NEPTUNE_REPLIES), as the
@@ -109,11 +109,36 @@ namespace Player
             foreach (var label in labels) Say(name + ": " + label.text);
         }
 
-        /// <summary>Whether the object's path in the scene ends with the given names.</summary>
+        /// <summary>Whether the object's path in the scene ends with the given names; a name that ends with #N is the Nth of
+        /// the equally named objects under its parent (a list's rows).</summary>
         static bool Named(Transform t, string names)
         {
+            var parts = names.Split('/');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                int hash = parts[i].LastIndexOf('#'), n;
+                if (hash <= 0 || !int.TryParse(parts[i].Substring(hash + 1), out n)) continue;
+                parts[i] = parts[i].Substring(0, hash);
+                var row = t;
+                for (int up = parts.Length - 1 - i; up > 0 && row != null; up--) row = row.parent;
+                if (row == null || row.parent == null || Nth(row) != n) return false;
+            }
+            names = string.Join("/", parts);
             var path = PathOf(t);
             return path == names || path.EndsWith("/" + names);
+        }
+
+        /// <summary>Which of the equally named objects under its parent the object is, counted from 1.</summary>
+        static int Nth(Transform t)
+        {
+            int n = 0;
+            for (int i = 0; i < t.parent.childCount; i++)
+            {
+                var sibling = t.parent.GetChild(i);
+                if (sibling.name == t.name) n++;
+                if (sibling == t) break;
+            }
+            return n;
         }
 
         static string PathOf(Transform t)

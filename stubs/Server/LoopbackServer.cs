@@ -7,8 +7,8 @@
 // sent when that activity is asked. NEPTUNE_REPLIES names a folder whose files are read in place of the
 // shipped ones of the same name (another answer for a run: a new user, a maintenance). While it runs,
 // NEPTUNE_SERVER points the game's server hosts at it (see stubs/UnityEngine/WWW.cs).
-// A file replies/<activityId>.<param>-<value>.json answers, in place of <activityId>.json, a request whose params
-// hold that value (another guild's team info, asked by its teamId).
+// A file replies/<activityId>.<param>-<value>.json answers, in place of <activityId>.json, a request or socket message
+// whose params hold that value (another guild's team info, asked by its teamId; an ability's attack, by its abilityId).
 // The game's socket (a WebSocket upgrade on the same port) is answered the same way: each message (the activity's
 // alias, me and params, as MessagePack or JSON as the URL's transmethod says) gets that activity's reply file
 // replies/<alias>.json in the same form, with activityId and status 1 added unless the file sets them (no file: an
@@ -129,7 +129,7 @@ namespace Server
             var activityId = Convert.ToString(content["activityId"]);
             var parameters = content.ContainsKey("params") ? content["params"] as Dictionary<string, object> : null;
             Console.WriteLine("[Server] socket " + activityId + " " + MiniJSON.Json.Serialize(parameters ?? new Dictionary<string, object>()));
-            var file = ReplyFile(activityId + ".json");
+            var file = ParamFile(activityId, parameters) ?? ReplyFile(activityId + ".json");
             var answer = file != null ? (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(file)) : new Dictionary<string, object>();
             if (activityId == "WS0101" && parameters != null)
                 foreach (var key in new[] { "comment", "messageType" })

@@ -28,8 +28,8 @@ namespace Neptune.Tests
             return dialog != null && dialog.isShown;
         }
 
-        /// <summary>From the title to the open battle that my page notices, its animations skipped in the battle's menu (its
-        /// attacks' take waits for the animation's events, which are art); answers what was printed.</summary>
+        /// <summary>From the title to the open battle that my page notices, its animations skipped in the battle's menu, as a
+        /// player may (an action's result shows at once); answers what was printed.</summary>
         static string ToTheBattle()
         {
             var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 600\n"
@@ -81,6 +81,36 @@ namespace Neptune.Tests
                 Assert.Contains("[Server] socket WS0205 {\"guildbattleId\":\"10001\",\"historyType\":\"1\"}", live);
                 Assert.Contains("[ff8a00]Vex[-]が[ff8a00]Rin[-]に攻撃！\n勲章を[00ffff]25個[-]奪った！", live);
                 Assert.DoesNotContain("[WebSocket] no connection", battle + attack + live);
+            }
+        }
+
+        [Fact]
+        public void WithTheAnimationOnAnAbilityAndAnAttackPlayTheBattleTakeThenShowTheirResults()
+        {
+            using (TestScene.Boot("stubs/Server/replies-guild-battle"))
+            {
+                // A new player's skip setting is off: the battle's first action, Flame Lance on Bram, plays the take with the
+                // ability's skill scene, then its result shows.
+                TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 400\nclick UIDialogWebView.OnClick_BackButton\nwait 600\nclick UIAnimationGuildBattleOpenEffect.OnClick_ToGuild\n");
+                Until(() => UIScreenGuildBattle.CurrentTake == AnimatorManager.TAKE_NAME.GVGTOP);
+                TestScene.Commands("click UIScreenGuildBattle.OnClick_UseAbilityList\n");
+                Until(() => UnityEngine.Object.FindObjectsOfType(typeof(UIPartsGVGAbilityItem)).Any(i => i.name == "PartsPrefab(Clone)"));
+                var ability = TestScene.Commands("click PartsPrefab(Clone)#1/UIPartsGVGAbilityItem.OnClick_SelectButton\nwait 30\nclick UIPartsGVGTargetItem.OnClick_Self\n")
+                    + Until(() => UIScreenGuildBattle.CurrentTake == AnimatorManager.TAKE_NAME.BATTLE) + Until(() => Shown<UIDialogGVGAttackResult>())
+                    + TestScene.Commands("wait 60\nread Label_MainMessageWithRank\nread Label_PointTotal\nclick UIDialogGVGAttackResult.OnClick_BackButton\n");
+                Assert.Contains("[Server] socket WS0201 {\"guildbattleId\":\"10001\",\"abilityId\":\"10402\",\"targetUserId\":\"10203\"}", ability);
+                Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に\n[ff8a00]Flame Lance[-]発動！", ability);
+                Assert.Contains("Label_PointTotal: +60", ability);
+
+                // Then the normal attack plays its take and shows its result; back on the battle, its points are added.
+                Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null);
+                var attack = TestScene.Commands("click UIScreenGuildBattle.OnClick_BattleUserList\nwait 30\nclick UIPartsGVGTargetItem.OnClick_Self\n")
+                    + Until(() => UIScreenGuildBattle.CurrentTake == AnimatorManager.TAKE_NAME.BATTLE) + Until(() => Shown<UIDialogGVGAttackResult>())
+                    + TestScene.Commands("wait 60\nread Label_MainMessageWithRank\nclick UIDialogGVGAttackResult.OnClick_BackButton\n")
+                    + Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null) + TestScene.Commands("read labelMyTeamPoint\n");
+                Assert.Contains("[Server] socket WS0201 {\"guildbattleId\":\"10001\",\"abilityId\":\"1\",\"targetUserId\":\"10203\"}", attack);
+                Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に攻撃！", attack);
+                Assert.Contains("labelMyTeamPoint: 1,235", attack);
             }
         }
 
