@@ -3,7 +3,9 @@
 // sends them (ws for http); a fixed IP address is not called. Connect runs in the background: isDone turns true when
 // it ends, connected, or not with the reason in exception. Each message received is raised as its event (text or
 // binary) on the frame loop's thread, between frames, and so is a close from the server (GetCloseEventCode). .NET
-// answers the server's pings itself and does not tell of them, so OnPingRecv is never raised.
+// answers pings itself and does not tell of them, and the frame loop's clock runs ahead of real time, so a server's
+// ping on its own clock would come too seldom: .NET's keep-alive pings, which the server answers (else the socket
+// aborts), stand for the server's, and OnPingRecv is raised each frame while the socket is open.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,9 +26,7 @@ namespace HTTP
         public delegate void OnTextMessageHandler(string message);
         public delegate void OnBinaryMessageHandler(byte[] message);
 
-#pragma warning disable CS0067 // .NET does not tell of a ping
         public event OnPingHandler OnPingRecv;
-#pragma warning restore CS0067
         public event OnTextMessageHandler OnTextMessageRecv;
         public event OnBinaryMessageHandler OnBinaryMessageRecv;
 
@@ -56,6 +56,7 @@ namespace HTTP
                 return;
             }
             foreach (var h in headers ?? new Dictionary<string, string>()) socket.Options.SetRequestHeader(h.Key, h.Value);
+            socket.Options.KeepAliveInterval = socket.Options.KeepAliveTimeout = TimeSpan.FromSeconds(5);
             Engine.Awaiting(this, true);
             Task.Run(async () =>
             {
@@ -65,8 +66,18 @@ namespace HTTP
                 open = exception == null;
                 done = true;
                 Engine.Awaiting(this, false);
-                if (open) await Receive();
+                if (!open) return;
+                post(Ping);
+                await Receive();
             });
+        }
+
+        /// <summary>Each frame while the socket is open (the server answers the keep-alive pings): the game hears a ping.</summary>
+        void Ping()
+        {
+            if (!open) return;
+            if (socket.State == WebSocketState.Open) OnPingRecv?.Invoke();
+            post(Ping);
         }
 
         async Task Receive()

@@ -102,11 +102,12 @@ namespace Neptune.Tests
                 Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に\n[ff8a00]Flame Lance[-]発動！", ability);
                 Assert.Contains("Label_PointTotal: +60", ability);
 
-                // Then the normal attack plays its take and shows its result; back on the battle, its points are added.
+                // Then the normal attack plays its take and shows its result, which stays while the player reads it (the socket
+                // kept past the game's idle time); back on the battle, its points are added.
                 Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null);
                 var attack = TestScene.Commands("click UIScreenGuildBattle.OnClick_BattleUserList\nwait 30\nclick UIPartsGVGTargetItem.OnClick_Self\n")
                     + Until(() => UIScreenGuildBattle.CurrentTake == AnimatorManager.TAKE_NAME.BATTLE) + Until(() => Shown<UIDialogGVGAttackResult>())
-                    + TestScene.Commands("wait 60\nread Label_MainMessageWithRank\nclick UIDialogGVGAttackResult.OnClick_BackButton\n")
+                    + TestScene.Commands("wait 300\nread Label_MainMessageWithRank\nclick UIDialogGVGAttackResult.OnClick_BackButton\n")
                     + Until(() => UnityEngine.Object.FindObjectOfType(typeof(UIDialogGVGAttackResult)) == null) + TestScene.Commands("read labelMyTeamPoint\n");
                 Assert.Contains("[Server] socket WS0201 {\"guildbattleId\":\"10001\",\"abilityId\":\"1\",\"targetUserId\":\"10203\"}", attack);
                 Assert.Contains("Label_MainMessageWithRank: [ff8a00]Bram[-]に攻撃！", attack);
