@@ -119,7 +119,13 @@ namespace Player
                 } },
             // The tutorial's quest battle screen has the quest's parts.
             { "UIScreenTutorialQuestBattle", script => values["UIScreenQuestBattle"](script) },
-            { "UIDialogStatusRecovery", script => Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>() },
+            // The recovery dialog's sub-banner is a button, which the dialog wires to the banner it shows.
+            { "UIDialogStatusRecovery", script =>
+                {
+                    Part(script, "toggleElixirIcon").gameObject.AddComponent<UISprite>();
+                    Part(script, "Texture_SubBanner").gameObject.AddComponent<BoxCollider>();
+                    Part(script, "Texture_SubBanner").gameObject.AddComponent<UIButtonTween>();
+                } },
             { "UIAnimationQuestShutter", script => { Shows(script, "shutterToggle", "animClose", "ObjQuestClose", "animOpen", "ObjQuestOpen"); } },
             // The card choice's three cards (left, centre, right) and its BP bar's foreground.
             { "UIPartsQuestCardSelect", script =>
