@@ -74,6 +74,7 @@ namespace Player
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
+            { "UIPartsTalkWindow", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -226,6 +227,9 @@ namespace Player
             { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
             // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
             { "UIDialogGuildInformationTop", script => Guide(script) }, { "UIScreenGuildInformationTop", script => Guide(script) },
+            // The event tops' talk skip button, which the talk copies onto its window and wires by its UIButtonTween.
+            { "UIScreenFullMoonTop", script => SkipButton(script) }, { "UIScreenMetalRashTop", script => SkipButton(script) },
+            { "UIScreenErrandRodoriTop", script => SkipButton(script) }, { "UIScreenMineTop", script => SkipButton(script) },
             // The ranking's left and right tabs and their active marks, which the code indexes from the first.
             { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
@@ -760,6 +764,12 @@ namespace Player
         {
             var guide = (UIPartsTalkCharaEx)script.GetType().GetField("NaviChara", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
             typeof(UIPartsTalkCharaEx).GetField("m_FileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(guide, "Chara/Noah");
+        }
+
+        /// <summary>The script's SkipButton, a button.</summary>
+        static void SkipButton(Component script)
+        {
+            Field<GameObject>(script, "SkipButton").AddComponent<UIButtonTween>();
         }
 
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
