@@ -92,7 +92,13 @@ namespace Player
                     ((UIFaceHeader)script).viewUserSummary.OwnedCardNumArms = null;
                     ((UIFaceHeader)script).viewUserSummary.OwnedCardNumDeffence = null;
                 } },
-            { "UIFaceFooter", script => ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer },
+            // The footer's guard, a collider over its buttons that a screen's talk puts up (off until then).
+            { "UIFaceFooter", script =>
+                {
+                    ((UIFace)script).FaceType = UIFace.FACE_TYPE.Footer;
+                    Field<GameObject>(script, "guardCollider").AddComponent<BoxCollider>();
+                    Field<GameObject>(script, "guardCollider").SetActive(false);
+                } },
             // The main scene's barriers: kept when the screen they hang under is removed, as the screens tagged to hold them
             // are; their full-screen texture, which blocks touches, is the prefab's own (a copy wakes before it is under
             // the UI root, whose size a texture that it made would take).
