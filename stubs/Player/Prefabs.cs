@@ -74,6 +74,7 @@ namespace Player
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
+            { "UIPartsTalkWindow", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -193,8 +194,10 @@ namespace Player
             // new mark for each of its layouts (TOGGLE_LIST_TYPE).
             { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
             { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
-            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
-            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            // The medal park's talk buttons (TalkButtons).
+            { "UIScreenCoinExchangeTop", script => TalkButtons(script) },
+            // The black market's badge is its label's, and its talk buttons (TalkButtons); a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => { script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>(); TalkButtons(script); } },
             { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
             // A ticket banner is a widget; an arms row (Row).
             { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
@@ -753,6 +756,17 @@ namespace Player
             script.gameObject.AddComponent<UIWidget>();
             script.gameObject.AddComponent<BoxCollider>();
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>A guide's talk button, a widget and its own button calling OnClick_Talk, and the talk's skip button, whose
+        /// button the talk takes from its copy.</summary>
+        static void TalkButtons(Component script)
+        {
+            var talk = (GameObject)Field(script, "TalkButton");
+            talk.AddComponent<UIWidget>();
+            talk.AddComponent<BoxCollider>();
+            talk.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Talk"));
+            ((GameObject)Field(script, "SkipButton")).AddComponent<UIButtonTween>();
         }
 
         /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>
