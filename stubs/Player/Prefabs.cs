@@ -171,6 +171,12 @@ namespace Player
                 foreach (var slider in new[] { "SliderBgm", "SliderSe" })
                     Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
             } },
+            // The first subjugation notice's summary of the helper: its count labels each on a badge, as the profile's.
+            { "UIDialogFirstSubjugationed", script => {
+                var summary = Field<UIViewUserProfileSummary>(script, "userSummary");
+                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
+                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
+            } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
             // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
             // as the dialog's own comment label is made for the player's profile.
