@@ -183,6 +183,12 @@ namespace Player
                 foreach (var slider in new[] { "SliderBgm", "SliderSe" })
                     Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
             } },
+            // The first subjugation notice's summary of the helper: its count labels each on a badge, as the profile's.
+            { "UIDialogFirstSubjugationed", script => {
+                var summary = Field<UIViewUserProfileSummary>(script, "userSummary");
+                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
+                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
+            } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
             // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
             // as the dialog's own comment label is made for the player's profile.
@@ -206,8 +212,10 @@ namespace Player
             // new mark for each of its layouts (TOGGLE_LIST_TYPE).
             { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
             { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
-            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
-            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
+            // The medal park's talk buttons (TalkButtons).
+            { "UIScreenCoinExchangeTop", script => TalkButtons(script) },
+            // The black market's badge is its label's, and its talk buttons (TalkButtons); a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => { script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>(); TalkButtons(script); } },
             { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
             // A ticket banner is a widget; an arms row (Row).
             { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
@@ -769,6 +777,17 @@ namespace Player
             script.gameObject.AddComponent<UIWidget>();
             script.gameObject.AddComponent<BoxCollider>();
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
+        }
+
+        /// <summary>A guide's talk button, a widget and its own button calling OnClick_Talk, and the talk's skip button, whose
+        /// button the talk takes from its copy.</summary>
+        static void TalkButtons(Component script)
+        {
+            var talk = (GameObject)Field(script, "TalkButton");
+            talk.AddComponent<UIWidget>();
+            talk.AddComponent<BoxCollider>();
+            talk.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Talk"));
+            ((GameObject)Field(script, "SkipButton")).AddComponent<UIButtonTween>();
         }
 
         /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>
