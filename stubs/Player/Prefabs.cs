@@ -74,6 +74,7 @@ namespace Player
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
+            { "UIPartsTalkWindow", new[] { typeof(UIWidget) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -499,6 +500,8 @@ namespace Player
             { "UIDialogGVGAbilityList", script => Part(script, "PartsPrefab", "UIPartsGVGAbilityItem") },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
+            // The colosseum top's skip button is a button: the talk copies it and wires the copy's button to its skip.
+            { "UIScreenColosseumTop", script => Field<GameObject>(script, "SkipButton").AddComponent<UIButtonTween>() },
             // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
             // with its collider, calling the part's handler.
             { "UIPartsCommonBack", script =>
