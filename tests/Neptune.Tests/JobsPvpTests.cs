@@ -55,5 +55,19 @@ namespace Neptune.Tests
                 Assert.DoesNotContain("BT0001", Activities(server));
             }
         }
+
+        [Fact]
+        public void TheColosseumTopShowsSakurasGreetingAndTurnsOnHerTalkButton()
+        {
+            using (var server = TestScene.Boot("stubs/Server/replies-arena"))
+            {
+                var top = TestScene.Commands(ToColosseum + "click UIDialogPVPDailyRewardReset.OnClick_BackButton\nwait 200\nread m_LabelMessageLobby\nwait 150\n");
+                Assert.Matches("m_LabelMessageLobby: (Welcome to the colosseum, Player|The crowd is loud|Win battles|Check your arena gear)", top);
+                Assert.DoesNotContain("Exception", top);
+                // The greeting's end (its window faded) turns on her talk button.
+                var screen = UnityEngine.Object.FindObjectOfType<UIScreenColosseumTop>();
+                Assert.True(((UnityEngine.GameObject)typeof(UIScreenColosseumTop).GetField("TalkButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen)).activeSelf);
+            }
+        }
     }
 }
