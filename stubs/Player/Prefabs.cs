@@ -183,12 +183,6 @@ namespace Player
                 foreach (var slider in new[] { "SliderBgm", "SliderSe" })
                     Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
             } },
-            // The first subjugation notice's summary of the helper: its count labels each on a badge, as the profile's.
-            { "UIDialogFirstSubjugationed", script => {
-                var summary = Field<UIViewUserProfileSummary>(script, "userSummary");
-                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
-                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
-            } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
             // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
             // as the dialog's own comment label is made for the player's profile.
@@ -212,10 +206,8 @@ namespace Player
             // new mark for each of its layouts (TOGGLE_LIST_TYPE).
             { "UIDialogCoinExchangeList", script => { Children(script, "autoTableListParentArray", 3); Children(script, "panelScrollArray", 3); Toggle(script, "toggleMedalType", 3); } },
             { "UIPartsExchangeItem", script => { Row(script, "OnClick_Detail"); Children(script, "toggleNewMarkList", 3); } },
-            // The medal park's talk buttons (TalkButtons).
-            { "UIScreenCoinExchangeTop", script => TalkButtons(script) },
-            // The black market's badge is its label's, and its talk buttons (TalkButtons); a limited shop row is a widget and its own button (Row).
-            { "UIScreenBlackMarketTop", script => { script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>(); TalkButtons(script); } },
+            // The black market's badge is its label's; a limited shop row is a widget and its own button (Row).
+            { "UIScreenBlackMarketTop", script => script.transform.Find("badgeMarket").gameObject.AddComponent<UILabel>() },
             { "UIPartsBlackMarketItemBuyList", script => Row(script, "OnClick_Item") },
             // A ticket banner is a widget; an arms row (Row).
             { "UIPartsExchangeTicketBanner", script => script.gameObject.AddComponent<UIWidget>() },
@@ -247,9 +239,6 @@ namespace Player
             { "UIPartsGuildListItem", script => Row(script, "OnClick_Item") },
             // The guild information's guide, who loads her skeleton as she starts (its Init waits for it).
             { "UIDialogGuildInformationTop", script => Guide(script) }, { "UIScreenGuildInformationTop", script => Guide(script) },
-            // The event tops' talk skip button, which the talk copies onto its window and wires by its UIButtonTween.
-            { "UIScreenFullMoonTop", script => SkipButton(script) }, { "UIScreenMetalRashTop", script => SkipButton(script) },
-            { "UIScreenErrandRodoriTop", script => SkipButton(script) }, { "UIScreenMineTop", script => SkipButton(script) },
             // The ranking's left and right tabs and their active marks, which the code indexes from the first.
             { "UIDialogCommonRanking", script => { foreach (var tabs in new[] { "toggleTabL", "toggleTabLActive", "toggleTabR", "toggleTabRActive" }) Children(script, tabs, 1); } },
             // A message's buttons: yes and close confirm (OK), no cancels; each with its collider.
@@ -523,8 +512,6 @@ namespace Player
             { "UIDialogGVGAbilityList", script => Part(script, "PartsPrefab", "UIPartsGVGAbilityItem") },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
-            // The colosseum top's skip button is a button: the talk copies it and wires the copy's button to its skip.
-            { "UIScreenColosseumTop", script => Field<GameObject>(script, "SkipButton").AddComponent<UIButtonTween>() },
             // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
             // with its collider, calling the part's handler.
             { "UIPartsCommonBack", script =>
@@ -641,6 +628,7 @@ namespace Player
                 Fill(script, 0, script);
                 Action<Component> set;
                 if (values.TryGetValue(prefab.name, out set)) set(script);
+                TalkButtons(script);
             }
         }
 
@@ -781,10 +769,12 @@ namespace Player
             script.gameObject.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, handler));
         }
 
-        /// <summary>A guide's talk button, a widget and its own button calling OnClick_Talk, and the talk's skip button, whose
-        /// button the talk takes from its copy.</summary>
+        /// <summary>A navigator's talk button, a widget and its own button calling OnClick_Talk, and the talk's skip button, whose
+        /// button the talk takes from its copy (the tops that talk: smith, raid office, castle, colosseum, coin park, black
+        /// market, mine and the event tops).</summary>
         static void TalkButtons(Component script)
         {
+            if (script.GetType().GetField("TalkButton", BindingFlags.Instance | BindingFlags.NonPublic) == null) return;
             var talk = (GameObject)Field(script, "TalkButton");
             talk.AddComponent<UIWidget>();
             talk.AddComponent<BoxCollider>();
@@ -797,12 +787,6 @@ namespace Player
         {
             var guide = (UIPartsTalkCharaEx)script.GetType().GetField("NaviChara", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
             typeof(UIPartsTalkCharaEx).GetField("m_FileName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(guide, "Chara/Noah");
-        }
-
-        /// <summary>The script's SkipButton, a button.</summary>
-        static void SkipButton(Component script)
-        {
-            Field<GameObject>(script, "SkipButton").AddComponent<UIButtonTween>();
         }
 
         /// <summary>The toggle that the script's field holds, with that many states.</summary>
