@@ -775,11 +775,11 @@ namespace Player
         static void TalkButtons(Component script)
         {
             if (script.GetType().GetField("TalkButton", BindingFlags.Instance | BindingFlags.NonPublic) == null) return;
-            var talk = (GameObject)Field(script, "TalkButton");
+            var talk = Field<GameObject>(script, "TalkButton");
             talk.AddComponent<UIWidget>();
             talk.AddComponent<BoxCollider>();
             talk.AddComponent<UIButtonTween>().CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_Talk"));
-            ((GameObject)Field(script, "SkipButton")).AddComponent<UIButtonTween>();
+            Field<GameObject>(script, "SkipButton").AddComponent<UIButtonTween>();
         }
 
         /// <summary>The guide character of the script's NaviChara field, with her skeleton's file.</summary>

@@ -61,12 +61,13 @@ namespace Neptune.Tests
         {
             using (var server = TestScene.Boot("stubs/Server/replies-arena"))
             {
-                var top = TestScene.Commands(ToColosseum + "click UIDialogPVPDailyRewardReset.OnClick_BackButton\nwait 200\nread m_LabelMessageLobby\nwait 150\n");
+                var top = TestScene.Commands(ToColosseum + "click UIDialogPVPDailyRewardReset.OnClick_BackButton\nwait 200\nread m_LabelMessageLobby\nwait 150\n"
+                    + "tap TalkButton\nwait 100\nread m_LabelMessageFace\n");
                 Assert.Matches("m_LabelMessageLobby: (Welcome to the colosseum, Player|The crowd is loud|Win battles|Check your arena gear)", top);
                 Assert.DoesNotContain("Exception", top);
-                // The greeting's end (its window faded) turns on her talk button.
-                var screen = UnityEngine.Object.FindObjectOfType<UIScreenColosseumTop>();
-                Assert.True(((UnityEngine.GameObject)typeof(UIScreenColosseumTop).GetField("TalkButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen)).activeSelf);
+                // The greeting's end (its window faded) turns on her talk button, which starts her talk.
+                Assert.Contains("pressed UI Root/Camera/Colosseum/UIScreenColosseumTop/TalkButton", top);
+                Assert.Contains("m_LabelMessageFace: Ask me about the leagues any time.", top);
             }
         }
     }
