@@ -81,6 +81,16 @@ namespace Player
         /// parts sit beside them.</summary>
         static readonly HashSet<string> makersOfChildren = new HashSet<string> { "UIBannerSetting" };
 
+        /// <summary>The transitions whose end calls back their script (the field, the handler of its OnShown and, if any, of its
+        /// OnHidden), as the prefabs wire them.</summary>
+        static readonly Dictionary<string, string> transitionEnds = new Dictionary<string, string>
+        {
+            { "UIScreenGuildInformationTop", "transitionGuildLogo Callback_TransitionEnd" },
+            { "UICanvasJobTop", "transitionEnhance Callback_TransitionShowEnd Callback_TransitionHideEnd" },
+            { "UIPartsJobSelect", "transitionMain Callback_TransitionShowEnd Callback_TransitionHideEnd" },
+            { "UIScreenMyPage", "transitionBg menuBgTransitionShowEndt menuBgTransitionHideEnd" },
+        };
+
         /// <summary>The serialized values that the code implies for a prefab's script.</summary>
         static readonly Dictionary<string, Action<Component>> values = new Dictionary<string, Action<Component>>
         {
@@ -847,8 +857,8 @@ namespace Player
 
         /// <summary>A blank child for each serialized component or GameObject field of the game's script, and so on for
         /// the game's scripts on those children (two levels down); a field of the prefab's own script type is that
-        /// script (a part's link back to its screen); empty serialized arrays and lists. UIBase's own references are
-        /// set while it runs.</summary>
+        /// script (a part's link back to its screen); empty serialized arrays and lists; the transitions' ends of
+        /// transitionEnds. UIBase's own references are set while it runs.</summary>
         internal static void Fill(Component script, int depth, Component root)
         {
             // A table view's children are its rows: its panel and scroll view are the ones it carries, and it has no end markers.
@@ -892,6 +902,12 @@ namespace Player
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
+            string ends;
+            if (!transitionEnds.TryGetValue(script.GetType().Name, out ends)) return;
+            var end = ends.Split(' ');
+            var transition = Field<UITransition>(script, end[0]);
+            transition.OnShown.Add(new EventDelegate((MonoBehaviour)script, end[1]));
+            if (end.Length > 2) transition.OnHidden.Add(new EventDelegate((MonoBehaviour)script, end[2]));
         }
     }
 }
