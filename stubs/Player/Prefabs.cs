@@ -75,6 +75,7 @@ namespace Player
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
             { "UIPartsTalkWindow", new[] { typeof(UIWidget) } },
+            { "UICanvasPVPLeagueUp", new[] { typeof(AnimationTransformController) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -512,6 +513,8 @@ namespace Player
             { "UIDialogGVGAbilityList", script => Part(script, "PartsPrefab", "UIPartsGVGAbilityItem") },
             // An opponent's row is a widget and its own button, which the enemy list wires.
             { "UIPartsPVPEnemyListItem", script => { script.gameObject.AddComponent<UIWidget>(); script.gameObject.AddComponent<BoxCollider>(); Own(script, "buttonTween"); } },
+            // A match result's league-up canvas: its touch closes it, calling the dialog's handler.
+            { "UIDialogPVPResult", script => Field<UIButtonTween>(Part(script, "canvasPVPLeagueUp"), "buttonTouch").CallbackOnClick.Add(new EventDelegate((MonoBehaviour)script, "OnClick_ClosePVPLeagueUp")) },
             // The back button's toggle switches between its buttons, one for each way back (UIPartsCommonBack.category), each
             // with its collider, calling the part's handler.
             { "UIPartsCommonBack", script =>
