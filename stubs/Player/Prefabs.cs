@@ -74,7 +74,7 @@ namespace Player
             { "UIPartsGuildMemberList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostList", new[] { typeof(UIWidget) } }, { "UIPartsGuildPostMember", new[] { typeof(UIWidget) } },
             { "UIPartsGuildApplyCommon", new[] { typeof(UIWidget) } }, { "UIScrollView", new[] { typeof(UIPanel) } },
             { "UIPartsSmithCommonResult", new[] { typeof(UIPanel) } }, { "UIPartsGVGTargetItemEffectContainer", new[] { typeof(UIWidget) } },
-            { "UIPartsTalkWindow", new[] { typeof(UIWidget) } },
+            { "UIPartsTalkWindow", new[] { typeof(UIWidget) } }, { "UIPlayBlackMask", new[] { typeof(UIPanel) } },
         };
 
         /// <summary>The scripts whose children are the ones their code makes (a banner setting counts its banners): their
@@ -539,6 +539,12 @@ namespace Player
                 } },
             // The tutorial's raid attack result: the same parts.
             { "UIDialogTutorialRaidBattleResult", script => values["UIDialogRaidAttackResult"](script) },
+            // The rare raid's emergency opening: its seven steps (PostProc's 0-6), each off until the opening plays it.
+            { "UIAnimationSubjugationEmergencyOP", script =>
+                {
+                    Children(script, "animList", 7);
+                    foreach (var step in Field<List<AnimationTransformController>>(script, "animList")) step.gameObject.SetActive(false);
+                } },
             // The raid list's panel is the scroll view it puts back at the top; a raid's row (Row) is its battle button.
             { "UIDialogRaidList", script => Field<UIPanel>(script, "uiScrollView").gameObject.AddComponent<UIScrollView>() },
             { "UIPartsRaidList", script => Row(script, "OnClick_ConfirmButton") },
