@@ -57,5 +57,24 @@ namespace Neptune.Tests
                 Assert.Contains("Battle potion×2", result);
             }
         }
+
+        [Fact]
+        public void TheRareRaidsOpeningFromTheStartTalksAndGoesToMyPage()
+        {
+            using (TestScene.Boot("stubs/Server/replies-rare-raid-league"))
+            {
+                var root = System.AppContext.BaseDirectory;
+                while (!System.IO.Directory.Exists(System.IO.Path.Combine(root, "stubs", "Server"))) root = System.IO.Path.GetDirectoryName(root.TrimEnd(System.IO.Path.DirectorySeparatorChar));
+                // The server keeps no state: once the opening has begun, the shipped replies hold it seen.
+                const string input = "click UIPartsTalkWindow.OnClick_Input\nwait 100\n", tap = "click UIAnimationSubjugationEmergencyOP.OnClick\nwait 100\n";
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nreplies " + System.IO.Path.Combine(root, "stubs", "Server", "replies") + "\n"
+                    + "read affiliationLeagueName\n" + input + tap + tap + input + "read m_LabelMessageFace\n" + input + input + input + "wait 300\n");
+                Assert.Contains("[Player] screen UIScreenEventOp", printed);
+                Assert.Contains("affiliationLeagueName: Bronze Squadリーグ", printed);
+                Assert.Contains("m_LabelMessageFace: You fight in the Bronze Squadリーグ.", printed);
+                Assert.Contains("[Player] screen UIScreenMyPage", printed);
+                Assert.DoesNotContain("Exception", printed);
+            }
+        }
     }
 }
