@@ -769,8 +769,8 @@ public class UIScreenStoryTop : UIScreen
 						
 						Action<UIScreenStoryClearReward> OnActCallback = (screen) =>
 						{
-							// The clear-reward screen uses the fields set by BootAsAsset, which
-							// keep their defaults if BootAsAsset was never called.
+							// The clear-reward screen shows the talk's card with the story's area and stage.
+							BootAsAsset(storyQuestTop.userStoryQuest.storyQuestAreaId, storyQuestTop.userStoryQuest.storyQuestStageId, masterDataManager.eAssetCategory.CARD, id, 1);
 							screen.Boot(areaId, stageId, assetCategoryId, assetValue, assetNum);
 							
 						};
