@@ -71,5 +71,17 @@ namespace Neptune.Tests
                 Assert.True(Sent(server, "\"TU0101\":{\"talkEventId\":1}"));
             }
         }
+
+        [Fact]
+        public void SakurasTalkGivesHerCardOnTheClearRewardScreen()
+        {
+            using (TestScene.Boot("stubs/Server/replies-chara-event"))
+            {
+                var printed = TestScene.Commands(ToStoryTop + "read m_LabelMessageFace\nclick UIPartsTalkWindow.OnClick_Input\nwait 300\nread Label_ItemName\n");
+                InOrder(printed, "m_LabelMessageFace: Thank you for reading my story. Please keep this.",
+                    "screen Story/UIScreenStoryClearReward", "dialog UIDialogCommonReward", "Label_ItemName: Sakura's Blade");
+                Assert.DoesNotContain("Exception", printed);
+            }
+        }
     }
 }
