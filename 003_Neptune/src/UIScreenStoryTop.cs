@@ -770,8 +770,7 @@ public class UIScreenStoryTop : UIScreen
 						Action<UIScreenStoryClearReward> OnActCallback = (screen) =>
 						{
 							// The clear-reward screen shows the talk's card with the story's area and stage.
-							BootAsAsset(storyQuestTop.userStoryQuest.storyQuestAreaId, storyQuestTop.userStoryQuest.storyQuestStageId, masterDataManager.eAssetCategory.CARD, id, 1);
-							screen.Boot(areaId, stageId, assetCategoryId, assetValue, assetNum);
+							screen.Boot(storyQuestTop.userStoryQuest.storyQuestAreaId, storyQuestTop.userStoryQuest.storyQuestStageId, masterDataManager.eAssetCategory.CARD, id, 1);
 							
 						};
 						RsGUIManager.ReqScreen<UIScreenStoryClearReward>("Story/UIScreenStoryClearReward", true, false, false, OnActCallback);
