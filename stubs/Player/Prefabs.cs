@@ -184,13 +184,10 @@ namespace Player
                     Field<UISlider>(script, slider).onChange.Add(new EventDelegate((MonoBehaviour)script, slider == "SliderBgm" ? "OnSliderChange_BGM" : "OnSliderChange_SE", new EventDelegate.Parameter(Field<UISlider>(script, slider), "value")));
             } },
             // The profile's three message slots, each with its name, message and time labels, its sender's button and icon;
-            // its summary's count labels each on a badge, which the summary hides when the count is 0, and its comment as wide
-            // as the dialog's own comment label is made for the player's profile.
+            // its summary's comment as wide as the dialog's own comment label is made for the player's profile.
             { "UIDialogCommonProfile", script => {
                 var summary = Field<UIViewUserProfileSummary>(script, "viewUserProfileSummary");
                 Field<UILabel>(summary, "labelComment").width = 464;
-                foreach (var count in new[] { "labelGuildCount", "labelMessageCount" })
-                    Field<UILabel>(summary, count).transform.parent = Part<UISprite>(summary.gameObject, "Badge").transform;
                 for (int i = 0; i < 3; i++)
                 {
                     var slot = new GameObject("FootMsg" + i);
@@ -892,6 +889,8 @@ namespace Player
                     f.SetValue(script, part);
                     if (depth < 2 && type.Assembly == game) Fill(part, depth + 1, root);
                 }
+            // A user's profile summary, in whatever dialog, has its count labels each on a badge, which it hides when the count is 0.
+            if (script is UIViewUserProfileSummary) foreach (var count in new[] { "labelGuildCount", "labelMessageCount" }) Field<UILabel>(script, count).transform.parent = Part<UISprite>(script.gameObject, "Badge").transform;
         }
     }
 }
