@@ -926,7 +926,8 @@ namespace SELLEVIK.Chopin.Core
                 object key      = Unpack( stream, key_type );
                 object value    = Unpack( stream, value_type );
                 // Add throws on a duplicate key, so a map with repeated keys fails to decode.
-                table.Add( key, value );
+                table.Add( CastPrimitive( key, Type.GetTypeCode( key_type ) ),
+                           CastPrimitive( value, Type.GetTypeCode( value_type ) ) );
             }
             return table;
         }
@@ -1004,13 +1005,14 @@ namespace SELLEVIK.Chopin.Core
             if( IsArrayFormat( format ) )
             {
                 stream.Seek( GetNeedNextSize( format, param ), SeekOrigin.Current );
-                return UnpackUserData( stream, ref info );
             }
-
-            // For the field-by-field layout the tag byte is put back so the first field can read
-            // it itself.
-            stream.Seek( -1, SeekOrigin.Current );
-            if( format == PackFormat.Nil ) return null;
+            else
+            {
+                if( format == PackFormat.Nil ) return null;
+                // For the field-by-field layout the tag byte is put back so the first field can read
+                // it itself.
+                stream.Seek( -1, SeekOrigin.Current );
+            }
 
             for( int i = 0; i < info.FieldList.Count; ++i )
             {
