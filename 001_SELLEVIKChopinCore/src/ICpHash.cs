@@ -49,7 +49,7 @@ namespace SELLEVIK.Chopin.Core
         /// <param name="path">ファイルパス.</param>
         internal virtual byte[] ComputeFileHash(string path)
         {
-            FileStream stream = new FileStream(path, FileMode.Open);
+            FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
             byte[] bin = ComputeHash(stream);
             stream.Close();
             return bin;
