@@ -80,10 +80,9 @@ public class AMTweenLouncher : MonoBehaviour
             return instance;
         }
 
-        // The new GameObject already gets an AMTweenLouncher from its constructor's type list, and
-        // AddComponent attaches a second one. The one assigned here is the added one, and the
-        // constructor's copy then reaches Awake with instance already set.
-        GameObject go = new GameObject("AMTweenLouncher", typeof(AMTweenLouncher));
+        // AddComponent attaches the only AMTweenLouncher on the new GameObject, and its Awake
+        // registers it as instance.
+        GameObject go = new GameObject("AMTweenLouncher");
         instance = go.AddComponent<AMTweenLouncher>();
 
         return instance;
@@ -368,8 +367,22 @@ public class AMTweenLouncher : MonoBehaviour
 	 */
     public void Resume(GameObject target, string type)
     {
-        // The target is ignored, so this resumes every matching request on any object.
-        Resume(type);
+        tweens.ForEach((Hashtable item) =>
+        {
+            GameObject go = item.Contains("target") ? item["target"] as GameObject : null;
+
+            if (go == null || go != target || !item.Contains("type") || !item.Contains("method"))
+            {
+                return;
+            }
+
+            var currentType = (string)item["type"] + (string)item["method"];
+
+            if (currentType.ToLower() == type.ToLower())
+            {
+                item["isPaused"] = false;
+            }
+        });
     }
 
     /*
@@ -809,8 +822,19 @@ public class AMTweenLouncher : MonoBehaviour
 	 */
     public void Stop(GameObject target, string type)
     {
-        // The target is ignored, so this stops every matching request on any object.
-        Stop(type);
+        tweens.RemoveAll((Hashtable item) =>
+        {
+            GameObject go = item.Contains("target") ? item["target"] as GameObject : null;
+
+            if (go == null || go != target || !item.Contains("type") || !item.Contains("method"))
+            {
+                return false;
+            }
+
+            var currentType = (string)item["type"] + (string)item["method"];
+
+            return currentType.ToLower() == type.ToLower();
+        });
     }
 
     /*
@@ -869,11 +893,17 @@ public class AMTweenLouncher : MonoBehaviour
                 return false;
             }
 
+            GameObject go = item.Contains("target") ? item["target"] as GameObject : null;
+
+            if (go == null || go != target)
+            {
+                return false;
+            }
+
             string currentType = (string)item["type"] + (string)item["method"];
 
             // This overload matches by prefix: "move" stops "moveto" and "moveby". A type longer
-            // than the stored name has to match in full. It ignores target, so the child recursion
-            // removes nothing new.
+            // than the stored name has to match in full.
             if (currentType.Length >= type.Length)
             {
                 currentType = currentType.Substring(0, type.Length);
