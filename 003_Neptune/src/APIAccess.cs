@@ -349,8 +349,14 @@ public class APIAccess : APIAccessBase
 						APIAgent.InstanceError.ShowErrorNetWorkTimeOut<T> ( ActionForRetry<T>, request, successCB, errorCB );
 						yield break;
 					}
+					if(isIgnoreMonitor==false){
+						RsSingleton<UISupporter>.Instance.FinishMonitoringConnect();
+					}
+					m_oRequest.Dispose();
+					m_oRequest.Reset ();
 					APIAgent.InstanceError.ShowErrorNetWorkTimeOut<T> ( ActionForEnd<T>, request, successCB, errorCB );
 					m_oResult.SetForNetworkError();
+					yield break;
 				}else{
 					try{
 						APIAgent.InstanceError.errorMsg = www.error;
@@ -444,6 +450,7 @@ public class APIAccess : APIAccessBase
 								error.errorCode = m_oResult.GetErrorCode();
 								error.errorMessage = m_oResult.GetErrorMessage();
 								error.errorTitle = m_oResult.GetErrorTitle();
+								ActionForEndCallbackCommon();
 								// errorCB is called without a null check here and at the EVENT_END
 								// branch, unlike the wrappers in SetAccess.
 								errorCB(error);
@@ -458,6 +465,7 @@ public class APIAccess : APIAccessBase
 								error.errorCode = m_oResult.GetErrorCode();
 								error.errorMessage = m_oResult.GetErrorMessage();
 								error.errorTitle = m_oResult.GetErrorTitle();
+								ActionForEndCallbackCommon();
 								errorCB(error);
 							}
 						}
@@ -486,7 +494,9 @@ public class APIAccess : APIAccessBase
 							error.errorCode = code;
 							error.errorMessage = message;
 							error.errorTitle = title;
+							ActionForEndCallbackCommon();
 							errorCB(error);
+							Reset ();
 						}
 						else
 						{
