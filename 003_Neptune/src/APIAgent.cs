@@ -535,9 +535,12 @@ public class APIAgent : MonoBehaviour
 		}
 
 		APIAccessRequestData requestData = new APIAccessRequestData(requestList[0], postList);
-		// Here the slot is not null-checked, unlike in _Access. A full pool makes the next line
-		// fail.
+		// As in _Access, a full pool returns null and starts nothing.
 		APIAccess access = GetFreeAccess();
+		if(access == null)
+		{
+			return null;
+		}
 		return RsUtil.StartCoroutineSafe(this, access.AccessFake<T>(requestData, fake, successCB));
 	}
 
