@@ -179,8 +179,8 @@ public class APIAgentAccessHistory : MonoBehaviour
         {
             return true;
         }
-        // Relies on historyDicTime holding this id; InsertForSpan writes both, and DeleteForTime
-        // alone leaves a sequence entry with no time, so the lookup would throw.
+        // InsertForSpan writes both; DeleteForTime alone leaves a sequence entry with no time,
+        // and then an update is reported as needed.
         return IsAccessUpdateForPassTime(id, span);
     }
 
@@ -192,8 +192,12 @@ public class APIAgentAccessHistory : MonoBehaviour
     /// <returns></returns>
     bool IsAccessUpdateForPassTime(ID id, SPAN span)
     {
-        // Throws KeyNotFoundException if no time was recorded for this id.
-        DateTime h = historyDicTime[id];
+        // Reports an update as needed if no time was recorded for this id.
+        DateTime h;
+        if (historyDicTime.TryGetValue(id, out h) == false)
+        {
+            return true;
+        }
         DateTime p = System.DateTime.Now;
         if (h.Day != p.Day)
         {
