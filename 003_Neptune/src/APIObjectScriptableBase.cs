@@ -182,7 +182,7 @@ public class APIObjectScriptableBase : System.ICloneable
 					addMethodInfo.Invoke(newData, new object[] { newListValue });
 				}
 			}
-			else if (data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>))
+			else if (data != null && data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(Dictionary<,>))
 			{
 				Dictionary<string, object> dictData = (Dictionary<string, object>)data;
 				foreach (object dict in dictData)
@@ -279,7 +279,7 @@ public class APIObjectScriptableBase : System.ICloneable
 		{
 			if (data == null)
 			{
-				return 0;
+				return 0u;
 			}
 			uint ret;
 			// The check accepts any value whose text parses as uint, then converts the original
@@ -295,14 +295,14 @@ public class APIObjectScriptableBase : System.ICloneable
 				// 1 and 0 instead of failing the parse.
 				if (tmpStr == "False")
 				{
-					return 0;
+					return 0u;
 				}
 				if (tmpStr == "True")
 				{
-					return 1;
+					return 1u;
 				}
 				LogHelper.LogWarning("illigal type = " + type + ", key = " + key + ", data = " + data + ", tmpStr = " + tmpStr);
-				return 0;
+				return 0u;
 			}
 		}
 		
@@ -429,18 +429,22 @@ public class APIObjectScriptableBase : System.ICloneable
 	{
 		Type keyType = type.GetGenericArguments()[0];
 		Type valueType = type.GetGenericArguments()[1];
-		// data must not be null here; GetType would throw before the null checks further down.
+		if (data == null)
+		{
+			return Activator.CreateInstance(type);
+		}
+		// data is not null here, so GetType is safe.
 		Type dataType = data.GetType();
 		
 		if (dataType == typeof(string))
 		{
 			if (keyType == typeof(string) && valueType == typeof(string))
 			{
-				return data != null ? (Dictionary<string, string>)data : new Dictionary<string, string>();
+				return data as Dictionary<string, string> ?? new Dictionary<string, string>();
 			}
 			else if (keyType == typeof(string) && valueType == typeof(object))
 			{
-				return data != null ? (Dictionary<string, object>)data : new Dictionary<string, object>();
+				return data as Dictionary<string, object> ?? new Dictionary<string, object>();
 			}
 		}
 		else if (dataType.GetGenericTypeDefinition() == typeof(List<>))
@@ -462,7 +466,7 @@ public class APIObjectScriptableBase : System.ICloneable
 			{
 				Type newType = typeof(Dictionary<,>).MakeGenericType(keyType, valueType);
 				// Key and value types must match exactly for the copy; any other combination falls
-				// through to the empty Dictionary<string, object> below.
+				// through to the empty dictionary of the requested types below.
 				return Activator.CreateInstance(newType, data);
 			}
 		}
@@ -470,7 +474,7 @@ public class APIObjectScriptableBase : System.ICloneable
 		{
 			// 何もしない
 		}
-		return new Dictionary<string, object>();
+		return Activator.CreateInstance(type);
 	}
 
 	public virtual object Clone()
