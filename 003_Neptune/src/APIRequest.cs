@@ -815,7 +815,7 @@ public class APIRequest
 			// invalid JSON.
 			return "\"" + o.ToString() + "\"";
 		}else if(o.GetType().IsGenericType && o.GetType().GetGenericTypeDefinition() == typeof(List<>)){
-			return GetString((List<object>)o);
+			return GetString(new List<object>(System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)o)));
 		}
 		return null;
 	}
