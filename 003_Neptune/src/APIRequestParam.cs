@@ -196,14 +196,14 @@ public class APIRequestParam
 	}
 
 	/// <summary>
-	/// With prec 2, 1.5f is written as 1.50; string.Format uses the current culture, so the decimal
-	/// separator follows the device locale.
+	/// With prec 2, 1.5f is written as 1.50; string.Format uses the invariant culture, so the decimal
+	/// separator is always a period.
 	/// </summary>
 	public void AddRequestParam(string key, float val, int prec)
 	{
 		if ( 0 < prec ) {
 			string csFormat = "{0:F" + prec + "}";
-			AddToParam(key, string.Format(csFormat, val));
+			AddToParam(key, string.Format(System.Globalization.CultureInfo.InvariantCulture, csFormat, val));
 		} else {
 			AddToParam(key, MiniJSON.Json.Serialize(val));
 		}
