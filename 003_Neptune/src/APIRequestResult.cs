@@ -288,7 +288,7 @@ public class APIRequestResult
 				List<System.Object> errList = obj as List<System.Object>;
 				// Only the first entry of errorList is kept; the status stays SUCCESS, so this is
 				// a soft message, not a failure.
-				ErrorKeyForSimpleMessage = (string)errList[0];
+				if ( errList != null && errList.Count > 0 ) { ErrorKeyForSimpleMessage = (string)errList[0]; }
 				m_eStatus = STATUS.SUCCESS;
 			}
 
