@@ -147,6 +147,7 @@ public class APISocketBase : MonoBehaviour
 	private int sequenceId = 0;
 	private APISocketSendStash m_stash;
 	private Dictionary<APISocketId.REQUEST_ID, string> m_store_send = new Dictionary<APISocketId.REQUEST_ID, string>();
+	private Dictionary<APISocketId.REQUEST_ID, byte[]> m_store_send_byte = new Dictionary<APISocketId.REQUEST_ID, byte[]>();
 
 	/// <summary>
 	/// 送信履歴を保持
@@ -156,6 +157,7 @@ public class APISocketBase : MonoBehaviour
 	{
 		// Registers the id for history; SetStoreSend ignores ids that were never registered here.
 		m_store_send[ socketId ] = socketId.GetAlias();
+		m_store_send_byte.Remove( socketId );
 	}
 
 	/// <summary>
@@ -167,6 +169,7 @@ public class APISocketBase : MonoBehaviour
 		if( m_store_send.ContainsKey( socketId ) )
 		{
 			m_store_send.Remove( socketId );
+			m_store_send_byte.Remove( socketId );
 		}
 	}
 
@@ -326,7 +329,7 @@ public class APISocketBase : MonoBehaviour
 				json_string = "{\"me\":\"12\",\"activityId\":\"120201\",\"params\":{\"dungeonId\":1000,\"password\":9999,\"message\":\"test\"}}";
 			}
 
-			// Only the JSON path records the history; MessagePack sends never update m_store_send.
+			// The JSON path records the history in m_store_send; MessagePack sends keep their bytes separately.
 			SetStoreSend( id, json_string );
 
 			return _Send(json_string);
@@ -334,6 +337,11 @@ public class APISocketBase : MonoBehaviour
 		else if (this.messageFormat == MESSAGE_FORMAT.MSGPACK)
 		{
 			byte[] msgpackByte = message.ToMsgpackByte();
+
+			if( m_store_send.ContainsKey( id ) )
+			{
+				m_store_send_byte[ id ] = msgpackByte;
+			}
 			
 			return _Send(msgpackByte);
 		}
@@ -377,13 +385,17 @@ public class APISocketBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resends the stored text only for ids registered through InitStoreSend; until a send updates
+	/// Resends the stored request only for ids registered through InitStoreSend; until a send updates
 	/// it, the stored value is just the id's alias.
 	/// </summary>
 	public bool SendRetryStore( APISocketId.REQUEST_ID socketId )
 	{
 		if( m_store_send.ContainsKey( socketId ) )
 		{
+			if( this.messageFormat == MESSAGE_FORMAT.MSGPACK && m_store_send_byte.ContainsKey( socketId ) )
+			{
+				return _Send( m_store_send_byte[ socketId ] );
+			}
 			return _Send( m_store_send[ socketId ] );
 		}
 		else
