@@ -904,8 +904,11 @@ public class uSpecialCardInfo : APIResponseBase
 					if (null == lastCardData) {
 						break;
 					}
-					// If the last step card belongs to the same series that was searched, the next
-					// Find returns the same entry and the loop does not advance.
+					// If the last step card belongs to the same series that was searched, the walk
+					// stops with no match.
+					if (lastCardData.CardSeriesId == seriesId) {
+						break;
+					}
 					seriesId				= lastCardData.CardSeriesId;
 					item					= cardList.Find(
 						delegate(uSpecialCardInfoList x) {
