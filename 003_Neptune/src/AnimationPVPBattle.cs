@@ -67,20 +67,20 @@ public class AnimationPVPBattle {
 		uBattleTowerBattleUserDeck enemyDeck = _result.vsUserDeck;
 
 		BattleTowerRankData towerRankData = masterDataManager.Instance.GetBattleTowerRankData(_result.beforeRank);
-		JobData towerJobData = masterDataManager.Instance.GetJobData(_result.vsUserStatus.userData.jobData.jobId);
+		JobData towerJobData = _result.vsUserStatus.userData != null && _result.vsUserStatus.userData.jobData != null ? masterDataManager.Instance.GetJobData(_result.vsUserStatus.userData.jobData.jobId) : null;
 
 
 		LeagueName = towerRankData == null ? string.Empty : towerRankData.RankName;
 
 		uBattleTowerUserStatusData statusData = masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus;
-		BattleTowerRankData nextRankData = masterDataManager.Instance.GetBattleTowerRankData(towerRankData.NextRank);
+		BattleTowerRankData nextRankData = towerRankData == null ? null : masterDataManager.Instance.GetBattleTowerRankData(towerRankData.NextRank);
 		// During a promotion term the enemy is shown under the next rank's league name. Otherwise
 		// it uses the current rank's name.
-		EnemyLeagueName = statusData.isPromotionTerm ? nextRankData.RankName : towerRankData.RankName;
+		EnemyLeagueName = statusData.isPromotionTerm && nextRankData != null ? nextRankData.RankName : LeagueName;
 		
 
 		PlayerName = _result.userStatus.userData.nickname;
-		EnemyName = _result.vsUserStatus.userData.nickname;
+		EnemyName = _result.vsUserStatus.userData != null ? _result.vsUserStatus.userData.nickname : string.Empty;
 
 		EnemyJobRankName = towerJobData != null ? towerJobData.JobName : string.Empty;
 
@@ -114,7 +114,7 @@ public class AnimationPVPBattle {
 		JobData enemyJobData = masterDataManager.Instance.GetJobData(EnemyJobId);
 		EnemyAttackType = enemyJobData.IsMagicAttackType;
 
-		IsRookieLeague = towerRankData.IsBeginnerLeague;
+		IsRookieLeague = towerRankData != null && towerRankData.IsBeginnerLeague;
 
 		if (_result.result.total == uBattleTowerBattleResult.eResult.Win) {
 			IsFinaResultMe = Result.Win;
