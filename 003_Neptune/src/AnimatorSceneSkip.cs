@@ -101,16 +101,19 @@ public class AnimatorSceneSkip : AnimatorBase
     private void FindEditorTag()
     {
         var rootArray = GameObject.FindGameObjectsWithTag("AnimationSceneRoot");
+        bool found = false;
         foreach (GameObject root in rootArray)
         {
             if (root != null)
             {
-                // The tweens are cancelled and the skip runs once for each tagged root. With
-                // several roots, CanceledPlay runs several times and m_tapNum rises by one each
-                // time.
+                // The tweens are cancelled for each tagged root, and the skip runs once per tap.
                 AnimatorBase.CancelAMTweens(root);
-                CanceledPlay();
+                found = true;
             }
+        }
+        if (found)
+        {
+            CanceledPlay();
         }
     }
 
