@@ -3518,6 +3518,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			GvGBattleStart();
 			break;
 		case masterDataManager.ProcessType.GvGCommandAttack:
+			SetPLayerNearFlag(PLAYER_TYPE.PLAYER);
 			_Character.SetActive(true);
 			_EnemySet.SetActive(true);
 			GvGBattleStart();
