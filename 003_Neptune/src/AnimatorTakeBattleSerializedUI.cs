@@ -134,7 +134,7 @@ public class AnimatorTakeBattleSerializedUI : MonoBehaviour
 
     #region CountUp
     /// <summary>
-    /// Negative values are clamped to zero, and a value equal to the current start number returns
+    /// Negative values are clamped to zero, and a value equal to the current target number returns
     /// early without restarting the count.
     /// </summary>
     public void CountUpChain(int _toChainVal)
@@ -146,7 +146,7 @@ public class AnimatorTakeBattleSerializedUI : MonoBehaviour
 
         AMUIManager chainMgr = AMUI_Chain.GetComponent<AMUIManager>();
         if (_toChainVal < 0) _toChainVal = 0;
-        if (chainMgr.numBefore == _toChainVal)
+        if (chainMgr.numAfter == _toChainVal)
             return;
 
         chainMgr.CountTime = 0.2f;
