@@ -1127,9 +1127,9 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
             // Battleタグが指定されていた場合.
             if (isBattle)
             {
-                // Non-participants get the delayed battle idle, while participants get the
+                // Participants get the delayed battle idle, while non-participants get the
                 // non-participation setup.
-                if (!isParticipation)
+                if (isParticipation)
                 {
                     // 戦闘.
                     puppet.InitializeBattleIdle(Random.Range(2.25f, 3f));
