@@ -491,8 +491,7 @@ public class AnimatorTakeOpening : AnimatorTakeSceneBase
 
     /// <summary>
     /// The out card always goes on "GachaResultCard"; slots TutoItem_01 to TutoItem_10 are filled
-    /// up to the InCard length but take their cards from EquipCard, which must be at least that
-    /// long.
+    /// up to the shorter of the InCard and EquipCard lengths, taking their cards from EquipCard.
     /// </summary>
     private void SetCard()
     {
@@ -503,6 +502,7 @@ public class AnimatorTakeOpening : AnimatorTakeSceneBase
 
         int cardMax = 10;
         cardMax = Mathf.Min(cardMax, masterDataManager.AnimationOpeningData.InCard.Length);
+        cardMax = Mathf.Min(cardMax, masterDataManager.AnimationOpeningData.EquipCard.Length);
         for(int i=0; i<cardMax; i++)
         {
             // D2 keeps the zero padding, so index 0 looks up "TutoItem_01".
