@@ -85,6 +85,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			// Only the first reward group is shown; a null or empty list skips the dialogs and
 			// goes straight to the callback.
 			if (execData.rewardList == null
+				|| execData.rewardList.Count <= 0
 				|| execData.rewardList[0].questRewardList == null
 				|| execData.rewardList[0].questRewardList.Count <= 0)
 			{
