@@ -404,12 +404,13 @@ public partial class BattleManager : RsSingleton<BattleManager>
 	{
 		if (masterDataManager.Instance.MetalRushExecutionData != null &&
 			masterDataManager.Instance.MetalRushExecutionData.rewardList != null &&
-			masterDataManager.Instance.MetalRushExecutionData.rewardList.questRewardList != null)
+			masterDataManager.Instance.MetalRushExecutionData.rewardList.questRewardList != null &&
+			masterDataManager.Instance.MetalRushExecutionData.rewardList.questRewardList.Count > 0)
 		{
 			UIDialogCommonReward _dialog = RsGUIManager.ReqDialog<UIDialogCommonReward>("UIDialogCommonReward");
 			_dialog.ViewType = UIDialogCommonReward.VIEW_TYPE.Default;
 
-			// An empty questRewardList throws here; only null is checked above.
+			// questRewardList is checked above to be non-null and non-empty.
 			uQuestRewardListData data = masterDataManager.Instance.MetalRushExecutionData.rewardList.questRewardList[0];
 			_dialog.DirectTitle = data.prizeMessage;
 			_dialog.DirectSubTitle = null;
