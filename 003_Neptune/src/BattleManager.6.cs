@@ -480,6 +480,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		switch (this.questType)
 		{
 		case BattleManager.QUEST_TYPE.WORLD:
+		case BattleManager.QUEST_TYPE.FULLMOON:
 		case BattleManager.QUEST_TYPE.METAL_RUSH:
 		case BattleManager.QUEST_TYPE.AVALON_WAR:
 			raidBossId = this.m_questExecutionData.action[0].bossId;
