@@ -375,7 +375,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 							{
 								LogHelper.LogError("no exist storyQuestAreaClearReward !! missionId = " + masterDataManager.questWork.SelectMissionId);
 							}
-							var reward = reword_list[0];
+							var reward = reword_list.FirstOrDefault();
 
 							List<StoryQuestMissionData> now_area_list = masterDataManager.Instance.MasterStoryQuestMissionList.FindAll(_ => _.StoryQuestStageId == stage_id && _.ClearTextType <= 0).OrderBy(_ => _.StoryQuestMissionId).ToList();
 							if (now_area_list.Count > 0)
