@@ -501,6 +501,7 @@ public class BgmPlayer : RsSingleton<BgmPlayer>  {
 			if (order.waitTime <= 0f) {
 				order.m_order = OrderCommand.Order.PlayGetAudioClip;
 			}
+			retFlag = false;
 			break;
 		case BgmPlayer.OrderCommand.Order.PlayGetAudioClip:
             {
@@ -553,6 +554,15 @@ public class BgmPlayer : RsSingleton<BgmPlayer>  {
 			break;
 		case OrderCommand.Order.PlayGetWaitAudioClip:
         {
+			ClipReference waitCr = GetClipReference(((OrderCommandPlay)order).m_name);
+			if (waitCr != null) {
+				if (((OrderCommandPlay)order).m_clip == null) {
+					((OrderCommandPlay)order).m_clip = waitCr.m_Clip;
+				}
+				if (((OrderCommandPlay)order).m_intoroClip == null) {
+					((OrderCommandPlay)order).m_intoroClip = waitCr.m_IntoroClip;
+				}
+			}
 			((OrderCommandPlay)order).m_isClipDone = true;
 			if (RsUtil.IsNullOrEmpty(((OrderCommandPlay)order).m_intoroName) == false)
 			{
@@ -565,6 +575,7 @@ public class BgmPlayer : RsSingleton<BgmPlayer>  {
 				// path never counts toward retryCnt.
 				if (((OrderCommandPlay)order).m_intoroClip != null && ((OrderCommandPlay)order).m_intoroClip.loadState == AudioDataLoadState.Failed) {
 					order.waitTime = 1f;
+					retFlag = false;
 					order.m_order = OrderCommand.Order.Wait;
 					break;
 				}
@@ -581,6 +592,7 @@ public class BgmPlayer : RsSingleton<BgmPlayer>  {
 					return true;
 				}
 				order.waitTime = 1f;
+				retFlag = false;
 				order.m_order = OrderCommand.Order.Wait;				
 				break;
 			}
