@@ -242,11 +242,13 @@ public class CharacterBase2 : MonoBehaviour {
 	void OnCompleteColor() {
 
 		// Runs at most once: the callback and flag are cleared whether or not it ran.
-		if(IsColorTweenProcessing && (object)actOnCompleteColor != null) {
-			actOnCompleteColor();
-		}
+		var ac = actOnCompleteColor;
+		bool wasProcessing = IsColorTweenProcessing;
 		actOnCompleteColor = null;
 		IsColorTweenProcessing = false;
+		if(wasProcessing && (object)ac != null) {
+			ac();
+		}
 		return;
 	}
 
