@@ -16,8 +16,8 @@ public class ClipXYForShader : MonoBehaviour
 	/// </summary>
 	private float worldUpperLimit = 999.0f;
 	private float worldLowerLimit = -999.0f;
-	private float worldLeftLimit = 999.0f; 
-	private float worldRightLimit = -999.0f;
+	private float worldLeftLimit = -999.0f; 
+	private float worldRightLimit = 999.0f;
 	private Vector4 clipRange = new Vector4(0, 0, 1000, 1000);
 
 	
@@ -35,6 +35,8 @@ public class ClipXYForShader : MonoBehaviour
 	private static int ClipRangeId;
 
 	private Material[] StoredMaterials;
+
+	private Material[] mOriginalMaterials;
 
 	/// <summary>
 	/// Start this instance.
@@ -76,6 +78,10 @@ public class ClipXYForShader : MonoBehaviour
 	{
 		if (StoredMaterials != null) 
 		{
+			if (mRenderer && mOriginalMaterials != null)
+			{
+				mRenderer.sharedMaterials = mOriginalMaterials;
+			}
 			foreach (Material Mat in StoredMaterials) 
 			{
 			    // These are the copies taken from Renderer.materials, owned here, so they must be
@@ -162,6 +168,7 @@ public class ClipXYForShader : MonoBehaviour
 		{
 			// Reading materials hands back per-renderer copies, so the shader swap does not touch
 			// shared assets.
+			mOriginalMaterials = mRenderer.sharedMaterials;
 			StoredMaterials = mRenderer.materials;
 			foreach (Material Mat in StoredMaterials) 
 			{
