@@ -243,15 +243,15 @@ public class CollectionUserAbility
 					switch (Type)
 					{
 					case (int)AbilityData.eType.Action:
-						if (i < jobAvatarData.ActiveAbilitySlot)
+						if (i >= jobAvatarData.ActiveAbilitySlot)
 						{
-							Data.IsSlotInvalid = false;
+							Data.IsSlotInvalid = true;
 						}
 						break;
 					case (int)AbilityData.eType.Support:
-						if (i < jobAvatarData.PassiveAbilitySlot)
+						if (i >= jobAvatarData.PassiveAbilitySlot)
 						{
-							Data.IsSlotInvalid = false;
+							Data.IsSlotInvalid = true;
 						}
 						break;
 					}
