@@ -46,8 +46,8 @@ public class CommonTouchObject : MonoBehaviour {
 			// Puts the prompt at horizontal centre, at 1/11.6 of the screen height from the
 			// bottom. At 1160px that is 100px.
 			float h = Screen.height / 11.6f;
-			_TouchObject.transform.position = RsGUIManager.uiCamera.cachedCamera.ScreenToWorldPoint( new Vector3( Screen.width / 2, h, 0 ) );
-			vecLocalDefault = _TouchObject.transform.localPosition;
+			TouchObjectTrans.position = RsGUIManager.uiCamera.cachedCamera.ScreenToWorldPoint( new Vector3( Screen.width / 2, h, 0 ) );
+			vecLocalDefault = TouchObjectTrans.localPosition;
 
 			if( isInactive ){
 				gameObject.SetActive(false);
