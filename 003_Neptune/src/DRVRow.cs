@@ -89,15 +89,13 @@ public class DRVRow : MonoBehaviour
 
 	protected virtual void CreateColumn(int index)
 	{
-		GameObject go = (GameObject)Instantiate(Resources.Load(ColumnObject, typeof(GameObject)));
+		GameObject go = NGUITools.AddChild(gameObject, (GameObject)Resources.Load(ColumnObject, typeof(GameObject)));
 		
 		DRVColumn DRVCol = go.GetComponent<DRVColumn>();
 		
 		DRVCol.InitData(new int[]{index});
 
 		if (CallBackForChild != null) DRVCol.UpdateSelectList = CallBackForChild;
-
-		NGUITools.AddChild(gameObject, go);
 		
 		m_Childs.Add(go);
 	}
