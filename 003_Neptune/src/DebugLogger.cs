@@ -84,6 +84,11 @@ public class DebugLogger
 	public static void Init(bool flag,bool flush)
 	{
 		mflag = flag;
+		if (flag)
+		{
+			Directory.CreateDirectory (savePath);
+			path = Path.Combine (savePath, DateTime.Now.ToString ("yyyyMMdd_HHmmss") + ".log");
+		}
 	}
 
 	/// <summary>
