@@ -311,9 +311,9 @@ public class DeckLogic
 		else
 		{
 			List<uUserCard> tmpList2 = new List<uUserCard>();
-			// This comparer never returns 0, even for equal rates, so the order of equal-rate
-			// cards is not stable between runs.
-			_baseList.Sort((x, y) => y.CalcDeckRate - x.CalcDeckRate > 0 ? 1 : -1);
+			// Equal rates compare as equal; the sort is not stable, so their relative order may
+			// vary between runs.
+			_baseList.Sort((x, y) => y.CalcDeckRate.CompareTo(x.CalcDeckRate));
 			for (var i = 0; i < _baseList.Count; i++) {
 				Debug.LogWarning("_baseList[" + i + "] val=" + _baseList[i].CalcDeckValue + " rate=" + _baseList[i].CalcDeckRate + " cost=" + _baseList[i].cardData.Cost);
 			}
