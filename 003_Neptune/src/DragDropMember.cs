@@ -101,7 +101,7 @@ public class DragDropMember : UIDragDropItem
 
         itemData = transform.GetComponent<UIViewGuildMemItemSummary>().GuildMemberData;
 
-        // Empty slots, shown by a hidden thumbnail, get no clone; release still uses clone.
+        // Empty slots, shown by a hidden thumbnail, get no clone; release then does nothing.
         if (!thumbActive)
         {
             LogHelper.Log("No User");
@@ -169,6 +169,10 @@ public class DragDropMember : UIDragDropItem
     protected override void OnDragDropRelease(GameObject surface)
     {
         LogHelper.Log("OnDragDropRelease");
+        if (clone == null)
+        {
+            return;
+        }
         if (surface != null)
         {
             // && binds tighter than ||, so this means Before dropped on After, or After dropped on
