@@ -44,6 +44,11 @@ public class EffectRankUp : MonoBehaviour
 		{
 			rankupPanel = gameObject.GetComponent<UIPanel>();
 		}
+		iTween.StopByName( gameObject, "ValueTo__all" );
+		if( rankupPanel != null )
+		{
+			rankupPanel.alpha = 1f;
+		}
 
 		spriteRankup.alpha = 0f;
 		// The banner starts at 3x size with alpha 0 and shrinks to 1x in co_RankUpAnim.
