@@ -4,7 +4,7 @@ using UnityEngine;
 /// イベントの動き
 /// レイドイベントクエスト用
 /// </summary>
-public class EventWork : RsSingleton<QuestWork>
+public class EventWork : RsSingleton<EventWork>
 {
 	/// <summary>
 	/// Selects which movie to play.
