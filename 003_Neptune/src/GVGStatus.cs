@@ -438,9 +438,8 @@ public class GVGStatus
 				foreach (var _member in teamStatus.memberList)
 				{
 					var _memberInfo = _vsTeamInfo.memberList.Find(x=>(x.userId == _member.userId));
-					// Enemy members are skipped silently and are not checked for userData, which
-					// the User constructor reads.
-					if (_memberInfo == null)
+					// Enemy members with no matching entry or no userData are skipped silently.
+					if (_memberInfo == null || _memberInfo.userData == null)
 					{
 						
 						continue;
