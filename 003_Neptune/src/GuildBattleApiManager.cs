@@ -76,6 +76,11 @@ public class GuildBattleApiManager
 		}
 		
 		entry = masterDataManager.Instance.UserGuildbattleEntryInfo;
+		if (entry != null && entry.guildbattleData == null)
+		{
+			callback(false);
+			yield break;
+		}
 
 		// Read before any reload, so a new enemy team is fetched only when the cached one is
 		// missing or tagged with a different battle id.
