@@ -232,10 +232,14 @@ public class InputMessageController
         {
             string current = ngWord[i].ToString();
 
-            // Only '*' is escaped here. Every other character goes into the pattern as written.
+            // '*' and every other regex metacharacter are escaped so the word is matched literally.
             if (current == "*")
             {
                 current = @"\*";
+            }
+            else
+            {
+                current = Regex.Escape(current);
             }
             result += current;
 
