@@ -15,12 +15,21 @@ public class LowPerformanceOption : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs each frame the object is about to render, so a sprite whose alpha changes is shown or
+    /// Runs each frame the object is about to render, so a sprite whose alpha drops to zero is
     /// hidden promptly.
     /// </summary>
     private void OnWillRenderObject()
     {
         DisableForParfomance();
+    }
+
+    /// <summary>
+    /// Runs every frame, so a hidden sprite whose alpha rises again is shown promptly.
+    /// </summary>
+    private void Update()
+    {
+        if ( m_spriteRenderer && !m_spriteRenderer.enabled && m_spriteRenderer.color.a > 0.0f )
+            m_spriteRenderer.enabled = true;
     }
 
     private void Cache()
