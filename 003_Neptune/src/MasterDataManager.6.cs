@@ -747,7 +747,7 @@ public partial class masterDataManager : MonoBehaviour
 					// Bit 0x02 of equipFlg marks the colosseum job. If no job has it, the first
 					// job in the list is used.
 					userJobColosseum = UserJobList.userJobList.Find(x => (x.equipFlg & 0x02) != 0);
-					if(userJobColosseum == null)
+					if(userJobColosseum == null && UserJobList.userJobList.Count > 0)
 					{
 						userJobColosseum = UserJobList.userJobList[0];
 					}
@@ -755,7 +755,7 @@ public partial class masterDataManager : MonoBehaviour
 			}
 			// AndroidでUnityDLしたデータを消してしまって、討伐戦RTOPが開けなくなったのでコレを検討したが、
 			// コレの呼び出し元の、プレファブ生成関数GetJobDataで、ロード失敗したデータを渡されてしまって解消しない。 
-			if (userJobColosseum.pvpAvatarId == 0)
+			if (userJobColosseum != null && userJobColosseum.pvpAvatarId == 0)
 			{
 				// 男女どちらもデフォルトを持っている想定、片方ないと、どっち男女どちらが設定などされていない可能性あり。
 
