@@ -366,6 +366,7 @@ public class Misc
             if (pIn[i] == '\n')
             {
                 CheckChara = 0;
+                RetStr += "\n";
             }
 
             if (pIn[i] != '\n' && CheckChara >= sCHECKLINE * 2)
