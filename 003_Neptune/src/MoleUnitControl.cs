@@ -234,7 +234,7 @@ public class MoleUnitControl : MonoBehaviour
 	{
 		// Taps count only while the mole is on its way up, at the top or going down. Idle,
 		// finished and already-hit moles ignore them, and CloseTouch blocks all of them.
-		if( CloseTouch == false && Condition != eState.hit && Condition != eState.hitwait && Condition != eState.idle && Condition != eState.downFinish )
+		if( CloseTouch == false && Condition != eState.hit && Condition != eState.hitwait && Condition != eState.idle && Condition != eState.downFinish && Condition != eState.startWait )
 		{
 			skeltonAnimation.state.SetAnimation(0, "damage_lp", true);
 
