@@ -29,6 +29,7 @@ namespace Neptune.ClipBoard
 			//-----------------------
 			//	OS情報文字列補正
 			//-----------------------
+			_os  = _os.Split( '/' )[ 0 ].Trim();
 			_os  = _os.Split( '.' )[ 0 ];
 			var	 _osNo = _os.Split( ' ' );
 			_os = _osNo[ _osNo.Length - 1 ];
