@@ -205,7 +205,7 @@ public class NpDebugDisplayController : MonoBehaviour
             }
 
             // m_IsStop is already set here, so logs raised while stopping are ignored.
-            if (isStop)
+            if (isStop && m_StrQueue != null)
             {
                 StopApplication();
             }
