@@ -161,19 +161,18 @@ public class ObjectManager : RsSingleton<ObjectManager>
 	}
 
 	public static Vector3 GetScreenPos(GameObject go){
-		// Uses the cached cam field directly, not Cam, so it throws unless Cam has been accessed
-		// beforehand.
-		Vector3 v = Instance.cam.GetComponent<Camera>().WorldToScreenPoint(go.transform.position);
+		// Uses Cam, so the camera is looked up on first access if not yet resolved.
+		Vector3 v = Cam.GetComponent<Camera>().WorldToScreenPoint(go.transform.position);
 		LogHelper.Log("!!!!!" + v);
 		return v;
 	}
 	public static Vector3 GetScreenPos(Transform go){
-		Vector3 v = Instance.cam.GetComponent<Camera>().WorldToScreenPoint(go.position);
+		Vector3 v = Cam.GetComponent<Camera>().WorldToScreenPoint(go.position);
 		LogHelper.Log("!!!!!" + v);
 		return v;
 	}
 	public static Vector3 GetScreenPos(Vector3 go){
-		Vector3 v = Instance.cam.GetComponent<Camera>().WorldToScreenPoint(go);
+		Vector3 v = Cam.GetComponent<Camera>().WorldToScreenPoint(go);
 		LogHelper.Log("!!!!!" + v);
 		return v;
 	}
