@@ -123,6 +123,10 @@ public class ParticleActivation : MonoBehaviour
         else
         {
             ParticleSystem temp = GetComponent <ParticleSystem>();
+            if (temp == null)
+            {
+                return;
+            }
             temp.Simulate(0f);
 			temp.Play(true);
         }
@@ -155,7 +159,7 @@ public class ParticleActivation : MonoBehaviour
 		else
 		{
 			ParticleSystem temp = GetComponent <ParticleSystem>();
-            RsParticleAsset rsAsset = temp.gameObject.GetComponent<RsParticleAsset>();
+            RsParticleAsset rsAsset = GetComponent<RsParticleAsset>();
             if (rsAsset && !rsAsset.IsLoaded)
             {
                 rsAsset.ParticleEnable = _flag;
@@ -210,7 +214,7 @@ public class ParticleActivation : MonoBehaviour
         else
         {
             ParticleSystem temp = GetComponent <ParticleSystem>();
-            RsParticleAsset rsAsset = temp.gameObject.GetComponent<RsParticleAsset>();
+            RsParticleAsset rsAsset = GetComponent<RsParticleAsset>();
             if (rsAsset && !rsAsset.IsLoaded)
             {
                 rsAsset.ParticlePlay = true;
@@ -247,7 +251,7 @@ public class ParticleActivation : MonoBehaviour
         else
         {
             ParticleSystem temp = GetComponent <ParticleSystem>();
-            RsParticleAsset rsAsset = temp.gameObject.GetComponent<RsParticleAsset>();
+            RsParticleAsset rsAsset = GetComponent<RsParticleAsset>();
             if (rsAsset && !rsAsset.IsLoaded)
             {
                 rsAsset.ParticlePause = true;
