@@ -1,4 +1,4 @@
-public class ProfileWork : RsSingleton<GuildWork>
+public class ProfileWork : RsSingleton<ProfileWork>
 {
     /// <summary>
     /// The list starts empty here. Unlike viewHistory, it is never null unless something outside
