@@ -118,6 +118,7 @@ public class QuestAttackEffect : MonoBehaviour
 			// Reached the end of the screen/end position
 			if (target.transform.localPosition.x < -15.0f || target.IsDie() || target.IsTimeOverRunToPlayer())
 			{
+				state = STATE.TRIGGER;
 				// The tutorial and the normal battle use separate managers; every hit and damage
 				// path branches the same way.
 				if (RsSingleton<TutorialManager>.Instance.IsTutorial)
@@ -232,9 +233,11 @@ public class QuestAttackEffect : MonoBehaviour
 		// releases the wait in StartHit.
 		if (isBomber) {
 			yield return new WaitForSeconds(0.1f);
-			HitEffect.gameObject.SetActive(true);
-			yield return null;
-			HitEffect.PlayOneShot(true);
+			if (HitEffect != null) {
+				HitEffect.gameObject.SetActive(true);
+				yield return null;
+				HitEffect.PlayOneShot(true);
+			}
 			SoundManager.SeStagingPlay ("bom");
 
 			isHitWaitForBomber = true;
@@ -259,6 +262,7 @@ public class QuestAttackEffect : MonoBehaviour
 			yield break;
 		}
 
+		timer = hitEffectTime;
 		state = STATE.HIT;
 		// Clearing the target's turn state happens before the one-frame wait, while the effect is
 		// already in HIT so no further trigger fires.
