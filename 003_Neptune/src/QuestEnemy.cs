@@ -588,6 +588,10 @@ public class QuestEnemy : QuestTurnObject
 		{
 			effect = this.breakOreEffectFar;
 		}
+		if (effect == null)
+		{
+			yield break;
+		}
 		effect.gameObject.SetActive(true);
 		// The effect is hidden after one particle start lifetime.
 		yield return new WaitForSeconds(effect.startLifetime);
@@ -604,6 +608,10 @@ public class QuestEnemy : QuestTurnObject
 		else if (BattleManager.Instance.IsMyCharacterFarRange())
 		{
 			effect = this.breakOrpsEffectFar;
+		}
+		if (effect == null)
+		{
+			yield break;
 		}
 		effect.gameObject.SetActive(true);
 		yield return new WaitForSeconds(effect.startLifetime);
