@@ -85,7 +85,7 @@ public partial class QuestEnemyAvatarWar : QuestEnemy {
 				SetIdle();
 				for (int i=0; i< groupEnemyIdList.Count; i++)
 				{
-					groupEnemyList[i].state.SetAnimation(0, "idle_lp", true);
+					SetAnimaton(groupEnemyList[i], "idle_lp", true);
 				}
 			}
 		}
@@ -104,9 +104,15 @@ public partial class QuestEnemyAvatarWar : QuestEnemy {
 	{
 		for (int i = 0; i < groupEnemyIdList.Count; i++)
 		{
-			groupEnemyList[i].gameObject.SetActive(false);
-			groupEnemyChangeList[i].gameObject.SetActive(true);
-			groupEnemyChangeList[i].state.SetAnimation(0, "idle_lp", true);
+			if (i < groupEnemyList.Count && groupEnemyList[i] != null)
+			{
+				groupEnemyList[i].gameObject.SetActive(false);
+			}
+			if (i < groupEnemyChangeList.Count && groupEnemyChangeList[i] != null)
+			{
+				groupEnemyChangeList[i].gameObject.SetActive(true);
+				SetAnimaton(groupEnemyChangeList[i], "idle_lp", true);
+			}
 		}
 	}
 
