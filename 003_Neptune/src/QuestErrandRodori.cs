@@ -22,8 +22,8 @@ public class QuestErrandRodori : QuestTurnObject
 
 	private IEnumerator Init()
 	{
-		// Base Init is an IEnumerator; calling it without iterating runs none of its body.
-		base.Init();
+		// Base Init is an IEnumerator, so it is yielded to run its body.
+		yield return base.Init();
 
 		yield return null;
 
