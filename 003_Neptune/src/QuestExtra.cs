@@ -33,7 +33,7 @@ public class QuestExtra : QuestTurnObject
 
 	public override IEnumerator Init()
 	{
-        base.Init();
+        yield return RsUtil.StartCoroutineSafe(this, base.Init());
 
 		// Reads the avatar id once before the first yield, so SetAvatar receives the value that
 		// was set when Init began.
@@ -295,15 +295,16 @@ public class QuestExtra : QuestTurnObject
     }
 
     /// <summary>
-    /// Called by iTween through its "oncomplete" name; the callback is cleared after it runs so it
+    /// Called by iTween through its "oncomplete" name; the callback is cleared before it runs so it
     /// fires only once.
     /// </summary>
     void OnCompleteMove()
     {
         if (m_moveCallback != null)
         {
-            m_moveCallback();
+            System.Action callback = m_moveCallback;
             m_moveCallback = null;
+            callback();
         }
     }
 }
