@@ -188,7 +188,7 @@ public class RsAssetBundleManifestInfo
 	{
 		get
 		{
-			return System.Type.GetType(mainAssetTypeName);
+			return string.IsNullOrEmpty(mainAssetTypeName) ? null : System.Type.GetType(mainAssetTypeName);
 		}
 	}
 
