@@ -416,7 +416,7 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
             (Texture2D result) =>
             {
                 // キャッシュがなければ登録
-                if (CardIconCache.ContainsKey(cardId) == false)
+                if (result != null && CardIconCache.ContainsKey(cardId) == false)
                 {
                     // The cache is keyed by cardId, not by series id. Cards that share a series
                     // are stored as separate entries holding the same texture.
@@ -482,7 +482,7 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
             (Texture2D result) =>
             {
                 // キャッシュがなければ登録
-                if (CardIconCache.ContainsKey(cardId) == false)
+                if (result != null && CardIconCache.ContainsKey(cardId) == false)
                 {
                     CardIconCache.Add(cardId, result);
                 }
@@ -913,25 +913,26 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
     public static Coroutine LoadMasterAsync<T>(string filename, Action<T> callback) where T : UnityEngine.Object
     {
         LogHelper.LogWarning("LoadMasterAsync( " + filename + " )");
-        int cnt = 0;
-        while (cnt < 3)
+        return RsUtil.StartCoroutineSafe(RsSingleton<RsAssetManager>.Instance, LoadMasterRetry<T>(filename, callback));
+    }
+
+    private static IEnumerator LoadMasterRetry<T>(string filename, Action<T> callback) where T : UnityEngine.Object
+    {
+        T loaded = null;
+        for (int cnt = 0; cnt < 3 && loaded == null; cnt++)
         {
-            return RsUtil.StartCoroutineSafe(RsSingleton<RsAssetManager>.Instance, RsSingleton<RsAssetManager>.Instance.abController.DownloadAndLoadFromResourcePath(
+            yield return RsUtil.StartCoroutineSafe(RsSingleton<RsAssetManager>.Instance, RsSingleton<RsAssetManager>.Instance.abController.DownloadAndLoadFromResourcePath<T>(
                 "MasterData/" + filename,
                 delegate (T result)
                 {
-                    if (result != null)
-                    {
-                        if (callback != null)
-                        {
-                            callback(result);
-                        }
-                        cnt = 9999;
-                    }
+                    loaded = result;
                 },
                 RsSingleton<RsAssetManager>.Instance.ForceLocalMaster));
         }
-        return null;
+        if (callback != null)
+        {
+            callback(loaded);
+        }
     }
 
     public static Coroutine LoadOnlyMasterAsync<T>(string filename, Action<T> callback) where T : UnityEngine.Object
