@@ -805,12 +805,14 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		{
 			RsGUIManager.CameraFadeBlackOut(UISupporter.TRANSISION_FADE_OUT_NEED_TIME, delegate
 			{
-				// This assumes a Fading barrier exists in barrierList whenever the fade flag reads
-				// FADE_IN; GetFadeFlag also returns FADE_IN when no such barrier exists, and Find
-				// would then return null here.
+				// GetFadeFlag also returns FADE_IN when no Fading barrier exists, so Find may return
+				// null here; the alpha is then left alone.
 				UIBarrier uibarrier = barrierList.Find(x => x.barrierType == UIBarrier.BarrierType.Fading);
-				uibarrier.alpha = 1f;
-				uibarrier.panel.Refresh();
+				if (uibarrier)
+				{
+					uibarrier.alpha = 1f;
+					uibarrier.panel.Refresh();
+				}
 				RsUtil.StartCoroutineSafe(RsGUIManager.Instance, RsGUIManager.Instance.Delayed(delegate()
 				{
 					RsGUIManager._ReqScreenInternal<T>(current_screen, _id, _anim, _back, _isNoFade, _callBackT);
@@ -888,9 +890,8 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		}
 		string text = RsGUIManager.LatestScreenName;
 		UIScreen uiscreen = currentScreen2;
-		// Unlike ReqScreen, this path does not check the current screen for null before reading
-		// its name.
-		if (_id == text)
+		// As in ReqScreen, the current screen is checked for null before reading its name.
+		if (uiscreen && _id == text)
 		{
 			if (text == (uiscreen).name)
 			{
@@ -972,7 +973,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		LogHelper.Log("[RS] ReqScreenAsync : " + _id + ", OK3");
 		string text = RsGUIManager.LatestScreenName;
 		UIScreen uiscreen = currentScreen2;
-		if (_id == text)
+		if (uiscreen && _id == text)
 		{
 			if ((uiscreen).name == text)
 			{
