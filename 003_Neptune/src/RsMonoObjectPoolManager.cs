@@ -108,14 +108,25 @@ public class RsMonoObjectPoolManager : MonoBehaviour
         }
 
         // [重複無視 & Object指定]
+        GameObject goNew;
         if (instanceObj != null)
         {
-            // Only freshly instantiated objects are registered here, and their m_IsSpawn stays
-            // false.
-            return SpawnInstatiate(instanceObj, s_ObjectDict[prefabPath]);
+            // Only freshly instantiated objects are registered here, and they are marked as
+            // handed out.
+            goNew = SpawnInstatiate(instanceObj, s_ObjectDict[prefabPath]);
         }
-        // [重複無視 & Path指定]
-        return SpawnInstatiate(Resources.Load(prefabPath), s_ObjectDict[prefabPath]);
+        else
+        {
+            // [重複無視 & Path指定]
+            goNew = SpawnInstatiate(Resources.Load(prefabPath), s_ObjectDict[prefabPath]);
+        }
+        List<ObjectData> objList = s_ObjectDict[prefabPath];
+        objList[objList.Count - 1].m_IsSpawn = true;
+        if (parent != null && goNew != null)
+        {
+            RsUtil.Attach(goNew, parent);
+        }
+        return goNew;
     }
 
     private GameObject  SpawnInstatiate(Object instanceObj, List<ObjectData> objList)
