@@ -56,7 +56,7 @@ public class RsOrbitCamera : MonoBehaviour
         if (islocal == true)
             iTween.ValueTo(gameObject, iTween.Hash("name", name, "from", origin.localPosition, "to", _val, "time", time, "delay", delay, "easetype", easeType, "onupdate", "SetOriginPos"));
         else
-            iTween.ValueTo(gameObject, iTween.Hash("name", name, "from", origin.localPosition, "to", _val, "time", time, "delay", delay, "easetype", easeType, "onupdate", "SetOriginWorldPos"));
+            iTween.ValueTo(gameObject, iTween.Hash("name", name, "from", origin.position, "to", _val, "time", time, "delay", delay, "easetype", easeType, "onupdate", "SetOriginWorldPos"));
 
     }
     
