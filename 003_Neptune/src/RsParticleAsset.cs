@@ -133,10 +133,10 @@ public class RsParticleAsset : MonoBehaviour
             IsLoaded = true;
         }
 
-        // A callback passed to a second Init may run before the first load has finished.
+        // A callback passed to a second Init waits until the first load has finished.
         if (callback != null)
         {
-            callback();
+            yield return StartCoroutine(co_loaded(callback));
         }
         yield break;
     }
