@@ -270,11 +270,17 @@ public class RsReflection
             {
                 continue;
             }
-            // Each list element is turned into its own map, so list elements are expected to be
-            // objects with members.
+            // Each object list element is turned into its own map; lists of strings or primitive
+            // values are stored as they are.
             if(data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
                 //リストだった！
+                Type elementType = GetTypeListElement(data.GetType());
+                if(elementType.IsPrimitive || elementType == typeof(string))
+                {
+                    dict[info.Name] = data;
+                    continue;
+                }
                 dict[info.Name] = SetDictList(data);
                 continue;
             }
