@@ -153,20 +153,20 @@ namespace SELLEVIK.Chopin.Network
 		/// <summary>Update this instance.</summary>
 		void Update ()
 		{
-			if (web_client_ != null) {
+			if (web_client_ != null || download_done_) {
 				// Times out when no progress event has arrived for time_out_ ms (10000 by
 				// default). Elapsed time freezes once the stopwatch is stopped below.
-				if (stopwatch_.ElapsedMilliseconds - last_progress_change_time_ >= time_out_) {
+				if (!download_done_ && stopwatch_.ElapsedMilliseconds - last_progress_change_time_ >= time_out_) {
 					web_client_.CancelAsync ();
 					listener_.OnWebDownloadError (new CpWebDownloadFailedException ("WebDownloader Time out."), user_data_);
 					enabled = false;
 					return;
 				}
 				if (download_done_) {
-					// A finished transfer below full progress counts as an error, and the
-					// exception passed on may then be null. For example, 900 of 1000 bytes gives
-					// 0.9.
-					if (error_exception_ != null || progress_ < 1.0) {
+					// A finished transfer with known size below full progress counts as an error,
+					// and the exception passed on may then be null. For example, 900 of 1000 bytes
+					// gives 0.9.
+					if (error_exception_ != null || (progress_ > 0.0 && progress_ < 1.0)) {
 						listener_.OnWebDownloadError (error_exception_, user_data_);
 					}
 					else {
@@ -276,10 +276,9 @@ namespace SELLEVIK.Chopin.Network
 		/// <param name="e">Event arguments.</param>
 		void OnDownloadProgress (object sender, DownloadProgressChangedEventArgs e)
 		{
-			// For in-memory downloads each event's BytesReceived is added to the total; for file
-			// downloads the latest value replaces it.
+			// BytesReceived is cumulative, so the latest value replaces the total in both modes.
 			if (save_file_path_ == null) {
-				total_download_size_ += e.BytesReceived;
+				total_download_size_ = e.BytesReceived;
 			}
 			else {
 				total_download_size_ = e.BytesReceived;
@@ -324,7 +323,7 @@ namespace SELLEVIK.Chopin.Network
 		{
 			download_done_ = true;
 			error_exception_ = null;
-			download_data_ = e.Result;
+			download_data_ = (e.Error == null && !e.Cancelled) ? e.Result : null;
 			
 			if (e.Error != null) {
 				error_exception_ = e.Error;
@@ -355,7 +354,7 @@ namespace SELLEVIK.Chopin.Network
 		{
 			download_done_ = true;
 			error_exception_ = null;
-			download_data_ = e.Result;
+			download_data_ = (e.Error == null && !e.Cancelled) ? e.Result : null;
 			
 			if (e.Error != null) {
 				error_exception_ = e.Error;
