@@ -65,16 +65,15 @@ public class SaveDataManager : RsSingleton<SaveDataManager>
 				const Neptune.Common.NpHashMode HASH_MODE = Neptune.Common.NpHashMode.Sha1;
 				System.Type type = typeof( LocalSaveData );
 				LocalSaveData save_data;
-				// If nothing is loaded yet, a fresh record stamped with DATA_VERSION is written
-				// instead, so the file on disk always carries a version.
+				// If nothing is loaded yet (a load may still be running), nothing is written and the
+				// file on disk is left as it is.
 				if( m_data.m_LocalSaveData != null )
 				{
 					save_data = m_data.m_LocalSaveData;
 				}
 				else
 				{
-					save_data = new LocalSaveData();
-					save_data.version = DATA_VERSION;
+					return;
 				}
 
 				// Cleared before the write so the error callback below is the only thing that can
@@ -98,8 +97,8 @@ public class SaveDataManager : RsSingleton<SaveDataManager>
 	}
 
 	/// <summary>
-	/// Version stamped into every newly created record, whether it is first written by a save or
-	/// made after a missing file or a failed load.
+	/// Version stamped into every newly created record, made after a missing file or a failed
+	/// load.
 	/// </summary>
 	public const int DATA_VERSION = 1000;
 
