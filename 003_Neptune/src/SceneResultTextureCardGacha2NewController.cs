@@ -54,6 +54,7 @@ public class SceneResultTextureCardGacha2NewController : AnimatorBase
 			if (CallBackInstance != null)
 			{
 				CallBackInstance();
+				CallBackInstance = null;
 			}
 			Detail ();
 		}
@@ -81,6 +82,7 @@ public class SceneResultTextureCardGacha2NewController : AnimatorBase
 		if (CallBackInstance != null)
 		{
 			CallBackInstance();
+			CallBackInstance = null;
 		}
 		Detail ();
 	}
@@ -104,7 +106,7 @@ public class SceneResultTextureCardGacha2NewController : AnimatorBase
 		}
 
 		// 賞品獲得フラグ
-		bool prizeFlg = (masterDataManager.Instance.GachaPlay.hitCard[0].prizeFlg == 1);
+		bool prizeFlg = (masterDataManager.Instance.GachaPlay.hitCard[cardIndex].prizeFlg == 1);
 
         // カードdata生成
 		if (isCard)
@@ -113,7 +115,7 @@ public class SceneResultTextureCardGacha2NewController : AnimatorBase
             _UIPartsObj = _UIPartsCardDetailStatus10.gameObject;
 
 			// 重複解放だったかの取得をする
-			bool isSame = masterDataManager.Instance.GachaPlay.hitCard[0].autoDivide != null;
+			bool isSame = masterDataManager.Instance.GachaPlay.hitCard[cardIndex].autoDivide != null;
 			int point = masterDataManager.Instance.GachaPlay.AutoDecompoManaTotal;
 			int maxPoint = masterDataManager.Instance.UserStatus.playerInfo.gamemoney;
 			// The current amount is the total less this draw's auto-decomposed mana; e.g. 500
