@@ -584,6 +584,7 @@ public class SePlayer : RsSingleton<SePlayer> {
 					RsAssetManager.Instance.LoadAudioAsync(((OrderCommandPlay)order).m_name,  x => {
 						if(x == null) {
 							((OrderCommandPlay)order).m_clip = Resources.Load(((OrderCommandPlay)order).m_name) as AudioClip;
+							((OrderCommandPlay)order).m_isError = ((OrderCommandPlay)order).m_clip == null;
 						}
 						else {
 							((OrderCommandPlay)order).m_clip = x;
@@ -594,6 +595,7 @@ public class SePlayer : RsSingleton<SePlayer> {
 				{
 					Debug.Log("<color=cyan> sound direct " + ((OrderCommandPlay)order).m_name + "</color>");
 					((OrderCommandPlay)order).m_clip = Resources.Load(((OrderCommandPlay)order).m_name) as AudioClip;
+					((OrderCommandPlay)order).m_isError = ((OrderCommandPlay)order).m_clip == null;
 				}
 
 				((OrderCommandPlay)order).m_isClipDone = false;
