@@ -28,7 +28,7 @@ public class ShakebleObject : MonoBehaviour
 
     IEnumerator update(Vector3 _amount, float _time, float _delay, System.Action _act = null )
     {
-        oldShake = Vector3.zero;
+        Vector3 oldShake = Vector3.zero;
         yield return new WaitForSeconds(_delay);
         // Lasts _time seconds of frame time, jittering by up to ±_amount on each axis.
         while (_time > 0)
