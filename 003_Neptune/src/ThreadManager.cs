@@ -151,7 +151,14 @@ public class ThreadManager : RsSingleton<ThreadManager>
                         UnityEngine.Debug.Log("<color=magenta>thread("+m_index+") " + job.Name + " start.</color>");
                         // Work and Callback run on this background thread, not Unity's main
                         // thread.
-                        job.Work();
+                        try
+                        {
+                            job.Work();
+                        }
+                        catch (Exception e)
+                        {
+                            UnityEngine.Debug.LogException(e);
+                        }
                         job.IsEnd = true;
                         if (job.Callback != null)
                         {
@@ -165,6 +172,13 @@ public class ThreadManager : RsSingleton<ThreadManager>
                         {
                             m_JobList.Remove(job);
                             job = null;
+                        }
+                    }
+                    else
+                    {
+                        lock (m_SyncObj)
+                        {
+                            m_JobList.Remove(job);
                         }
                     }
                 }
