@@ -4,6 +4,7 @@ using System.Collections;
 //! タイムラインアニメーションをキャンセルし、アニメーション Animator の指定フレームから再生する
 public class TimelineCancelAMTweens : MonoBehaviour {
 	private float m_keppTimeScale;
+	private bool m_resumePending;
 	[SerializeField] private string go1 = "SP";
 	private string go2 = "AnimatorRoot";
 	private string go3 = "TakeBattle";
@@ -13,8 +14,11 @@ public class TimelineCancelAMTweens : MonoBehaviour {
 
 		AnimatorTimeline.Stop();
 
-		// The current scale is saved before freezing so the coroutine can restore it.
-		m_keppTimeScale = Time.timeScale;
+		// The current scale is saved before freezing so the coroutine can restore it (kept while a resume is still pending).
+		if (!m_resumePending) {
+			m_keppTimeScale = Time.timeScale;
+		}
+		m_resumePending = true;
 		// Time is frozen while playback jumps to the frame, so nothing advances during the switch.
 		Time.timeScale = 0;
 
@@ -39,9 +43,9 @@ public class TimelineCancelAMTweens : MonoBehaviour {
 			yield return null;
 		}
 
-		// A second CancelAndPlay within that frame overwrites the saved scale with 0, leaving time
-		// stopped.
+		// A second CancelAndPlay within that frame keeps the originally saved scale.
 		Time.timeScale = m_keppTimeScale;
+		m_resumePending = false;
 		LogHelper.Log(string.Format("ResumeAM Frm:{0} Ts:{1} Ks:{2} ", Time.frameCount, Time.timeScale, m_keppTimeScale));
 
 	}
