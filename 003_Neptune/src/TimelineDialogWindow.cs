@@ -389,6 +389,7 @@ public class TimelineDialogWindow : MonoBehaviour
         requestList.Add(request);
         requestList.Add(new APIRequestCardList());  	    //  カード一覧を取得
         requestList.Add(new APIRequestCardDeckList());    //  出撃カードを取得
+        bool isError = false;
         yield return APIAgent.Instance.Access<uTutorialGacha>(
            requestList,
            (uTutorialGacha res) =>
@@ -397,12 +398,14 @@ public class TimelineDialogWindow : MonoBehaviour
            (APIError e) =>
            {
                LogHelper.Log("ERROR");
+               isError = true;
            },
            false
         );
+        if (isError) yield break;
         RsSingleton<TutorialManager>.Instance.AccessAutoEquipment(uUserCardDeckSet.DECK_NUM.REGULAR_1, ()=>{});
 
-        // The scene moves on after the access finishes, even if it reported an error.
+        // The scene moves on only after the access has finished without an error.
         TutorialManager.NextSceneEvent(true, () => EventEndCallback(0));
     }
     
