@@ -23,24 +23,25 @@ public class TimelineGvRRaidSkeleton : MonoBehaviour {
 	}
 	public void SetDefaultMix(float _value) {
 		// This changes the shared data asset, so every user of the asset gets the new mix.
-		if(skeletonAnim.skeletonDataAsset != null) {
+		if(go && skeletonAnim.skeletonDataAsset != null) {
 			skeletonAnim.skeletonDataAsset.defaultMix = _value;
 		}
 	}
 	public void ResetDefaultMix() {
-		if(skeletonAnim.skeletonDataAsset != null) {
+		if(go && skeletonAnim.skeletonDataAsset != null) {
 			// Puts the mix back to 0.2 seconds.
 			skeletonAnim.skeletonDataAsset.defaultMix = 0.2f;
 		}
 	}
 	public Color color {
 		get {
+			if(!go) { return Color.white; }
 			var skeleton = skeletonAnim.skeleton;
 			// This throws if the skeleton is not set up yet, unlike the setter.
 			return new Color(skeleton.R, skeleton.G, skeleton.B, skeleton.A);
 		}
 		set {
-			var skeleton = skeletonAnim.skeleton;
+			var skeleton = go ? skeletonAnim.skeleton : null;
 			if(skeleton == null) { return; }
 			skeleton.R = value.r;
 			skeleton.G = value.g;
