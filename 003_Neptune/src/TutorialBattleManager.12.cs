@@ -348,16 +348,16 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					GameObject jokerCurtainObj = RsGUIManager.CreateUI("Animation/UIAnimationJokerHouseCurtain", RsGUIManager.uiCamera.gameObject);
 					manager.m_Curtain = jokerCurtainObj.GetComponent<UIAnimationJokerHouseCurtain>();
 					// Waits each frame until the created curtain has its component. The curtain is
-					// only built and closed when none exists yet.
+					// only built when none exists yet.
 					while(manager.m_Curtain == null)
 					{
 						yield return null;
 					}
-					//ジョーカーハウス
-					manager.m_Curtain.SetCurtainStatus(true);
-					yield return null;
-					manager.m_Curtain.CloseCurtain(OnShutterAnimEnd);
 				}
+				//ジョーカーハウス
+				manager.m_Curtain.SetCurtainStatus(true);
+				yield return null;
+				manager.m_Curtain.CloseCurtain(OnShutterAnimEnd);
 			}
 			else if(manager.questType == QUEST_TYPE.MINE)
 			{
@@ -739,9 +739,11 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					}
 				}
 
-				// This call runs after the branch above has already called back, so on the old-API
-				// path the callback can run twice. It still runs once when there is no turn data.
-				RsUtil.Call(callback);
+				else
+				{
+					// This call runs once when there is no turn data.
+					RsUtil.Call(callback);
+				}
 			}
 
 			manager.EnemyPoolList = EnemyPoolList;
