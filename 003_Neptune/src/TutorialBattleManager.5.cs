@@ -791,14 +791,14 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				EnemyCurrent.gameObject.SetActive(true);
 				EnemyCurrent.IsFirst = MyCharacter.IsFirstAttack;
 				EnemyCurrent.Reset();
-				// The loop count advances only when a pooled enemy is reused, so the next pop of
-				// the same id takes the following slot and wraps to 0 at MAX_ENEMY_POP_LOOP_COUNT.
+				// The loop count advances on every pop, so the next pop of the same id takes
+				// the following slot and wraps to 0 at MAX_ENEMY_POP_LOOP_COUNT.
 				dicEnemyPopLoopCount[enemyId] = (dicEnemyPopLoopCount[enemyId] + 1) % MAX_ENEMY_POP_LOOP_COUNT;
 			}
 			else
 			{
-				// A fresh enemy leaves the loop count for its id unchanged, so the next pop of
-				// that id finds this instance in the pool and reuses it.
+				// A fresh enemy also advances the loop count for its id, so the next pop of
+				// that id takes the following slot instead of this instance.
 				EnemyCurrent = Instantiate<QuestEnemy>(EnemyPopBase);
 				EnemyCurrent.gameObject.SetActive(true);
 				EnemyCurrent.transform.SetParent(EnemyParent, false);
@@ -807,6 +807,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				EnemyCurrent.IsFirst = MyCharacter.IsFirstAttack;
 				yield return RsUtil.StartCoroutineSafe(this, EnemyCurrent.Init());
 				EnemyPoolList.Add(enemyPoolKeyId, EnemyCurrent);
+				dicEnemyPopLoopCount[enemyId] = (dicEnemyPopLoopCount[enemyId] + 1) % MAX_ENEMY_POP_LOOP_COUNT;
 			}
 			EnemyCurrent.Exp = exp;
 			EnemyCurrent.Mana = m_questExecutionData.stepList[m_CurrentTurn].money;
