@@ -422,12 +422,15 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 								if(rewardList.Count <= 0)
 								{
 									LogHelper.LogError("no exist storyQuestAreaClearReward !! missionId = " + masterDataManager.questWork.SelectMissionId);
+									screen.BootAsStoryWithoutQuest(playList, areaId, stageId);
 								}
+								else
+								{
+									uQuestRewardData rewardData = rewardList[0];
 
-								uQuestRewardData rewardData = rewardList[0];
-
-								screen.BootAsEpilogue(playList, areaId, stageId,
-									(masterDataManager.eAssetCategory)rewardData.assetCategoryId, rewardData.assetValue, rewardData.assetNum);
+									screen.BootAsEpilogue(playList, areaId, stageId,
+										(masterDataManager.eAssetCategory)rewardData.assetCategoryId, rewardData.assetValue, rewardData.assetNum);
+								}
 							}
 							epilogueIdList = null;
 						};
