@@ -221,7 +221,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 		// Which of the two APIs is in use decides the boss check: the new one uses
 		// IsOnlyBossBattle, the old one stageBossBattle.
 		if (IsNewAPI()) {
-			if (IsOnlyBossBattle) {
+			if (!IsOnlyBossBattle) {
 				MyCharacter.SetRun(false);
 			}
 		} else {
