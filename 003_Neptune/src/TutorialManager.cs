@@ -810,6 +810,7 @@ public class TutorialManager : RsSingleton<TutorialManager>
 			
 		case UpdateStep.GUILD_BATTLE_START:
 			SaveStepByAPI(STEP_ID.GUILD_BATTLE_START);
+			RsUtil.StartCoroutineSafe(this, this.co_DownloadWait(delegate {
 			int battleMovieId=0;
 			// Until TUTORIAL_GUILD is marked done, the guild battle scene starts at frame 540 with
 			// its own BGM. Once it is done, the scene starts from frame 0.
@@ -819,6 +820,7 @@ public class TutorialManager : RsSingleton<TutorialManager>
 				SoundManager.BgmPlay("Sounds/omega_bgm_27", true, 1f, 3f);
             }
 			this.PlayTakeOpeningScene(110, battleMovieId, AnimationOpening.CameraDisableType.DisableAll, AnimationOpening.OPSkipType.TimeLine, AnimationOpening.FadeType.BlackFadeIn, AnimationOpening.FadeType.ImmediateBlackFadeOut, ScenePlayEndCallbackReset, AnimationOpening.OPSkipDialogStringType.Scene);
+			}));
 			this.m_step += 1;
 			break;
 		case UpdateStep.GUILD_BATTLE_ENDWAIT:
