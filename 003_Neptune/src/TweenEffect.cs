@@ -21,7 +21,7 @@ public class TweenEffect {
 
     /// <summary>onCompleteで呼ばれるメソッド名</summary>
     [SerializeField]
-	public string onCompleteMethod;
+	public string onCompleteMethod = string.Empty;
 
     /// <summary>Tween種類</summary>
     EFFECT_TYPE dir;
