@@ -258,8 +258,8 @@ public class UIAnimationCommonJobGet : AnimatorTakeBase
 	public void StartAnimation()
 	{
 		this._FX_particle.SetActive(true);
-		// _Title is used before the null check below, so it must be assigned.
-		this._Title.SetActive(true);
+		// _Title may be unassigned, so it is checked before each use.
+		if (this._Title != null) this._Title.SetActive(true);
 		this._Anim_Job.SetActive(true);
 		if (this._Title != null)
 		{
