@@ -99,7 +99,7 @@ public class UIAnimationGetCoin : AnimatorTakeBase
 			_skel.Reset();
 		}
 
-		while (_skel.state == null)
+		while (_skel.state == null && _skel.skeletonDataAsset != null)
 		{
 			yield return null;
 		}
