@@ -733,14 +733,15 @@ public class UIAnimationJokerHouseCardSelect : AnimatorBase
   }
 
   /// <summary>
-  /// Clears the callback after it runs so a later scheduled invoke cannot fire it twice.
+  /// Clears the callback before it runs so a later scheduled invoke cannot fire it twice.
   /// </summary>
   private void ExecuteCallback()
   {
     if (null != _callback)
     {
-      _callback();
+      Action callback = _callback;
       _callback = null;
+      callback();
     }
   }
 
