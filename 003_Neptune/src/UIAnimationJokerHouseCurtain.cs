@@ -126,8 +126,9 @@ public class UIAnimationJokerHouseCurtain : AnimatorBase
   {
     if (null != _callback)
     {
-      _callback();
+      Action callback = _callback;
       _callback = null;
+      callback();
     }
   }
 }
