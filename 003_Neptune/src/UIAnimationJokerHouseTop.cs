@@ -141,17 +141,17 @@ public class UIAnimationJokerHouseTop : AnimatorBase
         m_TotalTime = 0.5f;
 
         // Start Card Flash Effect Animation.
-        AMInvoke(StartCardFlashEffectAnimation, Delay_StartTitleEnterAnimation);
+        AMInvoke(StartCardFlashEffectAnimation, Delay_StartCardFlashEffectAnimation);
 
         // Start Card Rotate Animation.
         // 全クリしていた場合は非表示
         if (!isAllClear)
         {
-            AMInvoke(StartCardRotateAnimation, Delay_StartTitleEnterAnimation);
+            AMInvoke(StartCardRotateAnimation, Delay_StartCardRotateAnimation);
         }
 
         // Start Joker Appear Animation.
-        AMInvoke(StartJokerAppearAnimationWithSE, Delay_StartTitleEnterAnimation);
+        AMInvoke(StartJokerAppearAnimationWithSE, Delay_StartJokerAppearAnimation);
 
         if (callback != null)
         {
@@ -278,8 +278,7 @@ public class UIAnimationJokerHouseTop : AnimatorBase
             m_Callback = callback;
         }
 
-        // StartClearEffectAnimation may already schedule ExecuteCallback at 1.15 s; with a
-        // callback the branch below schedules it again, so it can run twice.
+        // Without a completion, the branch below schedules the callback once at 1.15 s.
         StartClearEffectAnimation(clearedRoomId);
         float effectDeleay = 1.15f;
 
@@ -340,13 +339,6 @@ public class UIAnimationJokerHouseTop : AnimatorBase
             // PLAY SE.
             AMInvoke(PlaySePanelLight, delay);
         }
-
-        if (m_Callback != null)
-        {
-            float effectDeleay = 1.15f;
-            // 演出終了時に呼びたいのでこのタイミングで呼び出し
-            AMInvoke(ExecuteCallback, effectDeleay);
-        }
     }
 
     // Start Room Comp Animation.
@@ -355,8 +347,7 @@ public class UIAnimationJokerHouseTop : AnimatorBase
         // The joker is hidden before the slash sequence plays its own joker.
         AvatarJoker.SetActive(false);
 
-        // ExecuteCallback is also scheduled by AreaBtnAlphaAnimation at 0.2 s, so the callback can
-        // run at both 0.2 s and 4 s.
+        // The callback runs once, at 4 s, after the slash sequence.
         AMInvoke(AreaBtnAlphaAnimation, 0f);
         AMInvoke(StartJokerSlashAnimation, 1f);
 
@@ -379,8 +370,6 @@ public class UIAnimationJokerHouseTop : AnimatorBase
         Component component = RoomCardListWidget.GetComponent(typeof(UIWidget));
         PropertyInfo propertyInfo = component.GetType().GetProperty("alpha");
         AMTween.PropertyTo(component, AMTween.Hash("delay", delay, "time", time, "propertyinfo", propertyInfo, "from", 1, "to", 0, "easetype", "Linear"));
-
-        AMInvoke(ExecuteCallback, delay + 0.2f);
     }
 
     // Start Joker Slash Animation.
