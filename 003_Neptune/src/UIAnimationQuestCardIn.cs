@@ -168,7 +168,7 @@ public class UIAnimationQuestCardIn : AnimatorBase {
 		
 		// Gold target; StartCardRotation reads posCardInTarget, so an Initialize call must run
 		// before it.
-		posCardInTarget	= new Vector3(-80, -400, 0);
+		posCardInTarget	= new Vector3(-80, -260, 0);
 	}
 	
 	
