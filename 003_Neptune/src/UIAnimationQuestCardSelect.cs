@@ -77,7 +77,7 @@ public class UIAnimationQuestCardSelect : AnimatorBase {
 			this.goGoldCard_1.transform.localPosition = new Vector3(-0.7f, -154f, 0f);
 		}
 		if (this.goGoldCard_2 != null) {
-			this.goGoldCard_2.transform.localPosition = new Vector3(-188.8f, -154f, 0f);
+			this.goGoldCard_2.transform.localPosition = new Vector3(188.8f, -154f, 0f);
 		}
 		if (this.goGoldCard_0 != null) {
 			this.goGoldCard_0.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
