@@ -246,10 +246,10 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
     /// </summary>
     public void Initialize()
     {
-        BlackOutList.Clear();
-        
-        // At this point the list has just been cleared, so this call touches no skeleton.
+        // At this point the list still holds the previous layout's avatars, so their tint is reset.
         skeletonColorDefault();
+        
+        BlackOutList.Clear();
         
         // Every mark and button in every size variant is switched off first, so only the variant
         // matching the current counts is turned back on below.
@@ -960,7 +960,7 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
         }                                          
         
         // PreLoadComplete runs both before and after Initialize. The second call re-activates
-        // every avatar whose ID is above 0, after Initialize has applied the hidden states.
+        // every avatar whose ID is above 0 outside hidden slots, after Initialize has run.
         PreLoadComplete();
         Initialize();
         PreLoadComplete();
@@ -1073,8 +1073,8 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
     }
 
     /// <summary>
-    /// Turns on every avatar with an ID above 0 after loading. It does not call SetAvatar or apply
-    /// the hidden state.
+    /// Turns on every avatar with an ID above 0 after loading, skipping hidden slots. It does not
+    /// call SetAvatar.
     /// </summary>
     void PreLoadComplete()
     {
@@ -1088,7 +1088,7 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
         
         for(int i=0; i<TempUpperAvatars.Length; i++)
         {
-            if(data.UpperAvatarIDs[i] > 0)
+            if(data.UpperAvatarIDs[i] > 0 && (int)data.UpperRankStates[i / 2] != 0)
             {
                 TempUpperAvatars[i].SetActive(true);
             }
@@ -1105,7 +1105,7 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
 
         for (int i = 0; i < TempLowerAvatars.Length; i++)
         {
-            if(data.LowerAvatarIDs[i] > 0)
+            if(data.LowerAvatarIDs[i] > 0 && (int)data.LowerRankStates[i / 2] != 0)
             {
                 TempLowerAvatars[i].SetActive(true);
             }
@@ -1114,7 +1114,7 @@ public class UIAnimationQuestJobTree : AnimatorTakeBase
         GameObject[] TempCurrentAvatars = SpineCurrentAvatars1;
         for(int i=0; i<2; i++)
         {
-            if(data.CurrentAvatarIDs[i] > 0)
+            if(data.CurrentAvatarIDs[i] > 0 && (int)data.CurrentRankState != 0)
             {
                 // Switching off and back on forces a disable and enable on the current avatars,
                 // which restarts their components. Other avatars are only switched on.
