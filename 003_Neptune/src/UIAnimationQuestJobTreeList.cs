@@ -478,7 +478,7 @@ public class UIAnimationQuestJobTreeList : AnimatorTakeBase
         // Toggling the object off and on re-runs its enable handling once the assets are present.
         for (int i = 0; i < data.JobAvatarNum * 2; i++)
         {
-            if (data.AvatarIDs[i] > 0)
+            if (data.AvatarIDs[i] > 0 && data.RankStates[i / 2] != JobTreeListAnimationData.JobStateType.Hyde)
             {
                 SpineAvatars[i].SetActive(false);
                 SpineAvatars[i].SetActive(true);
