@@ -66,6 +66,8 @@ public class UIAnimationSubdueBase : MonoBehaviour
 		if (raidbossLastReward == null)
 		{
 			Debug.LogWarning((object)("@@@ illigal no lastReward : raidbossId = " + raidbossId + ", RaidbossName = " + raidbossData.RaidbossName), false);
+			isAllFinish = true;
+			yield break;
 		}
 		int Count = raidbossLastReward.Count;
 		RsSingleton<TalkManager>.Instance.SetEventData(base.gameObject.transform, "SubdueMission/evt_talk_subdue_mission_op_001");
@@ -130,6 +132,8 @@ public class UIAnimationSubdueBase : MonoBehaviour
 		if (exdata == null)
 		{
 			LogHelper.LogError("illigal no raid reward @ extend_reward_m : lastRewardId = " + lastRewardId);
+			isAllFinish = true;
+			yield break;
 		}
 		if ((bool)rewardDescriptionLabel)
 		{
