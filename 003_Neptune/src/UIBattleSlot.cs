@@ -92,7 +92,7 @@ public class UIBattleSlot : MonoBehaviour
 	}
 	private void Scrolling_OnExit()
 	{
-		Reels.ForEach(x => x.StartRoll());
+		Reels.ForEach(x => x.StopRoll());
 	}
 
 	private void Stopping_OnEnter()
