@@ -104,12 +104,14 @@ public class UIBattleSlotReel : MonoBehaviour
 
 	private void Stopping_OnEnter()
 	{
-		stopY = Mathf.CeilToInt(transform.localPosition.y / pictureStep) * pictureStep;
+		stopY = Mathf.FloorToInt(transform.localPosition.y / pictureStep) * pictureStep;
 		scroll.speed.y = scrollSpeed_Slow;
 	}
 	private void Stopping_OnUpdate()
 	{
-		if (transform.localPosition.y <= stopY)
+		// A reel that wraps (UIScroll's overlap) jumps back up past the lowest stop; that counts as
+		// reaching it.
+		if (transform.localPosition.y <= stopY || stopY + pictureStep < transform.localPosition.y)
 		{
 			scroll.enabled = false;
 			RsUtil.SetLocalY(transform, stopY);
