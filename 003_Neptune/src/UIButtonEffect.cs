@@ -138,8 +138,8 @@ public class UIButtonEffect : MonoBehaviour {
 		}
 
 
-		// Runs the click callback on both press and release, without sound or click scale.
-		if (actOnPress) {
+		// Runs the click callback on press, without sound or click scale.
+		if (actOnPress && isPress) {
 			OnClickComplete();
 		}
 	}
