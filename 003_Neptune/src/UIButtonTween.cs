@@ -472,7 +472,7 @@ public class UIButtonTween : MonoBehaviour
         lastButtonClicked = commandValue;
         // A second press while another is held is dropped, and so is a release from any button
         // except the one that owns the press.
-        if( IsAnyPress ) {
+        if( IsAnyPress || !isPress ) {
 			if(isPress) {
 				return;
 			}
