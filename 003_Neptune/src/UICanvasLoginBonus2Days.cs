@@ -34,8 +34,9 @@ public class UICanvasLoginBonus2Days : UICanvasWidgetBase
 	{
 		yield return RsUtil.StartCoroutineSafe(this, base.FadeIn(toRight));
 
-        // The first wait uses controller1's callback time, but only controller2 is played here,
+        // The first wait uses controller1's callback time; controller2 is played
         // after the first OK.
+        controller1.AnimationSequence();
         yield return new WaitForSeconds(controller1.CallBackTime);
         // Reset right before enabling the button so a tap made earlier is not counted.
         isOk = false;
