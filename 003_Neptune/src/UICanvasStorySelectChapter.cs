@@ -125,9 +125,8 @@ public class UICanvasStorySelectChapter : UICanvasWidgetBase
 				string subTITLE = stageData.Description;
 				chapter.SetupEnable (title, subTITLE);
 
-				// Because the loop runs in descending id order, this ends holding the smallest
-				// listed stage id; it stays 0 if nothing was listed.
-				latestStageId = stageId;
+				// Keeps the largest listed stage id; it stays 0 if nothing was listed.
+				latestStageId = Math.Max (latestStageId, stageId);
 				break;
 			case uStoryQuestMissionInfoStageInfo.STAGE_STATUS.LOCK:
 				break;
