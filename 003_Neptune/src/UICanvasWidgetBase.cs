@@ -102,13 +102,13 @@ public class UICanvasWidgetBase : UICanvasBase {
 	}
 
 	/// <summary>
-	/// The index must be valid, because there is no range check here. Every call records the
-	/// positions of all targets again, so beforePosList grows by the whole list each time and only
-	/// its leading entries line up with targetList.
+	/// The index must be valid, because there is no range check here. Each call records positions
+	/// only for targets that have none yet, so beforePosList stays in line with targetList.
 	/// </summary>
 	public void AddTarget(int index, UIWidget target, Action fadeInStart = null, Action fadeInEnd = null) {
 		canvasWidgetList [index].targetList.Add (target);
-		foreach (var target_ in canvasWidgetList[index].targetList) {
+		for (int i = canvasWidgetList [index].beforePosList.Count; i < canvasWidgetList [index].targetList.Count; ++i) {
+			var target_ = canvasWidgetList [index].targetList [i];
 			canvasWidgetList [index].beforePosList.Add (new Vector2 (target_.transform.localPosition.x, target_.transform.localPosition.y));
 		}
 		// Cntx is a struct, so the callbacks are changed on a copy and written back. Passing two
@@ -122,11 +122,12 @@ public class UICanvasWidgetBase : UICanvasBase {
 	}
 
 	/// <summary>
-	/// Same as AddTarget: positions are recorded again for the whole list, not just the new items.
+	/// Same as AddTarget: positions are recorded only for targets that have none yet.
 	/// </summary>
 	public void AddTargetList(int index, List<UIWidget> targetList, Action fadeInStart = null, Action fadeInEnd = null) {
 		canvasWidgetList [index].targetList.AddRange(targetList);
-		foreach (var target in canvasWidgetList[index].targetList) {
+		for (int i = canvasWidgetList [index].beforePosList.Count; i < canvasWidgetList [index].targetList.Count; ++i) {
+			var target = canvasWidgetList [index].targetList [i];
 			canvasWidgetList [index].beforePosList.Add (new Vector2 (target.transform.localPosition.x, target.transform.localPosition.y));
 		}
 		if (fadeInStart != null || fadeInEnd != null) {
@@ -193,7 +194,8 @@ public class UICanvasWidgetBase : UICanvasBase {
 			// them.
 			var isAddTarget = cntx.beforePosList.Count == 0;
 			foreach (var target in cntx.targetList) {
-				// Null targets are skipped only here; the switch below still touches every entry.
+				// Null targets are skipped here, in the position and scale loops below and in FadeIn
+				// and FadeOut.
 				if (target == null) {
 					LogHelper.LogWarning ("UICanvasWidgetBase target is null.");
 					continue;
@@ -214,12 +216,14 @@ public class UICanvasWidgetBase : UICanvasBase {
 				break;
 			case FADE_TYPE.SLIDE_X:
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2 (UIMotionSupport.WIDTH_X * 2.0f, target.transform.localPosition.y);
 				}
 				break;
 			case FADE_TYPE.SLIDE_Y:
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2 (target.transform.localPosition.x, UIMotionSupport.WIDTH_Y * 2.0f);
 				}
@@ -227,6 +231,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 			case FADE_TYPE.SLIDE_X_SOFT:
 				SetAlpha (cntx.targetList, NEARLY_ZERO);
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2 (UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y);
 				}
@@ -234,6 +239,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 			case FADE_TYPE.SLIDE_X_SOFT_LONG:
 				SetAlpha (cntx.targetList, NEARLY_ZERO);
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2 (UIMotionSupport.WIDTH_X_SOFT_LONG, target.transform.localPosition.y);
 				}
@@ -241,6 +247,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 			case FADE_TYPE.SLIDE_Y_SOFT:
 				SetAlpha (cntx.targetList, NEARLY_ZERO);
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2 (target.transform.localPosition.x, UIMotionSupport.WIDTH_Y * 2.0f);
 				}
@@ -248,18 +255,21 @@ public class UICanvasWidgetBase : UICanvasBase {
 			case FADE_TYPE.OPEN_Y:
 				SetAlpha (cntx.targetList, NEARLY_ZERO);
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localScale = new Vector3(1.0f, NEARLY_ZERO, 1.0f);
 				}
 				break;
 			case FADE_TYPE.LANDING:
 				SetAlpha (cntx.targetList, NEARLY_ZERO);
 				foreach (var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localScale = new Vector3(1.3f, 1.3f, 1.0f);
 				}
 				break;
 			case FADE_TYPE.FOOTER:
 			case FADE_TYPE.HEADER:
 				foreach(var target in cntx.targetList) {
+					if (target == null) continue;
 					target.transform.localPosition =
 						new Vector2(target.transform.localPosition.x, UIMotionSupport.WIDTH_Y * 2.0f);
 				}
@@ -349,22 +359,22 @@ public class UICanvasWidgetBase : UICanvasBase {
 					speedValue = Mathf.Max(speedValue, GetSpeedTime (cntx.fadeType, cntx.speedType) * 0.5f);
 					
                     // move
-					fadeInStart += (curtarget) => { curtarget.transform.localPosition = new Vector2(UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y); };
+					fadeInStart += (curtarget) => { curtarget.transform.localPosition = new Vector2(UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y); };
 					if (toRight) {	// 右への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
-							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						} else {
                             // スライド方向そのまま
-							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						}
 					} else {		// 左への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
-							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						} else {
                             // スライド方向そのまま
-							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInEnd += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						}
 					}
                     break;
@@ -375,7 +385,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 					speedValue = Mathf.Max(speedValue, GetSpeedTime (cntx.fadeType, cntx.speedType) * 0.5f);
 					
                     // move
-					fadeInStart += (curtarget) => { curtarget.transform.localPosition = new Vector2(UIMotionSupport.WIDTH_X_SOFT_LONG, target.transform.localPosition.y); };
+					fadeInStart += (curtarget) => { curtarget.transform.localPosition = new Vector2(UIMotionSupport.WIDTH_X_SOFT_LONG, curtarget.transform.localPosition.y); };
 					if (toRight) {	// 右への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
@@ -459,7 +469,7 @@ public class UICanvasWidgetBase : UICanvasBase {
             foreach (var target in cntx.targetList) {
 				// The group-level callback fires once for each target.
 				if (cntx.fadeInStart != null) cntx.fadeInStart.Invoke();
-                if (fadeInStart != null) fadeInStart(target);
+                if (fadeInStart != null && target != null) fadeInStart(target);
             }
 
             if (tween != null) {
@@ -474,7 +484,7 @@ public class UICanvasWidgetBase : UICanvasBase {
                 fadeInEnd = (target) => new UIMotionSupport.Wait(target.gameObject, 0.0f, null);
 
             foreach (var target in cntx.targetList) {
-                fadeInEnd(target);
+                if (target != null) fadeInEnd(target);
                 if (cntx.fadeInEnd != null) cntx.fadeInEnd.Invoke();
             }
         }
@@ -584,22 +594,22 @@ public class UICanvasWidgetBase : UICanvasBase {
 					speedValue = Mathf.Max(speedValue, GetSpeedTime (cntx.fadeType, cntx.speedType) * 0.5f);
 					
                     // move
-					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(target.transform.localPosition.x, target.transform.localPosition.y); };
+					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(curtarget.transform.localPosition.x, curtarget.transform.localPosition.y); };
 					if (toRight) {	// 右への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
-							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						} else {
                             // スライド方向そのまま
-							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						}
 					} else {		// 左への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
-							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true, -UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						} else {
                             // スライド方向そのまま
-							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, target.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
+							fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, true,  UIMotionSupport.WIDTH_X_SOFT, curtarget.transform.localPosition.y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 						}
 					}
                     break;
@@ -610,7 +620,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 					speedValue = Mathf.Max(speedValue, GetSpeedTime (cntx.fadeType, cntx.speedType) * 0.5f);
 					
                     // move
-					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(target.transform.localPosition.x, target.transform.localPosition.y); };
+					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(curtarget.transform.localPosition.x, curtarget.transform.localPosition.y); };
 					if (toRight) {	// 右への表示
 						if (cntx.isReverseDirection) {
                             // スライド方向を反転
@@ -636,7 +646,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 					speedValue = Mathf.Max(speedValue, GetSpeedTime (cntx.fadeType, cntx.speedType) * 0.5f);
 
 					// move
-					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(target.transform.localPosition.x, target.transform.localPosition.y); };
+					fadeInEnd += (curtarget) => { curtarget.transform.localPosition = new Vector2(curtarget.transform.localPosition.x, curtarget.transform.localPosition.y); };
 					fadeInStart += (curtarget) => new UIMotionSupport.Slide(curtarget, false, target.transform.localPosition.x, -UIMotionSupport.WIDTH_Y, speedTime = GetSpeedTime (cntx.fadeType, cntx.speedType));
 					break;
 				case FADE_TYPE.OPEN_Y:
@@ -684,7 +694,7 @@ public class UICanvasWidgetBase : UICanvasBase {
 
 				canvasAnimator.SetBool(_canvasAnimationStateKey, false);
 				foreach (var target in cntx.targetList) {
-                    if (fadeInStart != null) fadeInStart(target);
+                    if (fadeInStart != null && target != null) fadeInStart(target);
                 }
 
 				if (tween != null) {
@@ -697,7 +707,7 @@ public class UICanvasWidgetBase : UICanvasBase {
                     fadeInEnd = (target) => new UIMotionSupport.Wait(target.gameObject, 0.0f, null);
 
                 foreach (var target in cntx.targetList) {
-                    fadeInEnd(target);
+                    if (target != null) fadeInEnd(target);
                 }
 
             	// Short fades pad the wait up to about speedTime plus 0.2 s. For example,
