@@ -126,11 +126,11 @@ public class UICompositeToggle : MonoBehaviour
 		{
 		case ToggleType.Value:
 			int tmpIndexValue = indexValue;
-			// An empty mask gives indexValue -1, so nothing is applied and the method returns with
-			// m_isNotifyLocked still true.
+			// An empty mask gives indexValue -1, so nothing is applied to this widget and the switch
+			// is left early.
 			if (tmpIndexValue < 0 || toggleNum <= tmpIndexValue || toggleList[tmpIndexValue] == null)
 			{
-				return;
+				break;
 			}
 			SetToggleData(toggleList[tmpIndexValue]);
 
