@@ -301,11 +301,10 @@ public class UIDialogAssetBundleDownload : UIDialog
 				{
 					pickUpTexIndex.Add(j);
 				}
-				for (int i2 = selectCount; i2 < 5; i2++)
+				for (int i2 = selectCount; i2 < 5 && i2 < pathList.Count - ((selectCount > 0) ? 0 : 1); i2++)
 				{
 					// The integer Random.Range excludes its upper bound. A duplicate pick repeats
-					// the same slot, so pathList needs at least five distinct entries to pick
-					// from.
+					// the same slot, and the loop stops once no unpicked index is left.
 					int ranIndex = UnityEngine.Random.Range(1, pathList.Count);
 					if (!pickUpTexIndex.Contains(ranIndex))
 					{
@@ -319,7 +318,7 @@ public class UIDialogAssetBundleDownload : UIDialog
 			}
 			else
 			{
-				for (int i2 = 0; i2 < 5; i2++)
+				for (int i2 = 0; i2 < 5 && i2 < pathList.Count; i2++)
 				{
 					int ranIndex = UnityEngine.Random.Range(0, pathList.Count);
 					if (!pickUpTexIndex.Contains(ranIndex))
