@@ -235,9 +235,9 @@ public class UIDialogAssetGameMole : UIDialog
 		if(masterDataManager.Instance.TutorialAssetGameInfo.rewardList.Count > 0)
 		{
 			var rewardList = masterDataManager.Instance.TutorialAssetGameInfo.rewardList;
-			// This reads index 1 as well, so it assumes at least two rewards whenever the list is
-			// non-empty. Example: scores 10 and 20 give exp 10.
-			exp = rewardList[1].score - rewardList[0].score;
+			// This reads index 1 as well, so exp stays 0 unless there are at least two rewards.
+			// Example: scores 10 and 20 give exp 10.
+			exp = rewardList.Count > 1 ? rewardList[1].score - rewardList[0].score : 0;
 			foreach(var reward in rewardList)
 			{
 				maxExp += reward.assetNum;
