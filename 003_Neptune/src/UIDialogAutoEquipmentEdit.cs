@@ -363,7 +363,7 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 	void OnClick_AutoEquip(UIPartsAutoEquipButton parts)
 	{
 		// This blocks a second press until co_SetLayout finishes and clears the flag. The OK path
-		// sets it too, and nothing here clears it there; on success the dialog is closed.
+		// sets it too; on success the dialog is closed, and on error OnErrorAPI clears it.
 		if (m_isClick)
 		{
 			return;
@@ -431,8 +431,8 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 		}
 		else
 		{
-			// The indicator and the loading-dialog setting are restored only in OnSuccessAPI. The
-			// error handlers here leave them unchanged.
+			// The indicator and the loading-dialog setting are restored in OnSuccessAPI, or in
+			// OnErrorAPI when a request fails.
 			APIAgent.Instance.ForceShowConnectingIndicator();
 
 			// ローディングUIの表示OFF
@@ -485,8 +485,8 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 
 					reqs.Add(req);
 
-					APIAgent.Instance.Access(reqs, (APIResponseBase res) => { successApi(); }, (APIError e) => { });
-				}, (APIError e) => { });
+					APIAgent.Instance.Access(reqs, (APIResponseBase res) => { successApi(); }, (APIError e) => { OnErrorAPI(); });
+				}, (APIError e) => { OnErrorAPI(); });
 			}
 			// PVP
 			else
@@ -529,8 +529,8 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 
 						reqs.Add(req);
 
-						APIAgent.Instance.Access(reqs, (APIResponseBase res) => { successApi(); }, (APIError e) => { });
-					}, (APIError e) => { });
+						APIAgent.Instance.Access(reqs, (APIResponseBase res) => { successApi(); }, (APIError e) => { OnErrorAPI(); });
+					}, (APIError e) => { OnErrorAPI(); });
 			}
 		}
 	}
@@ -551,7 +551,14 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 		// The success callback is typed to the mission clear count response, the first request in
 		// the batch.
 		APIAgent.Instance.Access(reqs, (uMissionClearCount res) => { OnSuccessAPI(); }, 
-			(APIError e) => { }, false, false, false, false, -1, -1, 0f, false);
+			(APIError e) => { OnErrorAPI(); }, false, false, false, false, -1, -1, 0f, false);
+	}
+
+	private void OnErrorAPI()
+	{
+		APIAgent.Instance.ShowLoadingDialog = true;
+		APIAgent.Instance.ForceHideConnectingIndicator();
+		m_isClick = false;
 	}
 
 	void OnSuccessAPI()
