@@ -56,6 +56,7 @@ public class UIDialogAvalonWarExchangeConfirm : UIDialog
 	uShopListAssetData needAssetPay;
 	int exchangeCountFree;
 	int exchangeCountPay;
+	bool exchangeFailed;
 	#endregion
 
 
@@ -126,13 +127,17 @@ public class UIDialogAvalonWarExchangeConfirm : UIDialog
 
 		// Free and paid exchanges run one after the other, and the reload only starts once both
 		// have finished.
+		exchangeFailed = false;
 		yield return AccessFree();
-		yield return AccessPay();
+		if (!exchangeFailed) yield return AccessPay();
 
 		// 所持アイテム・クリスタルなど結果リロード
 		yield return AccessResult();
 
 		UIDialogLoadingConnect.SetForceHide();
+
+		// A failed exchange opens no result; the reload above still takes in one that went through.
+		if (exchangeFailed) yield break;
 
 		// リザルト
 		RsGUIManager.ReqDialog<UIDialogAvalonWarExchangeResult>
@@ -154,14 +159,14 @@ public class UIDialogAvalonWarExchangeConfirm : UIDialog
 		request.exchangeCnt = exchangeCountFree;
 		request.pattern = needAssetFree.pattern;
 
-		// The response and the error are both ignored; the flow goes on to the reload and result
-		// either way.
+		// The response is ignored; an error skips the paid exchange and the result.
 		return APIAgent.Instance.Access<uRewardList>(request,
 			(res) =>
 			{
 			},
 			(error) =>
 			{
+				exchangeFailed = true;
 			});
 	}
 
@@ -186,6 +191,7 @@ public class UIDialogAvalonWarExchangeConfirm : UIDialog
 			},
 			(error) =>
 			{
+				exchangeFailed = true;
 			});
 	}
 
