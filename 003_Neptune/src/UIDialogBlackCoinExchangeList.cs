@@ -23,6 +23,7 @@ public class UIDialogBlackCoinExchangeList :UIDialog {
 	protected override void OnReload()
 	{
 		UpdateItemList();
+		SetView();
 
 		base.OnReload();
 	}
@@ -162,8 +163,9 @@ public class UIDialogBlackCoinExchangeList :UIDialog {
 			},
 			(error) =>
 				{
-					// On failure the barrier shown above is never hidden.
+					// On failure the barrier shown above is hidden after logging.
 					LogHelper.Log("ミッション詳細取得失敗");
+					RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.Forefront);
 				}
 		);
 	}
