@@ -11,7 +11,7 @@ public class UIDialogBlackMarketArmorExchange : UIDialog
     [SerializeField] UILabel labelTicketNum;
     [SerializeField] UITexture textureTitle;
 
-    CardData.eCardRare targetRare;
+    CardData.eCardRare targetRare { get { return TargetRare; } }
 
     public CardData.eCardRare TargetRare;
 
