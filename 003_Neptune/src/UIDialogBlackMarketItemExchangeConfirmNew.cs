@@ -324,6 +324,7 @@ public class UIDialogBlackMarketItemExchangeConfirmNew : UIDialog {
 	/// </summary>
 	private void cbErrorForShopExchange()
 	{
+		this.button_called = false;
 	}
 		
 	/// <summary>
