@@ -202,8 +202,8 @@ public class UIDialogBlackMarketMarket : UIDialog {
 				m_targetList.Add(instance.GetComponent<UIWidget>());
 
 				loaded_count++;
-				// loaded_count counts only the rows created, so m_Inited becomes true only when
-				// every product in the list produced a row.
+				// loaded_count counts only the rows created; m_Inited is also set once the loop
+				// ends, so skipped products do not hold it back.
 				if(loaded_count >= shopData.productList.Count && !m_Inited)
 				{
 					m_Inited = true;
@@ -230,6 +230,11 @@ public class UIDialogBlackMarketMarket : UIDialog {
 				}
 			break;
 			}
+		}
+		
+		if(!m_Inited)
+		{
+			m_Inited = true;
 		}
 		
 		// An empty 600x150 widget placed after the last row adds 150 units to the end of the
