@@ -34,7 +34,8 @@ public class UIDialogBookmarkGuildList : UIDialog
 		APIAgent.Instance.Access<uUserBookmarkGuildList>(request, (_res) => {
 			RsUtil.StartCoroutineSafe( this, this.SetList() );
 		},(_errorCode) => {
-			// Do nothing.
+			// Let Init finish without building the list.
+			this.m_isCompList = true;
 		});
 		while( this.m_isCompList == false) yield return null;
 
