@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 
 /// <summary>
@@ -38,19 +39,22 @@ public class UIDialogCampaignList : UIDialog {
 
 		int index = 0;
 		foreach( var m in campaignName ) {
-			// Label i shows campaign i; more labels than campaigns throws an index error.
+			// Label i shows campaign i; labels beyond the campaign count keep their inspector text.
+			if( index >= masterDataManager.Instance.CampaignListGuild.campaignList.Count() ) { break; }
 			m.text = masterDataManager.Instance.CampaignListGuild.campaignList[index].name;
 			index++;
 		}
 
 		index = 0;
 		foreach( var m in campaignNameLabel ) {
+			if( index >= masterDataManager.Instance.CampaignListGuild.campaignList.Count() ) { break; }
 			m.text = masterDataManager.Instance.CampaignListGuild.campaignList[index].name;
 			index++;
 		}
 
 		index = 0;
 		foreach( var m in campaignTitle ) {
+			if( index >= masterDataManager.Instance.CampaignListGuild.campaignList.Count() ) { break; }
 			m.text = masterDataManager.Instance.CampaignListGuild.campaignList[index].categoryName;
 			index++;
 		}
