@@ -205,7 +205,7 @@ public class UIDialogChatFixedPhraseEditList : UIDialog
 	{
 		// Closing waits for the batch send. On either result, the flag is cleared and the dialog
 		// closes, so a failed save is not retried.
-		if (masterDataManager.Instance.UserChatPhraseList.DirtyFlg)
+		if (masterDataManager.Instance.UserChatPhraseList != null && masterDataManager.Instance.UserChatPhraseList.DirtyFlg)
 		{
 			APIAccessParameter param = new APIAccessParameter();
 
