@@ -61,7 +61,7 @@ public class UIDialogCoinExchangeList : UIDialog
 		AccessExchangeList();
 		SetView();
 
-		// If the list request fails, or comes back with no products, m_Inited never turns true and
+		// If the list request fails, m_Inited never turns true and
 		// this loop keeps waiting; the back button stays blocked.
 		while (!m_Inited)
 		{
@@ -298,8 +298,8 @@ public class UIDialogCoinExchangeList : UIDialog
 		//	一覧数0で帰ってくる場合は、このまま処理終了
 		LogHelper.Log("ListCount = " + exchangeData.productList.Count);
 
-		// Returning here leaves m_Inited false, so a caller waiting on it does not continue.
-		if (exchangeData.productList.Count == 0) return;
+		// An empty list still marks the view as built, so a caller waiting on m_Inited continues.
+		if (exchangeData.productList.Count == 0) { this.m_targetList.Clear(); this.m_Inited = true; return; }
 
 		int absolutePositionPartsCount = 0;
 		this.m_targetList.Clear();
