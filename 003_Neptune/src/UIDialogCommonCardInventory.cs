@@ -527,8 +527,8 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 				{
 					masterDataManager.Instance.CurrentCardInventoryKind = CardData.eCardKind.DEFENSE;
 					// OnCategoryChange sets the kind from category + 1. Passing 1 means DEFENSE
-					// and passing 2 is used for ATTACK here, while the tab index is 0 for attack
-					// and 1 for defense.
+					// and passing 0 means ATTACK, matching the tab index of 0 for attack and 1
+					// for defense.
 					this.OnCategoryChange(1);
 					this.cToggleTab.indexValue = 1;
 				}
@@ -536,7 +536,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			else if (uUserCard.cardData.CardKindId != CardData.eCardKind.DEFENSE)
 			{
 				masterDataManager.Instance.CurrentCardInventoryKind = CardData.eCardKind.ATTACK;
-				this.OnCategoryChange(2);
+				this.OnCategoryChange(0);
 				this.cToggleTab.indexValue = 0;
 			}
 		}
@@ -550,10 +550,10 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			{
 				foreach (uUserCard uUserCard2 in this.userCardList)
 				{
-					// The first card that is not equipped and does not have BitConfig 1 or 3
-					// becomes the default pick. If none qualifies, CurrentUserCardId keeps its
-					// earlier value.
-					if (uUserCard2.statusFlgs != uUserCard.eStatusFlgs.equip && uUserCard2.cardData.BitConfig != 1 && uUserCard2.cardData.BitConfig != 3)
+					// The first card with no status flags (not equipped, locked or leader) that does
+					// not have BitConfig 1 or 3 becomes the default pick. If none qualifies,
+					// CurrentUserCardId keeps its earlier value.
+					if (uUserCard2.statusFlgs == uUserCard.eStatusFlgs.NONE && uUserCard2.cardData.BitConfig != 1 && uUserCard2.cardData.BitConfig != 3)
 					{
 						this.CurrentUserCardId = uUserCard2.userCardId;
 						break;
@@ -1020,7 +1020,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 				this.toggleOKButton.Deactive(true, true);
 				this.toggleOKButton.GetComponent<Collider>().enabled = false;
 			}
-			if (masterDataManager.Instance.CurrentCardInventoryType != masterDataManager.ProcessType.LimitBreakMaterial)
+			if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.Decomposition)
 			{
 				if (masterDataManager.smithWork.SelectedUserCardIdList.Count <= 0)
 				{
