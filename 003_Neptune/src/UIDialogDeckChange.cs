@@ -415,11 +415,14 @@ public class UIDialogDeckChange : UIDialog
 			masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum : masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum);
 
 		if (oddNum != (int)_v.DeckNum) { //他のデッキの場合だけ
+			var prevCategory = masterDataManager.statusWork.deckEditData.SelectingDeckCategory;
+			var prevKind = masterDataManager.statusWork.deckEditData.SelectingDeckKind;
+			var prevNum = (prevKind == uUserCardDeck.DECK_KIND.ATTACK) ? masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum : masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum;
 			//選択デッキカテゴリに該当するデッキ更新
 			if (masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK) {
 				masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = _v.DeckNum;
 				// The local deck info is updated before the server confirms the change. If the
-				// request fails, only the click lock is reset.
+				// request fails, the previous deck is restored and the click lock is reset.
 				masterDataManager.Instance.UserCardDeckInfo.ChangeSelectedDeckNum (masterDataManager.statusWork.deckEditData.SelectingDeckCategory, uUserCardDeck.DECK_KIND.ATTACK, masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum);
 			} else {
 				masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum = _v.DeckNum;
@@ -427,9 +430,21 @@ public class UIDialogDeckChange : UIDialog
 			}
 
 			// The connecting indicator replaces the loading dialog while both requests run.
-			// SuccessStatusRefresh restores both settings, but the error paths do not.
+			// SuccessStatusRefresh and the error paths restore both settings.
 			APIAgent.Instance.ForceShowConnectingIndicator();
 			APIAgent.Instance.ShowLoadingDialog = false;
+
+			System.Action onError = ()=>{
+				if (prevKind == uUserCardDeck.DECK_KIND.ATTACK) {
+					masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = prevNum;
+				} else {
+					masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum = prevNum;
+				}
+				masterDataManager.Instance.UserCardDeckInfo.ChangeSelectedDeckNum (prevCategory, prevKind, prevNum);
+				APIAgent.Instance.ShowLoadingDialog = true;
+				APIAgent.Instance.ForceHideConnectingIndicator();
+				this.m_isClick = false;
+			};
 
 			//PVP準備中のデッキ情報更新
 			if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL) {
@@ -441,7 +456,7 @@ public class UIDialogDeckChange : UIDialog
 				APIAgent.Instance.Access<APIResponseBase>(req, (res7)=>{
 					SuccessDeckChange();
 				}, (e7)=>{
-					this.m_isClick = false;
+					onError();
 				},null,false,false,false,false);	
 			} else {
 				// デッキ変更APIリクエスト
@@ -452,7 +467,7 @@ public class UIDialogDeckChange : UIDialog
 				APIAgent.Instance.Access<APIResponseBase>(req, (res7)=>{
 					SuccessDeckChange();
 				}, (e7)=>{
-					this.m_isClick = false;
+					onError();
 				},null,false,false,false,false);	
 			}
 
@@ -481,6 +496,8 @@ public class UIDialogDeckChange : UIDialog
 		APIAgent.Instance.Access<uUserStatus>(requests,(res2)=>{
 			SuccessStatusRefresh();
 		}, (e2)=>{
+			APIAgent.Instance.ShowLoadingDialog = true;
+			APIAgent.Instance.ForceHideConnectingIndicator();
 			this.m_isClick = false;
 		},false,false,false,false);
 	}
