@@ -70,6 +70,8 @@ public class UIDialogEquipMaterial : UIDialog
 
 	private bool m_isCompAPI;
 
+	private bool m_isErrAPI;
+
 	/// <summary>
 	/// Setting the category also copies the user's currently selected deck numbers for that
 	/// category into the edit data. Other categories only store the value.
@@ -102,6 +104,7 @@ public class UIDialogEquipMaterial : UIDialog
 	{
 		canvasAnim.CanvasIn();
 		m_isCompAPI = false;
+		m_isErrAPI = false;
 		List<APIRequestBase> list = new List<APIRequestBase>();
 		list.Add(new APIRequestAbilityList());
 		list.Add(new APIRequestAbilityDeckList());
@@ -112,11 +115,15 @@ public class UIDialogEquipMaterial : UIDialog
 		{
 			cbErrorForGetItem(error);
 		});
-		// m_isCompAPI is set only on success. After an error, this loop keeps waiting and
-		// CreateUIMat never runs.
-		while (!m_isCompAPI)
+		// m_isCompAPI is set only on success and m_isErrAPI only on error. After an error, the
+		// wait ends and CreateUIMat does not run.
+		while (!m_isCompAPI && !m_isErrAPI)
 		{
 			yield return null;
+		}
+		if (m_isErrAPI)
+		{
+			yield break;
 		}
 		CreateUIMat();
 	}
@@ -128,6 +135,7 @@ public class UIDialogEquipMaterial : UIDialog
 
 	private void cbErrorForGetItem(APIError error)
 	{
+		m_isErrAPI = true;
 	}
 
 	private void CreateUIMat()
