@@ -253,6 +253,9 @@ public class UIDialogExchangeDetailItemSetNew : UIDialog {
 				} else if(canRedExchange && !canBlueExchange) {
 					toggleItemLessMessage.SetIndexValue(2);
 				}
+			} else {
+				spaceAdjustSpace.gameObject.SetActive(true);
+				toggleItemLessMessage.gameObject.SetActive(false);
 			}
 		} else if(ownRedCrystalCnt > 0) {
 			Toggle_NeedCristalType.indexValue = 0;
@@ -267,6 +270,9 @@ public class UIDialogExchangeDetailItemSetNew : UIDialog {
 				spaceAdjustSpace.gameObject.SetActive(false);
 				toggleItemLessMessage.gameObject.SetActive(true);
 				toggleItemLessMessage.SetIndexValue(0);
+			} else {
+				spaceAdjustSpace.gameObject.SetActive(true);
+				toggleItemLessMessage.gameObject.SetActive(false);
 			}
 		}
 
