@@ -90,7 +90,7 @@ public class UIDialogExchangeTicket : UIDialog
         }
 
         // 交換所
-        RsSingleton<UISupporter>.Instance.ExchangeTicketShopList = masterDataManager.Instance.ShopList.exchange;
+        RsSingleton<UISupporter>.Instance.ExchangeTicketShopList = masterDataManager.Instance.ShopList != null ? masterDataManager.Instance.ShopList.exchange : null;
 
         // Banners are built only after the list above is stored, because CreateExchangeList reads
         // ExchangeTicketShopList from UISupporter rather than from the master data.
@@ -176,9 +176,8 @@ public class UIDialogExchangeTicket : UIDialog
         }
 
         var _requestShopNewInfomation = new APIRequestShopNewInformation();
-        // This block does not check ExchangeTicketShopConstList for null as the one above does, so
-        // a null const list throws here.
-        if (masterDataManager.Instance.ExchangeTicketShopConstList.shopList != null && masterDataManager.Instance.ExchangeTicketShopConstList.shopList.Count > 0){
+        // This block checks ExchangeTicketShopConstList for null as the one above does.
+        if (masterDataManager.Instance.ExchangeTicketShopConstList != null && masterDataManager.Instance.ExchangeTicketShopConstList.shopList != null && masterDataManager.Instance.ExchangeTicketShopConstList.shopList.Count > 0){
             List<object> _data = new List<object>();
 
             foreach (var data in masterDataManager.Instance.ExchangeTicketShopConstList.shopList)
@@ -244,8 +243,8 @@ public class UIDialogExchangeTicket : UIDialog
             {
                 if(_data.isOpen == 1) {
                     bool _isFlag = true;
-                    // shopIdList is not null-checked here, unlike in AccessShopList.
-                    for (int i = 0; i < _data.shopIdList.Count; i++)
+                    // shopIdList is null-checked here, as in AccessShopList.
+                    for (int i = 0; _data.shopIdList != null && i < _data.shopIdList.Count; i++)
                     {
                         uShopListData _shop = RsSingleton<UISupporter>.Instance.ExchangeTicketShopList.Find(x => x.shopId == _data.shopIdList[i]);
                         if (_shop != null)
