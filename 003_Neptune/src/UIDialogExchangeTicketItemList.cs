@@ -283,10 +283,20 @@ public class UIDialogExchangeTicketItemList : UIDialog
         {
             LogHelper.Log("dev_log @@@@@ shop_list ON");
 
-            // Job exchanges are not sorted, so this branch builds no entries and only the three
-            // empty widgets remain.
+            // Job exchanges are not sorted, so this branch builds the entries in product list
+            // order.
             if (RsSingleton<UISupporter>.Instance.IsExchangeJob)
             {
+                foreach (var _data in shop_list.productList)
+                {
+                    UIPartsExchangeTicketJob _list = RsGUIManager.CreateUI<UIPartsExchangeTicketJob>("BlackMarket/UIPartsExchangeTicketJob", this.listTable.gameObject, true);
+
+                    _list.Callback = cb_UpdateOrbNum;
+                    _list.Product = _data;
+
+                    _list.SetView();
+                    m_targetList.Add(_list.GetComponent<UIWidget>());
+                }
             }
             else
             {
