@@ -95,8 +95,8 @@ public class UIDialogFirstSubjugationed : UIDialog
 			request3.historyIds.Add(history.userRaidbossDefeatLogId);
 		}
 		require.Add(request3);
-		// Errors are ignored. If the request fails, userProfile keeps its old value, which may be
-		// null, and the nickname reads below depend on it.
+		// Errors are ignored. If the request fails, userProfile keeps its old value, and when that
+		// is null initialization stops before the nickname reads below.
 		yield return APIAgent.Instance.AccessHidden<uUserProfile>(require, delegate(uUserProfile res)
 		{
 			userSummary.UserProfile = res;
@@ -104,6 +104,10 @@ public class UIDialogFirstSubjugationed : UIDialog
 		}, delegate
 		{
 		});
+		if (userProfile == null)
+		{
+			yield break;
+		}
 		RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidbossId);
 		RsSingleton<TalkManager>.Instance.AddMacro("RAIDBOSS_NAME", raidbossData.RaidbossName);
 		// The macros must be registered before Play runs the SUBDUE_OTHER_1 talk that uses them.
