@@ -91,7 +91,8 @@ public class UIDialogFullMoonTotalGet : UIDialog
 	protected override IEnumerator Init()
 	{
 		// データダンプ
-		masterDataManager.Instance.FullMoonRewardStatus.DumpLog();
+		if( masterDataManager.Instance.FullMoonRewardStatus != null )
+			masterDataManager.Instance.FullMoonRewardStatus.DumpLog();
 
 		// アイテムアイコン取得
 		if( textureIcon_R != null && textureIconN_R != null && textureIconEx_R != null )
