@@ -139,10 +139,10 @@ public class UIDialogGVGAttackResult : UIDialog {
 		{
 			_anim = false;
 
-			// When the level rises, the OK button stays disabled here and is enabled in
+			// When the level rises in a live result, the OK button stays disabled here and is enabled in
 			// OnShowCoroutine only after the level-up dialog closes, so the player cannot dismiss
 			// the result before seeing it.
-			if( _attack.result.afterJobLevel > _attack.result.beforeJobLevel )
+			if( Mode == MODE.GvgResult && _attack.result.afterJobLevel > _attack.result.beforeJobLevel )
 			{
 					// レベルアップダイアログ表示後に有効にする
 			}
@@ -838,6 +838,10 @@ public class UIDialogGVGAttackResult : UIDialog {
 		if (Mode == MODE.GvgResult)
 		{
 			RsUtil.StartCoroutineSafe( this, OnShowCoroutine() );
+		}
+		else
+		{
+			RsUtil.StartCoroutineSafe( this, StartAnimation() );
 		}
 	}
 	
