@@ -46,7 +46,12 @@ public class UIDialogGVGRevengeList : UIDialog, UITableViewListener
 
 		GVGStatus gvgStatus = UIScreenGuildBattle.GvgStatus;
 
-		// Unlike the other dialogs, the status is not null-checked here.
+		// The status is null-checked here, as in the other dialogs.
+		if(gvgStatus == null)
+		{
+			InitFailed();
+			yield break;
+		}
 		GVGStatus.User targetUser = gvgStatus.MyStatus;
 		GVGStatus.Team targetTeam = gvgStatus.MyTeam;
 
