@@ -209,9 +209,11 @@ public class UIDialogGVGTargetList : UIDialog
 			yield break;
 
 		Dictionary<int,GVGStatus.User>	targetMembers	= null;
+		// With no ability set, ability 1 stands in, as in the header and the battle request.
+		AbilityData abilityData = ( UseAbilityData != null ) ? UseAbilityData : masterDataManager.Instance.GetAbilityData( 1 );
 
 		// Only AllySingle lists teammates. Every other target kind lists the opposing members.
-		if ( UseAbilityData.Target == AbilityData.eTarget.AllySingle )
+		if ( abilityData.Target == AbilityData.eTarget.AllySingle )
 			targetMembers	= gvgStatus.MyMembers;
 		else
 			targetMembers	= gvgStatus.VsMembers;
@@ -224,7 +226,7 @@ public class UIDialogGVGTargetList : UIDialog
 			GVGStatus.User user = itr;
 
 			UIPartsGVGTargetItem parts = RsGUIManager.CreateUI<UIPartsGVGTargetItem>( "UIPartsGVGTargetItem", Grid_TargetList.gameObject, true );
-			parts.SetData( user, UseAbilityData, IsDeckView );
+			parts.SetData( user, abilityData, IsDeckView );
 
 			PartsRefs.Add(parts);
 
@@ -251,8 +253,9 @@ public class UIDialogGVGTargetList : UIDialog
 			return false;
 
 		Dictionary<int,GVGStatus.User>	targetMembers	= null;
+		AbilityData abilityData = ( UseAbilityData != null ) ? UseAbilityData : masterDataManager.Instance.GetAbilityData( 1 );
 
-		if ( UseAbilityData.Target == AbilityData.eTarget.AllySingle )
+		if ( abilityData.Target == AbilityData.eTarget.AllySingle )
 			targetMembers	= gvgStatus.MyMembers;
 		else
 			targetMembers	= gvgStatus.VsMembers;
@@ -263,7 +266,7 @@ public class UIDialogGVGTargetList : UIDialog
 		// The members dictionary is used only as a presence check. Existing items are refreshed in
 		// place, and members added after the list was built get no item.
 		foreach ( UIPartsGVGTargetItem parts in PartsRefs )
-			parts.Refresh(UseAbilityData);
+			parts.Refresh(abilityData);
 
 		return true;
 	}
@@ -377,8 +380,9 @@ public class UIDialogGVGTargetList : UIDialog
 		};
 
 		// 能力のBPが足りているかいないかで表示がかわる
-		if (UseAbilityData.Cost > 0
-			&& UIScreenGuildBattle.GvgStatus.MyStatus.BP < UseAbilityData.Cost
+		AbilityData abilityData = ( UseAbilityData != null ) ? UseAbilityData : masterDataManager.Instance.GetAbilityData( 1 );
+		if (abilityData.Cost > 0
+			&& UIScreenGuildBattle.GvgStatus.MyStatus.BP < abilityData.Cost
 			&& UIDialogRecovery.IsShowDialogGVG())
 		{
 			uUserItemListData haveItem = masterDataManager.Instance.GetUserItem(21);
