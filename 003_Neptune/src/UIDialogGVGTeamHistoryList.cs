@@ -317,7 +317,7 @@ public class UIDialogGVGTeamHistoryList : UIDialog, UITableViewListener
 						_rankNum = masterDataManager.Instance.UserTeamInfo.guildbattleData.teamStatus.rankNum;
 					}
 
-					if (Label_TotalScore != null)
+					if (Label_TotalScore != null && _historyList != null)
 					{
 						// For example win 3, lose 1, draw 0 shows "3勝 1敗", and draw 2 adds " 2分";
 						// the draw count appears only when above zero.
@@ -364,6 +364,8 @@ public class UIDialogGVGTeamHistoryList : UIDialog, UITableViewListener
 					{
 						// 勝負履歴なし
 						Label_NoData.gameObject.SetActive(true);
+						ListForTableView = null;
+						yield return TableView.Rebuild();
 					}
 					else
 					{
