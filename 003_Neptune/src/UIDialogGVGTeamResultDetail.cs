@@ -90,6 +90,11 @@ public class UIDialogGVGTeamResultDetail : UIDialog
 
 		foreach(var child in Table_MemberList.GetChildList())
 		{
+			if (child.gameObject == Obj_RearFooter)
+			{
+				Obj_RearFooter.SetActive(false);
+				continue;
+			}
 			Destroy(child.gameObject);
 		}
 		// Destroy is deferred to the end of the frame, so waiting one frame keeps the old rows out
@@ -140,6 +145,7 @@ public class UIDialogGVGTeamResultDetail : UIDialog
 				// places it between the front and rear groups.
 				Obj_RearFooter.SetActive(true);
 				Obj_RearFooter.transform.parent = Table_MemberList.transform;
+				Obj_RearFooter.transform.SetAsLastSibling();
 				foreach(var member in _rearList)
 				{
 					var _item = RsGUIManager.CreateUI<UIPartsGVGTeamResultMember>("UIPartsGVGTeamResultMemberRear", Table_MemberList.gameObject);
