@@ -73,11 +73,11 @@ public class UIDialogGachaAutoDecomp : UIDialog
 		// N0 adds group separators and no decimals, so 12345 is shown as "12,345".
 		this.labelManaNum.text = string.Format("{0:N0}", total_mana);
 		this.labelRareCoin.text = string.Format("{0:N0}", total_coin);
-		// Integer division gives the number of full grid lines, so a partial last line adds no
-		// height. With maxPerLine 5 and 12 rows, 12 / 5 = 2 lines and the window grows by 140.
+		// Rounding up gives the number of grid lines, so a partial last line also adds height.
+		// With maxPerLine 5 and 12 rows, 3 lines are used and the window grows by 280.
 		if (this.gridDecomp.maxPerLine > 0)
 		{
-			int child_count = this.gridDecomp.GetChildList().Count / this.gridDecomp.maxPerLine;
+			int child_count = (this.gridDecomp.GetChildList().Count + this.gridDecomp.maxPerLine - 1) / this.gridDecomp.maxPerLine;
 			if (child_count > 1)
 			{
 				// Every line after the first adds 140 to the window height.
