@@ -66,6 +66,7 @@ public class UIDialogGachaDischargeCatalog : UIDialog, UITableViewListener
 		cardIdList = new List<int>();
 
 		// extendRewardのカードIDをキャッシュしておく.
+		if( response != null )
 		foreach( var extendRewardId in response.extendRewardIds )
 		{
 			var rewardExt = UISupporter.GetExtendRewardGachaData( extendRewardId );
