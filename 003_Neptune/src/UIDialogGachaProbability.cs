@@ -90,8 +90,10 @@ public class UIDialogGachaProbability : UIDialog
             {
                 LogHelper.LogError( "illigal theme id, no exist @ gacha_local_discharge_m : " + mainThemeId );
             }
-
-            labelTitle.text                     = data.GachaTitle;
+            else
+            {
+                labelTitle.text                 = data.GachaTitle;
+            }
         }
 
         // どの方法で引けるかを決定
