@@ -276,6 +276,10 @@ public class UIDialogGachaResult : UIDialog
 				}
 			}
 		}
+		else
+		{
+			MultiGachaResult();
+		}
 
 		//カードヘッダーにくくりつけてある下線を修正
 		this.panel.root.BroadcastMessage("OnUpdateItemNum", SendMessageOptions.DontRequireReceiver);
