@@ -395,6 +395,10 @@ public class UIDialogGachaResultAvatar : UIDialog
 	public override void OnClick_BackButton()
 	{
 		RsUtil.StartCoroutineSafe(this, FadeOut());
+		if (Callback != null)
+		{
+			Callback();
+		}
 	}
 
 	/// <summary>
