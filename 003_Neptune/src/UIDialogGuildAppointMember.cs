@@ -132,6 +132,7 @@ public class UIDialogGuildAppointMember : UIDialog
 		if (this.m_isAPISuccess && _isRefresh)
 		{
 			this.m_isInitialized = false;
+			this.teamMemberList = masterDataManager.Instance.UserTeamInfo.memberList;
 			this.CreateParts();
 		}
 		yield break;
