@@ -149,7 +149,12 @@ public class UIDialogGuildBattleSchedule : UIDialog
 		}
 
 		// Button command values start at 11 for the first day, so 11 maps to ruleList[0]; a value
-		// past the list's end throws.
+		// past the list's end shows no detail.
+		if (_v.commandValue - 11 >= masterDataManager.Instance.UserGuildbattleRuleInfo.schedule.ruleList.Count)
+		{
+			LogHelper.Log("dev_log @@@@@ commandValue past ruleList end : " + _v.commandValue);
+			return;
+		}
 		uRuleListData data = masterDataManager.Instance.UserGuildbattleRuleInfo.schedule.ruleList[_v.commandValue - 11];
 
 		string detailTitle = string.Empty;
