@@ -207,11 +207,10 @@ public class UIDialogGuildBattleUserSetting : UIDialog
         // Members are sorted by total status, highest first. OrderByDescending is stable, so
         // members with equal status keep their server order.
         myTeamMember = myTeamMember.Select(x => new { x })
-                                   .OrderByDescending(x => x.x.userData.userCardStatus.totalStatus)
+                                   .OrderByDescending(x => x.x.userData == null ? 0 : x.x.userData.userCardStatus.totalStatus)
                                    .Select(x => x.x).ToList();
-        // Rank stays 1 if the user is not found. Entries without userData are skipped but still
-        // occupy a position, so with a null entry at index 0 the strongest real member is shown as
-        // rank 2.
+        // Rank stays 1 if the user is not found. Entries without userData sort last and are
+        // skipped.
         int rank = 1;
         for (int i = 0; i < myTeamMember.Count; i++)
         {
