@@ -265,9 +265,9 @@ public class UIDialogGuildCurrentGRank : UIDialog
 
             if (Label_LineGuildPointNum1 != null)
             {
-                // This label shows rankUpNeedPoint, the same field that layout 0 uses as its
-                // target.
-                Label_LineGuildPointNum1.text = string.Format("{0:#,0}", masterDataManager.Instance.UserTeamRankBorderDetail.rankUpNeedPoint);
+                // This label shows rankKeepNeedPoint, the points needed to keep the current
+                // rank.
+                Label_LineGuildPointNum1.text = string.Format("{0:#,0}", masterDataManager.Instance.UserTeamRankBorderDetail.rankKeepNeedPoint);
             }
 
             if (Label_LineMemberNum1 != null)
