@@ -343,6 +343,8 @@ public class UIDialogGuildEntryChange : UIDialog
 				}
 			);
 		}
+
+		RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 	}
 
 	private IEnumerator co_CheckTeamData()
