@@ -268,9 +268,9 @@ public class UIDialogGuildGrandPrixDetail : UIDialog {
 		bool isOld = false;
 		int nowDayNum = 0;
 
-		// historyList is null if the API returned none, and then this loop throws. dayNum is
+		// historyList is null if the API returned none, and then this loop is skipped. dayNum is
 		// 1-based and picks the column.
-		foreach( uHistoryListData data in historyList )
+		foreach( uHistoryListData data in historyList ?? new List<uHistoryListData>() )
 		{
 			nowDayNum = data.dayNum-1;
 
