@@ -164,6 +164,15 @@ public class UIDialogGuildMember : UIDialog
 
 				});
 
+			if( m_teamInfo == null || m_teamInfo.teamData == null || m_teamInfo.memberList == null ) {
+				string _dialogMsg = "メンバー情報が取得できません\nホーム画面へ戻ります";
+				System.Action<int> _callback = ( x ) => {
+					UISupporter.ReqScreenMyPage(null);
+				};
+				UIDialogMsg.ShowDialog(string.Empty, _dialogMsg, CommandType.OK, _callback, false, UIScreen.Tag.Impotant);
+				yield break;
+			}
+
 			if(Toggle_Footer != null) {
 				Toggle_Footer.booleanValue = false;
 			}
