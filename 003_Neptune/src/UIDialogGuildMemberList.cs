@@ -47,6 +47,7 @@ public class UIDialogGuildMemberList : UIDialog
 				OnClick_Tab(2);
 				break;
 			case GuildWork.eGuildMemberMenu.APPLY:
+				OnClick_Tab(3);
 				break;
 		}
 
