@@ -183,6 +183,10 @@ public class UIDialogGuildMemberSearchResult : UIDialog, UITableViewListener
 		{
 			labelNoData.gameObject.SetActive(true);
 		}
+		else
+		{
+			labelNoData.gameObject.SetActive(false);
+		}
 
 		// m_isAddData is only ever set to false, so the full rebuild always runs.
 		if (m_isAddData == false) {
