@@ -274,7 +274,7 @@ public class UIDialogGuildMission : UIDialog
 					if(partsDic.ContainsKey(data.teamMissionId))
 					{
 						partsDic[data.teamMissionId].TeamMissionDetailData = data;
-						partsDic[data.teamMissionId].SetView();
+						RsUtil.StartCoroutineSafe(this, partsDic[data.teamMissionId].SetView());
 						
 						updatedDic.Add(data.teamMissionId, partsDic[data.teamMissionId]);
 						partsDic.Remove(data.teamMissionId);
@@ -293,8 +293,9 @@ public class UIDialogGuildMission : UIDialog
 			//失敗
 			(APIError e) =>
 			{
-				// On failure the barrier shown above is not hidden here.
+				// On failure the barrier shown above is hidden here.
 				LogHelper.Log("ミッション詳細取得失敗");
+				RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.Forefront);
 			});
 		
 	}
