@@ -803,7 +803,7 @@ public class UIDialogGuildNextFormation : UIDialog
 		LogHelper.Log("dev_log ~~~~~ OnClick_ConfirmFormation A");
 
 		// Confirming without an active edit does nothing.
-		if(m_isEdit == false) {
+		if(m_isEdit == false || frontToBackUser == null || backToFrontUser == null) {
 			return;
 		}
 
