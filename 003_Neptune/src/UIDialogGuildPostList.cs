@@ -176,6 +176,8 @@ public class UIDialogGuildPostList : UIDialog
         if (m_isAPISuccess && _isRefresh)
         {
             m_isInitialized = false;
+            foreach (Transform t in uiTable.transform)
+                GameObject.Destroy(t.gameObject);
             SuccessTeamRoleAction();
             while (!m_isInitialized)
                 yield return null;
