@@ -103,7 +103,7 @@ public class UIDialogGuildScout : UIDialog
 			(APIResponseUserMarquee res) =>
 			{
 				messageList = res.MarqueeTextList;
-				if (labelmsgMarquee != null && messageList.Count > 0)
+				if (labelmsgMarquee != null && messageList != null && messageList.Count > 0)
 				{
 					labelmsgMarquee.text = messageList[0];
 				}
@@ -112,6 +112,7 @@ public class UIDialogGuildScout : UIDialog
 			},
 			(APIError e) =>
 			{
+				RsUtil.StartCoroutineSafe(this, ViewGuildApply());
 			}
 			);
 
@@ -119,8 +120,7 @@ public class UIDialogGuildScout : UIDialog
 			masterDataManager.Instance.UserTeamInfo.teamData.memberCount,
 			masterDataManager.Instance.UserTeamInfo.teamData.maxMemberNum);
 
-		// Waits until ViewGuildApply finishes. If the API call fails, the callback never runs and
-		// this loop never ends.
+		// Waits until ViewGuildApply finishes; both the success and the error callback start it.
 		while (!m_isInitialized)
 		{
 			yield return null;
@@ -335,6 +335,11 @@ public class UIDialogGuildScout : UIDialog
 	{
 		// sortIndex is the position of the chosen item in the popup's items.
 		sortIndex = UIPopupList.current.items.IndexOf(UIPopupList.current.value);
+		foreach (Transform child in tableApply.transform)
+		{
+			UnityEngine.Object.Destroy(child.gameObject);
+		}
+		tableApply.transform.DetachChildren();
 		RsUtil.StartCoroutineSafe(this, ViewGuildApply());
 	}
 

@@ -78,6 +78,7 @@ namespace UnityEngine
         }
 
         internal void SetParentQuietly(Transform p) { parentTransform = p; p.children.Add(this); }
+        public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null, true); }
 
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string n)
