@@ -83,8 +83,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 			this.marquee.gameObject.SetActive(false);
 			this.terminator.height = 30;
 		}
-		// connectFin is only set by a success callback; if the first request fails this loop never
-		// ends and the canvas never appears.
+		// connectFin is set once the first request completes, whether it succeeds or fails.
 		while (!this.connectFin)
 		{
 			yield return null;
@@ -174,6 +173,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 			this.connectFin = true;
 		}, delegate(APIError e)
 		{
+			this.connectFin = true;
 		}, null, false, false, false, false, -1, -1, 0f, false);
 	}
 
@@ -187,6 +187,11 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 			this.ListForTableView = res.teamRecruitList;
 		}, delegate(APIError e)
 		{
+			if (this.ListForTableView == null)
+			{
+				this.ListForTableView = new List<uTeamRecruitData>();
+			}
+			this.connectFin = true;
 		}, null, false, false, false, false, -1, -1, 0f, false);
 	}
 
@@ -303,7 +308,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	private IEnumerator FromGuildDetailCondCoroutine()
 	{
 		this.RequestData();
-		// Unlike Init, this waits per end of frame; it also hangs if the request fails.
+		// Unlike Init, this waits per end of frame.
 		while (!this.connectFin)
 		{
 			yield return new WaitForEndOfFrame();
