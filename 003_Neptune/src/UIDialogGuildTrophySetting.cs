@@ -138,9 +138,8 @@ public class UIDialogGuildTrophySetting : UIDialog
             requestList.Add(request);
             requestList.Add(new APIRequestTeamInfo());
 
-            // Not yielded. FinishAutoPlay below runs right after the requests are dispatched, not
-            // after the response arrives.
-            APIAgent.Instance.Access<APIResponseBase>(requestList, (APIResponseBase res) =>
+            // Yielded, so FinishAutoPlay below runs after the response arrives.
+            yield return APIAgent.Instance.Access<APIResponseBase>(requestList, (APIResponseBase res) =>
             {
                 if (res.errorListKey == null)
                 {
