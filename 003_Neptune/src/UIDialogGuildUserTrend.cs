@@ -39,12 +39,13 @@ public class UIDialogGuildUserTrend : UIDialog
         m_targetList = new List<UIWidget>();
 
         APIRequestTeamUserActionHistory request = new APIRequestTeamUserActionHistory();
-        // Not yielded. The loop below polls the flag that only the success callback sets.
+        // Not yielded. The loop below polls the flag that the success and error callbacks set.
         APIAgent.Instance.Access<uTeamUserActionHistory>(request, (uTeamUserActionHistory res) =>
         {
             cbSuccessForTeamUserActionHistory();
         }, (e) =>
         {
+            m_isCompInit = true;
         });
 
         while (!m_isCompInit)
