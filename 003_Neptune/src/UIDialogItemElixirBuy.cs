@@ -92,6 +92,12 @@ public class UIDialogItemElixirBuy : UIDialog
             }
         }
 
+        if (productData == null)
+        {
+            ToggleButton.booleanValue = false;
+            return;
+        }
+
         // Only the first need entry is read, as both the price and the affordability check.
         LabelCrystalNeed.text = productData.needList[0].assetNum.ToString();
 
