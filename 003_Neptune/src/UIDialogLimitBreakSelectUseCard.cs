@@ -315,6 +315,9 @@ public class UIDialogLimitBreakSelectUseCard : UIDialog {
 		{
 			toggleButtonConfirm.booleanValue = false;
 		}
+
+		//カードの表示を変更
+		ChangeMatCards();
 	}
 
 	// ----------------------------------
