@@ -290,9 +290,9 @@ public partial class UIDialogLoginBonus : UIDialog
                                     RsUtil.StartCoroutineSafe(this, canvasTrailer.FadeIn());
                                 }
                             });
-                        // This uses asset directly, so a reward with no pickup entry reaches here
-                        // with asset null.
-                        dialog.SetAssetValues(asset.AssetCategoryId, asset.AssetValue, asset.AssetNum);
+                        // A reward with no pickup entry reaches here with asset null, so the
+                        // count falls back to 0.
+                        dialog.SetAssetValues(assetCategoryId, assetValue, asset != null ? asset.AssetNum : 0);
                         break;
                     }
             }
@@ -328,11 +328,13 @@ public partial class UIDialogLoginBonus : UIDialog
         // 表示する演出情報の取得
         masterDataManager.eAssetCategory assetCategoryId = masterDataManager.eAssetCategory.NONE;
         int assetValue = 0;
+        int assetNum = 0;
         var asset = UILoginBonus.GetPickupAsset(normal.loginBonusId, groupId);
         if (asset != null)
         {
             assetCategoryId = asset.AssetCategoryId;
             assetValue = asset.AssetValue;
+            assetNum = asset.AssetNum;
         }
         yield return RsUtil.StartCoroutineSafe(this, canvasNormal.FadeOut());
 
@@ -346,12 +348,12 @@ public partial class UIDialogLoginBonus : UIDialog
         {
             // This is the days left until the pickup day: with MAX_DAY 7 and loginCount 3 it shows
             // 4. At loginCount 7 the modulo is 0 and it shows 7.
-            yield return canvasPickup.BootAsNow(UILoginBonus.MAX_DAY - (normal.loginCount % UILoginBonus.MAX_DAY), assetCategoryId, assetValue, asset.AssetNum);
+            yield return canvasPickup.BootAsNow(UILoginBonus.MAX_DAY - (normal.loginCount % UILoginBonus.MAX_DAY), assetCategoryId, assetValue, assetNum);
         	
         }
         else
         {
-            yield return canvasPickup.BootAsNow(UILoginBonus.MAX_DAY , assetCategoryId, assetValue, asset.AssetNum);
+            yield return canvasPickup.BootAsNow(UILoginBonus.MAX_DAY , assetCategoryId, assetValue, assetNum);
         }
         yield return RsUtil.StartCoroutineSafe(this, canvasPickup.FadeIn()); 
     }
