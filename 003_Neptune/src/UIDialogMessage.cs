@@ -83,8 +83,8 @@ public class UIDialogMessage : UIDialog, UITableViewListener
 		}
 		currentMessageType = eBbsSortType.All;
 		GetUserBBSRequest(currentMessageType);
-		// isConnectFin is set only when CreateListCoroutine finishes. A failed request leaves it
-		// false, so this wait never ends.
+		// isConnectFin is set when CreateListCoroutine finishes, or when the request fails, so
+		// this wait ends either way.
 		while (!isConnectFin)
 		{
 			yield return null;
@@ -140,6 +140,7 @@ public class UIDialogMessage : UIDialog, UITableViewListener
 			GetUserBBSNoRequest(currentMessageType);
 		}, delegate
 		{
+			isConnectFin = true;
 		});
 	}
 
