@@ -205,6 +205,10 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 					}
 					this.SetImageCard(j, itemID);
 				}
+				else
+				{
+					this.loadedCnt++;
+				}
 				break;
 			}
 			default:
@@ -247,29 +251,38 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 			if (x != null)
 			{
 				masterDataManager.AnimationGachaData.OutCardMaterial[i] = x;
-				// Only a non-null material counts toward loadedCnt.
-				this.loadedCnt++;
 			}
+			// Every callback counts toward loadedCnt, even with a null material.
+			this.loadedCnt++;
 		}, 0, true);
 	}
 
 	public void SetImageItem(int i, masterDataManager.eAssetCategory AssetCategoryId, int assetValue)
 	{
+		bool counted = false;
 		AssetSupport.LoadAsync(null, AssetCategoryId, assetValue, null, delegate(Texture2D x)
 		{
 			if (x != null)
 			{
 				masterDataManager.AnimationGachaData.OutCardTexture[i] = x;
-				// An item may deliver both a texture and a material, and each one adds to
-				// loadedCnt.
-				this.loadedCnt++;
+				// An item may deliver both a texture and a material, but it adds to loadedCnt
+				// only once.
+				if (!counted)
+				{
+					counted = true;
+					this.loadedCnt++;
+				}
 			}
 		}, delegate(Material x)
 		{
 			if (x != null)
 			{
 				masterDataManager.AnimationGachaData.OutCardMaterial[i] = x;
-				this.loadedCnt++;
+				if (!counted)
+				{
+					counted = true;
+					this.loadedCnt++;
+				}
 			}
 		}, 0, true);
 	}
