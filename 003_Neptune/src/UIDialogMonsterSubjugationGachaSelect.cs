@@ -71,15 +71,16 @@ public class UIDialogMonsterSubjugationGachaSelect : UIDialog
 			labelDStoneHaveNum.text = string.Format("{0:#,0} g", 0);
 			userDStoneNum = 0;
 		}
-		// Thresholds use the silver price for both types; the gold prices are not checked here.
-		if (userDStoneNum < silverUseNum)
+		// Thresholds use the price of the selected gacha type.
+		int useNum = (GachaType == eGachaType.Gold) ? goldUseNum : silverUseNum;
+		if (userDStoneNum < useNum)
 		{
 			spriteSingleGachaButton.alpha = 0.5f;
 			spriteSingleGachaButton.gameObject.GetComponent<BoxCollider>().enabled = false;
 			spriteSerialGachaButton.alpha = 0.5f;
 			spriteSerialGachaButton.gameObject.GetComponent<BoxCollider>().enabled = false;
 		}
-		else if (userDStoneNum < silverUseNum * 2)
+		else if (userDStoneNum < useNum * 2)
 		{
 			spriteSerialGachaButton.alpha = 0.5f;
 			spriteSerialGachaButton.gameObject.GetComponent<BoxCollider>().enabled = false;
