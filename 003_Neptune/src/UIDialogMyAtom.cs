@@ -103,6 +103,7 @@ public class UIDialogMyAtom : UIDialog {
 			maxTotalStatus = now.maxTotalStatusCap;
 			this.object_Check.SetActive((info.levelUpStatus & 1) == 0);
 			mode = eStatus.LevelUp;
+			modeLevelup = 2;
 
 			needBlue = info.needBlue;
 			this.toggle_salesCrystalCount.indexValue = 1;
