@@ -52,15 +52,16 @@ public class UIDialogMyProfile : UIDialog
             request,
             (res) =>
             {
-                // This callback is the only place connectFin becomes true, so the wait loop at the
+                // This callback sets connectFin through cbSuccessForUserProfile; the wait loop at the
                 // end of Init depends on it.
                 cbSuccessForUserProfile();
             },
             (e) =>
             {
-                // The error path leaves connectFin false, so a failed profile request keeps Init
-                // waiting indefinitely.
+                // The error path also sets connectFin, so a failed profile request still ends the
+                // wait in Init.
                 cbErrorForUserProfile();
+                this.connectFin = true;
             }
         );
 
