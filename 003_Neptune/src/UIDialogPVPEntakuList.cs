@@ -40,7 +40,7 @@ public class UIDialogPVPEntakuList : UIDialog
 
 	/// <summary>
 	/// The screen fades to black before the request. It fades back in inside createEntakuList once
-	/// the dialog is shown.
+	/// the dialog is shown, or in OnFailedEntakuList when the request fails.
 	/// </summary>
 	protected override IEnumerator Init()
 	{
@@ -105,6 +105,7 @@ public class UIDialogPVPEntakuList : UIDialog
 	{
 		apiConnecting = false;
 		this.OnClick_BackButton();
+		RsGUIManager.CameraFadeBlackIn (UISupporter.TRANSISION_FADE_IN_NEED_TIME);
 	}
 	
 	
