@@ -111,7 +111,7 @@ public class response_BASE : ICloneable
 					});
 				}
 			}
-			else if (data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(Dictionary<, >))
+			else if (data != null && data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(Dictionary<, >))
 			{
 				// Assumes string keys as JsonFx produces; any other generic dictionary would throw
 				// on this cast.
@@ -401,24 +401,27 @@ public class response_BASE : ICloneable
 	{
 		Type keyType = type.GetGenericArguments()[0];
 		Type valueType = type.GetGenericArguments()[1];
-		// data must not be null here; GetType would throw before any null check below.
+		if (data == null)
+		{
+			return Activator.CreateInstance(type);
+		}
 		Type dataType = data.GetType();
 		if (dataType == typeof(string))
 		{
 			if (keyType == typeof(string) && valueType == typeof(string))
 			{
-				return (data == null) ? new Dictionary<string, string>() : ((Dictionary<string, string>)data);
+				return new Dictionary<string, string>();
 			}
 			if (keyType == typeof(string) && valueType == typeof(object))
 			{
-				return (data == null) ? new Dictionary<string, object>() : ((Dictionary<string, object>)data);
+				return new Dictionary<string, object>();
 			}
 		}
 		else if (dataType.GetGenericTypeDefinition() == typeof(List<>))
 		{
 			List<object> list = data as List<object>;
 			// An empty JSON array stands for an empty map; a non-empty array falls through to an
-			// empty Dictionary<string, object>.
+			// empty dictionary of the requested types.
 			if (list.Count == 0)
 			{
 				Type dictionaryType = typeof(Dictionary<, >).MakeGenericType(new Type[]
@@ -448,9 +451,7 @@ public class response_BASE : ICloneable
 				});
 			}
 		}
-		// Fallback type is Dictionary<string, object> whatever was asked for, so assigning it to a
-		// differently typed member throws.
-		return new Dictionary<string, object>();
+		return Activator.CreateInstance(type);
 	}
 
 	public virtual object Clone()
