@@ -105,11 +105,12 @@ public class QuestErrandRodori : QuestTurnObject
 
 	private void OnCompleteMove()
 	{
-		// The callback is cleared after it runs, so a repeated completion does not call it twice.
+		// The callback is cleared before it runs, so a repeated completion does not call it twice.
 		if (null != m_moveCallback)
 		{
-			m_moveCallback.Invoke();
+			System.Action callback = m_moveCallback;
 			m_moveCallback = null;
+			callback.Invoke();
 		}
 	}
 }
