@@ -25,7 +25,7 @@ public class QuestMine : QuestTurnObject
 
     IEnumerator Init()
     {
-		base.Init();
+		yield return base.Init();
 
         yield return null;
 
@@ -102,14 +102,15 @@ public class QuestMine : QuestTurnObject
     }
 
     /// <summary>
-    /// Runs the stored callback once from iTween's "oncomplete", then clears it.
+    /// Clears the stored callback, then runs it once from iTween's "oncomplete".
     /// </summary>
     void OnCompleteMove()
     {
         if (m_moveCallback != null)
         {
-            m_moveCallback();
+            System.Action callback = m_moveCallback;
             m_moveCallback = null;
+            callback();
         }
     }
 }
