@@ -37,6 +37,11 @@ public class EffectWarning : MonoBehaviour
         // The panel is looked up here and not in Start, so EndEffect only fades once InitEffect
         // has run.
         warningPanel = gameObject.GetComponent<UIPanel>();
+        iTween.StopByName(gameObject, "ValueTo__all");
+        if (warningPanel != null)
+        {
+            warningPanel.alpha = 1f;
+        }
 
         // scale and collection set
         bgWarning.transform.localScale = new Vector3(1f, 0f, 1f);
