@@ -219,6 +219,10 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
         }
 
         entry = masterDataManager.Instance.UserGuildbattleEntryInfo;
+        if ((entry != null) && (entry.guildbattleData == null))
+        {
+            yield break;
+        }
         var myTeam = masterDataManager.Instance.UserTeamInfo;
         // enemyTeam holds the value from before the requests, so the check below compares against
         // the previously cached enemy team.
