@@ -55,23 +55,24 @@ public class TimelineGvRCharacterSkeleton : MonoBehaviour {
 	public void SetDefaultMix(float _value) {
 		// defaultMix is set on the shared data asset, so every skeleton that uses the asset is
 		// affected.
-		if(skeletonAnim.skeletonDataAsset != null) {
+		if(go && skeletonAnim.skeletonDataAsset != null) {
 			skeletonAnim.skeletonDataAsset.defaultMix = _value;
 		}
 	}
 	public void ResetDefaultMix() {
-		if(skeletonAnim.skeletonDataAsset != null) {
+		if(go && skeletonAnim.skeletonDataAsset != null) {
 			// 0.2 seconds is the value this class treats as the default mix.
 			skeletonAnim.skeletonDataAsset.defaultMix = 0.2f;
 		}
 	}
 	public Color color {
 		get {
+			if(!go) { return Color.white; }
 			var skeleton = skeletonAnim.skeleton;
 			return new Color(skeleton.R, skeleton.G, skeleton.B, skeleton.A);
 		}
 		set {
-			var skeleton = skeletonAnim.skeleton;
+			var skeleton = go ? skeletonAnim.skeleton : null;
 			// Setting does nothing without a skeleton, but the getter throws in that case.
 			if(skeleton == null) { return; }
 			skeleton.R = value.r;
