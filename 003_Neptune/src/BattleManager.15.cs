@@ -619,9 +619,8 @@ public partial class BattleManager : RsSingleton<BattleManager>
             {
                 if (manager.m_Curtain == null )
                 {
-                    // The curtain is loaded and shown only the first time. Once it exists, no
-                    // close animation is started, so the wait below depends on the flag being
-                    // cleared elsewhere.
+                    // The curtain is loaded only the first time; it is shown and closed on every
+                    // call.
                     yield return RsSingleton<RsAssetManager>.Instance.LoadJokerHouseCurtain(delegate(GameObject orgPref)
                     {
                         if (orgPref != null)
@@ -633,14 +632,14 @@ public partial class BattleManager : RsSingleton<BattleManager>
                             manager.m_Curtain = go.GetComponent<UIAnimationJokerHouseCurtain>();
                         }
                     });
-
-                    manager.m_Curtain.SetCurtainStatus( true );
-
-                    // 1フレーム待ってからにしないとCloseCurtainで一瞬止まる
-                    yield return null;
-
-                    manager.m_Curtain.CloseCurtain(OnShutterAnimEnd);
                 }
+
+                manager.m_Curtain.SetCurtainStatus( true );
+
+                // 1フレーム待ってからにしないとCloseCurtainで一瞬止まる
+                yield return null;
+
+                manager.m_Curtain.CloseCurtain(OnShutterAnimEnd);
             }
             else if (manager.questType == BattleManager.QUEST_TYPE.MINE)
             {
