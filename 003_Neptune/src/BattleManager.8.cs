@@ -704,6 +704,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                 yield return RsUtil.StartCoroutineSafe(this, EnemyCurrent.Init());
 
                 EnemyPoolList.Add(enemyPoolKeyId, EnemyCurrent);
+                dicEnemyPopLoopCount[enemyId] = (dicEnemyPopLoopCount[enemyId] + 1) % MAX_ENEMY_POP_LOOP_COUNT;
             }
 
             EnemyCurrent.Exp = exp;
