@@ -38,6 +38,7 @@ public class TimelineFrameSelector : MonoBehaviour {
     // いじらないゾーン
     // 処理中タイムスケール値を保持する
     private float m_keppTimeScale;
+    private bool m_resumePending;
     // AMTweenをキャンセルする対象オブジェクト名
     [SerializeField]
     private string go1 = "SP";
@@ -292,8 +293,12 @@ public class TimelineFrameSelector : MonoBehaviour {
         CancelAMTweens(go1obj);
         CancelAMTweens(go2obj);
 
-        // 処理中TimeScaleを0に設定
-        m_keppTimeScale = Time.timeScale;
+        // 処理中TimeScaleを0に設定 (a scale saved while a resume is still pending is kept)
+        if (!m_resumePending)
+        {
+            m_keppTimeScale = Time.timeScale;
+        }
+        m_resumePending = true;
         Time.timeScale = 0.0f;
 
         // 開始フレームを指定してタイムラインを再生
@@ -316,6 +321,7 @@ public class TimelineFrameSelector : MonoBehaviour {
         }
 
         Time.timeScale = m_keppTimeScale;
+        m_resumePending = false;
     }
 
 
