@@ -334,13 +334,14 @@ public class UIDialogAutoEquipConfirm : UIDialog
 				aPIRequestUseDeckChangePvP.deckNum = aPIAccessParameter.m_nBattleTowerDefenseDeckNum;
 			}
 			list.Add(aPIRequestUseDeckChangePvP);
-			// The deck edit and the in-use deck change go in one batch. The failure handler is
-			// empty, so on failure the dialog stays locked.
+			// The deck edit and the in-use deck change go in one batch; a failure unlocks the
+			// dialog again.
 			APIAgent.Instance.Access<APIResponseBase>(list, delegate
 			{
 				successApi();
 			}, delegate
 			{
+				OnErrorAPI();
 			});
 		}
 		else
@@ -376,6 +377,7 @@ public class UIDialogAutoEquipConfirm : UIDialog
 				successApi();
 			}, delegate
 			{
+				OnErrorAPI();
 			});
 		}
 	}
@@ -396,7 +398,15 @@ public class UIDialogAutoEquipConfirm : UIDialog
 			OnSuccessAPI();
 		}, delegate
 		{
+			OnErrorAPI();
 		});
+	}
+
+	private void OnErrorAPI()
+	{
+		APIAgent.Instance.ShowLoadingDialog = true;
+		APIAgent.Instance.ForceHideConnectingIndicator();
+		m_isInput = false;
 	}
 
 	private void OnSuccessAPI()
