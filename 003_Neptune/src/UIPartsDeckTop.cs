@@ -424,8 +424,10 @@ public class UIPartsDeckTop : MonoBehaviour
 		int num = (int)((masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK) ? masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum : masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum);
 		if (num != (int)_v.DeckNum)
 		{
+			uUserCardDeckSet.DECK_CATEGORY prevCategory = masterDataManager.statusWork.deckEditData.SelectingDeckCategory;
+			uUserCardDeck.DECK_KIND prevKind = masterDataManager.statusWork.deckEditData.SelectingDeckKind;
 			// The local selection and the stored deck number change before the server call, not in
-			// its response.
+			// its response; a failed call sets the previous deck back.
 			if (masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK)
 			{
 				masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = _v.DeckNum;
@@ -451,6 +453,15 @@ public class UIPartsDeckTop : MonoBehaviour
 				});
 			}, delegate
 			{
+				if (prevKind == uUserCardDeck.DECK_KIND.ATTACK)
+				{
+					masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = (uUserCardDeckSet.DECK_NUM)num;
+				}
+				else
+				{
+					masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum = (uUserCardDeckSet.DECK_NUM)num;
+				}
+				masterDataManager.Instance.UserCardDeckInfo.ChangeSelectedDeckNum(prevCategory, prevKind, (uUserCardDeckSet.DECK_NUM)num);
 			}, (List<APIAccessRequestUnit>)null, false, false, false, false, -1, -1, 0f, false);
 		}
 		else
