@@ -217,7 +217,7 @@ public class UIDialogGuildMemberInfo : UIDialog {
 				// 総合力で並び変えて順位を取得
 				var rankList = list
 					.Select(x => new CompareValueLargest<uTeamMemberList>(x))
-					.OrderByDescending(x => x.x.userData.userCardStatus.totalStatus)
+					.OrderByDescending(x => x.x.userData == null ? 0 : x.x.userData.userCardStatus.totalStatus)
 					.Select(x => x.x)
 					.ToList();
 
@@ -225,8 +225,7 @@ public class UIDialogGuildMemberInfo : UIDialog {
 				int allRank = 1;
 				for (int i = 0; i < rankList.Count; i++)
 				{
-					// Members with null userData are skipped, but their index still counts, so a
-					// skipped entry ahead of the target pushes its rank down by one.
+					// Members with null userData sort last and are skipped.
 					if (rankList[i].userData == null)
 					{
 						continue;
