@@ -3540,8 +3540,8 @@ public class UISupporter : RsSingleton<UISupporter> {
       RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.BehindCurrent);
       RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.Forefront);
       screenObject.GetComponent<UIPanel>().alpha = 0f;
-      // Waits for SetImageCard and SetImageItem to count their loads. Each completed load with a
-      // non-null asset adds one, so Times must match the number of loads started.
+      // Waits for SetImageCard and SetImageItem to count their loads. Each result adds one, so
+      // Times must match the number of results.
       while (masterDataManager.AnimationGachaData.loadedCounter < masterDataManager.AnimationGachaData.Times) {
         yield return null;
       }
@@ -3599,6 +3599,8 @@ public class UISupporter : RsSingleton<UISupporter> {
               maxCardRare = cardData.Rare;
             }
             UISupporter.EzTimeline.SetImageCard(i, assetValue);
+          } else {
+            masterDataManager.AnimationGachaData.loadedCounter++;
           }
         }
         i++;
@@ -3613,24 +3615,31 @@ public class UISupporter : RsSingleton<UISupporter> {
       AssetSupport.LoadAsync(null, masterDataManager.eAssetCategory.CARD, assetValue, null, null, delegate(UnityEngine.Material x) {
         if (x) {
           masterDataManager.AnimationGachaData.OutCardMaterial[i] = x;
-          masterDataManager.AnimationGachaData.loadedCounter++;
         }
+        masterDataManager.AnimationGachaData.loadedCounter++;
       }, 0, true);
     }
     /// <summary>
-    /// Either callback may fire. Each non-null result adds one to loadedCounter, so an asset that
-    /// returns both a texture and a material counts twice.
+    /// Either callback may fire. The first non-null result adds one to loadedCounter, so an asset
+    /// that returns both a texture and a material counts once.
     /// </summary>
     private static void SetImageItem(int i, masterDataManager.eAssetCategory AssetCategoryId, int assetValue) {
+      bool counted = false;
       AssetSupport.LoadAsync(null, AssetCategoryId, assetValue, null, delegate(UnityEngine.Texture2D x) {
         if (x) {
           masterDataManager.AnimationGachaData.OutCardTexture[i] = x;
-          masterDataManager.AnimationGachaData.loadedCounter++;
+          if (!counted) {
+            counted = true;
+            masterDataManager.AnimationGachaData.loadedCounter++;
+          }
         }
       }, delegate(UnityEngine.Material x) {
         if (x) {
           masterDataManager.AnimationGachaData.OutCardMaterial[i] = x;
-          masterDataManager.AnimationGachaData.loadedCounter++;
+          if (!counted) {
+            counted = true;
+            masterDataManager.AnimationGachaData.loadedCounter++;
+          }
         }
       }, 0, true);
     }
