@@ -54,8 +54,7 @@ public class UIDialogGuildMemberSearchResult : UIDialog, UITableViewListener
 		m_isAddData = false;
 		RequestData();
 
-		// Only the success callback sets connectFin, so if the first request fails, Init keeps
-		// waiting here.
+		// Both the success and the error callback set connectFin, so this ends either way.
 		while (!connectFin)
 		{
 			yield return new WaitForEndOfFrame();
@@ -122,7 +121,7 @@ public class UIDialogGuildMemberSearchResult : UIDialog, UITableViewListener
 		},
 		e =>
 		{
-
+			connectFin = true;
 		});
 
 	}
