@@ -47,8 +47,7 @@ public class UIDialogProfileMyMassage : UIDialog
 	protected override IEnumerator Init()
 	{
 		LogHelper.Log("debug init");
-		// Waits for the fetch to succeed. The error callback never sets connectFin, so on error
-		// this waits forever.
+		// Waits for the fetch to end. The success and the error callback both set connectFin.
 		while (!this.connectFin)
 		{
 			yield return null;
@@ -66,6 +65,7 @@ public class UIDialogProfileMyMassage : UIDialog
 
 	private void cbErrorForUserBbs()
 	{
+		this.connectFin = true;
 	}
 
 	public void TabChanged(int _tabId)
