@@ -170,5 +170,22 @@ namespace Neptune.Tests
             typeof(AnimatorTakeBattle).GetMethod("RaidCodeView_RaidAppear1st", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(take, null);
             Assert.Equal(new Vector3(55f, 13f, -4f), holder.transform.Find("_CranePosition").localPosition);
         }
+
+        [Fact]
+        public void AnEventEndErrorFreesItsAccessSlot()
+        {
+            // E-AL23 (the event has ended) reaches the caller's error callback; its access slot is then free for the next request.
+            TestScene.StartMain();
+            using (new LoopbackServer(form => new Dictionary<string, object> {
+                { "venus_status", (int)APIRequestResult.STATUS.ERROR }, { "subject", "E-AL23" }, { "message", "the event has ended" } }))
+            {
+                APIError error = null;
+                APIAgent.Instance.Access<APIResponseBase>(new APIRequestUserStatus(), r => { }, e => error = e);
+                TestScene.RunUntil(() => error != null);
+                Engine.Run(2);
+                Assert.Equal(APIError.ERROR_TYPE.EVENT_END, error.type);
+                Assert.Equal(0, APIAgent.Instance.GetActiveAccessNum());
+            }
+        }
     }
 }
