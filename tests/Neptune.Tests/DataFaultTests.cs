@@ -102,5 +102,21 @@ namespace Neptune.Tests
             Assert.Equal(new[] { 1, 2 }, deck.userCardIdList.ToArray());
             Assert.Equal(3, deck.deckCost);
         }
+
+        [Fact]
+        public void AGuildBattleStatusIsBuiltWhenAnEnemyMemberComesWithoutItsProfile()
+        {
+            TestScene.StartMain();
+            var info = Reply<APISocketCallbackGvGInfo>(D("guildbattleInfo", L(
+                D("teamStatus", D("teamId", 7, "memberList", L())),
+                D("teamStatus", D("teamId", 8, "memberList", L(D("userId", 21), D("userId", 22)))))));
+            var mine = new uTeamInfo { teamData = new uTeamData { teamId = 7 }, memberList = new List<uTeamMemberList>() };
+            var vs = new uTeamInfo { teamData = new uTeamData { teamId = 8 }, memberList = new List<uTeamMemberList> { new uTeamMemberList { userId = 21 } } };
+
+            var status = new GVGStatus(mine, vs, info, null);
+
+            Assert.Equal(8, status.VsTeamId);
+            Assert.Empty(status.VsMembers);
+        }
     }
 }
