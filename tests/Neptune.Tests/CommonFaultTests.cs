@@ -41,5 +41,14 @@ namespace Neptune.Tests
             Assert.Equal(300, total.physicalDefense);
             Assert.Equal(40, total.magicDefense);
         }
+
+        [Fact]
+        public void AnNgWordWithARegexSignMasksOnlyThatWord()
+        {
+            TestScene.StartMain();
+            Masters.MasterNgWordList = new List<NgWordData> { new NgWordData { Word = "a.b" } };
+
+            Assert.Equal("*** axb", InputMessageController.CorrectStringForNgWord("a.b axb"));
+        }
     }
 }
