@@ -162,5 +162,40 @@ namespace Neptune.Tests
         {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
+
+        /// <summary>A worker job that keeps its thread busy until it is released.</summary>
+        class HeldJob : ThreadManager.Job
+        {
+            public readonly System.Threading.ManualResetEventSlim Gate = new System.Threading.ManualResetEventSlim();
+            public override void Work() { Gate.Wait(); }
+        }
+
+        [Fact]
+        public void ASaveStillQueuedWhenTheLocalDataIsLoadedAgainKeepsTheSavedProgress()
+        {
+            TestScene.StartMain();
+            var saves = RsSingleton<SaveDataManager>.Instance;
+            var threads = RsSingleton<ThreadManager>.Instance;
+            System.Action untilDone = () =>
+            {
+                for (int i = 0; i < 500 && (saves.IsSaveing || !saves.IsLoaded); i++) { UnityEngine.StandIn.Engine.Frame(); System.Threading.Thread.Sleep(2); }
+            };
+            saves.Load();
+            untilDone();
+            saves.SetTutorialProgress(7);
+            saves.Save();
+            untilDone();
+
+            // Every worker is busy, so the next save waits in its queue while the data is loaded again.
+            var held = new List<HeldJob>();
+            for (int i = 0; i < threads.thread_max; i++) { held.Add(new HeldJob()); threads.RequestWork(held[i], i, true); }
+            saves.Save();
+            saves.Load();
+            held.ForEach(job => job.Gate.Set());
+            untilDone();
+
+            Assert.False(saves.IsSaveing);
+            Assert.Equal(7, saves.GetTutorialProgress());
+        }
     }
 }
