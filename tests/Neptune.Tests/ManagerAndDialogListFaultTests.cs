@@ -197,5 +197,18 @@ namespace Neptune.Tests
             Assert.False(saves.IsSaveing);
             Assert.Equal(7, saves.GetTutorialProgress());
         }
+
+        [Fact]
+        public void TwoTimelineJumpsInOneFrameGiveTheGameItsTimeBack()
+        {
+            TestScene.StartMain();
+            var timeline = new GameObject("TimelineCancelAMTweens").AddComponent<TimelineCancelAMTweens>();
+
+            timeline.CancelAndPlay("START", 10);
+            timeline.CancelAndPlay("START", 20);
+            TestScene.RunUntil(() => Time.timeScale != 0f, 10);
+
+            Assert.Equal(1f, Time.timeScale);
+        }
     }
 }
