@@ -204,5 +204,25 @@ namespace Neptune.Tests
             button.gameObject.SendMessage("OnPress", false);
             Assert.Equal(expected, released);
         }
+
+        [Fact]
+        public void AButtonDraggedOutAndThenLetGoRunsItsReleaseCallbacksOnce()
+        {
+            TestScene.StartMain();
+            UIButtonTween.ForceResetPressId();
+            var button = new GameObject("button").AddComponent<UIButtonTween>();
+            button.blockType = UIButtonTween.BlockType.DontBlock;
+            button.IsDisableGlobalBlock = true;
+            button.callbackMask = UIButtonTween.CallbackMask.Click | UIButtonTween.CallbackMask.PressRelease;
+            int released = 0;
+            button.CallbackOnPressRelease.Add(new EventDelegate(() => released++));
+
+            // The finger leaves the button (NGUI's drag-out), then is lifted: one release.
+            button.gameObject.SendMessage("OnPress", true);
+            button.gameObject.SendMessage("OnDragOut");
+            button.gameObject.SendMessage("OnPress", false);
+            Assert.Equal(1, released);
+        }
+
     }
 }
