@@ -224,5 +224,19 @@ namespace Neptune.Tests
             Assert.Equal(1, released);
         }
 
+        [Fact]
+        public void TheMoleGameWithASingleRewardPlays()
+        {
+            TestScene.StartMain();
+            // The game's info (TU1201) holds one reward, at the fifth hit.
+            var info = new Dictionary<string, object> { { "TU1201", new Dictionary<string, object> {
+                { "rewardList", new List<object> { new Dictionary<string, object> { { "score", 5 }, { "assetCategoryId", 11 }, { "assetValue", 0 }, { "assetNum", 5 } } } },
+                { "highScore", 0 }, { "startScore", 0 }, { "isExtra", 0 } } } };
+            using (new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", info } }))
+            {
+                RsGUIManager.ReqDialog<UIDialogAssetGameMole>("AssetGame/UIDialogAssetGameMole");
+                TestScene.RunUntil(TestScene.MoleGamePlays, 3000);
+            }
+        }
     }
 }
