@@ -62,5 +62,29 @@ namespace Neptune.Tests
                 Assert.Equal(300, masterDataManager.Instance.UserStatus.playerInfo.crystal);
             }
         }
+
+        [Fact]
+        public void AMedalParkExchangeWithNoProductsOpensAndCloses()
+        {
+            using (var server = TestScene.Boot())
+            {
+                TestScene.Commands(ToMenu + "click UIDialogMenu.OnClick_CoinPark\nwait 300\n");
+                // From here the server's exchange shop has no products.
+                var files = server.Answer;
+                server.Answer = form =>
+                {
+                    var reply = (System.Collections.Generic.Dictionary<string, object>)files(form);
+                    var data = (System.Collections.Generic.Dictionary<string, object>)reply["resData"];
+                    if (data.ContainsKey("SH0001"))
+                        data["SH0001"] = new System.Collections.Generic.Dictionary<string, object> { { "exchange", new System.Collections.Generic.List<object> {
+                            new System.Collections.Generic.Dictionary<string, object> { { "shopId", 4 }, { "productList", new System.Collections.Generic.List<object>() } } } } };
+                    return reply;
+                };
+                TestScene.Commands("click UIScreenCoinExchangeTop.OnClick_RareCoinButton\nwait 200\n");
+                Assert.True(Object.FindObjectOfType<UIDialogCoinExchangeList>().isOnShowned);
+                TestScene.Commands("click UIDialogCoinExchangeList.OnClick_BackButton\nwait 60\n");
+                Assert.Null(Object.FindObjectOfType<UIDialogCoinExchangeList>());
+            }
+        }
     }
 }
