@@ -152,5 +152,24 @@ namespace Neptune.Tests
                 Assert.Contains("\"AB0102\":{\"deckList\":[6501,6502],\"deckType\":1,\"deckNum\":1}", Activities(server));
             }
         }
+
+        [Fact]
+        public void ADeckChangeThatTheServerRefusesKeepsTheDeckAndTheLoadingIndicator()
+        {
+            using (var server = TestScene.Boot())
+            {
+                TestScene.Commands(ToMyPage);
+                var deck = masterDataManager.Instance.UserCardDeckInfo.defenseDeckNum;
+                // The server refuses the deck change (E-AL23, the event has ended), which goes straight to the error callback.
+                var files = server.Answer;
+                server.Answer = form => form["activityList"].Contains("\"010511\"")
+                    ? new System.Collections.Generic.Dictionary<string, object> { { "venus_status", (int)APIRequestResult.STATUS.ERROR }, { "subject", "E-AL23" }, { "message", "The event has ended." } }
+                    : files(form);
+                TestScene.Commands("click UIScreenMyPage.OnClick_Equip\nwait 200\nclick UIDialogEquipMyPage.OnClick_DeffenceDeckChange\nwait 300\ntap buttonSelect\nwait 100\n");
+                Assert.Single(server.Forms, f => f["activityList"].Contains("\"010511\""));
+                Assert.Equal(deck, masterDataManager.Instance.UserCardDeckInfo.defenseDeckNum);
+                Assert.True(APIAgent.Instance.ShowLoadingDialog);
+            }
+        }
     }
 }
