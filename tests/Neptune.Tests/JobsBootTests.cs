@@ -162,5 +162,23 @@ namespace Neptune.Tests
                 Assert.Equal(startsAgain, printed.Contains("[Player] screen UIScreenReset\n"));
             }
         }
+
+        [Fact]
+        public void ThePickupDayOfAGroupWithNoPickupRewardStillShowsTheRewardPopup()
+        {
+            // Group 2's seventh day: the master data keys a pickup reward for group 1 (day 7) only.
+            var replies = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "neptune-tests", Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(replies);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(replies, "000008.json"), "{\"loginBonus\": {\"normal\": {\"loginBonusId\": 1001, \"groupId\": 2, \"loginCount\": 7, \"sceneName\": \"\", "
+                + "\"rewardList\": [{\"loginBonusRewardId\": 1001, \"loginBonusId\": 1001, \"loginCount\": 7, \"assetCategoryId\": 2, \"assetValue\": 0, \"assetNum\": 3000, \"groupId\": 2}], "
+                + "\"nextRewardList\": [], \"rewardListAll\": []}, \"special\": [], \"campaign\": []}}");
+            using (TestScene.Boot(replies))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 300\nclick UICanvasLoginBonusNormal.OnClick_FinishNormal\nwait 200\nread Label_Title\n");
+                Assert.Contains("[Player] dialog LoginBonus/UIDialogLoginBonusNormal\n", printed);
+                Assert.Contains("[Player] dialog UIDialogCommonReward\n", printed);
+                Assert.Contains("Label_Title: アイテムを獲得しました\n", printed);
+            }
+        }
     }
 }
