@@ -163,5 +163,23 @@ namespace Neptune.Tests
                 Assert.True(((UnityEngine.GameObject)typeof(UIDialogCommonRanking).GetField("Go_NoGuild", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ranking)).activeSelf);
             }
         }
+
+        [Fact]
+        public void TheGoldLeaguesRankDetailShowsTheGuildPointsThatKeepTheRank()
+        {
+            // A guild at rank 4 (gold): 1,500 points go up a rank, 600 keep it.
+            var replies = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "neptune-tests", System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(replies);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(replies, "TM0040.json"), "{\"teamRank\": 4, \"rank\": 12, \"point\": 900, \"type\": 1, \"memberCnt\": 20, "
+                + "\"rankUpNeedRank\": 10, \"rankUpNeedPoint\": 1500, \"rankUpNeedMember\": 25, \"rankKeepNeedRank\": 50, \"rankKeepNeedPoint\": 600, \"rankKeepNeedMember\": 15}");
+            using (TestScene.Boot("stubs/Server/replies-guild-member"))
+            {
+                var printed = TestScene.Commands(ToGuild + "replies " + replies + "\nclick UIScreenGuildTop.OnClick_GRank\nwait 200\nread Label_NextRankingNum1\nread Label_LineGuildPointNum1\nread Label_LineMemberNum1\n");
+                Assert.Contains("[Player] dialog Guild/UIDialogGuildCurrentGRank", printed);
+                Assert.Contains("Label_NextRankingNum1: 10\n", printed);
+                Assert.Contains("Label_LineGuildPointNum1: 600\n", printed);
+                Assert.Contains("Label_LineMemberNum1: 15\n", printed);
+            }
+        }
     }
 }
