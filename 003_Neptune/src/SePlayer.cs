@@ -542,6 +542,7 @@ public class SePlayer : RsSingleton<SePlayer> {
 			if(order.waitTime<=0){
 				order.m_order = OrderCommand.Order.PlayGetAudioClip;
 			}
+			isCompleat = false;
 			break;
 		case OrderCommand.Order.PlayGetAudioClip:	// 再生(AudioClip取得開始)
 			// キューがある場合は再生中のキューはスキップする
@@ -624,6 +625,7 @@ public class SePlayer : RsSingleton<SePlayer> {
 					}
 					
 					order.waitTime = 1f;
+					isCompleat = false;
 					order.m_order = OrderCommand.Order.Wait;
 				}else if(((OrderCommandPlay)order).m_isClipDone == false){
 					isCompleat = false;
