@@ -392,7 +392,7 @@ public class AMTweenLouncher : MonoBehaviour
 	 */
     public void Resume(GameObject target, string type, bool includechildren)
     {
-        Resume(type);
+        Resume(target, type);
 
         if (includechildren)
         {
