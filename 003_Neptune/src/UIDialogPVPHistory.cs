@@ -44,7 +44,7 @@ public class UIDialogPVPHistory : UIDialog , UITableViewListener
             
             RsUtil.StartCoroutineSafe(this, CreateList(m_viewType));
 		}, (APIError e) => {
-			
+			RsUtil.StartCoroutineSafe(this, CreateList(m_viewType));
         }); 
 	}
 	
@@ -136,8 +136,7 @@ public class UIDialogPVPHistory : UIDialog , UITableViewListener
 
         Api_BattleTowerBattleHistory();
 
-        // Set at the end of CreateList, which the API callback starts; if the request fails this
-        // loop never ends.
+        // Set at the end of CreateList, which the API callback starts on success or on error.
         while (!m_isInitialized)
         {
             yield return null;
@@ -307,13 +306,15 @@ public class UIDialogPVPHistory : UIDialog , UITableViewListener
 
         var list = new List<uBattleTowerBattle>();
 
+        if (history == null) return list;
+
         if (history.attackHistory != null) history.attackHistory.ForEach((x) => { x.IsAttackHistory = true; });
         if (history.defenseHistory != null) history.defenseHistory.ForEach((x) => { x.IsAttackHistory = false; });
 
         switch (_viewType)
         {
-            case ViewType.Attack: list.AddRange(history.attackHistory); break;
-            case ViewType.Defence: list.AddRange(history.defenseHistory); break;
+            case ViewType.Attack: if (history.attackHistory != null) list.AddRange(history.attackHistory); break;
+            case ViewType.Defence: if (history.defenseHistory != null) list.AddRange(history.defenseHistory); break;
             default: LogHelper.LogWarning("Invalid ViewType!"); break;
         }
 
