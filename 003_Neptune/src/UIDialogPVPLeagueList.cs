@@ -210,7 +210,7 @@ public class UIDialogPVPLeagueList : UIDialog
 		uBattleTowerUserStatusData pvpStatus = masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus;
 		// Centering on the current league happens only for ranks below 20; otherwise the scroll
 		// stays where it is.
-		if (this.scroll && pvpStatus.rank < 20)
+		if (this.scroll && pvpStatus.rank < 20 && this._currentLeague != null)
 		{
 			UICenterOnChild center = this.Table_AllLayout.gameObject.GetComponent<UICenterOnChild>();
 			center.CenterOn(this._currentLeague.transform);
@@ -222,7 +222,10 @@ public class UIDialogPVPLeagueList : UIDialog
 			this.scroll.centerOnChild.enabled = false;
 		}
 		yield return new WaitForSeconds(0.5f);
-		this._currentLeague.CurrentMarkActive();
+		if (this._currentLeague != null)
+		{
+			this._currentLeague.CurrentMarkActive();
+		}
 		yield break;
 	}
 
