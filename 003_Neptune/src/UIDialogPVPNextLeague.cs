@@ -46,8 +46,8 @@ public class UIDialogPVPNextLeague : UIDialog
 
         // Bonus values are stored in hundredths of a percent, so 250 displays as +2.5%.
         LabelBonusValueList[0].text = "+" + (nextRankData.GuildbattleStatusBonus / 100.0f) + "%";
-        LabelBonusValueList[0].text = "+" + (nextRankData.TensionBonus / 100.0f) + "%";
-        LabelBonusValueList[0].text = "+" + (nextRankData.RaidbossStatusBonus / 100.0f) + "%";
+        LabelBonusValueList[1].text = "+" + (nextRankData.TensionBonus / 100.0f) + "%";
+        LabelBonusValueList[2].text = "+" + (nextRankData.RaidbossStatusBonus / 100.0f) + "%";
     }
 
     [SerializeField] UILabel LabelLeagueName;
