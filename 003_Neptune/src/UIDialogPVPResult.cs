@@ -543,8 +543,8 @@ public class UIDialogPVPResult : UIDialog
         }
         else
         {
-            // todayData stays null when there is no daily history, but todayData.result is read
-            // below without a check, so a non-rookie result requires the history to be present.
+            // todayData stays null when there is no daily history; the today index and point are
+            // then hidden.
             APIResponseBattleTowerDailyHistoryData todayData = null;
             if (masterDataManager.Instance.BattleTowerDailyHistory != null)
             {
@@ -556,7 +556,7 @@ public class UIDialogPVPResult : UIDialog
 
             // 今日のバトル回数も回数
             int todayBattleCount = UIColosseum.beforeTodayBattleNum;
-            bool isEnableTexToday = (todayBattleCount != todayData.result.Count);
+            bool isEnableTexToday = (todayData != null && todayBattleCount != todayData.result.Count);
             normal.toggleTodayIndex.gameObject.SetActive(isEnableTexToday);
             normal.toggleTodayPt.gameObject.SetActive(isEnableTexToday);
             if (isEnableTexToday)
