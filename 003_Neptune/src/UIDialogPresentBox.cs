@@ -965,6 +965,7 @@ public class UIDialogPresentBox : UIDialog, UITableViewListener
 
             // 送られてこないIDはもう処理する必要はないのでカウントしてしまう
             int cntNonPrizeReceiveIds = 0;
+            if (masterDataManager.Instance.PrizeReceive.nonPrizeReceiveIds != null)
             foreach ( uPrizeReceiveIdsData _data in masterDataManager.Instance.PrizeReceive .nonPrizeReceiveIds )
             {
                 cntNonPrizeReceiveIds++;
