@@ -43,9 +43,9 @@ public class UIDialogProfilePlayData : UIDialog
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
 
-		// Only the success callback sets this, so a failed request leaves the wait below looping
-		// and the dialog never shows.
+		// Both callbacks set this; a failed request closes the dialog instead of showing it.
 		bool connectFin = false;
+		bool connectFailed = false;
 		List<APIRequestBase> _requestList = new List<APIRequestBase>();
 		{
 			APIRequestUserPlayData _request = new APIRequestUserPlayData();
@@ -64,11 +64,20 @@ public class UIDialogProfilePlayData : UIDialog
 			connectFin = true;
 		}, delegate
 		{
+			connectFailed = true;
+			connectFin = true;
 		});
 
 		// The dialog reads play data and constants from masterDataManager only after the batched
 		// request completes.
 		while(!connectFin) { yield return null; }
+
+		if (connectFailed)
+		{
+			RsSingleton<UISupporter>.Instance.FinishAutoPlay();
+			base.OnClick_BackButton();
+			yield break;
+		}
 
 		// The panel counts as open only when playDataOpen parses to exactly 1; a missing, empty or
 		// non-numeric value keeps it closed.
