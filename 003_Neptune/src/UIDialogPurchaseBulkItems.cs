@@ -113,7 +113,7 @@ public class UIDialogPurchaseBulkItems : UIDialog
 
 	/// <summary>
 	/// StartAutoPlay is paired with FinishAutoPlay in StartInitAnim. If the shop list request
-	/// fails, m_Product stays null, this loop never ends, and auto-play is never finished.
+	/// fails or no product matches, auto-play is finished and the dialog is closed.
 	/// </summary>
 	protected override IEnumerator Init()
 	{
@@ -136,6 +136,7 @@ public class UIDialogPurchaseBulkItems : UIDialog
 		_itemName = _item.ItemTitle;
 		this.m_itemName = _itemName;
 		uShopListData shop_list = null;
+		bool _failed = false;
 		List<object> shop_ids = new List<object>();
 		shop_ids.Add(3);
 		APIRequestShopList request = new APIRequestShopList();
@@ -145,14 +146,25 @@ public class UIDialogPurchaseBulkItems : UIDialog
 		{
 			shop_list = masterDataManager.Instance.GetShopListDataExchange();
 			SetupProduct(shop_list, _assetValue);
+			if (this.m_Product == null)
+			{
+				_failed = true;
+			}
 		}, delegate(APIError e)
 		{
+			_failed = true;
 		}, null, false, false, false, false, -1, -1, 0f, false);
 		// m_Product is filled from the shop-list success callback. This wait keeps the price
 		// lookup below from running before the response arrives.
-		while (this.m_Product == null)
+		while (this.m_Product == null && !_failed)
 		{
 			yield return null;
+		}
+		if (this.m_Product == null)
+		{
+			RsSingleton<UISupporter>.Instance.FinishAutoPlay();
+			RsGUIManager.BackDialog(true, true);
+			yield break;
 		}
 		this.m_needNum = 0;
 		// Only the first need entry with category 11 that matches the crystal type is counted, so
