@@ -305,6 +305,7 @@ public partial class UIDialogQuestRankUp : UIDialog
 		if(!isEnableTouch)
 			return;
 
+		isEnableTouch = false;
 		RsUtil.StartCoroutineSafe(this,CoTouchObject());
 	}
 	private IEnumerator CoTouchObject()
@@ -339,6 +340,7 @@ public partial class UIDialogQuestRankUp : UIDialog
 			yield return RsUtil.StartCoroutineSafe(this,PlayRankupMission());
 		}
 
+		isEnableTouch = true;
 		OnClick_BackButton();
 		yield break;
 	}
@@ -418,6 +420,7 @@ public partial class UIDialogQuestRankUp : UIDialog
 		if(!isEnableTouch)
 			return;
 
+		isEnableTouch = false;
 		if( m_callback != null ){ m_callback(); }
 
         base.OnClick_BackButton();
