@@ -63,10 +63,13 @@ public class UIDialogQuestWantedRaid : UIDialog
 				});
 		}
 		int winCount = 0;
-		// Find returns null when there is no progress entry for this boss, and data is then used
-		// without a check.
+		// Find returns null when there is no progress entry for this boss, and winCount then
+		// stays 0.
 		uRaidbossProgressData data = masterDataManager.Instance.UserRaidbossProgress.raidbossProgressData.Find((uRaidbossProgressData x) => { return x.raidbossId == raidbossId; });
-		winCount = data.winCount;
+		if(data != null)
+		{
+			winCount = data.winCount;
+		}
 		// The kill target is RaidbossMaxLevel. Clear and ending toggles turn on once the win count
 		// reaches it, for example at 10/10.
 		SetProgressKillNum(raidbossData.RaidbossMaxLevel,winCount);
