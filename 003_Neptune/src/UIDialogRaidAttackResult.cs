@@ -447,6 +447,10 @@ public class UIDialogRaidAttackResult : UIDialog
 
 	private void OnClick_SkipAll()
 	{
+		if (!Obj_SkipBtn.activeSelf)
+		{
+			return;
+		}
 		Obj_AllSkipBtn.SetActive(false);
 		// Skip-all marks stage 2 so SkipCoroutine takes its final branch and shows everything up
 		// to the rankings at once.
@@ -767,8 +771,8 @@ public class UIDialogRaidAttackResult : UIDialog
 		if (RsSingleton<SaveDataManager>.Instance.GetRaidFriendApplyConfig().isRaidFriendApply && !friendApplicationFin && attackData.battleResult.isFriendApplication && attackData.battleResult.chainUserList != null && attackData.battleResult.chainUserList.Count > 0)
 		{
 			int _idx = 0;
-			// Picks the first chain user who is not the player. If every entry is the player, _idx
-			// equals the list count and the indexer below throws.
+			// Picks the first chain user who is not the player. If every entry is the player, no
+			// request is shown and the normal close runs.
 			foreach (uRaidbossUserData _user in attackData.battleResult.chainUserList)
 			{
 				LogHelper.Log("dev_log ::::: ChainUser [" + _idx + "] : " + _user.nickname);
@@ -777,6 +781,12 @@ public class UIDialogRaidAttackResult : UIDialog
 					break;
 				}
 				_idx++;
+			}
+			if (_idx >= attackData.battleResult.chainUserList.Count)
+			{
+				friendApplicationFin = true;
+				OnClick_BackButton();
+				return;
 			}
 			uRaidbossUserData _targetUser = attackData.battleResult.chainUserList[_idx];
 			UIDialogRaidFriendApply _dialog = RsGUIManager.ReqDialog<UIDialogRaidFriendApply>("QuestUI/UIDialogRaidFriendApply");
