@@ -334,21 +334,21 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 				LogHelper.LogWarning ("@@ illigal no reward = " + masterData.RaidbossId);
 			}
 			
-			// raidbossRewardData is only logged when missing, so the lines below dereference it
-			// even when the lookup found nothing.
-			if (this.labelLastGetRewardNumRare.Count > 0) {
+			// raidbossRewardData is logged when missing, and the lines below use it only when the
+			// lookup found a row.
+			if (raidbossRewardData != null && this.labelLastGetRewardNumRare.Count > 0) {
 				foreach(UILabel l in this.labelLastGetRewardNumRare) {
 					l.text = string.Format("{0:#,0}",raidbossRewardData.Count);	
 				}	
 			}
 
-			if (this.labelLastGetRewardNameTextRate.Count > 0) {
+			if (raidbossRewardData != null && this.labelLastGetRewardNameTextRate.Count > 0) {
 				foreach(UILabel l in this.labelLastGetRewardNameTextRate) {
 					l.text = AssetSupport.GetRewardName (raidbossRewardData.AssetCategoryId, raidbossRewardData.AssetValue);
 				}	
 			}
 			
-			if (this.textureLastGetRewardItem) {
+			if (raidbossRewardData != null && this.textureLastGetRewardItem) {
 				AssetSupport.LoadAsync (this.textureLastGetRewardItem, raidbossRewardData.AssetCategoryId, raidbossRewardData.AssetValue, (Texture2D x) => {
 					this.textureLastGetRewardItem.mainTexture = x;
 				}, null);
@@ -400,13 +400,13 @@ public class UIDialogRaidBossBattleResultInfo : UIDialog {
 				}			
 			}
 
-			if (labelLastGetRewardNameText.Count > 0) {
+			if (masterRewardData != null && labelLastGetRewardNameText.Count > 0) {
 				foreach(UILabel l in labelLastGetRewardNameText) {
 					l.text = AssetSupport.GetRewardName (masterRewardData.AssetCategoryId, masterRewardData.AssetValue);
 				}
 			}
 			
-			if (this.textureLastGetRewardItem) {
+			if (masterRewardData != null && this.textureLastGetRewardItem) {
 				AssetSupport.LoadAsync (this.textureLastGetRewardItem, masterRewardData.AssetCategoryId, masterRewardData.AssetValue, (Texture2D x) => {
 					this.textureLastGetRewardItem.mainTexture = x;
 				}, null);
