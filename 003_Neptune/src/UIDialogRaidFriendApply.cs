@@ -192,6 +192,7 @@ public class UIDialogRaidFriendApply : UIDialog
 				else
 				{
 					LogHelper.Log("drararen_log @@@@@ errorListKey : " + res.errorListKey);
+					cbErrorFriendApply();
 				}
 			}, delegate(APIError e)
 			{
@@ -199,6 +200,10 @@ public class UIDialogRaidFriendApply : UIDialog
 				// while success closes when the message dialog does.
 				cbErrorFriendApply();
 			});
+		}
+		else
+		{
+			cbErrorFriendApply();
 		}
 	}
 
