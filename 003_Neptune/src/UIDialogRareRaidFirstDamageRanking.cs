@@ -152,6 +152,8 @@ public class UIDialogRareRaidFirstDamageRanking : UIDialog
 
     // セットされたか判定
     bool isSetFin;
+    // 一覧作成の世代番号
+    private int m_ListBuildId;
     public UIDialogRareRaidFirstDamageRanking() { }
 
     protected override IEnumerator Init()
@@ -373,6 +375,7 @@ public class UIDialogRareRaidFirstDamageRanking : UIDialog
 
     private IEnumerator createListData()
     {
+        int buildId = ++m_ListBuildId;
         // Destroy is deferred to the end of the frame, so looping over the children while
         // destroying them does not skip any rows.
         foreach (Transform child in table.transform)
@@ -454,6 +457,10 @@ public class UIDialogRareRaidFirstDamageRanking : UIDialog
                     matListObj.m_Texture_Avatar.mainTexture = x;
                 });
 
+            if (buildId != m_ListBuildId)
+            {
+                yield break;
+            }
             m_RankingItemList.Add(matListObj);
         }
         table.gameObject.SetActive(true);
@@ -465,6 +472,10 @@ public class UIDialogRareRaidFirstDamageRanking : UIDialog
         // repositioned table is in place first.
         canvasWidget.AddTargetList(0, widgetList,null,null);
         yield return null;
+        if (buildId != m_ListBuildId)
+        {
+            yield break;
+        }
         RsUtil.StartCoroutineSafe(this, canvasWidget.FadeIn(true));
         yield return null;
         m_Label_PageAll.text = string.Format("{0}/{1}", m_CurrentPage, m_MaxPage);
