@@ -470,14 +470,26 @@ public class UIDialogRecovery : UIDialog
 				return;
 			}
 			uUserItemListData recoveryItem = null;
-			// In guild battle, item 21 wins while any are left. Otherwise this falls back to item
-			// 20, the same order SetParam uses to pick the summary.
+			// In guild battle, item 21 wins while any are left; in full moon, item 29 then item 32.
+			// Otherwise this falls back to item 20, the same order SetParam uses to pick the summary.
 			if (this.TransitionFromLocation == masterDataManager.eTransitionFromLocation.GuildBattle)
 			{
 				uUserItemListData userItem = masterDataManager.Instance.GetUserItem(21);
 				if (userItem != null && userItem.itemLife > 0)
 				{
 					recoveryItem = userItem;
+				}
+			}
+			else if (this.TransitionFromLocation == masterDataManager.eTransitionFromLocation.FullMoon)
+			{
+				uUserItemListData userItem2 = masterDataManager.Instance.GetUserItem(29);
+				if (userItem2 == null || userItem2.itemLife == 0)
+				{
+					userItem2 = masterDataManager.Instance.GetUserItem(32);
+				}
+				if (userItem2 != null && userItem2.itemLife > 0)
+				{
+					recoveryItem = userItem2;
 				}
 			}
 			if (recoveryItem == null)
@@ -496,6 +508,7 @@ public class UIDialogRecovery : UIDialog
 			}
 		}
 		LogHelper.Log("OnClick_BPRecovery");
+		this.m_isButton = true;
 		// Guild battle recovery goes through the live socket. The result comes back through the
 		// handlers registered in Init, not through a callback here.
 		if (this.TransitionFromLocation == masterDataManager.eTransitionFromLocation.GuildBattle)
@@ -537,6 +550,7 @@ public class UIDialogRecovery : UIDialog
 	private void SuccessRecovery()
 	{
 		Debug.LogWarning("UIDialogRecovery.SuccessRecovery");
+		this.m_isButton = false;
 		string message = string.Empty;
 		if (this.ItemCategory == ItemData.eItemEffectTargetRecovery.AP)
 		{
