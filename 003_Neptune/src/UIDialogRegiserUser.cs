@@ -28,6 +28,8 @@ public class UIDialogRegiserUser : UIDialog {
 	[SerializeField]
 	private UICompositeToggle BtnBlackList;	//ブラックリストボタン
 	private bool isConnectFin = false;
+	private bool isBookmarkConnectFin = false;
+	private bool isConnectFailed = false;
 	#endregion
 
 	#region Properties
@@ -61,9 +63,8 @@ public class UIDialogRegiserUser : UIDialog {
 
 	#region UIDialog Methods
 	/// <summary>
-	/// Two list loads may run at once and share one flag, so the wait below ends as soon as the
-	/// last started request reports back; an error leaves the flag false and the dialog waits for
-	/// good.
+	/// Two list loads may run at once, each with its own flag, so the wait below ends once both
+	/// requests have reported back; if either failed, the dialog closes.
 	/// </summary>
 	protected override IEnumerator Init ()
 	{
@@ -76,7 +77,7 @@ public class UIDialogRegiserUser : UIDialog {
 				(res) => {
 					isConnectFin = true;
 				},
-				(error) => {}
+				(error) => { isConnectFailed = true; isConnectFin = true; }
 			);
 		}
 		else
@@ -87,18 +88,18 @@ public class UIDialogRegiserUser : UIDialog {
 		//ブックマークがnullならAPI叩く
 		if(masterDataManager.Instance.UserBookmarkList == null) 
 		{
-			isConnectFin = false;
+			isBookmarkConnectFin = false;
 			APIRequestUserBookMarkList request = new APIRequestUserBookMarkList();
 			APIAgent.Instance.Access<uUserBookmarkList>(request,
 				(res) => {
-					isConnectFin = true;
+					isBookmarkConnectFin = true;
 				},
-				(error) => {}
+				(error) => { isConnectFailed = true; isBookmarkConnectFin = true; }
 			);
 		}
 		else
 		{
-			isConnectFin = true;
+			isBookmarkConnectFin = true;
 		}
 
 		// Name and id come from the shared profile, so the profile must already hold the target
@@ -108,9 +109,15 @@ public class UIDialogRegiserUser : UIDialog {
 
 		// Buttons are set only after the lists arrive, because the limit checks in the click
 		// handlers read those lists.
-		while (!isConnectFin)
+		while (!isConnectFin || !isBookmarkConnectFin)
 		{
 			yield return null;
+		}
+
+		if (isConnectFailed)
+		{
+			OnClick_BackButton();
+			yield break;
 		}
 
 		//必要に応じてブックマークボタン有効化
