@@ -65,10 +65,9 @@ public class UIDialogSPJobOpenConfirm : UIDialog
     //初期化
     protected override IEnumerator Init()
     {
-        // Init waits here until both SelectJobId and ShopExchangeId are set; a caller that only
-        // passes ShopExchangeData must still give a nonzero ShopExchangeId, or this loop never
-        // ends.
-        while (SelectJobId == -1 || ShopExchangeId == 0)
+        // Init waits here until SelectJobId is set and either ShopExchangeId or ShopExchangeData
+        // is given.
+        while (SelectJobId == -1 || (ShopExchangeId == 0 && ShopExchangeData == null))
         {
             yield return null;
         }
