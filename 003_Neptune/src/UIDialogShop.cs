@@ -87,7 +87,7 @@ public class UIDialogShop : UIDialog
 		},
 		                                                                false);
 		
-		// On request failure nothing sets m_Initialized, so Init keeps waiting here.
+		// On request failure the dialog closes before m_Initialized is set.
 		while(!m_Initialized)
 		{
 			yield return null;
@@ -437,11 +437,17 @@ public class UIDialogShop : UIDialog
 	private void cbErrorForShopList()
 	{
 		LogHelper.Log("=======ショップ取得失敗");
+		APIAgent.Instance.ShowLoadingDialog = true;
+		APIAgent.Instance.ForceHideConnectingIndicator();
+		base.OnClick_BackButton();
 	}
 
 	private void cbErrorForFirstAction()
 	{
 		LogHelper.Log("=======初回行動判定取得失敗");
+		APIAgent.Instance.ShowLoadingDialog = true;
+		APIAgent.Instance.ForceHideConnectingIndicator();
+		base.OnClick_BackButton();
 	}
 
 	public override void OnClick_BackButton()
