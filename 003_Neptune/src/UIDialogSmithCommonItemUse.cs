@@ -190,8 +190,8 @@ public class UIDialogSmithCommonItemUse : UIDialog
 
 	void OnFailed_CommandEnhanceLimit()
 	{
-		// Failure goes to the same effect screen and clears all dialogs just as success does.
-		OnSuccess_CommandEnhanceLimit();
+		// Failure stays on this dialog without showing the effect screen.
+		LogHelper.Log("OnFailed_CommandEnhanceLimit");
 	}
 
 	void OnSuccess_CommandEnhanceSkill()
