@@ -169,7 +169,7 @@ public class UIDialogSmithConfirm : UIDialog {
 		
 	}
 	void OnFailed_CommandEnhance() {
-		// とりあえず失敗してもスキル強化する
-		OnSuccess_CommandEnhance();
+		// 失敗時は演出画面へ遷移しない
+		LogHelper.Log("============強化リクエスト失敗");
 	}
 }
