@@ -292,8 +292,8 @@ public class UIDialogSmithEnhanceSelect : UIDialog
     }
 
     /// <summary>
-    /// Both buttons are turned off while a request is being handled and turned back on only when
-    /// the choice is rejected, which stops a second request going out.
+    /// Both buttons are turned off while a request is being handled and turned back on when the
+    /// choice is rejected or the request fails, which stops a second request going out.
     /// </summary>
     private void ExecEnhance(UIButtonTween _v)
     {
@@ -351,11 +351,13 @@ public class UIDialogSmithEnhanceSelect : UIDialog
     }
 
     /// <summary>
-    /// Failure goes through the same fade and effect screen as success.
+    /// Failure turns the buttons back on so the player can try again; the API layer has already
+    /// shown the error.
     /// </summary>
     private void OnFailed_CommandEnhance()
     {
-        OnSuccess_CommandEnhance();
+        UISupporter.SetEnableButtonTween(buttonExecEnhance, true);
+        UISupporter.SetEnableButtonTween(buttonExecEnhanceCancel, true);
     }
 
     /// <summary>
