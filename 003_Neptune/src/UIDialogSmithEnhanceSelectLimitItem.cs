@@ -96,8 +96,8 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 	/// </summary>
 	private void SetupRootObject()
 	{
-		// Every mode below MODE_MAX must return a root object here. GetRootObject returns null for
-		// MODE_SKILL_ENHANCE, and SetActive on null would throw.
+		// GetRootObject returns null for MODE_SKILL_ENHANCE, so modes without a root object are
+		// skipped.
 		for (int i = 0; i < (int)MODE.MODE_MAX; ++i)
 		{
 			GameObject rootObject = GetRootObject((MODE)i);
@@ -106,7 +106,8 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 			if (i == (int)mode)
 				active = true;
 
-			rootObject.SetActive(active);
+			if (rootObject != null)
+				rootObject.SetActive(active);
 		}
 	}
 	/// <summary>
@@ -765,7 +766,7 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 			// back to reach MaxLevel. With level 10 and MaxLevel 15, all affordable gives 14 - 9 =
 			// 5, or 15 - 10. If target 13 was too costly, the last affordable was 12, giving 12 -
 			// 10 = 2.
-			if (reachedEnd)
+			if (reachedEnd && level < __cardData.MaxLevel)
 				level = level - (__userCard.level - 1);
 			else
 				level = level - __userCard.level;
