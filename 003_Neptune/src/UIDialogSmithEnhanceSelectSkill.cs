@@ -325,7 +325,7 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 	private void OnClick_ExecEnhance(UIButtonTween _v)
 	{
 		// Both buttons are disabled while the request is pending so it cannot be sent twice; they
-		// are turned back on only on the rejected path below.
+		// are turned back on on the rejected path below and when the request fails.
 		UISupporter.SetEnableButtonTween(this.buttonExecEnhance, false);
 		UISupporter.SetEnableButtonTween(this.buttonExecEnhanceCancel, false);
 		masterDataManager.AnimationBlacksmithData.CardId = this.__userCard.cardId;
@@ -392,8 +392,9 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 	// In the case of network-process is aborted or failed.
 	private void OnFailed_CommandEnhance()
 	{
-		// To success-command.
-		OnSuccess_CommandEnhance();
+		// The API layer has already shown the error; let the user retry or cancel.
+		UISupporter.SetEnableButtonTween(this.buttonExecEnhance, true);
+		UISupporter.SetEnableButtonTween(this.buttonExecEnhanceCancel, true);
 	}
 
 	// Closing the selected-skill-upper ui.
