@@ -87,7 +87,7 @@ public class UIDialogSmithExtendArms : UIDialog
 	/// </summary>
 	private void OnClick_ExecButton()
 	{
-		if (__selfCrystalCount > 0)
+		if (__selfCrystalCount > 0 && __selfCrystalCount >= __useCrystalCount)
 		{
 			System.Collections.Generic.List<APIRequestBase> list = new System.Collections.Generic.List<APIRequestBase>();
 			APIRequestShopExchange req = new APIRequestShopExchange();
@@ -199,6 +199,8 @@ public class UIDialogSmithExtendArms : UIDialog
 	/// </summary>
 	private void cbFailedShopList()
 	{
+		__apiSuccessed = true;
+		this.OnClick_BackButton();
 	}
 
 	/// <summary>
