@@ -126,13 +126,14 @@ public class UIDialogSocialAccessHistory : UIDialog , UITableViewListener
         m_isInit = false;
         
         APIRequestUserHistoryUser request = new APIRequestUserHistoryUser();
-        // Init only finishes after the user list is built. If the request fails, m_isInit stays
-        // false and the loop below never ends.
+        // Init only finishes after the user list is built. If the request fails, m_isInit is set
+        // so the loop below still ends.
         APIAgent.Instance.Access<uUserHistory> (request, res => {
             isShowUser = true;
             historyUserList = masterDataManager.Instance.UserHistoryUser.historyList;
             RsUtil.StartCoroutineSafe (this, CreateUserHistoryList () );
         }, e => {
+            m_isInit = true;
         });
 
         while (m_isInit == false)
