@@ -183,6 +183,7 @@ public partial class UIDialogStatusMaterialEdit : UIDialog
 			{
 				// Id 0 saves the edited slot as empty; the save then goes through OnClick_OK.
 				masterDataManager.statusWork.abilityEditData.SetAbilityId = 0;
+				changeIndex = -1;
 				m_SetAbilityId = masterDataManager.statusWork.abilityEditData.SetAbilityId;
 				OnClick_OK();
 			}
