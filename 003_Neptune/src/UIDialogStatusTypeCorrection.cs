@@ -187,7 +187,7 @@ public class UIDialogStatusTypeCorrection : UIDialog
 
 		string _typeName = string.Empty;
 		string _kindName = string.Empty;
-		_typeName = "装備中の" + ((CardData.eCardType)m_AvatarData.JobAvatarType).GetAlias() + "タイプ";
+		if (m_AvatarData != null) _typeName = "装備中の" + ((CardData.eCardType)m_AvatarData.JobAvatarType).GetAlias() + "タイプ";
 		_kindName = "武具のステータスがアップ";
 		if (labelTypeBonusText != null) labelTypeBonusText.text =  _typeName + _kindName;
 
@@ -298,7 +298,7 @@ public class UIDialogStatusTypeCorrection : UIDialog
 	/// </summary>
 	private void DeckRefresh()
 	{
-		CardData.eCardType cardType	   = (CardData.eCardType)m_AvatarData.JobAvatarType;	// 装備中の武具のタイプ
+		CardData.eCardType cardType	   = (m_AvatarData != null) ? (CardData.eCardType)m_AvatarData.JobAvatarType : default(CardData.eCardType);	// 装備中の武具のタイプ
 		CardData.eCardKind cardKind	   = (CardData.eCardKind)DeckKind;
 
 		LogHelper.Log("dev_log @@@@@ DeckNum : " + DeckNum);
@@ -391,7 +391,7 @@ public class UIDialogStatusTypeCorrection : UIDialog
 					CardData cardData = masterDataManager.Instance.GetCardData(userCardDeck.cards[i].cardId);
 
 					// 武具データ
-					if (cardData.CardTypeId == cardType && cardData.CardKindId == cardKind)
+					if (m_AvatarData != null && cardData.CardTypeId == cardType && cardData.CardKindId == cardKind)
 					{
 						uUserCard userCard = masterDataManager.Instance.GetUserCard(cardId);
 						//クラスタイプ補正値(表示用)
