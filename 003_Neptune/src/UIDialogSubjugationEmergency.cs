@@ -202,6 +202,11 @@ public class UIDialogSubjugationEmergency : UIDialog
 						Callback();
 					}
 				}, null);
+				ItemData itemdata = masterDataManager.Instance.GetItemData(data.AssetValue);
+				dialog2.TitleText = "ダメージランキング上位報酬";
+				dialog2.ItemId = data.AssetValue;
+				dialog2.DiscriptionTitleText = itemdata.ItemTitle;
+				dialog2.DiscriptionBodyText = itemdata.ItemDescription;
 			}
 		}
 		else if (Callback != null)
