@@ -22,6 +22,7 @@ public class UIDialogTutorialFriendRequest : UIDialog
 
     bool isRequest;
     bool isFadeout;
+    int lastCount = -1;
     #endregion
 
     #region UIDialog
@@ -62,6 +63,7 @@ public class UIDialogTutorialFriendRequest : UIDialog
         // Extra taps are ignored once a request has started.
         if (isRequest) return;
         isRequest = true;
+        lastCount = -1;
         checkEnd();
     }
 
@@ -74,6 +76,13 @@ public class UIDialogTutorialFriendRequest : UIDialog
         // is set and the dialog closes.
         if (count < 3)
         {
+            // Stop when the last request did not raise the count; a new tap may try again.
+            if (count == lastCount)
+            {
+                isRequest = false;
+                return;
+            }
+            lastCount = count;
             OnAPIAccess();
         }
         else
@@ -100,7 +109,7 @@ public class UIDialogTutorialFriendRequest : UIDialog
 
     void OnAPIError(APIError error)
     {
-        checkEnd();
+        isRequest = false;
     }
 
 
