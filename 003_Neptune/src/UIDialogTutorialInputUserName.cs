@@ -116,10 +116,15 @@ public class UIDialogTutorialInputUserName : UIDialog
 	{
 		yield return RsUtil.StartCoroutineSafe(this, this.canvas.FadeOut(false, false));
 
-		// With an empty name the dialog only fades out, and nothing turns the button back on.
+		// With an empty name the button is turned back on and the canvas fades in again.
 		if ((labelInputName.text != null) && (labelInputName.text != string.Empty))
 		{
 			this.AccessChangeUserName();
+		}
+		else
+		{
+			UISupporter.SetEnableButtonTween(this.button, true);
+			RsUtil.StartCoroutineSafe(this, canvas.FadeIn(false));
 		}
 	}
 
@@ -178,13 +183,13 @@ public class UIDialogTutorialInputUserName : UIDialog
 				if(res2.errorListKey == null)
 				{
 					APIRequestUserStatus request3 = new APIRequestUserStatus();
-					// An error here does nothing, so the indicator stays forced on and the dialog
-					// is not closed.
+					// An error here restores the dialog the same way as a failed save.
 					APIAgent.Instance.Access<uUserStatus>(request3, (res3) => {
 						APIAgent.Instance.ShowLoadingDialog = true;
 						APIAgent.Instance.ForceHideConnectingIndicator();
 						this.OnClick_BackButton();
 					}, (e3) => { // Error.
+						this.cbErrorForNickNameEdit();
 					}, null, false, false, false, false, -1, -1, 0f);
 				}
 				else
