@@ -85,8 +85,8 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 				},
 				(APIError e) =>
 				{
-					// The error callback leaves the profile flag false, so a failed profile
-					// request keeps Init waiting and the countdown stopped.
+					// The error callback also sets the profile flag, so a failed profile
+					// request does not keep Init waiting or the countdown stopped.
 					cbErrorForUserProfile();
 				}
 			);
@@ -107,8 +107,8 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 				},
 				(APIError e) =>
 				{
-					// The same holds here: a failed log request never sets its flag, so Init stays
-					// waiting.
+					// The same holds here: a failed log request also sets its flag, so Init does
+					// not stay waiting.
 					cbErrorForRaidbossAttackLogList();
 				}
 			);
@@ -199,6 +199,7 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 	}
 	void cbErrorForUserProfile()
 	{
+		isUserProfileAccessEnd = true;
 	}
 
 	void cbSuccessForRaidbossAttackLogList()
@@ -233,6 +234,7 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 
 	void cbErrorForRaidbossAttackLogList()
 	{
+		isRaidbossAttackLogListAccessEnd = true;
 	}
 
 
@@ -271,7 +273,11 @@ public class UIDialogTutorialMonsterSubjugationBattleSituation : UIDialog {
 	/// <summary> プロフィール </summary>
 	void OnClick_Profile ()
 	{
-		// This assumes the profile request succeeded, since userProfileData stays null until then.
+		// Nothing happens unless the profile request succeeded, since userProfileData stays null until then.
+		if (userProfileData == null)
+		{
+			return;
+		}
 		masterDataManager.profileWork.TargetUserId = userProfileData.userData.userId;
 		RsGUIManager.ReqDialog("Profile/UIDialogCommonProfile", true);
 	}
