@@ -333,8 +333,16 @@ public class UIDialogWebView : UIDialog
 					}
 					
 					// 画面遷移
+					UIWebView oldWebView = webView;
 					dialog.SetParts(type, string.Empty);
+					if(oldWebView != webView)
+					{
+						oldWebView.Close();
+					}
+					webView.SetActive(true);
 					webView.Open(url);
+					webView.ActionEvent = OnActionEvent;
+					webView.OnLoadEnd = OnLoadEnd;
 				}
 			}
 			break;
