@@ -19,7 +19,7 @@ public class UIFadeAlphaControll : MonoBehaviour
 		}
 	}
 
-	private void LateUpadte()
+	private void LateUpdate()
 	{
 		//カオスのスプライトは完全に0でまったく透明にはならないので対処
 		if( m_SprRenderer.color.a <= 0.01f )
