@@ -108,6 +108,10 @@ public class UIHideTween : MonoBehaviour {
 			tw = tw ?? UITweener.Begin<TweenComp>( this.gameObject, 0.0001f);
 			onHideProp.ApplyToTweenerReverse( tw );
 			tw.duration = 0.0001f;
+			tw.toAlpha = orgAlpha;
+			tw.toPosition = orgPosition;
+			tw.toScale = orgScale;
+			tw.enableRefPosition = enableRefPosition; if(tw.enableRefPosition){ tw.refPosition = orgPosition; tw.fromPosition = onHideProp.position; tw.toPosition = Vector3.zero; }
 			tw.onFinished = CallbackOnShown;
 
 			tw.ResetToBeginning();
