@@ -92,10 +92,13 @@ public class UIMine
         }
 
 		// If the first quest is locked or the list is empty, currentQuestData stays null here.
-		currentAreaId = currentQuestData.worldAreaId;
-		currentQuestId = currentQuestData.worldQuestId;
+		if (currentQuestData != null)
+		{
+			currentAreaId = currentQuestData.worldAreaId;
+			currentQuestId = currentQuestData.worldQuestId;
+		}
 
-		LogHelper.LogWarning("Mine Daily Max Num : " + masterDataManager.Instance.MineDailyNumMax.dailyFoundNumMax);
+		LogHelper.LogWarning("Mine Daily Max Num : " + DailyFoundNumMax);
 	}
 
 	/// <summary>
