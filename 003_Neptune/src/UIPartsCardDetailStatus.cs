@@ -552,9 +552,13 @@ public class UIPartsCardDetailStatus : MonoBehaviour
 
             APIRequestShopExchange req = new APIRequestShopExchange();
             req.shopExchangeId = m_product.acquireList[0].shopExchangeId;
-            // Uses the first need entry. This differs from BootAsExchangeTicket, which allows an
-            // empty needList.
-            req.pattern = m_product.needList[0].pattern;
+            // Uses the first need entry when there is one; BootAsExchangeTicket treats an empty
+            // needList as one ticket, the single-price exchange, pattern 1.
+            if ( m_product.needList != null && m_product.needList.Count > 0 ) {
+                req.pattern = m_product.needList[0].pattern;
+            } else {
+                req.pattern = 1;
+            }
             req.exchangeCnt = 1;
             // After the exchange succeeds, status, cards and items are refetched, and the
             // completion message is shown only after they arrive.
