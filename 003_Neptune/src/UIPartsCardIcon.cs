@@ -978,8 +978,9 @@ public class UIPartsCardIcon : MonoBehaviour
 		{
 			cardData = masterDataManager.Instance.GetCardData(this.cardId);
 		}
-		// No master data (cardId 0 or unknown) shows the empty state: the picture is hidden and
-		// the level, skill level and limit break parts are destroyed.
+		// No master data (cardId 0 or unknown) shows the empty state: the picture is hidden unless
+		// the slot is over the equip number, and the level, skill level and limit break parts are
+		// destroyed.
 		if (cardData == null)
 		{
 			if (this.isEquipNumOver)
@@ -1004,7 +1005,7 @@ public class UIPartsCardIcon : MonoBehaviour
 					this.lavelMainValue.text = string.Empty;
 				}
 			}
-			this.textureIcon.gameObject.SetActive(false);
+			this.textureIcon.gameObject.SetActive(this.isEquipNumOver);
 			this.SetLv(-1);
 			this.SetSkillLv(-1);
 			this.SetLimitBreak(-1, -1);
