@@ -456,7 +456,10 @@ public class UIPartsCardInventoryLine : MonoBehaviour
 			}
 			icon.IsMainIcon = isMainIcon;
 
-			icon.SetProtected(userCard.statusFlgs.HasFlag(uUserCard.eStatusFlgs.favo));
+			if (userCard != null)
+			{
+				icon.SetProtected(userCard.statusFlgs.HasFlag(uUserCard.eStatusFlgs.favo));
+			}
 
             if (masterDataManager.statusWork.deckEditData.EditType == DeckEditData.Type.ALL)
 			{
