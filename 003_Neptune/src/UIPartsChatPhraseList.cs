@@ -125,7 +125,7 @@ public class UIPartsChatPhraseList : MonoBehaviour {
     List<ChatFixedPhraseData> CreatePhraseDataList()
     {
         // 定型文リストを取得
-        List<ChatFixedPhraseData> phraseList = masterDataManager.Instance.MasterChatFixedPhraseList;
+        List<ChatFixedPhraseData> phraseList = new List<ChatFixedPhraseData>(masterDataManager.Instance.MasterChatFixedPhraseList);
 
         foreach (var _mPhrase in phraseList)
         {
@@ -149,7 +149,7 @@ public class UIPartsChatPhraseList : MonoBehaviour {
             setPhraseLimit = userPhraseList.setPhrasesLimit;
         }
 
-        // Trims the manager's list in place down to the user limit, or to 10 when there is no user
+        // Trims a copy of the manager's list down to the user limit, or to 10 when there is no user
         // data.
         if (phraseList.Count > setPhraseLimit)
         {
