@@ -72,8 +72,8 @@ public class UIPartsCommonGachaBtn : UIParts
 
 
     /// <summary>
-    /// isSpecial and the price fields are set only inside the null checks, so a call with no
-    /// special theme keeps the values from the previous call on this component.
+    /// isSpecial is cleared first; the main price fields are set only inside the null check, so a
+    /// call with no main theme keeps those values from the previous call on this component.
     /// </summary>
     public void SetCommonGachaBtn(UIScreenGachaBase screen, int multiCount, int stepNum = 0, bool isStepRange = false)
     {
@@ -98,6 +98,7 @@ public class UIPartsCommonGachaBtn : UIParts
         }
 
         APIResponseGachaTheme specialThemeData = this.screen.SpecialGachaTheme;
+        isSpecial = false;
         if (specialThemeData != null)
         {
             priceTypeData_specialRed = masterDataManager.Instance.GetGachaThemePriceTypeData(specialThemeData.gachaThemeId, GachaThemePriceTypeData.ASSET_VALUE.RED_CRYSTAL);
@@ -165,6 +166,7 @@ public class UIPartsCommonGachaBtn : UIParts
         // earlier call.
         mainGachaStepData = null;
         specialGachaStepData = null;
+        isSpecial = false;
         APIResponseGachaTheme themeData = this.screen.MainGachaTheme;
         int gachaThemeId = 0;
         if (themeData != null)
@@ -279,6 +281,10 @@ public class UIPartsCommonGachaBtn : UIParts
         }
         else
         {
+            isUpdateUIGrid = !btnMulti_2.gameObject.activeSelf || !btnSingle_2.gameObject.activeSelf;
+            btnMulti_2.gameObject.SetActive(true);
+            btnSingle_2.gameObject.SetActive(true);
+
             // ラベルを書き込む
             labelSingle_Red_2.text = labelSingle_RedOnly_2.text = NumberDisp.Instance.ConvNum(redNum, 3, false, false);
             labelSingle_Blue_2.text = labelSingle_BlueOnly_2.text = NumberDisp.Instance.ConvNum(blueNum, 3, false, false);
@@ -300,7 +306,7 @@ public class UIPartsCommonGachaBtn : UIParts
             }
 
             // DisplayData7 hides one button: 1 hides the multi button and 2 hides the single
-            // button. The table is only told to reposition after a button is hidden.
+            // button. The table is only told to reposition after a button is hidden or shown again.
             if (themeData.DisplayData7 == 1)
             {
                 //赤いボタン消す
