@@ -796,8 +796,8 @@ public class UIPartsDeckEdit : MonoBehaviour, UITableViewListener
 
     /// <summary>
     /// Auto-equip replaces the working deck with a new deck built from the auto list. The previous
-    /// working deck is discarded, and the on-screen counts are only refreshed when the list is
-    /// rebuilt.
+    /// working deck is discarded, and the equip count and its label are taken from the new deck
+    /// before the list is rebuilt.
     /// </summary>
     private void OnCallback_AutoEquipDialog(int _v) {
         uUserCardDeck deck = APIResponseBase.CreateInstance<uUserCardDeck>();
@@ -805,6 +805,11 @@ public class UIPartsDeckEdit : MonoBehaviour, UITableViewListener
         deck.deckKind = this.DeckKind;
         deck.setUserCardList(masterDataManager.userCardListAuto);
         workDeck = deck;
+        m_equipNumber = workDeck.EquipedNumber;
+        if (labelSelectNum != null)
+        {
+            labelSelectNum.text = m_equipNumber.ToString();
+        }
         RestructCardList();
     }
 
@@ -1264,6 +1269,7 @@ public class UIPartsDeckEdit : MonoBehaviour, UITableViewListener
                 }
                 , (_error) =>
                 {
+                    FailedCommandDeckEdit();
                 }
             );
         }
@@ -1330,9 +1336,20 @@ public class UIPartsDeckEdit : MonoBehaviour, UITableViewListener
                 }
                 , (e) =>
                 {
+                    FailedCommandDeckEdit();
                 }
             );
         }
+    }
+
+    //
+    //装備失敗後の処理
+    private void FailedCommandDeckEdit()
+    {
+        APIAgent.Instance.ShowLoadingDialog = true;
+        APIAgent.Instance.ForceHideConnectingIndicator();
+
+        UIDialogMsg.ShowDialog(string.Empty, "装備の変更に失敗しました", UIDialog.CommandType.OK);
     }
 
     //
