@@ -282,6 +282,7 @@ public class UIPartsDeckTop : MonoBehaviour
 			LogHelper.Log((object)(">@>@>@>@> uUserCardDeck A : " + i));
 			if (deck != null && i < deck.cards.Count)
 			{
+				((Component)icon).gameObject.SetActive(true);
 				LogHelper.Log((object)">@>@>@>@> uUserCardDeck B");   
 				if (deck.cards[i] != null)
 				{
@@ -483,7 +484,7 @@ public class UIPartsDeckTop : MonoBehaviour
 		{
 			if (masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK)
 			{
-				if (masterDataManager.Instance.UserCardDeckInfo.attackDeckNum == item)
+				if (masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum == item)
 				{
 					((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(true);
 				}
@@ -492,7 +493,7 @@ public class UIPartsDeckTop : MonoBehaviour
 					((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(false);
 				}
 			}
-			else if (masterDataManager.Instance.UserCardDeckInfo.defenseDeckNum == item)
+			else if (masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum == item)
 			{
 				((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(true);
 			}
