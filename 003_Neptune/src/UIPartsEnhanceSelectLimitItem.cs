@@ -61,9 +61,11 @@ public class UIPartsEnhanceSelectLimitItem : UIViewItemSummary {
 			}
 
 		} else {
-			// Runs when labelOwnedNumView is missing as well, so that label must be assigned even
-			// when isOwnedLabel is false.
-			labelOwnedNumView.gameObject.SetActive(false);
+			// Runs when labelOwnedNumView is missing as well, so the label is hidden only when it
+			// is assigned.
+			if (labelOwnedNumView) {
+				labelOwnedNumView.gameObject.SetActive(false);
+			}
 		}
 
 		if (labelUseNumView && isUseLabel) {
