@@ -130,11 +130,11 @@ public class UIPartsEventBanner : MonoBehaviour
             // Once it drops below zero it shows the ended text, and because endTime is now
             // negative the update stops.
             if (endTime < 0) {
-                labelEndTime.text = "終了しました";
+                if (labelEndTime) labelEndTime.text = "終了しました";
             } else {
 
                 endTime = endTime < 0 ? 0 : endTime;
-                labelEndTime.text = string.Format("{0:D2}", (endTime / (60 * 60))) + ":" +
+                if (labelEndTime) labelEndTime.text = string.Format("{0:D2}", (endTime / (60 * 60))) + ":" +
                 string.Format("{0:D2}", (endTime / 60 % 60)) + ":" +
                 string.Format("{0:D2}", (endTime % 60));
             }
