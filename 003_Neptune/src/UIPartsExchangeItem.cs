@@ -293,10 +293,6 @@ public class UIPartsExchangeItem : MonoBehaviour
 		{
 			assetData = m_Product.acquireList[0];
 			assetCategoryId = (masterDataManager.eAssetCategory)assetData.assetCategoryId;
-			if (setDataDic.ContainsKey(assetCategoryId))
-			{
-				setDataDic[assetCategoryId](assetData);
-			}
 			if (m_isSet)
 			{
 				listType = TOGGLE_LIST_TYPE.MARKET;
@@ -311,6 +307,7 @@ public class UIPartsExchangeItem : MonoBehaviour
 		}
 		SetTitleName(m_Product.productTitle);
 		string limitText;
+		is_soldout = false;
 		// exchangeLimit of zero or below means unlimited. Otherwise the remaining count is clamped
 		// at 0 and marks the entry sold out. For example, a limit of 5 with 5 used shows "0回".
 		if (m_Product.exchangeLimit <= 0)
@@ -333,6 +330,8 @@ public class UIPartsExchangeItem : MonoBehaviour
 		}
 		SetSoldOutToggle(is_soldout);
 		SetLimitNum(limitText);
+		needNum = 0;
+		needNum2 = 0;
 		// Category 11 costs are split by assetValue: 1 adds to needNum and 2 adds to needNum2. Any
 		// other assetValue for category 11 adds nothing. Every other category adds to needNum.
 		foreach (uShopListAssetData need in m_Product.needList)
