@@ -103,7 +103,7 @@ public class UIPartsExchangeTicketJob : MonoBehaviour
 
                     var lineup_item = lineup2.productList.Find(x => x.shopExchangeId == m_Product.shopExchangeId);
 
-                    lineup_item.isNew = 0;
+                    if (lineup_item != null) lineup_item.isNew = 0;
 
                 },
                 (APIError e) =>
