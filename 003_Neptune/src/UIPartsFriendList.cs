@@ -162,7 +162,10 @@ public class UIPartsFriendList : MonoBehaviour
 			return;
 		}
 
-		if (Toggle_Btns != null) 
+		if (Toggle_Btns != null
+			&& selfButtonType != BUTTON_TYPE.UNAPPROVED
+			&& selfButtonType != BUTTON_TYPE.IS_BOOKMARK
+			&& selfButtonType != BUTTON_TYPE.BLACKLIST) 
 		{
 			int Index = UserStatusData.userId;
 
