@@ -76,6 +76,7 @@ public class UIPartsGVGChainBonus : MonoBehaviour
 				base.gameObject.SetActive(value: true);
 				SetLabelWinLose(isWin: true);
 				SetLabelMedalNum(isWin: true);
+				TweenAlphaBegin(1f);
 				// Any running rotation is stopped first so only one SwitchAnim coroutine ever
 				// drives the labels.
 				if (coroutine != null)
