@@ -104,7 +104,7 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 			// Only ability 83 has a maximum cut-in message. Any other main effect is rejected.
 			if (effectAbility.AbilityId == 83)
 			{
-				string format = "攻撃を{0}回受けたため\n[ff8a00]{1}[-]が発動！\n[00ffff]TP{0}[-]回復した！";
+				string format = "攻撃を{0}回受けたため\n[ff8a00]{1}[-]が発動！\n[00ffff]TP{2}[-]回復した！";
 				text = string.Format(format, 50, effectAbility.AbilityTitle, mainAbilityEffect.effectValue);
 				Toggle_BG.booleanValue = true;
 			}
