@@ -72,6 +72,8 @@ public class UIPartsGVGFormationUser : UIViewGuildMemberCommonSummary
 			tableRank.repositionNow = true;
 		}
 		isUser = true;
+		widgetMainObj.gameObject.SetActive(true);
+		objNone.SetActive(false);
 		spriteBarrier.gameObject.SetActive(false);
 		if ((bool)tmBattlepowerRank)
 		{
