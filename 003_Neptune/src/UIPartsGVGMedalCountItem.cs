@@ -200,8 +200,7 @@ public class UIPartsGVGMedalCountItem : MonoBehaviour
 		{
 			Label_Rank.text = targetUserStatus.level.ToString();
 		}
-		// The hidden toggle is only ever set on, never cleared here, so it stays on once set for
-		// this item.
+		// The hidden toggle is on only for a hidden enemy and is cleared otherwise.
 		if( targetUserStatus.IsEnemy && targetUserStatus.IsKakuremi )
 		{
 			// 隠れ身補正
@@ -209,6 +208,10 @@ public class UIPartsGVGMedalCountItem : MonoBehaviour
 			{
 				Toggle_Kakuremi.booleanValue = true;
 			}
+		}
+		else if( Toggle_Kakuremi )
+		{
+			Toggle_Kakuremi.booleanValue = false;
 		}
 
 		if( hasChanged )
