@@ -27,6 +27,7 @@ public class UIPartsGVGOverDrivePanel : MonoBehaviour
 		}
         if (myOverDriveEffect == null)
 		{
+			Show = false;
 			WidgetAll.gameObject.SetActive( false );
 			return;
 		}
