@@ -228,14 +228,17 @@ public class UIPartsGVGTargetItem : MonoBehaviour
 				// レベル
 				Label_Rank.text = targetUserStatus.level.ToString();
 			}
-			// Toggle_Kakuremi is only ever set to true here, never reset to false when the
-			// condition stops holding.
+			// Toggle_Kakuremi is on only while the member is a hidden enemy.
 			if (targetUserStatus.IsEnemy && targetUserStatus.IsKakuremi)
 			{
 				if (Toggle_Kakuremi != null)
 				{
 					Toggle_Kakuremi.booleanValue = true;
 				}
+			}
+			else if (Toggle_Kakuremi != null)
+			{
+				Toggle_Kakuremi.booleanValue = false;
 			}
 			// 顔アイコンビューの開封エフェクト
 			if (isDisplayEffectChanged) RefreshEffectIcon();
