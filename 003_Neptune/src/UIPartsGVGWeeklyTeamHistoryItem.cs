@@ -64,7 +64,9 @@ public class UIPartsGVGWeeklyTeamHistoryItem : MonoBehaviour
 			}
 		} else {
 			//ギルドバトルは表示しない
-			Obj_Ranking.SetActive(false);
+			if (Obj_Ranking) {
+				Obj_Ranking.SetActive(false);
+			}
 		}
 
 		if(Label_WinLoseDraw)
