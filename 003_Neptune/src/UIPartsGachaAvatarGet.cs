@@ -318,11 +318,11 @@ public class UIPartsGachaAvatarGet : UIParts
 			this.kiraAvatarIds.RemoveAll (x => x == this.avatarId);	//この画面で新規でGetしたKiraAvatarIdはリストのインデックスを動かしていけないので削除しておく		
 			if (this.kiraAvatarIds.Count > 0) {
 				foreach (var kiraId in kiraAvatarIds) {
-					// A kira id that is missing from avatarIds stops the whole scan (break), not
-					// just this id, so any kira ids after it are left in the list.
+					// A kira id that is missing from avatarIds is skipped, and the scan goes on
+					// with the next kira id.
 					int kiraIndex = this.avatarIds == null ? -1 : this.avatarIds.FindIndex (x => x == kiraId);
 					if (kiraIndex < 0)
-						break;
+						continue;
 
 					// Kira avatars are removed from the shown set only when the first-avatar check
 					// is true or a later hit card grants them; all other kira entries stay in
@@ -338,6 +338,8 @@ public class UIPartsGachaAvatarGet : UIParts
 					// which is why the index is looked up again for each kira id.
 					this.avatarIds.RemoveAt (kiraIndex);
 					this.cardIds.RemoveAt (kiraIndex);
+					if (kiraIndex < hitImageIndex)
+						hitImageIndex--;
 				}
 			}
 		}
@@ -495,9 +497,11 @@ public class UIPartsGachaAvatarGet : UIParts
 		goGetAvatar.SetActive (true);
 		animGetAvatar.AnimationSequence ();
 			
-		yield return RsSingleton<RsAssetManager>.Instance.LoadAvatarIconAsync (avatarIds [hitImageIndex], delegate(Texture2D obj) {
-			texImageList [hitImageIndex].mainTexture = obj;
-		});
+		if (avatarIds != null) {
+			yield return RsSingleton<RsAssetManager>.Instance.LoadAvatarIconAsync (avatarIds [hitImageIndex], delegate(Texture2D obj) {
+				texImageList [hitImageIndex].mainTexture = obj;
+			});
+		}
 		goHatenaList [hitImageIndex].SetActive(false);
 
 		yield return new WaitForSeconds (2.0f);
@@ -544,17 +548,21 @@ public class UIPartsGachaAvatarGet : UIParts
 
 		RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject> (path, delegate(GameObject obj) {
 			LogHelper.Log ("AvatarGacha : LoadAsync : x : " + obj);
-			m_objFx = GameObject.Instantiate (obj) as GameObject;
-			m_objFx.transform.parent = goAvator_01.transform;
+			if (obj != null) {
+				m_objFx = GameObject.Instantiate (obj) as GameObject;
+				m_objFx.transform.parent = goAvator_01.transform;
+			}
 			isLoaded = true;
 		});
 
 		while (!isLoaded) {
 			yield return null;
 		}
-		m_objFx.SetActive (false);
-		m_objFx.transform.localScale = Vector3.one;
-		m_objFx.transform.localPosition = new Vector3 (0.0f, -40.0f, 0.0f);
+		if (m_objFx != null) {
+			m_objFx.SetActive (false);
+			m_objFx.transform.localScale = Vector3.one;
+			m_objFx.transform.localPosition = new Vector3 (0.0f, -40.0f, 0.0f);
+		}
 		RsUtil.StartCoroutineSafe (this, StartAnimation_CharaAvatar (isChara));
 		yield break;
 	}
