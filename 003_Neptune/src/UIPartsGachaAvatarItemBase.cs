@@ -52,8 +52,7 @@ public class UIPartsGachaAvatarItemBase : MonoBehaviour
 				this.Texture_AvatarIcon.mainTexture = x;
 			});
 		}
-		// Owned items are drawn in grayscale; the shader is never restored here, so a reused item
-		// stays gray after a later unowned call.
+		// Owned items are drawn in grayscale; an unowned call restores the normal shader.
 		if (_got)
 		{
 			if (this.Texture_CardIcon)
@@ -69,9 +68,20 @@ public class UIPartsGachaAvatarItemBase : MonoBehaviour
 				this.Obj_GotIcon.SetActive(true);
 			}
 		}
-		else if (this.Obj_GotIcon)
+		else
 		{
-			this.Obj_GotIcon.SetActive(false);
+			if (this.Texture_CardIcon)
+			{
+				this.Texture_CardIcon.shader = masterDataManager.Instance.ShaderRef(masterDataManager.ShaderType.TransparentColored);
+			}
+			if (this.Texture_AvatarIcon)
+			{
+				this.Texture_AvatarIcon.shader = masterDataManager.Instance.ShaderRef(masterDataManager.ShaderType.TransparentColored);
+			}
+			if (this.Obj_GotIcon)
+			{
+				this.Obj_GotIcon.SetActive(false);
+			}
 		}
 		if (_avatarId > 0)
 		{
@@ -114,10 +124,13 @@ public class UIPartsGachaAvatarItemBase : MonoBehaviour
 		}
 		if (_avatarId > 0)
 		{
-			// If no job avatar data exists for a positive id, avatarData is null and reading JobId
-			// throws.
+			// If no job avatar data exists for a positive id, avatarData is null and JobId is not
+			// logged.
 			global::LogHelper.Log("AvatarGacha : UIPartsGachaAvatarItem : _avatarId : " + _avatarId);
-			global::LogHelper.Log("AvatarGacha : UIPartsGachaAvatarItem : avatarData.JobId : " + avatarData.JobId);
+			if (avatarData != null)
+			{
+				global::LogHelper.Log("AvatarGacha : UIPartsGachaAvatarItem : avatarData.JobId : " + avatarData.JobId);
+			}
 		}
 		yield break;
 	}
