@@ -77,13 +77,18 @@ public class UIPartsGachaAvatarPattern : MonoBehaviour
 				}
 				getNumList.Add(getNum);
 				charaGetNumList.Add(charaGetNum);
-				// Groups with no cards add no entry to getNumList, which shifts later groups'
-				// counts to lower indexes.
+				// Groups with no cards add a zero entry, so each group's counts keep its
+				// index.
 				UIGrid grid = (this.gridList != null) ? this.gridList[j] : null;
 				if (grid != null && CardIds.Count > 2)
 				{
 					grid.repositionNow = true;
 				}
+			}
+			else
+			{
+				getNumList.Add(0);
+				charaGetNumList.Add(0);
 			}
 			j++;
 		}
