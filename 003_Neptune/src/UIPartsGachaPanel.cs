@@ -501,9 +501,9 @@ public class UIPartsGachaPanel : MonoBehaviour
     private void OnClick_Base(bool isNew, bool isGacha = true)
     {
         short i = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(this.gachaTheme.gachaThemeId, false);
-        // SearchGachaBannerList returning a negative index would throw here, unlike the >= 0 check
-        // used in the loop below.
-        bool isOp = RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerOp[i];
+        // A negative index from SearchGachaBannerList counts as not yet seen, matching the >= 0
+        // check used in the loop below.
+        bool isOp = i >= 0 && RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerOp[i];
 
         string key = gachaThemeData.DisplayData5;
 
