@@ -103,6 +103,7 @@ public class UIPartsGachaSheetAvatarDetail : UIParts
 		    if (gachaJobMapping == null)
 		    {
 		        LogHelper.LogWarning("AvatarGachaJobMappingData is null : gachaThemeId : " + gachaThemeId);
+		        return;
 		    }
 		    // Defaults to the first list when the job matches none of the three lists.
 		    List<int> avatarIdArray = gachaJobMapping.AvatarIdList1; 
