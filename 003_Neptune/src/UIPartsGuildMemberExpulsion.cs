@@ -168,6 +168,10 @@ public class UIPartsGuildMemberExpulsion : UIViewGuildMemberCommonSummary
                 m_isClick = false;
             }
         }
+        else
+        {
+            m_isClick = false;
+        }
     }
     /// <summary>
     /// Restores the loading state, shows the done message, and reloads the list only after the
