@@ -57,7 +57,7 @@ public class UIPartsItemIconBlockSummary : UIViewItemSummary
 						} else {
 								labelOwnedNumView.text = "所持 " + NumberDisp.Instance.ConvNumItemMax (OwnedNum, DispNumMax);
 						}
-				} else {
+				} else if (labelOwnedNumView) {
 						labelOwnedNumView.gameObject.SetActive (false);
 				}
 		
