@@ -94,8 +94,8 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		EventDelegate.Add(toggleJobChange.GetComponent<UIButtonTween>().CallbackOnClick, new EventDelegate(this, "OnClick_JobChange"));
 		List<object> list = new List<object>();
 		list.Add(15);
-		// Only the success callback sets this, so a failed shop request keeps the loop below
-		// waiting for good.
+		// Either callback sets this, so the loop below ends whether the shop request succeeds
+		// or fails.
 		bool end = false;
 		APIRequestShopList apiRequestShopList = new APIRequestShopList();
 		apiRequestShopList.shopType = 2;
@@ -106,6 +106,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 			end = true;
 		}, delegate
 		{
+			end = true;
 		});
 		CreateList();
 		canvas.CanvasIn();
@@ -140,7 +141,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		}
 		yield return null;
 		tableChangeMain.repositionNow = true;
-		// Hold the caller until the shop list has arrived.
+		// Hold the caller until the shop request has finished.
 		while (!end)
 		{
 			yield return null;
