@@ -162,7 +162,7 @@ public class UIPartsJobLvUpBonusList : MonoBehaviour
             label00.text = bonusList[0].num;
             if (toggle00panel != null) { toggle00panel.indexValue = bonusList[0].attack_defence; }
         }
-        else
+        else if (bonusList.Count >= 2)
         {
             ToggleBonus.indexValue = 1;
 
@@ -249,7 +249,7 @@ public class UIPartsJobLvUpBonusList : MonoBehaviour
             label00.text = bonusList[0].num;
             if (toggle00panel != null) { toggle00panel.indexValue = bonusList[0].attack_defence; }
         }
-        else
+        else if (bonusList.Count >= 2)
         {
             ToggleBonus.indexValue = 1;
 
