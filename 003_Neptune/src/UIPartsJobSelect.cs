@@ -697,14 +697,15 @@ public class UIPartsJobSelect : MonoBehaviour {
 							},
 							(error2) =>
 							{
+								_isComp = true;
 							}
 						);
 					},
 					(error) =>
 					{
+						_isComp = true;
 					});
-				// Completion is set only by the inner success callback; if either request fails,
-				// this loop never ends.
+				// Completion is set when the inner request finishes or either request fails.
 				while(!_isComp)
 				{
 					yield return null;
