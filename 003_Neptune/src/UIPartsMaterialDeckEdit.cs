@@ -238,7 +238,7 @@ public class UIPartsMaterialDeckEdit : MonoBehaviour, UITableViewListener {
 			// A cell already marked selected cannot be picked as a replacement. Without an earlier
 			// pick this covers equipped abilities and every id already in m_workDeck, so one
 			// ability never fills two slots.
-			if (tapUIPartsMaterialListItem.iconSelected) {
+			if (tapUIPartsMaterialListItem.iconSelected || m_workDeck.Contains(abilityId)) {
 				return;
 			}
 			foreach (Transform child in TableView.GetChildList()) {
