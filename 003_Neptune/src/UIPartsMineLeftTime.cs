@@ -27,9 +27,12 @@ public class UIPartsMineLeftTime : MonoBehaviour
     /// </summary>
 	void Start()
     {
-        // Replaces the inspector value with this object's own label, or with null if there is
-        // none.
-        mLabel = GetComponent<UILabel>();
+        // When no label is assigned in the inspector, uses this object's own label, or null if
+        // there is none.
+        if( !mLabel )
+        {
+            mLabel = GetComponent<UILabel>();
+        }
     }
 
     void Update()
