@@ -36,6 +36,8 @@ public class UIPartsMypageGVGCountDown : MonoBehaviour
 			return;
 		}
 
+		this.gameObject.SetActive(true);
+
 		// A player with no team shows the same not-entered message as the NOT_ENTRY sequence.
 		if( masterDataManager.Instance.UserTeamInfo == null ||
 			masterDataManager.Instance.UserTeamInfo.teamData == null )
