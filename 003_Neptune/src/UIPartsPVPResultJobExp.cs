@@ -157,7 +157,7 @@ public class UIPartsPVPResultJobExp : MonoBehaviour {
 			Obj_Campaign.SetActive(false);
 		}
 		int ratio = 100;
-		if(masterDataManager.Instance.CampaignJExp != null &&
+		if(_isCampaign && masterDataManager.Instance.CampaignJExp != null &&
 			masterDataManager.Instance.CampaignJExp.jobPerList != null &&
 			masterDataManager.Instance.CampaignJExp.jobPerList.Count > 0 ) {
 			// Takes the largest of the gvg, pvp and raid rates for this job, whichever battle type
