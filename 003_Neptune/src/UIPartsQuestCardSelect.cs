@@ -278,6 +278,8 @@ public class UIPartsQuestCardSelect : UIBase
 
     private int callbackParam;
 
+    private bool m_isResultIndexSet;
+
     public bool IsMiddleCallbackReceived;
 
 	public void Boot(uQuestMissionEventAction _eventAct, Action _callback = null, List<uQuestActionData> _questAct = null, Action<CALLBACK_STATUS, int> _callbackEnd = null)
@@ -656,11 +658,12 @@ public class UIPartsQuestCardSelect : UIBase
 	private IEnumerator CardAnim()
 	{
 		SetupAsset();
+		m_isResultIndexSet = false;
 		RsUtil.StartCoroutineSafe(this, co_ActiveCardSelectAnim());
 		// When a middle callback is given, the result waits until the owner sets
 		// IsMiddleCallbackReceived. That callback is fired from SetupAsset only in the new-API
 		// path.
-		while (m_callback != null && !IsMiddleCallbackReceived)
+		while ((m_callback != null && !IsMiddleCallbackReceived) || !m_isResultIndexSet)
 		{
 			yield return null;
 		}
@@ -1028,6 +1031,7 @@ public class UIPartsQuestCardSelect : UIBase
 			__go.transform.localPosition = new Vector3(0f, 10f, 0f);
 		}
 		resultToggle2.indexValue = __index;
+		m_isResultIndexSet = true;
 		yield return null;
 		LogHelper.Log(">@>@>@>@> UIDialogQuestCardSelect >>>>> cardSelectAnim.AnimationSequence");
 		int __rewardTypeIndex = 0;
