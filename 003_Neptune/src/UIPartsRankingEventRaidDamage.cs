@@ -123,9 +123,10 @@ class UIPartsRankingEventRaidDamage : UIPartsRankingBase
 
 	public override void OnSuccess_RequestApi(APIResponseCommonRankingGuild res)
 	{
-		// Only ranking[0] is read, so an empty ranking array would throw here.
+		// Only ranking[0] is read, so an empty ranking array is treated as no data.
 		if (masterDataManager.Instance.MetalRushRankingDataList != null
 			&& masterDataManager.Instance.MetalRushRankingDataList.ranking != null
+			&& masterDataManager.Instance.MetalRushRankingDataList.ranking.Any()
 			&& masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData != null)
 		{
 			var data = masterDataManager.Instance.MetalRushRankingDataList.ranking[0];
