@@ -63,7 +63,8 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
         // Defaults to league 1 when the user has no team data.
         int id = 1;
         if (masterDataManager.Instance.UserTeamInfo != null
-			&& masterDataManager.Instance.UserTeamInfo.teamData != null)
+			&& masterDataManager.Instance.UserTeamInfo.teamData != null
+			&& masterDataManager.Instance.UserTeamInfo.leagueData != null)
 		{
 			id = masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId;
 		}
@@ -167,7 +168,7 @@ public class UIPartsRankingGVGParsonal : UIPartsRankingBase
 				myRank,
 				myPt,
 				true,
-				masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId,
+				GetUserLeagueId(),
 				string.Empty,
 				string.Empty,
 				string.Empty
