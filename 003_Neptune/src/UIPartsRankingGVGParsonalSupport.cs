@@ -56,10 +56,11 @@ public class UIPartsRankingGVGParsonalSupport : UIPartsRankingBase
 	}
     public override int GetUserLeagueId()
     {
-        // Defaults to league 1 when the user has no team data.
+        // Defaults to league 1 when the user has no team or league data.
         int id = 1;
         if (masterDataManager.Instance.UserTeamInfo != null
-			&& masterDataManager.Instance.UserTeamInfo.teamData != null)
+			&& masterDataManager.Instance.UserTeamInfo.teamData != null
+			&& masterDataManager.Instance.UserTeamInfo.leagueData != null)
 		{
 			id = masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId;
 		}
