@@ -117,8 +117,8 @@ public class UIPartsRankingMetalPt : UIPartsRankingBase
 
 	public override void OnSuccess_RequestApi(APIResponseCommonRankingGuild req)
 	{
-		// Element 0 of ranking is read as the player's own row; an empty array would throw here.
-		if (masterDataManager.Instance.MetalRushRankingDataList != null && masterDataManager.Instance.MetalRushRankingDataList.ranking != null && masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData != null)
+		// Element 0 of ranking is read as the player's own row; an empty array takes the no-row branch.
+		if (masterDataManager.Instance.MetalRushRankingDataList != null && masterDataManager.Instance.MetalRushRankingDataList.ranking != null && masterDataManager.Instance.MetalRushRankingDataList.ranking.Any() && masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData != null)
 		{
 			string text = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData.nickname;
 			int jobAvatarId = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData.jobData.jobAvatarId;
