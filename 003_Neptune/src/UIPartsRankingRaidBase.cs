@@ -130,8 +130,8 @@ public class UIPartsRankingRaidBase : UIPartsRankingBase
 	protected void UpdateMyInfo(string ptLabel)
 	{
 		RareRaidbossLeagueData leagueData = masterDataManager.Instance.GetRaidbossLeagueDataLeagueId(LeagueId);
-		// A league id missing from master data makes leagueData null and throws here.
-		string leagueName = leagueData.RareRaidbossLeagueName;
+		// A league id missing from master data makes leagueData null and falls back to LeagueStr.
+		string leagueName = (leagueData != null) ? leagueData.RareRaidbossLeagueName : LeagueStr;
 		int ranking = 0;
 		int score = 0;
 		string guildFactionRankPoint = null;
