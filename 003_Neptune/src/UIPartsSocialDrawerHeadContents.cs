@@ -86,7 +86,7 @@ public class UIPartsSocialDrawerHeadContents : MonoBehaviour, UITableViewListene
 			button.enabled = false;
 		}
 		// Empty only when both sources are null or empty; a null _messageList with a non-empty
-		// history still reaches the foreach below.
+		// history still reaches the history loop below.
 		if ((_messageList == null || _messageList.timeLineList.Count == 0) && (_historyList == null || _historyList.historyList.Count == 0))
 		{
 			labelEmptyMsg.gameObject.SetActive(true);
@@ -105,6 +105,7 @@ public class UIPartsSocialDrawerHeadContents : MonoBehaviour, UITableViewListene
 			int addCount = 10;
 			// Notices with redirectId 1490 go to the first list and switch the drawer to the
 			// recommend widget; they never take a preview slot.
+			if (_messageList != null)
 			foreach (uUserTimelineData _message in _messageList.timeLineList)
 			{
 				if (_message.redirectId == 1490)
@@ -119,6 +120,7 @@ public class UIPartsSocialDrawerHeadContents : MonoBehaviour, UITableViewListene
 			// When a recommend notice exists, preview filling starts at slot 1, so slot 0 keeps
 			// whatever it already shows.
 			i = ((!isRecomend) ? i : 1);
+			if (_messageList != null)
 			foreach (uUserTimelineData _message in _messageList.timeLineList)
 			{
 				if (_message.redirectId == 1490)
@@ -182,7 +184,7 @@ public class UIPartsSocialDrawerHeadContents : MonoBehaviour, UITableViewListene
 						// History rows are not clickable, so the button and its callback are
 						// cleared for that slot.
 						buttonList[i].enabled = false;
-						buttonList[i].GetComponent<UIButtonTween>().CallbackOnClick = null;
+						buttonList[i].GetComponent<UIButtonTween>().CallbackOnClick.Clear();
 						closeContentsArrow[i].SetActive(false);
 					}
 					else if (i == 3)
@@ -348,12 +350,12 @@ public class UIPartsSocialDrawerHeadContents : MonoBehaviour, UITableViewListene
 	}
 
 	/// <summary>
-	/// The opposite rule applies on removal: notice rows are destroyed and history rows go back to
+	/// The same rule applies on removal: history rows are destroyed and notice rows go back to
 	/// the pool.
 	/// </summary>
 	public void CellRemove(int index, GameObject obj)
 	{
-		if (index < ListForTableView1.Count + ListForTableView2.Count)
+		if (index >= ListForTableView1.Count + ListForTableView2.Count)
 		{
 			UnityEngine.Object.Destroy(obj);
 		}
