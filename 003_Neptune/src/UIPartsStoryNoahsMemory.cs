@@ -163,7 +163,7 @@ public class UIPartsStoryNoahsMemory : MonoBehaviour, NpMovie.INpMovieListener
     }
 
     /// <summary>
-    /// Any playback error starts the same stream again at once, with no retry limit.
+    /// Any playback error returns to the memory view, as a finished movie does.
     /// </summary>
     public void OnMovieErr(string errCode)
     {
@@ -171,9 +171,7 @@ public class UIPartsStoryNoahsMemory : MonoBehaviour, NpMovie.INpMovieListener
 
         LogHelper.Log("OnMovieErr errCode = " + errCode);
 
-        string url = RsAssetBundleController.RemoteUrl + this.talkData.TalkName;
-        NpMovie.ControllerEnabled = true;
-        NpMovie.PlayStreaming(url, this.gameObject, this);
+        OnMovieFinish();
     }
 
 }
