@@ -233,8 +233,7 @@ public class UIPartsTabGuildChat : MonoBehaviour, UITableViewListener
 		// Asks for 20 entries older than OldestBbsId; the 20 must match the page-size check in
 		// OnReceiveChatList.
 		RsSingleton<UIAPISocketGvG>.Instance.RequestChatList(OldestBbsId, 20, 1, _hidden);
-		// Waits for OnReceiveChatList. An error reply never sets the flag, so the wait and the
-		// lock stay in place.
+		// Waits for OnReceiveChatList or OnErrorChatList to set the flag.
 		while (!ChatListReceived)
 		{
 			yield return null;
@@ -323,6 +322,7 @@ public class UIPartsTabGuildChat : MonoBehaviour, UITableViewListener
 
 	private void OnErrorChatList(APISocketErrorParam err)
 	{
+		ChatListReceived = true;
 	}
 
 	private void OnReceiveChat(APISocketCallbackGuildChat chatData)
@@ -557,12 +557,20 @@ public class UIPartsTabGuildChat : MonoBehaviour, UITableViewListener
 					TableView.TopNumberOfCell = OldListForTableView.Count * -1;
 				}
 			}
-			// The barrier from SendChatDel is lifted only in DeleteAnim, so when nothing is
-			// removed it stays up.
+			// The barrier from SendChatDel is lifted in DeleteAnim, or here when nothing is
+			// removed.
 			if (removed)
 			{
 				RsUtil.StartCoroutineSafe(this, DeleteAnim());
 			}
+			else
+			{
+				RsGUIManager.HideBarrier();
+			}
+		}
+		else
+		{
+			RsGUIManager.HideBarrier();
 		}
 	}
 
