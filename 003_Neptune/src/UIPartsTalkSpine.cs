@@ -33,7 +33,10 @@ public class UIPartsTalkSpine : UIPartsTalkBase
 
 		m_NowLoading = true;
 		m_LoadEndCallback = LoadEndCallback;
-		// A new NGUIForSpine is added on every call; OnDestroy only removes the one held last.
+		// A new NGUIForSpine is added on every call; the one held before is removed first.
+		if(null != m_Spine) {
+			Destroy(m_Spine);
+		}
 		m_Spine = gameObject.AddComponent<NGUIForSpine>();
 		m_Spine.SetAvatarId(AvatarId, _LoadEndCallback);
 	}
