@@ -112,14 +112,20 @@ public class UIPartsTalkTextDialog : UIPartsTalkBase
 						//コマンドを発見・切り出し
 						string Command = m_CurrentMessage;
 						string Arg = System.String.Empty;
-						// If the closing bracket is not found the text does not advance and the
-						// loop keeps retrying in this frame, so every tag must be closed.
+						// If the closing bracket is not found the bracket is shown as an
+						// ordinary character.
 						bool Ret = RsSingleton<TalkManager>.Instance.GetCommandString("[", "]", ref Command, ref Arg);
 
 						if (Ret) {
 							//見つかったので、スキップ
 							labelMessage.text += "[" + Arg + "]";
 							m_CurrentMessage = Command;
+						}
+						else {
+							m_MessageCursor++;
+							labelMessage.text += m_CurrentMessage.Substring(0, 1);
+							m_CurrentMessage = m_CurrentMessage.Substring(1);
+							m_PutTimer = 0.0f;
 						}
 					}
 					else {
