@@ -182,6 +182,7 @@ public class UIPartsTalkTexture : UIPartsTalkBase
                             SerLocalState(PosPerX, PosPerY, ScaleX, ScaleY, Depth, IsFull);
                         }
                     }
+                    m_IsLoad = true;
                 }, true);
             }
                 break;
