@@ -143,8 +143,8 @@ public class UIPartsWorldStageListItem : MonoBehaviour
 
     public Transform GetQuestListItemCenter()
     {
-        // With 4 items, count is 2 and item 1 is returned; with 0 or 1 item, index -1 throws.
-        int count = questListItem.Count / 2;
+        // With 4 items, count is 2 and item 1 is returned; with 1 item, item 0; with 0 items, index -1 throws.
+        int count = (questListItem.Count + 1) / 2;
         UIPartsWorldQuestListItem _item = questListItem[count - 1];
         return _item.transform;
     }
