@@ -234,7 +234,7 @@ public class UIPlayMissionClear : MonoBehaviour
 	protected void Play2(PlayArg arg)
 	{
 		// Unlike Play, this skips the coin animation and fades the mask out directly; the barrier
-		// shown here is never hidden in PlayCoroutine2.
+		// shown here is hidden at the end of PlayCoroutine2.
 		this.arg = arg;
 
 		RsGUIManager.ShowBarrier(false, UIBarrier.BarrierType.Forefront);
@@ -268,6 +268,7 @@ public class UIPlayMissionClear : MonoBehaviour
 			yield return new WaitForSeconds( 1.0f );
 		}
 
+		RsGUIManager.HideBarrier(false);
 		this.OnFinish();
 	}
 
