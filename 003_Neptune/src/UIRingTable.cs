@@ -125,7 +125,7 @@ public class UIRingTable : MonoBehaviour
         if ( m_IsChanged )
         {
             // センタリング演算
-            if( m_CenterOnChild == true )
+            if( m_CenterOnChild == true && TableObjCount > 0 )
             {
                 // 一つ分の角度
                 float OneAngle = 360.0f / TableObjCount;
@@ -377,6 +377,6 @@ public class UIRingTable : MonoBehaviour
         float RotVector = ( m_Direction == DIRECTION.RIGHT ) ? 1.0f : -1.0f; 
 
         // リスト表示物が、回転方向に合うように角度を調整
-        m_Angle = ( ( 360.0f * RotVector ) / ObjCount ) * IndexValue;
+        m_Angle = Mathf.Repeat( ( ( 360.0f * RotVector ) / ObjCount ) * IndexValue, 360.0f );
     }
 }
