@@ -73,7 +73,7 @@ public class UIScreenAreaMonsterTop : UIScreen
 						}
 				}
 				
-				masterDataManager.questWork.SelectWorldId = selectWorldId;
+				if(masterDataManager.questWork.SelectWorldId <= 0) masterDataManager.questWork.SelectWorldId = selectWorldId;
 				APIAccessParameter param = new APIAccessParameter();
 				param.m_nQuestWorldId = masterDataManager.questWork.SelectWorldId;
 				List<APIRequestBase> requestList = APIAgent.Instance.GetMissionInfoRequestList(param);
