@@ -105,10 +105,10 @@ public class UIScreenCoinExchangeTop : UIScreen
 		// requested but not read here.
 		req.placeIds = new List<object>() { 7, 8, 9 };
 		APIAgent.Instance.Access<uShopNewInformation>(req, (res) => {
-			// Only success sets this flag, so on an error Init keeps waiting at its load loop.
+			// Success or error sets this flag, so Init never keeps waiting at its load loop.
 			m_IsLoad = true;
 		},(err) => {
-
+			m_IsLoad = true;
 		}, null, false, false);
 
 		// Init waits on m_IsTextLoad before finishing, so this talk data must be loaded before any
