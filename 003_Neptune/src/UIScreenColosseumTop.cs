@@ -208,7 +208,7 @@ public class UIScreenColosseumTop : UIScreen, UITableViewListener
 
 		// Init waits here until CommandLeagueInfo, started in OnAwake, has run its success
 		// callback; the master data read below is only filled after that. If the batched request
-		// fails, the error callback never sets isLoad, so this loop never ends.
+		// fails, the error callback also sets isLoad, so this loop still ends.
 		LogHelper.Log ("drararen_log _____ colosseumtop : BBB");
 
 		// 通信待ち
@@ -643,6 +643,9 @@ public class UIScreenColosseumTop : UIScreen, UITableViewListener
 					}
 				},
 				( e ) => {
+					if( callback != null ){
+						callback.Invoke();
+					}
 				} );
 	}
 
@@ -1057,8 +1060,7 @@ Debug.LogWarning("@@@@ oK2");
 			UIDialogEffectPlay dialog = RsGUIManager.ReqDialog<UIDialogEffectPlay> ("UIDialogEffectPlay");
 			dialog.Boot( ()=>{
 				// The second tutorial flag is recorded after the effect dialog finishes. isFinish
-				// is set only in the success callback, so a failed request leaves this coroutine
-				// waiting at the loop below.
+				// is set in both the success and error callbacks, so the loop below always ends.
 				APIAgent.Instance.AccessSystemDetectAdd(
 						APIDetect.CATEGORY.COLOSSEUM,
 						APIDetectBit.Colosseum.WATCHED_EXCALIBUR_MOVIE_AFTER,
@@ -1066,7 +1068,7 @@ Debug.LogWarning("@@@@ oK2");
 					// 通信エラーは考慮しない
 					isFinish = true;
 				},
-				( e )=>{},
+				( e )=>{ isFinish = true; },
 				null );
 			});
 			while( !isFinish ){ yield return null; }
