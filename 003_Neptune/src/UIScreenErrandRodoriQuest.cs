@@ -384,10 +384,10 @@ public class UIScreenErrandRodoriQuest : UIScreen {
 
 				Label_Extra_SubSpace_Step_Percent.text = Mathf.FloorToInt (nowStep / nowQuest * 100).ToString ();
 
-				// This reads jsonDataList with no null check. When stepJson was empty,
-				// DoorQuestDataStepJson is null here. The shown count is the number of entries
+				// When stepJson was empty, DoorQuestDataStepJson is null here and counts as no
+				// entries. The shown count is the number of entries
 				// plus one.
-				int subStep = masterDataManager.Instance.DoorQuestDataStepJson.jsonDataList.Count + 1;
+				int subStep = (masterDataManager.Instance.DoorQuestDataStepJson != null ? masterDataManager.Instance.DoorQuestDataStepJson.jsonDataList.Count : 0) + 1;
 				Label_Extra_SubSpace_Num.text = subStep.ToString ();
 			} else
 			{
@@ -472,6 +472,7 @@ public class UIScreenErrandRodoriQuest : UIScreen {
 				int nLoopCheck = 0;
 				// The number of cleared step entries picks the door quest index and the 1-based
 				// loop label. With two cleared entries, the label shows 3 and index 2 is read.
+				if (masterDataManager.Instance.DoorQuestDataStepJson != null)
 				foreach (uDoorQuestDataStepJsonDataList item in masterDataManager.Instance.DoorQuestDataStepJson.jsonDataList)
 				{
 					if (item.is_clear == 1)
@@ -885,9 +886,9 @@ public class UIScreenErrandRodoriQuest : UIScreen {
 		masterDataManager.questWork.SelectWorldId = masterDataManager.Instance.DoorQuest.worldList [0].worldId;
 		masterDataManager.questWork.SelectAreaId = masterDataManager.Instance.DoorQuest.worldList [0].areaList [0].worldAreaId;
 		masterDataManager.questWork.SelectAreaName = string.Empty;
-		// The quest name adds the attempt number, which is the step entry count plus one. This
-		// needs DoorQuestDataStepJson to be non-null.
-		masterDataManager.questWork.SelectQuestName = doorQuest.name + (masterDataManager.Instance.DoorQuestDataStepJson.jsonDataList.Count + 1) + "回目";
+		// The quest name adds the attempt number, which is the step entry count plus one. A
+		// null DoorQuestDataStepJson counts as no entries.
+		masterDataManager.questWork.SelectQuestName = doorQuest.name + ((masterDataManager.Instance.DoorQuestDataStepJson != null ? masterDataManager.Instance.DoorQuestDataStepJson.jsonDataList.Count : 0) + 1) + "回目";
 		masterDataManager.questWork.SelectQuestBaseBG = doorQuest.displayData6;
 		masterDataManager.questWork.SelectQuest3DBG = doorQuest.displayData7;
 		masterDataManager.questWork.SelectQuest2DBG = doorQuest.displayData8;
