@@ -389,12 +389,19 @@ public class UIScreenErrandRodoriTop : UIScreen
 			}
 		}, delegate
 		{
+			m_isApiError = true;
 		});
-		// Init does not finish until the bonus space has been closed, or was never open. The
-		// screen is only built after the refreshed point and reward data have arrived.
-		while (!isSubSpaceClose)
+		// Init does not finish until the bonus space has been closed, or was never open, or a
+		// request has failed. The screen is only built after the refreshed point and reward data
+		// have arrived.
+		while (!isSubSpaceClose && !m_isApiError)
 		{
 			yield return null;
+		}
+		if (m_isApiError)
+		{
+			InitFailed();
+			yield break;
 		}
 		SettingGameObject();
 	}
@@ -404,7 +411,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 		DateTime now = RsSingleton<AccessTimeManager>.Instance.GetNowTime();
 		// The how-to-play page is shown automatically once per banner, between the display start
 		// and the end of play. The flag is saved in co_WaitUIAnimation.
-		if (UISupporter.IsIncludeBetweenStartEndTime(now, RsSingleton<BattleManager>.Instance.GetErrandDisplayStartDateStr(), RsSingleton<BattleManager>.Instance.GetErrandExecEndDateStr()) && !RsSingleton<SaveDataManager>.Instance.GetDispEventTopWebViewFlag(masterDataManager.eventWork.BannerData_ErrandRodori.bannerId))
+		if (UISupporter.IsIncludeBetweenStartEndTime(now, RsSingleton<BattleManager>.Instance.GetErrandDisplayStartDateStr(), RsSingleton<BattleManager>.Instance.GetErrandExecEndDateStr()) && masterDataManager.eventWork.BannerData_ErrandRodori != null && !RsSingleton<SaveDataManager>.Instance.GetDispEventTopWebViewFlag(masterDataManager.eventWork.BannerData_ErrandRodori.bannerId))
 		{
 			isDispWebview = true;
 		}
@@ -504,8 +511,8 @@ public class UIScreenErrandRodoriTop : UIScreen
 		yield return APIAgent.Instance.AccessHidden<APIResponseBase>(requestList, delegate
 		{
 			// The local temporary point is cleared only after the close request succeeds. On
-			// failure the error callback does nothing, isSubSpaceClose stays false, and Init keeps
-			// waiting.
+			// failure the error callback flags an API error, and Init stops waiting and reports
+			// failure.
 			RsSingleton<SaveDataManager>.Instance.localSaveData.DoorTmpPoint = 0;
 			RsSingleton<SaveDataManager>.Instance.Save();
 			masterDataManager.Instance.DoorQuest.DumpLog();
@@ -514,6 +521,7 @@ public class UIScreenErrandRodoriTop : UIScreen
 			isSubSpaceClose = true;
 		}, delegate
 		{
+			m_isApiError = true;
 		});
 		yield break;
 	}
