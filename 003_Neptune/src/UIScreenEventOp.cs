@@ -304,8 +304,8 @@ public class UIScreenEventOp : UIScreen
 			APIRequestUserGetNotification _request = new APIRequestUserGetNotification();
 			_request.notificationIds = new List<object>();
 			_request.notificationIds.Add(40);
-			// The call is not yielded on; the loop below polls _wait, which only the success
-			// handler sets, so if the request fails Init waits forever.
+			// The call is not yielded on; the loop below polls _wait, which both the success
+			// and error handlers set, so Init goes on once the request finishes.
 			APIAgent.Instance.AccessHidden<uUserNotificationList>
 			(
 				_request,
@@ -315,6 +315,7 @@ public class UIScreenEventOp : UIScreen
 				},
 				(e) =>
 				{
+					_wait = true;
 				}
 			);
 			while(!_wait) yield return null;
