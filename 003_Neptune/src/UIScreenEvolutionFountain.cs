@@ -563,6 +563,11 @@ public class UIScreenEvolutionFountain : UIScreen
 
 
 				// ペカ－つ
+				parts.IsNew = false;
+				parts.IsHave = true;
+				PlayerPrefs.SetInt("SpecialCardInfo_" + parts.SpecialCardInfoId, 2);
+				PlayerPrefs.Save();
+				parts.SetView();
 				parts.Raycast(false);
 
 
