@@ -587,7 +587,7 @@ public class UIScreenFullMoonTop : UIScreen
 
         // A watched flag on movie 10120 triggers a second table reposition, so the drawer button
         // layout reflects that movie's state.
-        uWorldMovieListData worldSetData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find(x => x.worldMovieId == 10120);
+        uWorldMovieListData worldSetData = masterDataManager.Instance.UserWorldQuestMovieList == null ? null : masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find(x => x.worldMovieId == 10120);
 
         if (worldSetData != null && worldSetData.watchedFlg)
         {
