@@ -200,7 +200,7 @@ public class UIScreenGachaRecipe : UIScreen
 			}
 		}
 		// 全部読み込まれてから
-		while (cnt < masterDataManager.Instance.GachaPlay.hitCard.Count) {
+		while (cnt < Mathf.Min(10, masterDataManager.Instance.GachaPlay.hitCard.Count)) {
 			yield return null;
 		}
 
