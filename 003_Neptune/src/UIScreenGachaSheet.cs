@@ -220,9 +220,9 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 		}
 		if (toggleDarkness != null)
 		{
-			// The darkness level is the number of hit items, capped at the number of toggle
-			// states.
-			toggleDarkness.SetIndexValue(Math.Min(count, toggleDarkness.toggleList.Count));
+			// The darkness level is the number of hit items, capped at the last toggle
+			// state.
+			toggleDarkness.SetIndexValue(Math.Min(count, toggleDarkness.toggleList.Count - 1));
 		}
 	}
 
