@@ -164,7 +164,7 @@ public class UIScreenGachaStepUp : UIScreenGachaBase
         var masterGachaList = masterDataManager.Instance.StepupGachaM.masterData.stepupGachaM;
         var masterList = masterGachaList.FindAll(x => x.gachaThemeId == m_gachaThemeId);
 
-        if (masterList == null) {
+        if (masterList.Count == 0) {
          LogHelper.LogError("illigal step_gacha_m, no exist theme id = " + m_gachaThemeId);
         }
 
@@ -178,12 +178,12 @@ public class UIScreenGachaStepUp : UIScreenGachaBase
         }
         else
         {            
-            int stepGachaId = stepupGachaData.stepupGachaId;
+            int stepGachaId = stepupGachaData == null ? 0 : stepupGachaData.stepupGachaId;
 
             typeId = stepNum;
             // The bonus for this step is found through its stepupGachaId in the extend reward
             // table.
-            ExtendRewardData extendReward = masterDataManager.Instance.MasterExtendRewardGachaList.
+            ExtendRewardData extendReward = stepupGachaData == null ? null : masterDataManager.Instance.MasterExtendRewardGachaList.
                 Find(x => x.PrimaryId == stepGachaId &&  x.PrimaryKey == "stepup_gacha_id" && x.TableName == "stepup_gacha_m");
 
             if (extendReward == null)
@@ -194,7 +194,7 @@ public class UIScreenGachaStepUp : UIScreenGachaBase
 
             // Only a star-piece reward whose value is blue crystal sets the bonus. Any other
             // reward leaves bonusBlueCrystalNum at its previous value.
-            if (extendReward.AssetCategoryId == masterDataManager.eAssetCategory.STAR_PIECE &&
+            if (extendReward != null && extendReward.AssetCategoryId == masterDataManager.eAssetCategory.STAR_PIECE &&
                 extendReward.AssetValue == (int)GachaThemePriceTypeData.ASSET_VALUE.BLUE_CRYSTAL)
             {
                 bonusBlueCrystalNum = extendReward.AssetNum;
