@@ -309,7 +309,7 @@ public class UIScreenGachaThousand : UIScreenGachaBase {
                 dialog.NoteText = masterDataManager.Instance.MessageForKey("GACHA_THOUSAND_DIALOG_MESSAGE");
             }
 
-			dialog.gachaThemeId = m_gachaThemeId;
+			dialog.gachaThemeId = playGachaThemeId;
 			// Fewer than 2 plays is treated as a single draw, and buttonBitIndex is then not
 			// passed.
 			dialog.m_IsMulti = count < 2 ? false : true;
