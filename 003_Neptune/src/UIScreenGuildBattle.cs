@@ -332,6 +332,7 @@ public class UIScreenGuildBattle : UIScreen
 		{
 			RsSingleton<UIAPISocketGvG>.Instance.OnReceiveInfoCallback -= this.OnReceiveGVGInfo;
 			RsSingleton<UIAPISocketGvG>.Instance.OnReceiveInfoErrorCallback -= this.OnErrorGVGInfo;
+			RsSingleton<UIAPISocketGvG>.Instance.OnReconnectCallback -= this.OnReconnect;
 			RsSingleton<UIAPISocketGvG>.Instance.OnReceiveAttackCallback -= this.OnReceiveAttackResult;
 			RsSingleton<UIAPISocketGvG>.Instance.OnReceiveAttackErrorCallback -= this.OnReceiveAttackError;
 			RsSingleton<UIAPISocketGvG>.Instance.OnReceiveGBPRecoveryCallback -= this.OnReceiveGBPRecovery;
