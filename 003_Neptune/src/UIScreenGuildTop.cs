@@ -194,8 +194,8 @@ public partial class UIScreenGuildTop : UIScreen
       RsSingleton<UISupporter>.Instance.FinishAutoPlay();
       yield break;
     }
-    // Team info without a member list is treated like a failed load.
-    if (masterDataManager.Instance.UserTeamInfo != null && masterDataManager.Instance.UserTeamInfo.memberList == null)
+    // Missing team info, or team info without a member list, is treated like a failed load.
+    if (masterDataManager.Instance.UserTeamInfo == null || masterDataManager.Instance.UserTeamInfo.memberList == null)
     {
       this.InitFailed();
       UIDialogMsg.ShowDialog(string.Empty, "ギルド情報が取得できませんでした\nホーム画面へ戻ります", UIDialog.CommandType.OK, (int x) => {
