@@ -267,16 +267,21 @@ public class UIScreenJokerHouseTop : UIScreen
                 },
                 (e) =>
                 {
-                    // The error handler does nothing, so on failure isAPIConnected stays false and
-                    // the wait below never ends.
+                    // On failure the error flag ends the wait below and setup stops.
                     OnError_JokerHouseTop(e);
+                    m_isApiError = true;
                 }
             );
         }
         // Waits for the batch above, or for a flag set elsewhere.
-        while (!isAPIConnected)
+        while (!isAPIConnected && !m_isApiError)
         {
             yield return null;
+        }
+        if (m_isApiError)
+        {
+            InitFailed();
+            yield break;
         }
 
         int _clearCnt = 0;
@@ -699,12 +704,12 @@ public class UIScreenJokerHouseTop : UIScreen
             apiReqRaidbossList,
             (res) =>
             {
-                // On error nothing clears m_isInput, so the screen stays locked.
                 var dialog = RsGUIManager.ReqDialog<UIDialogRaidList>("QuestUI/UIDialogRaidList", false, (x) => { m_isInput = false; });
             },
             (e) =>
             {
                 // エラー
+                m_isInput = false;
             });
     }
     /// <summary>
@@ -880,7 +885,7 @@ public class UIScreenJokerHouseTop : UIScreen
     /// </summary>
     private IEnumerator HideClearAnimation()
     {
-        // Cleared so the wait below holds until this refresh succeeds.
+        // Cleared so the wait below holds until this refresh finishes.
         isAPIConnected = false;
 
         List<APIRequestBase> requestList = new List<APIRequestBase>();
@@ -901,9 +906,9 @@ public class UIScreenJokerHouseTop : UIScreen
             },
             (e) =>
             {
-                // The error handler does nothing, so a failed refresh leaves this coroutine
-                // waiting forever.
+                // A failed refresh keeps the current messages and lets this coroutine continue.
                 OnError_JokerHouseTop(e);
+                isAPIConnected = true;
             }
         );
 
