@@ -88,6 +88,7 @@ public class UIScreenLoginBonus : UIScreen
 		if (wwwError)
 		{
 			InitFailed();
+			yield break;
 		}
 		// With no bonus the screen goes to my page and stops init without pooling any prefabs.
 		if (!UISupporter.IsExistLoginBonus)
