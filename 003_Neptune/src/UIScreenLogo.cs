@@ -384,6 +384,7 @@ public class UIScreenLogo : UIScreen
 			Debug.LogWarning("UIScreenLogo.StartDownload tasks.size=" + loadTasks.GetSize() + " setting=" + masterDataManager.Instance.GameAssetDownLoadMinSize);
 			if (loadTasks.GetSize() >= masterDataManager.Instance.GameAssetDownLoadMinSize)
 			{
+				m_IsStartDownload = true;
 				RsUtil.StartCoroutineSafe(this, StartMiniGame(loadTasks));
 			}
 			else
@@ -481,7 +482,7 @@ public class UIScreenLogo : UIScreen
 			{
 				gameDialog.LoadFinish();
 			}
-			else
+			else if (!m_IsStartDownload)
 			{
 				NextStep();
 			}
