@@ -288,6 +288,7 @@ public class UIScreenMineTop : UIScreen
 		}
 
 		RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.InfrontCurrent);
+		RsGUIManager.HideBarrier(false, UIBarrier.BarrierType.Forefront);
 	}
 
 	/// <summary>
