@@ -110,6 +110,7 @@ public class UIScreenMonsterSubjugationTop : UIScreen
 			{
 				// ショップイベント取得失敗
 				//ここはエラー処理をしない
+				IsLoad = true;
 			}
 		);
 
