@@ -1437,7 +1437,7 @@ public partial class UIScreenMyPage : UIScreen
   /// </summary>
   void toggleInitFin()
   {
-    // Runs once per screen instance, since initAnimFin is never cleared here.
+    // Runs once per show, since StartShowAnim clears initAnimFin.
     if(initAnimFin)
     {
       return;
@@ -1527,6 +1527,7 @@ public partial class UIScreenMyPage : UIScreen
   {
     // Cleared so ShowMain's wait lasts until toggleInitFin runs again.
     isCompleteShow = false;
+    initAnimFin = false;
 
     AnimatorManager.InitializeStage(AnimatorManager.TAKE_NAME.TOP, 0);
     AnimatorManager.ExecuteTake(AnimatorManager.TAKE_NAME.TOP, EndAnimation);
@@ -1643,9 +1644,9 @@ public partial class UIScreenMyPage : UIScreen
     if (top)
     {
       top.InFocus = true;
+      // Called only when the top take was found.
+      top.AnimationIdle();
     }
-    // Called even when no top take was found.
-    top.AnimationIdle();
 
     // Does nothing unless the guard was reset while the screen was out of focus.
     UpdateSlideBadge();
