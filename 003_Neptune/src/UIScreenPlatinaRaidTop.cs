@@ -257,17 +257,17 @@ public class UIScreenPlatinaRaidTop : UIScreen
 			return;
 		}
 
-		// Cos(a) with Sin(2a) traces a figure-eight around the base circle. Mathf works in
-		// radians, so speed 3.0 per frame is about 172 degrees a step.
-		positionX = ( baseDistance + xDistance ) * Mathf.Cos( angel ) + object_BaseCircle.transform.localPosition.x;
-		positionY = ( baseDistance + yDistance ) * Mathf.Sin( 2 * angel ) + object_BaseCircle.transform.localPosition.y;
+		// Cos(a) with Sin(2a) traces a figure-eight around the base circle. The angle is kept in
+		// degrees and converted to radians for Mathf, so speed 3.0 per frame is 3 degrees a step.
+		positionX = ( baseDistance + xDistance ) * Mathf.Cos( angel * Mathf.Deg2Rad ) + object_BaseCircle.transform.localPosition.x;
+		positionY = ( baseDistance + yDistance ) * Mathf.Sin( 2 * angel * Mathf.Deg2Rad ) + object_BaseCircle.transform.localPosition.y;
 
 		object_MoveCircle.transform.localPosition = new Vector2( positionX, positionY );
 
 		angel += speed;
 
-		// The wrap at 360 treats the angle as degrees although the trig calls take radians; it
-		// only toggles rotationDirectionFlg, which nothing here reads.
+		// The wrap at 360 keeps the angle in degrees; it only toggles rotationDirectionFlg,
+		// which nothing here reads.
 		if( angel > 360 )
 		{
 			angel -= 360;
@@ -347,8 +347,8 @@ public class UIScreenPlatinaRaidTop : UIScreen
 		LogHelper.Log( "OnClick_AttackButton inFlg = " + inFlg );
 		if( object_Barrier )
 		{
-			// The barrier is turned on before the request and is not turned off here, on success
-			// or error.
+			// The barrier is turned on before the request; it stays on after success and is
+			// turned off again on error.
 			object_Barrier.SetActive( true );
 		}
 		attackFlg = true;
@@ -392,6 +392,11 @@ public class UIScreenPlatinaRaidTop : UIScreen
 	private void cbErrorForPlatinaRaidbossAttack()
 	{
 		LogHelper.Log( "cbErrorForPlatinaRaidbossAttack" );
+		if( object_Barrier )
+		{
+			object_Barrier.SetActive( false );
+		}
+		attackFlg = false;
 	}
 
 	private void OnClick_RewardButton()
