@@ -41,10 +41,9 @@ public class UIScreenQuestAreaOp : UIScreen
 				break;
 
 			default:
-				// An unknown category ends Init here, so neither the scene nor the next screen is
-				// ever reached.
+				// An unknown category is logged and treated like no reward data, so the scene still plays.
 				LogHelper.LogWarning("illigal categoryId = " + master.AssetCategoryId + ", area_id = " + area_id);
-				yield break;
+				break;
 			}
 		}
 
@@ -112,6 +111,7 @@ public class UIScreenQuestAreaOp : UIScreen
 		// シーンを再生
 		PlayTakeOpeningScene(10000 + area_id, 0.0f,
 							 () => { GotoNextScreen(); },AnimationOpening.FadeType.BlackFadeIn,AnimationOpening.FadeType.Non);
+		yield break;
 	}
 
 	/// <summary>
