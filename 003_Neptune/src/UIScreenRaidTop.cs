@@ -416,7 +416,7 @@ public class UIScreenRaidTop : UIScreen
 		EnableAllButton();
 		m_IsInitializeStage = false;
 		m_IsCompleteFirstSetData = false;
-		if (RaidSummary.UserRaidbossData != null && RaidSummary.UserRaidbossData.raidbossId != masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.userRaidbossId)
+		if (RaidSummary.UserRaidbossData != null && RaidSummary.UserRaidbossData.userRaidbossId != masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.userRaidbossId)
 		{
 			RaidSummary.WaitFlg = true;
 		}
