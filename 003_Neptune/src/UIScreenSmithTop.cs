@@ -311,11 +311,12 @@ public class UIScreenSmithTop : UIScreen
 				BadgeNewLegend.transform.localScale = new Vector3(0, 0, 1);
 				iTween.ScaleTo(BadgeNewLegend.gameObject, iTween.Hash("x", 1f, "y", 1f, "islocal", true, "time", 0.5f, "delay", 0.1f));
 
-				// Set only on success; Init waits on this flag.
+				// Set when the request finishes; Init waits on this flag.
 				m_isInitBadge = true;
 			},
 			delegate (APIError e )
 			{
+				m_isInitBadge = true;
 			}
 		);
 	}
