@@ -74,12 +74,18 @@ public class UIScreenSocialMessageList : UIScreen
     void OnSuccess_ApiMessageListAll()
     {
         _messageListAll = masterDataManager.Instance.UserSocialMessageList;
-        CreateList();
+        if (!Toggle_MessageType.booleanValue)
+        {
+            CreateList();
+        }
     }
     void OnSuccess_ApiMessageListMess()
     {
         _messageListMes = masterDataManager.Instance.UserSocialMessageList;
-        CreateList();
+        if (Toggle_MessageType.booleanValue)
+        {
+            CreateList();
+        }
     }
 
     void OnClick_TypeChange()
@@ -140,7 +146,7 @@ public class UIScreenSocialMessageList : UIScreen
 
         uSocialMessageList _messageList = null;
         // The list is picked from the toggle when the coroutine runs, not from which request
-        // finished, so a late reply draws whichever tab is showing.
+        // finished, so the rows always match the tab that is showing.
         if (!Toggle_MessageType.booleanValue)
         {
             _messageList = _messageListAll;
