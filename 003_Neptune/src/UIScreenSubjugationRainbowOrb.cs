@@ -314,6 +314,7 @@ public class UIScreenSubjugationRainbowOrb : UIScreen
 			animGetItem2.PlaySound = false;
 			animGetItem2.PlayParticle = false;
 			animGetItem2.AnimType = UIAnimationGetItem.eAnimType.AUBE;
+			animGetItem2.Callback = OnFinishAnimation;
 			animGetItem2.StartAnimation();
 		}
 	}
@@ -354,6 +355,10 @@ public class UIScreenSubjugationRainbowOrb : UIScreen
 			});
 			cbSuccessForOrbExchangeInfo();
 		}, delegate(APIError e) {
+			MainPanel.alpha = 1f;
+			RsGUIManager.CameraFadeBlackIn(0.8f, delegate
+			{
+			});
 		}, null, false, false, false, false, -1, -1, 0f, false);
 	}
 
