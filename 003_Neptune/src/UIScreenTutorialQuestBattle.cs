@@ -755,9 +755,9 @@ public class UIScreenTutorialQuestBattle : UIScreen
 
 			//レイド処理
 			{
-				// SelectAreaData is used here before the null check on the next lines. A
-				// displayData2 of 0 means the area has no raid.
-				int paramRaidID = masterDataManager.questWork.SelectAreaData.displayData2;
+				// A missing SelectAreaData is treated like a displayData2 of 0, which means the
+				// area has no raid.
+				int paramRaidID = (masterDataManager.questWork.SelectAreaData != null) ? masterDataManager.questWork.SelectAreaData.displayData2 : 0;
 				RaidbossData raidbossData = null;
 				if (masterDataManager.questWork.SelectAreaData != null)
 				{
@@ -772,8 +772,8 @@ public class UIScreenTutorialQuestBattle : UIScreen
 				else
 				{
 					// When paramRaidID is not zero but no raid data is found, raidbossData is null
-					// and this line throws.
-					LogHelper.Log("dev_log @@@@@ RaidbossId : " + raidbossData.RaidbossId);
+					// and the log shows "null".
+					LogHelper.Log("dev_log @@@@@ RaidbossId : " + ((raidbossData != null) ? (object)raidbossData.RaidbossId : "null"));
 					
 					Go_AreaRaid.SetActive(true);
 				}
@@ -1249,15 +1249,19 @@ public class UIScreenTutorialQuestBattle : UIScreen
 
 			// Any running tween is stopped first, so the count starts from m_preMana, which the
 			// stopped tween already moved part way. Example: 1,000 with +500 mid-tween at 1,200
-			// tweens from 1,200 to 1,700, not to 2,000.
+			// tweens from 1,200 to 2,000, keeping the stopped tween's remaining amount.
+			int manaTarget = (m_isManaTween ? m_manaTweenTarget : m_preMana) + _val;
+			m_manaTweenTarget = manaTarget;
+			m_isManaTween = true;
 			iTween.StopByName(gameObject, "ValuToMana");
 			//Manaゲージの加算
 			iTween.ValueTo(gameObject,iTween.Hash(
 				"name", "ValuToMana",
 				"from", m_preMana,
-				"to", _val+m_preMana,
+				"to", manaTarget,
 				"time", 0.3f,
-				"onupdate", "SetMana"
+				"onupdate", "SetMana",
+				"oncomplete", "OnCompleteMana"
 				));
 		} else {
 			SetMana(_val + m_preMana);
@@ -1269,6 +1273,14 @@ public class UIScreenTutorialQuestBattle : UIScreen
 	/// all five are busy, AddMana reuses slot 0, because useidx starts at 0.
 	/// </summary>
 	bool[] isManaUseArray = new bool[5];
+
+	bool m_isManaTween = false;
+	int m_manaTweenTarget = 0;
+	private void OnCompleteMana()
+	{
+		m_isManaTween = false;
+	}
+
 	void OnFinishMana1()
 	{
 		isManaUseArray[0] = false;
