@@ -730,11 +730,12 @@ public class UIScreenTutorialRaidTop : UIScreen
 			AnimatorManager.InitializeStage(AnimatorManager.TAKE_NAME.BATTLE);
 		}
 		uRaidbossAttack attackData = masterDataManager.Instance.UserRaidbossAttack;
-		// A timed-out result shows its dialog, then still goes through the won and lost branches
+		// A timed-out result shows its dialog and ends here, before the won and lost branches
 		// below.
 		if (attackData.timeOverFlg)
 		{
 			UIDialogMsg.ShowDialog(string.Empty, "このレイドは既に時間切れとなり\n逃亡してしまいました", UIDialog.CommandType.OK, (int x) => TutorialRaidBattleManager.ExitRaidResultAfter());
+			yield break;
 		}
 		if (attackData.wonFlg)
 		{
