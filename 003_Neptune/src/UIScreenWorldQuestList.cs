@@ -504,8 +504,8 @@ public class UIScreenWorldQuestList : UIScreen
 
 
 		/// <summary>
-		/// Sends every request in one batch; Init waits on IsLoad, which only the success callback
-		/// sets.
+		/// Sends every request in one batch; Init waits on IsLoad, which the batch sets when it
+		/// finishes, with or without an error.
 		/// </summary>
 		protected override void OnAwake()
 		{
@@ -560,6 +560,7 @@ public class UIScreenWorldQuestList : UIScreen
 			APIAgent.Instance.AccessHidden<uUserRaidbossProgress>(list, (uUserRaidbossProgress res) => {
 				IsLoad = true;
 			}, (APIError e) => {
+				IsLoad = true;
 			});
 
 		}
