@@ -452,12 +452,12 @@ public class UIScrollStringFont : MonoBehaviour
 			if(this.label.bitmapFont != null)
 			{
 				// Width is estimated as font size times the character count with markup stripped;
-				// dynamic fonts fall back to a fixed 22.
+				// dynamic fonts use the label's font size the same way.
 				this.label.width = this.label.bitmapFont.defaultSize * NGUIText.StripSymbols(text).Length;
 			}
 			else
 			{
-				this.label.width = 22;
+				this.label.width = this.label.fontSize * NGUIText.StripSymbols(text).Length;
 			}
 			
 			this.label.text = text;
