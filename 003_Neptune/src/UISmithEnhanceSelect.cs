@@ -271,9 +271,9 @@ public class UISmithEnhanceSelect : MonoBehaviour {
 			int needMoney;
 			bool success = true;
 			// Each target level is priced on its own against the player's money and the scan stops
-			// at the first one that costs too much. If level + 1 >= MaxLevel the loop never runs
+			// at the first one that costs too much. If level + 1 > MaxLevel the loop never runs
 			// and success stays true.
-			for (int i = baseLevel; i < __cardData.MaxLevel; i++)
+			for (int i = baseLevel; i <= __cardData.MaxLevel; i++)
 			{
 				needMoney = masterDataManager.Instance.GetCardExperienceTargetLevelMoney(masterDataManager.Instance.GetUserCard(masterDataManager.smithWork.CurrentUserCardId), i);
 
@@ -291,10 +291,10 @@ public class UISmithEnhanceSelect : MonoBehaviour {
 
 			if (success)
 			{
-				// On a full run the loop leaves baseLevel at MaxLevel - 1, so this adds one. With
-				// level 5 and MaxLevel 10 the levels tried are 6 to 9, and the result is 9 - 4 = 5
-				// extra levels, reaching 10.
-				baseLevel = baseLevel - (__userCard.level - 1);
+				// On a full run the loop leaves baseLevel at MaxLevel. With level 5 and MaxLevel 10
+				// the levels tried are 6 to 10, and the result is 10 - 5 = 5 extra levels,
+				// reaching 10.
+				baseLevel = baseLevel - __userCard.level;
 			}
 			else
 			{
