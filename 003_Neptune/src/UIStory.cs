@@ -369,11 +369,11 @@ public class UIStory
                 List<int> movieIdList =
                 (response.prologueMovie != null && response.prologueMovie.Count > 0) ?
                 response.prologueMovie : response.epilogueMovie;
-                // Only logs; the next line still converts the list, and a null list would throw
-                // there.
+                // Logs and falls back to an empty list, so the conversion below never sees null.
                 if (movieIdList == null || movieIdList.Count <= 0)
                 {
                     LogHelper.LogError("no exist storyQuestMovieIdList : missionId = " + missionId);
+                    movieIdList = new List<int>();
                 }
 
                 var playList = UIStory.ConvertPlayList(movieIdList);
