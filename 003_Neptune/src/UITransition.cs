@@ -46,9 +46,9 @@ public class UITransition : MonoBehaviour
         {
             // All three states take the Init preset from the screen asset; only their durations
             // differ afterwards.
-            tweenUIData_Init.ApplyTo(asset.value.preset_Init.value, true);
-            tweenUIData_Show.ApplyTo(asset.value.preset_Init.value, true);
-            tweenUIData_Hide.ApplyTo(asset.value.preset_Init.value, true);
+            asset.value.preset_Init.value.ApplyTo(tweenUIData_Init, true);
+            asset.value.preset_Init.value.ApplyTo(tweenUIData_Show, true);
+            asset.value.preset_Init.value.ApplyTo(tweenUIData_Hide, true);
         }
 
         tweenUIData_Init.duration = UISupporter.TRANSISION_FADE_IN_NEED_TIME;
