@@ -322,6 +322,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadAvatarImageAsync(jobAvatarDefaultData.JobAvatarId, delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetIcon != null)
 			{
@@ -393,6 +397,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadArmEquipAddImageAsync(delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetImage != null)
 			{
@@ -416,6 +424,10 @@ public class UIViewAssetSummary : MonoBehaviour
 				RsSingleton<RsAssetManager>.Instance.LoadMatCmdAddImageAsync(delegate(Texture2D x)
 				{
 					this.m_TextureImage = x;
+					if (this.textureAssetImage != null)
+					{
+						this.textureAssetImage.mainTexture = x;
+					}
 				});
 				if (this.textureAssetImage != null)
 				{
@@ -436,6 +448,10 @@ public class UIViewAssetSummary : MonoBehaviour
 				RsSingleton<RsAssetManager>.Instance.LoadMatSupAddImageAsync(delegate(Texture2D x)
 				{
 					this.m_TextureImage = x;
+					if (this.textureAssetImage != null)
+					{
+						this.textureAssetImage.mainTexture = x;
+					}
 				});
 				if (this.textureAssetImage != null)
 				{
@@ -456,6 +472,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadCardNumAddImageAsync(delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetImage != null)
 			{
@@ -479,6 +499,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadDeckCostAddImageAsync(delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetImage != null)
 			{
@@ -498,6 +522,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadRewardFriendAddImageAsync(delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetImage != null)
 			{
@@ -522,6 +550,10 @@ public class UIViewAssetSummary : MonoBehaviour
 			RsSingleton<RsAssetManager>.Instance.LoadAbilityIconAsync(this.m_AssetValue, delegate(Texture2D x)
 			{
 				this.m_TextureImage = x;
+				if (this.textureAssetImage != null)
+				{
+					this.textureAssetImage.mainTexture = x;
+				}
 			});
 			if (this.textureAssetImage != null)
 			{
