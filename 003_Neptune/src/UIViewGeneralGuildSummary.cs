@@ -174,7 +174,7 @@ public class UIViewGeneralGuildSummary : MonoBehaviour
 
 		if( labelSecondTime )
 		{
-			labelSecondTime.text = "[ffff00]" + masterDataManager.GetBattleStartTimeIntervalString( battleStartTime );
+			labelSecondTime.text = "[ffff00]" + masterDataManager.GetBattleStartTimeIntervalString( battleStartTime2 );
 		}
 
 		if( labelLimitCount )
