@@ -96,6 +96,8 @@ public class UIViewGuildGoodItemSummary : MonoBehaviour
 				
 			} else {
 
+				BuyBtnActived.gameObject.SetActive( true );
+
 				// Price equal to the team's points still counts as affordable, e.g. 1,000 GP
 				// against 1,000 GP enables the button.
 				if( _guildGoodData.ItemPrice <= masterDataManager.Instance.UserTeamInfo.teamData.teamMoney) {
