@@ -261,6 +261,8 @@ public class UIViewGuildMemberCommonSummary : MonoBehaviour
 	protected virtual void ApplyParam()
 	{
 		string _guildName = string.Empty;
+		isOnline = false;
+		lastLoginString = string.Empty;
 		// ギルド画面：メンバー一覧用
 		if( GuildMemberData != null )
 		{
@@ -316,6 +318,7 @@ public class UIViewGuildMemberCommonSummary : MonoBehaviour
 			}
 
 			// 現在の所持数
+			ownedCoinNum = 0;
 			if ( GuildMemberData.userId == masterDataManager.Instance.UserStatus.playerInfo.userId ){
 				uUserItemListData getItemData = null;
 				getItemData = masterDataManager.Instance.GetUserItem( 69 );	// ギルドメダルは 69
