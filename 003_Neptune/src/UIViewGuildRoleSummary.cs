@@ -234,8 +234,9 @@ public class UIViewGuildRoleSummary : UIView
 			if (RoleData.RoleAbilityId > 0) {
 				IsAbility = true;
 				RoleAbilityId = RoleData.RoleAbilityId;
+			} else {
+				IsAbility = false;
 			}
-			IsAbility = false;
 			// 同レベルが複数いたらレベルアップすることができるので
 			List<TeamRoleData> isRoleList = masterDataManager.Instance.MasterTeamRoleList.FindAll (x => x.TeamRoleSeriesId == RoleData.TeamRoleSeriesId);
 			TeamRoleData isFirstRoleData = masterDataManager.Instance.MasterTeamRoleList.Find (x => x.TeamRoleSeriesId == RoleData.TeamRoleSeriesId);
