@@ -94,10 +94,10 @@ public class UIViewItemRecoverySummary : MonoBehaviour {
 		}
 		// 所持数
 		if (labelOwnedNum) {
-			labelOwnedNum.text = dataList.itemLife.ToString();
+			labelOwnedNum.text = (dataList != null ? dataList.itemLife : 0).ToString();
 		}
 		// Items owned show the use controls, while none owned shows the shop button instead.
-		if(dataList.itemLife>0)
+		if(dataList != null && dataList.itemLife>0)
 		{
 			if(objectPointGroup)
 			{
