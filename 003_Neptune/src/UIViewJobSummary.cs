@@ -47,12 +47,17 @@ public class UIViewJobSummary : MonoBehaviour
 		JobData jobData = masterDataManager.Instance.GetJobData( JobId );
 		uJobListData userJobData = masterDataManager.Instance.GetUserJobData( JobId );
 
-		// A user job record means the class is owned. This branch only turns the background on and
-		// reactivates nothing hidden by the other branch.
+		// A user job record means the class is owned. This branch turns the background on and
+		// reactivates what the other branch hides.
 		if( userJobData != null )
 		{
 			//JLv、経験値バー表示
 			if( toggleMainBG )toggleMainBG.actived=true;
+			if( tableJlv )tableJlv.gameObject.SetActive( true );
+			if( labelNextExpMess )labelNextExpMess.gameObject.SetActive( true );
+			if( labelNextExp )labelNextExp.gameObject.SetActive( true );
+			if( progressBarExp )progressBarExp.gameObject.SetActive( true );
+			if( labelAcquisitionConditions ) labelAcquisitionConditions.enabled = false;
 		}
 		else
 		{
