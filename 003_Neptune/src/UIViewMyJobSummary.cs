@@ -304,7 +304,9 @@ public		bool	AllNazoFlag {
 		// duplicate loads.
 		if( m_jobTextureCache.ContainsKey( JobId ) == false ) {
 			RsSingleton<RsAssetManager>.Instance.LoadJobImageAsync( JobId, true, (x) => {
-				m_jobTextureCache[ JobId ] = x;
+				if( m_jobTextureCache != null ) {
+					m_jobTextureCache[ JobId ] = x;
+				}
 			});
 		}
 	}
@@ -353,7 +355,7 @@ public		bool	AllNazoFlag {
 			// アバターIDわかっている。ジョブIDわかっていない。
 			if( m_AvatarId > 0  &&  m_JobId <= 0 )
 			{
-					avatarData	=	masterDataManager.Instance.GetUserJobAvatarDataFromMaster( m_AvatarId );
+					avatarData	=	masterDataManager.Instance.GetJobAvatarData( m_AvatarId );
 					jobData		=	masterDataManager.Instance.GetJobData( avatarData.JobId ) as JobData;
 					// Writes back the job of the given avatar so the rest of the method has a
 					// valid job id.
