@@ -166,10 +166,10 @@ public class UIViewPresentSummary : MonoBehaviour
             {
                 System.DateTime receiveLimitTime = System.DateTime.Parse( PresentData.receiveLimitTime );
                 System.DateTime userTime = System.DateTime.Parse( masterDataManager.Instance.UserTime.dateTime );
-                // A deadline one or more calendar years after the current user time is shown as
-                // unlimited. Only the year fields are compared, so a deadline of next January 1
-                // seen on December 31 also counts as unlimited.
-                if ( 1 <= receiveLimitTime.Year - userTime.Year )
+                // A deadline one or more years after the current user time is shown as
+                // unlimited. The full date and time are compared, so a deadline of next January 1
+                // seen on December 31 shows its date.
+                if ( receiveLimitTime >= userTime.AddYears( 1 ) )
                 {
                     labelTime.text = "受取期限：無期限";
                 }
