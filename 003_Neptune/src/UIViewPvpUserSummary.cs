@@ -152,7 +152,7 @@ public class UIViewPvpUserSummary : MonoBehaviour
 		}
 
 		// 通常ランク.
-		if( label_rank != null )
+		if( label_rank != null && _pvpUser.userData != null )
 		{
 			label_rank.text = _pvpUser.userData.level.ToString();
 		}
@@ -420,7 +420,7 @@ public class UIViewPvpUserSummary : MonoBehaviour
 		}
 
 		// ランク.
-		if( label_rank != null )
+		if( label_rank != null && _pvpUser.userData != null )
 		{
 			label_rank.text = _pvpUser.userData.level.ToString();
 		}
