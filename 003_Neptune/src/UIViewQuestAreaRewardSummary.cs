@@ -86,6 +86,9 @@ public class UIViewQuestAreaRewardSummary : MonoBehaviour {
 			jobAvatarList[0].JobAvatarId,
 			(Texture2D x) => {
 				_icon = x ;
+				if ( textureIcon ) {
+					textureIcon.mainTexture = x;
+				}
 			}
 		);
 			
