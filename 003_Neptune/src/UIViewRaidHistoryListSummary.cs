@@ -341,10 +341,9 @@ public class UIViewRaidHistoryListSummary : UIViewRaidListSummary
             // setter.
             if (this.UserRaidListData.winFlg == true)
             {  // Raidlistのlist構造に沿っているかどうか
-                if (this.labelDefeatUserName)
+                if (this.labelDefeatUserName && raidbossHistoryData.defeatUser != null)
                 {
-                    // This reads defeatUser without a null check, while the icon loads below do
-                    // check it.
+                    // This reads defeatUser only when it is present, as the icon loads below do.
                     labelDefeatUserName.text = raidbossHistoryData.defeatUser.nickname;
                 }
                 // 討伐者のアバター
@@ -562,7 +561,7 @@ public class UIViewRaidHistoryListSummary : UIViewRaidListSummary
     private void OnClick_Profile()
     {
         //プロフィール表示
-        if (raidbossHistoryData.defeatUser.userId > 0)
+        if (raidbossHistoryData.defeatUser != null && raidbossHistoryData.defeatUser.userId > 0)
         {
             masterDataManager.profileWork.TargetUserId = raidbossHistoryData.defeatUser.userId;
             RsGUIManager.ReqDialog("Profile/UIDialogCommonProfile", true);
