@@ -144,8 +144,8 @@ public class UIViewRaidListSummary : MonoBehaviour {
 		// recorded for earlier data.
 		pauseTime = 0;
 		pauseKeepTime = 0;
+		startTime = (int)Time.time;
 		if (Label_EscapeTime) {
-			startTime = (int)Time.time;
 			escapeTime = UserRaidListData.limitSecond;
 			Label_EscapeTime.text = string.Format("{0:D2}",escapeTime/3600) + ":" + string.Format("{0:D2}",(escapeTime/60)%60) + ":" + string.Format("{0:D2}",escapeTime%60);
 		}
@@ -229,7 +229,9 @@ public class UIViewRaidListSummary : MonoBehaviour {
 				// Chain time is shown as MM:SS. For example, 125 seconds gives 02:05. Minutes do
 				// not wrap at 60.
 				Label_ChainLimitTime.text = string.Format ("{0:D2}", chainLimitTime / 60) + ":" + string.Format ("{0:D2}", chainLimitTime % 60);
-				Label_ChainLimitTimeGlow.text = string.Format ("{0:D2}", chainLimitTime / 60) + ":" + string.Format ("{0:D2}", chainLimitTime % 60);
+				if (Label_ChainLimitTimeGlow) {
+					Label_ChainLimitTimeGlow.text = string.Format ("{0:D2}", chainLimitTime / 60) + ":" + string.Format ("{0:D2}", chainLimitTime % 60);
+				}
 				exchainblock = true;
 			}
 			else
@@ -269,7 +271,7 @@ public class UIViewRaidListSummary : MonoBehaviour {
 						Texture_UserIconTall.mainTexture = x;
 					}, true);
 			} else {
-				RsSingleton<RsAssetManager>.Instance.LoadAvatarTallIconAsync (UserRaidListData.userData.jobData.jobAvatarId,
+				RsSingleton<RsAssetManager>.Instance.LoadAvatarTallIconAsync (UserRaidListData.userData.jobData != null ? UserRaidListData.userData.jobData.jobAvatarId : 0,
 					( Texture2D x ) => {
 						Texture_UserIconTall.mainTexture = x;
 					}, true);
