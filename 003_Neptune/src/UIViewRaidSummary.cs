@@ -1037,7 +1037,7 @@ public class UIViewRaidSummary : MonoBehaviour
 				weakAttribute += ((CardData.eCardAttribute)rb.WeakAttributeList[i]).GetAlias();
 			}
 			string weakType = ((CardData.eCardType)rb.WeakType).GetAlias();
-			labelTalk.text = "「このモンスターは[ff0000]" + weakAttribute + "属性[-]と[ff0000]" + weakType + "タイプ[-]の武具に\r\n" + "弱いみたいですね。\n" + "あと[ffff00]３体討伐[-]で完全撃退報酬が獲得できます」";
+			labelTalk.text = "「このモンスターは[ff0000]" + weakAttribute + "属性[-]と[ff0000]" + weakType + "タイプ[-]の武具に\r\n" + "弱いみたいですね。\n" + "あと[ffff00]" + (EnemyKillMaxNum - EnemyKillNum) + "体討伐[-]で完全撃退報酬が獲得できます」";
 		}
 		
 		// 討伐済みにもどってくたら知らせて戻る
