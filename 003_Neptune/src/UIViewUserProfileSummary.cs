@@ -385,9 +385,10 @@ public class UIViewUserProfileSummary : MonoBehaviour {
 		}
 
 
-		// CanNotState is never reset to NONE here, so a state left from a previous profile carries
+		// CanNotState is reset to NONE here, so a state left from a previous profile does not carry
 		// into the next one; the checks run in priority order and each one after the first only
 		// applies while the state is still NONE.
+		CanNotState = uUserProfile.eCannotInviteState.NONE;
 		if(UserProfile.teamMember != 0){
 			CanNotState = uUserProfile.eCannotInviteState.SELF_TEAM;
 		}
@@ -557,17 +558,16 @@ public class UIViewUserProfileSummary : MonoBehaviour {
 			{
 				labelRankName.text = jobData.JobName;
 			}
-			if( labelJobRank )
+			if( labelJobRank && jobData != null )
 			{
-				// Only the job name is null-checked; the job rank and level lines still read
-				// jobData, so a missing job throws when those labels exist.
+				// The job name, rank and level lines read jobData only when it exists.
 				labelJobRank.text = jobData.JobRank.GetAlias();
 			}
-			if( textMeshJobRank )
+			if( textMeshJobRank && jobData != null )
 			{
 				textMeshJobRank.text = jobData.JobRank.GetAlias();
 			}
-			if( labelJobLvValue )
+			if( labelJobLvValue && jobData != null )
 			{
 				labelJobLvValue.text = _userProfile.userData.jobData.level +"/"+jobData.MaxLevel;
 			}
@@ -577,7 +577,7 @@ public class UIViewUserProfileSummary : MonoBehaviour {
 			// Avatar types are 1-based and toggle indices 0-based, so type 1 selects index 0.
 			cToggleAvatarType.indexValue = jobAvatarData.JobAvatarType - 1;
 		}
-		if( tmJobName )
+		if( tmJobName && jobData != null )
 		{
 			tmJobName.text = jobData.JobName;
 		}
