@@ -497,6 +497,12 @@ public partial class masterDataManager : MonoBehaviour
             //指定のカードを取得
             CardData _card = Instance.GetCardData(_uCard.acquireList[0].assetValue);
 
+            //問題のあるカードは除く
+            if (_card == null)
+            {
+                continue;
+            }
+
             // Orb and ticket lists filter by attribute and type only. Rarity and equip state are
             // not checked here.
             if (!IsCardAttributeUse(_card.Attribute, bitDisplay))
