@@ -46,7 +46,7 @@ public class uCardItemEvolution : APIResponseBase
 			userCard.cardData     = evoData;
 
             // 進化したカードシリーズと、ベースのカードシリーズが一緒だったら
-			if( userCard.cardData.CardSeriesId == evoData.CardSeriesId ) {
+			if( cardData.CardSeriesId == evoData.CardSeriesId ) {
 				// ステータスを更新しておく
 				userCard = masterDataManager.Instance.GetCardStatusValue(userCard.level, evoData, userCard);
 			}
