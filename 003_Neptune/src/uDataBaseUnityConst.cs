@@ -152,7 +152,8 @@ public class uDataBaseUnityConst : APIResponseBase
 		}
 		// Unlike its neighbours, this value is a bare integer, not JSON. A fresh record replaces
 		// any earlier one on each response.
-		if (fmoonFirstExtraRewardId != null)
+		if (fmoonFirstExtraRewardId != null &&
+			!RsUtil.IsNullOrEmpty(fmoonFirstExtraRewardId.unityValue))
 		{
 			string cast2 = fmoonFirstExtraRewardId.unityValue;
 			masterDataManager.Instance.FullMoonFirstExtraRewardData = new uFullMoonFirstExtraRewardData();
@@ -319,7 +320,7 @@ public class uDataBaseUnityConst : APIResponseBase
 			cast = undeleteLabels.unityValue;
 			IList<object> deserializedList = Json.Deserialize( cast ) as IList<object>;
 			List<string> PrefabIdList = new List<string>();
-			foreach( string prefabId in deserializedList )
+			foreach( string prefabId in deserializedList ?? new List<object>() )
 			{
 				PrefabIdList.Add( prefabId );
 			}
@@ -333,7 +334,7 @@ public class uDataBaseUnityConst : APIResponseBase
 			cast = autoDeleteLabels.unityValue;
 			IList<object> deserializedList = Json.Deserialize( cast ) as IList<object>;
 			List<string> PrefabIdList = new List<string>();
-			foreach( string prefabId in deserializedList )
+			foreach( string prefabId in deserializedList ?? new List<object>() )
 			{
 				PrefabIdList.Add( prefabId );
 			}
