@@ -197,9 +197,8 @@ public class uGuildbattleEntryInfo : APIResponseBase
                 {
                     return GB_SEQUENCE.NO_ENTRY;
                 }
-                // Reads index 1 once the list has at least one item, so a list of exactly one
-                // entry throws here. A time of 0 means that slot is not chosen.
-                if (masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[0].hopeStartTime < 1 && masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[1].hopeStartTime < 1)
+                // A missing second slot counts as not chosen. A time of 0 means that slot is not chosen.
+                if (masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[0].hopeStartTime < 1 && (masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList.Count < 2 || masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[1].hopeStartTime < 1))
                 {
                     return GB_SEQUENCE.NO_ENTRY;
                 }
@@ -209,7 +208,7 @@ public class uGuildbattleEntryInfo : APIResponseBase
                 TimeSpan _span = DateTime.Now - LastMatchingTime;
                 if (_span.TotalMinutes > 0 || DateTime.Now.Hour < 5)
                 {
-                    if (masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[1].hopeStartTime < 1)
+                    if (masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList.Count < 2 || masterDataManager.Instance.UserTeamInfoSimple.battleHopeEntryList[1].hopeStartTime < 1)
                     {
                         return GB_SEQUENCE.NO_ENTRY;
                     }
@@ -468,7 +467,7 @@ public class uGuildbattleEntryInfo : APIResponseBase
     /// <summary>
     /// Match to show for the first battle slot. Today's history comes first: with one item it is
     /// that item, and with two or more it is index 1, which suggests history is ordered newest
-    /// first. It reads guildbattleTodayHistory.Count without a null check.
+    /// first. A null history is treated as empty.
     /// </summary>
     public uGuildbattleData FirstBattleGuildData
     {
@@ -504,11 +503,11 @@ public class uGuildbattleEntryInfo : APIResponseBase
             TimeSpan _span = _1stDt - _now;
             TimeSpan _end_span = _1edDt - _now;
 
-            if (guildbattleTodayHistory.Count == 1)
+            if (guildbattleTodayHistory != null && guildbattleTodayHistory.Count == 1)
             {
                 return guildbattleTodayHistory[0];
             }
-            else if (guildbattleTodayHistory.Count > 1)
+            else if (guildbattleTodayHistory != null && guildbattleTodayHistory.Count > 1)
             {
                 return guildbattleTodayHistory[1];
             }
@@ -695,11 +694,11 @@ public class uGuildbattleEntryInfo : APIResponseBase
             TimeSpan _span = _1stDt - _now;
             TimeSpan _end_span = _1edDt - _now;
 
-            if (guildbattleTodayHistory.Count > 1)
+            if (guildbattleTodayHistory != null && guildbattleTodayHistory.Count > 1)
             {
                 return guildbattleTodayHistory[0];
             }
-            else if (guildbattleTodayHistory.Count == 1)
+            else if (guildbattleTodayHistory != null && guildbattleTodayHistory.Count == 1)
             {
                 _isSchduled = true;
             }
@@ -720,8 +719,7 @@ public class uGuildbattleEntryInfo : APIResponseBase
                 case GB_SEQUENCE.AFTER_BATTLE:
                 case GB_SEQUENCE.TODAY_END:
 
-                    // Null history is checked here, but .Count has already been read above, so
-                    // this branch is reached only when Count is valid.
+                    // Null history is handled here.
                     if (guildbattleTodayHistory == null)
                     {
 
@@ -815,11 +813,13 @@ public class uGuildbattleEntryInfo : APIResponseBase
     {
         base.UpdateInstance();
 
-        // Rebuilt only when the team info is known. selectionEventData and selectionBattleHistory
-        // are then used without null checks.
+        // Rebuilt only when the team info is known. Without qualifying event data the list stays
+        // empty.
         if (masterDataManager.Instance.UserTeamInfoSimple != null && masterDataManager.Instance.UserTeamInfoSimple.teamData != null)
         {
             SelectionBattleHistory = new List<SelectionDayResult>();
+            if (selectionEventData != null)
+            {
             DateTime _selectionStartDate = selectionEventData.SelectionStartDate;
 
             LogHelper.Log("uGuildbattleEntryInfo.UpdateInstance() selectionStartDate = "+_selectionStartDate);
@@ -829,6 +829,8 @@ public class uGuildbattleEntryInfo : APIResponseBase
             {
                 SelectionBattleHistory.Add(new SelectionDayResult(_selectionStartDate.AddDays(i)));
             }
+            }
+            if (selectionEventData != null && selectionBattleHistory != null)
             foreach (uGuildSelectionHistoryDay _history in selectionBattleHistory)
             {
                 if (_history.dayNum > 6)
