@@ -97,14 +97,14 @@ public class uGuildbattleHistoryDetail : APIResponseBase
 	/// <returns></returns>
 	public uGuildbattleTeamResultMember GetUser(int userId)
 	{
-		// Calls MyTeamResult and VsTeamResult without null checks, so both teams and their
-		// memberLists must be present.
-		uGuildbattleTeamResultMember result = MyTeamResult.teamStatus.memberList.Find(x => x.userId == userId);
+		// Skips a missing team; a team that is present must have its teamStatus and
+		// memberList set.
+		uGuildbattleTeamResultMember result = MyTeamResult != null ? MyTeamResult.teamStatus.memberList.Find(x => x.userId == userId) : null;
 		if (result != null)
 		{
 			return result;
 		}
-		result = VsTeamResult.teamStatus.memberList.Find(x => x.userId == userId);
+		result = VsTeamResult != null ? VsTeamResult.teamStatus.memberList.Find(x => x.userId == userId) : null;
 		return result;
 	}
 
