@@ -23,8 +23,12 @@ public class uMissionNormalListData : uMissionListData
 	{
 		get
 		{
-			// If no master row matches, rwData is null and the next lines throw.
+			// If no master row matches, rwData is null and no reward is returned.
 			NormalMissionRewardData rwData = masterDataManager.Instance.MasterMissionRewardList.Find(x => x.NormalMissionId == normalMissionId);
+			if (rwData == null)
+			{
+				return null;
+			}
 			uRewardListData uRwData = CreateInstance<uRewardListData>();
 			uRwData.AssetCategoryId = (masterDataManager.eAssetCategory)rwData.AssetCategoryId;
 			uRwData.AssetValue = rwData.AssetValue;
