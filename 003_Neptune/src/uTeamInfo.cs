@@ -405,9 +405,8 @@ public class uTeamData : APIResponseBase
 	/// <summary> ギルド・ギルド戦の略 ギルバト鯖ランキング ギルバト階級 5以上なら鯖ランキング 5以下なら0 </summary>
 	public int GuildBattleRankingRank {
 		get {
-			// Checks teamRank against the league threshold, unlike uTeamInfo.GvgRankingRank, which
-			// checks the league id.
-			if(teamRank >= uTeamInfo.DISP_RANK_LOWER_LEAGUE) {
+			// Checks the league id against the league threshold, like uTeamInfo.GvgRankingRank.
+			if(guildbattleLeagueId >= uTeamInfo.DISP_RANK_LOWER_LEAGUE) {
 				return guildbattleRankingRank;
 			} else {
 				return 0;
