@@ -581,7 +581,7 @@ public class uUserCardDeck : APIResponseBase
         else
         {
             // If the card is already in another slot, the two slots trade places. An empty
-            // previous occupant (0) leaves the old slot as it was.
+            // previous occupant (0) leaves the old slot empty.
             int baseIndex = userCardIdList.IndexOf(userCardId);
             if(baseIndex > -1)
             {
@@ -598,6 +598,11 @@ public class uUserCardDeck : APIResponseBase
                 {
                     userCardIdList[baseIndex] = cachedId;
                     cards[baseIndex] = masterDataManager.Instance.GetUserCard(cachedId);
+                }
+                else
+                {
+                    userCardIdList[baseIndex] = 0;
+                    cards[baseIndex] = null;
                 }
             }
             else
