@@ -32,6 +32,7 @@ public class uUserCrystalRecovery : APIResponseBase
         {
             if (masterDataManager.Instance.UserCrystalRecovery.crystalNum != 0 && !masterDataManager.Instance.UserCrystalRecovery.staminaFull)
             {
+				masterDataManager.Instance.UserStatus.playerInfo.crystal = masterDataManager.Instance.UserCrystalRecovery.afterCrystalNum;
 				// The client clock marks when BP recovery happened.
 				masterDataManager.Instance.UserStatus.playerInfo.BpRecoveryTime = DateTime.Now;
 			}
