@@ -378,8 +378,8 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 	#region
 	private void OnClick_ExecEnhance(UIButtonTween _v) 
 	{
-		// Both buttons are locked first so a double tap cannot send two requests. They are only
-		// re-enabled on the alert path.
+		// Both buttons are locked first so a double tap cannot send two requests. They are
+		// re-enabled on the alert path and when the request fails.
 		UISupporter.SetEnableButtonTween(buttonExecEnhance, false);
 		UISupporter.SetEnableButtonTween(buttonExecEnhanceCancel, false);
 		masterDataManager.AnimationBlacksmithData.CardId = __userCard.cardId;
@@ -454,11 +454,12 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 	}
 
 	/// <summary>
-	/// A failure takes the same path as a success and opens the effect screen.
+	/// A failure stays on this dialog and turns the buttons back on.
 	/// </summary>
 	private void OnFailed_CommandEnhance()
 	{
-		OnSuccess_CommandEnhance();
+		UISupporter.SetEnableButtonTween(buttonExecEnhance, true);
+		UISupporter.SetEnableButtonTween(buttonExecEnhanceCancel, true);
 	}
 	#endregion
 
