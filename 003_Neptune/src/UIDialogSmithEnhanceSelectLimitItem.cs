@@ -664,8 +664,8 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 	}
 
 	/// <summary>
-	/// Fades to black, then opens the common enhance effect screen. Every request path in this
-	/// dialog ends here.
+	/// Fades to black, then opens the common enhance effect screen. Every successful request path
+	/// in this dialog ends here.
 	/// </summary>
 	private void OnSuccess_CommandEnhance()
 	{
@@ -682,8 +682,7 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 
 	private void OnFailed_CommandEnhance()
 	{
-		// A failed request still goes through the same fade and effect screen path as a success.
-		OnSuccess_CommandEnhance();
+		// A failed request stays on this dialog; the API layer has shown the error.
 	}
 
 	private void CheckIsTriggerMaxLv()
