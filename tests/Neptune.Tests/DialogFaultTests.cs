@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -222,6 +223,28 @@ namespace Neptune.Tests
             button.gameObject.SendMessage("OnDragOut");
             button.gameObject.SendMessage("OnPress", false);
             Assert.Equal(1, released);
+        }
+
+        [Fact]
+        public void BpRecoveryTappedTwiceBeforeItsAnswerUsesOnePotion()
+        {
+            TestScene.StartMain();
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                var data = masterDataManager.Instance;
+                data.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { bpMax = 50 } };
+                data.MasterItemList = new List<ItemData> { new ItemData { ItemId = 20, ItemTitle = "BP potion" } };
+                data.UserItemList = new uUserItemList { userItemList = new List<uUserItemListData> { new uUserItemListData { itemId = 20, itemLife = 3 } } };
+                var dialog = RsGUIManager.ReqDialog<UIDialogRecovery>("QuestUI/UIDialogRecovery");
+                dialog.ItemCategory = ItemData.eItemEffectTargetRecovery.BP;
+                TestScene.RunUntil(() => dialog.isOnShowned);
+
+                // Yes is tapped twice before the first answer comes back: one potion (item recovery 040201) is used.
+                dialog.gameObject.SendMessage("OnClick_Recovery");
+                dialog.gameObject.SendMessage("OnClick_Recovery");
+                TestScene.RunUntil(() => Object.FindObjectOfType<UIDialogMsg>() != null && APIAgent.Instance.GetActiveAccessNum() == 0);
+                lock (server.Forms) Assert.Single(server.Forms.FindAll(f => f["activityList"].Contains("\"040201\":")));
+            }
         }
 
         [Fact]
