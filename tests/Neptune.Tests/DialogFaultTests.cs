@@ -248,6 +248,27 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void AFailedEnhanceStaysOnTheDialogAndCanBeSentAgain()
+        {
+            using (var server = TestScene.Boot())
+            {
+                // The server turns the enhance (010101) down as an event that is over, which reaches the dialog without an error dialog.
+                var files = server.Answer;
+                server.Answer = form => form["activityList"].Contains("\"010101\":")
+                    ? new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } } : files(form);
+                TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Enhance\nwait 300\nclick UIScreenSmithTop.OnClick_SmithArmsSelect\nwait 200\n"
+                    + "click UIDialogEnhanceBaseCard.OnClick_ChangeBaseArms\nwait 200\n");
+                var card = Object.FindObjectsOfType(typeof(UIPartsCardIcon)).Cast<UIPartsCardIcon>().First(i => i.gameObject.activeInHierarchy && i.UserCardId == 7001).name;
+                var printed = TestScene.Commands("tap " + card + "\nwait 30\nclick UIDialogCommonCardInventory.OnClick_OK\nwait 60\ntap toggleButtonLvup\nwait 100\n"
+                    + "click UIDialogSmithEnhanceSelect.OnClick_AddMana\nwait 10\ntap buttonExecEnhance\nwait 300\ntap buttonExecEnhance\nwait 300\n");
+
+                // No effect screen for an enhance that was not made, and the exec button takes the second tap.
+                Assert.DoesNotContain("[Player] screen UIScreenSmithCommonEnhanceEffect", printed);
+                lock (server.Forms) Assert.Equal(2, server.Forms.FindAll(f => f["activityList"].Contains("\"010101\":")).Count);
+            }
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
