@@ -290,7 +290,12 @@ public class UIDialogMonsterSubjugationBattleSituation : UIDialog, UITableViewLi
 
 	private void OnClick_Profile()
 	{
-		// Needs a loaded profile; with no owner or a failed request userProfileData is null.
+		// Nothing happens unless the profile request succeeded; with no owner or a failed request
+		// userProfileData is null.
+		if (this.userProfileData == null)
+		{
+			return;
+		}
 		masterDataManager.profileWork.TargetUserId = this.userProfileData.userData.userId;
 		RsGUIManager.ReqDialog("Profile/UIDialogCommonProfile", true, null, null, false);
 	}
