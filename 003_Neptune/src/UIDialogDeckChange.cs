@@ -545,14 +545,14 @@ public class UIDialogDeckChange : UIDialog
 			if( masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK )
 			{
 				//攻撃のレギュラー
-				if( masterDataManager.Instance.UserCardDeckInfo.attackDeckNum == _deckNum ){		//現在のデッキ
+				if( masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum == _deckNum ){		//現在のデッキ
 					listDeckListItem[i].spriteCurrent.gameObject.SetActive(true);
 				}else{
 					listDeckListItem[i].spriteCurrent.gameObject.SetActive(false);
 				}
 			} else{
 				//防御のレギュラー
-				if( masterDataManager.Instance.UserCardDeckInfo.defenseDeckNum == _deckNum ){		//現在のデッキ
+				if( masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum == _deckNum ){		//現在のデッキ
 					listDeckListItem[i].spriteCurrent.gameObject.SetActive(true);
 				}else{
 					listDeckListItem[i].spriteCurrent.gameObject.SetActive(false);
