@@ -122,9 +122,13 @@ public class UIPartsOrbExchangeItem : MonoBehaviour
 				{
 					uShopListData = RsSingleton<UISupporter>.Instance.RaibowOrbSSR;
 				}
-				// Find returns null if the product is not in the chosen list, which would throw
-				// here.
-				uShopListData.productList.Find((uShopListProductList x) => x.shopExchangeId == this.m_Product.shopExchangeId).isNew = 0;
+				// Find returns null if the product is not in the chosen list; then there is no
+				// cached entry to patch.
+				uShopListProductList lineupItem = uShopListData.productList.Find((uShopListProductList x) => x.shopExchangeId == this.m_Product.shopExchangeId);
+				if (lineupItem != null)
+				{
+					lineupItem.isNew = 0;
+				}
 			}, delegate(APIError e)
 			{
 			});
