@@ -46,6 +46,20 @@ namespace Neptune.Tests
             }
         }
 
+        /// <summary>The unapproved list's row shows the approve and refuse buttons, the button set of its list, not
+        /// the friend search's apply button.</summary>
+        [Fact]
+        public void TheUnapprovedListsRowShowsItsOwnButtons()
+        {
+            using (var server = TestScene.Boot())
+            {
+                TestScene.Commands(ToMyPage + "click UIScreenMyPage.OnClick_Social\nwait 600\nclick UIScreenSocialTop.Oclick_FriendListUnapprovedButton\nwait 100\n");
+                var row = UnityEngine.Object.FindObjectOfType<UIPartsFriendList>();
+                var buttons = (UICompositeToggle)typeof(UIPartsFriendList).GetField("Toggle_Btns", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(row);
+                Assert.Equal((int)UIPartsFriendList.BUTTON_TYPE.UNAPPROVED, buttons.indexValue);
+            }
+        }
+
         [Fact]
         public void PresentsMissionsNoticesAndACampaignBannerGiveTheirResults()
         {
