@@ -1302,7 +1302,7 @@ public class UIDialogCommonRanking : UIDialog,
                 }
                 break;
             case eRankingType.MetalRushPt:
-                if ( masterDataManager.Instance.MetalRushRankingDataList != null )
+                if ( masterDataManager.Instance.MetalRushRankingDataList != null && masterDataManager.Instance.MetalRushRankingDataList.ranking.Count > 0 )
                 {
                     // Metal rush reads the player's rank from the first entry of the cached
                     // ranking data.
