@@ -1312,7 +1312,7 @@ public class UIDialogCommonRanking : UIDialog,
                 break;
             case eRankingType.MetalRushDamage:
                 {
-                    if ( masterDataManager.Instance.MetalRushRankingDataList != null )
+                    if ( masterDataManager.Instance.MetalRushRankingDataList != null && masterDataManager.Instance.MetalRushRankingDataList.ranking.Count > 0 )
                     {
                         int currentRanking = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userFirstDamageRank.rank;
                         m_RankingBase.SetMyRealRank(currentRanking);
