@@ -165,6 +165,23 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TheMetalRushRankingsShowTheirPagesToAPlayerWithNoEntryInTheWorld()
+        {
+            // The player's own row comes back empty: no entry in the world.
+            var replies = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "neptune-tests", System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(replies);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(replies, "IQ0202.json"), "{\"ranking\": []}");
+            using (TestScene.Boot(replies))
+            {
+                var printed = TestScene.Commands("click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_RankingButton\nwait 200\n"
+                    + "click UIDialogRankingTop.OnClick_RankingMetalRushPt\nwait 300\nread Label_Name1\nclick UIDialogCommonRanking.OnClick_BackButton\nwait 100\n"
+                    + "click UIDialogRankingTop.OnClick_RankingMetalRushDamage\nwait 300\nread Label_Name4\n");
+                Assert.Contains("Label_Name1: Lena", printed);
+                Assert.Contains("Label_Name4: Player", printed);
+            }
+        }
+
+        [Fact]
         public void TheGoldLeaguesRankDetailShowsTheGuildPointsThatKeepTheRank()
         {
             // A guild at rank 4 (gold): 1,500 points go up a rank, 600 keep it.
