@@ -122,6 +122,25 @@ namespace Neptune.Tests
             TestScene.RunUntil(() => Text("m_LabelMessageOffName") == "Hiyo", 10);
         }
 
+        /// <summary>A stop dialog whose text holds a "[" with no "]" shows it as a letter and types on (run on a thread of its own, so a frame that never ends fails).</summary>
+        [Fact]
+        public void StopDialogTypesAnUnclosedBracketAsALetter()
+        {
+            StartTalk(new List<TalkMessageData> { Message("G1", 1, "0", "[D]"), Message("G2", 1, "0", "5[6") },
+                new List<TalkCommandData> { Command("D", TalkCommand.TYPE.TEXT_DIALOG_LOAD, "TD", "G2", "0", "0", "24", "0", "10", "0") });
+            string shown = null;
+            var run = new System.Threading.Thread(() =>
+            {
+                TestScene.RunUntil(() => UnityEngine.Object.FindObjectOfType<UIPartsTalkTextDialog>() != null, 10);
+                var dialog = UnityEngine.Object.FindObjectOfType<UIPartsTalkTextDialog>();
+                Engine.Run(60);
+                shown = Get<UILabel>(dialog, "labelMessage").text;
+            }) { IsBackground = true };
+            run.Start();
+            Assert.True(run.Join(20000));
+            Assert.Equal("5[6", shown);
+        }
+
         [Fact]
         public void NextEventAndNextMessageGoOnUntappedAndMacrosAndMusicCommandsApply()
         {
