@@ -76,11 +76,8 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 	public void OnMovieErr(string errCode)
 	{
 		LogHelper.Log("OnMovieErr errCode = " + errCode);
-		string text = RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
-		NpMovie.ControllerEnabled = true;
-		// On any error the stream is started again with the same URL and listener, so an error
-		// that keeps recurring retries with no limit.
-		NpMovie.PlayStreaming(text, base.gameObject, this);
+		// On any error the dialog goes on as a finished movie does.
+		OnMovieFinish();
 	}
 
 	private void playMovie()
