@@ -322,13 +322,8 @@ public class UIScreenTutorialGuildBattle : UIScreen, NpMovie.INpMovieListener
 	public void OnMovieErr(string errCode)
 	{
 		LogHelper.Log("OnMovieErr errCode = " + errCode);
-		//ムービーでエラーが発生したので、もう一度プレイする。
-
-		string movieUrl	= RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
-		// Replays from the start on any error with no retry limit, so a URL that keeps failing
-		// loops here.
-		NpMovie.ControllerEnabled	= true;
-		NpMovie.PlayStreaming(movieUrl, this.gameObject, this);
+		// On any error the screen goes on as a finished movie does.
+		OnMovieFinish();
 	}
 	#region トグルボタン
 
