@@ -342,9 +342,8 @@ public class UIScreenTutorialRaidTop : UIScreen
 		EnableAllButton();
 		m_IsInitializeStage = false;
 		m_IsCompleteFirstSetData = false;
-		// WaitFlg is set when the summary holds different data; it compares raidbossId with
-		// userRaidbossId as the code stands.
-		if (RaidSummary.UserRaidbossData != null && RaidSummary.UserRaidbossData.raidbossId != masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.userRaidbossId)
+		// WaitFlg is set when the summary holds a different raid, by its userRaidbossId.
+		if (RaidSummary.UserRaidbossData != null && RaidSummary.UserRaidbossData.userRaidbossId != masterDataManager.Instance.UserRaidbossInfo.userRaidbossData.userRaidbossId)
 		{
 			RaidSummary.WaitFlg = true;
 		}
