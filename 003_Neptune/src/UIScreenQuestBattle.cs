@@ -584,7 +584,7 @@ public class UIScreenQuestBattle : UIScreen
 
             raidAdventParent.SetActive(true);
 			toggleRaidInfo.booleanValue = true;
-            int areaBossID = masterDataManager.questWork.SelectAreaData.displayData2;
+            int areaBossID = (masterDataManager.questWork.SelectAreaData != null) ? masterDataManager.questWork.SelectAreaData.displayData2 : 0;
 
 			RaidbossData areaRaidData = null;
 			if (masterDataManager.questWork.SelectAreaData != null ){
@@ -1051,11 +1051,14 @@ public class UIScreenQuestBattle : UIScreen
                 floatManaList [index].gameObject.transform.parent.localPosition.z );
 
             // Stopping the named tween first means a second gain starts counting from the value
-            // shown mid-tween, not from an older start.
+            // shown mid-tween, and its target keeps the stopped tween's remaining amount.
+            int manaTarget = (m_isManaTween ? m_manaTweenTarget : m_preMana) + _val;
+            m_manaTweenTarget = manaTarget;
+            m_isManaTween = true;
             iTween.StopByName ( this.gameObject, "ValuToMana" );
-            // Counts from the shown value up to shown + gain over 0.3 s; SetMana receives each
+            // Counts from the shown value up to the target over 0.3 s; SetMana receives each
             // step, so m_preMana already holds the final total when the tween ends.
-            iTween.ValueTo ( this.gameObject, iTween.Hash ( "name", "ValuToMana", "from", m_preMana, "to", _val + m_preMana, "time", 0.3f, "onupdate", "SetMana" ) );
+            iTween.ValueTo ( this.gameObject, iTween.Hash ( "name", "ValuToMana", "from", m_preMana, "to", manaTarget, "time", 0.3f, "onupdate", "SetMana", "oncomplete", "OnCompleteMana" ) );
 		} else {
 			SetMana (_val + m_preMana);
 		}
@@ -1065,6 +1068,9 @@ public class UIScreenQuestBattle : UIScreen
 	/// positions, so it needs at least five entries.
 	/// </summary>
 	bool[] isManaUseArray = new bool[5];
+	bool m_isManaTween = false;
+	int m_manaTweenTarget = 0;
+	void OnCompleteMana() { m_isManaTween = false; }
 	void OnFinishMana1() { isManaUseArray [0] = false; }
 	void OnFinishMana2() { isManaUseArray [1] = false; }
 	void OnFinishMana3() { isManaUseArray [2] = false; }
