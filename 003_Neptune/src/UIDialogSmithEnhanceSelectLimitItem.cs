@@ -744,10 +744,10 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 		{
 			int level = __userCard.level + 1;
 			bool reachedEnd = true;
-			// Walks target levels from level + 1 up to MaxLevel - 1 and stops at the first one
-			// whose cost is above the money read in Init. If level + 1 is already at or past
+			// Walks target levels from level + 1 up to MaxLevel and stops at the first one
+			// whose cost is above the money read in Init. If level + 1 is already past
 			// MaxLevel, the loop does not run and reachedEnd stays true.
-			for (int i = level; i < __cardData.MaxLevel; i++)
+			for (int i = level; i <= __cardData.MaxLevel; i++)
 			{
 				int RequiredMoney = masterDataManager.Instance.GetCardExperienceTargetLevelMoney(__userCard, i);
 				if (RequiredMoney <= userGameMoney)
@@ -761,10 +761,9 @@ public class UIDialogSmithEnhanceSelectLimitItem : UIDialog
 				}
 			}
 			// Works out how many levels to add from the last affordable target level. If every
-			// level below MaxLevel was affordable, the loop ends at MaxLevel - 1, so one is added
-			// back to reach MaxLevel. With level 10 and MaxLevel 15, all affordable gives 14 - 9 =
-			// 5, or 15 - 10. If target 13 was too costly, the last affordable was 12, giving 12 -
-			// 10 = 2.
+			// level up to MaxLevel was affordable, the loop ends at MaxLevel. With level 10 and
+			// MaxLevel 15, all affordable gives 15 - 10 = 5. If target 13 was too costly, the last
+			// affordable was 12, giving 12 - 10 = 2.
 			if (reachedEnd && level < __cardData.MaxLevel)
 				level = level - (__userCard.level - 1);
 			else
