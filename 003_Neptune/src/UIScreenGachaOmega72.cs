@@ -206,7 +206,7 @@ public class UIScreenGachaOmega72 : UIScreenGachaBase
                 dialog.NoteText = masterDataManager.Instance.MessageForKey("GACHA_OMEGA72_DIALOG_MESSAGE"); 
             }
 
-		    dialog.gachaThemeId = m_gachaThemeId;          //ダイアログ消滅判定の為,ここでは元のガチャIDが入る
+		    dialog.gachaThemeId = playGachaThemeId;
 		    // Any count of 2 or more counts as a multi draw.
 		    dialog.m_IsMulti = (count < 2) ? false : true; //シングル or マルチの場合分け設定
 
