@@ -381,7 +381,7 @@ public class UIScreenGachaAvalon : UIScreenGachaBase
                 confirmDialog.NoteText = string.Empty;
             }
             
-            confirmDialog.gachaThemeId = m_gachaThemeId;
+            confirmDialog.gachaThemeId = playGachaThemeId;
             confirmDialog.m_IsMulti = count == 1 ? false : true;
             confirmDialog.callback = DoGacha;
             confirmDialog.closeCallback = CloseDialogGacha;
