@@ -532,7 +532,7 @@ public class UIScreenGachaLimit : UIScreenGachaBase
 				}
 			}
 			dialog.NoteText = desText;
-			dialog.gachaThemeId = this.m_gachaThemeId;
+			dialog.gachaThemeId = this.playGachaThemeId;
 			dialog.m_IsMulti = ((count != 1) ? true : false);
 			dialog.callback = delegate(int pCode, int cost)
 			{
