@@ -108,6 +108,36 @@ namespace Neptune.Tests
             Assert.Equal(1, handedBack);
         }
 
+        // ---- quest battle: mana count-up ----
+
+        /// <summary>A second mana gain while the first one still counts up ends at the sum of both gains: 1,000 with
+        /// +500 and +500 ends at 2,000, as two enemies beaten in a row give their mana.</summary>
+        [Fact]
+        public void QuestBattleManaGainDuringTheCountUpKeepsTheFirstGain()
+        {
+            TestScene.StartMain();
+            var go = new GameObject("Quest/UIScreenQuestBattle");
+            go.SetActive(false);
+            var screen = go.AddComponent<UIScreenQuestBattle>();
+            screen.labelMana = Child<UILabel>(screen, "labelMana");
+            Child<UISprite>(screen, "spriteManaBase");
+            screen.floatManaList = new List<UIFloatedWidget>();
+            for (int i = 0; i < 5; i++)
+            {
+                var text = new GameObject("floatMana" + i);
+                text.transform.parent = new GameObject("floatManaRoot" + i).transform;
+                text.AddComponent<UILabel>();
+                screen.floatManaList.Add(text.AddComponent<UIFloatedWidget>());
+            }
+            screen.Mana = 1000;
+            go.SetActive(true);
+            screen.AddMana(500);
+            UnityEngine.StandIn.Engine.Run(3);
+            screen.AddMana(500);
+            UnityEngine.StandIn.Engine.Run(60);
+            Assert.Equal(2000, screen.Mana);
+        }
+
         // ---- metal rush quest top: the stage effect ----
 
         /// <summary>The quest top of a normal area marks the current stage with the stage effect of the same one of the
