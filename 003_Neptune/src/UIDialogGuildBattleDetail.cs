@@ -605,10 +605,9 @@ public class UIDialogGuildBattleDetail : UIDialog
 	/// </summary>
 	private void Refresh()
 	{
-		// Reads entries 0 and 1 without a count check, unlike Init, so the list must always hold
-		// two items.
+		// Reads entry 0 without a count check; a missing second entry counts as not chosen.
 		int hope1 = masterDataManager.Instance.UserTeamInfo.battleHopeEntryList[0].hopeStartTime;
-		int hope2 = masterDataManager.Instance.UserTeamInfo.battleHopeEntryList[1].hopeStartTime;
+		int hope2 = masterDataManager.Instance.UserTeamInfo.battleHopeEntryList.Count > 1 ? masterDataManager.Instance.UserTeamInfo.battleHopeEntryList[1].hopeStartTime : 0;
 
 		if (Label_Entry1st != null)
 		{
