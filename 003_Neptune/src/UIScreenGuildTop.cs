@@ -1466,7 +1466,7 @@ public partial class UIScreenGuildTop : UIScreen
           DateTime nowTime = DateTime.Parse(masterDataManager.Instance.UserTime.dateTime);
           // When 30 minutes have passed since the scheduled start with no entry in today's history
           // for this match, the status is treated as results pending. No countdown is shown.
-          if (entryInfo.ScheduledBattleStartTime.AddMinutes(30.0) < nowTime && entryInfo.guildbattleTodayHistory.Find((uGuildbattleData x) => x.guildbattleEntryId == matchingData.guildbattleEntryId) == null)
+          if (entryInfo.ScheduledBattleStartTime.AddMinutes(30.0) < nowTime && (entryInfo.guildbattleTodayHistory == null || entryInfo.guildbattleTodayHistory.Find((uGuildbattleData x) => x.guildbattleEntryId == matchingData.guildbattleEntryId) == null))
           {
             this.m_isCountDownText = false;
             marqueeText = "ギルドバトル結果準備中";
