@@ -104,6 +104,18 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void ACardAlreadyInTheDeckMovesToAnEmptySlotAndLeavesItsOldOne()
+        {
+            StartWithCards();
+            var deck = Reply<uUserAttackCardDeck>(D("userCardIdList", L(1, 2, 0)));
+
+            Assert.True(deck.AddUserCard(1));
+
+            Assert.Equal(new[] { 0, 2, 1 }, deck.userCardIdList.GetRange(0, 3).ToArray());
+            Assert.Equal(3, deck.deckCost);
+        }
+
+        [Fact]
         public void AGuildBattleStatusIsBuiltWhenAnEnemyMemberComesWithoutItsProfile()
         {
             TestScene.StartMain();
