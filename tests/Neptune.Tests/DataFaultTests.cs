@@ -130,5 +130,16 @@ namespace Neptune.Tests
             Assert.Equal(8, status.VsTeamId);
             Assert.Empty(status.VsMembers);
         }
+
+        [Fact]
+        public void AGuildBattleEntryReplyOutsideTheQualifyingPeriodLoads()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserTeamInfoSimple = new uTeamInfoSimple { teamData = new uTeamDataSimple() };
+
+            var entry = Reply<uGuildbattleEntryInfo>(D("todayUserBattleCnt", 0));
+
+            Assert.Empty(entry.SelectionBattleHistory);
+        }
     }
 }
