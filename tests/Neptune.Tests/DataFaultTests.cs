@@ -141,5 +141,20 @@ namespace Neptune.Tests
 
             Assert.Empty(entry.SelectionBattleHistory);
         }
+
+        [Fact]
+        public void EmptyConstantValuesLeaveTheConstantsAfterThemApplied()
+        {
+            TestScene.StartMain();
+            var consts = Reply<uDataBaseUnityConst>(D(
+                "fmoonFirstExtraRewardId", D("unityValue", ""),
+                "undeleteLabels", D("unityValue", ""),
+                "autoDeleteLabels", D("unityValue", "[\"ui_top\"]")));
+
+            consts.PostProc("MA0902");
+
+            Assert.Empty(masterDataManager.Instance.undeleteLabels);
+            Assert.Equal(new[] { "ui_top" }, masterDataManager.Instance.autoDeleteLabels.ToArray());
+        }
     }
 }
