@@ -197,14 +197,14 @@ public partial class BattleManager : RsSingleton<BattleManager>{
 			case QUEST_TYPE.AVALON_WAR:
 				APIRequestAvalonWarSaveClear avalonReq = new APIRequestAvalonWarSaveClear();
 				BattleManagerApi.SetRequestSaveBase(avalonReq, m_questExecutionData, BattleManagerApi.ACTION_TYPE.QUEST_CLEAR, m_CurrentTurn);
-				List<uQuestRewardListData> listOne = new List<uQuestRewardListData>();
+				List<uQuestRewardListData> avalonRewardList = new List<uQuestRewardListData>();
 				if (m_questExecutionData.rewardList.questRewardList.Count > 0){
-					listOne.AddRange(m_questExecutionData.rewardList.questRewardList.ToArray());
+					avalonRewardList.AddRange(m_questExecutionData.rewardList.questRewardList.ToArray());
 				}
 				if (m_questExecutionData.rewardList.worldRewardList.Count > 0){
-					listOne.AddRange(m_questExecutionData.rewardList.worldRewardList.ToArray());
+					avalonRewardList.AddRange(m_questExecutionData.rewardList.worldRewardList.ToArray());
 				}
-				avalonReq.rewardList = listOne;
+				avalonReq.rewardList = avalonRewardList;
 				requestList.Add(avalonReq);
 				requestList.Add(new APIRequestUserStatus());
 				requestList.Add(new APIRequestCardList());
@@ -242,17 +242,17 @@ public partial class BattleManager : RsSingleton<BattleManager>{
 				BattleManagerApi.SetRequestSaveBase(req, m_questExecutionData, BattleManagerApi.ACTION_TYPE.QUEST_WARP, m_CurrentTurn);
 				req.actionData1 = masterDataManager.questWork.SelectQuestId;
 				req.actionData2 = masterDataManager.questWork.WarpAfterQuestId;
-				int diff = masterDataManager.questWork.SelectQuestId;
-				int greater = masterDataManager.questWork.WarpAfterQuestId;//no 001-001-101
-				if( greater%1000 == 101 ) greater--;
+				int fromQuestId = masterDataManager.questWork.SelectQuestId;
+				int toQuestId = masterDataManager.questWork.WarpAfterQuestId;//no 001-001-101
+				if( toQuestId%1000 == 101 ) toQuestId--;
 				List<int> listWarp = new List<int>();
-				for(int i=greater;i>diff;i--){
+				for(int i=toQuestId;i>fromQuestId;i--){
 					listWarp.Add (i);
 				}
-				var sss = masterDataManager.Instance.FullMoonQuestExecutionData;
-				List<uFullMoonQuestReward> list = sss == null ? null : sss.rewardList;
+				var fullMoonData = masterDataManager.Instance.FullMoonQuestExecutionData;
+				List<uFullMoonQuestReward> list = fullMoonData == null ? null : fullMoonData.rewardList;
 				if (list != null){
-					req.rewardList = UIFullMoon.GetWarpRward(listWarp, list, greater-diff);
+					req.rewardList = UIFullMoon.GetWarpRward(listWarp, list, toQuestId-fromQuestId);
 				}
 				
 				requestList.Add(req);
