@@ -444,10 +444,8 @@ public partial class BattleManager : RsSingleton<BattleManager>
 	{
 		if (null != m_fieldObj && null != MyCharacter && null != uiQuest)
 		{
-			FieldObject fieldObj = m_fieldObj;
 			// The UI and field scroll only while the character runs outside a boss battle.
-			bool isScroll = (uiQuest.IsScroll = MyCharacter.IsRun() && !IsBossBattle);
-			fieldObj.IsScroll = isScroll;
+			m_fieldObj.IsScroll = uiQuest.IsScroll = MyCharacter.IsRun() && !IsBossBattle;
 		}
 		// The hide notice is handled on the next Update; the character is resumed only if the
 		// quest is not finalizing.
@@ -521,8 +519,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		{
 			RsSingleton<TalkManager>.Instance.StartTalk("TALK_SUB_QUEST_MAIN_001", delegate
 			{
-				TutorialManager.SUB_TUTORIAL_ID subTutorialCategory = TutorialManager.SUB_TUTORIAL_ID.AFTER_QUEST_MAIN;
-				RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(subTutorialCategory, delegate
+				RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(TutorialManager.SUB_TUTORIAL_ID.AFTER_QUEST_MAIN, delegate
 				{
 					if (Callback != null)
 					{
@@ -535,8 +532,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		{
 			RsSingleton<TalkManager>.Instance.StartTalk("TALK_SUB_QUEST_BOSS_001", delegate
 			{
-				TutorialManager.SUB_TUTORIAL_ID subTutorialCategory = TutorialManager.SUB_TUTORIAL_ID.QUEST_BOSS_FIRST;
-				RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(subTutorialCategory, delegate
+				RsSingleton<TutorialManager>.Instance.AccessSubTutorialEnd(TutorialManager.SUB_TUTORIAL_ID.QUEST_BOSS_FIRST, delegate
 				{
 					if (Callback != null)
 					{
@@ -896,10 +892,9 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		avalonWarCardSelect = _go.GetComponent<UIPartsAvalonWarCardSelect>();
 		avalonWarCardSelect.SetSelectCallback(AvalonWarSelectEnd);
 		uQuestActionData action = m_questExecutionData.action[0];
-		List<int> tmpList = action.EnemyIdListForAvalonWar;
 		// The first enemy id of the group is the one shown on the card select, so the list must
 		// not be empty.
-		int enemyId = tmpList[0];
+		int enemyId = action.EnemyIdListForAvalonWar[0];
 		yield return avalonWarCardSelect.Init(enemyId, action.rank, action.enemyId.Count, action.point, action.itemNum);
 		TurnObjectCurrent = (EnemyCurrent = avalonWarEnemy);
 		RsUtil.StartCoroutineSafe(this, AvalonWarExtraRunIn());
