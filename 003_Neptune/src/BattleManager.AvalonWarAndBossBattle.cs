@@ -251,8 +251,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			case BattleManager.QUEST_TYPE.METAL_RUSH:
 			case BattleManager.QUEST_TYPE.AVALON_WAR:
 			{
-				uQuestActionData action = this.m_questExecutionData.action[0];
-				return action.attackBonus;
+				return this.m_questExecutionData.action[0].attackBonus;
 			}
 			case BattleManager.QUEST_TYPE.STORY:
 				// Story quests spread the stage boss's money evenly over its attack count with
@@ -261,10 +260,10 @@ public partial class BattleManager : RsSingleton<BattleManager>
 				return masterDataManager.Instance.StoryQuestBossStart.storyQuestStageBoss.money / masterDataManager.Instance.StoryQuestBossStart.storyQuestStageBoss.attackCount;
 			default:
 			{
-				uQuestActionData action2 = this.m_questExecutionData.action[0];
-				if (action2.attackBonus != 0)
+				uQuestActionData action = this.m_questExecutionData.action[0];
+				if (action.attackBonus != 0)
 				{
-					return action2.attackBonus;
+					return action.attackBonus;
 				}
 				return 0;
 			}
@@ -719,8 +718,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 				{
 					return false;
 				}
-				int raidbossId = storyQuestStageBoss.raidbossId;
-				return raidbossId == BattleManager.RAID_ID_IDO;
+				return storyQuestStageBoss.raidbossId == BattleManager.RAID_ID_IDO;
 			}
 			case BattleManager.QUEST_TYPE.AVALON_WAR:
 			{
@@ -733,8 +731,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 				{
 					return false;
 				}
-				uQuestActionData uQuestActionData = this.m_questExecutionData.action[0];
-				return uQuestActionData.bossId == BattleManager.RAID_ID_IDO;
+				return this.m_questExecutionData.action[0].bossId == BattleManager.RAID_ID_IDO;
 			}
 			}
 			return false;
