@@ -319,11 +319,11 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			string effectName = "Prefab/Quest/" + effectPrepare;
 			yield return RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject>(effectName, delegate(GameObject x)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(x);
-				gameObject.transform.SetParent(this.uiQuest.transform, true);
-				gameObject.transform.localScale = UnityEngine.Vector3.one;
-				gameObject.transform.localPosition = new UnityEngine.Vector3(100f, 200f);
-				this.m_ptclMagicB = gameObject.GetComponent<EffectBBMagicDamage>();
+				GameObject effect = UnityEngine.Object.Instantiate<GameObject>(x);
+				effect.transform.SetParent(this.uiQuest.transform, true);
+				effect.transform.localScale = UnityEngine.Vector3.one;
+				effect.transform.localPosition = new UnityEngine.Vector3(100f, 200f);
+				this.m_ptclMagicB = effect.GetComponent<EffectBBMagicDamage>();
 				this.m_ptclMagicB.gameObject.SetActive(true);
 				QuestDebugLog("===== ===== success");
 			});
@@ -351,7 +351,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		bool isIgnore = false;
 		if (this.questType != BattleManager.QUEST_TYPE.STORY && !isIgnore)
 		{
-			ParticleActivation m_ptclBossAppear = null;
+			ParticleActivation bossAppearEffect = null;
 			if (this.IsNewAPI())
 			{
 				if (this.m_questExecutionData.rewardList != null)
@@ -363,22 +363,22 @@ public partial class BattleManager : RsSingleton<BattleManager>
 					{
 						yield return RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject>("Prefab/Quest/Effect_AreaBossAppear", delegate(GameObject x)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(x);
-							gameObject.name = "ptcl_AreaBossAppear";
-							gameObject.transform.SetParent(RsGUIManager.uiCamera.transform, false);
-							gameObject.transform.localPosition = new UnityEngine.Vector3(gameObject.transform.localPosition.x, 70f, gameObject.transform.localPosition.z);
-							m_ptclBossAppear = gameObject.GetComponent<ParticleActivation>();
+							GameObject effect = UnityEngine.Object.Instantiate<GameObject>(x);
+							effect.name = "ptcl_AreaBossAppear";
+							effect.transform.SetParent(RsGUIManager.uiCamera.transform, false);
+							effect.transform.localPosition = new UnityEngine.Vector3(effect.transform.localPosition.x, 70f, effect.transform.localPosition.z);
+							bossAppearEffect = effect.GetComponent<ParticleActivation>();
 						});
 					}
 					else
 					{
 						yield return RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject>("Prefab/Quest/Effect_QuestBossAppear", delegate(GameObject x)
 						{
-							GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(x);
-							gameObject2.name = "ptcl_QuestBossAppear";
-							gameObject2.transform.SetParent(RsGUIManager.uiCamera.transform, false);
-							gameObject2.transform.localPosition = new UnityEngine.Vector3(gameObject2.transform.localPosition.x, 70f, gameObject2.transform.localPosition.z);
-							m_ptclBossAppear = gameObject2.GetComponent<ParticleActivation>();
+							GameObject effect = UnityEngine.Object.Instantiate<GameObject>(x);
+							effect.name = "ptcl_QuestBossAppear";
+							effect.transform.SetParent(RsGUIManager.uiCamera.transform, false);
+							effect.transform.localPosition = new UnityEngine.Vector3(effect.transform.localPosition.x, 70f, effect.transform.localPosition.z);
+							bossAppearEffect = effect.GetComponent<ParticleActivation>();
 						});
 					}
 				}
@@ -387,22 +387,22 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			{
 				yield return RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject>("Prefab/Quest/Effect_QuestBossAppear", delegate(GameObject x)
 				{
-					GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(x);
-					gameObject3.name = "ptcl_QuestBossAppear";
-					gameObject3.transform.SetParent(RsGUIManager.uiCamera.transform, false);
-					gameObject3.transform.localPosition = new UnityEngine.Vector3(gameObject3.transform.localPosition.x, 70f, gameObject3.transform.localPosition.z);
-					m_ptclBossAppear = gameObject3.GetComponent<ParticleActivation>();
+					GameObject effect = UnityEngine.Object.Instantiate<GameObject>(x);
+					effect.name = "ptcl_QuestBossAppear";
+					effect.transform.SetParent(RsGUIManager.uiCamera.transform, false);
+					effect.transform.localPosition = new UnityEngine.Vector3(effect.transform.localPosition.x, 70f, effect.transform.localPosition.z);
+					bossAppearEffect = effect.GetComponent<ParticleActivation>();
 				});
 			}
 			else if (this.m_nextStatus == uQuestMissionClearData.eNextStatus.AREA_BOSSBATTLE)
 			{
 				yield return RsSingleton<RsAssetManager>.Instance.LoadAsync<GameObject>("Prefab/Quest/Effect_AreaBossAppear", delegate(GameObject x)
 				{
-					GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(x);
-					gameObject4.name = "ptcl_AreaBossAppear";
-					gameObject4.transform.SetParent(RsGUIManager.uiCamera.transform, false);
-					gameObject4.transform.localPosition = new UnityEngine.Vector3(gameObject4.transform.localPosition.x, 70f, gameObject4.transform.localPosition.z);
-					m_ptclBossAppear = gameObject4.GetComponent<ParticleActivation>();
+					GameObject effect = UnityEngine.Object.Instantiate<GameObject>(x);
+					effect.name = "ptcl_AreaBossAppear";
+					effect.transform.SetParent(RsGUIManager.uiCamera.transform, false);
+					effect.transform.localPosition = new UnityEngine.Vector3(effect.transform.localPosition.x, 70f, effect.transform.localPosition.z);
+					bossAppearEffect = effect.GetComponent<ParticleActivation>();
 				});
 			}
 			// Waits one frame so the effect instantiated by the load callback is in place before
@@ -412,9 +412,9 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			{
 				SoundManager.BgmCrossFade(SoundManager.BGM_ID._BGM028, 1f, true, 1f);
 			}
-			if (m_ptclBossAppear != null)
+			if (bossAppearEffect != null)
 			{
-				m_ptclBossAppear.PlayOneShot(true);
+				bossAppearEffect.PlayOneShot(true);
 			}
 			SoundManager.SeStagingPlay("appear", 1f, false);
 			yield return new WaitForSeconds(0.25f);
@@ -424,13 +424,13 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			// Total staging after the effect starts is 0.25 + 0.25 + 2 = 2.5 seconds. The effect
 			// is then deactivated and destroyed.
 			yield return new WaitForSeconds(2f);
-			if (m_ptclBossAppear != null)
+			if (bossAppearEffect != null)
 			{
-				m_ptclBossAppear.SetActivate(false);
-				UnityEngine.Object.Destroy(m_ptclBossAppear.gameObject);
+				bossAppearEffect.SetActivate(false);
+				UnityEngine.Object.Destroy(bossAppearEffect.gameObject);
 			}
 			yield return null;
-			m_ptclBossAppear = null;
+			bossAppearEffect = null;
 		}
 		bool end_wait = false;
 		// The first-boss sub tutorial holds the battle start until its talk callback clears
