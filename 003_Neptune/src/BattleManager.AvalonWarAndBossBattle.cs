@@ -329,12 +329,12 @@ public partial class BattleManager : RsSingleton<BattleManager>
 			});
 		}
 		this.MyCharacter.SetIdleBattle2();
-		GameObject _obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
-		UnityEngine.Vector3 _pos = _obj.transform.position;
-		UnityEngine.Vector3 _vec = this.CameraObject.GetComponent<UnityEngine.Camera>().WorldToScreenPoint(this.MyCharacter.transform.position);
-		UnityEngine.Vector3 _vec2 = RsGUIManager.ScreenToWorld(_vec, null);
-		_pos.x = _vec2.x + 0.02f;
-		_obj.transform.position = _pos;
+		GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+		UnityEngine.Vector3 _pos = exclamation.transform.position;
+		UnityEngine.Vector3 screenPos = this.CameraObject.GetComponent<UnityEngine.Camera>().WorldToScreenPoint(this.MyCharacter.transform.position);
+		UnityEngine.Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos, null);
+		_pos.x = worldPos.x + 0.02f;
+		exclamation.transform.position = _pos;
 		this.StartEffectStoryBossAppear();
 		// The older API asks the server to start the boss battle here. With the new API this
 		// request is skipped.

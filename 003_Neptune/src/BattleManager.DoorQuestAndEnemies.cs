@@ -47,13 +47,13 @@ public partial class BattleManager : RsSingleton<BattleManager>
             MyCharacter.SetIdleBattle2();
 
             // !発見
-            GameObject _obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+            GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
 
-            Vector3 _pos = _obj.transform.position;
-            Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-            Vector3 _vec2 = RsGUIManager.ScreenToWorld(_vec);
-            _pos.x = _vec2.x + 0.02f;
-            _obj.transform.position = _pos;
+            Vector3 _pos = exclamation.transform.position;
+            Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+            Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos);
+            _pos.x = worldPos.x + 0.02f;
+            exclamation.transform.position = _pos;
 
             // 1sウェイト
             yield return new WaitForSeconds(1.0f);
@@ -978,14 +978,14 @@ public partial class BattleManager : RsSingleton<BattleManager>
         ErrandObjectEffect.SetActivate(true);
 
         // (!発見)
-        GameObject _obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+        GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
 
-        Vector3 _pos = _obj.transform.position;
+        Vector3 _pos = exclamation.transform.position;
         // ワールド座標をスクリーン座標にして、X座標だけとりたい
-        Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-        Vector3 _vec2 = RsGUIManager.ScreenToWorld(_vec);
-        _pos.x = _vec2.x + 0.02f;
-        _obj.transform.position = _pos;
+        Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+        Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos);
+        _pos.x = worldPos.x + 0.02f;
+        exclamation.transform.position = _pos;
 
         // (1sウェイト)
         yield return new WaitForSeconds(1.0f);

@@ -460,8 +460,8 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
 		GameObject _effectAppearExclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
 		Vector3 temp = _effectAppearExclamation.transform.position;
-		Vector3 vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-		Vector3 worldPos = RsGUIManager.ScreenToWorld(vec, null);
+		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+		Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos, null);
 		// Only x is taken from the character's screen position; y and z stay as the prefab placed
 		// them.
 		temp.x = worldPos.x + 0.02f;

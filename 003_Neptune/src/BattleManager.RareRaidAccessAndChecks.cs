@@ -882,12 +882,12 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		avalonWarEnemy.SetRunInPlay();
 		yield return new WaitForSeconds(0.7f);
 		MyCharacter.SetIdleBattle2();
-		GameObject _obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
-		Vector3 _pos = _obj.transform.position;
-		Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-		Vector3 _vec2 = RsGUIManager.ScreenToWorld(_vec);
-		_pos.x = _vec2.x + 0.02f;
-		_obj.transform.position = _pos;
+		GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+		Vector3 _pos = exclamation.transform.position;
+		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+		Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos);
+		_pos.x = worldPos.x + 0.02f;
+		exclamation.transform.position = _pos;
 		GameObject _go = RsGUIManager.CreateUI("AvalonWar/UIPartsAvalonWarCardSelect", uiQuest.transform.parent);
 		avalonWarCardSelect = _go.GetComponent<UIPartsAvalonWarCardSelect>();
 		avalonWarCardSelect.SetSelectCallback(AvalonWarSelectEnd);
