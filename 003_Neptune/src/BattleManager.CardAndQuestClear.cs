@@ -578,17 +578,17 @@ public partial class BattleManager : RsSingleton<BattleManager>
                         QuestDebugLog(">@>@>@>@> co_EndNormalQuestClearAnim -> IsStageClear");
                     }
                 }
-                int m_clearType = 0;
-                string m_questName = string.Empty;
+                int clearType = 0;
+                string questName = string.Empty;
                 if (UISupporter.IsLastStage(masterDataManager.questWork.SelectQuestId) == true)
                 {
-                    m_clearType = 2;
-                    m_questName = masterDataManager.questWork.SelectAreaName;
+                    clearType = 2;
+                    questName = masterDataManager.questWork.SelectAreaName;
                 }
                 else
                 {
-                    m_clearType = 1;
-                    m_questName = masterDataManager.questWork.SelectStageName;
+                    clearType = 1;
+                    questName = masterDataManager.questWork.SelectStageName;
                 }
 
                 // エリアクリアの場合は、パーティクリアタイミングを変更（ジョブ獲得演出後に出現）
