@@ -105,12 +105,12 @@ public partial class BattleManager : RsSingleton<BattleManager>
                     UIPanel p = resultDialog.gameObject.GetComponent<UIPanel>();
                     if (p != null)
                     {
-                        var tmp = p.depth;
-                        if (tmp > 10000)
+                        var depth = p.depth;
+                        if (depth > 10000)
                         {
-                            tmp -= 10000;
+                            depth -= 10000;
                         }
-                        p.depth = tmp;
+                        p.depth = depth;
                     }
 
                     resultDialog.callBack = delegate()
@@ -192,12 +192,12 @@ public partial class BattleManager : RsSingleton<BattleManager>
             UIPanel p = resultDialog0.gameObject.GetComponent<UIPanel>();
             if (p != null)
             {
-                var tmp = p.depth;
-                if (tmp > 10000)
+                var depth = p.depth;
+                if (depth > 10000)
                 {
-                    tmp -= 10000;
+                    depth -= 10000;
                 }
-                p.depth = tmp;
+                p.depth = depth;
             }
 
             resultDialog0.callBack = delegate()
@@ -563,25 +563,25 @@ public partial class BattleManager : RsSingleton<BattleManager>
     {
         { // クエスト中に出現する敵から、経験値の範囲に収まる敵を抽出
             List<int> listEnemyIdEqualExp = new List<int>();
-            foreach (int enemyIdEnableAppear in this.enemyIdEnableAppear)
+            foreach (int enemyId in this.enemyIdEnableAppear)
             {
                 int expMin = 0;
                 int expMax = 0;
-                if (EnemyIdExpMinList.ContainsKey(enemyIdEnableAppear))
+                if (EnemyIdExpMinList.ContainsKey(enemyId))
                 {
-                    expMin = EnemyIdExpMinList[enemyIdEnableAppear];
+                    expMin = EnemyIdExpMinList[enemyId];
                 }
-                if (EnemyIdExpMaxList.ContainsKey(enemyIdEnableAppear))
+                if (EnemyIdExpMaxList.ContainsKey(enemyId))
                 {
-                    expMax = EnemyIdExpMaxList[enemyIdEnableAppear];
+                    expMax = EnemyIdExpMaxList[enemyId];
                 }
 
-                Debug.LogWarning("SearchEnemyId : enemyId = " + enemyIdEnableAppear + ", expMin = " + expMin + ", expMax = " + expMax);
+                Debug.LogWarning("SearchEnemyId : enemyId = " + enemyId + ", expMin = " + expMin + ", expMax = " + expMax);
                 // The range check is inclusive at both ends. An id missing from a range dictionary
                 // falls back to 0, so it matches only exp 0.
                 if (expMin <= exp && exp <= expMax)
                 {
-                    listEnemyIdEqualExp.Add(enemyIdEnableAppear);
+                    listEnemyIdEqualExp.Add(enemyId);
                 }
             }
 
