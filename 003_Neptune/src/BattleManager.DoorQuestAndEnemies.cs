@@ -336,9 +336,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
     private Dictionary<string, object> UnityCOnstJsonToDictionary(string jsonRaw)
     {
         // A JSON string that is not an object, or a null deserialize result, gives null.
-        Dictionary<string, object> dicWork = null;;
-        dicWork = MiniJSON.Json.Deserialize(jsonRaw) as Dictionary<string, object>;
-        return dicWork;
+        return MiniJSON.Json.Deserialize(jsonRaw) as Dictionary<string, object>;
     }
 
     private void DoorQuestJsonParse()
