@@ -324,9 +324,8 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
 						Action<UIScreenJobGet> func = (UIScreenJobGet _screen_jg) =>
 						{
-							UIScreenJobGet _screen_jg2 = _screen_jg;
 							var is_world_clear = IsWorldClear;
-							_screen_jg2.Boot(masterDataManager.questWork.SelectOpenJobId, 0, is_world_clear, () =>
+							_screen_jg.Boot(masterDataManager.questWork.SelectOpenJobId, 0, is_world_clear, () =>
 							{
 								if (RsSingleton<TutorialManager>.Instance.CheckBootSubTutorial(TutorialManager.SUB_TUTORIAL_ID.AFTER_SAKURA_FIRST_EVENT))
 								{
