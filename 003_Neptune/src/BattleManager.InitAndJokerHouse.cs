@@ -151,31 +151,31 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
 		// Only decisionQuestId becomes the warp target. The three world ids are collected and
 		// logged only.
-		int id0 = m_questExecutionData.action[0].warpWorldQuestId1;
-		int id1 = m_questExecutionData.action[0].warpWorldQuestId2;
-		int id2 = m_questExecutionData.action[0].warpWorldQuestId3;
-		int id3 = m_questExecutionData.action[0].decisionQuestId;
+		int warpId1 = m_questExecutionData.action[0].warpWorldQuestId1;
+		int warpId2 = m_questExecutionData.action[0].warpWorldQuestId2;
+		int warpId3 = m_questExecutionData.action[0].warpWorldQuestId3;
+		int decisionQuestId = m_questExecutionData.action[0].decisionQuestId;
 
-		if (id0 > 0)
+		if (warpId1 > 0)
 		{
-			warpIds.Add(id0);
+			warpIds.Add(warpId1);
 		}
 
-		if (id1 > 0)
+		if (warpId2 > 0)
 		{
-			warpIds.Add(id1);
+			warpIds.Add(warpId2);
 		}
 
-		if (id2 > 0)
+		if (warpId3 > 0)
 		{
-			warpIds.Add(id2);
+			warpIds.Add(warpId3);
 		}
 
 		foreach (int id in warpIds)
 		{
 			LogHelper.LogWarning("### FullMoon WarpQuestIds :" + id);
 		}
-		masterDataManager.questWork.WarpAfterQuestId = id3;
+		masterDataManager.questWork.WarpAfterQuestId = decisionQuestId;
 
 		return true;
 	}
