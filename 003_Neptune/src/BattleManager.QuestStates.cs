@@ -250,8 +250,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		{
 		case masterDataManager.eAssetCategory.STAMINA:
 			// For stamina, an asset value of 1 is AP and every other value is BP.
-			bool isBP = (assetValue == 1) ? false : true;
-			if(isBP) {
+			if(assetValue != 1) {
 				return UIScreenQuestBattle.TOGGLE_MIDDLE_RESULT.BP_FAR;
 			} else {
 				return UIScreenQuestBattle.TOGGLE_MIDDLE_RESULT.AP_FAR;
