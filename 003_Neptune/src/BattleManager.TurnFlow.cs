@@ -504,7 +504,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                 TurnObjectCurrent.actionType = _actionType;
                 // stepList is indexed by m_CurrentTurn, so this assumes stepList holds at least
                 // m_CurrentTurn + 1 entries whenever it is non-empty.
-                TurnObjectCurrent.Gauge = (int) m_questExecutionData.stepList[m_CurrentTurn].progress;
+                TurnObjectCurrent.Gauge = m_questExecutionData.stepList[m_CurrentTurn].progress;
                 TurnObjectCurrent.SetRunIn();
                 TurnObjectCurrent.SetSpeed(GetEnemySpeed(IsAutoAttack));
             }
