@@ -37,18 +37,18 @@ public partial class BattleManager : RsSingleton<BattleManager>
                 // step count of 5.
                 apiRequestQuest.stepCount = m_CurrentTurn + 1;
                 apiRequestQuest.hash = m_questExecutionData.hash;
-                int diff = 0;
+                int stepIndex = 0;
                 List<uQuestActionStepListData> stepList = new List<uQuestActionStepListData> ();
                 // Copies the executed steps in order, up to and including the current turn. With a
                 // current turn of 2, only the first three steps are sent. Any steps after that are
                 // dropped.
                 foreach (uQuestActionStepListData s in m_questExecutionData.stepList) {
-                    if (diff <= m_CurrentTurn) {
+                    if (stepIndex <= m_CurrentTurn) {
                         stepList.Add (s);
                     } else {
                         break;
                     }
-                    diff++;
+                    stepIndex++;
                 }
                 apiRequestQuest.stepList = new List<uQuestActionStepListData>();
                 apiRequestQuest.stepList = stepList;
