@@ -803,12 +803,11 @@ public partial class BattleManager : RsSingleton<BattleManager>
             }
             
 
-			string screenName = screenNameToBeRequested;
 			UIScreenQuestBattle screenQB = null;
             Action<UIScreenQuestBattle> screenLoaded = (UIScreenQuestBattle screen) => {
                 screenQB = screen;
             };
-            RsGUIManager.ReqScreen<UIScreenQuestBattle>( screenName, true, false, true, screenLoaded );
+            RsGUIManager.ReqScreen<UIScreenQuestBattle>( screenNameToBeRequested, true, false, true, screenLoaded );
 
 			// ロード待ち
 			while ( screenQB == false || !screenQB.isOnShowned ) {
