@@ -625,7 +625,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                     {
                         if (orgPref != null)
                         {
-                            GameObject go = GameObject.Instantiate(orgPref) as GameObject;
+                            GameObject go = GameObject.Instantiate(orgPref);
                             go.transform.parent = RsGUIManager.uiCamera.transform;
                             go.transform.localScale = Vector3.one;
 
