@@ -335,7 +335,7 @@ public partial class BattleManager : RsSingleton<BattleManager>{
 				reqPt.actionData1 = masterDataManager.questWork.DoorPointTmpBuffer;
 				reqPt.stepList = m_questExecutionData.stepList;
 				reqPt.questId = m_questExecutionData.questId;
-				reqPt.actionType = 31;
+				reqPt.actionType = (int)BattleManagerApi.ACTION_TYPE.QUEST_CLEAR;
 				reqPt.stepCount = 0;
 				requestList.Add(reqPt);
 				requestList.Add(new APIRequestUserStatus());

@@ -32,7 +32,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                 APIRequestWorldQuestSave apiRequestQuest = new APIRequestWorldQuestSave ();
                 apiRequestQuest.questId = m_questExecutionData.questId;
                 // The action type sent depends on whether the boss battle was won or lost.
-                apiRequestQuest.actionType = masterDataManager.questWork.IsBossBattleWin ? 33 : 34;
+                apiRequestQuest.actionType = masterDataManager.questWork.IsBossBattleWin ? (int)BattleManagerApi.ACTION_TYPE.BOSS_WIN : (int)BattleManagerApi.ACTION_TYPE.BOSS_LOSE;
                 // The server counts steps from one, so a zero-based current turn of 4 reports a
                 // step count of 5.
                 apiRequestQuest.stepCount = m_CurrentTurn + 1;

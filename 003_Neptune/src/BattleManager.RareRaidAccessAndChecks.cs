@@ -187,7 +187,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		APIRequestMineQuestSaveTimeOver request = new APIRequestMineQuestSaveTimeOver();
 		request.SetRewardList(RsSingleton<SaveDataManager>.Instance.MineGetRewardList);
 		request.questId = m_questExecutionData.questId;
-		request.actionType = 72;
+		request.actionType = (int)BattleManagerApi.ACTION_TYPE.TIME_OVER;
 		// stepCount is one-based while m_CurrentTurn is zero-based, so turn 2 reports a count of
 		// 3.
 		request.stepCount = m_CurrentTurn + 1;
