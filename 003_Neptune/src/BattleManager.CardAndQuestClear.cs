@@ -603,14 +603,14 @@ public partial class BattleManager : RsSingleton<BattleManager>
                         // Category 5 takes the JOB path and waits for AccessJobList before the job
                         // id is stored. Category 18 takes the MATERIAL path, and any other
                         // category takes the AREA path.
-                        if (reward.assetCategoryId == 5)
+                        if (reward.assetCategoryId == (int)masterDataManager.eAssetCategory.JOB)
                         {
                             clearTypeForBattleManager = CLEAR_TYPE.JOB;
                             yield return AccessJobList();
                             IsGoJobGet = true;
                             masterDataManager.questWork.SelectOpenJobId = reward.assetValue;
                         }
-                        else if (reward.assetCategoryId == 18)
+                        else if (reward.assetCategoryId == (int)masterDataManager.eAssetCategory.ABILITY)
                         {
                             clearTypeForBattleManager = CLEAR_TYPE.MATERIAL;
                             IsGoMaterialGet = true;

@@ -532,7 +532,7 @@ public partial class BattleManager : RsSingleton<BattleManager>
                     case uQuestMissionTurnData.eEventType.DROP_ITEM:
                         CardObject.EventAction = questMissionStartData.turn[m_CurrentTurn].eventAction;
                         // Only asset category 1 sets the card-obtained flag.
-                        if (CardObject.EventAction.dropItem.assetCategoryId == 1)
+                        if (CardObject.EventAction.dropItem.assetCategoryId == (int)masterDataManager.eAssetCategory.CARD)
                         {
                             masterDataManager.questWork.IsGetCard = true;
                         }
