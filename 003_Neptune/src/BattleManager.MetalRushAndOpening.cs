@@ -459,13 +459,13 @@ public partial class BattleManager : RsSingleton<BattleManager>
 		yield return new WaitForSeconds(0.5f);
 
 		GameObject _effectAppearExclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
-		Vector3 temp = _effectAppearExclamation.transform.position;
+		Vector3 pos = _effectAppearExclamation.transform.position;
 		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
 		Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos, null);
 		// Only x is taken from the character's screen position; y and z stay as the prefab placed
 		// them.
-		temp.x = worldPos.x + 0.02f;
-		_effectAppearExclamation.transform.position = temp;
+		pos.x = worldPos.x + 0.02f;
+		_effectAppearExclamation.transform.position = pos;
 
 		MineObject.effectAppear.gameObject.SetActive(true);
 		MineObject.effectAppear.SetActivate(true);
@@ -476,9 +476,9 @@ public partial class BattleManager : RsSingleton<BattleManager>
 
 
 		// 左端のナイトの後ろまで移動する
-		temp = MineObject.transform.localPosition;
-		temp.x = 8.0f;
-		MineObject.DoMove(temp, 0.95f, 0, true, () =>
+		pos = MineObject.transform.localPosition;
+		pos.x = 8.0f;
+		MineObject.DoMove(pos, 0.95f, 0, true, () =>
 		{
 			_isEndrun = true;
 			MyCharacter.SetIdle();
