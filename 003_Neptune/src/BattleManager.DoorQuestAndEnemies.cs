@@ -365,10 +365,10 @@ public partial class BattleManager : RsSingleton<BattleManager>
         {
             // The raw step array is wrapped in an object under jsonDataList so that it can be
             // mapped by CreateInstanceMethod.
-            string work = "{\"jsonDataList\":" + masterDataManager.Instance.DoorQuest.worldStatus.stepJson + "}";
+            string wrappedJson = "{\"jsonDataList\":" + masterDataManager.Instance.DoorQuest.worldStatus.stepJson + "}";
 
             Dictionary<string, object> dic;
-            dic = MiniJSON.Json.Deserialize(work) as Dictionary<string, object>;
+            dic = MiniJSON.Json.Deserialize(wrappedJson) as Dictionary<string, object>;
 
             var json = APIResponseBase.CreateInstanceMethod<uDoorQuestDataStepJson>(dic);
 
