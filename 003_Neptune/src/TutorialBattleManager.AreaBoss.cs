@@ -512,8 +512,8 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 
         GameObject go_fukidashi = RsGUIManager.CreateUI( "Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject );
         Vector3 _pos = go_fukidashi.transform.position;
-        Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-        Vector3 worldPosition = RsGUIManager.ScreenToWorld( _vec );
+        Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+        Vector3 worldPosition = RsGUIManager.ScreenToWorld( screenPos );
         _pos.x = worldPosition.x + 0.02f;
         go_fukidashi.transform.position = _pos;
 

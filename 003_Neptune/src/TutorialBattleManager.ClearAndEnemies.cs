@@ -325,17 +325,17 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 						QuestDebugLog(">@>@>@>@> co_EndNormalQuestClearAnim -> IsStageClear");
 					}
 				}
-				int m_clearType = 0;
-				string m_questName = string.Empty;
+				int clearType = 0;
+				string questName = string.Empty;
 				if (UISupporter.IsLastStage(masterDataManager.questWork.SelectQuestId))
 				{
-					m_clearType = 2;
-					m_questName = masterDataManager.questWork.SelectAreaName;
+					clearType = 2;
+					questName = masterDataManager.questWork.SelectAreaName;
 				}
 				else
 				{
-					m_clearType = 1;
-					m_questName = masterDataManager.questWork.SelectStageName;
+					clearType = 1;
+					questName = masterDataManager.questWork.SelectStageName;
 				}
 				if (IsAreaClear)
 				{
@@ -421,22 +421,22 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					string _stage_name = masterDataManager.Instance.GetQuestStageData(masterDataManager.questWork.SelectStageId).Name;
 					string _quest_name = masterDataManager.Instance.GetQuestMissionData(masterDataManager.questWork.SelectMissionId).Name;
 					int _priority = masterDataManager.Instance.GetQuestStageData(masterDataManager.questWork.SelectStageId).Priority;
-					int m_clearType = 0;
-					string m_questName = string.Empty;
+					int clearType = 0;
+					string questName = string.Empty;
 					if (m_nextStatus == uQuestMissionClearData.eNextStatus.AREA_BOSSBATTLE)
 					{
-						m_clearType = 2;
-						m_questName = _area_name;
+						clearType = 2;
+						questName = _area_name;
 					}
 					else if (m_nextStatus == uQuestMissionClearData.eNextStatus.STAGE_BOSSBATTLE)
 					{
-						m_clearType = 1;
-						m_questName = "クエスト" + _quest_name;
+						clearType = 1;
+						questName = "クエスト" + _quest_name;
 					}
 					else
 					{
-						m_clearType = 0;
-						m_questName = "クエスト" + _quest_name;
+						clearType = 0;
+						questName = "クエスト" + _quest_name;
 					}
 					if (m_nextStatus == uQuestMissionClearData.eNextStatus.AREA_BOSSBATTLE)
 					{
@@ -587,14 +587,14 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		ErrandObjectEffect.SetActivate(true);
 		yield return new WaitForSeconds(0.5f);
 		MyCharacter.SetIdleBattle2();
-		GameObject _obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
-		Vector3 _pos = _obj.transform.position;
+		GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+		Vector3 _pos = exclamation.transform.position;
 		// The exclamation mark goes above the character by projecting its world position to screen
 		// space and back into UI space.
-		Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-		Vector3 _vec2 = RsGUIManager.ScreenToWorld(_vec, null);
-		_pos.x = _vec2.x + 0.02f;
-		_obj.transform.position = _pos;
+		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+		Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos, null);
+		_pos.x = worldPos.x + 0.02f;
+		exclamation.transform.position = _pos;
 		yield return new WaitForSeconds(1f);
 		MyCharacter.SetRun(true);
 		bool _isEndrun = false;

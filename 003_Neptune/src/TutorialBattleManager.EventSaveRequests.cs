@@ -492,23 +492,23 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
         api.questId = m_questExecutionData.questId;
         api.actionType = 72;
         api.stepCount = m_CurrentTurn + 1;
-        int step = 0;
-        List<uQuestActionStepListData> list = new List<uQuestActionStepListData>();
-        foreach (uQuestActionStepListData s in m_questExecutionData.stepList)
+        int stepIndex = 0;
+        List<uQuestActionStepListData> steps = new List<uQuestActionStepListData>();
+        foreach (uQuestActionStepListData step in m_questExecutionData.stepList)
         {
             // Same cut-off as in the mine appear requests: indexes up to and including
             // m_CurrentTurn, so the list length matches stepCount.
-            if (step <= m_CurrentTurn)
+            if (stepIndex <= m_CurrentTurn)
             {
-                list.Add(s);
+                steps.Add(step);
             }
             else
             {
                 break;
             }
-            step++;
+            stepIndex++;
         }
-        api.stepList = list;
+        api.stepList = steps;
         return api;
     }
 

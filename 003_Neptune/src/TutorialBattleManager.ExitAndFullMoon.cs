@@ -249,13 +249,13 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		StopAddLogForIlligalTurn();
 		ClearLogForIlligalTurn();
 
-		bool flag = true;
+		bool isFadeOut = true;
 		if (IsFullMoonSelect && fullmoon_clear)
 		{
-			flag = false;
+			isFadeOut = false;
 		}
 
-		if (flag)
+		if (isFadeOut)
 		{
 			RsGUIManager.CameraFadeBlackOut(0.8f, OnEndExitFade, false);
 		}
@@ -703,16 +703,16 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 	{
 		// オブジェクト移動
 
-		var flag = false;
+		var isEndMove = false;
 		var pos = ExtraObject.transform.localPosition;
 		pos.x = 8f;
 
 		ExtraObject.DoMove(pos, 0.3f, 0f, true
 			, () => {
-				flag = true;
+				isEndMove = true;
 			});
 
-		while (flag == false)
+		while (isEndMove == false)
 		{
 			yield return null;
 		}
@@ -838,8 +838,8 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		//---------------------------------
 		int currentFloor = masterDataManager.questWork.FullMoonBeforeFloorNum;
 
-		GameObject obj__ = RsGUIManager.CreateUI("FullMoon/UIPartsFullMoonStairSelect", this.uiQuest.transform.parent);
-		_fullMoonStairSelect = obj__.GetComponent<UIPartsFullMoonStairSelect>();
+		GameObject stairSelectObj = RsGUIManager.CreateUI("FullMoon/UIPartsFullMoonStairSelect", this.uiQuest.transform.parent);
+		_fullMoonStairSelect = stairSelectObj.GetComponent<UIPartsFullMoonStairSelect>();
 		uFullMoonQuestExecutionData execFullMoon = m_questExecutionData as uFullMoonQuestExecutionData;
 		List<uFullMoonQuestReward> rewardList = execFullMoon.rewardList;
 		_fullMoonStairSelect.StartAnimation(currentFloor
@@ -921,10 +921,10 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 
 	private void ShowErrorMsg(string message = null)
 	{
-		string text
+		string shownMessage
 			= RsUtil.IsNullOrEmpty(message) ? "予期せぬエラーが発生しました" : message;
 
-		UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK,
+		UIDialogMsg.ShowDialog(string.Empty, shownMessage, UIDialog.CommandType.OK,
 			(int x) =>
 			{
 				RsGUIManager.RemoveDialogAll(true);

@@ -399,11 +399,11 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		// old one. It stays 0 if the quest is already cleared or the list is empty.
 		if (RsSingleton<BattleManager>.Instance.IsNewAPI() == true)
 		{
-			List<uQuestActionStepListData> s = m_questExecutionData.stepList;
-			if (isAlreadyClear == false && s.Count > 0)
+			List<uQuestActionStepListData> steps = m_questExecutionData.stepList;
+			if (isAlreadyClear == false && steps.Count > 0)
 			{
 				// 最後の表示
-				nowProgress = s[s.Count - 1].progress;
+				nowProgress = steps[steps.Count - 1].progress;
 			}
 		}
 		else
@@ -412,22 +412,22 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			{
 				case QUEST_TYPE.STORY:
 					{
-						uQuestMissionResultData r = masterDataManager.Instance.StoryQuestMissionStart.missionResult;
-						if (isAlreadyClear == false && r.turn.Count > 0)
+						uQuestMissionResultData resultData = masterDataManager.Instance.StoryQuestMissionStart.missionResult;
+						if (isAlreadyClear == false && resultData.turn.Count > 0)
 						{
 							// 最後の表示
-							nowProgress = r.turn[r.turn.Count - 1].gauge;
+							nowProgress = resultData.turn[resultData.turn.Count - 1].gauge;
 						}
 						break;
 					}
 				case QUEST_TYPE.ERRAND:
 				default:
 					{
-						uQuestMissionResultData r = masterDataManager.Instance.QuestMissionStart.missionResult;
-						if (isAlreadyClear == false && r.turn.Count > 0)
+						uQuestMissionResultData resultData = masterDataManager.Instance.QuestMissionStart.missionResult;
+						if (isAlreadyClear == false && resultData.turn.Count > 0)
 						{
 							// 最後の表示
-							nowProgress = r.turn[r.turn.Count - 1].gauge;
+							nowProgress = resultData.turn[resultData.turn.Count - 1].gauge;
 						}
 						break;
 					}
@@ -612,14 +612,14 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 
 		yield return new WaitForSeconds(0.5f);
 
-		GameObject _go = RsGUIManager.CreateUI( "Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject );
-		Vector3 _p = _go.transform.position;
+		GameObject exclamation = RsGUIManager.CreateUI( "Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject );
+		Vector3 _p = exclamation.transform.position;
 		// The player's world position is turned into a screen point and then into UI world space.
 		// The mark is placed 0.02 to its right, at the character's x.
-		Vector3 _vec = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
-		Vector3 _vec2 = RsGUIManager.ScreenToWorld( _vec );
-		_p.x = _vec2.x + 0.02f;
-		_go.transform.position = _p;
+		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(MyCharacter.transform.position);
+		Vector3 worldPos = RsGUIManager.ScreenToWorld( screenPos );
+		_p.x = worldPos.x + 0.02f;
+		exclamation.transform.position = _p;
 
 		MineObject.effectAppear.gameObject.SetActive(true);
 		MineObject.effectAppear.SetActivate(true);
@@ -666,15 +666,15 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		// The list is sorted by descending Priority, so userBeforeAlloyCounts follows that order.
 		// Items the user lacks are counted as 0.
 		alloyList.Sort(delegate (ItemData x, ItemData y) {
-			ItemData xx = masterDataManager.Instance.GetItemData (x.ItemId);
-			ItemData yy = masterDataManager.Instance.GetItemData (y.ItemId);
+			ItemData itemX = masterDataManager.Instance.GetItemData (x.ItemId);
+			ItemData itemY = masterDataManager.Instance.GetItemData (y.ItemId);
 
-			// When xx is null the first test fails, and the else-if then reads xx.Priority.
-			if (xx != null && xx.Priority > yy.Priority)
+			// When itemX is null the first test fails, and the else-if then reads itemX.Priority.
+			if (itemX != null && itemX.Priority > itemY.Priority)
 			{
 				return -1;
 			}
-			else if (xx.Priority < yy.Priority)
+			else if (itemX.Priority < itemY.Priority)
 			{
 				return 1;
 			}

@@ -32,9 +32,9 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 			requests.Add(new APIRequestRaidbossRareLeagueAssign());
 			requests.Add(new APIRequestRaidbossRareEventInfo());
 			
-			APIRequestQuestMissionInfo request2 = new APIRequestQuestMissionInfo();
-			request2.worldId = masterDataManager.questWork.SelectWorldId;
-			requests.Add(request2);
+			APIRequestQuestMissionInfo missionInfoRequest = new APIRequestQuestMissionInfo();
+			missionInfoRequest.worldId = masterDataManager.questWork.SelectWorldId;
+			requests.Add(missionInfoRequest);
 			
 			APIRequestRaidbossProgress raidbossProgressRequst = new APIRequestRaidbossProgress();
 			raidbossProgressRequst.raidbossIds = new List<object>();
@@ -64,8 +64,8 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
 					// The stored value is a JSON string holding a canned mission-start response.
 					// Only the first entry of valueList is read, so an empty list throws inside
 					// the success callback.
-					uQuestMissionStart instance = APIResponseBase.CreateInstanceMethod<uQuestMissionStart>( MiniJSON.Json.Deserialize(res.valueList[0].unityValue) as Dictionary<string, object>);
-					masterDataManager.Instance.QuestMissionStart = instance;
+					uQuestMissionStart missionStart = APIResponseBase.CreateInstanceMethod<uQuestMissionStart>( MiniJSON.Json.Deserialize(res.valueList[0].unityValue) as Dictionary<string, object>);
+					masterDataManager.Instance.QuestMissionStart = missionStart;
 					this.OnSuccess_QUEST_MISSION_START();
 				}, // 失敗時はHidden
 				(APIError x) => {
@@ -133,9 +133,9 @@ public partial class TutorialBattleManager: RsSingleton<TutorialBattleManager>
             requests.Add(new APIRequestRaidbossRareLeagueAssign());
             requests.Add(new APIRequestRaidbossRareEventInfo());
 
-            APIRequestQuestMissionInfo request2 = new APIRequestQuestMissionInfo();
-            request2.worldId = masterDataManager.questWork.SelectWorldId;
-            requests.Add(request2);
+            APIRequestQuestMissionInfo missionInfoRequest = new APIRequestQuestMissionInfo();
+            missionInfoRequest.worldId = masterDataManager.questWork.SelectWorldId;
+            requests.Add(missionInfoRequest);
 
             APIRequestRaidbossProgress raidbossProgressRequst = new APIRequestRaidbossProgress();
             raidbossProgressRequst.raidbossIds = new List<object>();

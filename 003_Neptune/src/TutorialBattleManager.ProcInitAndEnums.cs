@@ -377,8 +377,8 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			{
 				if(null == manager.m_Shutter)
 				{
-					GameObject obj = RsGUIManager.CreateUI("Animation/UIAnimationQuestShutter", RsGUIManager.uiCamera.gameObject);
-					manager.m_Shutter = obj.GetComponent<UIAnimationQuestShutter>();				
+					GameObject shutterObj = RsGUIManager.CreateUI("Animation/UIAnimationQuestShutter", RsGUIManager.uiCamera.gameObject);
+					manager.m_Shutter = shutterObj.GetComponent<UIAnimationQuestShutter>();				
 				}
 				manager.m_Shutter.CloseShutter(OnShutterAnimEnd);
 			}		
@@ -479,12 +479,12 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				break;
 			}			
 			yield return RsSingleton<RsAssetManager>.Instance.LoadQuestFieldPrefabAsync(_fieldArea, _fieldBase, 
-				(_o)=>
+				(fieldPrefab)=>
 				{
 					// The loaded field is parented with its local transform kept and its scale
 					// forced to 1. Its ScrollableObject is turned off so the field does not
 					// scroll.
-					GameObject fieldObj = Instantiate(_o) as GameObject;
+					GameObject fieldObj = Instantiate(fieldPrefab) as GameObject;
 					manager.m_fieldObj = fieldObj.GetComponent<FieldObject>();
 					manager.m_fieldObj.transform.SetParent(manager.BackGroundParent, false);
 					manager.m_fieldObj.transform.localScale = new Vector3(1f, 1f, 1f);	

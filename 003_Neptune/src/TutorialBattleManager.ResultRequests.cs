@@ -126,9 +126,9 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				{
 					// Only the first value in the reply is read. Its text is JSON that is parsed
 					// into the mission result.
-					var Json = MiniJSON.Json.Deserialize( res.valueList[0].unityValue ) as Dictionary<string, object>;
+					var resultJson = MiniJSON.Json.Deserialize( res.valueList[0].unityValue ) as Dictionary<string, object>;
 					
-					uQuestMissionResult missionResult = APIResponseBase.CreateInstanceMethod<uQuestMissionResult>( Json );
+					uQuestMissionResult missionResult = APIResponseBase.CreateInstanceMethod<uQuestMissionResult>( resultJson );
 					
 					masterDataManager.Instance.QuestMissionResult = missionResult;
 					

@@ -332,10 +332,10 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 			}, OnError_QuestExecuteSave);
 		}
 		case QUEST_TYPE.STORY:
-			List<APIRequestBase> requestList1 = new List<APIRequestBase>();
-			APIRequestStoryMissionResult req1 = new APIRequestStoryMissionResult();
-			req1.actionId = questMissionStartData.actionId;
-			req1.turnStart = m_StartTurn;
+			List<APIRequestBase> storyRequestList = new List<APIRequestBase>();
+			APIRequestStoryMissionResult storyResultRequest = new APIRequestStoryMissionResult();
+			storyResultRequest.actionId = questMissionStartData.actionId;
+			storyResultRequest.turnStart = m_StartTurn;
 			// turnEnd depends on how far play got. After ATTACK_END or CLEAR the current turn has
 			// finished and counts; otherwise the previous turn is the last one that did. For
 			// example, with m_CurrentTurn 2 mid-attack, turnEnd is the turn value of entry 1. When
@@ -344,9 +344,9 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 			{
 				if(questState == QUEST_STATE.ATTACK_END || questState == QUEST_STATE.CLEAR)
 				{
-					req1.turnEnd = questMissionStartData.turn[m_CurrentTurn].turn;
+					storyResultRequest.turnEnd = questMissionStartData.turn[m_CurrentTurn].turn;
 				} else {
-					req1.turnEnd = questMissionStartData.turn[m_CurrentTurn-1].turn;
+					storyResultRequest.turnEnd = questMissionStartData.turn[m_CurrentTurn-1].turn;
 				}
 			}else if( m_CurrentTurn == 0) {
 				if( TurnObjectCurrent.eventType == uQuestMissionTurnData.eEventType.CLEAR ||
@@ -354,20 +354,20 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
 				{
 					if(questState == QUEST_STATE.ATTACK_END || questState == QUEST_STATE.CLEAR)
 					{
-						req1.turnEnd = questMissionStartData.turn[m_CurrentTurn].turn;
+						storyResultRequest.turnEnd = questMissionStartData.turn[m_CurrentTurn].turn;
 					} else {
-						req1.turnEnd = m_CurrentTurn;
+						storyResultRequest.turnEnd = m_CurrentTurn;
 					}
 				}else{
-					req1.turnEnd = m_CurrentTurn;
+					storyResultRequest.turnEnd = m_CurrentTurn;
 				}
 			}
-			requestList1.Add (req1);
+			storyRequestList.Add (storyResultRequest);
 			
-			requestList1.Add (new APIRequestUserStatus ());
-			requestList1.Add (new APIRequestRaidbossOccurrence ());
+			storyRequestList.Add (new APIRequestUserStatus ());
+			storyRequestList.Add (new APIRequestRaidbossOccurrence ());
 			
-			return APIAgent.Instance.AccessHidden(requestList1,
+			return APIAgent.Instance.AccessHidden(storyRequestList,
 				delegate(uStoryQuestMissionResult res) {
 					OnSuccess_QUEST_MISSION_RESULT(); 
 				}, OnError_QUEST_MISSION_RESULT);
