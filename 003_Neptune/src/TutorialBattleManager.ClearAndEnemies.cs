@@ -510,7 +510,6 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 	/// </summary>
 	public bool EndNormalQuestClearPostProc()
 	{
-		bool result;
 		switch (clearTypeForBattleManager)
 		{
 			case CLEAR_TYPE.NORMAL:
@@ -528,14 +527,11 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			case CLEAR_TYPE.FULLMOON:
 				RsGUIManager.RemoveDialogAll(true);
 				FullMoonSelect();
-				result = true;
-				return result;
+				return true;
 			default:
-				result = false;
-				return result;
+				return false;
 		}
-		result = false;
-		return result;
+		return false;
 	}
 	public void DoorFind(QuestErrandRodori errand)
 	{
