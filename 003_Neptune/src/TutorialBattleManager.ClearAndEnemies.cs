@@ -344,9 +344,9 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 					uQuestRewardListData reward = m_questExecutionData.rewardList.areaRewardList[0];
 					if (reward != null)
 					{
-						// Category 5 leads to job acquisition and category 18 to material
+						// The JOB category leads to job acquisition and ABILITY to material
 						// acquisition; other rewards are a plain area clear.
-						if (reward.assetCategoryId == 5)
+						if (reward.assetCategoryId == (int)masterDataManager.eAssetCategory.JOB)
 						{
 							clearTypeForBattleManager = CLEAR_TYPE.JOB;
 							// The job list is fetched before IsGoJobGet and the job id are set, so
@@ -356,7 +356,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 							masterDataManager.questWork.SelectOpenJobId = reward.assetValue;
 							yield break;
 						}
-						if (reward.assetCategoryId == 18)
+						if (reward.assetCategoryId == (int)masterDataManager.eAssetCategory.ABILITY)
 						{
 							clearTypeForBattleManager = CLEAR_TYPE.MATERIAL;
 							IsGoMaterialGet = true;

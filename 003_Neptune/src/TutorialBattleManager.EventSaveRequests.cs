@@ -490,7 +490,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager> 
         api.SetRewardList(rewardList);
 
         api.questId = m_questExecutionData.questId;
-        api.actionType = 72;
+        api.actionType = (int)BattleManagerApi.ACTION_TYPE.TIME_OVER;
         api.stepCount = m_CurrentTurn + 1;
         int stepIndex = 0;
         List<uQuestActionStepListData> steps = new List<uQuestActionStepListData>();

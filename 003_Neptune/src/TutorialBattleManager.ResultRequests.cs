@@ -377,7 +377,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 						apiRequestJokerQuestSave.actionData1 = masterDataManager.questWork.SelectExtendRewardId;
 						// The action type sent for a card choice here replaces the one set from
 						// the execution data a few lines above.
-						apiRequestJokerQuestSave.actionType = 21;
+						apiRequestJokerQuestSave.actionType = (int)uQuestExecutionDataBase.eQuestActionType.CARD_CHOICE;
 					}
 					else if( m_questExecutionData.actionType == uQuestExecutionDataBase.eQuestActionType.RAID_APPEAR
 					        || m_questExecutionData.actionType == uQuestExecutionDataBase.eQuestActionType.RARERAID_APPEAR)
@@ -821,7 +821,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 				apiRequestWorldQuestSave.questId	= m_questExecutionData.questId;
 				// A win is sent as action type 33 and a loss as 34. The execution data's own
 				// action type is not sent here.
-				apiRequestWorldQuestSave.actionType	= masterDataManager.questWork.IsBossBattleWin ? 33 : 34;
+				apiRequestWorldQuestSave.actionType	= masterDataManager.questWork.IsBossBattleWin ? (int)uQuestExecutionDataBase.eQuestActionType.BOSS_BATTLE_WIN : (int)uQuestExecutionDataBase.eQuestActionType.BOSS_BATTLE_LOSE;
 				apiRequestWorldQuestSave.stepCount	= m_CurrentTurn + 1;
 					
 				int count = 0;
