@@ -687,11 +687,11 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		enemyIdEnableAppear = new List<int>();
 		// An enemy group whose EnemyId has no entry in the enemy master is skipped and can never
 		// appear.
-		List<EnemyGroupData> list = masterDataManager.Instance.MasterEnemyGroupList.FindAll((EnemyGroupData x) => x.WorldQuestId == questId);
+		List<EnemyGroupData> enemyGroups = masterDataManager.Instance.MasterEnemyGroupList.FindAll((EnemyGroupData x) => x.WorldQuestId == questId);
         {
-			foreach (EnemyGroupData elm in list)
+			foreach (EnemyGroupData enemyGroup in enemyGroups)
 			{
-				EnemyData enemyData = masterDataManager.Instance.MasterEnemyList.Find((EnemyData x) => x.EnemyId == elm.EnemyId);
+				EnemyData enemyData = masterDataManager.Instance.MasterEnemyList.Find((EnemyData x) => x.EnemyId == enemyGroup.EnemyId);
 				if (enemyData != null)
 				{
 					enemyIdEnableAppear.Add(enemyData.EnemyId);

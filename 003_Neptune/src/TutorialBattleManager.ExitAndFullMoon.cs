@@ -187,13 +187,13 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		yield return new WaitForSeconds(1.2f);
 
 		// 「！」
-		GameObject obj = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
-		Vector3 pos = obj.transform.position;
+		GameObject exclamation = RsGUIManager.CreateUI("Animation/UIAnimationExclamation", RsGUIManager.uiCamera.gameObject);
+		Vector3 pos = exclamation.transform.position;
 		Vector3 playerPos = MyCharacter.transform.position;
 		Vector3 screenPos = CameraObject.GetComponent<Camera>().WorldToScreenPoint(playerPos);
 		Vector3 worldPos = RsGUIManager.ScreenToWorld(screenPos);
 		pos.x = worldPos.x + 0.02f;
-		obj.transform.position = pos;
+		exclamation.transform.position = pos;
 
 		yield return new WaitForSeconds(0.5f);
 
