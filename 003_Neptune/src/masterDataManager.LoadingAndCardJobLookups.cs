@@ -313,19 +313,19 @@ public partial class masterDataManager : MonoBehaviour
             switch (data.AssetCategoryId)
 			{
 			case eAssetCategory.CARD:
-				uAssetCardData a = new uAssetCardData();
-				a.data = this.GetCardData(data.AssetValue);
-				a.num = data.AssetNum;
-				retAssetData.cardList.Add(a);
+				uAssetCardData cardAsset = new uAssetCardData();
+				cardAsset.data = this.GetCardData(data.AssetValue);
+				cardAsset.num = data.AssetNum;
+				retAssetData.cardList.Add(cardAsset);
 				break;
 			case eAssetCategory.MONEY:
 				retAssetData.money += data.AssetNum;
 				break;
 			case eAssetCategory.ITEM:
-				uAssetItemData b = new uAssetItemData();
-				b.data = this.GetItemData(data.AssetValue);
-				b.num = data.AssetNum;
-				retAssetData.itemList.Add(b);
+				uAssetItemData itemAsset = new uAssetItemData();
+				itemAsset.data = this.GetItemData(data.AssetValue);
+				itemAsset.num = data.AssetNum;
+				retAssetData.itemList.Add(itemAsset);
 				break;
 			case eAssetCategory.FRIEND_POINT:
 				retAssetData.friendPoint += data.AssetNum;
@@ -335,12 +335,12 @@ public partial class masterDataManager : MonoBehaviour
 
 		if (cardData != null)
 		{
-			int igo	= cardData.Price;
+			int price	= cardData.Price;
 			// The price rises linearly with level. Level 1 adds nothing; level 5 adds 4 *
 			// PrizeRise.
 			int up	= cardData.PrizeRise * (cardLevel - 1);
 
-			retAssetData.money += igo + up;
+			retAssetData.money += price + up;
 		}
 
 		return retAssetData;
@@ -389,19 +389,19 @@ public partial class masterDataManager : MonoBehaviour
 			switch (data.AssetCategoryId)
 			{
 			case eAssetCategory.CARD:
-				uAssetCardData a = new uAssetCardData();
-				a.data = this.GetCardData(data.AssetValue);
-				a.num = data.AssetNum;
-				retAssetData.cardList.Add(a);
+				uAssetCardData cardAsset = new uAssetCardData();
+				cardAsset.data = this.GetCardData(data.AssetValue);
+				cardAsset.num = data.AssetNum;
+				retAssetData.cardList.Add(cardAsset);
 				break;
 			case eAssetCategory.MONEY:
 				retAssetData.money += data.AssetNum;
 				break;
 			case eAssetCategory.ITEM:
-				uAssetItemData b = new uAssetItemData();
-				b.data = this.GetItemData(data.AssetValue);
-				b.num = data.AssetNum;
-				retAssetData.itemList.Add(b);
+				uAssetItemData itemAsset = new uAssetItemData();
+				itemAsset.data = this.GetItemData(data.AssetValue);
+				itemAsset.num = data.AssetNum;
+				retAssetData.itemList.Add(itemAsset);
 				break;
 			case eAssetCategory.FRIEND_POINT:
 				retAssetData.friendPoint += data.AssetNum;
@@ -436,15 +436,15 @@ public partial class masterDataManager : MonoBehaviour
 		// Reads a field named "EvolutionStep" plus the step number by reflection, so step must
 		// match a field that exists on CardEvolutionData. Throws if the series has no evolution
 		// row.
-		int _conv = Convert.ToInt32( _card_evoDt.GetType().InvokeMember("EvolutionStep"+step,System.Reflection.BindingFlags.GetField,
+		int _evolutionCardId = Convert.ToInt32( _card_evoDt.GetType().InvokeMember("EvolutionStep"+step,System.Reflection.BindingFlags.GetField,
 		                                                      null,
 		                                                      _card_evoDt,
 		                                                      null));
 
-		if ( _conv == 0)
+		if ( _evolutionCardId == 0)
 			return null;
 
-		return this.GetCardData(_conv);
+		return this.GetCardData(_evolutionCardId);
 	}
 
 	//***********************************************************************
@@ -478,19 +478,19 @@ public partial class masterDataManager : MonoBehaviour
 			switch (data.AssetCategoryId)
 			{
 			case eAssetCategory.CARD:
-				uAssetCardData a = new uAssetCardData();
-				a.data = this.GetCardData(data.AssetValue);
-				a.num = data.AssetNum;
-				retAssetData.cardList.Add(a);
+				uAssetCardData cardAsset = new uAssetCardData();
+				cardAsset.data = this.GetCardData(data.AssetValue);
+				cardAsset.num = data.AssetNum;
+				retAssetData.cardList.Add(cardAsset);
 				break;
 			case eAssetCategory.MONEY:
 				retAssetData.money += data.AssetNum;
 				break;
 			case eAssetCategory.ITEM:
-				uAssetItemData b = new uAssetItemData();
-				b.data = this.GetItemData(data.AssetValue);
-				b.num = data.AssetNum;
-				retAssetData.itemList.Add(b);
+				uAssetItemData itemAsset = new uAssetItemData();
+				itemAsset.data = this.GetItemData(data.AssetValue);
+				itemAsset.num = data.AssetNum;
+				retAssetData.itemList.Add(itemAsset);
 				break;
 			case eAssetCategory.FRIEND_POINT:
 				retAssetData.friendPoint += data.AssetNum;
@@ -562,15 +562,15 @@ public partial class masterDataManager : MonoBehaviour
 		JobAvatarData jobAvatarData			= this.GetJobAvatarData(UserJob.jobAvatarId);
 
 		// 派生Avatarをｶｳﾝﾄ
-		List<JobAvatarData> avatar	= Instance.GetUserAvatarDataFromJobId(UserJob.jobId);
+		List<JobAvatarData> avatarList	= Instance.GetUserAvatarDataFromJobId(UserJob.jobId);
 		int avatarCnt				= 0;
-		if(avatar != null && avatar.Count > 0)
+		if(avatarList != null && avatarList.Count > 0)
 		{
-			foreach(JobAvatarData tmp in avatar)
+			foreach(JobAvatarData avatar in avatarList)
 			{
 				// Only non-character avatars of the current job count toward the avatar count
 				// passed to the bonus calculation.
-				if(tmp.CharaAvatarFlg == false)
+				if(avatar.CharaAvatarFlg == false)
 				{
 					avatarCnt++;
 				}
@@ -1004,10 +1004,10 @@ public partial class masterDataManager : MonoBehaviour
 		// ランクが０のときは適当にデータを生成して返す
 		if (id == 0)
 		{
-			BattleTowerRankData tmp = response_BASE.CreateInstanceMethod<BattleTowerRankData>((Dictionary<string, object>)null);
-			tmp.Rank = 0;
-			tmp.RankName = "闘技場未解放";
-			return tmp;
+			BattleTowerRankData rankData = response_BASE.CreateInstanceMethod<BattleTowerRankData>((Dictionary<string, object>)null);
+			rankData.Rank = 0;
+			rankData.RankName = "闘技場未解放";
+			return rankData;
 		}
 
 		return this.MasterBattleRankList.Find(x => x.Rank == id);
