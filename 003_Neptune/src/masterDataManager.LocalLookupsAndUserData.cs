@@ -296,19 +296,19 @@ public partial class masterDataManager : MonoBehaviour
 	/// <returns>The story local npc list enable number.</returns>
 	public int GetStoryLocalNpcListEnableNum()
 	{
-		int num = 0;
+		int count = 0;
 		foreach (StoryLocalNpcListData data in MasterStoryLocalNpcListList)
 		{
 			// Counts entries up to the first id 0, which acts as an end marker. For ids 4, 7, 0, 9
 			// the count is 2.
 			if (0 == data.StoryLocalNpcListId)
 			{
-				return num;
+				return count;
 			}
-			++num;
+			++count;
 		}
 
-		return num;
+		return count;
 	}
 
 
