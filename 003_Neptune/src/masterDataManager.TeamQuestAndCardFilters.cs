@@ -51,36 +51,36 @@ public partial class masterDataManager : MonoBehaviour
 		{
 		case TrophySortType.TypeGetDateDesc :
 			{
-				foreach( uTrophyList list in UserTeamInfo.teamTrophyList )
+				foreach( uTrophyList trophy in UserTeamInfo.teamTrophyList )
 				{
 					// This fills rankCategory and eventType on the shared trophy objects from
 					// master data. GetSqueezeTeamTrophyList reads those fields, so it has to get
 					// its list through this method rather than reading teamTrophyList directly.
-					TrophyData data = Instance.GetTrophyData( list.trophyId );
-					list.rankCategory = (int)data.RankCategory;
-					list.eventType = (int)data.EventType;
+					TrophyData data = Instance.GetTrophyData( trophy.trophyId );
+					trophy.rankCategory = (int)data.RankCategory;
+					trophy.eventType = (int)data.EventType;
 				}												
 				return UserTeamInfo.teamTrophyList.Select( x => new { x = x } ).OrderByDescending(x => x.x.createDate ).Select( x => x.x ).ToList();
 			}
 
 		case TrophySortType.TypeGetDateAsc :
 			{
-				foreach( uTrophyList list in UserTeamInfo.teamTrophyList )
+				foreach( uTrophyList trophy in UserTeamInfo.teamTrophyList )
 				{
-					TrophyData data = Instance.GetTrophyData( list.trophyId );
-					list.rankCategory = (int)data.RankCategory;
-					list.eventType = (int)data.EventType;
+					TrophyData data = Instance.GetTrophyData( trophy.trophyId );
+					trophy.rankCategory = (int)data.RankCategory;
+					trophy.eventType = (int)data.EventType;
 				}			
 				return UserTeamInfo.teamTrophyList.Select( x => new { x = x } ).OrderBy(x => x.x.createDate ).Select( x => x.x ).ToList();
 			}
 
 		case TrophySortType.TypeGradeDesc :
 			{
-				foreach( uTrophyList list in UserTeamInfo.teamTrophyList )
+				foreach( uTrophyList trophy in UserTeamInfo.teamTrophyList )
 				{
-					TrophyData data = Instance.GetTrophyData( list.trophyId );
-					list.rankCategory = (int)data.RankCategory;
-					list.eventType = (int)data.EventType;
+					TrophyData data = Instance.GetTrophyData( trophy.trophyId );
+					trophy.rankCategory = (int)data.RankCategory;
+					trophy.eventType = (int)data.EventType;
 				}	
 				// Grade sorting uses the rankCategory copied in above. Trophies of the same grade
 				// keep their list order.
@@ -89,11 +89,11 @@ public partial class masterDataManager : MonoBehaviour
 
 		case TrophySortType.TypeGradeAsc :
 			{
-				foreach( uTrophyList list in UserTeamInfo.teamTrophyList )
+				foreach( uTrophyList trophy in UserTeamInfo.teamTrophyList )
 				{
-					TrophyData data = Instance.GetTrophyData( list.trophyId );
-					list.rankCategory = (int)data.RankCategory;
-					list.eventType = (int)data.EventType;
+					TrophyData data = Instance.GetTrophyData( trophy.trophyId );
+					trophy.rankCategory = (int)data.RankCategory;
+					trophy.eventType = (int)data.EventType;
 				}	
 				return UserTeamInfo.teamTrophyList.Select( x => new { x = x } ).OrderBy(x => x.x.rankCategory ).Select( x => x.x ).ToList();
 			}
@@ -119,29 +119,29 @@ public partial class masterDataManager : MonoBehaviour
                 // added twice.
                 if (guildWork.TrophySortSettingData.gradePlatina && _trophy.rankCategory == (int)TrophyData.eRankCategory.Platina)
                 {
-                    bool _flag = true;
+                    bool _typeAllowed = true;
 
                     if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
-                    if (_flag)
+                    if (_typeAllowed)
                     {
                         _SqueezeList.Add(_trophy);
                     }
@@ -149,29 +149,29 @@ public partial class masterDataManager : MonoBehaviour
 
                 if (guildWork.TrophySortSettingData.gradeGold && _trophy.rankCategory == (int)TrophyData.eRankCategory.Gold)
                 {
-                    bool _flag = true;
+                    bool _typeAllowed = true;
 
                     if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
-                    if (_flag)
+                    if (_typeAllowed)
                     {
                         _SqueezeList.Add(_trophy);
                     }
@@ -179,29 +179,29 @@ public partial class masterDataManager : MonoBehaviour
 
                 if (guildWork.TrophySortSettingData.gradeSilver && _trophy.rankCategory == (int)TrophyData.eRankCategory.Silver)
                 {
-                    bool _flag = true;
+                    bool _typeAllowed = true;
 
                     if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
-                    if (_flag)
+                    if (_typeAllowed)
                     {
                         _SqueezeList.Add(_trophy);
                     }
@@ -209,29 +209,29 @@ public partial class masterDataManager : MonoBehaviour
 
                 if (guildWork.TrophySortSettingData.gradeBronze && _trophy.rankCategory == (int)TrophyData.eRankCategory.Bronze)
                 {
-                    bool _flag = true;
+                    bool _typeAllowed = true;
 
                     if (!guildWork.TrophySortSettingData.typeRareRaid && _trophy.eventType == (int)TrophyData.eEventType.HugeDragonWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeGuildBattle && _trophy.eventType == (int)TrophyData.eEventType.GuildBattle)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSelection && _trophy.eventType == (int)TrophyData.eEventType.FullMoon)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
                     if (!guildWork.TrophySortSettingData.typeSubjugation && _trophy.eventType == (int)TrophyData.eEventType.SubdueWarfare)
                     {
-                        _flag = false;
+                        _typeAllowed = false;
                     }
 
-                    if (_flag)
+                    if (_typeAllowed)
                     {
                         _SqueezeList.Add(_trophy);
                     }
@@ -492,10 +492,10 @@ public partial class masterDataManager : MonoBehaviour
             _shop = RsSingleton<UISupporter>.Instance.ExchangeTicketShopList.Find(x => x.shopId == RsSingleton<UISupporter>.Instance.ExchangeTicketShopId);
         }
 
-        foreach (uShopListProductList _uCard in _shop.productList)
+        foreach (uShopListProductList _product in _shop.productList)
         {
             //指定のカードを取得
-            CardData _card = Instance.GetCardData(_uCard.acquireList[0].assetValue);
+            CardData _card = Instance.GetCardData(_product.acquireList[0].assetValue);
 
             //問題のあるカードは除く
             if (_card == null)
@@ -515,13 +515,13 @@ public partial class masterDataManager : MonoBehaviour
                 continue;
             }
 
-            uOrbCardData _card2 = new uOrbCardData();
-            _card2.cardData = _card;
+            uOrbCardData _orbCard = new uOrbCardData();
+            _orbCard.cardData = _card;
             // The product's openTime is stored as createTime, so date sorting follows when the
             // item went on sale.
-            _card2.createTime = _uCard.openTime;
+            _orbCard.createTime = _product.openTime;
 
-            userOrbCardListSort.Add(_card2);
+            userOrbCardListSort.Add(_orbCard);
         }
 
         // The list is always sorted with the ATTACK kind, whatever cards it holds.
