@@ -257,7 +257,7 @@ LogHelper.Log("sort bannterlist");
 // server order; IndexOf is linear, so this is quadratic in banner count.
 this.m_bannerList.Sort((APIResponseSystemBannerListData a, APIResponseSystemBannerListData b) => Comparer<int>.Default.Compare(this.m_bannerList.IndexOf(a), this.m_bannerList.IndexOf(b)));
 LogHelper.Log("aftger sort");
-List<int> tmp = new List<int>();
+List<int> bannerIndices = new List<int>();
 foreach (APIResponseSystemBannerListData data in this.m_bannerList)
 {
 if (data.val2 == 0)
@@ -267,25 +267,25 @@ if (data.val2 == 0)
 data.val2 = 200;
 }
 int index = this.m_bannerList.IndexOf(data);
-if (!(tmp.IndexOf(index) != -1))
+if (!(bannerIndices.IndexOf(index) != -1))
 {
-tmp.Add(index);
+bannerIndices.Add(index);
 }
 }
-// Each step removes tmp[i] when it is smaller than the next entry and steps back, so tmp ends as a
+// Each step removes bannerIndices[i] when it is smaller than the next entry and steps back, so bannerIndices ends as a
 // non-increasing run; from indices 0,1,2 only the last index survives, leaving one entry.
-for (int i = 0; i < tmp.Count - 1; i++)
+for (int i = 0; i < bannerIndices.Count - 1; i++)
 {
 LogHelper.Log(string.Concat(new object[]
 {
 "if (A[i]<A[i+1]) i++",
-tmp[i],
+bannerIndices[i],
 " ",
-tmp[i + 1]
+bannerIndices[i + 1]
 }));
-if (tmp[i] < tmp[i + 1])
+if (bannerIndices[i] < bannerIndices[i + 1])
 {
-tmp.RemoveAt(i);
+bannerIndices.RemoveAt(i);
 i--;
 }
 }
@@ -365,15 +365,15 @@ MonoBehaviourScrollable bannerComp = bannerObj.transform.GetChild(0).GetChild(0)
 bannerComp.scrollView = bannerScroll;
 bannerComp.prevScrollView = bannerScroll;
 bannerObj.SetActive(true);
-if (tmp.Count == 0)
+if (bannerIndices.Count == 0)
 {
 bannerObj.transform.localPosition = new Vector3(4000, 0);
 }
 else
 {
-// tmp[0] only counts banners placed when tmp is non-empty; with tmp empty the banner is parked at
+// bannerIndices[0] only counts banners placed when bannerIndices is non-empty; with bannerIndices empty the banner is parked at
 // x=4000, outside the table's normal layout.
-tmp[0] += 1;
+bannerIndices[0] += 1;
 }
 UICompositeToggle bannerButton = bannerObj.GetComponent<UICompositeToggle>();
 bannerButton.indexValue = bannerData.bannerId;
@@ -422,13 +422,13 @@ MonoBehaviourScrollable bannerComp = bannerObj.transform.GetChild(0).GetChild(0)
 bannerComp.scrollView = bannerScroll;
 bannerComp.prevScrollView = bannerScroll;
 bannerObj.SetActive(true);
-if (tmp.Count == 0)
+if (bannerIndices.Count == 0)
 {
 bannerObj.transform.localPosition = new Vector3(4000, 0);
 }
 else
 {
-tmp[0] += 1;
+bannerIndices[0] += 1;
 }
 UICompositeToggle bannerButton = bannerObj.GetComponent<UICompositeToggle>();
 bannerButton.indexValue = bannerData.bannerId;
@@ -621,8 +621,8 @@ this.OnClick_BackButton();
 
 void OnClick_LockStoryButton()
 {
-string text = masterDataManager.Instance.GetSimpleMessageForKey("STORY_MODE_LOCK").Message;
-UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate (int x)
+string message = masterDataManager.Instance.GetSimpleMessageForKey("STORY_MODE_LOCK").Message;
+UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate (int x)
 {
 });
 }
