@@ -286,8 +286,7 @@ public partial class masterDataManager : MonoBehaviour
 	{
 		// Login bounds are inclusive at both ends. There is no DEFAULT fallback here, so no match
 		// returns null.
-		AssetDownloadLocalData data = MasterAssetDownloadList.Find(x => x.ScreenId == screenId && x.LoginStartDay <= loginCount && loginCount <= x.LoginEndDay);
-		return data;
+		return MasterAssetDownloadList.Find(x => x.ScreenId == screenId && x.LoginStartDay <= loginCount && loginCount <= x.LoginEndDay);
 	}
 	
 	/// <summary>
