@@ -12,8 +12,7 @@ public class UIFullMoon
 {
 	public static ExtendRewardData GetQuestClearReward(int offsetFromCurrentQuest = 0)
 	{
-		bool flag = UIFullMoon.IsExtraStage();
-		if (flag)
+		if (UIFullMoon.IsExtraStage())
 		{
 			return null;
 		}
@@ -54,8 +53,7 @@ public class UIFullMoon
 	/// </summary>
 	public static string GetStartDateStr()
 	{
-		bool flag = masterDataManager.Instance.FullMoonQuestList != null && masterDataManager.Instance.FullMoonQuestList.worldList != null && masterDataManager.Instance.FullMoonQuestList.worldList.Count > 0 && !RsUtil.IsNullOrEmpty(masterDataManager.Instance.FullMoonQuestList.worldList[0].execStartTime);
-		if (flag)
+		if (masterDataManager.Instance.FullMoonQuestList != null && masterDataManager.Instance.FullMoonQuestList.worldList != null && masterDataManager.Instance.FullMoonQuestList.worldList.Count > 0 && !RsUtil.IsNullOrEmpty(masterDataManager.Instance.FullMoonQuestList.worldList[0].execStartTime))
 		{
 			return masterDataManager.Instance.FullMoonQuestList.worldList[0].execStartTime;
 		}
@@ -69,8 +67,7 @@ public class UIFullMoon
 
 	public static string GetEndDateStr()
 	{
-		bool flag = masterDataManager.Instance.FullMoonQuestList != null && masterDataManager.Instance.FullMoonQuestList.worldList != null && masterDataManager.Instance.FullMoonQuestList.worldList.Count > 0 && !RsUtil.IsNullOrEmpty(masterDataManager.Instance.FullMoonQuestList.worldList[0].execEndTime);
-		if (flag)
+		if (masterDataManager.Instance.FullMoonQuestList != null && masterDataManager.Instance.FullMoonQuestList.worldList != null && masterDataManager.Instance.FullMoonQuestList.worldList.Count > 0 && !RsUtil.IsNullOrEmpty(masterDataManager.Instance.FullMoonQuestList.worldList[0].execEndTime))
 		{
 			return masterDataManager.Instance.FullMoonQuestList.worldList[0].execEndTime;
 		}
@@ -97,8 +94,7 @@ public class UIFullMoon
 		int num = 0;
 		foreach (uFullMoonRewardItemData uFullMoonRewardItemData in list)
 		{
-			bool flag = uFullMoonRewardItemData != null;
-			if (flag)
+			if (uFullMoonRewardItemData != null)
 			{
 				num += uFullMoonRewardItemData.num;
 			}
@@ -112,8 +108,7 @@ public class UIFullMoon
 		// Rows with a max of 0 are hidden unless dontHide is set, so a missing reward kind takes
 		// no space after the table repositions.
 		obj.SetActive(dontHide || max > 0);
-		bool flag = label == null;
-		if (!flag)
+		if (label != null)
 		{
 			// NGUI colour markup: only the current count is shown in yellow, followed by the plain
 			// max.
@@ -123,8 +118,7 @@ public class UIFullMoon
 
 	private static void SetLabelFullMoonSingle(UILabel label, int num)
 	{
-		bool flag = label == null;
-		if (!flag)
+		if (label != null)
 		{
 			label.text = "[ffd800]" + num.ToString() + "[-]";
 		}
@@ -139,32 +133,28 @@ public class UIFullMoon
 	{
 		// Icons load only into empty textures, so calling this again does not request them again.
 		// The callbacks fill them in later.
-		bool flag = items.textureItemR.mainTexture == null;
-		if (flag)
+		if (items.textureItemR.mainTexture == null)
 		{
 			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(13, delegate(Texture2D x)
 			{
 				items.textureItemR.mainTexture = x;
 			});
 		}
-		bool flag2 = items.textureItemRR.mainTexture == null;
-		if (flag2)
+		if (items.textureItemRR.mainTexture == null)
 		{
 			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(14, delegate(Texture2D x)
 			{
 				items.textureItemRR.mainTexture = x;
 			});
 		}
-		bool flag3 = items.textureItemS.mainTexture == null;
-		if (flag3)
+		if (items.textureItemS.mainTexture == null)
 		{
 			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(15, delegate(Texture2D x)
 			{
 				items.textureItemS.mainTexture = x;
 			});
 		}
-		bool flag4 = items.textureItemSS.mainTexture == null;
-		if (flag4)
+		if (items.textureItemSS.mainTexture == null)
 		{
 			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(16, delegate(Texture2D x)
 			{
@@ -175,9 +165,8 @@ public class UIFullMoon
 		// worked out from the loop.
 		UIFullMoon.ResetRewardStatus();
 		uFullMoonRewardStatus fullMoonRewardStatus = masterDataManager.Instance.FullMoonRewardStatus;
-		bool flag5 = fullMoonRewardStatus == null;
 		bool result;
-		if (flag5)
+		if (fullMoonRewardStatus == null)
 		{
 			LogHelper.LogWarning("reward null!");
 			UIFullMoon.SetLabelFullMoon(items.objR, items.labelItemR, 0, 0, true);
@@ -286,8 +275,7 @@ public class UIFullMoon
 		// When stamina is short, the recovery dialog calls GotoQuest again after it succeeds, and
 		// that call checks stamina once more before starting.
 		int needAp = UIFullMoon.currentQuestData.needAp;
-		bool flag = masterDataManager.Instance.UserStatus.playerInfo.Ap >= needAp;
-		if (flag)
+		if (masterDataManager.Instance.UserStatus.playerInfo.Ap >= needAp)
 		{
 			UIFullMoon.__GoQuest();
 		}
@@ -336,9 +324,8 @@ public class UIFullMoon
 	public static uQuestListData GetQuestData(int areaId, int questId)
 	{
 		uAreaListData areaData = UIFullMoon.GetAreaData(areaId);
-		bool flag = areaData == null || areaData.questList == null;
 		uQuestListData result;
-		if (flag)
+		if (areaData == null || areaData.questList == null)
 		{
 			result = null;
 		}
@@ -352,9 +339,8 @@ public class UIFullMoon
 	public static uAreaListData GetAreaData(int areaId)
 	{
 		uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
-		bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0].areaList == null;
 		uAreaListData result;
-		if (flag)
+		if (fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0].areaList == null)
 		{
 			result = null;
 		}
@@ -372,9 +358,8 @@ public class UIFullMoon
 	/// </summary>
 	public static List<uQuestRewardListData> GetWarpRward(List<int> questId, List<uFullMoonQuestReward> rewardList, int warpNum)
 	{
-		bool flag = rewardList == null;
 		List<uQuestRewardListData> result;
-		if (flag)
+		if (rewardList == null)
 		{
 			result = null;
 		}
@@ -384,24 +369,21 @@ public class UIFullMoon
 			List<uWorldQuestReward> list2 = new List<uWorldQuestReward>();
 			foreach (uFullMoonQuestReward uFullMoonQuestReward in rewardList)
 			{
-				bool flag2 = uFullMoonQuestReward.questRewardList != null;
-				if (flag2)
+				if (uFullMoonQuestReward.questRewardList != null)
 				{
 					foreach (uQuestRewardListData item in uFullMoonQuestReward.questRewardList)
 					{
 						list.Add(item);
 					}
 				}
-				bool flag3 = uFullMoonQuestReward.areaRewardList != null;
-				if (flag3)
+				if (uFullMoonQuestReward.areaRewardList != null)
 				{
 					foreach (uQuestRewardListData item2 in uFullMoonQuestReward.areaRewardList)
 					{
 						list.Add(item2);
 					}
 				}
-				bool flag4 = uFullMoonQuestReward.worldRewardList != null;
-				if (flag4)
+				if (uFullMoonQuestReward.worldRewardList != null)
 				{
 					foreach (uQuestRewardListData item3 in uFullMoonQuestReward.worldRewardList)
 					{
@@ -417,22 +399,19 @@ public class UIFullMoon
 	public static bool IsWatchedMovie()
 	{
 		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10120);
-		bool flag = uWorldMovieListData == null;
-		return !flag && uWorldMovieListData.watchedFlg;
+		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
 	}
 
 	public static bool IsWatchedEnterExtraMovie()
 	{
 		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10121);
-		bool flag = uWorldMovieListData == null;
-		return !flag && uWorldMovieListData.watchedFlg;
+		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
 	}
 
 	public static bool IsWatchedGetAllFullmoonMovie()
 	{
 		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10122);
-		bool flag = uWorldMovieListData == null;
-		return !flag && uWorldMovieListData.watchedFlg;
+		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
 	}
 
 	/// <summary>
@@ -445,8 +424,7 @@ public class UIFullMoon
 		bool isFullMoonEnd = RsSingleton<SaveDataManager>.Instance.localSaveData.isFullMoonEnd;
 		if (!isFullMoonEnd)
 		{
-			bool flag = UIFullMoon.IsWatchedMovie();
-			if (flag)
+			if (UIFullMoon.IsWatchedMovie())
 			{
 				RsSingleton<UISupporter>.Instance.PlayOp(new List<int>
 				{
@@ -479,8 +457,7 @@ public class UIFullMoon
 		// The loading dialog is forced to stay up until the watched save succeeds and the movie
 		// list is reloaded; the reload makes IsWatchedEnterExtraMovie true. If either request
 		// fails, nothing here hides the dialog.
-		bool flag = !UIFullMoon.IsWatchedEnterExtraMovie();
-		if (flag)
+		if (!UIFullMoon.IsWatchedEnterExtraMovie())
 		{
 			UIDialogLoadingConnect.ShowDialog(true, 0f, 0.003921569f, false);
 			UIDialogLoadingConnect.SetIgnoreHide(true);
@@ -507,8 +484,7 @@ public class UIFullMoon
 
 	public static void PlayGetAllFullmoonMovie()
 	{
-		bool flag = !UIFullMoon.IsWatchedGetAllFullmoonMovie();
-		if (flag)
+		if (!UIFullMoon.IsWatchedGetAllFullmoonMovie())
 		{
 			// Same order as the extra-stage movie, but it uses AccessHidden rather than
 			// AccessHiddenForever.
@@ -589,8 +565,7 @@ public class UIFullMoon
 		UIFullMoon.FloorCount = 0;
 		// Resetting everything first means a closed event leaves isOpen false, both ids at -1 and
 		// FloorCount at 0.
-		bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0] == null;
-		if (!flag)
+		if (fullMoonQuestList != null && fullMoonQuestList.worldList != null && fullMoonQuestList.worldList.Count > 0 && fullMoonQuestList.worldList[0] != null)
 		{
 			UIFullMoon.isOpen = true;
 			bool flag2 = UIFullMoon.IsExtraStage();
@@ -608,12 +583,10 @@ public class UIFullMoon
 				int num = -1;
 				// A world quest id of 0 means the player has not started yet, so the first quest
 				// of the normal area is used.
-				bool flag3 = fullMoonQuestList.worldStatus.worldQuestId == 0;
-				if (flag3)
+				if (fullMoonQuestList.worldStatus.worldQuestId == 0)
 				{
 					uQuestListData uQuestListData = UIFullMoon.currentAreaData.questList.FirstOrDefault<uQuestListData>();
-					bool flag4 = uQuestListData != null;
-					if (flag4)
+					if (uQuestListData != null)
 					{
 						num = uQuestListData.worldQuestId;
 					}
@@ -625,8 +598,7 @@ public class UIFullMoon
 					// cleared, the player moves on to the next id. For example, stored 1005 with
 					// is_clear 1 gives 1006, and with is_clear 0 it stays 1005.
 					StepJsonData stepJsonData = fullMoonQuestList.worldStatus.StepJson.jsonDataList.Find((StepJsonData x) => x.quest_id == num);
-					bool flag5 = stepJsonData != null && stepJsonData.is_clear != 0;
-					if (flag5)
+					if (stepJsonData != null && stepJsonData.is_clear != 0)
 					{
 						// This assumes quest ids in the area are consecutive. If id+1 is not in
 						// the list, currentQuestData stays null and currentAreaId and
@@ -634,8 +606,7 @@ public class UIFullMoon
 						num++;
 					}
 				}
-				bool flag6 = num != -1;
-				if (flag6)
+				if (num != -1)
 				{
 					// The floor is the id within its thousand block, e.g. 1006 gives floor 6. It
 					// is set even when the quest lookup below fails.
@@ -645,8 +616,7 @@ public class UIFullMoon
 			}
 			// Area and quest ids are taken from the quest itself, so they stay -1 when no quest
 			// was found.
-			bool flag7 = UIFullMoon.currentQuestData != null;
-			if (flag7)
+			if (UIFullMoon.currentQuestData != null)
 			{
 				UIFullMoon.currentAreaId = UIFullMoon.currentQuestData.worldAreaId;
 				UIFullMoon.currentQuestId = UIFullMoon.currentQuestData.worldQuestId;
@@ -668,17 +638,14 @@ public class UIFullMoon
 	/// </summary>
 	private static void ResetRewardStatus()
 	{
-		bool flag = UIFullMoon.IsExtraStage();
-		if (flag)
+		if (UIFullMoon.IsExtraStage())
 		{
 			int loopNum = masterDataManager.Instance.FullMoonQuestList.worldStatus.loopNum;
-			bool flag2 = masterDataManager.Instance.FullMoonFirstExtraRewardData == null;
-			if (!flag2)
+			if (masterDataManager.Instance.FullMoonFirstExtraRewardData != null)
 			{
 				int firstRewardId = masterDataManager.Instance.FullMoonFirstExtraRewardData.firstRewardId;
 				// A firstRewardId of 0 leaves the existing reward status unchanged.
-				bool flag3 = firstRewardId != 0;
-				if (flag3)
+				if (firstRewardId != 0)
 				{
 					UIFullMoon.extraRewardList = UISupporter.GetFullMoonExtraRewardList(firstRewardId);
 					uFullMoonRewardItemData uFullMoonRewardItemData = new uFullMoonRewardItemData();
@@ -699,48 +666,40 @@ public class UIFullMoon
 					uFullMoonRewardItemData4.numMax = 0;
 					for (int i = 0; i < UIFullMoon.extraRewardList.Count; i++)
 					{
-						bool flag4 = UIFullMoon.extraRewardList[i].AssetValue == 13;
-						if (flag4)
+						if (UIFullMoon.extraRewardList[i].AssetValue == 13)
 						{
 							uFullMoonRewardItemData.numMax++;
-							bool flag5 = UIFullMoon.extraRewardList[i].PrimaryId < loopNum;
-							if (flag5)
+							if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 							{
 								uFullMoonRewardItemData.num++;
 							}
 						}
 						else
 						{
-							bool flag6 = UIFullMoon.extraRewardList[i].AssetValue == 14;
-							if (flag6)
+							if (UIFullMoon.extraRewardList[i].AssetValue == 14)
 							{
 								uFullMoonRewardItemData2.numMax++;
-								bool flag7 = UIFullMoon.extraRewardList[i].PrimaryId < loopNum;
-								if (flag7)
+								if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 								{
 									uFullMoonRewardItemData2.num++;
 								}
 							}
 							else
 							{
-								bool flag8 = UIFullMoon.extraRewardList[i].AssetValue == 15;
-								if (flag8)
+								if (UIFullMoon.extraRewardList[i].AssetValue == 15)
 								{
 									uFullMoonRewardItemData3.numMax++;
-									bool flag9 = UIFullMoon.extraRewardList[i].PrimaryId < loopNum;
-									if (flag9)
+									if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 									{
 										uFullMoonRewardItemData3.num++;
 									}
 								}
 								else
 								{
-									bool flag10 = UIFullMoon.extraRewardList[i].AssetValue == 16;
-									if (flag10)
+									if (UIFullMoon.extraRewardList[i].AssetValue == 16)
 									{
 										uFullMoonRewardItemData4.numMax++;
-										bool flag11 = UIFullMoon.extraRewardList[i].PrimaryId < loopNum;
-										if (flag11)
+										if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 										{
 											uFullMoonRewardItemData4.num++;
 										}
@@ -787,9 +746,8 @@ public class UIFullMoon
 	public static int ExtraLoopCount()
 	{
 		uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
-		bool flag = fullMoonQuestList == null || fullMoonQuestList.worldStatus == null;
 		int result;
-		if (flag)
+		if (fullMoonQuestList == null || fullMoonQuestList.worldStatus == null)
 		{
 			result = 0;
 		}
@@ -812,17 +770,15 @@ public class UIFullMoon
 		get
 		{
 			uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
-			bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0] == null;
 			uAreaListData result;
-			if (flag)
+			if (fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0] == null)
 			{
 				result = null;
 			}
 			else
 			{
 				uWorldListData uWorldListData = fullMoonQuestList.worldList[0];
-				bool flag2 = uWorldListData.areaList == null || uWorldListData.areaList.Count < 1;
-				if (flag2)
+				if (uWorldListData.areaList == null || uWorldListData.areaList.Count < 1)
 				{
 					result = null;
 				}
@@ -844,17 +800,15 @@ public class UIFullMoon
 		get
 		{
 			uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
-			bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0] == null;
 			uAreaListData result;
-			if (flag)
+			if (fullMoonQuestList == null || fullMoonQuestList.worldList == null || fullMoonQuestList.worldList.Count <= 0 || fullMoonQuestList.worldList[0] == null)
 			{
 				result = null;
 			}
 			else
 			{
 				uWorldListData uWorldListData = fullMoonQuestList.worldList[0];
-				bool flag2 = uWorldListData.areaList == null || uWorldListData.areaList.Count < 2;
-				if (flag2)
+				if (uWorldListData.areaList == null || uWorldListData.areaList.Count < 2)
 				{
 					result = null;
 				}
@@ -902,17 +856,15 @@ public class UIFullMoon
 	/// </summary>
 	public static float GetAnimationTime(AnimationTransformController controller)
 	{
-		bool flag = controller.objList.Length <= 0;
 		float result;
-		if (flag)
+		if (controller.objList.Length <= 0)
 		{
 			result = 0f;
 		}
 		else
 		{
 			AnimationTransform component = controller.objList[controller.objList.Length - 1].GetComponent<AnimationTransform>();
-			bool flag2 = component == null;
-			if (flag2)
+			if (component == null)
 			{
 				result = 0f;
 			}
@@ -928,8 +880,7 @@ public class UIFullMoon
 	{
 		uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
 		// When there is no world data the event counts as closed, and no screen opens.
-		bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || !(fullMoonQuestList.worldList.Count > 0);
-		if (flag)
+		if (fullMoonQuestList == null || fullMoonQuestList.worldList == null || !(fullMoonQuestList.worldList.Count > 0))
 		{
 			LogHelper.Log("FullMoon Event is close.");
 		}
@@ -942,8 +893,7 @@ public class UIFullMoon
 	public static void ReqScreenQuestTop()
 	{
 		uFullMoonQuestList fullMoonQuestList = masterDataManager.Instance.FullMoonQuestList;
-		bool flag = fullMoonQuestList == null || fullMoonQuestList.worldList == null || !(fullMoonQuestList.worldList.Count > 0);
-		if (flag)
+		if (fullMoonQuestList == null || fullMoonQuestList.worldList == null || !(fullMoonQuestList.worldList.Count > 0))
 		{
 			LogHelper.Log("FullMoon Event is close.");
 		}
@@ -955,8 +905,7 @@ public class UIFullMoon
 			int nextQuestId = UIFullMoon.currentQuestId;
 			Action<UIScreenFullMoonQuest> action = delegate(UIScreenFullMoonQuest screen)
 			{
-				bool flag2 = prevQuestId != nextQuestId;
-				if (flag2)
+				if (prevQuestId != nextQuestId)
 				{
 				}
 			};
