@@ -29,22 +29,22 @@ public class UIFullMoon
 	/// </summary>
 	public static DateTime GetStartDate()
 	{
-		string text = UIFullMoon.GetStartDateStr();
-		if (RsUtil.IsNullOrEmpty(text))
+		string dateStr = UIFullMoon.GetStartDateStr();
+		if (RsUtil.IsNullOrEmpty(dateStr))
 		{
 			return default(DateTime);
 		}
-		return DateTime.Parse(text);
+		return DateTime.Parse(dateStr);
 	}
 
 	public static DateTime GetEndDate()
 	{
-		string text = UIFullMoon.GetEndDateStr();
-		if (RsUtil.IsNullOrEmpty(text))
+		string dateStr = UIFullMoon.GetEndDateStr();
+		if (RsUtil.IsNullOrEmpty(dateStr))
 		{
 			return default(DateTime);
 		}
-		return DateTime.Parse(text);
+		return DateTime.Parse(dateStr);
 	}
 
 	/// <summary>
@@ -86,20 +86,20 @@ public class UIFullMoon
 	public static int GetTotalLimitDropItem(int loopCount)
 	{
 		uFullMoonRewardStatus fullMoonRewardStatus = masterDataManager.Instance.FullMoonRewardStatus;
-		List<uFullMoonRewardItemData> list = (fullMoonRewardStatus == null) ? null : fullMoonRewardStatus.rewardStatus;
-		if (list == null)
+		List<uFullMoonRewardItemData> rewards = (fullMoonRewardStatus == null) ? null : fullMoonRewardStatus.rewardStatus;
+		if (rewards == null)
 		{
 			return 0;
 		}
-		int num = 0;
-		foreach (uFullMoonRewardItemData uFullMoonRewardItemData in list)
+		int total = 0;
+		foreach (uFullMoonRewardItemData reward in rewards)
 		{
-			if (uFullMoonRewardItemData != null)
+			if (reward != null)
 			{
-				num += uFullMoonRewardItemData.num;
+				total += reward.num;
 			}
 		}
-		return num;
+		return total;
 	}
 
 	private static void SetLabelFullMoon(GameObject obj, UILabel label, int num, int max, bool dontHide = false)
@@ -179,24 +179,24 @@ public class UIFullMoon
 		else
 		{
 			LogHelper.Log("dev_log _____ reward.rewardStatus.Count : " + fullMoonRewardStatus.rewardStatus.Count);
-			uFullMoonRewardItemData uFullMoonRewardItemData = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 13);
-			uFullMoonRewardItemData uFullMoonRewardItemData2 = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 14);
-			uFullMoonRewardItemData uFullMoonRewardItemData3 = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 15);
-			uFullMoonRewardItemData uFullMoonRewardItemData4 = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 16);
-			int num = (uFullMoonRewardItemData == null) ? 0 : uFullMoonRewardItemData.numMax;
-			int num2 = (uFullMoonRewardItemData2 == null) ? 0 : uFullMoonRewardItemData2.numMax;
-			int num3 = (uFullMoonRewardItemData3 == null) ? 0 : uFullMoonRewardItemData3.numMax;
-			int num4 = (uFullMoonRewardItemData4 == null) ? 0 : uFullMoonRewardItemData4.numMax;
-			int num5 = (uFullMoonRewardItemData == null) ? 0 : uFullMoonRewardItemData.num;
-			int num6 = (uFullMoonRewardItemData2 == null) ? 0 : uFullMoonRewardItemData2.num;
-			int num7 = (uFullMoonRewardItemData3 == null) ? 0 : uFullMoonRewardItemData3.num;
-			int num8 = (uFullMoonRewardItemData4 == null) ? 0 : uFullMoonRewardItemData4.num;
-			UIFullMoon.SetLabelFullMoon(items.objR, items.labelItemR, num5, num, false);
-			UIFullMoon.SetLabelFullMoon(items.objRR, items.labelItemRR, num6, num2, false);
-			UIFullMoon.SetLabelFullMoon(items.objS, items.labelItemS, num7, num3, false);
-			UIFullMoon.SetLabelFullMoon(items.objSS, items.labelItemSS, num8, num4, false);
+			uFullMoonRewardItemData rewardR = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 13);
+			uFullMoonRewardItemData rewardRR = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 14);
+			uFullMoonRewardItemData rewardS = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 15);
+			uFullMoonRewardItemData rewardSS = fullMoonRewardStatus.rewardStatus.Find((uFullMoonRewardItemData x) => x.assetValue == 16);
+			int maxR = (rewardR == null) ? 0 : rewardR.numMax;
+			int maxRR = (rewardRR == null) ? 0 : rewardRR.numMax;
+			int maxS = (rewardS == null) ? 0 : rewardS.numMax;
+			int maxSS = (rewardSS == null) ? 0 : rewardSS.numMax;
+			int countR = (rewardR == null) ? 0 : rewardR.num;
+			int countRR = (rewardRR == null) ? 0 : rewardRR.num;
+			int countS = (rewardS == null) ? 0 : rewardS.num;
+			int countSS = (rewardSS == null) ? 0 : rewardSS.num;
+			UIFullMoon.SetLabelFullMoon(items.objR, items.labelItemR, countR, maxR, false);
+			UIFullMoon.SetLabelFullMoon(items.objRR, items.labelItemRR, countRR, maxRR, false);
+			UIFullMoon.SetLabelFullMoon(items.objS, items.labelItemS, countS, maxS, false);
+			UIFullMoon.SetLabelFullMoon(items.objSS, items.labelItemSS, countSS, maxSS, false);
 			items.table.Reposition();
-			result = (num5 >= num && num6 >= num2 && num7 >= num3 && num8 >= num4);
+			result = (countR >= maxR && countRR >= maxRR && countS >= maxS && countSS >= maxSS);
 		}
 		return result;
 	}
@@ -281,8 +281,8 @@ public class UIFullMoon
 		}
 		else
 		{
-			UIDialogStatusRecovery uidialogStatusRecovery = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery", true, null, null);
-			uidialogStatusRecovery.BootQuestTop(UIDialogStatusRecovery.RECOVERY_STATUS_TYPE.AP, masterDataManager.Instance.UserStatus.playerInfo, true, null, delegate
+			UIDialogStatusRecovery dialog = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery", true, null, null);
+			dialog.BootQuestTop(UIDialogStatusRecovery.RECOVERY_STATUS_TYPE.AP, masterDataManager.Instance.UserStatus.playerInfo, true, null, delegate
 			{
 				UIFullMoon.GotoQuest();
 			}, null, true);
@@ -297,10 +297,10 @@ public class UIFullMoon
 	private static void __GoQuest()
 	{
 		int worldQuestId = UIFullMoon.currentQuestId;
-		int num = 0;
+		int stageId = 0;
 		int worldAreaId = UIFullMoon.currentAreaId;
 		int worldId = UIFullMoon.currentAreaData.worldId;
-		UIQuest.InitQuestWork(worldAreaId, num, worldQuestId, UIFullMoon.GetProgress());
+		UIQuest.InitQuestWork(worldAreaId, stageId, worldQuestId, UIFullMoon.GetProgress());
 		masterDataManager.questWork.SelectAreaData = UIFullMoon.currentAreaData;
 		masterDataManager.questWork.SelectWorldId = worldId;
 		masterDataManager.questWork.SelectStoryMissionProgress = 0;
@@ -313,7 +313,7 @@ public class UIFullMoon
 		masterDataManager.questWork.SelectQuest3DBG = UIFullMoon.currentQuestData.displayData7;
 		masterDataManager.questWork.SelectQuest2DBG = UIFullMoon.currentQuestData.displayData8;
 		RsSingleton<BattleManager>.Instance.StartQuest(BattleManager.QUEST_TYPE.FULLMOON, false);
-		LogHelper.Log(string.Format("FullMoon QuestStart :\n areaId : {0}  stageId : {1}   missionId : {2} ", worldAreaId, num, worldQuestId));
+		LogHelper.Log(string.Format("FullMoon QuestStart :\n areaId : {0}  stageId : {1}   missionId : {2} ", worldAreaId, stageId, worldQuestId));
 	}
 
 	public static int GetProgress()
@@ -365,53 +365,53 @@ public class UIFullMoon
 		}
 		else
 		{
-			List<uQuestRewardListData> list = new List<uQuestRewardListData>();
+			List<uQuestRewardListData> rewards = new List<uQuestRewardListData>();
 			List<uWorldQuestReward> list2 = new List<uWorldQuestReward>();
-			foreach (uFullMoonQuestReward uFullMoonQuestReward in rewardList)
+			foreach (uFullMoonQuestReward questReward in rewardList)
 			{
-				if (uFullMoonQuestReward.questRewardList != null)
+				if (questReward.questRewardList != null)
 				{
-					foreach (uQuestRewardListData item in uFullMoonQuestReward.questRewardList)
+					foreach (uQuestRewardListData reward in questReward.questRewardList)
 					{
-						list.Add(item);
+						rewards.Add(reward);
 					}
 				}
-				if (uFullMoonQuestReward.areaRewardList != null)
+				if (questReward.areaRewardList != null)
 				{
-					foreach (uQuestRewardListData item2 in uFullMoonQuestReward.areaRewardList)
+					foreach (uQuestRewardListData reward in questReward.areaRewardList)
 					{
-						list.Add(item2);
+						rewards.Add(reward);
 					}
 				}
-				if (uFullMoonQuestReward.worldRewardList != null)
+				if (questReward.worldRewardList != null)
 				{
-					foreach (uQuestRewardListData item3 in uFullMoonQuestReward.worldRewardList)
+					foreach (uQuestRewardListData reward in questReward.worldRewardList)
 					{
-						list.Add(item3);
+						rewards.Add(reward);
 					}
 				}
 			}
-			result = list;
+			result = rewards;
 		}
 		return result;
 	}
 
 	public static bool IsWatchedMovie()
 	{
-		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10120);
-		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
+		uWorldMovieListData movie = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10120);
+		return movie != null && movie.watchedFlg;
 	}
 
 	public static bool IsWatchedEnterExtraMovie()
 	{
-		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10121);
-		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
+		uWorldMovieListData movie = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10121);
+		return movie != null && movie.watchedFlg;
 	}
 
 	public static bool IsWatchedGetAllFullmoonMovie()
 	{
-		uWorldMovieListData uWorldMovieListData = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10122);
-		return uWorldMovieListData != null && uWorldMovieListData.watchedFlg;
+		uWorldMovieListData movie = masterDataManager.Instance.UserWorldQuestMovieList.movieList.Find((uWorldMovieListData x) => x.worldMovieId == 10122);
+		return movie != null && movie.watchedFlg;
 	}
 
 	/// <summary>
@@ -435,9 +435,9 @@ public class UIFullMoon
 			{
 				// The first time, the watch is recorded on the server before the movie plays. If
 				// the request fails, nothing is played.
-				APIRequestWorldMoviePlaySave apirequestWorldMoviePlaySave = new APIRequestWorldMoviePlaySave();
-				apirequestWorldMoviePlaySave.worldMovieId = 10120;
-				APIAgent.Instance.AccessHidden<APIResponseBase>(apirequestWorldMoviePlaySave, delegate(APIResponseBase res)
+				APIRequestWorldMoviePlaySave request = new APIRequestWorldMoviePlaySave();
+				request.worldMovieId = 10120;
+				APIAgent.Instance.AccessHidden<APIResponseBase>(request, delegate(APIResponseBase res)
 				{
 					RsSingleton<UISupporter>.Instance.PlayOp(new List<int>
 					{
@@ -461,12 +461,12 @@ public class UIFullMoon
 		{
 			UIDialogLoadingConnect.ShowDialog(true, 0f, 0.003921569f, false);
 			UIDialogLoadingConnect.SetIgnoreHide(true);
-			APIRequestWorldMoviePlaySave apirequestWorldMoviePlaySave = new APIRequestWorldMoviePlaySave();
-			apirequestWorldMoviePlaySave.worldMovieId = 10121;
-			APIAgent.Instance.AccessHiddenForever<APIResponseBase>(apirequestWorldMoviePlaySave, delegate(APIResponseBase res)
+			APIRequestWorldMoviePlaySave saveRequest = new APIRequestWorldMoviePlaySave();
+			saveRequest.worldMovieId = 10121;
+			APIAgent.Instance.AccessHiddenForever<APIResponseBase>(saveRequest, delegate(APIResponseBase res)
 			{
-				APIRequestWorldQuestMovieList apirequestWorldQuestMovieList = new APIRequestWorldQuestMovieList();
-				APIAgent.Instance.AccessHiddenForever<uWorldQuestMovieList>(apirequestWorldQuestMovieList, delegate(uWorldQuestMovieList response)
+				APIRequestWorldQuestMovieList movieListRequest = new APIRequestWorldQuestMovieList();
+				APIAgent.Instance.AccessHiddenForever<uWorldQuestMovieList>(movieListRequest, delegate(uWorldQuestMovieList response)
 				{
 					UIDialogLoadingConnect.SetForceHide();
 					RsSingleton<UISupporter>.Instance.PlayOp(new List<int>
@@ -490,12 +490,12 @@ public class UIFullMoon
 			// AccessHiddenForever.
 			UIDialogLoadingConnect.ShowDialog(true, 0f, 0.003921569f, false);
 			UIDialogLoadingConnect.SetIgnoreHide(true);
-			APIRequestWorldMoviePlaySave apirequestWorldMoviePlaySave = new APIRequestWorldMoviePlaySave();
-			apirequestWorldMoviePlaySave.worldMovieId = 10122;
-			APIAgent.Instance.AccessHidden<APIResponseBase>(apirequestWorldMoviePlaySave, delegate(APIResponseBase res)
+			APIRequestWorldMoviePlaySave saveRequest = new APIRequestWorldMoviePlaySave();
+			saveRequest.worldMovieId = 10122;
+			APIAgent.Instance.AccessHidden<APIResponseBase>(saveRequest, delegate(APIResponseBase res)
 			{
-				APIRequestWorldQuestMovieList apirequestWorldQuestMovieList = new APIRequestWorldQuestMovieList();
-				APIAgent.Instance.AccessHidden<uWorldQuestMovieList>(apirequestWorldQuestMovieList, delegate(uWorldQuestMovieList response)
+				APIRequestWorldQuestMovieList movieListRequest = new APIRequestWorldQuestMovieList();
+				APIAgent.Instance.AccessHidden<uWorldQuestMovieList>(movieListRequest, delegate(uWorldQuestMovieList response)
 				{
 					UIDialogLoadingConnect.SetForceHide();
 					RsSingleton<UISupporter>.Instance.PlayOp(new List<int>
@@ -568,9 +568,9 @@ public class UIFullMoon
 		if (fullMoonQuestList != null && fullMoonQuestList.worldList != null && fullMoonQuestList.worldList.Count > 0 && fullMoonQuestList.worldList[0] != null)
 		{
 			UIFullMoon.isOpen = true;
-			bool flag2 = UIFullMoon.IsExtraStage();
-			UIFullMoon.currentAreaData = ((!flag2) ? UIFullMoon.NormalArea : UIFullMoon.ExtraArea);
-			if (flag2)
+			bool isExtraStage = UIFullMoon.IsExtraStage();
+			UIFullMoon.currentAreaData = ((!isExtraStage) ? UIFullMoon.NormalArea : UIFullMoon.ExtraArea);
+			if (isExtraStage)
 			{
 				UIFullMoon.currentAreaId = UIFullMoon.currentAreaData.worldAreaId;
 				// In the extra stage the quest is always the one whose id ends in 101 within its
@@ -580,38 +580,38 @@ public class UIFullMoon
 			}
 			else
 			{
-				int num = -1;
+				int questId = -1;
 				// A world quest id of 0 means the player has not started yet, so the first quest
 				// of the normal area is used.
 				if (fullMoonQuestList.worldStatus.worldQuestId == 0)
 				{
-					uQuestListData uQuestListData = UIFullMoon.currentAreaData.questList.FirstOrDefault<uQuestListData>();
-					if (uQuestListData != null)
+					uQuestListData firstQuest = UIFullMoon.currentAreaData.questList.FirstOrDefault<uQuestListData>();
+					if (firstQuest != null)
 					{
-						num = uQuestListData.worldQuestId;
+						questId = firstQuest.worldQuestId;
 					}
 				}
 				else
 				{
-					num = fullMoonQuestList.worldStatus.worldQuestId;
+					questId = fullMoonQuestList.worldStatus.worldQuestId;
 					// The stored quest is only the last one touched; if its step entry says it was
 					// cleared, the player moves on to the next id. For example, stored 1005 with
 					// is_clear 1 gives 1006, and with is_clear 0 it stays 1005.
-					StepJsonData stepJsonData = fullMoonQuestList.worldStatus.StepJson.jsonDataList.Find((StepJsonData x) => x.quest_id == num);
+					StepJsonData stepJsonData = fullMoonQuestList.worldStatus.StepJson.jsonDataList.Find((StepJsonData x) => x.quest_id == questId);
 					if (stepJsonData != null && stepJsonData.is_clear != 0)
 					{
 						// This assumes quest ids in the area are consecutive. If id+1 is not in
 						// the list, currentQuestData stays null and currentAreaId and
 						// currentQuestId stay -1.
-						num++;
+						questId++;
 					}
 				}
-				if (num != -1)
+				if (questId != -1)
 				{
 					// The floor is the id within its thousand block, e.g. 1006 gives floor 6. It
 					// is set even when the quest lookup below fails.
-					UIFullMoon.FloorCount = num % 1000;
-					UIFullMoon.currentQuestData = UIFullMoon.currentAreaData.questList.Find((uQuestListData x) => x.worldQuestId == num);
+					UIFullMoon.FloorCount = questId % 1000;
+					UIFullMoon.currentQuestData = UIFullMoon.currentAreaData.questList.Find((uQuestListData x) => x.worldQuestId == questId);
 				}
 			}
 			// Area and quest ids are taken from the quest itself, so they stay -1 when no quest
@@ -648,76 +648,76 @@ public class UIFullMoon
 				if (firstRewardId != 0)
 				{
 					UIFullMoon.extraRewardList = UISupporter.GetFullMoonExtraRewardList(firstRewardId);
-					uFullMoonRewardItemData uFullMoonRewardItemData = new uFullMoonRewardItemData();
-					uFullMoonRewardItemData.assetValue = 13;
-					uFullMoonRewardItemData.num = 0;
-					uFullMoonRewardItemData.numMax = 0;
-					uFullMoonRewardItemData uFullMoonRewardItemData2 = new uFullMoonRewardItemData();
-					uFullMoonRewardItemData2.assetValue = 14;
-					uFullMoonRewardItemData2.num = 0;
-					uFullMoonRewardItemData2.numMax = 0;
-					uFullMoonRewardItemData uFullMoonRewardItemData3 = new uFullMoonRewardItemData();
-					uFullMoonRewardItemData3.assetValue = 15;
-					uFullMoonRewardItemData3.num = 0;
-					uFullMoonRewardItemData3.numMax = 0;
-					uFullMoonRewardItemData uFullMoonRewardItemData4 = new uFullMoonRewardItemData();
-					uFullMoonRewardItemData4.assetValue = 16;
-					uFullMoonRewardItemData4.num = 0;
-					uFullMoonRewardItemData4.numMax = 0;
+					uFullMoonRewardItemData rewardR = new uFullMoonRewardItemData();
+					rewardR.assetValue = 13;
+					rewardR.num = 0;
+					rewardR.numMax = 0;
+					uFullMoonRewardItemData rewardRR = new uFullMoonRewardItemData();
+					rewardRR.assetValue = 14;
+					rewardRR.num = 0;
+					rewardRR.numMax = 0;
+					uFullMoonRewardItemData rewardS = new uFullMoonRewardItemData();
+					rewardS.assetValue = 15;
+					rewardS.num = 0;
+					rewardS.numMax = 0;
+					uFullMoonRewardItemData rewardSS = new uFullMoonRewardItemData();
+					rewardSS.assetValue = 16;
+					rewardSS.num = 0;
+					rewardSS.numMax = 0;
 					for (int i = 0; i < UIFullMoon.extraRewardList.Count; i++)
 					{
 						if (UIFullMoon.extraRewardList[i].AssetValue == 13)
 						{
-							uFullMoonRewardItemData.numMax++;
+							rewardR.numMax++;
 							if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 							{
-								uFullMoonRewardItemData.num++;
+								rewardR.num++;
 							}
 						}
 						else
 						{
 							if (UIFullMoon.extraRewardList[i].AssetValue == 14)
 							{
-								uFullMoonRewardItemData2.numMax++;
+								rewardRR.numMax++;
 								if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 								{
-									uFullMoonRewardItemData2.num++;
+									rewardRR.num++;
 								}
 							}
 							else
 							{
 								if (UIFullMoon.extraRewardList[i].AssetValue == 15)
 								{
-									uFullMoonRewardItemData3.numMax++;
+									rewardS.numMax++;
 									if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 									{
-										uFullMoonRewardItemData3.num++;
+										rewardS.num++;
 									}
 								}
 								else
 								{
 									if (UIFullMoon.extraRewardList[i].AssetValue == 16)
 									{
-										uFullMoonRewardItemData4.numMax++;
+										rewardSS.numMax++;
 										if (UIFullMoon.extraRewardList[i].PrimaryId < loopNum)
 										{
-											uFullMoonRewardItemData4.num++;
+											rewardSS.num++;
 										}
 									}
 								}
 							}
 						}
 					}
-					LogHelper.Log("dev_log _____ rewardR.numMax : " + uFullMoonRewardItemData.numMax);
-					LogHelper.Log("dev_log _____ rewardRR.numMax : " + uFullMoonRewardItemData2.numMax);
-					LogHelper.Log("dev_log _____ rewardS.numMax : " + uFullMoonRewardItemData3.numMax);
-					LogHelper.Log("dev_log _____ rewardSS.numMax : " + uFullMoonRewardItemData4.numMax);
+					LogHelper.Log("dev_log _____ rewardR.numMax : " + rewardR.numMax);
+					LogHelper.Log("dev_log _____ rewardRR.numMax : " + rewardRR.numMax);
+					LogHelper.Log("dev_log _____ rewardS.numMax : " + rewardS.numMax);
+					LogHelper.Log("dev_log _____ rewardSS.numMax : " + rewardSS.numMax);
 					masterDataManager.Instance.FullMoonRewardStatus = new uFullMoonRewardStatus();
 					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus = new List<uFullMoonRewardItemData>();
-					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(uFullMoonRewardItemData);
-					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(uFullMoonRewardItemData2);
-					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(uFullMoonRewardItemData3);
-					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(uFullMoonRewardItemData4);
+					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(rewardR);
+					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(rewardRR);
+					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(rewardS);
+					masterDataManager.Instance.FullMoonRewardStatus.rewardStatus.Add(rewardSS);
 				}
 			}
 		}
@@ -738,9 +738,9 @@ public class UIFullMoon
 	{
 		bool result = true;
 		// True only inside area 50001 while the extra stage is active.
-		bool flag = masterDataManager.questWork.SelectAreaId == 50001;
-		bool flag2 = UIFullMoon.IsExtraStage();
-		return flag && flag2 == result;
+		bool inArea = masterDataManager.questWork.SelectAreaId == 50001;
+		bool isExtraStage = UIFullMoon.IsExtraStage();
+		return inArea && isExtraStage == result;
 	}
 
 	public static int ExtraLoopCount()
@@ -777,14 +777,14 @@ public class UIFullMoon
 			}
 			else
 			{
-				uWorldListData uWorldListData = fullMoonQuestList.worldList[0];
-				if (uWorldListData.areaList == null || uWorldListData.areaList.Count < 1)
+				uWorldListData world = fullMoonQuestList.worldList[0];
+				if (world.areaList == null || world.areaList.Count < 1)
 				{
 					result = null;
 				}
 				else
 				{
-					result = uWorldListData.areaList[0];
+					result = world.areaList[0];
 				}
 			}
 			return result;
@@ -807,14 +807,14 @@ public class UIFullMoon
 			}
 			else
 			{
-				uWorldListData uWorldListData = fullMoonQuestList.worldList[0];
-				if (uWorldListData.areaList == null || uWorldListData.areaList.Count < 2)
+				uWorldListData world = fullMoonQuestList.worldList[0];
+				if (world.areaList == null || world.areaList.Count < 2)
 				{
 					result = null;
 				}
 				else
 				{
-					result = uWorldListData.areaList[1];
+					result = world.areaList[1];
 				}
 			}
 			return result;
@@ -844,9 +844,9 @@ public class UIFullMoon
 		uAreaListData areaData = masterDataManager.Instance.GetAreaData<uFullMoonQuestList>(fullMoonQuestList, worldId, worldAreaId);
 		uQuestListData questData = masterDataManager.Instance.GetQuestData<uFullMoonQuestList>(fullMoonQuestList, worldId, worldAreaId, questId);
 		int floorCount = UIFullMoon.FloorCount;
-		string text = (areaData == null) ? string.Empty : areaData.name;
-		string text2 = (questData == null) ? string.Empty : questData.name;
-		return text + " " + text2;
+		string areaName = (areaData == null) ? string.Empty : areaData.name;
+		string questName = (questData == null) ? string.Empty : questData.name;
+		return areaName + " " + questName;
 	}
 
 	/// <summary>
@@ -863,14 +863,14 @@ public class UIFullMoon
 		}
 		else
 		{
-			AnimationTransform component = controller.objList[controller.objList.Length - 1].GetComponent<AnimationTransform>();
-			if (component == null)
+			AnimationTransform animationTransform = controller.objList[controller.objList.Length - 1].GetComponent<AnimationTransform>();
+			if (animationTransform == null)
 			{
 				result = 0f;
 			}
 			else
 			{
-				result = component.data.dalay + component.data.time;
+				result = animationTransform.data.dalay + animationTransform.data.time;
 			}
 		}
 		return result;
