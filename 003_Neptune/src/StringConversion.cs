@@ -83,10 +83,10 @@ public class StringConversion {
 		// Line width is counted in half-units. A character of two or more UTF-8 bytes adds 2, and
 		// a single-byte one adds 1.5. A break is forced once the count reaches _lineChar * 2, so
 		// the default of 20 allows 20 wide characters or 27 single-byte ones per line.
-		float temp = 0;
+		float width = 0;
 		string output = string.Empty;
 
-		System.Text.Encoding ascii8Encoding = System.Text.Encoding.GetEncoding("utf-8");
+		System.Text.Encoding utf8Encoding = System.Text.Encoding.GetEncoding("utf-8");
 		
 		for (int i = 0; i < _str.Length; i++) {
 			// A _maxChar of zero or less means no limit. Otherwise output stops after that many
@@ -98,20 +98,20 @@ public class StringConversion {
 
 			// An existing newline is kept and resets the width count.
 			if (_str[i] == '\n') {
-				temp = 0;
+				width = 0;
 				output += s_oStrReturnCode;
 			} else {
-				if (temp >= _lineChar * 2)
+				if (width >= _lineChar * 2)
 				{
-					temp = 0;
+					width = 0;
 					output += s_oStrReturnCode;
 				}
 
 				output += _str [i];
-				if (ascii8Encoding.GetByteCount( string.Empty + _str [i]) >= 2) {
-					temp += 2;
+				if (utf8Encoding.GetByteCount( string.Empty + _str [i]) >= 2) {
+					width += 2;
 				} else {
-					temp += 1.5f;
+					width += 1.5f;
 				}
 			}
 		}
@@ -203,12 +203,12 @@ public class StringConversion {
 		// Only a tag at the very start with at least one character inside is taken, e.g.
 		// "[12]Fire" gives iconId 12. Otherwise the text is returned unchanged with iconId 0.
 		if( posStart == 0 && posEnd >= 2 ){
-			string strTemp = str.Substring( 1, posEnd - 1 );
-			int temp = 0;
-			if( int.TryParse( strTemp, out temp ) ){
+			string idText = str.Substring( 1, posEnd - 1 );
+			int id = 0;
+			if( int.TryParse( idText, out id ) ){
 				// IDが有効ならラベルを置き換え
 				str = "　　　　　 " + str.Substring( posEnd + 1 );
-				iconId = temp;
+				iconId = id;
 			}
 		}
 
@@ -224,12 +224,12 @@ public class StringConversion {
 		iconId = 0;
 
 		if( posStart == 0 && posEnd >= 2 ){
-			string strTemp = str.Substring( 1, posEnd - 1 );
-			int temp = 0;
-			if( int.TryParse( strTemp, out temp ) ){
+			string idText = str.Substring( 1, posEnd - 1 );
+			int id = 0;
+			if( int.TryParse( idText, out id ) ){
 				// IDが有効ならラベルを置き換え
 				str = string.Empty + str.Substring( posEnd + 1 );
-				iconId = temp;
+				iconId = id;
 			}
 		}
 
@@ -241,7 +241,7 @@ public class StringConversion {
 	//! </summary>
 	public static string AdjustCommaForNumberString( string str ){
 		string strOut = string.Empty;
-		int num = 0;
+		int digitCount = 0;
 
 		char[] chars = str.ToCharArray();
 
@@ -252,14 +252,14 @@ public class StringConversion {
 			
 			// 数値かどうかを確認
 			if( chars[ i ] >= '0' && chars[ i ] <= '9' ){
-				if( num >= 3 )	{
+				if( digitCount >= 3 )	{
 					strOut = "," + strOut;
-					num = 1;
+					digitCount = 1;
 				} else { 
-					num++;
+					digitCount++;
 				}
 			} else { 
-				num = 0;
+				digitCount = 0;
 			}
 
 			strOut = chars[ i ] + strOut;
