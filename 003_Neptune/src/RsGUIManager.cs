@@ -424,17 +424,17 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		{
 			return null;
 		}
-		List<UIButtonTween> list = new List<UIButtonTween>(_ui.GetComponentsInChildren<UIButtonTween>());
+		List<UIButtonTween> backButtons = new List<UIButtonTween>(_ui.GetComponentsInChildren<UIButtonTween>());
 		// A back button is recognised only by the method name of its first click callback, so
 		// renaming one of these handlers silently removes it from back-key handling.
-		list = list.FindAll((UIButtonTween x) => x.CallbackOnClick != null && x.CallbackOnClick.Count > 0 && (x.CallbackOnClick[0].methodName == "OnClick_BackButton" || x.CallbackOnClick[0].methodName == "OnClick_back" || x.CallbackOnClick[0].methodName == "OnClick_BackButton1st" || x.CallbackOnClick[0].methodName == "OnClick_StatusCommonBack"));
-		if (list == null || list.Count < 1)
+		backButtons = backButtons.FindAll((UIButtonTween x) => x.CallbackOnClick != null && x.CallbackOnClick.Count > 0 && (x.CallbackOnClick[0].methodName == "OnClick_BackButton" || x.CallbackOnClick[0].methodName == "OnClick_back" || x.CallbackOnClick[0].methodName == "OnClick_BackButton1st" || x.CallbackOnClick[0].methodName == "OnClick_StatusCommonBack"));
+		if (backButtons == null || backButtons.Count < 1)
 		{
 			return null;
 		}
 		// The comparison only moves the "1st" handler ahead; every other pair compares equal, so
 		// among the remaining candidates the order is whatever the sort leaves.
-		list.Sort(delegate(UIButtonTween x, UIButtonTween y)
+		backButtons.Sort(delegate(UIButtonTween x, UIButtonTween y)
 		{
 			if (x.CallbackOnClick[0].methodName == y.CallbackOnClick[0].methodName)
 			{
@@ -450,7 +450,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 			}
 			return 0;
 		});
-		return list[0];
+		return backButtons[0];
 	}
 
 	private System.Collections.IEnumerator Delayed(Action act)
@@ -470,53 +470,53 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		{
 			return false;
 		}
-		BoxCollider component = _button.GetComponent<BoxCollider>();
-		if (component == null)
+		BoxCollider boxCollider = _button.GetComponent<BoxCollider>();
+		if (boxCollider == null)
 		{
 			return false;
 		}
-		if (!component.enabled)
+		if (!boxCollider.enabled)
 		{
 			return false;
 		}
-		Vector3 vector = RsGUIManager.uiCamera.cachedCamera.WorldToScreenPoint(component.bounds.center);
+		Vector3 center = RsGUIManager.uiCamera.cachedCamera.WorldToScreenPoint(boxCollider.bounds.center);
 		// The check box is a 640-wide column centred horizontally, scaled from a 640x1136 layout
 		// to the device height; e.g. a 1080x1920 screen gives x from about 540-541 to 540+541, y
 		// from 0 to 1920.
-		float num = (float)UnityEngine.Screen.width / 2f - 320f * (float)UnityEngine.Screen.height / 1136f;
-		float num2 = (float)UnityEngine.Screen.width / 2f + 320f * (float)UnityEngine.Screen.height / 1136f;
-		float num3 = 0f;
-		float num4 = 1136f * (float)UnityEngine.Screen.height / 1136f;
-		if (vector.x < num)
+		float minX = (float)UnityEngine.Screen.width / 2f - 320f * (float)UnityEngine.Screen.height / 1136f;
+		float maxX = (float)UnityEngine.Screen.width / 2f + 320f * (float)UnityEngine.Screen.height / 1136f;
+		float minY = 0f;
+		float maxY = 1136f * (float)UnityEngine.Screen.height / 1136f;
+		if (center.x < minX)
 		{
 			return false;
 		}
-		if (vector.x > num2)
+		if (center.x > maxX)
 		{
 			return false;
 		}
-		if (vector.y < num3)
+		if (center.y < minY)
 		{
 			return false;
 		}
-		if (vector.y > num4)
+		if (center.y > maxY)
 		{
 			return false;
 		}
 		// The probe point sits 90% of the way toward the collider's upper-right corner, so a
 		// button partly covered by another widget still fails the raycast; the probe is clamped
 		// back inside the column edges first.
-		Vector3 vector2 = RsGUIManager.uiCamera.cachedCamera.WorldToScreenPoint(component.bounds.center + component.bounds.extents * 0.9f);
-		if (vector2.x >= num2)
+		Vector3 probe = RsGUIManager.uiCamera.cachedCamera.WorldToScreenPoint(boxCollider.bounds.center + boxCollider.bounds.extents * 0.9f);
+		if (probe.x >= maxX)
 		{
-			vector2.x = num2 - 1f;
+			probe.x = maxX - 1f;
 		}
-		if (vector2.y >= num4)
+		if (probe.y >= maxY)
 		{
-			vector2.y = num4 - 1f;
+			probe.y = maxY - 1f;
 		}
 		UICamera.MouseOrTouch mouseOrTouch = new UICamera.MouseOrTouch();
-		mouseOrTouch.pos = vector2;
+		mouseOrTouch.pos = probe;
 		// Only a button that NGUI's own raycast hits at the probe point counts as clickable, so
 		// overlapping panels, barriers or dialogs block the back key the same way they block a
 		// touch.
@@ -540,12 +540,12 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	/// <returns>The GameObject</returns>
 	public static GameObject CreateUI(string _id, UnityEngine.Object _parent = null)
 	{
-		GameObject gameObject = RsGUIManager.Instance.uiPoolTemporary.Spawn(_id, RsUtil.AsGameObject(_parent), true) as GameObject;
-		if (gameObject != null)
+		GameObject ui = RsGUIManager.Instance.uiPoolTemporary.Spawn(_id, RsUtil.AsGameObject(_parent), true) as GameObject;
+		if (ui != null)
 		{
-			gameObject.AddComponent<AutoReleaseController>();
+			ui.AddComponent<AutoReleaseController>();
 		}
-		return gameObject;
+		return ui;
 	}
 
 	/// <summary>
@@ -693,8 +693,8 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		// The list is ordered by panel depth, highest first; every lookup that scans
 		// _orderedScreenList relies on this, so it must be rebuilt whenever screens are added,
 		// removed or re-depthed.
-		IEnumerable<UIScreen> list =  ScreenList.Select (x => new cvh<UIScreen> (x)).OrderByDescending (x => x.x.panel.depth).Select (x => x.x);
-		RsGUIManager._orderedScreenList = list.ToList ();
+		IEnumerable<UIScreen> ordered =  ScreenList.Select (x => new cvh<UIScreen> (x)).OrderByDescending (x => x.x.panel.depth).Select (x => x.x);
+		RsGUIManager._orderedScreenList = ordered.ToList ();
 	}
 
 	public static void UpdateScreenListRemove(UIScreen _ui)
@@ -758,11 +758,11 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		// Asking again for the most recently requested screen is treated as a refresh: its dialogs
 		// are closed and it is handed back without pushing history, and false is returned. While
 		// an earlier request for that id is still fading, the callback receives null instead.
-		string text = RsGUIManager.LatestScreenName;
+		string latestName = RsGUIManager.LatestScreenName;
 		UIScreen current_screen = currentScreen2;
-		if (current_screen && _id == text)
+		if (current_screen && _id == latestName)
 		{
-			if ((current_screen).name == text)
+			if ((current_screen).name == latestName)
 			{
 				RsGUIManager.RemoveDialogAll(_anim, current_screen, false);
 				RsUtil.Call<T>(_callBackT, current_screen as T);
@@ -888,12 +888,12 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 			RsGUIBlocker.Instance.ShowBlockDialog();
 			return null;
 		}
-		string text = RsGUIManager.LatestScreenName;
+		string latestName = RsGUIManager.LatestScreenName;
 		UIScreen uiscreen = currentScreen2;
 		// As in ReqScreen, the current screen is checked for null before reading its name.
-		if (uiscreen && _id == text)
+		if (uiscreen && _id == latestName)
 		{
-			if (text == (uiscreen).name)
+			if (latestName == (uiscreen).name)
 			{
 				RsGUIManager.RemoveDialogAll(_anim, uiscreen, false);
 				return uiscreen;
@@ -971,11 +971,11 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 			return false;
 		}
 		LogHelper.Log("[RS] ReqScreenAsync : " + _id + ", OK3");
-		string text = RsGUIManager.LatestScreenName;
+		string latestName = RsGUIManager.LatestScreenName;
 		UIScreen uiscreen = currentScreen2;
-		if (uiscreen && _id == text)
+		if (uiscreen && _id == latestName)
 		{
-			if ((uiscreen).name == text)
+			if ((uiscreen).name == latestName)
 			{
 				RsGUIManager.RemoveDialogAll(_anim, uiscreen, false);
 				RsUtil.Call<UIScreen>(_actOnInit, uiscreen);
@@ -1519,10 +1519,10 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	{
 		if (!RsUtil.IsNullOrEmpty(RsGUIManager.Instance.lastScreen))
 		{
-			GameObject gameObject = GameObject.Find(RsGUIManager.Instance.lastScreen);
-			if (gameObject != null)
+			GameObject screenObject = GameObject.Find(RsGUIManager.Instance.lastScreen);
+			if (screenObject != null)
 			{
-				UIBase ui = gameObject.GetComponent<UIBase>();
+				UIBase ui = screenObject.GetComponent<UIBase>();
 				RsGUIManager.RemoveDialogAll(_anim, ui, _force);
 			}
 		}
@@ -1618,20 +1618,20 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	{
 		if (_parent)
 		{
-			bool flag = true;
-			foreach (T obj in _parent.nodes<T>(true, _predicate))
+			bool isEmpty = true;
+			foreach (T child in _parent.nodes<T>(true, _predicate))
 			{
-				flag = false;
+				isEmpty = false;
 				if (_act != null)
 				{
-					_act(obj);
+					_act(child);
 				}
 				if (!_all)
 				{
 					return;
 				}
 			}
-			if (flag)
+			if (isEmpty)
 			{
 			}
 		}
@@ -1942,12 +1942,12 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 		}
 		// Of the existing backgrounds, only the first one with a matching name is kept and shown;
 		// every other one is destroyed, so at most one background stays.
-		bool flag = false;
+		bool found = false;
 		foreach (UIBackground uibackground in _parent.nodes<UIBackground>(true))
 		{
-			if (!flag && uibackground.name == _id)
+			if (!found && uibackground.name == _id)
 			{
-				flag = true;
+				found = true;
 				uibackground.ReqShow(_anim, false, null);
 			}
 			else
@@ -1955,7 +1955,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 				uibackground.ReqDestroy(true, false);
 			}
 		}
-		if (flag || _id == string.Empty)
+		if (found || _id == string.Empty)
 		{
 			return;
 		}
@@ -2020,9 +2020,9 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	{
 		// z is zeroed so the result lies on the UI plane no matter what camera depth the input
 		// carried.
-		Vector3 vector = (_cam ?? RsGUIManager.uiCamera.cachedCamera).ScreenToWorldPoint(_vec);
-		vector.z = 0f;
-		return vector;
+		Vector3 world = (_cam ?? RsGUIManager.uiCamera.cachedCamera).ScreenToWorldPoint(_vec);
+		world.z = 0f;
+		return world;
 	}
 
 	public static Vector3 WorldToScreen(GameObject _gameObject)
