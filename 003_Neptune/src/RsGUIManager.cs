@@ -1139,7 +1139,7 @@ public class RsGUIManager : RsSingleton<RsGUIManager>
 	{
 		while (RsGUIManager.screenStack.Contains(_screen))
 		{
-			string text = RsUtil.Pop<string>(RsGUIManager.screenStack);
+			RsUtil.Pop<string>(RsGUIManager.screenStack);
 		}
 	}
 
