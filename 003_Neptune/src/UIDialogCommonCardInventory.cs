@@ -133,8 +133,8 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		// frames.
 		if (this.LoadPartsQueue.Count > 0)
 		{
-			int obj = this.LoadPartsQueue.Dequeue();
-			this.TableView.RequestCellSetting(obj);
+			int rowIndex = this.LoadPartsQueue.Dequeue();
+			this.TableView.RequestCellSetting(rowIndex);
 		}
 	}
 
@@ -170,8 +170,8 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		}
 		// Every row holds 5 cards except possibly the last, which holds Count % 5. Example: 12
 		// cards gives rows of 5, 5 and 2, so index 2 takes GetRange(10, 2).
-		int num = (index * 5 + 5 > this.userCardList.Count) ? (this.userCardList.Count % 5) : 5;
-		uipartsCardInventoryLine.SetCards(this.userCardList.GetRange(index * 5, num));
+		int cardCount = (index * 5 + 5 > this.userCardList.Count) ? (this.userCardList.Count % 5) : 5;
+		uipartsCardInventoryLine.SetCards(this.userCardList.GetRange(index * 5, cardCount));
 		uipartsCardInventoryLine.Show();
 		return uipartsCardInventoryLine.gameObject;
 	}
@@ -181,8 +181,8 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 	/// </summary>
 	public void CellRemove(int index, GameObject obj)
 	{
-		UIPartsCardInventoryLine component = obj.GetComponent<UIPartsCardInventoryLine>();
-		component.ResetCards();
+		UIPartsCardInventoryLine line = obj.GetComponent<UIPartsCardInventoryLine>();
+		line.ResetCards();
 		this.TableView.AddObjToPool(obj);
 	}
 
@@ -464,12 +464,12 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		{
 			return;
 		}
-		foreach (Transform transform in this.TableView.GetChildList())
+		foreach (Transform child in this.TableView.GetChildList())
 		{
-			UIPartsCardInventoryLine component = transform.GetComponent<UIPartsCardInventoryLine>();
-			if (!(component == null))
+			UIPartsCardInventoryLine line = child.GetComponent<UIPartsCardInventoryLine>();
+			if (!(line == null))
 			{
-				component.SetSelectFrame(true, new List<int>
+				line.SetSelectFrame(true, new List<int>
 				{
 					userCardId
 				});
@@ -513,14 +513,14 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		uUserCard uUserCard = null;
 		// The id is searched in the attack list first and then in the defense list, to find out
 		// which tab it belongs to.
-		List<uUserCard> list = masterDataManager.userAttackCardListSort.FindAll((uUserCard x) => x.userCardId == search_user_card_id);
-		if (list.Count == 0)
+		List<uUserCard> matches = masterDataManager.userAttackCardListSort.FindAll((uUserCard x) => x.userCardId == search_user_card_id);
+		if (matches.Count == 0)
 		{
-			list = masterDataManager.userDefenseCardListSort.FindAll((uUserCard x) => x.userCardId == search_user_card_id);
+			matches = masterDataManager.userDefenseCardListSort.FindAll((uUserCard x) => x.userCardId == search_user_card_id);
 		}
-		if (list.Count != 0)
+		if (matches.Count != 0)
 		{
-			uUserCard = list[0];
+			uUserCard = matches[0];
 			if (masterDataManager.Instance.CurrentCardInventoryKind == CardData.eCardKind.ATTACK)
 			{
 				if (uUserCard.cardData.CardKindId != CardData.eCardKind.ATTACK)
@@ -671,34 +671,34 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 	/// </summary>
 	public void CreateCardList()
 	{
-		List<uUserCard> list = null;
+		List<uUserCard> cards = null;
 		if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.LimitBreakMaterial)
 		{
 			uUserCard userCard = masterDataManager.Instance.GetUserCard(masterDataManager.smithWork.limitBreakData.userCardId);
-			list = masterDataManager.Instance.GetUserCardListSeries(userCard);
+			cards = masterDataManager.Instance.GetUserCardListSeries(userCard);
 		}
 		else
 		{
 			CardData.eCardKind currentCardInventoryKind = masterDataManager.Instance.CurrentCardInventoryKind;
 			if (currentCardInventoryKind == CardData.eCardKind.ATTACK)
 			{
-				list = masterDataManager.userAttackCardListSort;
+				cards = masterDataManager.userAttackCardListSort;
 			}
 			else
 			{
-				list = masterDataManager.userDefenseCardListSort;
+				cards = masterDataManager.userDefenseCardListSort;
 			}
 		}
-		if (list != null && RsSingleton<SmithWork>.Instance.IsRareUnder1)
+		if (cards != null && RsSingleton<SmithWork>.Instance.IsRareUnder1)
 		{
-			list = list.FindAll((uUserCard x) => (int)masterDataManager.Instance.GetCardData(x.cardId).Rare <= 1);
+			cards = cards.FindAll((uUserCard x) => (int)masterDataManager.Instance.GetCardData(x.cardId).Rare <= 1);
 			// On the first build only, every unequipped ★1 card across the whole collection is
 			// preselected for decomposition.
 			if (this.isFirstAccess)
 			{
-				List<uUserCard> list2 = null;
-				list2 = masterDataManager.Instance.UserCardList.userCardList.FindAll((uUserCard x) => (int)masterDataManager.Instance.GetCardData(x.cardId).Rare <= 1);
-				foreach (uUserCard cardData in list2)
+				List<uUserCard> starOneCards = null;
+				starOneCards = masterDataManager.Instance.UserCardList.userCardList.FindAll((uUserCard x) => (int)masterDataManager.Instance.GetCardData(x.cardId).Rare <= 1);
+				foreach (uUserCard cardData in starOneCards)
 				{
 					if (cardData.statusFlgs == uUserCard.eStatusFlgs.NONE)
 					{
@@ -711,34 +711,34 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.SkillEnhance)
 		{
 			// Cards without a skill are dropped for skill enhance.
-			list = list.FindAll((uUserCard x) => masterDataManager.Instance.GetCardData(x.cardId).CardSkillId != 0);
+			cards = cards.FindAll((uUserCard x) => masterDataManager.Instance.GetCardData(x.cardId).CardSkillId != 0);
 		}
-		if (list.Count < 1)
+		if (cards.Count < 1)
 		{
 			this.labelAlert.gameObject.SetActive(true);
-			string text = string.Empty;
+			string noCardsText = string.Empty;
 			CardData.eCardKind currentCardInventoryKind2 = masterDataManager.Instance.CurrentCardInventoryKind;
 			if (currentCardInventoryKind2 == CardData.eCardKind.ATTACK)
 			{
-				text = "武器がありません";
+				noCardsText = "武器がありません";
 			}
 			else
 			{
-				text = "防具がありません";
+				noCardsText = "防具がありません";
 			}
 			switch (masterDataManager.Instance.CurrentCardInventoryType)
 			{
 			case masterDataManager.ProcessType.Enhance:
-				this.labelAlert.text = "強化する" + text;
+				this.labelAlert.text = "強化する" + noCardsText;
 				break;
 			case masterDataManager.ProcessType.SkillEnhance:
-				this.labelAlert.text = "スキル強化する" + text;
+				this.labelAlert.text = "スキル強化する" + noCardsText;
 				break;
 			case masterDataManager.ProcessType.LimitBreak:
-				this.labelAlert.text = "限界突破する" + text;
+				this.labelAlert.text = "限界突破する" + noCardsText;
 				break;
 			case masterDataManager.ProcessType.Decomposition:
-				this.labelAlert.text = "分解する" + text;
+				this.labelAlert.text = "分解する" + noCardsText;
 				break;
 			}
 		}
@@ -748,12 +748,12 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		}
 		if (masterDataManager.Instance.CurrentCardInventoryType == masterDataManager.ProcessType.Decomposition)
 		{
-			List<uUserCard> list3 = new List<uUserCard>();
+			List<uUserCard> equippedFirst = new List<uUserCard>();
 			// Decomposition lists equipped cards first and then the rest, keeping the sort order
 			// within each group.
-			list3.AddRange(list.FindAll((uUserCard x) => RsUtil.HasFlag(x.statusFlgs, uUserCard.eStatusFlgs.equip)));
-			list3.AddRange(list.FindAll((uUserCard x) => (x.statusFlgs & uUserCard.eStatusFlgs.equip) == uUserCard.eStatusFlgs.NONE));
-			list = list3;
+			equippedFirst.AddRange(cards.FindAll((uUserCard x) => RsUtil.HasFlag(x.statusFlgs, uUserCard.eStatusFlgs.equip)));
+			equippedFirst.AddRange(cards.FindAll((uUserCard x) => (x.statusFlgs & uUserCard.eStatusFlgs.equip) == uUserCard.eStatusFlgs.NONE));
+			cards = equippedFirst;
 		}
 		else if (masterDataManager.Instance.CurrentCardInventoryType != masterDataManager.ProcessType.AllArms)
 		{
@@ -766,13 +766,13 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			{
 				_currentDeckUserCardIds = masterDataManager.Instance.UserCardDeckInfo.getCurrentUserCardDeck(uUserCardDeck.DECK_KIND.DEFENSE).userCardIdList;
 			}
-			List<uUserCard> list4 = new List<uUserCard>();
+			List<uUserCard> deckFirst = new List<uUserCard>();
 			// Other processes, except AllArms, list the current deck's cards first.
-			list4.AddRange(list.FindAll((uUserCard x) => _currentDeckUserCardIds.Contains(x.userCardId)));
-			list4.AddRange(list.FindAll((uUserCard x) => !_currentDeckUserCardIds.Contains(x.userCardId)));
-			list = list4;
+			deckFirst.AddRange(cards.FindAll((uUserCard x) => _currentDeckUserCardIds.Contains(x.userCardId)));
+			deckFirst.AddRange(cards.FindAll((uUserCard x) => !_currentDeckUserCardIds.Contains(x.userCardId)));
+			cards = deckFirst;
 		}
-		this.userCardList = list;
+		this.userCardList = cards;
 	}
 
 	/// <summary>
@@ -793,10 +793,10 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		{
 			limit = this.userCardList.Count - offset;
 		}
-		uUserCard[] array = new uUserCard[limit];
-		this.userCardList.CopyTo(offset, array, 0, limit);
+		uUserCard[] cards = new uUserCard[limit];
+		this.userCardList.CopyTo(offset, cards, 0, limit);
 		LogHelper.Log("=============aa: " + this.userCardList.Count);
-		return new List<uUserCard>(array);
+		return new List<uUserCard>(cards);
 	}
 
 	public override void OnClick_BackButton()
@@ -902,20 +902,20 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 	/// </summary>
 	private string GetConditionText(uUserCard _userCard)
 	{
-		string text = string.Empty;
+		string reason = string.Empty;
 		if (RsUtil.HasFlag(_userCard.statusFlgs, uUserCard.eStatusFlgs.equip))
 		{
-			text += "装備中の武具は分解できません\n\n装備から外すことで選択可能になります";
+			reason += "装備中の武具は分解できません\n\n装備から外すことで選択可能になります";
 		}
-		if (text == string.Empty && RsUtil.HasFlag(_userCard.statusFlgs, uUserCard.eStatusFlgs.favo))
+		if (reason == string.Empty && RsUtil.HasFlag(_userCard.statusFlgs, uUserCard.eStatusFlgs.favo))
 		{
-			text += "ロック中の武具は\n分解できません\n\nロックを解除することで\n分解可能になります";
+			reason += "ロック中の武具は\n分解できません\n\nロックを解除することで\n分解可能になります";
 		}
-		if (text == string.Empty && _userCard.IsLeader)
+		if (reason == string.Empty && _userCard.IsLeader)
 		{
-			text += "メイン武具は選択できません\n\nメイン武具の設定を変更することで\n選択可能になります";
+			reason += "メイン武具は選択できません\n\nメイン武具の設定を変更することで\n選択可能になります";
 		}
-		return text;
+		return reason;
 	}
 
 	private void OnClick_Icon(UIPartsCardIcon icon)
@@ -941,7 +941,7 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		// The OK state is recomputed from the existing list.
 		if (!icon.Actived)
 		{
-			string text = string.Empty;
+			string message = string.Empty;
 			switch (masterDataManager.Instance.CurrentCardInventoryType)
 			{
 			case masterDataManager.ProcessType.Enhance:
@@ -953,18 +953,18 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 				{
 					if (cardData.CardSkillId > 0)
 					{
-						text = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_MAX_SKILL_MAX");
+						message = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_MAX_SKILL_MAX");
 					}
 					else
 					{
-						text = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_MAX");
+						message = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_MAX");
 					}
 				}
 				else
 				{
-					text = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_EVO_MAX_SKILL_MAX");
+					message = masterDataManager.Instance.MessageForKey("SMITH_SE_LEVEL_EVO_MAX_SKILL_MAX");
 				}
-				UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+				UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 				{
 				});
 				break;
@@ -977,25 +977,25 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			case masterDataManager.ProcessType.LimitBreak:
 				if (icon.SpecialEvolutionFlg)
 				{
-					text = masterDataManager.Instance.MessageForKey("SMITH_EVOSE_EVO_SP");
+					message = masterDataManager.Instance.MessageForKey("SMITH_EVOSE_EVO_SP");
 				}
 				else
 				{
-					text = masterDataManager.Instance.MessageForKey("SMITH_EVOSE_EVO_MAX");
+					message = masterDataManager.Instance.MessageForKey("SMITH_EVOSE_EVO_MAX");
 				}
-				UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+				UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 				{
 				});
 				break;
 			case masterDataManager.ProcessType.LimitBreakMaterial:
 			{
 				uUserCard userCard = masterDataManager.Instance.GetUserCard(icon.UserCardId);
-				text = this.GetConditionText(userCard);
+				message = this.GetConditionText(userCard);
 				if (icon.SpecialEvolutionFlg)
 				{
-					text = "特殊進化武具は進化の泉で\n限界突破できます";
+					message = "特殊進化武具は進化の泉で\n限界突破できます";
 				}
-				UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+				UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 				{
 				});
 				break;
@@ -1003,12 +1003,12 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 			case masterDataManager.ProcessType.Decomposition:
 			{
 				uUserCard userCard2 = masterDataManager.Instance.GetUserCard(icon.UserCardId);
-				text = this.GetConditionText(userCard2);
+				message = this.GetConditionText(userCard2);
 				if (icon.SpecialEvolutionFlg)
 				{
-					text = "この武具は進化の泉で\n強化する特殊な武具のため\n分解することができません";
+					message = "この武具は進化の泉で\n強化する特殊な武具のため\n分解することができません";
 				}
-				UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+				UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 				{
 				});
 				break;
@@ -1184,38 +1184,38 @@ public class UIDialogCommonCardInventory : UIDialog, UITableViewListener, UITabl
 		// category plus 1.
 		masterDataManager.Instance.CurrentCardInventoryKind = (CardData.eCardKind)(category + 1);
 		this.cToggleTab.indexValue = category;
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string message = string.Empty;
+		string armsCategory = string.Empty;
 		if (masterDataManager.Instance.CurrentCardInventoryKind == CardData.eCardKind.ATTACK)
 		{
-			text2 = "武器";
+			armsCategory = "武器";
 		}
 		else
 		{
-			text2 = "防具";
+			armsCategory = "防具";
 		}
 		switch (masterDataManager.Instance.CurrentCardInventoryType)
 		{
 		case masterDataManager.ProcessType.AllArms:
-			text = "詳細を確認したい" + text2 + "を選んでくれ";
+			message = "詳細を確認したい" + armsCategory + "を選んでくれ";
 			break;
 		case masterDataManager.ProcessType.Enhance:
-			text = "強化する" + text2 + "を選んでくれ";
+			message = "強化する" + armsCategory + "を選んでくれ";
 			break;
 		case masterDataManager.ProcessType.SkillEnhance:
-			text = "スキル強化する" + text2 + "を選んでくれ";
+			message = "スキル強化する" + armsCategory + "を選んでくれ";
 			break;
 		case masterDataManager.ProcessType.LimitBreak:
-			text = "限界突破する" + text2 + "を選んでくれ";
+			message = "限界突破する" + armsCategory + "を選んでくれ";
 			break;
 		case masterDataManager.ProcessType.LimitBreakMaterial:
-			text = "限界突破素材にする" + text2 + "を選んでくれ";
+			message = "限界突破素材にする" + armsCategory + "を選んでくれ";
 			break;
 		case masterDataManager.ProcessType.Profile:
-			text = "プロフィールに表示する" + text2 + "を選択するデス";
+			message = "プロフィールに表示する" + armsCategory + "を選択するデス";
 			break;
 		case masterDataManager.ProcessType.Decomposition:
-			text = "分解する" + text2 + "を選んでくれ";
+			message = "分解する" + armsCategory + "を選んでくれ";
 			break;
 		}
 		SoundManager.SePlay(SoundManager.SE_ID._ui_armor_cursor, 1f, false);
