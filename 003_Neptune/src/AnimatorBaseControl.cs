@@ -371,12 +371,12 @@ public class AnimatorBaseControl : MonoBehaviour
     public void Bgm(string job)
     {
         Dictionary<string, string> param = this.InputParse(job, new string[] { "name", "loop", "volume", "fadetime" });
-        string str = param["name"];
-        bool flag = Parse<bool>(param["loop"], true);
-        float num = Parse<float>(param["volume"], 1f);
-        float num2 = Parse<float>(param["fadetime"], 0f);
-        SoundManager.BgmPlay("Sounds/" + str, flag, num, num2);
-        this.DebugSoundNameTag(str);
+        string soundName = param["name"];
+        bool loop = Parse<bool>(param["loop"], true);
+        float volume = Parse<float>(param["volume"], 1f);
+        float fadeTime = Parse<float>(param["fadetime"], 0f);
+        SoundManager.BgmPlay("Sounds/" + soundName, loop, volume, fadeTime);
+        this.DebugSoundNameTag(soundName);
     }
 
     /// <summary>
@@ -385,12 +385,12 @@ public class AnimatorBaseControl : MonoBehaviour
     public void BgmCrossFade(string job)
     {
         Dictionary<string, string> param = this.InputParse(job, new string[] { "name", "loop", "volume", "fadetime" });
-        string str = param["name"];
-        bool flag = Parse<bool>(param["loop"], true);
-        float num = Parse<float>(param["volume"], 1f);
-        float num2 = Parse<float>(param["fadetime"], 3f);
-        SoundManager.BgmCrossFade("Sounds/" + str, num2, flag, num);
-        this.DebugSoundNameTag(str);
+        string soundName = param["name"];
+        bool loop = Parse<bool>(param["loop"], true);
+        float volume = Parse<float>(param["volume"], 1f);
+        float fadeTime = Parse<float>(param["fadetime"], 3f);
+        SoundManager.BgmCrossFade("Sounds/" + soundName, fadeTime, loop, volume);
+        this.DebugSoundNameTag(soundName);
     }
 
     public void BgmLoop(string name)
