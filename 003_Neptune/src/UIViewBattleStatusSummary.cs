@@ -329,8 +329,8 @@ public class UIViewBattleStatusSummary : MonoBehaviour
 			{
 				// The bonus is stored in hundredths of a percent, for example 1250 / 100f gives
 				// "+12.5%". Zero shows "0%" with no sign.
-				float num = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.physicalAttack / 100f;
-				this.labelMasterPercentPhysicalAttack.text = "+" + string.Format("{0:0.0}%", num);
+				float percent = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.physicalAttack / 100f;
+				this.labelMasterPercentPhysicalAttack.text = "+" + string.Format("{0:0.0}%", percent);
 			}
 		}
 		if (this.labelMasterPercentMagicAttack != null)
@@ -341,8 +341,8 @@ public class UIViewBattleStatusSummary : MonoBehaviour
 			}
 			else
 			{
-				float num = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.magicAttack / 100f;
-				this.labelMasterPercentMagicAttack.text = "+" + string.Format("{0:0.0}%", num);
+				float percent = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.magicAttack / 100f;
+				this.labelMasterPercentMagicAttack.text = "+" + string.Format("{0:0.0}%", percent);
 			}
 		}
 		if (this.labelMasterPercentPhysicalDefense != null)
@@ -353,8 +353,8 @@ public class UIViewBattleStatusSummary : MonoBehaviour
 			}
 			else
 			{
-				float num = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.physicalDefense / 100f;
-				this.labelMasterPercentPhysicalDefense.text = "+" + string.Format("{0:0.0}%", num);
+				float percent = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.physicalDefense / 100f;
+				this.labelMasterPercentPhysicalDefense.text = "+" + string.Format("{0:0.0}%", percent);
 			}
 		}
 		if (this.labelMasterPercentMagicDefense != null)
@@ -365,8 +365,8 @@ public class UIViewBattleStatusSummary : MonoBehaviour
 			}
 			else
 			{
-				float num = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.magicDefense / 100f;
-				this.labelMasterPercentMagicDefense.text = "+" + string.Format("{0:0.0}%", num);
+				float percent = masterDataManager.Instance.UserStatus.playerInfo.jobMasterBonus.magicDefense / 100f;
+				this.labelMasterPercentMagicDefense.text = "+" + string.Format("{0:0.0}%", percent);
 			}
 		}
 		if (this.labelMasterTotal != null)
@@ -582,21 +582,21 @@ public class UIViewBattleStatusSummary : MonoBehaviour
 	/// </summary>
 	public static string GetValueString(int Value, bool Sign = false, bool Percent = false)
 	{
-		string text = string.Empty;
-		string text2 = (!Percent) ? string.Empty : "%";
+		string result = string.Empty;
+		string suffix = (!Percent) ? string.Empty : "%";
 		if (Sign)
 		{
 			if (Value > 0)
 			{
-				text = "+";
+				result = "+";
 			}
 			else if (Value < 0)
 			{
-				text = "+";
+				result = "+";
 			}
 		}
-		text += string.Format("{0:#,0}", Value);
-		return text + text2;
+		result += string.Format("{0:#,0}", Value);
+		return result + suffix;
 	}
 
 	/// <summary>
