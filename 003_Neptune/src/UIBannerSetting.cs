@@ -104,8 +104,7 @@ public class UIBannerSetting : MonoBehaviour
 		}
 		set
 		{
-			bool flag = _hide;
-			if (flag != !value)
+			if (_hide != !value)
 			{
 				_hide = !value;
 				if (_hide)
@@ -217,8 +216,7 @@ public class UIBannerSetting : MonoBehaviour
 			UIPartsBannerBase component2 = gameObject2.GetComponent<UIPartsBannerBase>();
 			// A banner that is rejected is not counted, so index stays put and the same entry is
 			// retried on the next frame.
-			bool flag = component2.Setup(index, indexMax > 1);
-			if (flag)
+			if (component2.Setup(index, indexMax > 1))
 			{
 				_normal_banner.Add(component2);
 				index++;
