@@ -139,10 +139,10 @@ public class UIBannerSetting : MonoBehaviour
 		UIScreen currentScreen = RsGUIManager.currentScreen2;
 		// A banner works only under the current, initialized screen, unless it is the carousel or
 		// isLoadWait is set.
-		bool flag = currentScreen != null && base.transform.IsChildOf(currentScreen.transform) && currentScreen.isInitialized;
+		bool canUpdate = currentScreen != null && base.transform.IsChildOf(currentScreen.transform) && currentScreen.isInitialized;
 		if (displayPlaceIndex == 2 || isLoadWait)
 		{
-			flag = true;
+			canUpdate = true;
 			// A carousel that is already running ignores global kill and refresh requests, so its
 			// paging is not torn down.
 			if (indexMax > 1)
@@ -151,7 +151,7 @@ public class UIBannerSetting : MonoBehaviour
 				_refresh_trigger = false;
 			}
 		}
-		if (flag)
+		if (canUpdate)
 		{
 			if (_kill)
 			{
@@ -191,15 +191,15 @@ public class UIBannerSetting : MonoBehaviour
 			{
 				// For the carousel, all banners are built in a single pass. Only the first has its
 				// hold flag set, and only when there is more than one banner.
-				GameObject gameObject = RsGUIManager.CreateUI("Banner/" + prefabTable[displayPlaceIndex], base.gameObject);
-				UIPartsBannerSocialBase component = gameObject.GetComponent<UIPartsBannerSocialBase>();
+				GameObject bannerObject = RsGUIManager.CreateUI("Banner/" + prefabTable[displayPlaceIndex], base.gameObject);
+				UIPartsBannerSocialBase socialBanner = bannerObject.GetComponent<UIPartsBannerSocialBase>();
 				bool isSocialButtonOn = false;
 				if (indexMax > 1 && i == 0)
 				{
 					isSocialButtonOn = true;
 				}
-				component.Setup(i, indexMax, isSocialButtonOn, _is_first, NextBanner, PrevBanner);
-				_social_banner.Add(component);
+				socialBanner.Setup(i, indexMax, isSocialButtonOn, _is_first, NextBanner, PrevBanner);
+				_social_banner.Add(socialBanner);
 				if (_is_first)
 				{
 					_is_first = false;
@@ -212,13 +212,13 @@ public class UIBannerSetting : MonoBehaviour
 			{
 				return;
 			}
-			GameObject gameObject2 = RsGUIManager.CreateUI("Banner/" + prefabTable[displayPlaceIndex], base.gameObject);
-			UIPartsBannerBase component2 = gameObject2.GetComponent<UIPartsBannerBase>();
+			GameObject bannerObject = RsGUIManager.CreateUI("Banner/" + prefabTable[displayPlaceIndex], base.gameObject);
+			UIPartsBannerBase banner = bannerObject.GetComponent<UIPartsBannerBase>();
 			// A banner that is rejected is not counted, so index stays put and the same entry is
 			// retried on the next frame.
-			if (component2.Setup(index, indexMax > 1))
+			if (banner.Setup(index, indexMax > 1))
 			{
-				_normal_banner.Add(component2);
+				_normal_banner.Add(banner);
 				index++;
 				if (index >= indexMax)
 				{
@@ -359,12 +359,12 @@ public class UIBannerSetting : MonoBehaviour
 		{
 			// The pager wraps independently of index, using indexMax rather than the number of
 			// banners.
-			int num = togglePager.indexValue + 1;
-			if (num >= indexMax)
+			int pageIndex = togglePager.indexValue + 1;
+			if (pageIndex >= indexMax)
 			{
-				num = 0;
+				pageIndex = 0;
 			}
-			togglePager.indexValue = num;
+			togglePager.indexValue = pageIndex;
 		}
 		_isClick = false;
 	}
@@ -379,12 +379,12 @@ public class UIBannerSetting : MonoBehaviour
 		_social_banner[index].ShowInit();
 		if (togglePager != null)
 		{
-			int num = togglePager.indexValue - 1;
-			if (num < 0)
+			int pageIndex = togglePager.indexValue - 1;
+			if (pageIndex < 0)
 			{
-				num = indexMax - 1;
+				pageIndex = indexMax - 1;
 			}
-			togglePager.indexValue = num;
+			togglePager.indexValue = pageIndex;
 		}
 		_isClick = false;
 	}
