@@ -1094,12 +1094,12 @@ public		bool	AllNazoFlag {
 			}
 
 			if( labelAvatarOwnNum ) {
-				int num = 0;
+				int avatarCount = 0;
 				uJobAvatarListData jobAvatarList = masterDataManager.Instance.GetUserJobAvatarListData( m_JobId );
 				if( jobAvatarList != null && jobAvatarList.jobAvatarIdList != null ){
-					num = jobAvatarList.jobAvatarIdList.Count;
+					avatarCount = jobAvatarList.jobAvatarIdList.Count;
 				}
-				labelAvatarOwnNum.text = num.ToString();
+				labelAvatarOwnNum.text = avatarCount.ToString();
 			}
 
 			// 特技
@@ -1412,7 +1412,7 @@ public		bool	AllNazoFlag {
 			JobExperienceData JobExp = null;
 
 			int jExp = 0;
-			int num = 0;
+			int nextExp = 0;
 
 			if( ujobData as APIObjectScriptableBase )
 			{
@@ -1429,10 +1429,10 @@ public		bool	AllNazoFlag {
 				// Experience still needed for the next level: span − (accumulated − level start).
 				// Example: start 1000, span 500, accumulated 1250 leaves 250. At max level or with
 				// no table row this returns 0.
-				num = JobExp.ExperienceRange - ( tmpEx - JobExp.ExperienceNum );
+				nextExp = JobExp.ExperienceRange - ( tmpEx - JobExp.ExperienceNum );
 			}
 
-			return num;
+			return nextExp;
 	}
 
 	public float GetNextExpBar( int JobId, int additional = 0 )
@@ -1494,16 +1494,16 @@ public		bool	AllNazoFlag {
 
 	private string BonusKindName( CardData.eCardKind Kind, bool IsShort=true )
 	{
-		string str = string.Empty;
+		string kindName = string.Empty;
 		if( IsShort == true ) {
 			switch( Kind ) {
-				case CardData.eCardKind.ATTACK:		str = "攻";	break;
-				case CardData.eCardKind.DEFENSE:	str = "防";	break;
+				case CardData.eCardKind.ATTACK:		kindName = "攻";	break;
+				case CardData.eCardKind.DEFENSE:	kindName = "防";	break;
 			}
 		}else {
-				str = RsEnumAliasExt.GetAlias( Kind );
+				kindName = RsEnumAliasExt.GetAlias( Kind );
 		}
-		return str;
+		return kindName;
 	}
 
 	private string BonusTypeName( CardData.eCardType Type )
@@ -1663,7 +1663,7 @@ public		bool	AllNazoFlag {
 	}
 
 	public string BonusSpriteName( CardData.eCardType Type, CardData.eCardKind Kind ) {
-		string str = string.Empty;
+		string spriteName = string.Empty;
 
 		// アイコンとかぶらない色にしたりする。
 			string redblueStr = string.Empty;
@@ -1674,9 +1674,9 @@ public		bool	AllNazoFlag {
 
 		// Kinds other than attack and defense give an empty sprite name.
 		if( redblueStr != string.Empty ) {
-			str = "CommonUI01_Window_" + redblueStr + "GoldLine";
+			spriteName = "CommonUI01_Window_" + redblueStr + "GoldLine";
 		}
-		return str;
+		return spriteName;
 	}
 
 	public bool IsJobLvMax(){
