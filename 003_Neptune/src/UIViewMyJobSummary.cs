@@ -1508,8 +1508,7 @@ public		bool	AllNazoFlag {
 
 	private string BonusTypeName( CardData.eCardType Type )
 	{
-		string str = RsEnumAliasExt.GetAlias( Type );
-		return str;
+		return RsEnumAliasExt.GetAlias( Type );
 	}
 
 	public double GetAvatarBonusNum( int Index )
