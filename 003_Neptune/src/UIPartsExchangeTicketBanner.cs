@@ -268,34 +268,34 @@ public class UIPartsExchangeTicketBanner : MonoBehaviour
 			RsSingleton<UISupporter>.Instance.ExchangeTicketCostType = this.ExchangeBannerData.costTypeList[0];
 			RsSingleton<UISupporter>.Instance.IsExchangeKira = (this.ExchangeBannerData.isKira == 1);
 			RsSingleton<UISupporter>.Instance.IsExchangeJob = (this.ExchangeBannerData.isSpJob == 1);
-			int num = 0;
-			foreach (uShopListData current in RsSingleton<UISupporter>.Instance.ExchangeTicketShopList)
+			int ticketItemId = 0;
+			foreach (uShopListData shop in RsSingleton<UISupporter>.Instance.ExchangeTicketShopList)
 			{
-				if (current.shopId == RsSingleton<UISupporter>.Instance.ExchangeTicketShopId)
+				if (shop.shopId == RsSingleton<UISupporter>.Instance.ExchangeTicketShopId)
 				{
 					// The last product with a need list decides the ticket item, not the first.
-					foreach (uShopListProductList current2 in current.productList)
+					foreach (uShopListProductList product in shop.productList)
 					{
-						if (current2.needList != null && current2.needList.Count > 0)
+						if (product.needList != null && product.needList.Count > 0)
 						{
-							num = current2.needList[0].assetValue;
+							ticketItemId = product.needList[0].assetValue;
 						}
 					}
 					break;
 				}
 			}
-			RsSingleton<UISupporter>.Instance.ExchangeTicketItemId = num;
-			int num2 = 0;
+			RsSingleton<UISupporter>.Instance.ExchangeTicketItemId = ticketItemId;
+			int ticketCount = 0;
 			// An item id of zero means no ticket was found, and the count stays zero.
-			if (num != 0)
+			if (ticketItemId != 0)
 			{
-				uUserItemListData userItem = masterDataManager.Instance.GetUserItem(num);
+				uUserItemListData userItem = masterDataManager.Instance.GetUserItem(ticketItemId);
 				if (userItem != null)
 				{
-					num2 = userItem.itemLife;
+					ticketCount = userItem.itemLife;
 				}
 			}
-			RsSingleton<UISupporter>.Instance.ExchangeTicketItemNum = num2;
+			RsSingleton<UISupporter>.Instance.ExchangeTicketItemNum = ticketCount;
 			UIDialogExchangeTicketItemList uIDialogExchangeTicketItemList = RsGUIManager.ReqDialog<UIDialogExchangeTicketItemList>("BlackMarket/UIDialogExchangeTicketItemList", true, delegate(int x)
 			{
 				this.m_isClick = false;
@@ -331,12 +331,12 @@ public class UIPartsExchangeTicketBanner : MonoBehaviour
 	{
 		// Scale from 0.01 rather than zero keeps the list a non-degenerate size at its folded end.
 		this.Go_SmallList.transform.localScale = new Vector3(1f, _from, 1f);
-		string text = "ScaleTo__" + this.Go_SmallList.name;
-		iTween.StopByName(this.Go_SmallList, text);
+		string tweenName = "ScaleTo__" + this.Go_SmallList.name;
+		iTween.StopByName(this.Go_SmallList, tweenName);
 		iTween.ScaleTo(this.Go_SmallList, iTween.Hash(new object[]
 		{
 			"name",
-			text,
+			tweenName,
 			"y",
 			_to,
 			"time",
@@ -347,13 +347,13 @@ public class UIPartsExchangeTicketBanner : MonoBehaviour
 	private void StartAlphaTween(float _from, float _to)
 	{
 		this.Panel_SmallList.alpha = _from;
-		string text = "ValueTo__" + this.Panel_SmallList.name;
+		string tweenName = "ValueTo__" + this.Panel_SmallList.name;
 		// The alpha tween runs on this object, so it is stopped by name on this object too.
-		iTween.StopByName(base.gameObject, text);
+		iTween.StopByName(base.gameObject, tweenName);
 		iTween.ValueTo(base.gameObject, iTween.Hash(new object[]
 		{
 			"name",
-			text,
+			tweenName,
 			"from",
 			_from,
 			"to",
