@@ -532,9 +532,9 @@ public class UIScreenErrandRodoriQuest : UIScreen {
 				if (nowQuestListNo + t < questList.Count)
 				{
 					Object_SubFloor [t].SetActive (true);
-					int num = questList [nowQuestListNo + t].worldQuestId - cnt;
+					int floorNum = questList [nowQuestListNo + t].worldQuestId - cnt;
 					//階段数
-					Label_SubFloorNum [t].text = num.ToString ();
+					Label_SubFloorNum [t].text = floorNum.ToString ();
 				}
 				else
 				{		//階段ないやん
