@@ -704,13 +704,13 @@ public class UIPartsExchangeItem : MonoBehaviour
 		ItemData itemData = masterDataManager.Instance.GetItemData(_assetData.assetValue);
 		if (itemData != null)
 		{
-			string text = itemData.ItemTitle;
+			string title = itemData.ItemTitle;
 			// A quantity suffix is added only for more than one item, e.g. "x3".
 			if (_assetData.assetNum > 1)
 			{
-				text = text + "x" + _assetData.assetNum;
+				title = title + "x" + _assetData.assetNum;
 			}
-			SetTitleName(text);
+			SetTitleName(title);
 			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(itemData.ItemId, delegate(Texture2D x)
 			{
 				if (x != null)
@@ -1060,18 +1060,18 @@ public class UIPartsExchangeItem : MonoBehaviour
 		case TOGGLE_LIST_TYPE.MARKET:
 		{
 			// The text between [ffe400] and [-] is colored by NGUI markup.
-			string newText2 = "あと[ffe400]" + Text + "[-]購入できます";
+			string limitText = "あと[ffe400]" + Text + "[-]購入できます";
 			if (LabelLimitMarket_RedOnly != null)
 			{
-				LabelLimitMarket_RedOnly.text = newText2;
+				LabelLimitMarket_RedOnly.text = limitText;
 			}
 			if (LabelLimitMarket_BlueOnly != null)
 			{
-				LabelLimitMarket_BlueOnly.text = newText2;
+				LabelLimitMarket_BlueOnly.text = limitText;
 			}
 			if (LabelLimitMarket_RedOrBlue != null)
 			{
-				LabelLimitMarket_RedOrBlue.text = newText2;
+				LabelLimitMarket_RedOrBlue.text = limitText;
 			}
 			break;
 		}
