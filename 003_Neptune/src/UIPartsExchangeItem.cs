@@ -1077,14 +1077,12 @@ public class UIPartsExchangeItem : MonoBehaviour
 		}
 		case TOGGLE_LIST_TYPE.NORMAL:
 		{
-			string text3 = "[ffe400]" + Text + "[-]";
-			LabelLimitNormal.text = text3;
+			LabelLimitNormal.text = "[ffe400]" + Text + "[-]";
 			break;
 		}
 		case TOGGLE_LIST_TYPE.JOBAVATAR:
 		{
-			string text2 = "[ffe400]" + Text + "[-]";
-			LabelLimitJobAvatar.text = text2;
+			LabelLimitJobAvatar.text = "[ffe400]" + Text + "[-]";
 			break;
 		}
 		}
