@@ -167,20 +167,20 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 		{
 			return;
 		}
-		bool flag = false;
-		string text = string.Empty;
+		bool codeFound = false;
+		string valueText = string.Empty;
 		Dictionary<string, object> queryParam = NpUrlScheme.GetQueryParam();
 		if (queryParam != null)
 		{
 			// Every parameter is tried; the last numeric value wins, while a later non-numeric one
-			// resets m_inputCode to 0 yet leaves flag true.
+			// resets m_inputCode to 0 yet leaves codeFound true.
 			foreach (KeyValuePair<string, object> keyValuePair in queryParam)
 			{
 				LogHelper.Log("dev_log @@@@@ " + string.Format("#=#=# Key = {0}, Value = {1}", keyValuePair.Key, keyValuePair.Value));
-				text = string.Format("{0}", keyValuePair.Value);
-				if (int.TryParse(text, out this.m_inputCode))
+				valueText = string.Format("{0}", keyValuePair.Value);
+				if (int.TryParse(valueText, out this.m_inputCode))
 				{
-					flag = true;
+					codeFound = true;
 				}
 			}
 		}
@@ -190,7 +190,7 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 		}
 		// Cleared so the same launch URL is not processed again on the next resume.
 		NpUrlScheme.Clear();
-		if (flag)
+		if (codeFound)
 		{
 			this.AccessAPI();
 		}
@@ -255,8 +255,8 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 		{
 			return;
 		}
-		string text = masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
-		text = UtilsOmega.ReplaceLine(text);
+		string message = masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
+		message = UtilsOmega.ReplaceLine(message);
 		RsUtil.StartCoroutineSafe(this, this.LineAction());
 	}
 
