@@ -142,13 +142,13 @@ public class APIObjectScriptableBase : System.ICloneable
 
 	private string GetIndent(int deep)
 	{
-		string text = string.Empty;
+		string indent = string.Empty;
 		// deep 1 gives no tabs, deep 3 gives two.
 		for (int i = 0; i < deep - 1; i++)
 		{
-			text += "\t";
+			indent += "\t";
 		}
-		return text;
+		return indent;
 	}
 
 	/// <summary>
@@ -176,9 +176,9 @@ public class APIObjectScriptableBase : System.ICloneable
 			MethodInfo addMethodInfo = type.GetMethod("Add");
 			if (data_list != null)
 			{
-				foreach (object list in data_list)
+				foreach (object element in data_list)
 				{
-					object newListValue = CovertType(list, generics, key);
+					object newListValue = CovertType(element, generics, key);
 					addMethodInfo.Invoke(newData, new object[] { newListValue });
 				}
 			}
@@ -234,15 +234,15 @@ public class APIObjectScriptableBase : System.ICloneable
 			MethodInfo addMethodInfo = type.GetMethod("Add");
 			if (data_list != null)
 			{
-				foreach (object list in data_list)
+				foreach (object element in data_list)
 				{
 					// Null elements are kept as null so positions match the incoming array.
-					if (list == null)
+					if (element == null)
 					{
 						addMethodInfo.Invoke(newData, new object[]{null});
 						continue;
 					}
-					object newListValue = CovertType(list, generics, key);
+					object newListValue = CovertType(element, generics, key);
 					addMethodInfo.Invoke(newData, new object[] { newListValue });
 				}
 			}
