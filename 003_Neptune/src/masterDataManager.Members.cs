@@ -137,15 +137,15 @@ public partial class masterDataManager : MonoBehaviour
 	/// </summary>
 	public List<uJobStatusListData> GetSqueezeUserJobList(JobSortType sortType)
 	{
-		var list = new List<uJobStatusListData>(UserJobStatusList.jobList);
+		var jobs = new List<uJobStatusListData>(UserJobStatusList.jobList);
 		switch (sortType)
 		{
-			case JobSortType.TypeJobIdAsc:	list.Sort((a, b) => a.jobId.CompareTo(b.jobId)); break;
-			case JobSortType.TypeJobIdDesc:	list.Sort((a, b) => b.jobId.CompareTo(a.jobId)); break;
-			case JobSortType.TypeJLvAsc:	list.Sort((a, b) => a.level.CompareTo(b.level)); break;
-			case JobSortType.TypeJLvDesc:	list.Sort((a, b) => b.level.CompareTo(a.level)); break;
+			case JobSortType.TypeJobIdAsc:	jobs.Sort((a, b) => a.jobId.CompareTo(b.jobId)); break;
+			case JobSortType.TypeJobIdDesc:	jobs.Sort((a, b) => b.jobId.CompareTo(a.jobId)); break;
+			case JobSortType.TypeJLvAsc:	jobs.Sort((a, b) => a.level.CompareTo(b.level)); break;
+			case JobSortType.TypeJLvDesc:	jobs.Sort((a, b) => b.level.CompareTo(a.level)); break;
 		}
-		return list;
+		return jobs;
 	}
 
 	/// <summary>
@@ -161,8 +161,8 @@ public partial class masterDataManager : MonoBehaviour
 	/// </summary>
 	public static string GetBattleStartTimeString(int guildbattleTimeId)
 	{
-		string text;
-		return GuildConst.GetBattleStartTime().TryGetValue(guildbattleTimeId, out text) ? text : string.Empty;
+		string timeText;
+		return GuildConst.GetBattleStartTime().TryGetValue(guildbattleTimeId, out timeText) ? timeText : string.Empty;
 	}
 
 	/// <summary>
@@ -170,7 +170,7 @@ public partial class masterDataManager : MonoBehaviour
 	/// </summary>
 	public static string GetBattleStartTimeIntervalString(int guildbattleTimeId)
 	{
-		string text;
-		return GuildConst.GetBattleStartEndTime().TryGetValue(guildbattleTimeId, out text) ? text : string.Empty;
+		string timeText;
+		return GuildConst.GetBattleStartEndTime().TryGetValue(guildbattleTimeId, out timeText) ? timeText : string.Empty;
 	}
 }
