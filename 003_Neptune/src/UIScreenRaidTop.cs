@@ -188,10 +188,10 @@ public class UIScreenRaidTop : UIScreen
 		{
 			button.enabled = isEnable;
 		}
-		BoxCollider component = button.GetComponent<BoxCollider>();
-		if (component != null)
+		BoxCollider boxCollider = button.GetComponent<BoxCollider>();
+		if (boxCollider != null)
 		{
-			component.enabled = isEnable;
+			boxCollider.enabled = isEnable;
 		}
 	}
 
@@ -352,18 +352,18 @@ public class UIScreenRaidTop : UIScreen
 	/// </summary>
 	public void CheckFreeBp()
 	{
-		int num = 0;
+		int freeBpCount = 0;
 		masterDataManager instance;
 		if (masterDataManager.Instance.UserRaidbossList != null && masterDataManager.Instance.UserRaidbossList.raidbossList != null)
 		{
 			uRaidbossListData raidbossList = masterDataManager.Instance.UserRaidbossList.raidbossList;
 			if (raidbossList.areaRaidList.assistRaidboss != null && raidbossList.areaRaidList.assistRaidboss.Count > 0 && raidbossList.areaRaidList.assistRaidboss.Find((uUserRaidListData x) => !x.userAttackFlg) != null)
 			{
-				num += raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
+				freeBpCount += raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
 			}
 			if (raidbossList.rareRaidList.assistRaidboss != null && raidbossList.rareRaidList.assistRaidboss.Count > 0 && raidbossList.rareRaidList.assistRaidboss.Find((uUserRaidListData x) => !x.userAttackFlg) != null)
 			{
-				num += raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
+				freeBpCount += raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
 			}
 		}
 		else
@@ -372,13 +372,13 @@ public class UIScreenRaidTop : UIScreen
 			if (instance.RaidbossFreeCount != null)
 			{
 				APIResponseRaidbossFreeCount raidbossFreeCount = instance.RaidbossFreeCount;
-				num = raidbossFreeCount.FreeBpCnt;
+				freeBpCount = raidbossFreeCount.FreeBpCnt;
 			}
 		}
-		if (num > 0)
+		if (freeBpCount > 0)
 		{
 			badgeFreeBpRaidbossCnt.gameObject.SetActive(true);
-			badgeFreeBpRaidbossCnt.text = num.ToString();
+			badgeFreeBpRaidbossCnt.text = freeBpCount.ToString();
 		}
 		else
 		{
@@ -1035,9 +1035,9 @@ public class UIScreenRaidTop : UIScreen
 		}
 		else
 		{
-			UIDialog uIDialog = RsGUIManager.ReqDialog("QuestUI/UIDialogRaidSupportRequest", false, SupportRequestCloseCallback, null);
-			UIDialogRaidSupport component = uIDialog.gameObject.GetComponent<UIDialogRaidSupport>();
-			component.IsRequest = true;
+			UIDialog dialog = RsGUIManager.ReqDialog("QuestUI/UIDialogRaidSupportRequest", false, SupportRequestCloseCallback, null);
+			UIDialogRaidSupport raidSupport = dialog.gameObject.GetComponent<UIDialogRaidSupport>();
+			raidSupport.IsRequest = true;
 		}
 		EnableAllButton();
 	}
