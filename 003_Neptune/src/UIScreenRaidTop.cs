@@ -340,8 +340,7 @@ public class UIScreenRaidTop : UIScreen
 			while (i < attackLogList.Count)
 			{
 				CutinContainer.AddItem(attackLogList[i], i);
-				int num = i + 1;
-				i = num;
+				i++;
 			}
 		}
 	}
