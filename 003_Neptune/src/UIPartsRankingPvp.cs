@@ -28,10 +28,9 @@ public class UIPartsRankingPvp : UIPartsRankingBase
 		string unityValue = assignData.unityValue;
 		DateTime result = new DateTime();
 		DateTime dateTime2 = new DateTime();
-		bool flag = DateTime.TryParse(unityValue, out result);
 		// A parse failure only logs and leaves result at DateTime.MinValue, and the loop then adds
 		// one popup entry for every month from year 1 onward.
-		if (!flag)
+		if (!DateTime.TryParse(unityValue, out result))
 		{
 			Debug.LogError("illigal unity assign, because can't convert dateTime = " + unityValue);
 		}
