@@ -26,29 +26,29 @@ public class UIPartsRankingPvp : UIPartsRankingBase
 		dicEventIdDateTime = new Dictionary<int, string>();
 		uDataBaseUnityAssignData assignData = uDataBaseUnityAssign.LatestResponse[0];
 		string unityValue = assignData.unityValue;
-		DateTime result = new DateTime();
-		DateTime dateTime2 = new DateTime();
-		// A parse failure only logs and leaves result at DateTime.MinValue, and the loop then adds
+		DateTime monthStart = new DateTime();
+		DateTime monthEnd = new DateTime();
+		// A parse failure only logs and leaves monthStart at DateTime.MinValue, and the loop then adds
 		// one popup entry for every month from year 1 onward.
-		if (!DateTime.TryParse(unityValue, out result))
+		if (!DateTime.TryParse(unityValue, out monthStart))
 		{
 			Debug.LogError("illigal unity assign, because can't convert dateTime = " + unityValue);
 		}
-		int num = 1;
+		int monthId = 1;
 		// Months are numbered from 1. If the start is March and now is May, ids 1 to 3 cover
 		// March, April and May, and id 3 is selected.
-		while (result.Year < dateTime.Year || (result.Year == dateTime.Year && result.Month <= dateTime.Month))
+		while (monthStart.Year < dateTime.Year || (monthStart.Year == dateTime.Year && monthStart.Month <= dateTime.Month))
 		{
 			// End of period is the last day of the month, for example 1 Mar gives 31 Mar.
-			dateTime2 = result.AddMonths(1).AddDays(-1.0);
-			dictionary[num] = UISupporter.FormatTimeFromToDateTime(result, dateTime2);
-			dicEventIdDateTime[num] = UISupporter.GetDateString(result);
-			num++;
-			result = result.AddMonths(1);
+			monthEnd = monthStart.AddMonths(1).AddDays(-1.0);
+			dictionary[monthId] = UISupporter.FormatTimeFromToDateTime(monthStart, monthEnd);
+			dicEventIdDateTime[monthId] = UISupporter.GetDateString(monthStart);
+			monthId++;
+			monthStart = monthStart.AddMonths(1);
 		}
 		this.popupList.IsEnableStartAutoSelect = false;
 		BuildCustomPopupList(this.popupList, "期間", dictionary);
-		this.popupList.SetupSelectItem(num - 1);
+		this.popupList.SetupSelectItem(monthId - 1);
 	}
 
 	public override APIRequestBase RankingMyInfoApi(int userId, int teamId)
