@@ -92,7 +92,7 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 			actionUser = gvgStatus.EnemyStatus(_result.ownerUserId);
 			targetUser = gvgStatus.FriendStatus(targetUserId);
 		}
-		string text = string.Empty;
+		string message = string.Empty;
 		if (_result.IsMaximumCutin)
 		{
 			APISocketCallbackGvGBattleAbilityEffect mainAbilityEffect = _result.MainAbilityEffect;
@@ -105,7 +105,7 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 			if (effectAbility.AbilityId == 83)
 			{
 				string format = "攻撃を{0}回受けたため\n[ff8a00]{1}[-]が発動！\n[00ffff]TP{2}[-]回復した！";
-				text = string.Format(format, 50, effectAbility.AbilityTitle, mainAbilityEffect.effectValue);
+				message = string.Format(format, 50, effectAbility.AbilityTitle, mainAbilityEffect.effectValue);
 				Toggle_BG.booleanValue = true;
 			}
 			else
@@ -128,22 +128,22 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 			if (_result.IsTrap)
 			{
 				string format2 = "[ff9900]{0}[-]が[ff9900]{1}[-]に攻撃！\nしかし[ff9900]トラップ[-]にかかった";
-				text = string.Format(format2, actionUser.nickname, targetUser.nickname, _result.result.TotalTeamPointPlus);
+				message = string.Format(format2, actionUser.nickname, targetUser.nickname, _result.result.TotalTeamPointPlus);
 			}
 			else if (_result.IsCounter)
 			{
 				string format3 = "[ff9900]{0}[-]が[ff9900]{1}[-]に攻撃！\nしかし[ff9900]カウンター[-]を受けた";
-				text = string.Format(format3, actionUser.nickname, targetUser.nickname, _result.result.TotalTeamPointPlus);
+				message = string.Format(format3, actionUser.nickname, targetUser.nickname, _result.result.TotalTeamPointPlus);
 			}
 			else
 			{
 				string format4 = "[ff9900]{0}[-]が[ff9900]{1}[-]に攻撃！";
-				text = string.Format(format4, actionUser.nickname, targetUser.nickname);
+				message = string.Format(format4, actionUser.nickname, targetUser.nickname);
 				// Strong attacks show the medal count in TMPro_Point instead, so the text line is
 				// skipped for them.
 				if (_result.result.TotalTeamPointPlus > 0 && !_result.IsStrongAttack)
 				{
-					text += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
+					message += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
 				}
 			}
 		}
@@ -160,10 +160,10 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 				return false;
 			}
 			string format5 = "[ff9900]{0}[-]が[ff9900]{1}[-]に[ff9900]{2}[-]！";
-			text = string.Format(format5, actionUser.nickname, targetUser.nickname, abilityData.AbilityTitle);
+			message = string.Format(format5, actionUser.nickname, targetUser.nickname, abilityData.AbilityTitle);
 			if (_result.result.TotalTeamPointPlus > 0 && !_result.IsStrongAttack)
 			{
-				text += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
+				message += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
 			}
 		}
 		else
@@ -173,15 +173,15 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 				return false;
 			}
 			string format6 = "[ff9900]{0}[-]が[ff9900]{1}[-]！";
-			text = string.Format(format6, actionUser.nickname, abilityData.AbilityTitle);
+			message = string.Format(format6, actionUser.nickname, abilityData.AbilityTitle);
 			if (_result.result.TotalTeamPointPlus > 0 && !_result.IsStrongAttack)
 			{
-				text += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
+				message += string.Format("\n勲章を[ff9900]{0}[-]個奪った！", _result.result.TotalTeamPointPlus);
 			}
 		}
 		if ((bool)Label_Message)
 		{
-			Label_Message.text = text;
+			Label_Message.text = message;
 			Label_Message.overflowMethod = UILabel.Overflow.ClampContent;
 		}
 		if ((bool)Sprite_BG)
@@ -242,10 +242,10 @@ public class UIPartsGVGCutinItem : MonoBehaviour
 		{
 			return false;
 		}
-		string text = string.Format("[ff9900]{0}[-]が参戦！", user.nickname);
+		string message = string.Format("[ff9900]{0}[-]が参戦！", user.nickname);
 		if ((bool)Label_Message)
 		{
-			Label_Message.text = text;
+			Label_Message.text = message;
 		}
 		RsUtil.StartCoroutineSafe(this, DelayDestroy(3f));
 		return true;
