@@ -34,9 +34,9 @@ public class UIDialogWorldChatEdit : UIDialog {
 		m_textComment = m_beforeComment;
 		inputComment.@value = string.Empty;
 		Toggle_labelComment.booleanValue = true;
-		int num = LimitCount - m_textComment.Length;
+		int remaining = LimitCount - m_textComment.Length;
 		if (Label_LimitCount != null) {
-			Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + num + "文字)";
+			Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + remaining + "文字)";
 		}
 
 		canvas.CanvasIn ();
@@ -65,9 +65,9 @@ public class UIDialogWorldChatEdit : UIDialog {
 		m_textComment = inputComment.value;
 		// Remaining can go negative when the input exceeds LimitCount; the label shows the
 		// negative number.
-		int num = LimitCount - m_textComment.Length;
+		int remaining = LimitCount - m_textComment.Length;
 		if (Label_LimitCount != null) {
-			Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + num + "文字)";
+			Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + remaining + "文字)";
 		}
 
 		// The edit button is enabled only while the input differs from the starting comment.
