@@ -133,12 +133,12 @@ public class UIDialogPushSendCommentEdit : UIDialog
 	public void CommentChanged()
 	{
 		LogHelper.Log("UserComment=" + this.inputComment.value);
-		string text = this.inputComment.value;
-		Mojiko mojiko = new Mojiko(text);
+		string comment = this.inputComment.value;
+		Mojiko mojiko = new Mojiko(comment);
 		// Emoji and 4-byte characters are replaced with '?' before the count, so the label
 		// reflects the text that will be sent.
-		text = mojiko.ReplaceEmojiAnd4Byte('?');
-		this.inputComment.value = text;
+		comment = mojiko.ReplaceEmojiAnd4Byte('?');
+		this.inputComment.value = comment;
 		this.labelLimitCount.text = "残り" + (this.m_initCount - this.inputComment.value.Length) + "文字";
 	}
 
