@@ -180,13 +180,13 @@ public class UIDialogProfileChangeUserName : UIDialog
 	/// </summary>
 	private void OnValidate_InputName()
 	{
-		string text = this.inputUserName.value;
-		text = InputMessageController.CorrectUserInputSingleLine(text);
+		string userName = this.inputUserName.value;
+		userName = InputMessageController.CorrectUserInputSingleLine(userName);
 		if (this.isCrystalInsufficiency)
 		{
 			this.toggleEnable.indexValue = 2;
 		}
-		else if (string.IsNullOrEmpty(text))
+		else if (string.IsNullOrEmpty(userName))
 		{
 			this.toggleEnable.indexValue = 0;
 		}
@@ -194,6 +194,6 @@ public class UIDialogProfileChangeUserName : UIDialog
 		{
 			this.toggleEnable.indexValue = 1;
 		}
-		this.inputUserName.value = text;
+		this.inputUserName.value = userName;
 	}
 }
