@@ -55,9 +55,9 @@ public class UIDialogGuildAppointMember : UIDialog
 			this.marqueeObject.text = simpleMessageForKey.Message;
 			this.marqueeObject.ReStart();
 		}
-		string text = masterDataManager.guildWork.CurrentSelectChangeRoleData.Name;
-		text = string.Format("[ffcc00]{0}[ffffff]を任命するメンバーを選んでください", text);
-		this.labelMainMsg.text = text;
+		string message = masterDataManager.guildWork.CurrentSelectChangeRoleData.Name;
+		message = string.Format("[ffcc00]{0}[ffffff]を任命するメンバーを選んでください", message);
+		this.labelMainMsg.text = message;
 		this.teamMemberList = masterDataManager.Instance.UserTeamInfo.memberList;
 		// -1 means no role is hidden. A caller holding role 2 skips members holding role 3, and a
 		// caller holding role 3 skips members holding role 2; any other role leaves every member
@@ -208,17 +208,17 @@ public class UIDialogGuildAppointMember : UIDialog
 	public void OnClick_SortBtn()
 	{
 		// Index 0 keeps the current order and skips the rebuild.
-		int num = UIPopupList.current.items.IndexOf(UIPopupList.current.value);
+		int sortIndex = UIPopupList.current.items.IndexOf(UIPopupList.current.value);
 		LogHelper.Log(new object[]
 		{
-			"sortIndex = " + num
+			"sortIndex = " + sortIndex
 		});
 		// Any index above 3 still schedules a rebuild, in the current order.
-		if (num == 0)
+		if (sortIndex == 0)
 		{
 			return;
 		}
-		if (num == 1)
+		if (sortIndex == 1)
 		{
 			this.teamMemberList = (from x in this.teamMemberList
 			select new
@@ -229,7 +229,7 @@ public class UIDialogGuildAppointMember : UIDialog
 			select x into x
 			select x.x).ToList<uTeamMemberList>();
 		}
-		else if (num == 2)
+		else if (sortIndex == 2)
 		{
 			this.teamMemberList = (from x in this.teamMemberList
 			select new
@@ -240,7 +240,7 @@ public class UIDialogGuildAppointMember : UIDialog
 			select x into x
 			select x.x).ToList<uTeamMemberList>();
 		}
-		else if (num == 3)
+		else if (sortIndex == 3)
 		{
 			this.teamMemberList = (from x in this.teamMemberList
 			select new
