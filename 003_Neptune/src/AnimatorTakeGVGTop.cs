@@ -446,14 +446,14 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
 
         for (int i = 0; i < masterDataManager.TopGVGBattleParamData.MyCount; i++)
         {
-            GameObject obj = GetPlayerGameObject(i);
+            GameObject player = GetPlayerGameObject(i);
             GVGCharacter.ProtectType type = GetParamProtectType(i);
             int jobId = masterDataManager.TopGVGBattleParamData.MyJobId[i];
             int avatarId = masterDataManager.TopGVGBattleParamData.MyAvatarId[i];
             // The offset table has 15 entries, so team counts above 15 would index past its end.
             float offset = m_charactoffset[i];
 
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GVGCharacterPuppet puppet = player.GetComponent<GVGCharacterPuppet>();
 
             yield return RsUtil.StartCoroutineSafe(monoBehaviour, LoadAvatarForYield(avatarId));
             puppet.Initialize(jobId, avatarId, offset);
@@ -461,13 +461,13 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
 
         for (int i = 0; i < masterDataManager.TopGVGBattleParamData.EnemyCount; i++)
         {
-            GameObject obj = GetEnemyGameObject(i);
+            GameObject enemy = GetEnemyGameObject(i);
             GVGCharacter.ProtectType type = GetParamProtectType(i);
             int jobId = masterDataManager.TopGVGBattleParamData.EnemyJobId[i];
             int avatarId = masterDataManager.TopGVGBattleParamData.EnemyAvatarId[i];
             float offset = m_charactoffset[i];
 
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GVGCharacterPuppet puppet = enemy.GetComponent<GVGCharacterPuppet>();
 
             yield return RsUtil.StartCoroutineSafe(monoBehaviour, LoadAvatarForYield(avatarId));
             puppet.Initialize(jobId, avatarId, offset);
@@ -487,8 +487,8 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
     {
         for (int i = 0; i < masterDataManager.TopGVGBattleParamData.MyCount; i++)
         {
-            GameObject obj = GetPlayerGameObject(i);
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GameObject player = GetPlayerGameObject(i);
+            GVGCharacterPuppet puppet = player.GetComponent<GVGCharacterPuppet>();
 
             if (puppet.IsAvaterChanging)
             {
@@ -498,8 +498,8 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
 
         for (int i = 0; i < masterDataManager.TopGVGBattleParamData.EnemyCount; i++)
         {
-            GameObject obj = GetEnemyGameObject(i);
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GameObject enemy = GetEnemyGameObject(i);
+            GVGCharacterPuppet puppet = enemy.GetComponent<GVGCharacterPuppet>();
 
             if (puppet.IsAvaterChanging)
             {
@@ -1033,24 +1033,24 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         // 味方陣営.
         for (int i = m_nowPlayerCount; i < masterDataManager.TopGVGBattleParamData.MyCount; i++)
         {
-            GameObject obj = GetPlayerGameObject(i);
+            GameObject player = GetPlayerGameObject(i);
             GVGCharacter.ProtectType type = GetParamProtectType(i);
             int jobId = masterDataManager.TopGVGBattleParamData.MyJobId[i];
             int avatarId = masterDataManager.TopGVGBattleParamData.MyAvatarId[i];
             float offset = m_charactoffset[i];
             bool isParticipation = masterDataManager.TopGVGBattleParamData.MyParticipation[i];
-            InitializeGVGCharacter(i, isStart, isBattle, isParticipation, GVGCharacter.AttachmentType.PLAYER, type, obj, jobId, avatarId, offset);
+            InitializeGVGCharacter(i, isStart, isBattle, isParticipation, GVGCharacter.AttachmentType.PLAYER, type, player, jobId, avatarId, offset);
         }
         // 敵陣営.
         for (int i = m_nowEnemyCount; i < masterDataManager.TopGVGBattleParamData.EnemyCount; i++)
         {
-            GameObject obj = GetEnemyGameObject(i);
+            GameObject enemy = GetEnemyGameObject(i);
             GVGCharacter.ProtectType type = GetParamProtectType(i);
             int jobId = masterDataManager.TopGVGBattleParamData.EnemyJobId[i];
             int avatarId = masterDataManager.TopGVGBattleParamData.EnemyAvatarId[i];
             bool isParticipation = masterDataManager.TopGVGBattleParamData.EnemyParticipation[i];
             float offset = m_charactoffset[i];
-            InitializeGVGCharacter(i, isStart, isBattle, isParticipation, GVGCharacter.AttachmentType.ENEMY, type, obj, jobId, avatarId, offset);
+            InitializeGVGCharacter(i, isStart, isBattle, isParticipation, GVGCharacter.AttachmentType.ENEMY, type, enemy, jobId, avatarId, offset);
         }
     }
 
@@ -1059,9 +1059,9 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         // 戦闘終了状態に.
         foreach (GVGCharacter chara in m_CharacterList)
         {
-            GameObject obj = chara.m_character;
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
-            obj.SetActive(true);
+            GameObject character = chara.m_character;
+            GVGCharacterPuppet puppet = character.GetComponent<GVGCharacterPuppet>();
+            character.SetActive(true);
             if (puppet == null)
             {
                 continue;
@@ -1075,9 +1075,9 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         // 戦闘中に戻す.
         foreach (GVGCharacter chara in m_CharacterList)
         {
-            GameObject obj = chara.m_character;
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
-            obj.SetActive(true);
+            GameObject character = chara.m_character;
+            GVGCharacterPuppet puppet = character.GetComponent<GVGCharacterPuppet>();
+            character.SetActive(true);
             if (puppet == null)
             {
                 continue;
@@ -1236,8 +1236,8 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         List<GVGCharacter> characterList = new List<GVGCharacter>();
         foreach (GVGCharacter chara in m_CharacterList)
         {
-            GameObject obj = chara.m_character;
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GameObject character = chara.m_character;
+            GVGCharacterPuppet puppet = character.GetComponent<GVGCharacterPuppet>();
             if (puppet == null)
             {
                 continue;
@@ -1282,8 +1282,8 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         List<GVGCharacter> characterList = new List<GVGCharacter>();
         foreach (GVGCharacter chara in m_CharacterList)
         {
-            GameObject obj = chara.m_character;
-            GVGCharacterPuppet puppet = obj.GetComponent<GVGCharacterPuppet>();
+            GameObject character = chara.m_character;
+            GVGCharacterPuppet puppet = character.GetComponent<GVGCharacterPuppet>();
             if (puppet == null)
             {
                 continue;
@@ -1434,17 +1434,17 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         }
 
         // Scene objects are named from 1 ("GvGP1"), while CheerTargetNo counts from 0.
-        int num = masterDataManager.TopGVGBattleParamData.CheerTargetNo + 1;
-        string name = "GvGP" + num;
-        GameObject obj = GameObject.Find(name);
-        if (obj)
+        int playerNo = masterDataManager.TopGVGBattleParamData.CheerTargetNo + 1;
+        string objectName = "GvGP" + playerNo;
+        GameObject player = GameObject.Find(objectName);
+        if (player)
         {
-            Vector3 energyPos = obj.transform.localPosition;
+            Vector3 energyPos = player.transform.localPosition;
             m_fxBackwardCheerPlayers = GetCacheInstance(_GvgP_Group, FX_GVGTOP_BACKWARD_CHEER, energyPos,true);
             AnimatorBase.PlayOneShotParticle(m_fxBackwardCheerPlayers, time + 0.1f, true);
             AMInvoke(PlayStagingSE, time, "gouken_04_speedup");
 
-            Component c = obj.GetComponentInChildren<SkeletonAnimation>();
+            Component c = player.GetComponentInChildren<SkeletonAnimation>();
             // The Spine animation name is set through its property setter by reflection, so
             // AMTween can delay the call. The levelup clip plays, then the battle idle loop
             // returns after 1.3s.
@@ -1468,17 +1468,17 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
         for (int i = 1; i <= masterDataManager.TopGVGBattleParamData.MyCount; i++)
         {
             int num = i;
-            string name = "GvGP" + num;
-            GameObject obj = GameObject.Find(name);
-            if (obj)
+            string objectName = "GvGP" + num;
+            GameObject player = GameObject.Find(objectName);
+            if (player)
             {
-                Vector3 energyPos = obj.transform.localPosition;
+                Vector3 energyPos = player.transform.localPosition;
                 // This field is overwritten on every pass of the loop, so only the last effect is
                 // held and later destroyed by the next cheer.
                 m_fxBackwardCheerPlayers = GetCacheInstance(_GvgP_Group, FX_GVGTOP_BACKWARD_CHEER, energyPos,true);
                 AnimatorBase.PlayOneShotParticle(m_fxBackwardCheerPlayers, time + 0.1f, true);
 
-                Component c = obj.GetComponentInChildren<SkeletonAnimation>();
+                Component c = player.GetComponentInChildren<SkeletonAnimation>();
                 MethodInfo methodInfo = c.GetType().GetMethod("set_AnimationName");
                 AMTween.InvokeMethod(c, AMTween.Hash("delay", (time + 0.2f), "methodinfo", methodInfo, "parameters", new object[] { "levelup" }));
                 AMTween.InvokeMethod(c, AMTween.Hash("delay", (time + 1.5f), "methodinfo", methodInfo, "parameters", new object[] { "idle_battle_lp" }));
