@@ -1467,8 +1467,7 @@ public class AnimatorTakeGVGTop : AnimatorTakeSceneBase
 
         for (int i = 1; i <= masterDataManager.TopGVGBattleParamData.MyCount; i++)
         {
-            int num = i;
-            string objectName = "GvGP" + num;
+            string objectName = "GvGP" + i;
             GameObject player = GameObject.Find(objectName);
             if (player)
             {
