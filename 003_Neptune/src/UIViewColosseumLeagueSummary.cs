@@ -138,15 +138,15 @@ public class UIViewColosseumLeagueSummary : MonoBehaviour
 		}
 		
 		if( labelEffectDetail ){
-			string str = string.Empty;
+			string detailText = string.Empty;
 			// Each bonus line shows the value in cyan with a plus sign, or "--" when it is 0 or
 			// below; the first line adds a percent sign, e.g. +5%.
-			str += "レイド戦闘力 [00ffff]" + (rankdata.GuildbattleStatusBonus > 0 ? "+" + rankdata.GuildbattleStatusBonus + "%" : "--") + "[-]";
-			str += "\n";
-			str += "ギルバト所持勲章数 [00ffff]" + (rankdata.GuildbattleHpBonus > 0 ? "+" + rankdata.GuildbattleHpBonus : "--") + "[-]";
-			str += "\n";
-			str += "Gバトルエリ支給量 [00ffff]" + (rankdata.BattleBpBonus > 0 ? "+" + rankdata.BattleBpBonus : "--") + "[-]";
-			labelEffectDetail.text	= str;
+			detailText += "レイド戦闘力 [00ffff]" + (rankdata.GuildbattleStatusBonus > 0 ? "+" + rankdata.GuildbattleStatusBonus + "%" : "--") + "[-]";
+			detailText += "\n";
+			detailText += "ギルバト所持勲章数 [00ffff]" + (rankdata.GuildbattleHpBonus > 0 ? "+" + rankdata.GuildbattleHpBonus : "--") + "[-]";
+			detailText += "\n";
+			detailText += "Gバトルエリ支給量 [00ffff]" + (rankdata.BattleBpBonus > 0 ? "+" + rankdata.BattleBpBonus : "--") + "[-]";
+			labelEffectDetail.text	= detailText;
 		}
 		
 		if(label_winPoint){
