@@ -44,10 +44,10 @@ public class UIScreenStoryClearReward : UIScreenRewardCharacterBase
 	{
 		StoryQuestNpcData storyQuestNpcDataFromAreaId = masterDataManager.Instance.GetStoryQuestNpcDataFromAreaId(areaId);
 		StoryQuestStageData storyQuestStageData = masterDataManager.Instance.GetStoryQuestStageData(stageId);
-		string name = storyQuestNpcDataFromAreaId.NpcName;
-		string name2 = storyQuestStageData.Name;
+		string npcName = storyQuestNpcDataFromAreaId.NpcName;
+		string stageName = storyQuestStageData.Name;
 		// Heading is "<npc name> <stage name>" followed by the fixed clear-reward suffix.
-		string text = name + " " + name2 + "クリア報酬";
+		string title = npcName + " " + stageName + "クリア報酬";
 		this.assetCategoryId = assetCategoryId;
 		this.assetValue = assetValue;
 		this.assetNum = assetNum;
@@ -60,7 +60,7 @@ public class UIScreenStoryClearReward : UIScreenRewardCharacterBase
 			// areaId is only stored for legend cards, so for other rewards it stays at its
 			// previous value (0 on a new instance) when OnClick_Ok uses it.
 			this.areaId = areaId;
-			Boot(assetCategoryId, assetValue, assetNum, text);
+			Boot(assetCategoryId, assetValue, assetNum, title);
 		}
 	}
 
