@@ -159,11 +159,11 @@ public class UIScreenMyStatus : UIScreen
         requestList.Add(new APIRequestCardList());
         requestList.Add(new APIRequestSystemGetTime());
         requestList.Add(new APIRequestCampaignJExp());
-        List<object> list = new List<object>();
-        list.Add(15);
+        List<object> shopIds = new List<object>();
+        shopIds.Add(15);
         APIRequestShopList apiRequestShopList = new APIRequestShopList();
         apiRequestShopList.shopType = 2;
-        apiRequestShopList.shopIdList = list;
+        apiRequestShopList.shopIdList = shopIds;
         requestList.Add(apiRequestShopList);
 
         var reqUnity = new APIRequestDatabaseUnityConst();
@@ -520,9 +520,9 @@ public class UIScreenMyStatus : UIScreen
         }
 
         ShownJobIds = masterDataManager.Instance.UserJobShowList.jobIds;
-        List<uJobListData> list = masterDataManager.Instance.GetUserJobListAvatarType(true);
+        List<uJobListData> jobs = masterDataManager.Instance.GetUserJobListAvatarType(true);
         // Stops at the first new job, because one is enough to turn the badge on.
-        foreach (uJobListData item in list)
+        foreach (uJobListData item in jobs)
         {
             if (CheckNewJobArrival(item.jobId))
             {
