@@ -332,11 +332,11 @@ public class UIScreenGachaTypeShot : UIScreenGachaBase
                 };
 
                 UILabel label;
-                string str = masterDataManager.Instance.MessageForKey(arr[nxtId - 1]);
+                string timerText = masterDataManager.Instance.MessageForKey(arr[nxtId - 1]);
 
                 label = labelLimitTimer_Day;
-                labelLimitTimer_Time.text = str;
-                label.text = str;
+                labelLimitTimer_Time.text = timerText;
+                label.text = timerText;
             }
         }
 
