@@ -903,7 +903,7 @@ public abstract partial class UIScreenGachaBase : UIScreen
         // The toggle switches the buttons to the red-only labels when blue cannot be used.
         this.toggleCrystal.SetBooleanValue(useBlue);
 
-        bool flag = false;
+        bool buttonHidden = false;
         var gtData = masterDataManager.Instance.GetGachaThemeData(this.gachaThemeId);
         if (gtData == null)
         {
@@ -918,7 +918,7 @@ public abstract partial class UIScreenGachaBase : UIScreen
                 this.labelSingle_Red.text = this.labelSingle_RedOnly.text = NumberDisp.Instance.ConvNum(this.crystalNum, 3, false, false);
                 this.labelSingle_Blue.text = NumberDisp.Instance.ConvNum(this.crystalFreeNum, 3, false, false);
                 this.btnMulti.gameObject.SetActive(false);
-                flag = true;
+                buttonHidden = true;
             }
 
             // 複数(引けない表示)
@@ -929,7 +929,7 @@ public abstract partial class UIScreenGachaBase : UIScreen
                 this.labelMulti_Red.text = this.labelMulti_RedOnly.text = NumberDisp.Instance.ConvNum(this.crystalNum * multiCount, 3, false, false);
                 this.labelMulti_Blue.text = NumberDisp.Instance.ConvNum(this.crystalFreeNum * multiCount, 3, false, false);
                 this.btnSingle.gameObject.SetActive(false);
-                flag = true;
+                buttonHidden = true;
             }
             else
             {
@@ -940,11 +940,11 @@ public abstract partial class UIScreenGachaBase : UIScreen
             }
         }
 
-        if (flag)
+        if (buttonHidden)
         {
             // The table is only repositioned when a button was hidden, so the remaining button
             // moves into place.
-            this.tableBtn.repositionNow = flag;
+            this.tableBtn.repositionNow = buttonHidden;
         }
     }
 
