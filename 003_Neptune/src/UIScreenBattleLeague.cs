@@ -854,11 +854,11 @@ public class UIScreenBattleLeague : UIScreen
         {
             if (Obj_SlideBtnsHideAtRookie != null)
             {
-                foreach (GameObject obj in Obj_SlideBtnsHideAtRookie)
+                foreach (GameObject slideButton in Obj_SlideBtnsHideAtRookie)
                 {
-                    if (obj)
+                    if (slideButton)
                     {
-                        obj.SetActive(false);
+                        slideButton.SetActive(false);
                     }
                 }
             }
@@ -998,13 +998,13 @@ public class UIScreenBattleLeague : UIScreen
 
         // The stored date is split on '/' as year, month, day, so anything else saved under this
         // key throws on parse.
-        string str = PlayerPrefs.GetString("TodayWinReward", string.Empty);
+        string savedDate = PlayerPrefs.GetString("TodayWinReward", string.Empty);
 
-        bool isTodayWinReward = string.IsNullOrEmpty(str);
+        bool isTodayWinReward = string.IsNullOrEmpty(savedDate);
 
-        if (!string.IsNullOrEmpty(str))
+        if (!string.IsNullOrEmpty(savedDate))
         {
-            string[] strArrayDate = str.Split('/');
+            string[] strArrayDate = savedDate.Split('/');
             DateTime fixedDateTime = new DateTime(int.Parse(strArrayDate[0]), int.Parse(strArrayDate[1]), int.Parse(strArrayDate[2]));
 
             DateTime nowDateTime = DateTime.Now;
