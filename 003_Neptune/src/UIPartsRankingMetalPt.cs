@@ -120,12 +120,12 @@ public class UIPartsRankingMetalPt : UIPartsRankingBase
 		// Element 0 of ranking is read as the player's own row; an empty array takes the no-row branch.
 		if (masterDataManager.Instance.MetalRushRankingDataList != null && masterDataManager.Instance.MetalRushRankingDataList.ranking != null && masterDataManager.Instance.MetalRushRankingDataList.ranking.Any() && masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData != null)
 		{
-			string text = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData.nickname;
+			string nickname = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData.nickname;
 			int jobAvatarId = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].userData.jobData.jobAvatarId;
 			int ranking = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].ranking;
 			int point = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].status.point;
 			int maxWin = masterDataManager.Instance.MetalRushRankingDataList.ranking[0].status.maxWin;
-			myInfo.ApplyParamMetal(text, jobAvatarId, ranking, point, maxWin);
+			myInfo.ApplyParamMetal(nickname, jobAvatarId, ranking, point, maxWin);
 			m_CommonRanking.SetEnableTabR(ranking > 0);
 		}
 		else
