@@ -97,10 +97,10 @@ public class UIPartsQuestBossBattle : MonoBehaviour {
 
                 // The upper bound is exclusive, so indices 0–4 are used and buttonQBB needs at
                 // least five entries.
-                int num = UnityEngine.Random.Range(0, 5);
-                if (!buttonQBB[num].gameObject.activeInHierarchy)
+                int buttonIndex = UnityEngine.Random.Range(0, 5);
+                if (!buttonQBB[buttonIndex].gameObject.activeInHierarchy)
                 {
-                    buttonQBB[num].Initialize();
+                    buttonQBB[buttonIndex].Initialize();
                 }
             }
             #endregion
