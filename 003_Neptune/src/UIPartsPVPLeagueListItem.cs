@@ -63,7 +63,7 @@ public class UIPartsPVPLeagueListItem : MonoBehaviour
 	/// </summary>
 	public void SetData(int _rank, int _index, int currentRank, bool _isRookie, UIScrollView scroll)
 	{
-		bool flag = _rank == currentRank;
+		bool isCurrentRank = _rank == currentRank;
 		BattleTowerRankData battleTowerRankData = masterDataManager.Instance.GetBattleTowerRankData(_rank);
 		BattleTowerRankData battleTowerRankData2 = masterDataManager.Instance.GetBattleTowerRankData(currentRank);
 		int rankGroup = battleTowerRankData.RankGroup;
@@ -126,7 +126,7 @@ public class UIPartsPVPLeagueListItem : MonoBehaviour
 				View_League_Bronze.Rank = _rank;
 			}
 		}
-		else if (flag)
+		else if (isCurrentRank)
 		{
 			List_Red_User.gameObject.SetActive(true);
 			if ((bool)List_Red_User.Toggle_Rookie)
