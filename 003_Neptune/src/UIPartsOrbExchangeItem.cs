@@ -71,19 +71,19 @@ public class UIPartsOrbExchangeItem : MonoBehaviour
 			{
 				this.Label_ArmorCost.text = "コスト" + cardData.Cost.ToString();
 			}
-			int num = 0;
+			int needOrb = 0;
 			if (this.m_Product.needList != null && this.m_Product.needList.Count > 0)
 			{
-				num = this.m_Product.needList[0].assetNum;
+				needOrb = this.m_Product.needList[0].assetNum;
 			}
 			else
 			{
 				// A product without a need list shows -1 as its orb cost.
-				num = -1;
+				needOrb = -1;
 			}
 			if (this.Label_NeedOrb != null)
 			{
-				this.Label_NeedOrb.text = num.ToString();
+				this.Label_NeedOrb.text = needOrb.ToString();
 			}
 			if (this.toggleNewMark != null)
 			{
