@@ -227,11 +227,11 @@ public class UIPartsGachaPanel : MonoBehaviour
             texture.material = null;
         }
 
-       int num = masterDataManager.Instance.GachaTopBannerList.GetSize(gachaTheme.gachaThemeId);
+       int bannerNo = masterDataManager.Instance.GachaTopBannerList.GetSize(gachaTheme.gachaThemeId);
         // A negative size from the banner list falls back to DisplayData2 as the banner number.
-        if (num < 0)
+        if (bannerNo < 0)
         {
-            num = gachaTopData.DisplayData2;
+            bannerNo = gachaTopData.DisplayData2;
         }
 
         string suffix = string.Empty;
@@ -245,7 +245,7 @@ public class UIPartsGachaPanel : MonoBehaviour
         }
 
         //Assetバンドルからバナー画像を取得
-        string path = string.Format("UIParts/Gacha/GachaBanner_{0:000}_{1:000}{2}", gachaTopData.DisplayData3, num, suffix);
+        string path = string.Format("UIParts/Gacha/GachaBanner_{0:000}_{1:000}{2}", gachaTopData.DisplayData3, bannerNo, suffix);
         RsSingleton<RsAssetManager>.Instance.LoadMaterialAsync(path, (mat) =>
         {
             if (isGrayScale)
