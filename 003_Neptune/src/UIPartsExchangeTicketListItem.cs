@@ -54,23 +54,23 @@ public class UIPartsExchangeTicketListItem : MonoBehaviour
 		{
 			this.Toggle_ListPanel.booleanValue = _isKira;
 		}
-		bool booleanValue = false;
-		int num = 0;
-		foreach (uShopListData current in RsSingleton<UISupporter>.Instance.ExchangeTicketShopList)
+		bool hasNew = false;
+		int ticketItemId = 0;
+		foreach (uShopListData shop in RsSingleton<UISupporter>.Instance.ExchangeTicketShopList)
 		{
-			if (current.shopId == _shopId)
+			if (shop.shopId == _shopId)
 			{
 				// The new-mark search stops at the first new product, so the ticket item comes
 				// from the last product seen before it, not always the last one.
-				foreach (uShopListProductList current2 in current.productList)
+				foreach (uShopListProductList product in shop.productList)
 				{
-					if (current2.needList != null && current2.needList.Count > 0)
+					if (product.needList != null && product.needList.Count > 0)
 					{
-						num = current2.needList[0].assetValue;
+						ticketItemId = product.needList[0].assetValue;
 					}
-					if (current2.isNew == 1)
+					if (product.isNew == 1)
 					{
-						booleanValue = true;
+						hasNew = true;
 						break;
 					}
 				}
@@ -79,7 +79,7 @@ public class UIPartsExchangeTicketListItem : MonoBehaviour
 		}
 		if (this.Toggle_NewIcon != null)
 		{
-			this.Toggle_NewIcon.booleanValue = booleanValue;
+			this.Toggle_NewIcon.booleanValue = hasNew;
 		}
 		if (this.Label_CostType != null)
 		{
@@ -95,10 +95,10 @@ public class UIPartsExchangeTicketListItem : MonoBehaviour
 		}
 		// Without a ticket item id, ItemId and TicketNum keep their earlier values and no icon
 		// loads.
-		if (num != 0)
+		if (ticketItemId != 0)
 		{
-			this.ItemId = num;
-			uUserItemListData userItem = masterDataManager.Instance.GetUserItem(num);
+			this.ItemId = ticketItemId;
+			uUserItemListData userItem = masterDataManager.Instance.GetUserItem(ticketItemId);
 			if (userItem != null)
 			{
 				if (this.Label_TicketNum != null)
@@ -108,7 +108,7 @@ public class UIPartsExchangeTicketListItem : MonoBehaviour
 				}
 				this.TicketNum = userItem.itemLife;
 			}
-			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(num, delegate(Texture2D x)
+			RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(ticketItemId, delegate(Texture2D x)
 			{
 				if (x != null)
 				{
