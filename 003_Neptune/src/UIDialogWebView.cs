@@ -85,32 +85,32 @@ public class UIDialogWebView : UIDialog
 			return;
 		}
 
-		string text = "webEvent : "+m_event;
+		string debugText = "webEvent : "+m_event;
 		if(null != m_json)
 		{
 			if((m_json.ContainsKey("id") == true)
 			&& (m_json.ContainsKey("currentTpl") == true))
 			{
-				text += "\n id : "+(m_json["id"] as string)+" - currentTpl : "+(m_json["currentTpl"] as string);
+				debugText += "\n id : "+(m_json["id"] as string)+" - currentTpl : "+(m_json["currentTpl"] as string);
 			}
 			if(m_json.ContainsKey("np_action") == true)
 			{
-				text += "\n np_action : "+(m_json["np_action"] as string);
+				debugText += "\n np_action : "+(m_json["np_action"] as string);
 			}
 			if(m_json.ContainsKey("np_url") == true)
 			{
-				text += "\n np_url : "+(m_json["np_url"] as string);
+				debugText += "\n np_url : "+(m_json["np_url"] as string);
 			}
 			if(m_json.ContainsKey("param1") == true)
 			{
-				text += "\n param1 : "+(m_json["param1"] as string);
+				debugText += "\n param1 : "+(m_json["param1"] as string);
 			}
 			if(m_json.ContainsKey("parts") == true)
 			{
-				text += "\n parts : "+(m_json["parts"] as string);
+				debugText += "\n parts : "+(m_json["parts"] as string);
 			}
 		}
-		labelForDebug.text = text;
+		labelForDebug.text = debugText;
 	}
 
 	// Windowが開いてきたタイミングで発行されるコールバック
@@ -240,16 +240,16 @@ public class UIDialogWebView : UIDialog
 	private void OnActionEvent(string webEvent)
 	{
 		LogHelper.Log("ONACTIONEVENT: "+webEvent);
-		Dictionary<string, object> obj = MiniJSON.Json.Deserialize(webEvent) as Dictionary<string, object>;
+		Dictionary<string, object> json = MiniJSON.Json.Deserialize(webEvent) as Dictionary<string, object>;
 
 		m_event = webEvent;
-		m_json = obj;
+		m_json = json;
 
 
-		if((null != obj)
-		&& (true == obj.ContainsKey("np_action")))
+		if((null != json)
+		&& (true == json.ContainsKey("np_action")))
 		{
-			switch(obj["np_action"] as string)
+			switch(json["np_action"] as string)
 			{
 			// 閉じるボタンを押したときのParam
 			case "close":
@@ -261,21 +261,21 @@ public class UIDialogWebView : UIDialog
 			// 指定された画面へ遷移するParam
 			case "reqscreen":
 			{
-				if(true == obj.ContainsKey("param1"))
+				if(true == json.ContainsKey("param1"))
 				{
 					// 画面取得してのClose処理
-					RsGUIManager.ReqScreen(obj["param1"] as string, true);
+					RsGUIManager.ReqScreen(json["param1"] as string, true);
 				}
 			}
 			break;
 			// URL指定にて画面遷移するParam
 			case "link":
 			{
-				if(true == obj.ContainsKey("np_url"))
+				if(true == json.ContainsKey("np_url"))
 				{
-					string url = obj["np_url"] as string;
+					string url = json["np_url"] as string;
 					
-					foreach(KeyValuePair<string, object> item in obj)
+					foreach(KeyValuePair<string, object> item in json)
 					{
 						if((item.Key == "np_action")
 						|| (item.Key == "np_url"))
@@ -293,11 +293,11 @@ public class UIDialogWebView : UIDialog
 			// 指定された背景の遷移Param
 			case "partstype":
 			{
-				if((true == obj.ContainsKey("parts"))
-				&& (true == obj.ContainsKey("np_url")))
+				if((true == json.ContainsKey("parts"))
+				&& (true == json.ContainsKey("np_url")))
 				{
 					ePartsType type = ePartsType.AGREEMENT;
-					switch(obj["parts"] as string)
+					switch(json["parts"] as string)
 					{
 						case "0":
 							type = ePartsType.AGREEMENT;
@@ -319,9 +319,9 @@ public class UIDialogWebView : UIDialog
 							break;
 						
 					}
-					string url = obj["np_url"] as string;
+					string url = json["np_url"] as string;
 					
-					foreach(KeyValuePair<string, object> item in obj)
+					foreach(KeyValuePair<string, object> item in json)
 					{
 						if((item.Key == "np_action")
 						|| (item.Key == "parts")
@@ -348,10 +348,10 @@ public class UIDialogWebView : UIDialog
 			break;
 			case "rareraideventop"://レアレイドイベント用
 				{
-					if(true == obj.ContainsKey("raidbossId"))
+					if(true == json.ContainsKey("raidbossId"))
 					{
 						int raidbossId = 1;
-						foreach(KeyValuePair<string, object> item in obj)
+						foreach(KeyValuePair<string, object> item in json)
 						{
 							if( item.Key == "raidbossId" ) {
 								raidbossId = int.Parse(item.Value as string);
@@ -373,10 +373,10 @@ public class UIDialogWebView : UIDialog
 				break;
 			case "rareraidevented"://レアレイドイベントエンド用
 				{
-					if(true == obj.ContainsKey("raidbossId"))
+					if(true == json.ContainsKey("raidbossId"))
 					{
 						int raidbossId = 1;
-						foreach(KeyValuePair<string, object> item in obj)
+						foreach(KeyValuePair<string, object> item in json)
 						{
 							if( item.Key == "raidbossId" ) {
 								raidbossId = int.Parse(item.Value as string);
@@ -396,11 +396,11 @@ public class UIDialogWebView : UIDialog
 			// 指定された外部URLへ遷移するParam
 			case "externalurl":
 			{
-				if(true == obj.ContainsKey("np_url"))
+				if(true == json.ContainsKey("np_url"))
 				{
-					string url = obj["np_url"] as string;
+					string url = json["np_url"] as string;
 
-					foreach(KeyValuePair<string, object> item in obj)
+					foreach(KeyValuePair<string, object> item in json)
 					{
 						if((item.Key == "np_action")
 						|| (item.Key == "np_url"))
@@ -415,10 +415,10 @@ public class UIDialogWebView : UIDialog
 			break;
 			case "reqdialog":
 			{
-				if(true == obj.ContainsKey("param1"))
+				if(true == json.ContainsKey("param1"))
 				{
 					OnClick_BackButton();
-					RsGUIManager.ReqDialog(obj["param1"] as string, true);
+					RsGUIManager.ReqDialog(json["param1"] as string, true);
 				}
 			}
 			break;
@@ -426,12 +426,12 @@ public class UIDialogWebView : UIDialog
 			case "reqranking":
 			{
 				Debug.LogWarning("@@@@@ reqranking");
-				if (true == obj.ContainsKey("eRankingType"))
+				if (true == json.ContainsKey("eRankingType"))
 				{
 					OnClick_BackButton();
 					
 					int rankingType = 1;
-					foreach(KeyValuePair<string, object> item in obj)
+					foreach(KeyValuePair<string, object> item in json)
 					{
 						if(item.Key == "eRankingType" )
 						{
@@ -453,10 +453,10 @@ public class UIDialogWebView : UIDialog
 			// 地域ミッションの再生
 			case "campaignjobmovie":
 			{
-				if(true == obj.ContainsKey("loginBonusId"))
+				if(true == json.ContainsKey("loginBonusId"))
 				{
 					int loginBonusId = 1;
-					foreach(KeyValuePair<string, object> item in obj)
+					foreach(KeyValuePair<string, object> item in json)
 					{
 						if(item.Key == "loginBonusId" )
 						{
