@@ -149,24 +149,24 @@ public class UIDialogRaidBossBattleHistory : UIDialog
 		}
 		if ((bool)toggleBossType)
 		{
-			int num = 0;
+			int bossTypeIndex = 0;
 			// Maps WeakType to a toggle index: 1→0, 2→1, 3→2, 4→3. Any other value keeps 0.
 			switch (raidbossData.WeakType)
 			{
 			case 1:
-				num = 0;
+				bossTypeIndex = 0;
 				break;
 			case 2:
-				num = 1;
+				bossTypeIndex = 1;
 				break;
 			case 3:
-				num = 2;
+				bossTypeIndex = 2;
 				break;
 			case 4:
-				num = 3;
+				bossTypeIndex = 3;
 				break;
 			}
-			toggleBossType.SetIndexValue(num);
+			toggleBossType.SetIndexValue(bossTypeIndex);
 		}
 		if (EnemyNameLabel != null)
 		{
