@@ -33,11 +33,11 @@ public class UIDialogMyStatusBonus:UIDialog
         string type = CardType.GetAlias();
         // Any kind other than ATTACK is treated as defense.
         string kind = CatdKind == CardData.eCardKind.ATTACK ? "攻" : "防";
-        string num = JobAvatarData.BonusRatingStr(BonusNum, true, true);
-        LabelMessage.text = "闘技場バトル・ギルドバトル攻撃時に\n装備している全ての" + type + "タイプの\n【物" + kind + "】と【魔" + kind + "】を常に\n" + num + "アップする"; 
+        string bonusText = JobAvatarData.BonusRatingStr(BonusNum, true, true);
+        LabelMessage.text = "闘技場バトル・ギルドバトル攻撃時に\n装備している全ての" + type + "タイプの\n【物" + kind + "】と【魔" + kind + "】を常に\n" + bonusText + "アップする"; 
         LavelKind.text = CatdKind == CardData.eCardKind.ATTACK ? "攻撃" : "防御";
         LabelType.text = type + "タイプ";
-        LabelNum.text = num.ToString();
+        LabelNum.text = bonusText.ToString();
         //type
         ToggleIcon.indexValue = (int)CardType-1;
 		canvasAnim.CanvasIn();
