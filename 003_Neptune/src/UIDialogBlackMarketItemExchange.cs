@@ -69,19 +69,19 @@ public class UIDialogBlackMarketItemExchange : UIDialog {
 	{
 		// A null entry shows as "0"; counts of 1000 or more are capped to "999+" so the label
 		// stays three digits wide.
-		string num = "0";
+		string countText = "0";
 		if(data != null)
 		{
 			if(data.itemLife < 1000)
 			{
-				num = data.itemLife.ToString();
+				countText = data.itemLife.ToString();
 			}
 			else
 			{
-				num = "999+";
+				countText = "999+";
 			}
 		}
-		return num;
+		return countText;
 	}
 	
 	/// <summary>
