@@ -13,16 +13,16 @@ public class SerialCode
 
     public static List<SerialCode> dummyList()
     {
-        List<SerialCode> list = new List<SerialCode>();
+        List<SerialCode> codes = new List<SerialCode>();
         // Builds ten entries whose title and time end in their index, 0 to 9.
-        for (int num = 0; num < 10; num++)
+        for (int i = 0; i < 10; i++)
         {
             SerialCode serialCode = dummy();
-            serialCode.title += num;
-            serialCode.time += num;
-            list.Add(serialCode);
+            serialCode.title += i;
+            serialCode.time += i;
+            codes.Add(serialCode);
         }
-        return list;
+        return codes;
     }
 
     public static SerialCode dummy()
