@@ -46,8 +46,8 @@ public partial class UIDialogLoginBonus : UIDialog
     {
         // The normal canvas is always created and is told this dialog is its root, so its buttons
         // can call back in here.
-        GameObject obj = RsGUIManager.CreateUI("LoginBonus/UICanvasLoginBonusNormal", gameObject);
-        canvasNormal = obj.GetComponent<UICanvasLoginBonusNormal>();
+        GameObject canvasObject = RsGUIManager.CreateUI("LoginBonus/UICanvasLoginBonusNormal", gameObject);
+        canvasNormal = canvasObject.GetComponent<UICanvasLoginBonusNormal>();
         canvasNormal.rootObj = this;
 
         var scene = UILoginBonus.GetNowScene();
@@ -55,8 +55,8 @@ public partial class UIDialogLoginBonus : UIDialog
         // canvasTrailer stays null in that scene.
         if (UILoginBonus.SCENE.SECOND != scene)
         {
-            obj = RsGUIManager.CreateUI("LoginBonus/UICanvasLoginBonusTrailer", gameObject);
-            canvasTrailer = obj.GetComponent<UICanvasLoginBonusTrailer>();
+            canvasObject = RsGUIManager.CreateUI("LoginBonus/UICanvasLoginBonusTrailer", gameObject);
+            canvasTrailer = canvasObject.GetComponent<UICanvasLoginBonusTrailer>();
         }
 
         if (masterDataManager.Instance.Loginbonus != null)
@@ -601,8 +601,8 @@ public partial class UIDialogLoginBonus : UIDialog
                 && loginCount < blueCrystalList.list.Count
                 && blueCrystalList.list[loginCount] != 0)
             {
-	            string str = masterDataManager.Instance.MessageForKey("LOGIN_BONUS_OBI_BLUE_CRYSTAL");
-		        string message = string.Format(str, blueCrystalList.list[loginCount]);
+	            string format = masterDataManager.Instance.MessageForKey("LOGIN_BONUS_OBI_BLUE_CRYSTAL");
+		        string message = string.Format(format, blueCrystalList.list[loginCount]);
 		        bool isFinish = false;
 		        UIDialogNotice dialog = RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice", true);
 		        // Closing waits on this notice, so OnClick_BackButton runs only after it is
