@@ -86,35 +86,35 @@ public class UIDialogCustomPopupList : UIDialog
 				Label_Title.text = this.Title;
 			}
 			GameObject toggleItem = null;
-			foreach (string text in customPopupList.items)
+			foreach (string itemText in customPopupList.items)
 			{
-				var obj = GameObject.Instantiate(_check);
-				RsUtil.Attach(obj, tablePartsPos);
-				obj.SetActive(true);	//複製元は非表示のためここで表示する
-				UILabel label = obj.GetComponentInChildren<UILabel>();
-				var StateQuestListTweener = obj.GetComponentInChildren<UIButtonTween>();
-				var toggle = obj.GetComponentInChildren<UICompositeToggle>();
+				var itemObject = GameObject.Instantiate(_check);
+				RsUtil.Attach(itemObject, tablePartsPos);
+				itemObject.SetActive(true);	//複製元は非表示のためここで表示する
+				UILabel label = itemObject.GetComponentInChildren<UILabel>();
+				var StateQuestListTweener = itemObject.GetComponentInChildren<UIButtonTween>();
+				var toggle = itemObject.GetComponentInChildren<UICompositeToggle>();
 
 				if (label)
 				{
-					label.text = text;
+					label.text = itemText;
 				}
 				if (StateQuestListTweener)
 				{
 					// IndexOf returns the first match, so duplicate item texts all get the index
 					// of the first one.
-					StateQuestListTweener.commandValue = customPopupList.items.IndexOf(text);
+					StateQuestListTweener.commandValue = customPopupList.items.IndexOf(itemText);
 				}
 				if (toggle)
 				{
-					toggle.booleanValue = text == customPopupList.valueString;
+					toggle.booleanValue = itemText == customPopupList.valueString;
 				}
-				if (text == customPopupList.valueString)
+				if (itemText == customPopupList.valueString)
 				{
-					toggleItem = obj;
+					toggleItem = itemObject;
 					// Duplicates again resolve to the first index; with no match currentIndex
 					// stays -1 and OK leaves valueIndex alone.
-					currentIndex = customPopupList.items.IndexOf(text);
+					currentIndex = customPopupList.items.IndexOf(itemText);
 				}
 			}
 			// Both templates are hidden after cloning, so they never appear as extra rows.
