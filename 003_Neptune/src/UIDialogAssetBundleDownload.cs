@@ -234,9 +234,9 @@ public class UIDialogAssetBundleDownload : UIDialog
 		}
 		if (m_IsDummyProgress && m_Progress.value < 1f)
 		{
-			float num = Mathf.Clamp((Time.time - m_DummyProgressStartTime) / m_DummyProgressTime, 0f, 0.99f);
-			m_Progress.value = num;
-			m_CurrentNum.text = num.ToString("f0");
+			float progress = Mathf.Clamp((Time.time - m_DummyProgressStartTime) / m_DummyProgressTime, 0f, 0.99f);
+			m_Progress.value = progress;
+			m_CurrentNum.text = progress.ToString("f0");
 		}
 		else if (!m_IsComplete)
 		{
