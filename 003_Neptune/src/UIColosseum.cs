@@ -102,9 +102,9 @@ public class UIColosseum
 		}, delegate(APIError e) {
 			
 		});
-		string text = masterDataManager.Instance.MessageForKey(key);
+		string message = masterDataManager.Instance.MessageForKey(key);
 		UIDialogNotice dialog = RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice", true, null);
-		dialog.Boot(UIDialogNotice.TYPE.MESSAGE, text, delegate {
+		dialog.Boot(UIDialogNotice.TYPE.MESSAGE, message, delegate {
 			isFinish = true;
 		});
 
