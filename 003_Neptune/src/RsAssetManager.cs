@@ -3485,12 +3485,12 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
     {
 
         Debug.Log("Atlas Load Entry [" + atlasName + "]  " + Time.time);
-        RsAssetBundleManifestInfoList list = abController.GetAssetBundleManifestInfoList();
+        RsAssetBundleManifestInfoList manifestInfoList = abController.GetAssetBundleManifestInfoList();
         RsAssetBundleManifestInfo info = null;
 
-        if (list != null)
+        if (manifestInfoList != null)
         {
-            info = list.GetInfoFromMainAssetName(atlasName);
+            info = manifestInfoList.GetInfoFromMainAssetName(atlasName);
         }
 
         // Callback codes are: 0 when the name is not an atlas in the manifest or the bundle is
@@ -3582,12 +3582,12 @@ public class RsAssetManager : RsSingleton<RsAssetManager>
     public void UnloadAtlas(string atlasName, bool deleteCountZero = false)
     {
         Debug.Log("<color=yellow>Atlas UnLoad [" + atlasName + "]  " + GetAtlasCount(atlasName) + " Time " + Time.time + "</color>");
-        RsAssetBundleManifestInfoList list = abController.GetAssetBundleManifestInfoList();
+        RsAssetBundleManifestInfoList manifestInfoList = abController.GetAssetBundleManifestInfoList();
         RsAssetBundleManifestInfo info = null;
 
-        if (list != null)
+        if (manifestInfoList != null)
         {
-            info = list.GetInfoFromMainAssetName(atlasName);
+            info = manifestInfoList.GetInfoFromMainAssetName(atlasName);
         }
 
         if (info == null || !info.IsAtlas)
