@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 16's job 5 from the title, as the Player runs it: the castle's raid office and its rainbow orbs, and the
+    /// <summary>The raid office job from the title, as the Player runs it: the castle's raid office and its rainbow orbs, and the
     /// events that the social carousel's banner opens.</summary>
     public class JobsEventsTests
     {
