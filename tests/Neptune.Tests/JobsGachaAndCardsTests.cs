@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 17's gacha and cards jobs, from the title's start through the Player's commands against the server's reply files.</summary>
+    /// <summary>The gacha and cards jobs, from the title's start through the Player's commands against the server's reply files.</summary>
     public class JobsGachaAndCardsTests
     {
         const string ToMyPage = "click UIScreenTop.OnClick_Start\nwait 600\n";
