@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 18's, 23's and 27's guild battle job, from the title's start through the Player's commands against the server's reply files (the battle's socket too).</summary>
+    /// <summary>The guild battle job, from the title's start through the Player's commands against the server's reply files (the battle's socket too).</summary>
     public class JobsGuildBattleTests
     {
         static string Activities(Server.LoopbackServer server) { lock (server.Forms) return string.Join("\n", server.Forms.Select(f => f["activityList"])); }
