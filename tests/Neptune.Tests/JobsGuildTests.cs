@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 18's guild job from the title, as the Player runs it: my page's guild button, then the guild's screens.</summary>
+    /// <summary>The guild job from the title, as the Player runs it: my page's guild button, then the guild's screens.</summary>
     public class JobsGuildTests
     {
         const string ToGuild = "click UIScreenTop.OnClick_Start\nwait 600\nclick UIPartsMypageGuildButton.OnClick_GuildButton\nwait 300\n";
