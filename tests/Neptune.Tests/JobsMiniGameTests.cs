@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 16's mini-game: the mole game that a large art download opens, played with taps, its score sent and shown;
-    /// issue 24's first start's download, which opens it in its tutorial form.</summary>
+    /// <summary>The mini-game: the mole game that a large art download opens, played with taps, its score sent and shown;
+    /// the first start's download, which opens it in its tutorial form.</summary>
     public class JobsMiniGameTests
     {
         public JobsMiniGameTests()
