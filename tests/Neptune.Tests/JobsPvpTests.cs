@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 18's PvP jobs (colosseum, battle league, a match, the rank change notice), from the title's start through
+    /// <summary>The PvP jobs (colosseum, battle league, a match, the rank change notice), from the title's start through
     /// the Player's commands against the server's reply files.</summary>
     public class JobsPvpTests
     {
