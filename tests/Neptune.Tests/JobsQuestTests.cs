@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 16's quest and battle jobs, from the title through my page's quest button, as the player taps them.</summary>
+    /// <summary>The quest and battle jobs, from the title through my page's quest button, as the player taps them.</summary>
     public class JobsQuestTests
     {
         const string ToArea = "click UIScreenTop.OnClick_Start\nwait 600\nclick UIScreenMyPage.OnClick_Quest\nwait 300\n"
