@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 16's raid job from the title, as the Player runs it: my page's raid list, the raid top, its support request,
+    /// <summary>The raid job from the title, as the Player runs it: my page's raid list, the raid top, its support request,
     /// its attacks and the result after the raid is beaten.</summary>
     public class JobsRaidTests
     {
