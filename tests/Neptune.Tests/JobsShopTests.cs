@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 17's shop jobs, from the title through my page's menu, as the player taps them.</summary>
+    /// <summary>The shop jobs, from the title through my page's menu, as the player taps them.</summary>
     public class JobsShopTests
     {
         const string ToMenu = "click UIScreenTop.OnClick_Start\nwait 600\nclick UIFaceFooter.OnClick_Menu\nwait 100\n";
