@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Issue 15's jobs 6-8 from the title, as the Player runs them: friends, rewards, device bridges.</summary>
+    /// <summary>The social jobs from the title, as the Player runs them: friends, rewards, device bridges.</summary>
     public class JobsSocialTests
     {
         const string ToMyPage = "click UIScreenTop.OnClick_Start\nwait 600\n";
