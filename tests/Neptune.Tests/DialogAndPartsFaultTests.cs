@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Faults mended in the third sweep over dialogs and parts, each through the game's own code.</summary>
+    /// <summary>Faults mended in dialogs and parts, each through the game's own code.</summary>
     public class DialogAndPartsFaultTests
     {
         static void Set(object target, string name, object value)
