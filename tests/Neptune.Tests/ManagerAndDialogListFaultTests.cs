@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Faults mended from the wave 3 candidate list (managers, UIAnimation*, UICanvas*, UIDialog*).</summary>
+    /// <summary>Faults mended in the managers and in UIAnimation*, UICanvas* and UIDialog*.</summary>
     public class ManagerAndDialogListFaultTests
     {
         static object Static<T>(string field)
