@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Neptune.Tests
 {
-    /// <summary>Faults mended in the UI parts and screens of the third sweep: each test drives the part as its prefab and callers would.</summary>
+    /// <summary>Faults mended in the UI parts and screens: each test drives the part as its prefab and callers would.</summary>
     public class PartsAndScreenFaultTests
     {
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
