@@ -11,7 +11,7 @@ public static class NGUITools
 {
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        var go = UnityEngine.Object.Instantiate(prefab);
         Attach(go, parent);
         return go;
     }
