@@ -190,9 +190,9 @@ static class Layout
         var list = parent.Cast<Transform>().Where(t => !hideInactive || t.gameObject.activeSelf);
         switch (sorting)
         {
-            case 1: list = list.OrderBy(t => t.name, StringComparer.Ordinal); break;
-            case 2: list = list.OrderBy(t => t.localPosition.x); break;
-            case 3: list = list.OrderBy(t => -t.localPosition.y); break;
+            case (int)UIGrid.Sorting.Alphabetic: list = list.OrderBy(t => t.name, StringComparer.Ordinal); break;
+            case (int)UITable.Sorting.Horizontal: list = list.OrderBy(t => t.localPosition.x); break;
+            case (int)UITable.Sorting.Vertical: list = list.OrderBy(t => -t.localPosition.y); break;
         }
         return list.ToList();
     }
