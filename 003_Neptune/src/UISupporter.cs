@@ -197,9 +197,9 @@ public class UISupporter : RsSingleton<UISupporter> {
   }
   public static void SetEnableButtonTween(UIButtonTween buttonTween, bool isEnable) {
     buttonTween.enabled = isEnable;
-    UnityEngine.BoxCollider component = buttonTween.gameObject.GetComponent<UnityEngine.BoxCollider>();
-    if (component != null) {
-      component.enabled = isEnable;
+    UnityEngine.BoxCollider boxCollider = buttonTween.gameObject.GetComponent<UnityEngine.BoxCollider>();
+    if (boxCollider != null) {
+      boxCollider.enabled = isEnable;
     }
   }
   /// <summary>
@@ -211,8 +211,8 @@ public class UISupporter : RsSingleton<UISupporter> {
     UIAnimationCommonJobGet.PiecesType pieces_Type = UIAnimationCommonJobGet.PiecesType.One;
     // Counts initial avatars only to propose two pieces. Line 219 downgrades to one piece when no
     // woman avatar was found.
-    System.Collections.Generic.List<JobAvatarData> list = masterDataManager.Instance.MasterJobAvatarList.FindAll(    (JobAvatarData x) => x.JobId == jobId && x.InitialFlg);
-    if (list != null && list.Count > 1) {
+    System.Collections.Generic.List<JobAvatarData> initialAvatars = masterDataManager.Instance.MasterJobAvatarList.FindAll(    (JobAvatarData x) => x.JobId == jobId && x.InitialFlg);
+    if (initialAvatars != null && initialAvatars.Count > 1) {
       pieces_Type = UIAnimationCommonJobGet.PiecesType.Two;
     }
     UIAnimationCommonJobGet uianimationCommonJobGet = RsGUIManager.CreateUI("Animation/UIAnimationCommonJobGet_02", parent).GetComponent<UIAnimationCommonJobGet>();
@@ -257,22 +257,22 @@ public class UISupporter : RsSingleton<UISupporter> {
     // The job name uses '|' as a line break: "A|B" gives two lines. A name with more parts leaves
     // the text line settings untouched.
     if (jobData != null) {
-      string[] array = jobName.Split(new char[]
+      string[] nameLines = jobName.Split(new char[]
       {
         '|'
       });
-      if (array.Length == 1) {
+      if (nameLines.Length == 1) {
         uianimationCommonJobGet._TextLinePiecesType = UIAnimationCommonJobGet.PiecesType.One;
         uianimationCommonJobGet.TMPro_JobNameString = new string[]
         {
-          array[0]
+          nameLines[0]
         };
-      } else if (array.Length == 2) {
+      } else if (nameLines.Length == 2) {
         uianimationCommonJobGet._TextLinePiecesType = UIAnimationCommonJobGet.PiecesType.Two;
         uianimationCommonJobGet.TMPro_JobNameString = new string[]
         {
-          array[0],
-          array[1]
+          nameLines[0],
+          nameLines[1]
         };
       }
     }
@@ -292,15 +292,15 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (!flag) {
       LogHelper.LogWarning("illigal tryParse : " + startTimeStr);
     }
-    System.DateTime dateTime;
-    flag = System.DateTime.TryParse(endTimeStr, out dateTime);
+    System.DateTime endTime;
+    flag = System.DateTime.TryParse(endTimeStr, out endTime);
     if (!flag) {
       LogHelper.LogWarning("illigal tryParse : " + endTimeStr);
     }
     // The offset only moves the end bound; a negative offset shortens the window by that many
     // hours.
-    dateTime = dateTime.AddHours(offsetEndTimeHour);
-    return startTime.CompareTo(nowTime) <= 0 && (isNoCheckEnd || dateTime.CompareTo(nowTime) > 0);
+    endTime = endTime.AddHours(offsetEndTimeHour);
+    return startTime.CompareTo(nowTime) <= 0 && (isNoCheckEnd || endTime.CompareTo(nowTime) > 0);
   }
   public static bool IsOpenedStartEndTime(string startTimeStr, string endTimeStr) {
     uTime userTime = masterDataManager.Instance.UserTime;
@@ -354,11 +354,11 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// </summary>
   public System.Collections.Generic.List<UnityEngine.Coroutine> CoroutineList {
     get {
-      System.Collections.Generic.List<UnityEngine.Coroutine> list = new System.Collections.Generic.List<UnityEngine.Coroutine>();
+      System.Collections.Generic.List<UnityEngine.Coroutine> coroutines = new System.Collections.Generic.List<UnityEngine.Coroutine>();
       foreach (System.Collections.Generic.KeyValuePair<int, UnityEngine.Coroutine> keyValuePair in dicKeyCoroutine) {
-        list.Add(keyValuePair.Value);
+        coroutines.Add(keyValuePair.Value);
       }
-      return list;
+      return coroutines;
     }
   }
   /// <summary>
@@ -472,17 +472,17 @@ public class UISupporter : RsSingleton<UISupporter> {
     // hierarchy. The wait below ends only when that component's end callback fires.
     yield return RsSingleton<RsAssetManager>.Instance.LoadAsync(bundleName,     delegate(UnityEngine.GameObject x) {
       if (x != null) {
-        UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(x);
-        AnimatorBaseControl componentInChildren = gameObject.GetComponentInChildren<AnimatorBaseControl>();
+        UnityEngine.GameObject animationObject = UnityEngine.Object.Instantiate<UnityEngine.GameObject>(x);
+        AnimatorBaseControl componentInChildren = animationObject.GetComponentInChildren<AnimatorBaseControl>();
         if (componentInChildren != null) {
           componentInChildren.endCallback = new System.Action(FinishAnimatorCallback);
         } else {
-          UIPartsAnimatorSupporter componentInChildren2 = gameObject.GetComponentInChildren<UIPartsAnimatorSupporter>();
+          UIPartsAnimatorSupporter componentInChildren2 = animationObject.GetComponentInChildren<UIPartsAnimatorSupporter>();
           if (componentInChildren2 != null) {
             componentInChildren2.callback = new System.Action(FinishAnimatorCallback);
           }
         }
-        assetBundleObject = gameObject;
+        assetBundleObject = animationObject;
       }
     });
     while (!isFinishAnimatorCallback) {
@@ -508,11 +508,11 @@ public class UISupporter : RsSingleton<UISupporter> {
   public static APIRequestUserSetMp GetRequestAddCost(int addNum) {
     APIRequestUserSetMp apirequestUserSetMp = new APIRequestUserSetMp();
     uUserStatusData playerInfo = masterDataManager.Instance.UserStatus.playerInfo;
-    int num = playerInfo.attackDeckMaxCost + playerInfo.defenseDeckMaxCost + addNum;
-    int num2 = num % 2;
-    int num3 = num / 2;
-    apirequestUserSetMp.attack = num3 + num2 - playerInfo.attackDeckMaxCost;
-    apirequestUserSetMp.defense = num3 - playerInfo.defenseDeckMaxCost;
+    int totalCost = playerInfo.attackDeckMaxCost + playerInfo.defenseDeckMaxCost + addNum;
+    int remainder = totalCost % 2;
+    int halfCost = totalCost / 2;
+    apirequestUserSetMp.attack = halfCost + remainder - playerInfo.attackDeckMaxCost;
+    apirequestUserSetMp.defense = halfCost - playerInfo.defenseDeckMaxCost;
     return apirequestUserSetMp;
   }
   /// <summary>
@@ -784,9 +784,9 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// </summary>
   private bool IsNewGachaBanner(GachaThemeData _themeData) {
     bool result = false;
-    short num = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(_themeData.GachaThemeId, false);
-    if (num >= 0) {
-      if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)num] < _themeData.Version) {
+    short bannerIndex = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(_themeData.GachaThemeId, false);
+    if (bannerIndex >= 0) {
+      if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)bannerIndex] < _themeData.Version) {
         result = true;
       }
     } else {
@@ -906,21 +906,21 @@ public class UISupporter : RsSingleton<UISupporter> {
       APIAgent.Instance.AccessHidden(_request,       delegate(uUserMonitor res) {
         if (res != null) {
           if (res.monitoringFlg == 1) {
-            string text = "報酬";
-            int num = 0;
-            // Each reward replaces text, so only the last reward's name is shown. The newline is
+            string rewardText = "報酬";
+            int index = 0;
+            // Each reward replaces rewardText, so only the last reward's name is shown. The newline is
             // added before the next reward would overwrite it.
             int count = res.rewardList.rewardList.Count;
-            bool flag = count > 1;
+            bool isMultiple = count > 1;
             foreach (uUserMonitorRewardData uuserMonitorRewardData in res.rewardList.rewardList) {
-              text = uuserMonitorRewardData.GetRewardNameWithNum();
-              if (num < count - 1 && flag) {
-                text += "\n";
+              rewardText = uuserMonitorRewardData.GetRewardNameWithNum();
+              if (index < count - 1 && isMultiple) {
+                rewardText += "\n";
               }
-              num++;
+              index++;
             }
             UIDialogNotice uidialogNotice = RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice", true, null, null);
-            uidialogNotice.Boot(UIDialogNotice.TYPE.MESSAGE_AUTO, text + "が\nプレゼントボックスへ送られました",             delegate() {
+            uidialogNotice.Boot(UIDialogNotice.TYPE.MESSAGE_AUTO, rewardText + "が\nプレゼントボックスへ送られました",             delegate() {
               m_isWaitNext = true;
             }, 1);
           } else {
@@ -964,8 +964,8 @@ public class UISupporter : RsSingleton<UISupporter> {
     }
     UIPartsCardEffect uipartsCardEffect = RsGUIManager.CreateUI<UIPartsCardEffect>("UIPartsCardEffect", parent, true);
     RsUtil.SetLayer(uipartsCardEffect.gameObject, parent.layer);
-    SortingLayer component = parent.GetComponent<SortingLayer>();
-    uipartsCardEffect.Boot(UIPartsCardEffect.TOGGLE_TYPE.KIRA_ICON, width, (depth >= 0) ? (depth + 1) : (-1), (component == null) ? (-1) : component.OrderInLayer, parent.transform.localScale.x);
+    SortingLayer sortingLayer = parent.GetComponent<SortingLayer>();
+    uipartsCardEffect.Boot(UIPartsCardEffect.TOGGLE_TYPE.KIRA_ICON, width, (depth >= 0) ? (depth + 1) : (-1), (sortingLayer == null) ? (-1) : sortingLayer.OrderInLayer, parent.transform.localScale.x);
   }
   public static void FilterAddCardEffectImage(UITexture texture, int cardId) {
     UISupporter.FilterAddCardEffectImage(texture.gameObject, texture.width, texture.depth, cardId);
@@ -986,8 +986,8 @@ public class UISupporter : RsSingleton<UISupporter> {
     }
     uipartsCardEffect = RsGUIManager.CreateUI<UIPartsCardEffect>("UIPartsCardEffect", parent, true);
     RsUtil.SetLayer(uipartsCardEffect.gameObject, parent.layer);
-    SortingLayer component = parent.GetComponent<SortingLayer>();
-    uipartsCardEffect.Boot(toggle_TYPE, width, (depth >= 0) ? (depth + 1) : (-1), (component == null) ? (-1) : component.OrderInLayer, parent.transform.localScale.x);
+    SortingLayer sortingLayer = parent.GetComponent<SortingLayer>();
+    uipartsCardEffect.Boot(toggle_TYPE, width, (depth >= 0) ? (depth + 1) : (-1), (sortingLayer == null) ? (-1) : sortingLayer.OrderInLayer, parent.transform.localScale.x);
   }
   /// <summary>
   /// With no item reward for the clear id, a fallback one-item reward (item 67) is shown so the
@@ -1037,11 +1037,11 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (master.CancelButton == string.Empty || master.CancelButton == "0") {
       type = UIDialog.CommandType.OK;
     }
-    string text = master.MessageTitle;
+    string title = master.MessageTitle;
     if (master.MessageTitle == "0") {
-      text = string.Empty;
+      title = string.Empty;
     }
-    UIDialogMsg uidialogMsg = UIDialogMsg.ShowDialog(text, prefix + master.Message, type, delegate(int x) {
+    UIDialogMsg uidialogMsg = UIDialogMsg.ShowDialog(title, prefix + master.Message, type, delegate(int x) {
       if (x == RsCommandValue.OK) {
         if (successCB != null) {
           successCB();
@@ -1090,11 +1090,11 @@ public class UISupporter : RsSingleton<UISupporter> {
       type = UIDialog.CommandType.OK;
     }
     string title = string.Empty;
-    string text = master.Message;
-    text = text.Replace("[#TARGET_USER_NAME]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorUserName)) ? UISupporter.ErrorUserName : "このユーザー");
-    text = text.Replace("[#TARGET_GUILD_NAME]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName)) ? UISupporter.ErrorGuildName : "このギルド");
-    text = text.Replace("[#TARGET_GUILD_NAME_1]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName1)) ? UISupporter.ErrorGuildName1 : "他のギルド");
-    text = text.Replace("[#TARGET_GUILD_NAME_2]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName2)) ? UISupporter.ErrorGuildName2 : "このギルド");
+    string message = master.Message;
+    message = message.Replace("[#TARGET_USER_NAME]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorUserName)) ? UISupporter.ErrorUserName : "このユーザー");
+    message = message.Replace("[#TARGET_GUILD_NAME]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName)) ? UISupporter.ErrorGuildName : "このギルド");
+    message = message.Replace("[#TARGET_GUILD_NAME_1]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName1)) ? UISupporter.ErrorGuildName1 : "他のギルド");
+    message = message.Replace("[#TARGET_GUILD_NAME_2]", (!RsUtil.IsNullOrEmpty(UISupporter.ErrorGuildName2)) ? UISupporter.ErrorGuildName2 : "このギルド");
     UISupporter.ErrorUserName = string.Empty;
     UISupporter.ErrorGuildName = string.Empty;
     UISupporter.ErrorGuildName1 = string.Empty;
@@ -1109,7 +1109,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     } else if (master.ErrorCode == "ERROR_KEY_E-AL24") {
       _isGuestInfoOpen = true;
     }
-    UIDialogMsg uidialogMsg = UIDialogMsg.ShowDialog(title, text, type, delegate(int x) {
+    UIDialogMsg uidialogMsg = UIDialogMsg.ShowDialog(title, message, type, delegate(int x) {
       if (x == RsCommandValue.OK) {
         if (successCB != null) {
           successCB();
@@ -1187,14 +1187,14 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// world matches.
   /// </summary>
   public static int GetWorldIdForEvent(EVENT_TYPE type) {
-    string text = "normal";
+    string categoryName = "normal";
     if (UISupporter.dicCategoryName.ContainsKey(type)) {
-      text = UISupporter.dicCategoryName[type];
+      categoryName = UISupporter.dicCategoryName[type];
     }
     if (masterDataManager.Instance.WorldM == null) {
       return 0;
     }
-    uWorldListData uworldListData = masterDataManager.Instance.WorldM.masterData.worldM.Find((uWorldListData x) => x.worldCategory == text);
+    uWorldListData uworldListData = masterDataManager.Instance.WorldM.masterData.worldM.Find((uWorldListData x) => x.worldCategory == categoryName);
     return (uworldListData == null) ? 0 : uworldListData.worldId;
   }
   /// <summary>
@@ -1209,16 +1209,16 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (masterDataManager.Instance.WorldM == null) {
       return null;
     }
-    List<uWorldListData> list = masterDataManager.Instance.WorldM.masterData.worldM.FindAll((uWorldListData x) => x.worldCategory == categoryName);
-    if (list != null) {
-      List<int> list2 = new List<int>();
-      using (List<uWorldListData>.Enumerator enumerator = list.GetEnumerator()) {
+    List<uWorldListData> worlds = masterDataManager.Instance.WorldM.masterData.worldM.FindAll((uWorldListData x) => x.worldCategory == categoryName);
+    if (worlds != null) {
+      List<int> worldIds = new List<int>();
+      using (List<uWorldListData>.Enumerator enumerator = worlds.GetEnumerator()) {
         while (enumerator.MoveNext()) {
           uWorldListData uworldListData = enumerator.Current;
-          list2.Add(uworldListData.worldId);
+          worldIds.Add(uworldListData.worldId);
         }
       }
-      return list2.ToArray();
+      return worldIds.ToArray();
     }
     return null;
   }
@@ -1234,8 +1234,8 @@ public class UISupporter : RsSingleton<UISupporter> {
     APIRemoteMaster_StartEndTime apiremoteMaster_StartEndTime = new APIRemoteMaster_StartEndTime();
     apiremoteMaster_StartEndTime.tableName = "world_m";
     apiremoteMaster_StartEndTime.primaryKey = "world_id";
-    foreach (int num in lists) {
-      apiremoteMaster_StartEndTime.AddPrimaryId(num);
+    foreach (int worldId in lists) {
+      apiremoteMaster_StartEndTime.AddPrimaryId(worldId);
     }
     return APIAgent.Instance.Access(apiremoteMaster_StartEndTime,     delegate(APIResponseBase res) {
       if (callback != null) {
@@ -1256,7 +1256,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// nowDateTime that fails to parse leaves DateTime.MinValue, which lies before any window.
   /// </summary>
   public static EVENT_TYPE GetOpenEventType(string nowDateTime) {
-    EVENT_TYPE[] array = new EVENT_TYPE[]
+    EVENT_TYPE[] eventTypes = new EVENT_TYPE[]
     {
       EVENT_TYPE.FULLMOON,
       EVENT_TYPE.METAL_RUSH,
@@ -1267,12 +1267,12 @@ public class UISupporter : RsSingleton<UISupporter> {
     };
     System.DateTime nowTime;
     bool flag = System.DateTime.TryParse(nowDateTime, out nowTime);
-    for (int i = 0; i < array.Length; i++) {
-      int worldIdForEvent = UISupporter.GetWorldIdForEvent(array[i]);
+    for (int i = 0; i < eventTypes.Length; i++) {
+      int worldIdForEvent = UISupporter.GetWorldIdForEvent(eventTypes[i]);
       ExtendStartEndTimeData master = UISupporter.GetMaster(worldIdForEvent);
       if (master != null) {
         if (UISupporter.IsIncludeBetweenStartEndTime(nowTime, master.DisplayStartTime, master.DisplayEndTime, 0, false)) {
-          return array[i];
+          return eventTypes[i];
         }
       }
     }
@@ -1360,44 +1360,44 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// playback.
   /// </summary>
   private System.Collections.Generic.Dictionary<int, int> GetEventMovieIdDic(int _eventLocalMovieId, int _playpoint) {
-    System.Collections.Generic.Dictionary<int, int> dictionary = new System.Collections.Generic.Dictionary<int, int>();
+    System.Collections.Generic.Dictionary<int, int> movieIdDic = new System.Collections.Generic.Dictionary<int, int>();
     System.DateTime nowTime = System.DateTime.Parse(masterDataManager.Instance.UserTime.dateTime);
     LogHelper.Log("drararen_log @@@@@ _eventLocalMovieId : " + _eventLocalMovieId + " | _playpoint : " + _playpoint);
     foreach (EventLocalMovieData eventLocalMovieData in masterDataManager.Instance.MasterEventLocalMovieList) {
       if (_eventLocalMovieId == eventLocalMovieData.EventLocalMovieId) {
-        int num = 0;
-        int num2 = 0;
-        int num3 = 0;
-        bool flag = false;
+        int opId1st = 0;
+        int opId2nd = 0;
+        int edId = 0;
+        bool hasPlayPoint = false;
         if (eventLocalMovieData.OpId1st != 0) {
           int op1stPoint = eventLocalMovieData.OpId1stPoint;
           if ((op1stPoint & _playpoint) != 0) {
-            flag = true;
-            num = eventLocalMovieData.OpId1st;
+            hasPlayPoint = true;
+            opId1st = eventLocalMovieData.OpId1st;
           } else {
-            num = 0;
+            opId1st = 0;
           }
         }
         if (eventLocalMovieData.OpId2nd != 0) {
           int op2ndPoint = eventLocalMovieData.OpId2ndPoint;
           if ((op2ndPoint & _playpoint) != 0) {
-            flag = true;
-            num2 = eventLocalMovieData.OpId2nd;
+            hasPlayPoint = true;
+            opId2nd = eventLocalMovieData.OpId2nd;
           } else {
-            num2 = 0;
+            opId2nd = 0;
           }
         }
         if (eventLocalMovieData.EdId != 0) {
           int edIdPoint = eventLocalMovieData.EdIdPoint;
           if ((edIdPoint & _playpoint) != 0) {
-            flag = true;
-            num3 = eventLocalMovieData.EdId;
+            hasPlayPoint = true;
+            edId = eventLocalMovieData.EdId;
           } else {
-            num3 = 0;
+            edId = 0;
           }
         }
-        if (flag) {
-          if (num != 0 || num2 != 0 || num3 != 0) {
+        if (hasPlayPoint) {
+          if (opId1st != 0 || opId2nd != 0 || edId != 0) {
             // Cleared first so that a failed CheckOpenEvent leaves no window from an earlier row.
             this.m_displayStartTime = string.Empty;
             this.m_execStartTime = string.Empty;
@@ -1411,27 +1411,27 @@ public class UISupporter : RsSingleton<UISupporter> {
                 LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP時間内");
                 // Slot 1 is the first opening. The second opening is only considered when the
                 // first was not added, and each slot is marked played as it is added.
-                if (num != 0 && eventLocalMovieData.OpId1st != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1)) {
+                if (opId1st != 0 && eventLocalMovieData.OpId1st != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1)) {
                   LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP1 OK");
-                  if (!dictionary.ContainsKey(eventLocalMovieData.OpId1st)) {
+                  if (!movieIdDic.ContainsKey(eventLocalMovieData.OpId1st)) {
                     // The flag is set before the movie plays, so a movie that is interrupted still
                     // counts as seen.
                     RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1, true);
-                    dictionary.Add(eventLocalMovieData.OpId1st, eventLocalMovieData.Op1stMemoryFlg);
+                    movieIdDic.Add(eventLocalMovieData.OpId1st, eventLocalMovieData.Op1stMemoryFlg);
                   }
                 } else {
                   LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP1 NG");
-                  if (num2 != 0 && eventLocalMovieData.OpId2nd != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2)) {
+                  if (opId2nd != 0 && eventLocalMovieData.OpId2nd != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2)) {
                     LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP2 OK");
-                    if (!dictionary.ContainsKey(eventLocalMovieData.OpId2nd)) {
+                    if (!movieIdDic.ContainsKey(eventLocalMovieData.OpId2nd)) {
                       RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2, true);
-                      dictionary.Add(eventLocalMovieData.OpId2nd, eventLocalMovieData.Op2ndMemoryFlg);
+                      movieIdDic.Add(eventLocalMovieData.OpId2nd, eventLocalMovieData.Op2ndMemoryFlg);
                     }
                   }
                 }
               } else if (UISupporter.IsIncludeBetweenStartEndTime(nowTime, this.m_execEndTime, this.m_displayEndTime, 0, false)) {
                 // Slot 3 is the ending movie. It is marked played and added at most once per row.
-                if (num3 != 0 && eventLocalMovieData.EdId != 0 && !dictionary.ContainsKey(eventLocalMovieData.EdId) && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3)) {
+                if (edId != 0 && eventLocalMovieData.EdId != 0 && !movieIdDic.ContainsKey(eventLocalMovieData.EdId) && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3)) {
                   RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3, true);
                   // These ending ids also set their own end flags in local save data, so that
                   // state survives beyond the movie flag.
@@ -1442,7 +1442,7 @@ public class UISupporter : RsSingleton<UISupporter> {
                   } else if (eventLocalMovieData.EdId == 90002) {
                     RsSingleton<SaveDataManager>.Instance.localSaveData.isMetalRash = true;
                   }
-                  dictionary.Add(eventLocalMovieData.EdId, eventLocalMovieData.EdMemoryFlg);
+                  movieIdDic.Add(eventLocalMovieData.EdId, eventLocalMovieData.EdMemoryFlg);
                 }
               }
             }
@@ -1450,7 +1450,7 @@ public class UISupporter : RsSingleton<UISupporter> {
         }
       }
     }
-    return dictionary;
+    return movieIdDic;
   }
   /// <summary>
   /// Only the first world in the list is compared. The four cached quest lists are tried in
@@ -1519,7 +1519,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// and set only when an ending is added with _edCheck on.
   /// </summary>
   public System.Collections.Generic.List<int> GetEventMovieIdList(int _playPos, bool _edCheck = false) {
-    System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
+    System.Collections.Generic.List<int> movieIdList = new System.Collections.Generic.List<int>();
     System.DateTime nowTime = System.DateTime.Parse(masterDataManager.Instance.UserTime.dateTime);
     masterDataManager.eventWork.IsRareRaidEd = false;
     LogHelper.Log("drararen_log ::::: GetEventMovieIdList 000 - _playPos : " + _playPos);
@@ -1527,39 +1527,39 @@ public class UISupporter : RsSingleton<UISupporter> {
       int _extendMasterId = eventLocalMovieData.ExtendStartEndTimeId;
       if (_extendMasterId > 0) {
         LogHelper.Log("drararen_log ::::: GetEventMovieIdList - extendMasterId : " + _extendMasterId);
-        int num = 0;
-        int num2 = 0;
-        int num3 = 0;
-        bool flag = false;
+        int opId1st = 0;
+        int opId2nd = 0;
+        int edId = 0;
+        bool hasPlayPoint = false;
         if (eventLocalMovieData.OpId1st != 0) {
           int op1stPoint = eventLocalMovieData.OpId1stPoint;
           if ((op1stPoint & _playPos) != 0) {
-            flag = true;
-            num = eventLocalMovieData.OpId1st;
+            hasPlayPoint = true;
+            opId1st = eventLocalMovieData.OpId1st;
           } else {
-            num = 0;
+            opId1st = 0;
           }
         }
         if (eventLocalMovieData.OpId2nd != 0) {
           int op2ndPoint = eventLocalMovieData.OpId2ndPoint;
           if ((op2ndPoint & _playPos) != 0) {
-            flag = true;
-            num2 = eventLocalMovieData.OpId2nd;
+            hasPlayPoint = true;
+            opId2nd = eventLocalMovieData.OpId2nd;
           } else {
-            num2 = 0;
+            opId2nd = 0;
           }
         }
         if (eventLocalMovieData.EdId != 0) {
           int edIdPoint = eventLocalMovieData.EdIdPoint;
           if ((edIdPoint & _playPos) != 0) {
-            flag = true;
-            num3 = eventLocalMovieData.EdId;
+            hasPlayPoint = true;
+            edId = eventLocalMovieData.EdId;
           } else {
-            num3 = 0;
+            edId = 0;
           }
         }
-        if (flag) {
-          if (num != 0 || num2 != 0 || num3 != 0) {
+        if (hasPlayPoint) {
+          if (opId1st != 0 || opId2nd != 0 || edId != 0) {
             ExtendStartEndTimeData extendStartEndTimeData = masterDataManager.Instance.MasterExtendStartEndTimeList.Find((ExtendStartEndTimeData x) => x.ExtendStartEndTimeId == _extendMasterId);
             if (extendStartEndTimeData != null) {
               LogHelper.Log("drararen_log ::::: GetEventMovieIdList 再生対象あるかも : " + _extendMasterId);
@@ -1571,19 +1571,19 @@ public class UISupporter : RsSingleton<UISupporter> {
                 LogHelper.Log("drararen_log ::::: GetEventMovieIdList OP時間内");
                 // The played flag is written as the id is collected, so the caller must save and
                 // play the list. CheckRareRaidEventOp and CheckGotoTerminal both save right after.
-                if (num != 0 && eventLocalMovieData.OpId1st != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1) && !list.Contains(eventLocalMovieData.OpId1st)) {
+                if (opId1st != 0 && eventLocalMovieData.OpId1st != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1) && !movieIdList.Contains(eventLocalMovieData.OpId1st)) {
                   RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 1, true);
-                  list.Add(eventLocalMovieData.OpId1st);
+                  movieIdList.Add(eventLocalMovieData.OpId1st);
                 }
-                if (num2 != 0 && eventLocalMovieData.OpId2nd != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2) && !list.Contains(eventLocalMovieData.OpId2nd)) {
+                if (opId2nd != 0 && eventLocalMovieData.OpId2nd != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2) && !movieIdList.Contains(eventLocalMovieData.OpId2nd)) {
                   RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 2, true);
-                  list.Add(eventLocalMovieData.OpId2nd);
+                  movieIdList.Add(eventLocalMovieData.OpId2nd);
                 }
               } else if (UISupporter.IsIncludeBetweenStartEndTime(nowTime, extendStartEndTimeData.ExecEndTime, extendStartEndTimeData.DisplayEndTime, 0, false)) {
                 LogHelper.Log("drararen_log ::::: GetEventMovieIdList ED時間内");
-                if (num3 != 0 && eventLocalMovieData.EdId != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3) && !list.Contains(eventLocalMovieData.EdId)) {
+                if (edId != 0 && eventLocalMovieData.EdId != 0 && !RsSingleton<SaveDataManager>.Instance.GetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3) && !movieIdList.Contains(eventLocalMovieData.EdId)) {
                   RsSingleton<SaveDataManager>.Instance.SetNewEventMovieFlag(eventLocalMovieData.EventLocalMovieId, 3, true);
-                  list.Add(eventLocalMovieData.EdId);
+                  movieIdList.Add(eventLocalMovieData.EdId);
                   if (_edCheck) {
                     masterDataManager.eventWork.IsRareRaidEd = true;
                   }
@@ -1594,7 +1594,7 @@ public class UISupporter : RsSingleton<UISupporter> {
         }
       }
     }
-    return list;
+    return movieIdList;
   }
   /// <summary>
   /// Blocked during the post-event sub tutorial. Found movies are already flagged played, so the
@@ -1867,20 +1867,20 @@ public class UISupporter : RsSingleton<UISupporter> {
     }
   }
   public static void OnClick_ToAvalonWarGachaTop() {
-    System.Collections.Generic.List<APIRequestBase> list = new System.Collections.Generic.List<APIRequestBase>();
+    System.Collections.Generic.List<APIRequestBase> requestList = new System.Collections.Generic.List<APIRequestBase>();
     APIRequestDatabaseUnityConst apirequestDatabaseUnityConst = new APIRequestDatabaseUnityConst();
     apirequestDatabaseUnityConst.unityKey = "gachaAvalonWarThemeId";
-    list.Add(apirequestDatabaseUnityConst);
-    APIAgent.Instance.Access(list, delegate(uDataBaseUnityConst res) {
-      int num = 0;
+    requestList.Add(apirequestDatabaseUnityConst);
+    APIAgent.Instance.Access(requestList, delegate(uDataBaseUnityConst res) {
+      int themeId = 0;
       uDataBaseUnityConstData gachaAvalonWarThemeId = res.gachaAvalonWarThemeId;
       if (gachaAvalonWarThemeId != null) {
-        num = int.Parse(gachaAvalonWarThemeId.unityValue);
+        themeId = int.Parse(gachaAvalonWarThemeId.unityValue);
       }
       // The theme id comes from a server constant. 0 or missing means nothing opens; a value that
       // is not a number makes int.Parse throw.
-      if (0 < num) {
-        UISupporter.GoToAvalonWarGachaTop(num);
+      if (0 < themeId) {
+        UISupporter.GoToAvalonWarGachaTop(themeId);
       }
     }, delegate(APIError e) {
     }, false, false, false, false, -1, -1, 0f, false);
@@ -1891,20 +1891,20 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// saved.
   /// </summary>
   private static void GoToAvalonWarGachaTop(int gachaThemeId) {
-    System.Collections.Generic.List<APIRequestBase> list = new System.Collections.Generic.List<APIRequestBase>();
-    UIScreenGachaTop.RequestGachaThemeList(list, gachaThemeId);
-    list.Add(new APIRequestSystemGetTime());
-    APIAgent.Instance.Access(list, delegate(APIResponseGacha res) {
+    System.Collections.Generic.List<APIRequestBase> requestList = new System.Collections.Generic.List<APIRequestBase>();
+    UIScreenGachaTop.RequestGachaThemeList(requestList, gachaThemeId);
+    requestList.Add(new APIRequestSystemGetTime());
+    APIAgent.Instance.Access(requestList, delegate(APIResponseGacha res) {
       APIResponseGachaTheme apiresponseGachaTheme = res.themeList.Find((APIResponseGachaTheme x) => x.gachaThemeId == gachaThemeId);
       if (apiresponseGachaTheme != null) {
         if (UIScreenGachaTop.IsGachaOpen(apiresponseGachaTheme)) {
           GachaThemeData gachaThemeData = masterDataManager.Instance.GetGachaThemeData(gachaThemeId);
           GuiScreenData info = masterDataManager.Instance.MasterGuiScreenList.Find((GuiScreenData x) => x.screenid == gachaThemeData.DisplayData3);
           bool isNew = false;
-          short num = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(gachaThemeId, false);
-          if (num >= 0) {
+          short bannerIndex = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(gachaThemeId, false);
+          if (bannerIndex >= 0) {
             int version = gachaThemeData.Version;
-            if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)num] < version) {
+            if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)bannerIndex] < version) {
               RsSingleton<SaveDataManager>.Instance.GachaBannerListAdd(gachaThemeId, version);
               RsSingleton<SaveDataManager>.Instance.Save();
               isNew = true;
@@ -1958,19 +1958,19 @@ public class UISupporter : RsSingleton<UISupporter> {
     }
     System.Collections.Generic.List<int> notClearRaidbossIdList = UISupporter.GetNotClearRaidbossIdList();
     List<uRaidbossProgressData> raidbossProgressData = masterDataManager.Instance.UserRaidbossProgress.raidbossProgressData;
-    int num = -1;
+    int endingRaidbossId = -1;
     // The first uncleared raidboss whose ending is due wins.
-    foreach (int num2 in notClearRaidbossIdList) {
-      if (UISupporter.IsBootSubdueEd(num2)) {
-        num = num2;
+    foreach (int raidbossId in notClearRaidbossIdList) {
+      if (UISupporter.IsBootSubdueEd(raidbossId)) {
+        endingRaidbossId = raidbossId;
         break;
       }
     }
-    if (num != -1) {
+    if (endingRaidbossId != -1) {
       masterDataManager.Instance.QuestRaidbossMovieInfo = new uQuestRaidbossMovieInfo();
-      masterDataManager.Instance.QuestRaidbossMovieInfo.endingRaidbossId = num;
+      masterDataManager.Instance.QuestRaidbossMovieInfo.endingRaidbossId = endingRaidbossId;
       // Only raidboss 1's ending goes back to My Page.
-      masterDataManager.Instance.isGotoMyPage = (num == 1);
+      masterDataManager.Instance.isGotoMyPage = (endingRaidbossId == 1);
       System.Action<UIScreenSubdueMissionMovie> action2 = delegate(UIScreenSubdueMissionMovie screen) {
         screen.SetFinishCallback(delegate() {
           UISupporter.ReqScreenMyPage(null);
@@ -1996,18 +1996,18 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// Returns the deck cost rows only when at least one has a positive amount; otherwise null.
   /// </summary>
   public static System.Collections.Generic.List<ExtendRewardData> GetWorldQuestCostRewardList(int questId) {
-    System.Collections.Generic.List<ExtendRewardData> list = masterDataManager.Instance.MasterExtendRewardList.FindAll((ExtendRewardData x) => x.TableName == "world_quest_m" && x.PrimaryKey == "world_quest_id" && x.PrimaryId == questId && x.AssetCategoryId == masterDataManager.eAssetCategory.DECK_COST);
-    if (list == null) {
+    System.Collections.Generic.List<ExtendRewardData> costRewards = masterDataManager.Instance.MasterExtendRewardList.FindAll((ExtendRewardData x) => x.TableName == "world_quest_m" && x.PrimaryKey == "world_quest_id" && x.PrimaryId == questId && x.AssetCategoryId == masterDataManager.eAssetCategory.DECK_COST);
+    if (costRewards == null) {
       return null;
     }
-    int num = 0;
-    foreach (ExtendRewardData extendRewardData in list) {
+    int cost = 0;
+    foreach (ExtendRewardData extendRewardData in costRewards) {
       if (extendRewardData.AssetNum > 0) {
-        num += extendRewardData.AssetNum;
+        cost += extendRewardData.AssetNum;
         break;
       }
     }
-    return (num <= 0) ? null : list;
+    return (cost <= 0) ? null : costRewards;
   }
   public static ExtendRewardData GetExtendRewardData(int extendRewardId) {
     ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.ExtendRewardId == extendRewardId);
@@ -2053,7 +2053,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// neither table are skipped.
   /// </summary>
   public static System.Collections.Generic.List<uRewardListData> GetMineRewardList(System.Collections.Generic.List<int> rewardIds) {
-    System.Collections.Generic.List<uRewardListData> list = new System.Collections.Generic.List<uRewardListData>();
+    System.Collections.Generic.List<uRewardListData> rewards = new System.Collections.Generic.List<uRewardListData>();
     using (System.Collections.Generic.List<int>.Enumerator enumerator = rewardIds.GetEnumerator()) {
       while (enumerator.MoveNext()) {
         int rewardId = enumerator.Current;
@@ -2068,19 +2068,19 @@ public class UISupporter : RsSingleton<UISupporter> {
         if (reward == null) {
           continue;
         }
-        uRewardListData uRewardListData = list.Find((uRewardListData x) => x.AssetCategoryId == reward.AssetCategoryId && x.AssetValue == reward.AssetValue);
+        uRewardListData uRewardListData = rewards.Find((uRewardListData x) => x.AssetCategoryId == reward.AssetCategoryId && x.AssetValue == reward.AssetValue);
         if (uRewardListData == null) {
-          uRewardListData uRewardListData2 = new uRewardListData();
-          uRewardListData2.AssetCategoryId = reward.AssetCategoryId;
-          uRewardListData2.AssetNum = reward.AssetNum;
-          uRewardListData2.AssetValue = reward.AssetValue;
-          list.Add(uRewardListData2);
+          uRewardListData newReward = new uRewardListData();
+          newReward.AssetCategoryId = reward.AssetCategoryId;
+          newReward.AssetNum = reward.AssetNum;
+          newReward.AssetValue = reward.AssetValue;
+          rewards.Add(newReward);
         } else {
           uRewardListData.AssetNum += reward.AssetNum;
         }
       }
     }
-    return list;
+    return rewards;
   }
   public static ExtendRewardData GetAvatarExtendRewardData(int extendRewardId) {
     ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardGachaList.Find((ExtendRewardData x) => x.TableName == "extend_reward_m" && x.PrimaryKey == "extend_reward_id" && x.PrimaryId == extendRewardId);
@@ -2091,19 +2091,19 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// null, so the result may be empty.
   /// </summary>
   public static System.Collections.Generic.List<ExtendRewardData> GetFullMoonExtraRewardList(int _firstRewardId) {
-    System.Collections.Generic.List<ExtendRewardData> list = masterDataManager.Instance.MasterExtendRewardList.FindAll((ExtendRewardData x) => x.TableName == "_fmoon_extra_reward_m" && x.PrimaryKey == "_fmoon_extra_reward_id" && x.ExtendRewardId >= _firstRewardId && x.AssetCategoryId == masterDataManager.eAssetCategory.ITEM && (x.AssetValue == 13 || x.AssetValue == 14 || x.AssetValue == 15 || x.AssetValue == 16));
-    if (list == null) {
+    System.Collections.Generic.List<ExtendRewardData> extraRewards = masterDataManager.Instance.MasterExtendRewardList.FindAll((ExtendRewardData x) => x.TableName == "_fmoon_extra_reward_m" && x.PrimaryKey == "_fmoon_extra_reward_id" && x.ExtendRewardId >= _firstRewardId && x.AssetCategoryId == masterDataManager.eAssetCategory.ITEM && (x.AssetValue == 13 || x.AssetValue == 14 || x.AssetValue == 15 || x.AssetValue == 16));
+    if (extraRewards == null) {
       return null;
     }
-    return list;
+    return extraRewards;
   }
   public static void SetToggleLabel(UICompositeToggle toggle, string str) {
     foreach (UICompositeToggle.ToggleData toggleData in toggle.toggleList) {
       toggleData.labelText = str;
     }
-    UILabel component = toggle.GetComponent<UILabel>();
-    if (component != null) {
-      component.text = str;
+    UILabel label = toggle.GetComponent<UILabel>();
+    if (label != null) {
+      label.text = str;
     }
   }
   public uShopListData BlackMarketItem {
@@ -2298,14 +2298,14 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// value.
   /// </summary>
   private static SimpleNumberData _GetSimpleNumberData(string key) {
-    List<List<SimpleNumberData>> list = new System.Collections.Generic.List<System.Collections.Generic.List<SimpleNumberData>>
+    List<List<SimpleNumberData>> numberLists = new System.Collections.Generic.List<System.Collections.Generic.List<SimpleNumberData>>
     {
       masterDataManager.Instance.MasterSimpleNumberList,
       masterDataManager.Instance.MasterSimpleNumberAvalonWarList
     };
-    foreach (List<SimpleNumberData> list2 in list) {
-      if (list2 != null) {
-        SimpleNumberData simpleNumberData = list2.Find((SimpleNumberData x) => x.Key == key);
+    foreach (List<SimpleNumberData> numberList in numberLists) {
+      if (numberList != null) {
+        SimpleNumberData simpleNumberData = numberList.Find((SimpleNumberData x) => x.Key == key);
         if (simpleNumberData != null) {
           return simpleNumberData;
         }
@@ -2342,9 +2342,9 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (simpleNumberData == null) {
       return false;
     }
-    int num = 0;
-    int.TryParse(simpleNumberData.Value, out num);
-    return num > 0;
+    int number = 0;
+    int.TryParse(simpleNumberData.Value, out number);
+    return number > 0;
   }
   /// <summary>
   /// A missing or unparseable value gives DateTime.MinValue.
@@ -2363,14 +2363,14 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// null.
   /// </summary>
   public static T GetSimpleJson<T>(string key, List<SimpleJsonData> dst = null) where T : APIResponseBase {
-    List<SimpleJsonData> list = dst;
-    if (list == null) {
-      list = masterDataManager.Instance.MasterSimpleJsonList;
+    List<SimpleJsonData> jsonList = dst;
+    if (jsonList == null) {
+      jsonList = masterDataManager.Instance.MasterSimpleJsonList;
     }
-    if (list == null) {
+    if (jsonList == null) {
       return null;
     }
-    SimpleJsonData simpleJsonData = list.Find((SimpleJsonData x) => x.Key == key);
+    SimpleJsonData simpleJsonData = jsonList.Find((SimpleJsonData x) => x.Key == key);
     if (simpleJsonData == null) {
       return null;
     }
@@ -2398,12 +2398,12 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (simpleSeData == null) {
       return;
     }
-    float num = 0f;
-    float.TryParse(simpleSeData.delay, out num);
-    if (num <= 0f) {
+    float delay = 0f;
+    float.TryParse(simpleSeData.delay, out delay);
+    if (delay <= 0f) {
       SoundManager.SeStagingPlay(simpleSeData.Value, 1f, false);
     } else {
-      RsUtil.StartCoroutineSafe(RsSingleton<UISupporter>.Instance, UISupporter._SePlay(simpleSeData, num));
+      RsUtil.StartCoroutineSafe(RsSingleton<UISupporter>.Instance, UISupporter._SePlay(simpleSeData, delay));
     }
   }
   private static System.Collections.IEnumerator _SePlay(SimpleSeData master, float delay) {
@@ -2516,18 +2516,18 @@ public class UISupporter : RsSingleton<UISupporter> {
     RsGUIManager.ReqScreen<UIScreenSubdueMissionMovie>("UIScreenSubdueMissionMovie", true, false, false, action);
   }
   public static System.Collections.Generic.List<int> GetNotClearRaidbossIdList() {
-    List<int> list = new System.Collections.Generic.List<int>();
-    List<RaidbossData> list2 = masterDataManager.Instance.MasterRaidbossList.FindAll((RaidbossData x) => x.RaidbossType == RaidbossData.eRaidbossType.Normal);
-    foreach (RaidbossData raidbossData in list2) {
-      list.Add(raidbossData.RaidbossId);
+    List<int> raidbossIds = new System.Collections.Generic.List<int>();
+    List<RaidbossData> normalRaidbosses = masterDataManager.Instance.MasterRaidbossList.FindAll((RaidbossData x) => x.RaidbossType == RaidbossData.eRaidbossType.Normal);
+    foreach (RaidbossData raidbossData in normalRaidbosses) {
+      raidbossIds.Add(raidbossData.RaidbossId);
     }
-    List<int> list3 = new System.Collections.Generic.List<int>();
-    foreach (int raidbossId in list) {
+    List<int> notClearIds = new System.Collections.Generic.List<int>();
+    foreach (int raidbossId in raidbossIds) {
       if (UISupporter.IsNotClearRaidbossId(raidbossId)) {
-        list3.Add(raidbossId);
+        notClearIds.Add(raidbossId);
       }
     }
-    return list3;
+    return notClearIds;
   }
   /// <summary>
   /// A raidboss is uncleared while its ending movie exists and is unwatched. Missing movie data
@@ -2552,15 +2552,15 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (uraidbossProgressData == null) {
       return false;
     }
-    int num = 0;
+    int lastRewardCount = 0;
     RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidbossId);
     RaidbossRewardData raidbossLastReward = masterDataManager.Instance.GetRaidbossLastReward(raidbossId);
     if (raidbossLastReward == null) {
       LogHelper.LogWarning("illigal no exist lastReward, raidbossId = " + raidbossId);
       return false;
     }
-    num = raidbossLastReward.Count;
-    return uraidbossProgressData.winCount >= num;
+    lastRewardCount = raidbossLastReward.Count;
+    return uraidbossProgressData.winCount >= lastRewardCount;
   }
   public static int GetLastRewardCount(int raidbossId) {
     RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidbossId);
@@ -2687,19 +2687,19 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// one must exist.
   /// </summary>
   public static int GetLatestWorldId() {
-    List<uWorldListData> list = Enumerable.ToList<uWorldListData>(Enumerable.OrderBy<uWorldListData, int>(UISupporter.masterQuestList.worldList.ToArray(), (uWorldListData x) => x.displayPriority));
-    List<uWorldListData> list2 = list.FindAll((uWorldListData x) => !x.lockingFlg && x.WorldType == uWorldListData.eWorldType.WORLD);
-    return list2[list2.Count - 1].worldId;
+    List<uWorldListData> sortedWorlds = Enumerable.ToList<uWorldListData>(Enumerable.OrderBy<uWorldListData, int>(UISupporter.masterQuestList.worldList.ToArray(), (uWorldListData x) => x.displayPriority));
+    List<uWorldListData> openWorlds = sortedWorlds.FindAll((uWorldListData x) => !x.lockingFlg && x.WorldType == uWorldListData.eWorldType.WORLD);
+    return openWorlds[openWorlds.Count - 1].worldId;
   }
   /// <summary>
   /// Takes list order, not priority; returns 1 when nothing is cleared.
   /// </summary>
   public static int GetLatestClearedWorldId() {
-    List<uWorldListData> list = UISupporter.masterQuestList.worldList.FindAll((uWorldListData x) => !x.lockingFlg && x.WorldType == uWorldListData.eWorldType.WORLD && x.achievementFlg == true);
-    if (list.Count == 0) {
+    List<uWorldListData> clearedWorlds = UISupporter.masterQuestList.worldList.FindAll((uWorldListData x) => !x.lockingFlg && x.WorldType == uWorldListData.eWorldType.WORLD && x.achievementFlg == true);
+    if (clearedWorlds.Count == 0) {
       return 1;
     }
-    return list[list.Count - 1].worldId;
+    return clearedWorlds[clearedWorlds.Count - 1].worldId;
   }
   /// <summary>
   /// Unlocked areas whose first quest is unfinished are new only when their movie is unwatched and
@@ -2790,9 +2790,9 @@ public class UISupporter : RsSingleton<UISupporter> {
     int nowStageId = questData.StageId;
     int worldAreaId = questData.worldAreaId;
     uAreaListData areaListDataForAreaId = UISupporter.GetAreaListDataForAreaId(worldAreaId);
-    List<uQuestListData> list = new System.Collections.Generic.List<uQuestListData>(areaListDataForAreaId.questList);
-    list.Sort((uQuestListData x, uQuestListData y) => y.StageId - x.StageId);
-    return nowStageId == list[0].StageId;
+    List<uQuestListData> quests = new System.Collections.Generic.List<uQuestListData>(areaListDataForAreaId.questList);
+    quests.Sort((uQuestListData x, uQuestListData y) => y.StageId - x.StageId);
+    return nowStageId == quests[0].StageId;
   }
   /// <summary>
   /// The boss is the quest with the highest display priority within the same stage.
@@ -2805,10 +2805,10 @@ public class UISupporter : RsSingleton<UISupporter> {
     int nowStageId = questData.StageId;
     int worldAreaId = questData.worldAreaId;
     uAreaListData areaListDataForAreaId = UISupporter.GetAreaListDataForAreaId(worldAreaId);
-    List<uQuestListData> list = new System.Collections.Generic.List<uQuestListData>(areaListDataForAreaId.questList);
-    list = list.FindAll((uQuestListData x) => x.StageId == nowStageId);
-    list.Sort((uQuestListData x, uQuestListData y) => y.displayPriority - x.displayPriority);
-    return questId == list[0].worldQuestId;
+    List<uQuestListData> quests = new System.Collections.Generic.List<uQuestListData>(areaListDataForAreaId.questList);
+    quests = quests.FindAll((uQuestListData x) => x.StageId == nowStageId);
+    quests.Sort((uQuestListData x, uQuestListData y) => y.displayPriority - x.displayPriority);
+    return questId == quests[0].worldQuestId;
   }
   public static bool IsWorldCountStop() {
     foreach (uWorldListData uworldListData in UISupporter.masterQuestList.worldList) {
@@ -2840,13 +2840,13 @@ public class UISupporter : RsSingleton<UISupporter> {
       }
       return true;
     }
-    int num = 0;
+    int clearedAreaNum = 0;
     foreach (uAreaListData uareaListData2 in worldListDataForWorldId.areaList) {
       if (uareaListData2.achievementFlg) {
-        num++;
+        clearedAreaNum++;
       }
     }
-    return num >= areaNum;
+    return clearedAreaNum >= areaNum;
   }
   public static int GetAreaIdFromRaidbossId(int raidbossId) {
     uWorldQuestList masterQuestList = UISupporter.masterQuestList;
@@ -2863,9 +2863,9 @@ public class UISupporter : RsSingleton<UISupporter> {
   }
   public static int GetWorldNum() {
     uWorldQuestList masterQuestList = UISupporter.masterQuestList;
-    List<uWorldListData> list = masterQuestList.worldList.FindAll((uWorldListData x) => x.worldCategory == "normal");
-    if (list != null) {
-      return list.Count;
+    List<uWorldListData> normalWorlds = masterQuestList.worldList.FindAll((uWorldListData x) => x.worldCategory == "normal");
+    if (normalWorlds != null) {
+      return normalWorlds.Count;
     }
     return 0;
   }
@@ -2880,45 +2880,45 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// such world. Returns null when too few exist.
   /// </summary>
   public static System.Collections.Generic.List<int> GetWorldIdListFromWorldPriority(int priority) {
-    List<int> list = new System.Collections.Generic.List<int>();
+    List<int> worldIds = new System.Collections.Generic.List<int>();
     List<uWorldListData> worldM = masterDataManager.Instance.WorldM.masterData.worldM;
-    List<uWorldListData> list2 = worldM.FindAll((uWorldListData x) => x.WorldType == uWorldListData.eWorldType.WORLD);
-    list2.Sort((uWorldListData x, uWorldListData y) => x.displayPriority - y.displayPriority);
-    int num = 0;
-    int num2 = 0;
-    foreach (uWorldListData uworldListData in list2) {
-      list.Add(uworldListData.worldId);
+    List<uWorldListData> worlds = worldM.FindAll((uWorldListData x) => x.WorldType == uWorldListData.eWorldType.WORLD);
+    worlds.Sort((uWorldListData x, uWorldListData y) => x.displayPriority - y.displayPriority);
+    int count = 0;
+    int foundWorldId = 0;
+    foreach (uWorldListData uworldListData in worlds) {
+      worldIds.Add(uworldListData.worldId);
       if (uworldListData.worldId < 500) {
-        num++;
-        if (num >= priority) {
-          num2 = uworldListData.worldId;
+        count++;
+        if (count >= priority) {
+          foundWorldId = uworldListData.worldId;
           break;
         }
       }
     }
-    return (num2 != 0) ? list : null;
+    return (foundWorldId != 0) ? worldIds : null;
   }
   /// <summary>
   /// Same as GetWorldIdListFromWorldPriority, but only ids of 500 and above are counted.
   /// </summary>
   public static System.Collections.Generic.List<int> GetWorldIdListFromWorldIkai(int priority) {
-    List<int> list = new System.Collections.Generic.List<int>();
+    List<int> worldIds = new System.Collections.Generic.List<int>();
     List<uWorldListData> worldM = masterDataManager.Instance.WorldM.masterData.worldM;
-    List<uWorldListData> list2 = worldM.FindAll((uWorldListData x) => x.WorldType == uWorldListData.eWorldType.WORLD);
-    list2.Sort((uWorldListData x, uWorldListData y) => x.displayPriority - y.displayPriority);
-    int num = 0;
-    int num2 = 0;
-    foreach (uWorldListData uworldListData in list2) {
-      list.Add(uworldListData.worldId);
+    List<uWorldListData> worlds = worldM.FindAll((uWorldListData x) => x.WorldType == uWorldListData.eWorldType.WORLD);
+    worlds.Sort((uWorldListData x, uWorldListData y) => x.displayPriority - y.displayPriority);
+    int count = 0;
+    int foundWorldId = 0;
+    foreach (uWorldListData uworldListData in worlds) {
+      worldIds.Add(uworldListData.worldId);
       if (uworldListData.worldId >= 500) {
-        num++;
-        if (num >= priority) {
-          num2 = uworldListData.worldId;
+        count++;
+        if (count >= priority) {
+          foundWorldId = uworldListData.worldId;
           break;
         }
       }
     }
-    return (num2 != 0) ? list : null;
+    return (foundWorldId != 0) ? worldIds : null;
   }
   public static void ReqDialogExchangeBlueToRed(System.Action _callback = null) {
     UIDialogBlackMarketExchange uidialogBlackMarketExchange = RsGUIManager.ReqDialog<UIDialogBlackMarketExchange>("BlackMarket/UIDialogBlackMarketExchange", true, null, null);
@@ -3238,19 +3238,19 @@ public class UISupporter : RsSingleton<UISupporter> {
         APIAgent.Instance.AccessHidden(_request,         delegate(uUserMonitor res) {
           if (res != null) {
             if (res.monitoringFlg == 1) {
-              string text = "イベント参加報酬";
-              int num = 0;
+              string rewardText = "イベント参加報酬";
+              int index = 0;
               int count = res.rewardList.rewardList.Count;
-              bool flag = count > 1;
+              bool isMultiple = count > 1;
               foreach (uUserMonitorRewardData uuserMonitorRewardData in res.rewardList.rewardList) {
-                text = uuserMonitorRewardData.GetRewardNameWithNum();
-                if (num < count - 1 && flag) {
-                  text += "\n";
+                rewardText = uuserMonitorRewardData.GetRewardNameWithNum();
+                if (index < count - 1 && isMultiple) {
+                  rewardText += "\n";
                 }
-                num++;
+                index++;
               }
               UIDialogNotice uidialogNotice = RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice", true, null, null);
-              uidialogNotice.Boot(UIDialogNotice.TYPE.MESSAGE_AUTO, text + "が\nプレゼントボックスへ送られました",               delegate() {
+              uidialogNotice.Boot(UIDialogNotice.TYPE.MESSAGE_AUTO, rewardText + "が\nプレゼントボックスへ送られました",               delegate() {
                 m_isWaitNext = true;
               }, 1);
             } else {
@@ -3292,14 +3292,14 @@ public class UISupporter : RsSingleton<UISupporter> {
     /// </summary>
     private void PlaySceneList() {
       if (this.playList.Count > 0) {
-        int num = this.playList[0];
+        int sceneId = this.playList[0];
         this.playList.RemoveAt(0);
-        if (num > 0) {
-          this.PlayOpScene(num, 0f, delegate {
+        if (sceneId > 0) {
+          this.PlayOpScene(sceneId, 0f, delegate {
             this.PlaySceneList();
           }, AnimationOpening.FadeType.Non, AnimationOpening.FadeType.BlackFadeIn, AnimationOpening.OPSkipType.Always);
         } else {
-          int raidbossId = num * -1;
+          int raidbossId = sceneId * -1;
           masterDataManager.Instance.QuestRaidbossMovieInfo = new uQuestRaidbossMovieInfo();
           masterDataManager.Instance.QuestRaidbossMovieInfo.openingRaidbossId = raidbossId;
           System.Action<UIScreenSubdueMissionMovie> action = delegate(UIScreenSubdueMissionMovie screen) {
