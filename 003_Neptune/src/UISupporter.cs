@@ -288,13 +288,11 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// </summary>
   public static bool IsIncludeBetweenStartEndTime(System.DateTime nowTime, string startTimeStr, string endTimeStr, int offsetEndTimeHour = 0, bool isNoCheckEnd = false) {
     System.DateTime startTime;
-    bool flag = System.DateTime.TryParse(startTimeStr, out startTime);
-    if (!flag) {
+    if (!System.DateTime.TryParse(startTimeStr, out startTime)) {
       LogHelper.LogWarning("illigal tryParse : " + startTimeStr);
     }
     System.DateTime endTime;
-    flag = System.DateTime.TryParse(endTimeStr, out endTime);
-    if (!flag) {
+    if (!System.DateTime.TryParse(endTimeStr, out endTime)) {
       LogHelper.LogWarning("illigal tryParse : " + endTimeStr);
     }
     // The offset only moves the end bound; a negative offset shortens the window by that many
@@ -524,14 +522,12 @@ public class UISupporter : RsSingleton<UISupporter> {
     texure.material = null;
     string time = masterDataManager.Instance.UserTime.dateTime;
     System.DateTime dateTime = System.DateTime.Parse(time);
-    GeneralAssetBundleData generalAssetBundleData = masterDataManager.Instance.MasterGeneralAssetBundleList.Find((GeneralAssetBundleData x) => x.GeneralAssetbundleKey == key && IsIncludeBetweenStartEndTime(dateTime, x.StartTime, x.EndTime, 0, false));
-    return generalAssetBundleData;
+    return masterDataManager.Instance.MasterGeneralAssetBundleList.Find((GeneralAssetBundleData x) => x.GeneralAssetbundleKey == key && IsIncludeBetweenStartEndTime(dateTime, x.StartTime, x.EndTime, 0, false));
   }
   public static GeneralAssetBundleData GetEnableAssetData(string key) {
     string time = masterDataManager.Instance.UserTime.dateTime;
     System.DateTime dateTime = System.DateTime.Parse(time);
-    GeneralAssetBundleData generalAssetBundleData = masterDataManager.Instance.MasterGeneralAssetBundleList.Find((GeneralAssetBundleData x) => x.GeneralAssetbundleKey == key && IsIncludeBetweenStartEndTime(dateTime, x.StartTime, x.EndTime, 0, false));
-    return generalAssetBundleData;
+    return masterDataManager.Instance.MasterGeneralAssetBundleList.Find((GeneralAssetBundleData x) => x.GeneralAssetbundleKey == key && IsIncludeBetweenStartEndTime(dateTime, x.StartTime, x.EndTime, 0, false));
   }
   /// <summary>
   /// Expects a row in its time window for key; the result is used without a null check.
@@ -1223,8 +1219,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     return null;
   }
   public static ExtendStartEndTimeData GetMaster(int worldId) {
-    ExtendStartEndTimeData extendStartEndTimeData = masterDataManager.Instance.MasterExtendStartEndTimeList.Find((ExtendStartEndTimeData x) => x.TableName == "world_m" && x.PrimaryKey == "world_id" && x.PrimaryId == worldId);
-    return extendStartEndTimeData;
+    return masterDataManager.Instance.MasterExtendStartEndTimeList.Find((ExtendStartEndTimeData x) => x.TableName == "world_m" && x.PrimaryKey == "world_id" && x.PrimaryId == worldId);
   }
   /// <summary>
   /// Asks the server for start/end times of the given world ids. The callback runs only on success
@@ -1248,8 +1243,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (masterDataManager.Instance.StartEndTimeM == null) {
       return null;
     }
-    StartEndTimeM startEndTimeM = masterDataManager.Instance.StartEndTimeM.masterData.Find((StartEndTimeM x) => x.primaryId == worldId);
-    return startEndTimeM;
+    return masterDataManager.Instance.StartEndTimeM.masterData.Find((StartEndTimeM x) => x.primaryId == worldId);
   }
   /// <summary>
   /// Events are checked in array order and the first whose display window contains now wins. A
@@ -1266,7 +1260,7 @@ public class UISupporter : RsSingleton<UISupporter> {
       EVENT_TYPE.MINE_BEFORE
     };
     System.DateTime nowTime;
-    bool flag = System.DateTime.TryParse(nowDateTime, out nowTime);
+    System.DateTime.TryParse(nowDateTime, out nowTime);
     for (int i = 0; i < eventTypes.Length; i++) {
       int worldIdForEvent = UISupporter.GetWorldIdForEvent(eventTypes[i]);
       ExtendStartEndTimeData master = UISupporter.GetMaster(worldIdForEvent);
@@ -1282,12 +1276,10 @@ public class UISupporter : RsSingleton<UISupporter> {
     Debug.LogWarning("@@@@ type = " + type, false);
     int worldIdForEvent = UISupporter.GetWorldIdForEvent(type);
     Debug.LogWarning("@@@@ worldId = " + worldIdForEvent, false);
-    ExtendStartEndTimeData master = UISupporter.GetMaster(worldIdForEvent);
-    return master;
+    return UISupporter.GetMaster(worldIdForEvent);
   }
   public static ExtendStartEndTimeData GetEventStartEndTimeDataGachaTheme_m(int primary_id) {
-    ExtendStartEndTimeData extendStartEndTimeData = masterDataManager.Instance.MasterExtendStartEndTimeList.Find((ExtendStartEndTimeData x) => x.TableName.CompareTo("gacha_theme_m") == 0 && x.PrimaryId == primary_id);
-    return extendStartEndTimeData;
+    return masterDataManager.Instance.MasterExtendStartEndTimeList.Find((ExtendStartEndTimeData x) => x.TableName.CompareTo("gacha_theme_m") == 0 && x.PrimaryId == primary_id);
   }
   /// <summary>
   /// Returns null for events without a listed name key.
@@ -1311,8 +1303,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (masterDataManager.Instance.UserRaidbossList != null && masterDataManager.Instance.UserRaidbossList.rareRaidbossProgressData != null) {
       return true;
     }
-    UISupporter.EVENT_TYPE openEventType = UISupporter.GetOpenEventType(nowDateTime);
-    return openEventType != EVENT_TYPE.NONE;
+    return UISupporter.GetOpenEventType(nowDateTime) != EVENT_TYPE.NONE;
   }
   /// <summary>
   /// Plays the tapped banner's opening movies at play point 256, unless this banner has already
@@ -1322,8 +1313,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     if (masterDataManager.eventWork.TapBannerData == null) {
       return false;
     }
-    bool alreadyPlayOpeningFlag = RsSingleton<SaveDataManager>.Instance.GetAlreadyPlayOpeningFlag(masterDataManager.eventWork.TapBannerId);
-    if (alreadyPlayOpeningFlag) {
+    if (RsSingleton<SaveDataManager>.Instance.GetAlreadyPlayOpeningFlag(masterDataManager.eventWork.TapBannerId)) {
       return false;
     }
     EventLocalMovieData target = masterDataManager.Instance.MasterEventLocalMovieList.Find((EventLocalMovieData x) => x.EventLocalMovieId == masterDataManager.eventWork.TapBannerData.displayData1);
@@ -1626,8 +1616,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// </summary>
   public static float GetFontManaWidth(UILabel labelMana, int mana) {
     int length = mana.ToString().Length;
-    float num = (float)(length * 18 + (labelMana.text.Length - length) * 12);
-    return num;
+    return (float)(length * 18 + (labelMana.text.Length - length) * 12);
   }
   /// <summary>
   /// Ball textures 2 to 5 fill cacheList[0..3], so cacheList needs at least 4 entries and the ball
@@ -1635,8 +1624,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   /// unchanged.
   /// </summary>
   public System.Collections.IEnumerator SetupGachaBall(int sceneId, int themeId, System.Collections.Generic.List<UITexture> cacheList, System.Collections.Generic.List<UITexture> frontTextureList, System.Collections.Generic.List<UITexture> backTextureList) {
-    List<GachaLocalBallData> list = masterDataManager.Instance.MasterGachaLocalBallDataList;
-    GachaLocalBallData master = list.Find((GachaLocalBallData x) => x.GachaSceneId == sceneId && x.GachaThemeId == themeId);
+    GachaLocalBallData master = masterDataManager.Instance.MasterGachaLocalBallDataList.Find((GachaLocalBallData x) => x.GachaSceneId == sceneId && x.GachaThemeId == themeId);
     if (master == null) {
       yield break;
     }
@@ -1982,15 +1970,13 @@ public class UISupporter : RsSingleton<UISupporter> {
     return false;
   }
   public static ExtendRewardData GetWorldAreaClearReward(int areaId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_area_m" && x.PrimaryKey == "world_area_id" && x.PrimaryId == areaId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_area_m" && x.PrimaryKey == "world_area_id" && x.PrimaryId == areaId);
   }
   public static ExtendRewardData GetWorldStageClearReward(int questId) {
     return UISupporter.GetWorldQuestClearReward(questId);
   }
   public static ExtendRewardData GetWorldQuestClearReward(int questId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_quest_m" && x.PrimaryKey == "world_quest_id" && x.PrimaryId == questId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_quest_m" && x.PrimaryKey == "world_quest_id" && x.PrimaryId == questId);
   }
   /// <summary>
   /// Returns the deck cost rows only when at least one has a positive amount; otherwise null.
@@ -2010,12 +1996,10 @@ public class UISupporter : RsSingleton<UISupporter> {
     return (cost <= 0) ? null : costRewards;
   }
   public static ExtendRewardData GetExtendRewardData(int extendRewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.ExtendRewardId == extendRewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.ExtendRewardId == extendRewardId);
   }
   public static ExtendRewardData GetExtendRewardGachaData(int extendRewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardGachaList.Find((ExtendRewardData x) => x.ExtendRewardId == extendRewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardGachaList.Find((ExtendRewardData x) => x.ExtendRewardId == extendRewardId);
   }
   public static ExtendRewardData GetRaidbossLastReward(int raidbossId) {
     RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidbossId);
@@ -2028,24 +2012,19 @@ public class UISupporter : RsSingleton<UISupporter> {
     return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.PrimaryId == rewardId && x.PrimaryKey == "raidboss_reward_id");
   }
   public static ExtendRewardData GetJokerGrandReward(int world_id) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_m" && x.PrimaryKey == "world_id" && x.PrimaryId == world_id);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_m" && x.PrimaryKey == "world_id" && x.PrimaryId == world_id);
   }
   public static ExtendRewardData GetMineDailyReward(int rewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "_mine_quest_m" && x.PrimaryKey == "_mine_quest_id" && x.PrimaryId == rewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "_mine_quest_m" && x.PrimaryKey == "_mine_quest_id" && x.PrimaryId == rewardId);
   }
   public static ExtendRewardData GetMineQuestReward(int extendRewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "mine_lottery_m" && x.PrimaryKey == "mine_lottery_id" && x.ExtendRewardId == extendRewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "mine_lottery_m" && x.PrimaryKey == "mine_lottery_id" && x.ExtendRewardId == extendRewardId);
   }
   private static ExtendRewardData GetMineQuestMiddleReasutReward(int extendRewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_event_m" && x.PrimaryKey == "world_event_id" && x.ExtendRewardId == extendRewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "world_event_m" && x.PrimaryKey == "world_event_id" && x.ExtendRewardId == extendRewardId);
   }
   public static ExtendRewardData GetFirstTimeActionReward(int actionId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "first_time_action_type_m" && x.PrimaryKey == "first_time_action_type_id" && x.PrimaryId == actionId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.TableName == "first_time_action_type_m" && x.PrimaryKey == "first_time_action_type_id" && x.PrimaryId == actionId);
   }
   /// <summary>
   /// Merges rewards with the same category and value by adding amounts: 3 and 2 of one item give
@@ -2083,8 +2062,7 @@ public class UISupporter : RsSingleton<UISupporter> {
     return rewards;
   }
   public static ExtendRewardData GetAvatarExtendRewardData(int extendRewardId) {
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardGachaList.Find((ExtendRewardData x) => x.TableName == "extend_reward_m" && x.PrimaryKey == "extend_reward_id" && x.PrimaryId == extendRewardId);
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardGachaList.Find((ExtendRewardData x) => x.TableName == "extend_reward_m" && x.PrimaryKey == "extend_reward_id" && x.PrimaryId == extendRewardId);
   }
   /// <summary>
   /// Only item rows with value 13 to 16 from _firstRewardId upward are kept. FindAll never returns
@@ -2375,8 +2353,7 @@ public class UISupporter : RsSingleton<UISupporter> {
       return null;
     }
     Dictionary<string, object> args = MiniJSON.Json.Deserialize(simpleJsonData.Value) as Dictionary<string, object>;
-    T result = APIResponseBase.CreateInstanceMethod<T>(args);
-    return result;
+    return APIResponseBase.CreateInstanceMethod<T>(args);
   }
   public static string GetSimpleJsonResponse(string key) {
     List<SimpleJsonData> masterSimpleJsonResponseList = masterDataManager.Instance.MasterSimpleJsonResponseList;
@@ -2570,8 +2547,7 @@ public class UISupporter : RsSingleton<UISupporter> {
   public static ExtendRewardData GetLastRewardData(int raidbossId) {
     RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidbossId);
     RaidbossRewardData raidbossLastReward = masterDataManager.Instance.GetRaidbossLastReward(raidbossId);
-    ExtendRewardData extendRewardData = masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.PrimaryId == raidbossLastReward.RaidbossRewardId && x.PrimaryKey == "raidboss_reward_id");
-    return extendRewardData;
+    return masterDataManager.Instance.MasterExtendRewardList.Find((ExtendRewardData x) => x.PrimaryId == raidbossLastReward.RaidbossRewardId && x.PrimaryKey == "raidboss_reward_id");
   }
   private void AwakeForTimeline() {
     this.ezTimeline = new UISupporter.EzTimeline();
