@@ -122,18 +122,18 @@ public class UIPartsCardIcon : MonoBehaviour
 
 	static UIPartsCardIcon()
 	{
-		Dictionary<SelectedSortType, IconType> dictionary = new Dictionary<SelectedSortType, IconType>();
-		dictionary.Add(SelectedSortType.TypeGet, IconType.Phisical);
-		dictionary.Add(SelectedSortType.TypeLv, IconType.Level);
-		dictionary.Add(SelectedSortType.TypeCost, IconType.Cost);
-		dictionary.Add(SelectedSortType.TypeLimit, IconType.Limit);
-		dictionary.Add(SelectedSortType.TypePhisical, IconType.Phisical);
-		dictionary.Add(SelectedSortType.TypeMagic, IconType.Magic);
-		dictionary.Add(SelectedSortType.TypeSkillLv, IconType.SkillLv);
-		dictionary.Add(SelectedSortType.TypeMana, IconType.Mana);
-		dictionary.Add(SelectedSortType.TypeRare, IconType.Rare);
-		dictionary.Add(SelectedSortType.TypeTotal, IconType.Total);
-		SortIconMapping = dictionary;
+		Dictionary<SelectedSortType, IconType> mapping = new Dictionary<SelectedSortType, IconType>();
+		mapping.Add(SelectedSortType.TypeGet, IconType.Phisical);
+		mapping.Add(SelectedSortType.TypeLv, IconType.Level);
+		mapping.Add(SelectedSortType.TypeCost, IconType.Cost);
+		mapping.Add(SelectedSortType.TypeLimit, IconType.Limit);
+		mapping.Add(SelectedSortType.TypePhisical, IconType.Phisical);
+		mapping.Add(SelectedSortType.TypeMagic, IconType.Magic);
+		mapping.Add(SelectedSortType.TypeSkillLv, IconType.SkillLv);
+		mapping.Add(SelectedSortType.TypeMana, IconType.Mana);
+		mapping.Add(SelectedSortType.TypeRare, IconType.Rare);
+		mapping.Add(SelectedSortType.TypeTotal, IconType.Total);
+		SortIconMapping = mapping;
 	}
 
 	public static IconType SortType2IconType(SelectedSortType sortType)
@@ -149,10 +149,10 @@ public class UIPartsCardIcon : MonoBehaviour
 	{
 		if (this._button)
 		{
-			UIButtonTween component = this._button.gameObject.GetComponent<UIButtonTween>();
-			if (component != null)
+			UIButtonTween buttonTween = this._button.gameObject.GetComponent<UIButtonTween>();
+			if (buttonTween != null)
 			{
-				component.IsDisableGlobalBlock = true;
+				buttonTween.IsDisableGlobalBlock = true;
 			}
 		}
 	}
@@ -1012,29 +1012,29 @@ public class UIPartsCardIcon : MonoBehaviour
 		}
 		else
 		{
-			int num = (userCard != null) ? userCard.level : 1;
-			int num2 = cardData.Cost;
-			int num4 = (userCard != null) ? userCard.physicalValue : cardData.PhysicalValue;
-			int num5 = (userCard != null) ? userCard.magicValue : cardData.MagicValue;
-			int num6 = (userCard != null) ? userCard.cardSkillLevel : 1;
+			int level = (userCard != null) ? userCard.level : 1;
+			int cost = cardData.Cost;
+			int physical = (userCard != null) ? userCard.physicalValue : cardData.PhysicalValue;
+			int magic = (userCard != null) ? userCard.magicValue : cardData.MagicValue;
+			int skillLevel = (userCard != null) ? userCard.cardSkillLevel : 1;
 			// Mana value grows linearly with level, e.g. Price 100, PrizeRise 20, level 5 gives
 			// 100 + 20 * 4 = 180. A master card with no owned copy counts as level 1.
-			int num7 = cardData.Price + cardData.PrizeRise * (num - 1);
-			int num8 = (int)cardData.Rare;
-			int num9 = (userCard != null) ? userCard.totalValue : cardData.TotalValue;
+			int mana = cardData.Price + cardData.PrizeRise * (level - 1);
+			int rare = (int)cardData.Rare;
+			int total = (userCard != null) ? userCard.totalValue : cardData.TotalValue;
 			this.StatusFlg = ((userCard == null) ? 0 : ((int)userCard.statusFlgs));
 			// BitConfig values 1 and 3 mark special evolution cards; these show a fixed label
 			// instead of a mana value and get their own alert in limit break screens.
 			this.SpecialEvolutionFlg = (cardData.BitConfig == 1 || cardData.BitConfig == 3);
-			int num10 = 0;
-			string text = string.Empty;
+			int sortValue = 0;
+			string sortText = string.Empty;
 			// For owned cards the sort value shows the original stats, replacing the userCard
 			// physical, magic and total values read just above.
 			if (userCard != null)
 			{
-				num4 = userCard.originalPhysicalValue;
-				num5 = userCard.originalMagicValue;
-				num9 = userCard.originalTotalValue;
+				physical = userCard.originalPhysicalValue;
+				magic = userCard.originalMagicValue;
+				total = userCard.originalTotalValue;
 			}
 			if (this.lavelMainValue)
 			{
@@ -1065,13 +1065,13 @@ public class UIPartsCardIcon : MonoBehaviour
 				else
 				{
 					this.SetLv(-1);
-					this.SetSkillLv(num6);
+					this.SetSkillLv(skillLevel);
 					this.SetLimitBreak(-1, -1);
 				}
 			}
 			else
 			{
-				this.SetLv(num);
+				this.SetLv(level);
 				this.SetSkillLv(-1);
 				this.SetLimitBreak(-1, -1);
 			}
@@ -1092,8 +1092,8 @@ public class UIPartsCardIcon : MonoBehaviour
 			switch (UIPartsCardIcon.SortType2IconType(this._iconType))
 			{
 			case IconType.Phisical:
-				num10 = num4;
-				text = string.Format("{0:#,0}", num10);
+				sortValue = physical;
+				sortText = string.Format("{0:#,0}", sortValue);
 				if (this.cToggleSortIcon)
 				{
 					if (cardData.CardKindId == CardData.eCardKind.ATTACK)
@@ -1107,8 +1107,8 @@ public class UIPartsCardIcon : MonoBehaviour
 				}
 				break;
 			case IconType.Magic:
-				num10 = num5;
-				text = string.Format("{0:#,0}", num10);
+				sortValue = magic;
+				sortText = string.Format("{0:#,0}", sortValue);
 				if (this.cToggleSortIcon)
 				{
 					if (cardData.CardKindId == CardData.eCardKind.ATTACK)
@@ -1122,19 +1122,19 @@ public class UIPartsCardIcon : MonoBehaviour
 				}
 				break;
 			case IconType.Cost:
-				num10 = num2;
-				text = string.Format("コスト {0:#,0}", num10);
+				sortValue = cost;
+				sortText = string.Format("コスト {0:#,0}", sortValue);
 				break;
 			case IconType.Mana:
 				if (this.SpecialEvolutionFlg)
 				{
-					num10 = 0;
-					text = "分解不可";
+					sortValue = 0;
+					sortText = "分解不可";
 				}
 				else
 				{
-					num10 = num7;
-					text = string.Format("{0:#,0}", num10);
+					sortValue = mana;
+					sortText = string.Format("{0:#,0}", sortValue);
 				}
 				if (this.cToggleSortIcon)
 				{
@@ -1142,12 +1142,12 @@ public class UIPartsCardIcon : MonoBehaviour
 				}
 				break;
 			case IconType.Rare:
-				num10 = num8;
-				text = string.Format("{0:#,0}", cardData.Rare.GetAlias());
+				sortValue = rare;
+				sortText = string.Format("{0:#,0}", cardData.Rare.GetAlias());
 				break;
 			case IconType.Total:
-				num10 = num9;
-				text = string.Format("{0:#,0}", num10);
+				sortValue = total;
+				sortText = string.Format("{0:#,0}", sortValue);
 				if (this.cToggleSortIcon)
 				{
 					if (cardData.CardKindId == CardData.eCardKind.ATTACK)
@@ -1163,7 +1163,7 @@ public class UIPartsCardIcon : MonoBehaviour
 			}
 			if (this.lavelMainValue)
 			{
-				this.lavelMainValue.text = text;
+				this.lavelMainValue.text = sortText;
 				this.lavelMainValue.Update();
 			}
 			if (this.textureIcon && isLoadTexture)
