@@ -171,15 +171,15 @@ public class UIDialogQuestWorldMap : UIDialog
 
 	private List<int> GetRaidbossIdList(List<uWorldListData> worldList)
 	{
-		List<int> list = new List<int>();
+		List<int> raidbossIds = new List<int>();
 		foreach (uWorldListData world in worldList)
 		{
 			foreach (uAreaListData area in world.areaList)
 			{
-				list.Add(area.RaidbossId);
+				raidbossIds.Add(area.RaidbossId);
 			}
 		}
-		return list;
+		return raidbossIds;
 	}
 
 	public IEnumerator SetWorldIcon(List<uWorldListData> worldList)
@@ -192,10 +192,10 @@ public class UIDialogQuestWorldMap : UIDialog
 			// leaving.
 			yield return StartCoroutine(worldIcon.SetUpWorldIcons(worldList[i].worldId > 500, worldList[i].worldId));
 			worldIcon.callback = OnClick_World;
-			string text = "World_";
+			string iconName = "World_";
 			// Regular worlds are named with two digits, for example world 7 becomes "World_07".
-			text = ((worldList[i].worldId <= 500) ? (text + string.Empty + $"{worldList[i].worldId:D2}") : (text + "Ikai"));
-			worldIcon.name = text;
+			iconName = ((worldList[i].worldId <= 500) ? (iconName + string.Empty + $"{worldList[i].worldId:D2}") : (iconName + "Ikai"));
+			worldIcon.name = iconName;
 			// Positions come from WORLD_ICON_POSITION by list index, so that array needs at least
 			// as many entries as there are worlds.
 			worldIcon.transform.localPosition = new Vector3(worldIconPosition.positionXArray[i], worldIconPosition.positionYArray[i], 0f);
@@ -327,18 +327,18 @@ public class UIDialogQuestWorldMap : UIDialog
 
 	private void UpdateJobMaterial()
 	{
-		List<uWorldListData> list = masterDataManager.Instance.UserWorldQuestList.worldList.ToArray().OrderBy((uWorldListData x) => x.displayPriority).ToList();
-		for (int i = 0; i < list.Count; i++)
+		List<uWorldListData> worlds = masterDataManager.Instance.UserWorldQuestList.worldList.ToArray().OrderBy((uWorldListData x) => x.displayPriority).ToList();
+		for (int i = 0; i < worlds.Count; i++)
 		{
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
+			int jobClearNum = 0;
+			int jobNum = 0;
+			int materialClearNum = 0;
+			int materialNum = 0;
+			int raidKillNum = 0;
+			int raidNum = 0;
 			// Areas without a clear reward are skipped entirely, including their raid boss. Job
 			// rewards fill the job count, ability rewards fill the material count.
-			foreach (uAreaListData areaList in list[i].areaList)
+			foreach (uAreaListData areaList in worlds[i].areaList)
 			{
 				ExtendRewardData worldAreaClearReward = UISupporter.GetWorldAreaClearReward(areaList.worldAreaId);
 				if (worldAreaClearReward == null)
@@ -348,53 +348,53 @@ public class UIDialogQuestWorldMap : UIDialog
 				switch (worldAreaClearReward.AssetCategoryId)
 				{
 				case masterDataManager.eAssetCategory.JOB:
-					num2++;
+					jobNum++;
 					if (areaList.achievementFlg)
 					{
-						num++;
+						jobClearNum++;
 					}
 					break;
 				case masterDataManager.eAssetCategory.ABILITY:
-					num4++;
+					materialNum++;
 					if (areaList.achievementFlg)
 					{
-						num3++;
+						materialClearNum++;
 					}
 					break;
 				}
 				if (IsExistRaidboss(areaList))
 				{
-					num6++;
+					raidNum++;
 					if (IsRaidbossClear(areaList))
 					{
-						num5++;
+						raidKillNum++;
 					}
 				}
 			}
 			// During a clear animation the cleared world's mark stays hidden until PlayClear shows
 			// it.
-			if (isPlayClear && list[i].worldId == clearWorldId)
+			if (isPlayClear && worlds[i].worldId == clearWorldId)
 			{
 				clearSpriteList[i].gameObject.SetActive(false);
 			}
 			else
 			{
-				clearSpriteList[i].gameObject.SetActive(UISupporter.IsWorldClear(list[i].worldId));
+				clearSpriteList[i].gameObject.SetActive(UISupporter.IsWorldClear(worlds[i].worldId));
 			}
-			newIconList[i].gameObject.SetActive(UISupporter.IsNewWorld(list[i].worldId));
+			newIconList[i].gameObject.SetActive(UISupporter.IsNewWorld(worlds[i].worldId));
 			// A world with no material areas uses the layout without the material label, so only
 			// the NonMaterial labels are filled for it.
-			worldCountToggle[i].SetBooleanValue(num4 == 0);
-			if (num4 == 0)
+			worldCountToggle[i].SetBooleanValue(materialNum == 0);
+			if (materialNum == 0)
 			{
-				jobNumLabelList_NonMaterial[i].text = "[ffcc00]" + num + "[-]/" + num2;
-				raidKillNumLabelList_NonMaterial[i].text = "[ffcc00]" + num5 + "[-]/" + num6;
+				jobNumLabelList_NonMaterial[i].text = "[ffcc00]" + jobClearNum + "[-]/" + jobNum;
+				raidKillNumLabelList_NonMaterial[i].text = "[ffcc00]" + raidKillNum + "[-]/" + raidNum;
 			}
 			else
 			{
-				jobNumLabelList[i].text = "[ffcc00]" + num + "[-]/" + num2;
-				materialNumLabelList[i].text = "[ffcc00]" + num3 + "[-]/" + num4;
-				raidKillNumLabelList[i].text = "[ffcc00]" + num5 + "[-]/" + num6;
+				jobNumLabelList[i].text = "[ffcc00]" + jobClearNum + "[-]/" + jobNum;
+				materialNumLabelList[i].text = "[ffcc00]" + materialClearNum + "[-]/" + materialNum;
+				raidKillNumLabelList[i].text = "[ffcc00]" + raidKillNum + "[-]/" + raidNum;
 			}
 		}
 	}
@@ -538,12 +538,12 @@ public class UIDialogQuestWorldMap : UIDialog
 		// icons are hidden before either transition.
 		if (UISupporter.IsNewWorld(target))
 		{
-			List<APIRequestBase> list = new List<APIRequestBase>();
+			List<APIRequestBase> requestList = new List<APIRequestBase>();
 			APIRequestWorldQuestMovie aPIRequestWorldQuestMovie = new APIRequestWorldQuestMovie();
 			aPIRequestWorldQuestMovie.worldMovieId = UISupporter.GetWorldOpMovieId(target);
-			list.Add(aPIRequestWorldQuestMovie);
-			list.Add(new APIRequestWorldQuestMovieList());
-			APIAgent.Instance.AccessHidden<APIResponseBase>(list, delegate
+			requestList.Add(aPIRequestWorldQuestMovie);
+			requestList.Add(new APIRequestWorldQuestMovieList());
+			APIAgent.Instance.AccessHidden<APIResponseBase>(requestList, delegate
 			{
 				foreach (UITexture anotherDimIcon in anotherDimIconList)
 				{
@@ -618,27 +618,27 @@ public class UIDialogQuestWorldMap : UIDialog
 			return;
 		}
 		Vector3 localPosition = ScrollObj.transform.localPosition;
-		float num;
-		float num2;
+		float minX;
+		float maxX;
 		// MovementDistance may be negative; the bounds are ordered so Clamp gets min before max.
 		// Example: start x 0 and distance -618.2 give min -618.2 and max 0.
 		if (m_DefaultPos.x < m_DefaultPos.x + m_MovementDistance)
 		{
-			num = m_DefaultPos.x;
-			num2 = m_DefaultPos.x + m_MovementDistance;
+			minX = m_DefaultPos.x;
+			maxX = m_DefaultPos.x + m_MovementDistance;
 		}
 		else
 		{
-			num = m_DefaultPos.x + m_MovementDistance;
-			num2 = m_DefaultPos.x;
+			minX = m_DefaultPos.x + m_MovementDistance;
+			maxX = m_DefaultPos.x;
 		}
 		// The drag delta is added once per frame and then zeroed below, so the map only moves on
 		// frames that received an OnDrag event; clamping keeps it between the start position and
 		// start plus MovementDistance.
-		localPosition.x = Mathf.Clamp(localPosition.x + m_DragMovementDelta.x, num, num2);
+		localPosition.x = Mathf.Clamp(localPosition.x + m_DragMovementDelta.x, minX, maxX);
 		// At the lower bound the map is at its leftmost position, so only the left arrow is shown;
 		// at the upper bound only the right arrow is shown; anywhere between, both are shown.
-		if (localPosition.x <= num)
+		if (localPosition.x <= minX)
 		{
 			if ((bool)spriteLeftArrow && !spriteLeftArrow.gameObject.activeInHierarchy)
 			{
@@ -649,7 +649,7 @@ public class UIDialogQuestWorldMap : UIDialog
 				spriteRightArrow.gameObject.SetActive(false);
 			}
 		}
-		else if (localPosition.x >= num2)
+		else if (localPosition.x >= maxX)
 		{
 			if ((bool)spriteLeftArrow && spriteLeftArrow.gameObject.activeInHierarchy)
 			{
