@@ -56,12 +56,12 @@ public class response_BASE : ICloneable
 	{
 		// The type needs a public parameterless constructor; a type not derived from response_BASE
 		// gives null here and the next call throws.
-		response_BASE response_BASE = Activator.CreateInstance(_type) as response_BASE;
+		response_BASE response = Activator.CreateInstance(_type) as response_BASE;
 		if (dic != null)
 		{
-			response_BASE.GetResponse(dic);
+			response.GetResponse(dic);
 		}
-		return response_BASE;
+		return response;
 	}
 
 	protected virtual void UpdateInstance()
@@ -92,20 +92,20 @@ public class response_BASE : ICloneable
 		{
 			// A JSON array fills the list item by item; a JSON object contributes its values only,
 			// keys dropped.
-			List<object> list = data as List<object>;
+			List<object> items = data as List<object>;
 			Type type = property.PropertyType.GetGenericArguments()[0];
 			Type listType = typeof(List<>).MakeGenericType(new Type[]
 			{
 				type
 			});
-			object obj = Activator.CreateInstance(listType);
+			object newList = Activator.CreateInstance(listType);
 			MethodInfo method = listType.GetMethod("Add");
-			if (list != null)
+			if (items != null)
 			{
-				foreach (object current in list)
+				foreach (object current in items)
 				{
 					object parameter = this.CovertType(current, type, key);
-					method.Invoke(obj, new object[]
+					method.Invoke(newList, new object[]
 					{
 						parameter
 					});
@@ -115,14 +115,14 @@ public class response_BASE : ICloneable
 			{
 				// Assumes string keys as JsonFx produces; any other generic dictionary would throw
 				// on this cast.
-				Dictionary<string, object> dictionary = (Dictionary<string, object>)data;
-				using (Dictionary<string, object>.Enumerator enumerator = dictionary.GetEnumerator())
+				Dictionary<string, object> entries = (Dictionary<string, object>)data;
+				using (Dictionary<string, object>.Enumerator enumerator = entries.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						KeyValuePair<string, object> pair = enumerator.Current;
 						object parameter = this.CovertType(pair.Value, type, key);
-						method.Invoke(obj, new object[]
+						method.Invoke(newList, new object[]
 						{
 							parameter
 						});
@@ -131,7 +131,7 @@ public class response_BASE : ICloneable
 			}
 			// Any other data (a string or number) still stores a new empty list rather than
 			// leaving the old one.
-			property.SetValue(this, obj, null);
+			property.SetValue(this, newList, null);
 		}
 		else
 		{
@@ -156,20 +156,20 @@ public class response_BASE : ICloneable
 				field.SetValue(this, null);
 				return true;
 			}
-			List<object> list = data as List<object>;
+			List<object> items = data as List<object>;
 			Type type = field.FieldType.GetGenericArguments()[0];
 			Type listType = typeof(List<>).MakeGenericType(new Type[]
 			{
 				type
 			});
-			object obj = Activator.CreateInstance(listType);
+			object newList = Activator.CreateInstance(listType);
 			MethodInfo method = listType.GetMethod("Add");
-			if (list != null)
+			if (items != null)
 			{
-				foreach (object current in list)
+				foreach (object current in items)
 				{
 					object parameter = this.CovertType(current, type, key);
-					method.Invoke(obj, new object[]
+					method.Invoke(newList, new object[]
 					{
 						parameter
 					});
@@ -177,21 +177,21 @@ public class response_BASE : ICloneable
 			}
 			else if (data.GetType().IsGenericType && data.GetType().GetGenericTypeDefinition() == typeof(Dictionary<, >))
 			{
-				Dictionary<string, object> dictionary = (Dictionary<string, object>)data;
-				using (Dictionary<string, object>.Enumerator enumerator = dictionary.GetEnumerator())
+				Dictionary<string, object> entries = (Dictionary<string, object>)data;
+				using (Dictionary<string, object>.Enumerator enumerator = entries.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						KeyValuePair<string, object> pair = enumerator.Current;
 						object parameter = this.CovertType(pair.Value, type, key);
-						method.Invoke(obj, new object[]
+						method.Invoke(newList, new object[]
 						{
 							parameter
 						});
 					}
 				}
 			}
-			field.SetValue(this, obj);
+			field.SetValue(this, newList);
 		}
 		else
 		{
@@ -219,12 +219,12 @@ public class response_BASE : ICloneable
 			{
 				return Convert.ToUInt32(data);
 			}
-			string text = Convert.ToString(data);
-			if (text == "False")
+			string dataString = Convert.ToString(data);
+			if (dataString == "False")
 			{
 				return 0u;
 			}
-			if (text == "True")
+			if (dataString == "True")
 			{
 				return 1u;
 			}
@@ -237,7 +237,7 @@ public class response_BASE : ICloneable
 				", data = ",
 				data,
 				", tmpStr = ",
-				text
+				dataString
 			}));
 			return 0u;
 		}
@@ -252,12 +252,12 @@ public class response_BASE : ICloneable
 			{
 				return Convert.ToInt32(data);
 			}
-			string text = Convert.ToString(data);
-			if (text == "False")
+			string dataString = Convert.ToString(data);
+			if (dataString == "False")
 			{
 				return 0;
 			}
-			if (text == "True")
+			if (dataString == "True")
 			{
 				return 1;
 			}
@@ -270,7 +270,7 @@ public class response_BASE : ICloneable
 				", data = ",
 				data,
 				", tmpStr = ",
-				text
+				dataString
 			}));
 			return 0;
 		}
@@ -341,13 +341,13 @@ public class response_BASE : ICloneable
 					{
 						return null;
 					}
-					object obj = response_BASE.CreateInstanceMethod(type, null);
+					object instance = response_BASE.CreateInstanceMethod(type, null);
 					MethodInfo method = typeof(response_BASE).GetMethod("GetResponse");
-					method.Invoke(obj, new object[]
+					method.Invoke(instance, new object[]
 					{
 						data as Dictionary<string, object>
 					});
-					return obj;
+					return instance;
 				}
 				else if (type.IsClass)
 				{
@@ -367,12 +367,12 @@ public class response_BASE : ICloneable
 					{
 						return Convert.ToInt32(data) > 0;
 					}
-					string text = Convert.ToString(data);
-					if (text == "False")
+					string dataString = Convert.ToString(data);
+					if (dataString == "False")
 					{
 						return false;
 					}
-					if (text == "True")
+					if (dataString == "True")
 					{
 						return true;
 					}
@@ -385,7 +385,7 @@ public class response_BASE : ICloneable
 						", data = ",
 						data,
 						", tmpStr = ",
-						text
+						dataString
 					}));
 					return false;
 				}
@@ -419,10 +419,10 @@ public class response_BASE : ICloneable
 		}
 		else if (dataType.GetGenericTypeDefinition() == typeof(List<>))
 		{
-			List<object> list = data as List<object>;
+			List<object> items = data as List<object>;
 			// An empty JSON array stands for an empty map; a non-empty array falls through to an
 			// empty dictionary of the requested types.
-			if (list.Count == 0)
+			if (items.Count == 0)
 			{
 				Type dictionaryType = typeof(Dictionary<, >).MakeGenericType(new Type[]
 				{
