@@ -457,8 +457,7 @@ public class response_BASE : ICloneable
 	public virtual object Clone()
 	{
 		// Shallow copy: lists, dictionaries and nested replies stay shared with the original.
-		response_BASE response_BASE = (response_BASE)base.MemberwiseClone();
-		return response_BASE;
+		return (response_BASE)base.MemberwiseClone();
 	}
 
 	/// <summary>
