@@ -300,10 +300,10 @@ public class UIPartsQuestCardSelect : UIBase
 
         {
             // The panel fades in from 0.01 rather than 0 over secondFadeInAndOut.
-            Component __component = gameObject.GetComponent("UIPanel");
+            Component panelComponent = gameObject.GetComponent("UIPanel");
 
-            PropertyInfo __property = __component.GetType().GetProperty("alpha");
-            AMTween.PropertyTo(__component, AMTween.Hash("delay", 0f, "time", secondFadeInAndOut, "propertyinfo", __property, "from", 0.01f, "to", 1f, "easetype", "easeInQuad"));
+            PropertyInfo alphaProperty = panelComponent.GetType().GetProperty("alpha");
+            AMTween.PropertyTo(panelComponent, AMTween.Hash("delay", 0f, "time", secondFadeInAndOut, "propertyinfo", alphaProperty, "from", 0.01f, "to", 1f, "easetype", "easeInQuad"));
         }
 
         LogHelper.Log("UIDialogQuestCardSelect >>>>> >>>>> >>>>> >>>>> >>>>> Boot");
@@ -600,18 +600,18 @@ public class UIPartsQuestCardSelect : UIBase
 	private void SetupDivide()
 	{
 		int manaMax = UISupporter.MANA_MAX;
-		int num = RsSingleton<BattleManager>.Instance.GetMana();
+		int mana = RsSingleton<BattleManager>.Instance.GetMana();
 		// When the limit is exceeded, mana is filled only up to UISupporter.MANA_MAX and the
 		// toggle shows a partial (1) or full (2) limit state. Otherwise every mana asset in the
 		// split is summed and added without a cap. Either way the mana is added to BattleManager
 		// here, so this must run only once per reward.
 		if (Action.divide.flgLimitOver)
 		{
-			if (num < manaMax)
+			if (mana < manaMax)
 			{
 				toggleDivideLimit.indexValue = 1;
-				SetMana(num, manaMax);
-				RsSingleton<BattleManager>.Instance.AddMana(manaMax - num);
+				SetMana(mana, manaMax);
+				RsSingleton<BattleManager>.Instance.AddMana(manaMax - mana);
 			}
 			else
 			{
@@ -621,17 +621,17 @@ public class UIPartsQuestCardSelect : UIBase
 		}
 		else
 		{
-			int num2 = 0;
+			int divideMana = 0;
 			foreach (APIResponseRewardData item in Action.divide.asset)
 			{
 				if (AssetSupport.IsMana(item.assetCategoryId, item.assetValue))
 				{
-					num2 += item.assetNum;
+					divideMana += item.assetNum;
 				}
 			}
 			toggleDivideLimit.indexValue = 0;
-			SetMana(num, num + num2);
-			RsSingleton<BattleManager>.Instance.AddMana(num2);
+			SetMana(mana, mana + divideMana);
+			RsSingleton<BattleManager>.Instance.AddMana(divideMana);
 		}
 	}
 
@@ -733,51 +733,51 @@ public class UIPartsQuestCardSelect : UIBase
 
 	private void SetupToggleMax(bool _isGold, masterDataManager.eAssetCategory _assetCategory, int _assetValue)
 	{
-		bool flag = false;
-		bool flag2 = false;
+		bool isItemMax = false;
+		bool isWeaponMax = false;
 		switch (_assetCategory)
 		{
 		case masterDataManager.eAssetCategory.CARD:
 		{
 			int cardNum = masterDataManager.Instance.UserCardNum.cardNum;
 			int cardMaxCount = masterDataManager.Instance.UserStatus.playerInfo.cardMaxCount;
-			flag2 = cardNum >= cardMaxCount;
+			isWeaponMax = cardNum >= cardMaxCount;
 			break;
 		}
 		case masterDataManager.eAssetCategory.ITEM:
 		{
-			int num = 0;
-			int num2 = 0;
+			int itemLife = 0;
+			int itemLifeMax = 0;
 			uUserItemListData userItem = masterDataManager.Instance.GetUserItem(_assetValue);
 			if (userItem != null)
 			{
-				num = userItem.itemLife;
+				itemLife = userItem.itemLife;
 			}
 			ItemData itemData = masterDataManager.Instance.GetItemData(_assetValue);
 			if (itemData != null)
 			{
-				num2 = itemData.ItemLifeMax;
+				itemLifeMax = itemData.ItemLifeMax;
 			}
 			// An item with no owned record, or with no life limit, is never shown as maxed.
-			if (num != 0 && num2 != 0 && num >= num2)
+			if (itemLife != 0 && itemLifeMax != 0 && itemLife >= itemLifeMax)
 			{
-				flag = true;
+				isItemMax = true;
 			}
-			Debug.LogWarning("item : " + num + "/" + num2);
+			Debug.LogWarning("item : " + itemLife + "/" + itemLifeMax);
 			break;
 		}
 		}
-		toggleIsItemMax.booleanValue = flag;
-		toggleIsWeaponMax.booleanValue = flag2;
+		toggleIsItemMax.booleanValue = isItemMax;
+		toggleIsWeaponMax.booleanValue = isWeaponMax;
 		if (_isGold)
 		{
 			// Card index toggle states 0-2 are the normal left/centre/right faces and 3-5 are the
 			// same faces in the "max" look, so a max reward on the right card gives 5.
-			toggleCardIndex.indexValue = m_selectIndex + ((flag || flag2) ? 3 : 0);
+			toggleCardIndex.indexValue = m_selectIndex + ((isItemMax || isWeaponMax) ? 3 : 0);
 		}
 		else
 		{
-			toggleSilverStatus.indexValue = ((flag || flag2) ? 1 : 0);
+			toggleSilverStatus.indexValue = ((isItemMax || isWeaponMax) ? 1 : 0);
 		}
 	}
 
