@@ -134,8 +134,8 @@ public class NpDebugDisplayController : MonoBehaviour
         // already set.
         if (s_This == null)
         {
-            var obj = new GameObject("NpDebugDisplayController");
-            obj.AddComponent<NpDebugDisplayController>();
+            var controllerObject = new GameObject("NpDebugDisplayController");
+            controllerObject.AddComponent<NpDebugDisplayController>();
         }
 
         return s_This;
@@ -256,15 +256,15 @@ public class NpDebugDisplayController : MonoBehaviour
         style.fontSize = (int)((float)Screen.width / BASE_SCREEN_SIZE_W * FONT_SIZE);
         style.wordWrap = true;
 
-        LogData[] array = m_StrQueue.ToArray();
-        if (array.Length > 0)
+        LogData[] logs = m_StrQueue.ToArray();
+        if (logs.Length > 0)
         {
             //DEBUG MESSAGE
-            styleState.textColor = TypeGUIColor(array[array.Length - 1].type);
+            styleState.textColor = TypeGUIColor(logs[logs.Length - 1].type);
             style.normal = styleState;
 
             // Tapping the newest message opens the full list.
-            if (GUI.Button(new Rect(0, 0, (float)Screen.width, 40.0f), array[array.Length - 1].log, style))
+            if (GUI.Button(new Rect(0, 0, (float)Screen.width, 40.0f), logs[logs.Length - 1].log, style))
             {
                 m_IsOneLine = false;
             }
@@ -299,15 +299,15 @@ public class NpDebugDisplayController : MonoBehaviour
         style.fontSize = (int)((float)Screen.width / BASE_SCREEN_SIZE_W * FONT_SIZE);
         style.wordWrap = true;
 
-        LogData[] array = m_StrQueue.ToArray();
+        LogData[] logs = m_StrQueue.ToArray();
         // Shows the newest entry first, each followed by its stack.
-        for (int i = (array.Length - 1); i >= 0; i--)
+        for (int i = (logs.Length - 1); i >= 0; i--)
         {
             //DEBUG MESSAGE
-            styleState.textColor = TypeGUIColor(array[i].type);
+            styleState.textColor = TypeGUIColor(logs[i].type);
             style.normal = styleState;
 
-            GUILayout.Label(array[i].log + "\n" + array[i].stack, style);
+            GUILayout.Label(logs[i].log + "\n" + logs[i].stack, style);
         }
 
         GUILayout.EndVertical();
