@@ -82,8 +82,8 @@ public class UIDialogDoorChallengeResult : UIDialog
 		m_Result = result;
 		m_Value1 = value1;
 		m_Value2 = value2;
-		float num = 1f;
-		float num2 = 4f;
+		float tweenTime = 1f;
+		float startDelay = 4f;
 		switch (result)
 		{
 		case 0:
@@ -95,40 +95,40 @@ public class UIDialogDoorChallengeResult : UIDialog
 		{
 			Label_Failure_PointTmp.text = $"{value1:#,0}";
 			Label_Failure_Point.text = $"{value2:#,0}";
-			float num3 = num2;
+			float delay = startDelay;
 			// Failure halves the temporary points in two steps after a 4 second delay: 1,000 drops
 			// to 500, then from 500 to 0 two seconds later.
-			RsiTween.ValueTo(base.gameObject, FailureValue1UpdateCallback, m_Value1, m_Value1 / 2, num, iTween.EaseType.spring, num3);
-			num3 = num2 + 2f;
-			RsiTween.ValueTo(base.gameObject, FailureValue1UpdateCallback, m_Value1 / 2, 0f, num, iTween.EaseType.spring, num3);
-			num3 = num2 + 2f;
+			RsiTween.ValueTo(base.gameObject, FailureValue1UpdateCallback, m_Value1, m_Value1 / 2, tweenTime, iTween.EaseType.spring, delay);
+			delay = startDelay + 2f;
+			RsiTween.ValueTo(base.gameObject, FailureValue1UpdateCallback, m_Value1 / 2, 0f, tweenTime, iTween.EaseType.spring, delay);
+			delay = startDelay + 2f;
 			// The kept points grow by half the temporary points; with 1,000 temporary and 9,800
 			// kept, the label counts toward 10,300 but shows 10,000.
-			RsiTween.ValueTo(base.gameObject, FailureValue2UpdateCallback, m_Value2, m_Value2 + m_Value1 / 2, num, iTween.EaseType.spring, num3);
+			RsiTween.ValueTo(base.gameObject, FailureValue2UpdateCallback, m_Value2, m_Value2 + m_Value1 / 2, tweenTime, iTween.EaseType.spring, delay);
 			// Waits out the last tween, 4 + 2 + 1 = 7 seconds, before arming the close tap.
-			RsUtil.StartCoroutineSafe(this, WaitTimer(num2 + 2f + num));
+			RsUtil.StartCoroutineSafe(this, WaitTimer(startDelay + 2f + tweenTime));
 			break;
 		}
 		case 2:
 		{
 			Label_TakeAway_PointTmp.text = $"{value1:#,0}";
 			Label_TakeAway_Point.text = $"{value2:#,0}";
-			float num3 = num2;
-			RsiTween.ValueTo(base.gameObject, TakeAwayValue1UpdateCallback, m_Value1, 0f, num, iTween.EaseType.spring, num3);
-			num3 = num2;
-			RsiTween.ValueTo(base.gameObject, TakeAwayValue2UpdateCallback, m_Value2, m_Value2 + m_Value1, num, iTween.EaseType.spring, num3);
-			RsUtil.StartCoroutineSafe(this, WaitTimer(num2 + num));
+			float delay = startDelay;
+			RsiTween.ValueTo(base.gameObject, TakeAwayValue1UpdateCallback, m_Value1, 0f, tweenTime, iTween.EaseType.spring, delay);
+			delay = startDelay;
+			RsiTween.ValueTo(base.gameObject, TakeAwayValue2UpdateCallback, m_Value2, m_Value2 + m_Value1, tweenTime, iTween.EaseType.spring, delay);
+			RsUtil.StartCoroutineSafe(this, WaitTimer(startDelay + tweenTime));
 			break;
 		}
 		case 3:
 		{
 			Label_SubSpace_PointTmp.text = $"{value1:#,0}";
 			Label_SubSpace_Point.text = $"{value2:#,0}";
-			float num3 = num2;
-			RsiTween.ValueTo(base.gameObject, SubSpaceValue1UpdateCallback, m_Value1, 0f, num, iTween.EaseType.spring, num3);
-			num3 = num2;
-			RsiTween.ValueTo(base.gameObject, SubSpaceValue2UpdateCallback, m_Value2, m_Value2 + m_Value1, num, iTween.EaseType.spring, num3);
-			RsUtil.StartCoroutineSafe(this, WaitTimer(num2 + num));
+			float delay = startDelay;
+			RsiTween.ValueTo(base.gameObject, SubSpaceValue1UpdateCallback, m_Value1, 0f, tweenTime, iTween.EaseType.spring, delay);
+			delay = startDelay;
+			RsiTween.ValueTo(base.gameObject, SubSpaceValue2UpdateCallback, m_Value2, m_Value2 + m_Value1, tweenTime, iTween.EaseType.spring, delay);
+			RsUtil.StartCoroutineSafe(this, WaitTimer(startDelay + tweenTime));
 			break;
 		}
 		default:
