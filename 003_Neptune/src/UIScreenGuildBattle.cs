@@ -502,13 +502,13 @@ public class UIScreenGuildBattle : UIScreen
 	private void OnSuccessTwitterComleteApi(APIResponseGuildBattleTwitterComplete _result)
 	{
 		Debug.LogWarning("UIScreenGuildBattle.OnSuccessTwitterComleteApi");
-		string text = "Twitter投稿送信完了";
+		string message = "Twitter投稿送信完了";
 		if (!string.IsNullOrEmpty(_result.RewardName))
 		{
-			text += string.Format("\n{0}獲得!", _result.RewardName);
+			message += string.Format("\n{0}獲得!", _result.RewardName);
 		}
 		UIDialogNotice notice = RsGUIManager.ReqDialog<UIDialogNotice>("UIDialogNotice", true, null, null);
-		notice.Boot(UIDialogNotice.TYPE.MESSAGE, text, delegate()
+		notice.Boot(UIDialogNotice.TYPE.MESSAGE, message, delegate()
 		{
 			UIScreenGuildBattle.RefreshElixerNum();
 		}, 0);
@@ -954,14 +954,14 @@ public class UIScreenGuildBattle : UIScreen
 		}
 		else
 		{
-			string text = "予期せぬエラーが発生しました";
+			string message = "予期せぬエラーが発生しました";
 			// err is dereferenced above before this null check, so a null err never reaches this
 			// point.
 			if (err != null && err.errorMessage != string.Empty)
 			{
-				text = err.errorMessage;
+				message = err.errorMessage;
 			}
-			UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+			UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 			{
 				RsGUIManager.RemoveDialogAll(true, null, false);
 				RsSingleton<UIAPISocketGvG>.Instance.RequestInfo();
@@ -1209,8 +1209,8 @@ public class UIScreenGuildBattle : UIScreen
 		if (!UIScreenGuildBattle.GvgStatus.MyStatus.IsBack && RsSingleton<TutorialManager>.Instance.CheckBootSubTutorial(TutorialManager.SUB_TUTORIAL_ID.GVG_FRONT_FIRST))
 		{
 			string title = "ギルドバトルの前列編";
-			string text = "チュートリアルを開始しますか？\n後からヘルプより\n確認することもできます";
-			UIDialogMsg.ShowDialog(title, text, UIDialog.CommandType.YesNo, delegate(int d)
+			string message = "チュートリアルを開始しますか？\n後からヘルプより\n確認することもできます";
+			UIDialogMsg.ShowDialog(title, message, UIDialog.CommandType.YesNo, delegate(int d)
 			{
 				if (d == 1)
 				{
@@ -1248,9 +1248,9 @@ public class UIScreenGuildBattle : UIScreen
 		}
 		else if (UIScreenGuildBattle.GvgStatus.MyStatus.IsBack && RsSingleton<TutorialManager>.Instance.CheckBootSubTutorial(TutorialManager.SUB_TUTORIAL_ID.GVG_BACK_FIRST))
 		{
-			string title2 = "ギルドバトルの後列編";
-			string text2 = "チュートリアルを開始しますか？\n後からヘルプより\n確認することもできます";
-			UIDialogMsg.ShowDialog(title2, text2, UIDialog.CommandType.YesNo, delegate(int d)
+			string title = "ギルドバトルの後列編";
+			string message = "チュートリアルを開始しますか？\n後からヘルプより\n確認することもできます";
+			UIDialogMsg.ShowDialog(title, message, UIDialog.CommandType.YesNo, delegate(int d)
 			{
 				if (d == 1)
 				{
