@@ -663,14 +663,14 @@ public class UIScreenGuildBattle : UIScreen
 				{
 					masterDataManager.TopGVGBattleParamData.StartAllyCounter(attackResult.ownerUserId, mainResult.vsUserId);
 				}
-				SaveDataManager.SkipConfig skipConfig2 = RsSingleton<SaveDataManager>.Instance.GetSkipConfig();
-				float delay2 = (!skipConfig2.isGuild) ? 2f : 0f;
-				this.StartCoroutineSafe(this.DelayShowResult(delay2));
+				SaveDataManager.SkipConfig skipConfig = RsSingleton<SaveDataManager>.Instance.GetSkipConfig();
+				float delay = (!skipConfig.isGuild) ? 2f : 0f;
+				this.StartCoroutineSafe(this.DelayShowResult(delay));
 			}
 			else
 			{
-				SaveDataManager.SkipConfig skipConfig3 = RsSingleton<SaveDataManager>.Instance.GetSkipConfig();
-				if (skipConfig3.isGuild)
+				SaveDataManager.SkipConfig skipConfig = RsSingleton<SaveDataManager>.Instance.GetSkipConfig();
+				if (skipConfig.isGuild)
 				{
 					if (UIDialogRecovery.Instance != null)
 					{
