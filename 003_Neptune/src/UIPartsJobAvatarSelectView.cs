@@ -92,14 +92,14 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 	public IEnumerator SetView()
 	{
 		EventDelegate.Add(toggleJobChange.GetComponent<UIButtonTween>().CallbackOnClick, new EventDelegate(this, "OnClick_JobChange"));
-		List<object> list = new List<object>();
-		list.Add(15);
+		List<object> shopIds = new List<object>();
+		shopIds.Add(15);
 		// Either callback sets this, so the loop below ends whether the shop request succeeds
 		// or fails.
 		bool end = false;
 		APIRequestShopList apiRequestShopList = new APIRequestShopList();
 		apiRequestShopList.shopType = 2;
-		apiRequestShopList.shopIdList = list;
+		apiRequestShopList.shopIdList = shopIds;
 		APIRequestShopList request = apiRequestShopList;
 		APIAgent.Instance.Access<uShopList>(request, delegate
 		{
@@ -170,7 +170,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		int jobId = masterDataManager.statusWork.jobEditData.jobId;
 		List<JobAvatarData> jobAvatarListData = masterDataManager.Instance.GetJobAvatarListData(jobId);
 		// Defaults to slot 0 when neither the equipped avatar nor a first open slot is found.
-		int num = 0;
+		int selectIndex = 0;
 		m_PartsJobAvatarSelectList = new List<UIPartsJobAvatarSelect>();
 		// With no avatar list the slot list stays empty, and later index lookups into it would
 		// fail.
@@ -178,37 +178,37 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		{
 			return;
 		}
-		List<JobAvatarData> list = new List<JobAvatarData>();
+		List<JobAvatarData> avatarList = new List<JobAvatarData>();
 		foreach (JobAvatarData item in jobAvatarListData)
 		{
 			if (!item.CharaAvatarFlg)
 			{
-				list.Add(item);
+				avatarList.Add(item);
 			}
 		}
 		foreach (JobAvatarData item2 in jobAvatarListData)
 		{
 			if (item2.CharaAvatarFlg)
 			{
-				list.Add(item2);
+				avatarList.Add(item2);
 			}
 		}
 		LogHelper.Log("dev_log @@@@@ job_id : " + jobId);
 		LogHelper.Log("dev_log @@@@@ job_avatar_listあり");
-		int jobId2 = masterDataManager.statusWork.jobEditData.UserJobData.jobId;
-		int num2 = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
+		int userJobId = masterDataManager.statusWork.jobEditData.UserJobData.jobId;
+		int equippedAvatarId = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
 		// Outside normal mode the equipped costume is the PvP one.
 		if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
-			num2 = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
+			equippedAvatarId = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
 		}
 		bool firstOpenFound = false;
 		for (int i = 0; i < 8; i++)
 		{
 			UIPartsJobAvatarSelect uIPartsJobAvatarSelect = RsGUIManager.CreateUI<UIPartsJobAvatarSelect>("UIPartsJobAvatarSelect", gridAvatarList.gameObject);
-			if (i < list.Count)
+			if (i < avatarList.Count)
 			{
-				int jobAvatarId = list[i].JobAvatarId;
+				int jobAvatarId = avatarList[i].JobAvatarId;
 				bool specialFlg = false;
 				JobAvatarData userJobAvatarDataFromMaster = masterDataManager.Instance.GetUserJobAvatarDataFromMaster(jobAvatarId);
 				UIPartsJobAvatarSelect.CONDITION condition;
@@ -216,16 +216,16 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 				{
 					LogHelper.Log("dev_log @@@@@ user_job_avatar_dataあり : " + userJobAvatarDataFromMaster.JobAvatarId);
 					condition = UIPartsJobAvatarSelect.CONDITION.OPEN;
-					if (userJobAvatarDataFromMaster.JobId == jobId2 && userJobAvatarDataFromMaster.JobAvatarId == num2)
+					if (userJobAvatarDataFromMaster.JobId == userJobId && userJobAvatarDataFromMaster.JobAvatarId == equippedAvatarId)
 					{
-						num = i;
+						selectIndex = i;
 					}
 					// When the job is not owned, the first open slot wins; a later match with the
 					// equipped avatar still overrides it.
 					if (!IsHaveJob && !firstOpenFound)
 					{
 						firstOpenFound = true;
-						num = i;
+						selectIndex = i;
 					}
 					specialFlg = userJobAvatarDataFromMaster.SpecialAvatarFlg;
 				}
@@ -253,7 +253,7 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		gridAvatarList.Reposition();
 		scrollViewAvatarList.ResetPosition();
 		// Preselects the chosen slot so the summary and button state match from the start.
-		Callback_OnClickList(num);
+		Callback_OnClickList(selectIndex);
 	}
 
 	/// <summary>
@@ -272,20 +272,20 @@ public class UIPartsJobAvatarSelectView : MonoBehaviour
 		}
 		m_SelectIndex = SelectIndex;
 		UIPartsJobAvatarSelect uIPartsJobAvatarSelect = m_PartsJobAvatarSelectList[m_SelectIndex];
-		bool flag = false;
+		bool isGuildBattleOpen = false;
 		if (masterDataManager.Instance.UserGuildbattleEntryInfo != null && masterDataManager.Instance.UserGuildbattleEntryInfo.guildbattleData != null && masterDataManager.Instance.UserGuildbattleEntryInfo.guildbattleData.IsOpen)
 		{
-			flag = true;
+			isGuildBattleOpen = true;
 		}
 		int jobId = masterDataManager.statusWork.jobEditData.UserJobData.jobId;
-		int num = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
+		int equippedAvatarId = masterDataManager.statusWork.jobEditData.UserJobData.jobAvatarId;
 		if (masterDataManager.statusWork.currentSelectMode != StatusWork.eMystatusMode.TYPE_NORMAL)
 		{
-			num = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
+			equippedAvatarId = masterDataManager.statusWork.jobEditData.UserJobData.pvpAvatarId;
 		}
 		// The button stays off while change is locked, during an open guild battle, or when the
 		// slot is already the equipped costume.
-		if (IsJobChangeLock || flag || (uIPartsJobAvatarSelect.JobId == jobId && uIPartsJobAvatarSelect.AvatarId == num))
+		if (IsJobChangeLock || isGuildBattleOpen || (uIPartsJobAvatarSelect.JobId == jobId && uIPartsJobAvatarSelect.AvatarId == equippedAvatarId))
 		{
 			toggleJobChange.actived = false;
 			toggleJobChange.GetComponent<BoxCollider>().enabled = false;
