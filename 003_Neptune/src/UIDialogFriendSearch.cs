@@ -129,15 +129,15 @@ public class UIDialogFriendSearch : UIDialog
 	{
 		// In ID mode the text comes from TextInput2, in name mode from TextInput; the cleaned
 		// value is written back to the same field it was read from.
-		string text = (this.m_DialogType != UIDialogFriendSearch.eDialogFriendSearchType.ID) ? this.TextInput.value : this.TextInput2.value;
-		text = InputMessageController.CorrectUserInputSingleLine(text);
+		string input = (this.m_DialogType != UIDialogFriendSearch.eDialogFriendSearchType.ID) ? this.TextInput.value : this.TextInput2.value;
+		input = InputMessageController.CorrectUserInputSingleLine(input);
 		if (this.m_DialogType == UIDialogFriendSearch.eDialogFriendSearchType.ID)
 		{
-			this.TextInput2.value = text;
+			this.TextInput2.value = input;
 		}
 		else
 		{
-			this.TextInput.value = text;
+			this.TextInput.value = input;
 		}
 	}
 	private void SetView()
@@ -214,8 +214,8 @@ public class UIDialogFriendSearch : UIDialog
 	{
 		RsSingleton<UISupporter>.Instance.StartAutoPlay();
 		APIAccessParameter param = new APIAccessParameter();
-		string text = (this.m_DialogType != UIDialogFriendSearch.eDialogFriendSearchType.ID) ? this.TextInput.value : this.TextInput2.value;
-		if (RsUtil.IsNullOrEmpty(text))
+		string input = (this.m_DialogType != UIDialogFriendSearch.eDialogFriendSearchType.ID) ? this.TextInput.value : this.TextInput2.value;
+		if (RsUtil.IsNullOrEmpty(input))
 		{
 			RsSingleton<UISupporter>.Instance.FinishAutoPlay();
 			UIDialogMsg.ShowDialog("検索結果", "条件に合うユーザーはいませんでした", UIDialog.CommandType.OK, delegate(int x)
@@ -225,24 +225,24 @@ public class UIDialogFriendSearch : UIDialog
 		else if (this.m_DialogType == UIDialogFriendSearch.eDialogFriendSearchType.ID)
 		{
 			// Both the ASCII space and the full-width space are removed before parsing.
-			string text2 = text.Replace(" ", string.Empty);
-			text2 = text2.Replace("　", string.Empty);
+			string userCodeText = input.Replace(" ", string.Empty);
+			userCodeText = userCodeText.Replace("　", string.Empty);
 			APIRequestFriendSearchUserCode apirequestFriendSearchUserCode = new APIRequestFriendSearchUserCode();
-			int num = 0;
-			// If parsing fails num stays 0, so input that is not a number is sent as "00000000"
+			int userCode = 0;
+			// If parsing fails userCode stays 0, so input that is not a number is sent as "00000000"
 			// instead of being rejected.
-			int.TryParse(text2, out num);
+			int.TryParse(userCodeText, out userCode);
 			// Pads to eight digits, e.g. input "1234" becomes "00001234".
-			apirequestFriendSearchUserCode.userCode = string.Format("{0:00000000}", num);
+			apirequestFriendSearchUserCode.userCode = string.Format("{0:00000000}", userCode);
 			APIAgent.Instance.Access<uFriendSearch>(apirequestFriendSearchUserCode, new APIAccessBase.SuccessCallback<uFriendSearch>(this.cbSuccessForSearch), new APIAccessBase.ErrorCallback(this.cbErrorForSearch), null, false, false, false, false, -1, -1, 0f, false);
 		}
 		else
 		{
 			// The name search keeps its request in tmpUserName so the result dialog can page on
 			// from the first FRIEND_FIRST entries with the same nickname.
-			masterDataManager.profileWork.socialSearchFriendName = text;
+			masterDataManager.profileWork.socialSearchFriendName = input;
 			APIRequestFriendSearchUserName apirequestFriendSearchUserName = new APIRequestFriendSearchUserName();
-			apirequestFriendSearchUserName.nickname = text;
+			apirequestFriendSearchUserName.nickname = input;
 			apirequestFriendSearchUserName.offset = new int?(0);
 			apirequestFriendSearchUserName.limit = new int?(UIDialogFriendSearchResult.FRIEND_FIRST);
 			this.tmpUserName = apirequestFriendSearchUserName;
@@ -449,15 +449,15 @@ public class UIDialogFriendSearch : UIDialog
 			return;
 		}
 		this.m_isClick = true;
-		List<APIRequestBase> list = new List<APIRequestBase>();
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
 		APIRequestFriendInfo apirequestFriendInfo = new APIRequestFriendInfo();
 		apirequestFriendInfo.targetUserId = new int?(masterDataManager.profileWork.TargetUserId);
-		list.Add(apirequestFriendInfo);
+		requestList.Add(apirequestFriendInfo);
 		APIRequestUserProfile apirequestUserProfile = new APIRequestUserProfile();
 		apirequestUserProfile.targetUserId = masterDataManager.profileWork.TargetUserId;
-		list.Add(apirequestUserProfile);
-		list.Add(new APIRequestFriendList());
-		APIAgent.Instance.Access<uFriendInfo>(list, delegate(uFriendInfo res)
+		requestList.Add(apirequestUserProfile);
+		requestList.Add(new APIRequestFriendList());
+		APIAgent.Instance.Access<uFriendInfo>(requestList, delegate(uFriendInfo res)
 		{
 			masterDataManager.profileWork.isReloadSocialTop = true;
 			this.profile = masterDataManager.Instance.UserProfile;
@@ -507,28 +507,28 @@ public class UIDialogFriendSearch : UIDialog
 		case uUserProfile.FriendStatus.Applying:
 			UISupporter.ReqSocialMsg("PROFILE_FRIEND_NOW_APPLY_OWN", delegate
 			{
-				List<APIRequestBase> list = new List<APIRequestBase>();
-				list.Add(new APIRequestFriendApplicationList());
-				list.Add(new APIRequestFriendList());
-				APIAgent.Instance.Access<uFriendList>(list, delegate(uFriendList res1)
+				List<APIRequestBase> requestList = new List<APIRequestBase>();
+				requestList.Add(new APIRequestFriendApplicationList());
+				requestList.Add(new APIRequestFriendList());
+				APIAgent.Instance.Access<uFriendList>(requestList, delegate(uFriendList res1)
 				{
 					// The application list is reloaded first because the other side may have
 					// accepted or refused since the button was drawn.
 					int userId = masterDataManager.profileWork.TargetUserId;
 					if (this.IsExistApply(userId))
 					{
-						List<APIRequestBase> list2 = new List<APIRequestBase>();
-						list2.Add(new APIRequestFriendApplicationCancel
+						List<APIRequestBase> cancelRequestList = new List<APIRequestBase>();
+						cancelRequestList.Add(new APIRequestFriendApplicationCancel
 						{
 							targetUserId = new List<object>
 							{
 								userId
 							}
 						});
-						list2.Add(new APIRequestFriendApplicationList());
-						list2.Add(new APIRequestFriendList());
-						list2.Add(new APIRequestFriendInfo());
-						APIAgent.Instance.Access<uFriendInfo>(list2, delegate(uFriendInfo res)
+						cancelRequestList.Add(new APIRequestFriendApplicationList());
+						cancelRequestList.Add(new APIRequestFriendList());
+						cancelRequestList.Add(new APIRequestFriendInfo());
+						APIAgent.Instance.Access<uFriendInfo>(cancelRequestList, delegate(uFriendInfo res)
 						{
 							if (res.errorListKey == null)
 							{
@@ -582,15 +582,15 @@ public class UIDialogFriendSearch : UIDialog
 			{
 				UISupporter.ReqSocialMsg("PROFILE_FRIEND_SUCCESS", delegate
 				{
-					List<APIRequestBase> list = new List<APIRequestBase>();
+					List<APIRequestBase> requestList = new List<APIRequestBase>();
 					APIRequestUserProfile apirequestUserProfile = new APIRequestUserProfile();
 					apirequestUserProfile.targetUserId = masterDataManager.profileWork.TargetUserId;
 					apirequestUserProfile.visit = 0;
-					list.Add(apirequestUserProfile);
+					requestList.Add(apirequestUserProfile);
 					APIRequestFriendInfo apirequestFriendInfo = new APIRequestFriendInfo();
 					apirequestFriendInfo.targetUserId = new int?(masterDataManager.profileWork.TargetUserId);
-					list.Add(apirequestFriendInfo);
-					APIAgent.Instance.Access<uUserProfile>(list, delegate(uUserProfile res)
+					requestList.Add(apirequestFriendInfo);
+					APIAgent.Instance.Access<uUserProfile>(requestList, delegate(uUserProfile res)
 					{
 						this.profile = res;
 						// The profile is fetched again so ShowFrientApplyDialog checks the latest
@@ -634,13 +634,13 @@ public class UIDialogFriendSearch : UIDialog
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_UPPER_APPLY_TARGET", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		list.Add(new APIRequestFriendUnaprovedList());
-		list.Add(new APIRequestFriendList());
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
+		requestList.Add(new APIRequestFriendUnaprovedList());
+		requestList.Add(new APIRequestFriendList());
 		APIRequestFriendInfo apirequestFriendInfo = new APIRequestFriendInfo();
 		apirequestFriendInfo.targetUserId = new int?(masterDataManager.profileWork.TargetUserId);
-		list.Add(apirequestFriendInfo);
-		APIAgent.Instance.Access<uFriendList>(list, delegate(uFriendList res)
+		requestList.Add(apirequestFriendInfo);
+		APIAgent.Instance.Access<uFriendList>(requestList, delegate(uFriendList res)
 		{
 			this.CheckUnApprovedOk2();
 		}, delegate(APIError e)
@@ -675,8 +675,8 @@ public class UIDialogFriendSearch : UIDialog
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_DIALOG_UPPER_APPLY_TARGET", new Action(this.Reload), null, string.Empty);
 			return;
 		}
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		list.Add(new APIRequestFriendApplicationDecision
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
+		requestList.Add(new APIRequestFriendApplicationDecision
 		{
 			targetUserId = new List<object>
 			{
@@ -684,9 +684,9 @@ public class UIDialogFriendSearch : UIDialog
 			},
 			decide = 1
 		});
-		list.Add(new APIRequestFriendList());
-		list.Add(new APIRequestFriendInfo());
-		APIAgent.Instance.Access<uFriendInfo>(list, delegate(uFriendInfo res)
+		requestList.Add(new APIRequestFriendList());
+		requestList.Add(new APIRequestFriendInfo());
+		APIAgent.Instance.Access<uFriendInfo>(requestList, delegate(uFriendInfo res)
 		{
 			UISupporter.ReqSocialMsg("APPLY_WAITING_FRIEND_APPLY_DIALOG_SUCCESS", delegate
 			{
@@ -733,13 +733,13 @@ public class UIDialogFriendSearch : UIDialog
 			break;
 		case uUserProfile.FriendStatus.Stranger:
 		{
-			List<APIRequestBase> list = new List<APIRequestBase>();
+			List<APIRequestBase> requestList = new List<APIRequestBase>();
 			APIRequestFriendApplication apirequestFriendApplication = new APIRequestFriendApplication();
 			apirequestFriendApplication.targetUserId = masterDataManager.profileWork.TargetUserId;
-			list.Add(apirequestFriendApplication);
-			list.Add(new APIRequestFriendList());
-			list.Add(new APIRequestFriendInfo());
-			APIAgent.Instance.Access<APIResponseFriendApplication>(list, delegate(APIResponseFriendApplication res)
+			requestList.Add(apirequestFriendApplication);
+			requestList.Add(new APIRequestFriendList());
+			requestList.Add(new APIRequestFriendInfo());
+			APIAgent.Instance.Access<APIResponseFriendApplication>(requestList, delegate(APIResponseFriendApplication res)
 			{
 				if (res.errorListKey == null)
 				{
