@@ -3653,7 +3653,7 @@ public class UITalkMain : MonoBehaviour
 					else if( mark >= '0' && mark <= '9' )
 					{
 						// Ids are built from ASCII digits only, so a minus sign never reaches the
-						// conversion. The num >= 0 check below only guards the conversion result.
+						// conversion. The list_id >= 0 check below only guards the conversion result.
 						child_id += mark;
 					}
 					else
@@ -3667,13 +3667,13 @@ public class UITalkMain : MonoBehaviour
 				{
 					// Convert.ToInt32 throws on a digit run too long for an int, and the exception
 					// is not caught here.
-					int num = System.Convert.ToInt32( child_id );
+					int list_id = System.Convert.ToInt32( child_id );
 
 					// 有効なリストIDから
-					if( num >= 0 )
+					if( list_id >= 0 )
 					{
 						// 親子区分で変える
-						m_TalkSelectWindow.AddListParent( parent_child_idx++ , command , num );
+						m_TalkSelectWindow.AddListParent( parent_child_idx++ , command , list_id );
 					}
 					child_id = string.Empty;
 
@@ -3682,13 +3682,13 @@ public class UITalkMain : MonoBehaviour
 				}
 				else if( is_get_sub )
 				{
-					int num = System.Convert.ToInt32( child_id );
+					int list_id = System.Convert.ToInt32( child_id );
 
 					// 有効なリストIDから
-					if( num >= 0 )
+					if( list_id >= 0 )
 					{
 						// 親子区分で変える
-						m_TalkSelectWindow.AddListChild( parent , parent_child_idx++ , command , num );
+						m_TalkSelectWindow.AddListChild( parent , parent_child_idx++ , command , list_id );
 					}
 					child_id = string.Empty;
 
@@ -3699,13 +3699,13 @@ public class UITalkMain : MonoBehaviour
 			// 無駄だがなんか残っていたとき用に
 			if( string.IsNullOrEmpty( child_id ) == false )
 			{
-				int num = System.Convert.ToInt32( child_id );
+				int list_id = System.Convert.ToInt32( child_id );
 
 				// 有効なリストIDから
-				if( num >= 0 )
+				if( list_id >= 0 )
 				{
 					// 親子区分で変える
-					m_TalkSelectWindow.AddListParent( parent_child_idx++ , command , num );
+					m_TalkSelectWindow.AddListParent( parent_child_idx++ , command , list_id );
 				}
 				child_id = string.Empty;
 
@@ -4102,10 +4102,10 @@ public class UITalkMain : MonoBehaviour
 	public void SetWidgetAlphaForExclusionBackMask( float Alpha )
 	{
 		// 配下のパーツを取得
-		UIPartsTalkBase[] list = this.gameObject.GetComponentsInChildren<UIPartsTalkBase>( true );
+		UIPartsTalkBase[] parts = this.gameObject.GetComponentsInChildren<UIPartsTalkBase>( true );
 
 		// 黒背景は除外する
-		foreach( UIPartsTalkBase data in list )
+		foreach( UIPartsTalkBase data in parts )
 		{
 			// BACKMASK is left as it is, so the black background keeps its own alpha.
 			if( data.ControlId == "BACKMASK" ) continue;
