@@ -65,10 +65,10 @@ public class UIDialogSelfIntroduction : UIDialog
         m_beforeComment = m_textComment;
         // The count can go negative if the stored comment is longer than LimitCount, since nothing
         // truncates it here.
-        int num = LimitCount - m_textComment.Length;
+        int remaining = LimitCount - m_textComment.Length;
         if (Label_LimitCount != null)
         {
-            Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + num + "文字)";
+            Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + remaining + "文字)";
         }
         if (Toggle_ChangeBtn != null)
         {
@@ -127,11 +127,11 @@ public class UIDialogSelfIntroduction : UIDialog
     public void CommentChanged()
     {
         LogHelper.Log("dev_log @@@@@ CommentChanged=" + inputComment.value);
-        string text = inputComment.value;
-        text = InputMessageController.CorrectUserInput(text);
+        string comment = inputComment.value;
+        comment = InputMessageController.CorrectUserInput(comment);
         // The placeholder toggle reflects the corrected text, so input that correction reduces to
         // empty still shows the placeholder.
-        if (RsUtil.IsNullOrEmpty(text))
+        if (RsUtil.IsNullOrEmpty(comment))
         {
             Toggle_labelComment.booleanValue = true;
         }
@@ -143,15 +143,15 @@ public class UIDialogSelfIntroduction : UIDialog
         // text.
         if (Label_Comment != null && Label_Comment.height > 336)
         {
-            text = m_beforeComment;
+            comment = m_beforeComment;
         }
-        inputComment.value = text;
+        inputComment.value = comment;
         m_textComment = inputComment.value;
         m_beforeComment = m_textComment;
-        int num = LimitCount - m_textComment.Length;
+        int remaining = LimitCount - m_textComment.Length;
         if (Label_LimitCount != null)
         {
-            Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + num + "文字)";
+            Label_LimitCount.text = "最大" + LimitCount + "文字 (残り" + remaining + "文字)";
         }
         if (Toggle_ChangeBtn != null)
         {
