@@ -132,28 +132,28 @@ public class UIDialogMaterialDeckChange : UIDialog
     /// </summary>
     private void CreatePartsStatusAbility(GameObject ParentObj, CollectionUserAbilityCategory.CATEGORY Category)
     {
-        int num;
+        int slotCount;
 
         if (Category == CollectionUserAbilityCategory.CATEGORY.EQUIP)
         {
-            num = 2;
+            slotCount = 2;
         }
         else
         {
-            num = 6;
+            slotCount = 6;
         }
 
-        int num2 = 0;
+        int shownCount = 0;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < slotCount; i++)
         {
-            // The same list is fetched on every pass, and list[i] assumes it holds at least num
+            // The same list is fetched on every pass, and abilityList[i] assumes it holds at least slotCount
             // entries.
-            List<CollectionUserAbilityData> list = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityList(Category, this.m_SelectType);
-            CollectionUserAbilityData collectionUserAbilityData = list[i];
+            List<CollectionUserAbilityData> abilityList = masterDataManager.statusWork.abilityEditData.UserAbility.GetAbilityList(Category, this.m_SelectType);
+            CollectionUserAbilityData collectionUserAbilityData = abilityList[i];
 
-            UIPartsMatDeckIcon.LIST_TYPE lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
-            bool flag = true;
+            UIPartsMatDeckIcon.LIST_TYPE listType = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
+            bool isShown = true;
 
             // An invalid slot still shows an empty icon in EQUIP, but in the other categories it
             // is hidden completely.
@@ -162,47 +162,47 @@ public class UIDialogMaterialDeckChange : UIDialog
 
                 if (Category == CollectionUserAbilityCategory.CATEGORY.EQUIP)
                 {
-                    lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
+                    listType = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
 
                 }
                 else
                 {
-                    flag = false;
+                    isShown = false;
                 }
             }
             else
             {
                 if (collectionUserAbilityData.IsSlotLock == true)
                 {
-                    lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.LOCK;
+                    listType = UIPartsMatDeckIcon.LIST_TYPE.LOCK;
                     // A locked slot gets no icon here, and the check at the end of the loop then
                     // ends the loop.
-                    flag = false;
+                    isShown = false;
                 }
                 else
                 {
                     // An AbilityId of zero or below means nothing is equipped in the slot.
                     if (collectionUserAbilityData.Data.AbilityId <= 0)
                     {
-                        lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
+                        listType = UIPartsMatDeckIcon.LIST_TYPE.EMPTY;
                     }
                     else
                     {
                         if (collectionUserAbilityData.IsInvalid)
                         {
-                            lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.INVALID;
+                            listType = UIPartsMatDeckIcon.LIST_TYPE.INVALID;
                         }
                         else
                         {
-                            lIST_TYPE = UIPartsMatDeckIcon.LIST_TYPE.VALID;
+                            listType = UIPartsMatDeckIcon.LIST_TYPE.VALID;
                         }
                     }
                 }
             }
 
-            if (flag)
+            if (isShown)
             {
-                num2++;
+                shownCount++;
                 UIPartsMatDeckIcon uIPartsMatDeckIcon = RsGUIManager.CreateUI<UIPartsMatDeckIcon>("UIPartsMatDeckIcon", ParentObj.gameObject, true);
                 uIPartsMatDeckIcon.Button.preset = UIButtonTween.Preset.None;
                 uIPartsMatDeckIcon.Button.ApplyPreset();
@@ -214,17 +214,17 @@ public class UIDialogMaterialDeckChange : UIDialog
                     isAction = true;
                 }
 
-                uIPartsMatDeckIcon.Initialize(i, isAction, lIST_TYPE, this.m_SelectType, collectionUserAbilityData.Data.AbilityId, new Action<int>(this.ChangeAbility), collectionUserAbilityData, false);
+                uIPartsMatDeckIcon.Initialize(i, isAction, listType, this.m_SelectType, collectionUserAbilityData.Data.AbilityId, new Action<int>(this.ChangeAbility), collectionUserAbilityData, false);
 
                 // Every created icon is foldable, since locked slots never get to this point.
-                if (lIST_TYPE != UIPartsMatDeckIcon.LIST_TYPE.LOCK)
+                if (listType != UIPartsMatDeckIcon.LIST_TYPE.LOCK)
                 {
                     uIPartsMatDeckIcon.Foldable(true);
                 }
             }
 
             // The first locked slot ends the row, so slots after it are not evaluated at all.
-            if (lIST_TYPE == UIPartsMatDeckIcon.LIST_TYPE.LOCK)
+            if (listType == UIPartsMatDeckIcon.LIST_TYPE.LOCK)
             {
                 break;
             }
@@ -258,13 +258,13 @@ public class UIDialogMaterialDeckChange : UIDialog
             currentSetIndex = masterDataManager.statusWork.abilityEditData.UserAbility.CurrentDeckNumSupport;
         }
 
-        foreach (Transform transform in this.tableParts.GetChildList())
+        foreach (Transform row in this.tableParts.GetChildList())
         {
             // Each old row is moved off the table before Destroy, because Destroy only takes
             // effect at the end of the frame and Reposition would otherwise still lay out the rows
             // being removed.
-            transform.parent = base.transform.parent.parent;
-            UnityEngine.Object.Destroy(transform.gameObject);
+            row.parent = base.transform.parent.parent;
+            UnityEngine.Object.Destroy(row.gameObject);
         }
 
         // Clears the old targets before the new rows are added at the end, so earlier rows are not
