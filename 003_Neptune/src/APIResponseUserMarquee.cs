@@ -48,18 +48,18 @@ public class APIResponseUserMarquee : APIResponseBase
 			}
 			else if ( findList.Count > 1 )
 			{
-				string[] array = new string[findList.Count];
+				string[] texts = new string[findList.Count];
 				for ( int i = 0; i < findList.Count; i++ )
 				{
-					array[i] = findList[i].str;
+					texts[i] = findList[i].str;
 				}
 
 				// Shuffles only within one priority, so the order between priorities is kept.
-				RsUtil.Shuffle( array );
+				RsUtil.Shuffle( texts );
 
-				foreach( string str in array )
+				foreach( string marqueeText in texts )
 				{
-					list.Add( str );
+					list.Add( marqueeText );
 				}
 			}
 			else
