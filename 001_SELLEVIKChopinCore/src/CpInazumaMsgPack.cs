@@ -883,7 +883,7 @@ namespace SELLEVIK.Chopin.Core
             Type element_type = null;
             // The capacity passed in sets the number of slots. For arrays, and for lists seeded
             // with a sized array, indexing up to read_size is then valid.
-            IList list = CreateArrayInstance( order_type, read_size, out element_type );
+            IList container = CreateArrayInstance( order_type, read_size, out element_type );
             for( int i = 0; i < read_size; ++i )
             {
                 object element = Unpack( stream, element_type );
@@ -892,14 +892,14 @@ namespace SELLEVIK.Chopin.Core
                     // The element is converted to the element type where possible. If the cast is
                     // not valid it is stored as decoded, which can still throw when the container
                     // is strongly typed.
-                    list[i] = Convert.ChangeType( element, element_type );
+                    container[i] = Convert.ChangeType( element, element_type );
                 }
                 catch( InvalidCastException )
                 {
-                    list[i] = element;
+                    container[i] = element;
                 }
             }
-            return list;
+            return container;
         }
 
         private static object UnpackTable( Stream stream, PackFormat format, sbyte param, Type order_type )
@@ -941,9 +941,9 @@ namespace SELLEVIK.Chopin.Core
             Debug.Log( "UnpackString Create Str_buffer" );
             stream.Read( str_buffer, 0, read_size );
             Debug.Log ( "UnpackString stream.Read" );
-            string str = kNotBomUtf8Encoding.GetString( str_buffer );
-            Debug.LogFormat( "UnpackString getString = {0}", str );
-            return str;
+            string unpacked = kNotBomUtf8Encoding.GetString( str_buffer );
+            Debug.LogFormat( "UnpackString getString = {0}", unpacked );
+            return unpacked;
         }
 
         private static byte[] UnpackBinary( Stream stream, PackFormat format, sbyte param )
@@ -1158,12 +1158,12 @@ namespace SELLEVIK.Chopin.Core
 
                 sbyte param;
                 PackFormat  format  = GetPackFormat( stream, out param );
-                string      str     = DumpGetData( stream, format, param );
+                string      content = DumpGetData( stream, format, param );
 
                 ++index;
 
                 builder.AppendFormat( "{0,-10}: {1}\n",         "Format",   format );
-                builder.AppendFormat( "{0,-10}: {1}\n",         "Content",  str );
+                builder.AppendFormat( "{0,-10}: {1}\n",         "Content",  content );
                 builder.AppendFormat( "{0,-10}: {1:N0} byte\n", "Offset",   pos );
                 builder.AppendFormat( "{0,-10}: {1:N0} byte\n", "Length",   stream.Position - pos );
                 builder.Append( "---------------------------------------\n" );
@@ -1207,12 +1207,12 @@ namespace SELLEVIK.Chopin.Core
             // 文字列
             if( IsStringFormat( format ) )
             {
-                string str = UnpackString( stream, format, param );
+                string content = UnpackString( stream, format, param );
                 // Newlines are removed before truncating, so the shown prefix can include text
                 // past the first line break.
-                if( dump_string_erase_newline_ ) str = str.Replace( "\r", string.Empty ).Replace( "\n", string.Empty );
+                if( dump_string_erase_newline_ ) content = content.Replace( "\r", string.Empty ).Replace( "\n", string.Empty );
                 return string.Format( "\"{0}\"",
-                        str.Substring( 0, Math.Min( str.Length, dump_string_length_ ) )
+                        content.Substring( 0, Math.Min( content.Length, dump_string_length_ ) )
                       );
             }
 
