@@ -447,20 +447,20 @@ public class UIScrollStringFont : MonoBehaviour
 				nextIndex = (this.indexBuffer + 1) % this.textBuffer.Count;
 			}
 			
-			string text = this.textBuffer[nextIndex];
+			string nextText = this.textBuffer[nextIndex];
 			
 			if(this.label.bitmapFont != null)
 			{
 				// Width is estimated as font size times the character count with markup stripped;
 				// dynamic fonts use the label's font size the same way.
-				this.label.width = this.label.bitmapFont.defaultSize * NGUIText.StripSymbols(text).Length;
+				this.label.width = this.label.bitmapFont.defaultSize * NGUIText.StripSymbols(nextText).Length;
 			}
 			else
 			{
-				this.label.width = this.label.fontSize * NGUIText.StripSymbols(text).Length;
+				this.label.width = this.label.fontSize * NGUIText.StripSymbols(nextText).Length;
 			}
 			
-			this.label.text = text;
+			this.label.text = nextText;
 			this.indexBuffer = nextIndex;
 		}
 
