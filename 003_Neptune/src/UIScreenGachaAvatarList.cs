@@ -179,12 +179,12 @@ public class UIScreenGachaAvatarList : UIScreenGachaBase
 	/// </summary>
 	private bool IsNew(int gachaThemeId)
 	{
-		short num = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(gachaThemeId, false);
-		if (0 <= (int)num)
+		short bannerIndex = RsSingleton<SaveDataManager>.Instance.SearchGachaBannerList(gachaThemeId, false);
+		if (0 <= (int)bannerIndex)
 		{
 			GachaThemeData gachaThemeData = masterDataManager.Instance.GetGachaThemeData(gachaThemeId);
 			// gachaThemeData is dereferenced here without a null check, unlike in CheckNew.
-			if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)num] < gachaThemeData.Version)
+			if (RsSingleton<SaveDataManager>.Instance.localSaveData.gachaBannerVer[(int)bannerIndex] < gachaThemeData.Version)
 			{
 				return true;
 			}
@@ -237,11 +237,11 @@ public class UIScreenGachaAvatarList : UIScreenGachaBase
 	/// </summary>
 	private void PlaySE_ListInOut()
 	{
-		float num = 0f;
+		float baseDelay = 0f;
 		for (int i = 0; i < this.m_listNum; i++)
 		{
 			float waitTime = this.ListCanvas.GetComponent<UICanvasWidgetBase>().GetWaitTime(i, false);
-			RsUtil.StartCoroutineSafe(this, this.PlaySE(waitTime + num, "gacha_card_01"));
+			RsUtil.StartCoroutineSafe(this, this.PlaySE(waitTime + baseDelay, "gacha_card_01"));
 		}
 	}
 
