@@ -101,22 +101,22 @@ public class UIPartsNotice : MonoBehaviour
         return parts;
     }
 
-	private static UIPartsNotice Create(GameObject go, string[] array, System.Action action, bool isNoFinish=false, int toggleValue=0)
+	private static UIPartsNotice Create(GameObject go, string[] texts, System.Action action, bool isNoFinish=false, int toggleValue=0)
 	{
 		// 空文字列の要素を排除
-		List<string> list = new List<string>();
-		foreach (string str in array)
+		List<string> shownTexts = new List<string>();
+		foreach (string noticeText in texts)
 		{
 			// Only exact empty strings are dropped; a null entry is kept.
-			if (str == string.Empty) {
+			if (noticeText == string.Empty) {
 				continue;
 			}
 
-			list.Add(str);
+			shownTexts.Add(noticeText);
 		}
 
 		// 対象文字列が１件もなければ、スルー
-		if (list.Count <= 0)
+		if (shownTexts.Count <= 0)
 		{
 			if (action != null) {
 				action();
@@ -127,7 +127,7 @@ public class UIPartsNotice : MonoBehaviour
 		UIPartsNotice parts = RsGUIManager.CreateUI<UIPartsNotice>("Notice/UIPartsNotice", go);
 		parts.toggleLine.indexValue = toggleValue;
 		parts.Boot(
-			list,
+			shownTexts,
 			action,
 			isNoFinish);
 		return parts;
