@@ -13,9 +13,9 @@ public class UIPartsGachaBonusCatalog : UIParts
 		this.gachaBonus = gachaBonus;
 		// The loop step also gets the suffix for that count and later, marking its repeat from
 		// there on.
-		string text = "回目" + ((this.gachaBonus.setNum == loopNum) ? "以降" : string.Empty);
+		string countText = "回目" + ((this.gachaBonus.setNum == loopNum) ? "以降" : string.Empty);
 		this.labelCount.text = string.Format("{0}", this.gachaBonus.setNum);
-		this.labelText.text = text;
+		this.labelText.text = countText;
 		this.tableCount.repositionNow = true;
 		this.SetListObject();
 		// Waits one frame so the table can lay out before the height is measured between the top
@@ -35,8 +35,8 @@ public class UIPartsGachaBonusCatalog : UIParts
 		this.ListTop.transform.parent = this.ListBox.transform;
 		if (this.gachaBonus.noList != null)
 		{
-			List<UIPartsGachaBonusItem> list = new List<UIPartsGachaBonusItem>();
-			int num = 0;
+			List<UIPartsGachaBonusItem> items = new List<UIPartsGachaBonusItem>();
+			int itemIndex = 0;
 			// Only lineup entries add rewards; each reward gets its own numbered item instance.
 			foreach (APIResponseGachaBonusItem apiresponseGachaBonusItem in this.gachaBonus.noList)
 			{
@@ -45,21 +45,21 @@ public class UIPartsGachaBonusCatalog : UIParts
 					foreach (uGachaAsset ugachaAsset in apiresponseGachaBonusItem.rewardList)
 					{
 						UIPartsGachaBonusItem uipartsGachaBonusItem = UnityEngine.Object.Instantiate<UIPartsGachaBonusItem>(this.gachaBonusItem);
-						uipartsGachaBonusItem.name = string.Format("{0}_{1}", uipartsGachaBonusItem.name, num);
+						uipartsGachaBonusItem.name = string.Format("{0}_{1}", uipartsGachaBonusItem.name, itemIndex);
 						uipartsGachaBonusItem.transform.parent = this.ListBox.transform;
 						uipartsGachaBonusItem.transform.localScale = new Vector3(0.65f, 0.65f, 1f);
 						uipartsGachaBonusItem.transform.localPosition = new Vector3(80f, 0f, 0f);
 						uipartsGachaBonusItem.gameObject.SetActive(true);
 						uipartsGachaBonusItem.SetView(ugachaAsset.extendRewardId);
-						list.Add(uipartsGachaBonusItem);
-						num++;
+						items.Add(uipartsGachaBonusItem);
+						itemIndex++;
 					}
 				}
 			}
-			if (0 < list.Count)
+			if (0 < items.Count)
 			{
 				// The last item's divider line is hidden.
-				list[list.Count - 1].spriteLine.alpha = 0f;
+				items[items.Count - 1].spriteLine.alpha = 0f;
 			}
 		}
 		this.ListBottom.transform.parent = this.ListBox.transform;
