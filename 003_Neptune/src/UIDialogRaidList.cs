@@ -166,12 +166,12 @@ public class UIDialogRaidList : UIDialog, UITableViewListener
 
 	private void ApiAccessRaidList()
 	{
-		List<APIRequestBase> list = new List<APIRequestBase>();
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
 		APIRequestRaidbossList request = new APIRequestRaidbossList();
-		list.Add(request);
+		requestList.Add(request);
 		APIRequestRaidbossFreeCount request2 = new APIRequestRaidbossFreeCount();
-		list.Add(request2);
-		APIAgent.Instance.Access(list, delegate(uUserRaidbossList res)
+		requestList.Add(request2);
+		APIAgent.Instance.Access(requestList, delegate(uUserRaidbossList res)
 		{
 			cbSuccessForRaidbossList();
 		}, delegate(APIError e)
@@ -260,12 +260,12 @@ public class UIDialogRaidList : UIDialog, UITableViewListener
 	{
 		RsUtil.StartCoroutineSafe(this, CreateRaidList(isRare));
 		uRaidbossListData raidbossList = masterDataManager.Instance.UserRaidbossList.raidbossList;
-		int num = (raidbossList.rareRaidList.assistRaidboss != null) ? raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count : 0;
-		int num2 = (raidbossList.areaRaidList.assistRaidboss != null) ? raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count : 0;
-		Badge_NormalRaidCnt.Boot(num2);
-		Badge_RareRaidCnt.Boot(num);
-		Badge_NormalRaidCntOff.Boot(num2);
-		Badge_RareRaidCntOff.Boot(num);
+		int rareRaidCount = (raidbossList.rareRaidList.assistRaidboss != null) ? raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count : 0;
+		int normalRaidCount = (raidbossList.areaRaidList.assistRaidboss != null) ? raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count : 0;
+		Badge_NormalRaidCnt.Boot(normalRaidCount);
+		Badge_RareRaidCnt.Boot(rareRaidCount);
+		Badge_NormalRaidCntOff.Boot(normalRaidCount);
+		Badge_RareRaidCntOff.Boot(rareRaidCount);
 		if ((bool)Label_SortButton)
 		{
 			Label_SortButton.text = RsEnumAliasExt.GetAlias(SortType);
