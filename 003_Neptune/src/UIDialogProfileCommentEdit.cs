@@ -62,9 +62,9 @@ public class UIDialogProfileCommentEdit : UIDialog
 	public void CommentChanged()
 	{
 		LogHelper.Log("UserComment=" + this.inputComment.value);
-		string text = this.inputComment.value;
-		text = InputMessageController.CorrectUserInput(text);
-		if (RsUtil.IsNullOrEmpty(text))
+		string comment = this.inputComment.value;
+		comment = InputMessageController.CorrectUserInput(comment);
+		if (RsUtil.IsNullOrEmpty(comment))
 		{
 			this.Toggle_labelComment.booleanValue = true;
 		}
@@ -76,10 +76,10 @@ public class UIDialogProfileCommentEdit : UIDialog
 		// back.
 		if (this.labelComment != null && this.labelComment.height > 96)
 		{
-			text = this.m_beforeComment;
+			comment = this.m_beforeComment;
 		}
-		this.inputComment.value = text;
-		this.m_beforeComment = text;
+		this.inputComment.value = comment;
+		this.m_beforeComment = comment;
 		this.labelLimitCount.text = "残り" + (this.m_initCount - this.inputComment.value.Length) + "文字";
 	}
 
