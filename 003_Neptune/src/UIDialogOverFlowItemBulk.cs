@@ -51,21 +51,21 @@ public class UIDialogOverFlowItemBulk : UIDialog
 
 	private void SetOverflowLabel(int overflowNum)
 	{
-		string text = "所持制限に達しているため\n" + overflowNum + "件のプレゼントを\n受け取れませんでした";
+		string message = "所持制限に達しているため\n" + overflowNum + "件のプレゼントを\n受け取れませんでした";
 		foreach (UILabel overflowLabel in overflowLabelList)
 		{
 			overflowLabel.alignment = NGUIText.Alignment.Center;
-			overflowLabel.text = text;
+			overflowLabel.text = message;
 		}
 	}
 
 	private void SetDivideLabel()
 	{
-		string text = masterDataManager.Instance.MessageForKey("RECEIVE_DIALOG_INFO_MANA_OVER");
+		string message = masterDataManager.Instance.MessageForKey("RECEIVE_DIALOG_INFO_MANA_OVER");
 		foreach (UILabel autoDivideLabel in autoDivideLabelList)
 		{
 			autoDivideLabel.alignment = NGUIText.Alignment.Center;
-			autoDivideLabel.text = text;
+			autoDivideLabel.text = message;
 		}
 	}
 
