@@ -228,22 +228,22 @@ public class UIDialogFullMoonTotalGet : UIDialog
 	}
 
 	/// <summary>ラベル設定</summary>
-	private void SetLabelFullMoon( UILabel label, int num, int max )
+	private void SetLabelFullMoon( UILabel label, int count, int max )
 	{
 		if( label == null )
 			return;
 
 		// NGUI colour tags draw the count in yellow and the max in the default colour.
-		label.text = "[ffd800]" + num.ToString() + "[-]/" + max.ToString();
+		label.text = "[ffd800]" + count.ToString() + "[-]/" + max.ToString();
 	}
 
 	/// <summary>シングルラベル設定</summary>
-	private void SetLabelFullMoonSingle( UILabel label, int num )
+	private void SetLabelFullMoonSingle( UILabel label, int count )
 	{
 		if( label == null )
 			return;
 
-		label.text = "[ffd800]" + num.ToString() + "[-]";
+		label.text = "[ffd800]" + count.ToString() + "[-]";
 
 	}
 }
