@@ -77,13 +77,13 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		// カードの詳細表示の情報を消す
 		CallBackInstance = null;
 
-		foreach (GameObject obj in ObjNewController)
+		foreach (GameObject controllerObject in ObjNewController)
 		{
-			if (obj == null)
+			if (controllerObject == null)
 			{
 				continue;
 			}
-			SceneResultTextureCardGacha2NewController animCon = obj.GetComponent<SceneResultTextureCardGacha2NewController>();
+			SceneResultTextureCardGacha2NewController animCon = controllerObject.GetComponent<SceneResultTextureCardGacha2NewController>();
 			if (animCon != null)
 			{
 				animCon = null;
@@ -91,13 +91,13 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		}
 
 		// A slot without a UITexture ends the whole loop, so later slots keep their materials.
-		foreach (GameObject obj in ObjTextures)
+		foreach (GameObject textureObject in ObjTextures)
 		{
-			if (obj == null)
+			if (textureObject == null)
 			{
 				continue;
 			}
-			UITexture uiTexture = obj.GetComponent<UITexture>();
+			UITexture uiTexture = textureObject.GetComponent<UITexture>();
 			if (uiTexture == null)
 			{
 				return;
@@ -135,13 +135,13 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		{
 			if(i >= masterDataManager.AnimationGachaData.Times)
 			{
-				GameObject obj = ObjTextures[i];
-				if(!obj)
+				GameObject textureObject = ObjTextures[i];
+				if(!textureObject)
 				{
 					continue;
 				}
 
-				AnimationTransform[] ATs = obj.GetComponents<AnimationTransform>();
+				AnimationTransform[] ATs = textureObject.GetComponents<AnimationTransform>();
 				foreach(AnimationTransform AT in ATs)
 				{
 					if(!AT) continue;
@@ -151,12 +151,12 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 					}
 				}
 
-				AnimationTransformController[] ATCs = obj.GetComponents<AnimationTransformController>();
+				AnimationTransformController[] ATCs = textureObject.GetComponents<AnimationTransformController>();
 				foreach(AnimationTransformController ATC in ATCs)
 				{
-					foreach(GameObject obj2 in ATC.objList)
+					foreach(GameObject animObject in ATC.objList)
 					{
-						AnimationTransform AT = obj2.GetComponent<AnimationTransform>();
+						AnimationTransform AT = animObject.GetComponent<AnimationTransform>();
 						if(!AT) continue;
 						if(AT.data.enableSound)
 						{
@@ -171,18 +171,18 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		{
 			if(i >= masterDataManager.AnimationGachaData.Times)
 			{
-				GameObject obj = ObjToggleLists[i];
-				if(!obj)
+				GameObject toggleObject = ObjToggleLists[i];
+				if(!toggleObject)
 				{
 					continue;
 				}
 
-				AnimationTransformController[] ATCs = obj.GetComponents<AnimationTransformController>();
+				AnimationTransformController[] ATCs = toggleObject.GetComponents<AnimationTransformController>();
 				foreach(AnimationTransformController ATC in ATCs)
 				{
-					foreach(GameObject obj2 in ATC.objList)
+					foreach(GameObject animObject in ATC.objList)
 					{
-						AnimationTransform AT = obj2.GetComponent<AnimationTransform>();
+						AnimationTransform AT = animObject.GetComponent<AnimationTransform>();
 						if(!AT) continue;
 						if(AT.data.enableSound)
 						{
@@ -203,22 +203,22 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		LogHelper.Log("GachaResult : SceneResultTextureCardGacha2 : SetNewController");
 		for (int i = 0; i < ObjNewController.Length; i++)
 		{
-			SceneResultTextureCardGacha2NewController obj = ObjNewController[i].GetComponent<SceneResultTextureCardGacha2NewController>();
-			obj.CardId = masterDataManager.AnimationGachaData.OutCardID[i];
-			obj.AssetCategory = masterDataManager.AnimationGachaData.AssetCategoryArray[i];
-			obj.cardIndex = i;
+			SceneResultTextureCardGacha2NewController newController = ObjNewController[i].GetComponent<SceneResultTextureCardGacha2NewController>();
+			newController.CardId = masterDataManager.AnimationGachaData.OutCardID[i];
+			newController.AssetCategory = masterDataManager.AnimationGachaData.AssetCategoryArray[i];
+			newController.cardIndex = i;
 			// コールバックの設定をする
 			if (CallBackInstance != null && masterDataManager.AnimationGachaData.Times == 1)
 			{
-				obj.CallBackInstance = CallBackInstance;
+				newController.CallBackInstance = CallBackInstance;
 			}
-			obj.bonusAvatarId = masterDataManager.AnimationGachaData.BonusAvatarIdList[i];
+			newController.bonusAvatarId = masterDataManager.AnimationGachaData.BonusAvatarIdList[i];
 			
-			obj.isCard = masterDataManager.AnimationGachaData.IsCardArray[i];
-			LogHelper.Log("GachaResult : SceneResultTextureCardGacha2 : ObjNewController : CardId : " + obj.CardId);
+			newController.isCard = masterDataManager.AnimationGachaData.IsCardArray[i];
+			LogHelper.Log("GachaResult : SceneResultTextureCardGacha2 : ObjNewController : CardId : " + newController.CardId);
 
 			// Slots past Times never show as new even when the data flags them.
-			obj.isCardNew = masterDataManager.AnimationGachaData.IsOutCardNew[i] && i < masterDataManager.AnimationGachaData.Times;
+			newController.isCardNew = masterDataManager.AnimationGachaData.IsOutCardNew[i] && i < masterDataManager.AnimationGachaData.Times;
 		}
 	}
 
@@ -228,12 +228,12 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 		LogHelper.Log("GachaResult : ObjButtonCollider.Length : " + ObjButtonCollider.Length);
 		for (int i = 0; i < ObjButtonCollider.Length; i++)
 		{
-			UIAnimationCardDetailButton obj = ObjButtonCollider[i].GetComponent<UIAnimationCardDetailButton>();
-			obj.CardId = masterDataManager.AnimationGachaData.OutCardID[i];
-			obj.AssetCategory = masterDataManager.AnimationGachaData.AssetCategoryArray[i];
-			LogHelper.Log("GachaResult : ObjButtonCollider : CardId : " + obj.CardId);
-			obj.IsCard = masterDataManager.AnimationGachaData.IsCardArray[i];
-			obj.IsCardNew = masterDataManager.AnimationGachaData.IsOutCardNew[i];
+			UIAnimationCardDetailButton detailButton = ObjButtonCollider[i].GetComponent<UIAnimationCardDetailButton>();
+			detailButton.CardId = masterDataManager.AnimationGachaData.OutCardID[i];
+			detailButton.AssetCategory = masterDataManager.AnimationGachaData.AssetCategoryArray[i];
+			LogHelper.Log("GachaResult : ObjButtonCollider : CardId : " + detailButton.CardId);
+			detailButton.IsCard = masterDataManager.AnimationGachaData.IsCardArray[i];
+			detailButton.IsCardNew = masterDataManager.AnimationGachaData.IsOutCardNew[i];
 		}
 	}
 	
@@ -245,12 +245,12 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 	{
 		for (int i = 0; i < ObjNewIcons.Length; i++)
 		{
-			bool flag1 = masterDataManager.AnimationGachaData.IsOutCardNew[i] && CheckIsNewCard(i);
-			bool flag2 = IsNewAvatar(i);
-			ObjNewIcons[i].SetActive(flag1 || flag2);
+			bool isNewCard = masterDataManager.AnimationGachaData.IsOutCardNew[i] && CheckIsNewCard(i);
+			bool hasNewAvatar = IsNewAvatar(i);
+			ObjNewIcons[i].SetActive(isNewCard || hasNewAvatar);
 			if (ObjNewIcons[i].activeSelf)
 			{
-				if (flag1)
+				if (isNewCard)
 				{
 					ParticleSystem particleSystem = ObjNewIcons[i].GetComponentInChildren<ParticleSystem>();
 					if (particleSystem != null)
@@ -263,7 +263,7 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 						}
 					}
 				}
-				else if (flag2)
+				else if (hasNewAvatar)
 				{
 					Transform trans = ObjNewIcons[i].transform.FindChild("newIcon");
 					if (trans != null)
@@ -304,19 +304,19 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 	{
 		for (int i = 0; i < ObjTextures.Length; i++)
 		{
-			GameObject obj = ObjTextures[i];
+			GameObject textureObject = ObjTextures[i];
 			// 回数分のカードだけ生成する
 			if (i < masterDataManager.AnimationGachaData.Times)
 			{
 				if (masterDataManager.AnimationGachaData.OutCardMaterial[i])
 				{
 					LogHelper.Log("GachaStatus : SetCard : OutCardMaterial : i : " + i);
-					SetMaterial(obj, masterDataManager.AnimationGachaData.OutCardMaterial[i]);
+					SetMaterial(textureObject, masterDataManager.AnimationGachaData.OutCardMaterial[i]);
 				}
 				else if (masterDataManager.AnimationGachaData.OutCardTexture[i])
 				{
 					LogHelper.Log("GachaStatus : SetCard : OutCardTexture : i : " + i);
-					SetTexture(obj, masterDataManager.AnimationGachaData.OutCardTexture[i]);
+					SetTexture(textureObject, masterDataManager.AnimationGachaData.OutCardTexture[i]);
 				}
 				else
 				{
@@ -325,7 +325,7 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 			}
 			else
 			{
-				obj.SetActive(false);
+				textureObject.SetActive(false);
 			}
 		}
 	}
@@ -423,8 +423,8 @@ public class SceneResultTextureCardGacha2 : AnimatorBase
 
 		// 最後に出力されるのはTimes - 1のIndexに格納されている
 		int OutCountIndex = masterDataManager.AnimationGachaData.Times - 1;
-		GameObject obj = ObjToggleLists[OutCountIndex];
-		AnimationTransform[] dataList = obj.GetComponents<AnimationTransform>();
+		GameObject toggleObject = ObjToggleLists[OutCountIndex];
+		AnimationTransform[] dataList = toggleObject.GetComponents<AnimationTransform>();
 		foreach(AnimationTransform _data in dataList)
 		{
 			if(_data.data.animationProcessType == AnimationData.AnimationProcessType.StartAnimationOut)
