@@ -62,11 +62,11 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 	/// </summary>
 	public void SkipOnForSendMessage(string param)
 	{
-		string[] array = param.Split(new char[]
+		string[] parts = param.Split(new char[]
 		{
 			'_'
 		});
-		this.SkipOn(array[0], int.Parse(array[1]));
+		this.SkipOn(parts[0], int.Parse(parts[1]));
 	}
 
 	public void SkipOffForSendMessage()
@@ -81,11 +81,11 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("SkipController");
+		GameObject skipObject = GameObject.Find("SkipController");
 		this.m_skipController = null;
-		if (gameObject != null)
+		if (skipObject != null)
 		{
-			this.m_skipController = gameObject.GetComponent<SkipController>();
+			this.m_skipController = skipObject.GetComponent<SkipController>();
 			this.m_skipClickEvent = new EventDelegate(this, "OnSkipClick");
 			// The skip controller is optional; when no object named SkipController exists, no skip
 			// button is shown.
@@ -309,23 +309,23 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 
 	private void CameraEnabled(bool isEnabled)
 	{
-		GameObject gameObject = GameObject.Find("CameraBACK");
-		if (gameObject != null)
+		GameObject cameraObject = GameObject.Find("CameraBACK");
+		if (cameraObject != null)
 		{
-			Camera component = gameObject.GetComponent<Camera>();
-			component.enabled = isEnabled;
+			Camera cameraComponent = cameraObject.GetComponent<Camera>();
+			cameraComponent.enabled = isEnabled;
 		}
-		gameObject = GameObject.Find("CameraMAIN");
-		if (gameObject != null)
+		cameraObject = GameObject.Find("CameraMAIN");
+		if (cameraObject != null)
 		{
-			Camera component = gameObject.GetComponent<Camera>();
-			component.enabled = isEnabled;
+			Camera cameraComponent = cameraObject.GetComponent<Camera>();
+			cameraComponent.enabled = isEnabled;
 		}
-		gameObject = GameObject.Find("CameraFRONT");
-		if (gameObject != null)
+		cameraObject = GameObject.Find("CameraFRONT");
+		if (cameraObject != null)
 		{
-			Camera component = gameObject.GetComponent<Camera>();
-			component.enabled = isEnabled;
+			Camera cameraComponent = cameraObject.GetComponent<Camera>();
+			cameraComponent.enabled = isEnabled;
 		}
 	}
 
@@ -382,10 +382,10 @@ public class AnimatorTakeStory : AnimatorTakeSceneBase
 		}
 		// Converts the timeline's running time to a frame index at 30 frames per second, e.g. 2.5
 		// s becomes frame 75, so it can be compared with the skip frame.
-		int num = (int)(AnimatorTimeline.runningTime * 30f);
+		int frame = (int)(AnimatorTimeline.runningTime * 30f);
 		// Only jumps forward: when the current take differs or the skip frame is already passed,
 		// the skip does nothing and returns.
-		if (AnimatorTimeline.nowPlayingTake == this.m_skipTarckName && this.m_skipFrame > num)
+		if (AnimatorTimeline.nowPlayingTake == this.m_skipTarckName && this.m_skipFrame > frame)
 		{
 			// Pending AMTweens are cancelled on every scene root before the jump, so tweens
 			// started before the skip point do not keep running.
