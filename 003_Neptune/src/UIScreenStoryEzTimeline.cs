@@ -170,12 +170,12 @@ public class UIScreenStoryEzTimeline : UIScreen
 			{
 				isFinish = true;
 			});
-			UIPanel component = dialog.gameObject.GetComponent<UIPanel>();
+			UIPanel panel = dialog.gameObject.GetComponent<UIPanel>();
 			// Lifts the notice above other panels; adding 10000 only below 10000 keeps a second
 			// pass from raising it again.
-			if (component != null && component.depth < 10000)
+			if (panel != null && panel.depth < 10000)
 			{
-				component.depth += 10000;
+				panel.depth += 10000;
 			}
 			while (!isFinish)
 			{
@@ -208,8 +208,8 @@ public class UIScreenStoryEzTimeline : UIScreen
 		}
 		case BOOT_TYPE.STORY:
 		{
-			List<APIRequestBase> list = new List<APIRequestBase>();
-			list.Add(new APIRequestRaidbossOccurrence());
+			List<APIRequestBase> requestList = new List<APIRequestBase>();
+			requestList.Add(new APIRequestRaidbossOccurrence());
 			int missionPriority = UIStory.GetMissionPriority(missionId);
 			// The area's opening-end request is only added for the mission with priority 1, ahead
 			// of the mission start.
@@ -217,12 +217,12 @@ public class UIScreenStoryEzTimeline : UIScreen
 			{
 				APIRequestStoryAreaOpEnd aPIRequestStoryAreaOpEnd = new APIRequestStoryAreaOpEnd();
 				aPIRequestStoryAreaOpEnd.stageId = stageId;
-				list.Add(aPIRequestStoryAreaOpEnd);
+				requestList.Add(aPIRequestStoryAreaOpEnd);
 			}
 			APIRequestStoryMissionStart aPIRequestStoryMissionStart = new APIRequestStoryMissionStart();
 			aPIRequestStoryMissionStart.missionId = missionId;
-			list.Add(aPIRequestStoryMissionStart);
-			yield return APIAgent.Instance.AccessHidden<uUserRaidBossOccurrence>(list, delegate
+			requestList.Add(aPIRequestStoryMissionStart);
+			yield return APIAgent.Instance.AccessHidden<uUserRaidBossOccurrence>(requestList, delegate
 			{
 				OnSuccessStart();
 			}, delegate
@@ -264,8 +264,8 @@ public class UIScreenStoryEzTimeline : UIScreen
 			StoryQuestStageData storyQuestStageData = masterDataManager.Instance.GetStoryQuestStageData(stageId);
 			int existRewardEffect = storyQuestStageData.ExistRewardEffect;
 			// A reward effect of 1 gets a 2-second fade, any other value 1 second.
-			int num = ((existRewardEffect != 1) ? 1 : 2);
-			float time = num;
+			int fadeSeconds = ((existRewardEffect != 1) ? 1 : 2);
+			float time = fadeSeconds;
 			StoryQuestNpcData npcData = masterDataManager.Instance.GetStoryQuestNpcDataFromAreaId(areaId);
 			StoryQuestStageData stageData = masterDataManager.Instance.GetStoryQuestStageData(stageId);
 			StoryQuestMissionData missionData = masterDataManager.Instance.GetStoryQuestLastMissionData(stageId);
