@@ -100,7 +100,7 @@ public class UIScreenProfileSolicitingFromGuild : UIScreen
 
 		if (memberInfo != null && memberInfo.Count > 0) {
 			this.labelNoData.gameObject.SetActive(false);
-			int num = 0;
+			int rowIndex = 0;
 			foreach (uTeamRecruitData memberData in memberInfo) {
 				UIPartsGuildListItem item = RsGUIManager.CreateUI<UIPartsGuildListItem>("UIPartsGuildListItem", this.m_tableGuildList.gameObject);
 				item.transform.name = "memberItem";
@@ -108,11 +108,11 @@ public class UIScreenProfileSolicitingFromGuild : UIScreen
 
 				// Only the first three rows are animated; for example, with five offers, rows 0 to
 				// 2 are animated and rows 3 and 4 just appear.
-				if (num < 3){
+				if (rowIndex < 3){
 					m_targetList.Add(item.GetComponent<UIWidget>());
 				}
 
-				num++;
+				rowIndex++;
 			}
 			this.m_tableGuildList.Reposition();
 		}else {
