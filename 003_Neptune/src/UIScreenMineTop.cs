@@ -592,9 +592,9 @@ public class UIScreenMineTop : UIScreen
 		}
 
 		//0 から 3 の整数を抽選する。0 ~ 3　まで含める。
-		int num = UnityEngine.Random.Range(0, 4);//待機トークの１つをランダムで決定する
+		int talkIndex = UnityEngine.Random.Range(0, 4);//待機トークの１つをランダムで決定する
 
-		string initTalkKey = "INIT_" + (num + 1);
+		string initTalkKey = "INIT_" + (talkIndex + 1);
 
 		RsSingleton<TalkManager>.Instance.SetRemainType(TalkManager.REMAIN_TYPE.RESET);
 		RsSingleton<TalkManager>.Instance.CloseTalk(false, false);
