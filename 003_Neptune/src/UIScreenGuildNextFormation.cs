@@ -489,9 +489,9 @@ public class UIScreenGuildNextFormation : UIScreen
 	{
 		// The front member's nickname is the first placeholder and the back member's is the
 		// second. The request below sends them in the same order as userId1 and userId2.
-		string str = string.Format("{0}と\n{1}を\n入れ替えますが、よろしいですか？", frontToBackUser.userData.nickname, backToFrontUser.userData.nickname);
+		string message = string.Format("{0}と\n{1}を\n入れ替えますが、よろしいですか？", frontToBackUser.userData.nickname, backToFrontUser.userData.nickname);
 
-		UIDialogMsg.ShowDialog(string.Empty, str, UIDialog.CommandType.YesNo, (x) =>
+		UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.YesNo, (x) =>
 		{
 			if (x == RsCommandValue.OK)
 			{
