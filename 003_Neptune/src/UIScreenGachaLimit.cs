@@ -166,10 +166,10 @@ public class UIScreenGachaLimit : UIScreenGachaBase
 
 	protected override List<APIRequestBase> CreateRequestList_Init(int gachaThemeId)
 	{
-		List<APIRequestBase> list = new List<APIRequestBase>();
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
 		APIRequestUserMarquee aPIRequestUserMarquee = new APIRequestUserMarquee();
 		aPIRequestUserMarquee.SetCategory(this.info.category);
-		list.Add(aPIRequestUserMarquee);
+		requestList.Add(aPIRequestUserMarquee);
 		APIRequestGachaStatus aPIRequestGachaStatus = new APIRequestGachaStatus();
 		aPIRequestGachaStatus.gachaThemeIds = new List<int>();
 		aPIRequestGachaStatus.gachaThemeIds.Add(this.MainGachaTheme.gachaThemeId);
@@ -177,13 +177,13 @@ public class UIScreenGachaLimit : UIScreenGachaBase
 		{
 			aPIRequestGachaStatus.gachaThemeIds.Add(this.SpecialGachaTheme.gachaThemeId);
 		}
-		list.Add(aPIRequestGachaStatus);
+		requestList.Add(aPIRequestGachaStatus);
 		APIRequestGachaLimitBonus aPIRequestGachaLimitBonus = new APIRequestGachaLimitBonus();
 		aPIRequestGachaLimitBonus.gachaThemeId = gachaThemeId;
-		list.Add(aPIRequestGachaLimitBonus);
+		requestList.Add(aPIRequestGachaLimitBonus);
 		APIRequestJobAvatarList aPIRequestJobAvatarList = new APIRequestJobAvatarList();
 		aPIRequestJobAvatarList.targetUserId = masterDataManager.Instance.UserStatus.playerInfo.userId;
-		list.Add(aPIRequestJobAvatarList);
+		requestList.Add(aPIRequestJobAvatarList);
 		APIRequestDatabaseUnityConstList aPIRequestDatabaseUnityConstList = new APIRequestDatabaseUnityConstList();
 		aPIRequestDatabaseUnityConstList.unityKeyList = new List<string>();
 		// The set-list key differs by draw kind; SetToggleTimer and CoroutineExecEnd read the
@@ -198,13 +198,13 @@ public class UIScreenGachaLimit : UIScreenGachaBase
 		{
 			aPIRequestDatabaseUnityConstList.unityKeyList.Add("gachaSetList");
 		}
-		list.Add(aPIRequestDatabaseUnityConstList);
+		requestList.Add(aPIRequestDatabaseUnityConstList);
 		// Server time is requested only when a countdown timer exists to sync.
 		if (this.stateTimer != null)
 		{
-			list.Add(new APIRequestSystemGetTime());
+			requestList.Add(new APIRequestSystemGetTime());
 		}
-		return list;
+		return requestList;
 	}
 
 	protected override IEnumerator SetView(bool _anim = true)
@@ -377,10 +377,10 @@ public class UIScreenGachaLimit : UIScreenGachaBase
 				int today2 = 0;
 				// Themes and sequence numbers are parallel lists; a theme not found leaves the
 				// sequence at 0, so the search below looks for sequence numbers 1 to 3.
-				int num = setList.themeList.FindIndex((int x) => x == this.gachaThemeId);
-				if (0 <= num)
+				int themeIndex = setList.themeList.FindIndex((int x) => x == this.gachaThemeId);
+				if (0 <= themeIndex)
 				{
-					idx4 = setList.seqList[num];
+					idx4 = setList.seqList[themeIndex];
 				}
 				string[] timer2 = new string[]
 				{
