@@ -169,16 +169,16 @@ public class UIScreenCastleTop : UIScreen
 		m_IsTextLoad = false;
 		// Both requests go in one hidden call; the response callback stores the shop 16 and 17
 		// exchange entries that Init later scans for new products.
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		List<object> list2 = new List<object>();
+		List<APIRequestBase> requestList = new List<APIRequestBase>();
+		List<object> shopIds = new List<object>();
 		// Shop ids 16 and 17 are read back as the SR and SSR exchange entries in the response
 		// callback.
-		list2.Add(16);
-		list2.Add(17);
+		shopIds.Add(16);
+		shopIds.Add(17);
 		APIRequestShopList aPIRequestShopList = new APIRequestShopList();
 		aPIRequestShopList.shopType = 2;
-		aPIRequestShopList.shopIdList = list2;
-		list.Add(aPIRequestShopList);
+		aPIRequestShopList.shopIdList = shopIds;
+		requestList.Add(aPIRequestShopList);
 		APIRequestShopNewInformation aPIRequestShopNewInformation = new APIRequestShopNewInformation();
 		aPIRequestShopNewInformation.placeIds = new List<object>();
 		// Place ids 2, 3 and 4 are the raid, coin and market places matched in Init's switch on
@@ -186,8 +186,8 @@ public class UIScreenCastleTop : UIScreen
 		aPIRequestShopNewInformation.placeIds.Add(2);
 		aPIRequestShopNewInformation.placeIds.Add(3);
 		aPIRequestShopNewInformation.placeIds.Add(4);
-		list.Add(aPIRequestShopNewInformation);
-		APIAgent.Instance.AccessHidden<uShopList>(list, delegate(uShopList res)
+		requestList.Add(aPIRequestShopNewInformation);
+		APIAgent.Instance.AccessHidden<uShopList>(requestList, delegate(uShopList res)
 		{
 			RsSingleton<UISupporter>.Instance.RaibowOrbSR = res.exchange.Find((uShopListData x) => x.shopId == 16);
 			RsSingleton<UISupporter>.Instance.RaibowOrbSSR = res.exchange.Find((uShopListData x) => x.shopId == 17);
@@ -736,8 +736,8 @@ public class UIScreenCastleTop : UIScreen
 		if (exchangeTicketLimitItemId == 0)
 		{
 			// Range(0, 4) with int bounds yields 0 to 3, so keys are INIT_1 to INIT_4.
-			int num = UnityEngine.Random.Range(0, 4);
-			string talkKey = "INIT_" + (num + 1);
+			int talkIndex = UnityEngine.Random.Range(0, 4);
+			string talkKey = "INIT_" + (talkIndex + 1);
 			RsSingleton<TalkManager>.Instance.SetRemainType(TalkManager.REMAIN_TYPE.RESET);
 			RsSingleton<TalkManager>.Instance.CloseTalk();
 			RsSingleton<TalkManager>.Instance.SetEventData(base.gameObject.transform, "evt_talk_palace_001");
