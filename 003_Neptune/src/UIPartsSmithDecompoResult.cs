@@ -51,7 +51,7 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 	public void SetResultItems()
 	{
 		uUserStatusData playerInfo = masterDataManager.Instance.UserStatus.playerInfo;
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		Dictionary<int, int> itemCounts = new Dictionary<int, int>();
 		if (masterDataManager.smithWork.decompositionData.type == DecompositionData.Type.ForItem)
 		{
 			foreach (KeyValuePair<int, int> item in masterDataManager.smithWork.decompositionData.materialUserItemMap)
@@ -88,7 +88,7 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 					int itemId = resultAssetData.itemList[j].data.ItemId;
 					// Adds up counts for the same item across all results; for example, 2 and 3 of
 					// one item become 5.
-					dictionary[itemId] = (dictionary.ContainsKey(itemId) ? (dictionary[itemId] + resultAssetData.itemList[j].num) : resultAssetData.itemList[j].num);
+					itemCounts[itemId] = (itemCounts.ContainsKey(itemId) ? (itemCounts[itemId] + resultAssetData.itemList[j].num) : resultAssetData.itemList[j].num);
 				}
 			}
 			UIPartsDecompoGenItemList _moneyList = RsGUIManager.CreateUI<UIPartsDecompoGenItemList>("UIPartsDecompoGenItemList", widgetTargetManaPos.gameObject);
@@ -100,7 +100,7 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 				_moneyList.textureIcon.mainTexture = x;
 			});
 			// Item 67 is shown in its own coin widget and skipped in the general list below.
-			if (dictionary.ContainsKey(67))
+			if (itemCounts.ContainsKey(67))
 			{
 				uUserItemListData userItem = masterDataManager.Instance.GetUserItem(67);
 				UIPartsDecompoGenItemList uIPartsDecompoGenItemList = RsGUIManager.CreateUI<UIPartsDecompoGenItemList>("UIPartsDecompoGenItemList", widgetTargetCoinPos.gameObject);
@@ -112,7 +112,7 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 				if (userItem != null)
 				{
 					uIPartsDecompoGenItemList.labelAfterValue.text = $"{userItem.itemLife:N0}";
-					uIPartsDecompoGenItemList.labelAfterValueDiff.text = $"{dictionary[67]:N0}";
+					uIPartsDecompoGenItemList.labelAfterValueDiff.text = $"{itemCounts[67]:N0}";
 				}
 				else
 				{
@@ -126,12 +126,12 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 			{
 				widgetCoin.gameObject.SetActive(value: false);
 			}
-			bool flag = false;
-			foreach (KeyValuePair<int, int> item2 in dictionary)
+			bool hasOtherItem = false;
+			foreach (KeyValuePair<int, int> item2 in itemCounts)
 			{
 				if (item2.Key != 67)
 				{
-					flag = true;
+					hasOtherItem = true;
 					ItemData itemData2 = masterDataManager.Instance.GetItemData(item2.Key);
 					uUserItemListData userItem2 = masterDataManager.Instance.GetUserItem(item2.Key);
 					UIPartsDecompoGenItemList uIPartsDecompoGenItemList2 = RsGUIManager.CreateUI<UIPartsDecompoGenItemList>("UIPartsDecompoGenItemList", tableTargetItemPos.gameObject);
@@ -150,7 +150,7 @@ public class UIPartsSmithDecompoResult : MonoBehaviour
 				}
 			}
 			tableTargetItemPos.Reposition();
-			if (flag)
+			if (hasOtherItem)
 			{
 				// Set only when some item other than 67 was added; if none was, the item section
 				// is hidden.
