@@ -123,35 +123,35 @@ public class UIPartsJobLvUpBonusList : MonoBehaviour
         // attack, physical defence, magic defence.
         if (data.MasterBonus11 > 0)
         {
-            tmp_class class1 = new tmp_class();
-            class1.name = 0;    //物攻
-            class1.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus11, false);
-            class1.attack_defence = 1;//トグル色は攻撃
-            bonusList.Add(class1);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 0;    //物攻
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus11, false);
+            bonus.attack_defence = 1;//トグル色は攻撃
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus12 > 0)
         {
-            tmp_class class2 = new tmp_class();
-            class2.name = 1;     //魔攻
-            class2.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus12, false);
-            class2.attack_defence = 1;//トグル色は攻撃
-            bonusList.Add(class2);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 1;     //魔攻
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus12, false);
+            bonus.attack_defence = 1;//トグル色は攻撃
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus13 > 0)
         {
-            tmp_class class3 = new tmp_class();
-            class3.name = 2;   //物防
-            class3.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus13, false);
-            class3.attack_defence = 0;//トグル色は防御
-            bonusList.Add(class3);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 2;   //物防
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus13, false);
+            bonus.attack_defence = 0;//トグル色は防御
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus14 > 0)
         {
-            tmp_class class4 = new tmp_class();
-            class4.name = 3;    //魔防
-            class4.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus14, false);
-            class4.attack_defence = 0;//トグル色は防御
-            bonusList.Add(class4);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 3;    //魔防
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus14, false);
+            bonus.attack_defence = 0;//トグル色は防御
+            bonusList.Add(bonus);
         }
 
         //１列か２列か
@@ -210,35 +210,35 @@ public class UIPartsJobLvUpBonusList : MonoBehaviour
 
         if (data.MasterBonus21 > 0)
         {
-            tmp_class class1 = new tmp_class();
-            class1.name = 0;    //物攻
-            class1.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus21, false);
-            class1.attack_defence = 1;//トグル色は攻撃
-            bonusList.Add(class1);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 0;    //物攻
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus21, false);
+            bonus.attack_defence = 1;//トグル色は攻撃
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus22 > 0)
         {
-            tmp_class class2 = new tmp_class();
-            class2.name = 1;     //魔攻
-            class2.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus22, false);
-            class2.attack_defence = 1;//トグル色は攻撃
-            bonusList.Add(class2);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 1;     //魔攻
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus22, false);
+            bonus.attack_defence = 1;//トグル色は攻撃
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus23 > 0)
         {
-            tmp_class class3 = new tmp_class();
-            class3.name = 2;   //物防
-            class3.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus23, false);
-            class3.attack_defence = 0;//トグル色は防御
-            bonusList.Add(class3);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 2;   //物防
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus23, false);
+            bonus.attack_defence = 0;//トグル色は防御
+            bonusList.Add(bonus);
         }
         if (data.MasterBonus24 > 0)
         {
-            tmp_class class4 = new tmp_class();
-            class4.name = 3;    //魔防
-            class4.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus24, false);
-            class4.attack_defence = 0;//トグル色は防御
-            bonusList.Add(class4);
+            tmp_class bonus = new tmp_class();
+            bonus.name = 3;    //魔防
+            bonus.num = JobAvatarData.CalcBonusRatingStr(data.MasterBonus24, false);
+            bonus.attack_defence = 0;//トグル色は防御
+            bonusList.Add(bonus);
         }
 
         //１列か２列か
