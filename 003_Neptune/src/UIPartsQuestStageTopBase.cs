@@ -55,12 +55,12 @@ public class UIPartsQuestStageTopBase : UIPartsQuestBase
 		if( posSlideList == null )
 		{
 			posSlideList = new List<Vector2>();
-			foreach( GameObject obj in slideList )
+			foreach( GameObject slideObject in slideList )
 			{
 				Vector2 vec;
 				vec		= new Vector2();
-				vec.x	= obj.transform.localPosition.x;
-				vec.y	= obj.transform.localPosition.y;
+				vec.x	= slideObject.transform.localPosition.x;
+				vec.y	= slideObject.transform.localPosition.y;
 				posSlideList.Add( vec );
 			}
 		}
