@@ -121,11 +121,11 @@ public class UIPartsPVPPtHistoryItem : MonoBehaviour {
 			// A missing or unparsable date falls back to the fixed "--月--日" text and logs a
 			// warning.
 			DateTime dateTime = System.DateTime.MinValue;
-			bool flag = false;
+			bool isParsed = false;
 			if (Result != null && !string.IsNullOrEmpty (Result.date)) {
-				flag = System.DateTime.TryParse (Result.date, out dateTime);
+				isParsed = System.DateTime.TryParse (Result.date, out dateTime);
 			}
-			if (flag) {
+			if (isParsed) {
 				label_date.text = UISupporter.GetDateString(dateTime);
 			} else {
 				LogHelper.LogWarning ("Pvp Pt Histroy DateTime Parse Error!");
