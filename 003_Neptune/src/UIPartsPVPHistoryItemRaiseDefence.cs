@@ -8,9 +8,9 @@ public class UIPartsPVPHistoryItemRaiseDefence : UIPartsPVPHistoryItemBase
 		}
 		string textTopic = string.Empty;
 		// From the defender's view, any non-loss keeps the rank and a loss drops it.
-		bool flag = data.result.total != uBattleTowerBattleResult.eResult.Lose;
+		bool isRankKept = data.result.total != uBattleTowerBattleResult.eResult.Lose;
 		string eTEXT = "PVP_HISTORY_RAISE_DOWN";
-		if (flag)
+		if (isRankKept)
 		{
 			eTEXT = "PVP_HISTORY_RAISE_KEEP";
 		}
