@@ -53,10 +53,10 @@ public class UIPartsFullMoonStairSelect : MonoBehaviour
         this.callBack = callBack;
         this.RewardList = rewardList;
         this.beforeFloor = currentFloor;
-        // num is how many floors the player may climb at most. It defaults to 3 and is reduced
+        // maxClimb is how many floors the player may climb at most. It defaults to 3 and is reduced
         // near the last normal quest.
         int maxStair = UIFullMoon.MaxFloor();
-        int num = 3;
+        int maxClimb = 3;
         this.nowFloor.text = currentFloor.ToString();
         UIFullMoon.SetReward(this.rewardItemList);
         ExtendRewardData questClearReward = UIFullMoon.GetQuestClearReward(0);
@@ -77,7 +77,7 @@ public class UIPartsFullMoonStairSelect : MonoBehaviour
         // choice and its Room_Center animation object are destroyed.
         if (selectQuestId == normalLastQuestId - 1)
         {
-            num = 2;
+            maxClimb = 2;
             UnityEngine.Object.Destroy(this.chice[1]);
             // Destroyed entries read as null on later passes, so they are skipped.
             for (int i = 0; i < this.animController.objList.Length; i++)
@@ -94,7 +94,7 @@ public class UIPartsFullMoonStairSelect : MonoBehaviour
         }
         else if (selectQuestId == normalLastQuestId)
         {
-            num = 1;
+            maxClimb = 1;
             UnityEngine.Object.Destroy(this.chice[0]);
             UnityEngine.Object.Destroy(this.chice[2]);
             for (int i = 0; i < this.animController.objList.Length; i++)
@@ -112,9 +112,9 @@ public class UIPartsFullMoonStairSelect : MonoBehaviour
         }
         // With a single step the text says climbing completes the normal stage. Otherwise it
         // states the maximum climb.
-        if(num != 1)
+        if(maxClimb != 1)
         {
-            this.nextFloorInfoLabel.text = "最大で現在の階層から" + num + "階層上へ行く事ができます！";
+            this.nextFloorInfoLabel.text = "最大で現在の階層から" + maxClimb + "階層上へ行く事ができます！";
         }
         else
         {
