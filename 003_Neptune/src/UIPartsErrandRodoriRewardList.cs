@@ -31,9 +31,9 @@ public class UIPartsErrandRodoriRewardList : MonoBehaviour
 		uDoorQuestRewardList firstReward = status.rewardList[0];
 		if (firstReward != null)
 		{
-			string text = string.Format("{0:#,0}", status.borderPoint);
-			rewardBorderPointLabel.text = text;
-			UISupporter.SetToggleLabel(toggleRewardBorderPointLabel, text);
+			string borderPointText = string.Format("{0:#,0}", status.borderPoint);
+			rewardBorderPointLabel.text = borderPointText;
+			UISupporter.SetToggleLabel(toggleRewardBorderPointLabel, borderPointText);
 			ShowReward(status, rewardItemTexture);
 			string assetNameAndNum = AssetSupport.GetAssetNameAndNum((masterDataManager.eAssetCategory)firstReward.assetCategoryId, firstReward.assetValue, firstReward.assetNum);
 			rewardNameLabel.text = assetNameAndNum;
