@@ -68,8 +68,8 @@ public class UIPartsBannerBase : MonoBehaviour
 			int loginNum = masterDataManager.Instance.SystemBannerList.loginNum;
 			// Days left in a 7-day cycle: 10 logins give 7 - 3 = 4. A multiple of 7 gives 7, never
 			// 0.
-			int num = 7 - loginNum % 7;
-			spriteCount.spriteName = num.ToString();
+			int daysLeft = 7 - loginNum % 7;
+			spriteCount.spriteName = daysLeft.ToString();
 		}
 		if (view != null)
 		{
