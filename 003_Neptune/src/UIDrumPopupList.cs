@@ -78,9 +78,9 @@ public class UIDrumPopupList : MonoBehaviour {
 			if (0 < items.Count) valueString = items [0];
 		}
 		else {
-			string s = mSelectedItem;
+			string selected = mSelectedItem;
 			mSelectedItem = null;
-			valueString = s;
+			valueString = selected;
 		}
 	}
 	
