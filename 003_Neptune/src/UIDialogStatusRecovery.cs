@@ -1358,8 +1358,8 @@ public class UIDialogStatusRecovery : UIDialog
 	{
 		if (BattleManager.Instance.questType == BattleManager.QUEST_TYPE.MINE)
 		{
-			string str = "合金鉱山を出ると再入場できません。\n合金鉱山を出てよろしいですか？";
-			UIDialogMsg.ShowDialog(string.Empty, str, UIDialog.CommandType.OkCancel,
+			string message = "合金鉱山を出ると再入場できません。\n合金鉱山を出てよろしいですか？";
+			UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OkCancel,
 				x =>
 				{
 					if (x == RsCommandValue.OK)
