@@ -398,11 +398,11 @@ public class UIDialogRegiserUser : UIDialog {
 		request.delete = (BtnBookMarkGuild.booleanValue) ? 0 : 1;
 		request.targetTeamId = masterDataManager.guildWork.GuildData.teamId;
 		APIAgent.Instance.Access<APIResponseBase>(request, (res) => {
-				string text;
+				string message;
 				// The toggle is still the pre-call value here, so true means the add succeeded.
-				if(BtnBookMarkGuild.booleanValue){text = "ギルドをブックマークしました";}
-				else{ text = "ギルドブックマークを解除しました";}
-				UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, (x) => 
+				if(BtnBookMarkGuild.booleanValue){message = "ギルドをブックマークしました";}
+				else{ message = "ギルドブックマークを解除しました";}
+				UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, (x) => 
 				{
 					//通信判定用ここで終了
 					BtnBookMarkGuild.booleanValue = !BtnBookMarkGuild.booleanValue;
