@@ -28,7 +28,7 @@ public class UIDialogPresentBoxReceiveConfirm : UIDialog
 	protected override IEnumerator Init()
 	{
 		int cnt = masterDataManager.Instance.PrizeReceive.prizeReceiveIds.Count;
-		int num = (masterDataManager.Instance.PrizeReceive.divideRewardList == null) ? 0 : masterDataManager.Instance.PrizeReceive.divideRewardList.Count;
+		int divideNum = (masterDataManager.Instance.PrizeReceive.divideRewardList == null) ? 0 : masterDataManager.Instance.PrizeReceive.divideRewardList.Count;
 		// Indexes prizeReceiveIds[0] straight away, so an empty list throws here, before the cnt
 		// checks below.
 		uPrizeListData _data = this.ListForTableView.Find(
@@ -64,14 +64,14 @@ public class UIDialogPresentBoxReceiveConfirm : UIDialog
 		}
 		else if (cnt > 1)
 		{
-			// num counts the entries in divideRewardList, and a null list counts as zero.
-			if (num > 0)
+			// divideNum counts the entries in divideRewardList, and a null list counts as zero.
+			if (divideNum > 0)
 			{
 				LabelMessage.text = string.Concat(new object[]
 				{
 					cnt,
 					"件のプレゼントを受け取りました\n",
-					num,
+					divideNum,
 					"個の武具を自動分解しました"
 				});
 			}
