@@ -32,16 +32,16 @@ public class UIDialogPVPPtHistory : UIDialog, UITableViewListener
 		if (this.ListForTableView != null)
 		{
 			List<UIWidget> widgetList = new List<UIWidget>();
-			List<UIWidget> list = this.TableView.GetWidgetList();
+			List<UIWidget> allWidgets = this.TableView.GetWidgetList();
 			// Only the first CANVAS_FADE_ITEM_NUM (7) cells get the fade animation; later cells
 			// just appear.
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < allWidgets.Count; i++)
 			{
 				if (i >= UIDialogPVPPtHistory.CANVAS_FADE_ITEM_NUM)
 				{
 					break;
 				}
-				widgetList.Add(list[i]);
+				widgetList.Add(allWidgets[i]);
 			}
 			this.canvas.AddTargetList(0, widgetList, null, null);
 			this.canvas.CanvasIn();
@@ -65,25 +65,25 @@ public class UIDialogPVPPtHistory : UIDialog, UITableViewListener
 		{
 			return null;
 		}
-		List<APIResponseBattleTowerDailyHistoryData> list = new List<APIResponseBattleTowerDailyHistoryData>();
-		DateTime dateTime = DateTime.Parse(masterDataManager.Instance.UserStatus.playerInfo.createTime);
+		List<APIResponseBattleTowerDailyHistoryData> filtered = new List<APIResponseBattleTowerDailyHistoryData>();
+		DateTime createDay = DateTime.Parse(masterDataManager.Instance.UserStatus.playerInfo.createTime);
 		// Drops the time of day so every history entry from the creation day is kept.
-		dateTime = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day);
+		createDay = new DateTime(createDay.Year, createDay.Month, createDay.Day);
 		foreach (APIResponseBattleTowerDailyHistoryData apiresponseBattleTowerDailyHistoryData in src)
 		{
-			DateTime dateTime2 = DateTime.Parse(apiresponseBattleTowerDailyHistoryData.date);
-			if (dateTime2 >= dateTime)
+			DateTime historyDate = DateTime.Parse(apiresponseBattleTowerDailyHistoryData.date);
+			if (historyDate >= createDay)
 			{
-				list.Add(apiresponseBattleTowerDailyHistoryData);
+				filtered.Add(apiresponseBattleTowerDailyHistoryData);
 			}
 			// Stops after ITEM_MAX_NUM (50) kept entries, taken in the order the source list gives
 			// them.
-			if (list.Count >= UIDialogPVPPtHistory.ITEM_MAX_NUM)
+			if (filtered.Count >= UIDialogPVPPtHistory.ITEM_MAX_NUM)
 			{
 				break;
 			}
 		}
-		return list;
+		return filtered;
 	}
 
 	private bool IsValied(APIResponseBattleTowerDailyHistoryData data)
@@ -94,15 +94,15 @@ public class UIDialogPVPPtHistory : UIDialog, UITableViewListener
 			return false;
 		}
 		DateTime dateTime;
-		bool flag = DateTime.TryParse(data.date, out dateTime);
+		bool isParsed = DateTime.TryParse(data.date, out dateTime);
 		LogHelper.Log(string.Concat(new object[]
 		{
 			"datetime : date ",
 			dateTime.ToShortDateString(),
 			"   result : ",
-			flag
+			isParsed
 		}));
-		return flag;
+		return isParsed;
 	}
 
 	private void OnClickClose()
