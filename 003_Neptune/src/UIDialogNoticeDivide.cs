@@ -52,10 +52,10 @@ public class UIDialogNoticeDivide : UIDialog
     yield break;
   }
 
-  private string FormatValue(int num)
+  private string FormatValue(int value)
   {
     // Groups thousands with no decimals. Example: 1234567 shows as "1,234,567".
-    return string.Format("{0:#,0}", (object) num);
+    return string.Format("{0:#,0}", (object) value);
   }
 
   public void Boot(Action callback, int manaBefore, int manaAfter)
