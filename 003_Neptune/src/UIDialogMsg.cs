@@ -245,8 +245,7 @@ public class UIDialogMsg : UIDialog
 
 	public void SetEnableAllButton(bool isEnable)
 	{
-		UIButtonTween[] array = buttonArray;
-		foreach (UIButtonTween uIButtonTween in array)
+		foreach (UIButtonTween uIButtonTween in buttonArray)
 		{
 			UISupporter.SetEnableButtonTween(uIButtonTween, isEnable);
 		}
