@@ -338,21 +338,21 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 	private void cbSuccessForTeamJoinRequestAuto()
 	{
 		LogHelper.Log("cbSuccessForTeamJoinRequestAuto");
-		string text = masterDataManager.guildWork.GuildData.teamName + "に\n加わりました";
+		string message = masterDataManager.guildWork.GuildData.teamName + "に\n加わりました";
 		// The longer welcome text is shown only on the first join recorded on this device; the
 		// PlayerPrefs flag is set before the dialog, so later joins get the short message.
 		int @int = PlayerPrefs.GetInt("NEW_GUILD_ENTRY", 0);
 		if (@int == 0)
 		{
 			PlayerPrefs.SetInt("NEW_GUILD_ENTRY", 1);
-			text = string.Concat(new object[]
+			message = string.Concat(new object[]
 			{
 				"[ff9900]",
 				masterDataManager.guildWork.GuildData.teamName,
 				"[-]\nに加入しました！\n\nギルドメンバーに挨拶しよう！"
 			});
 		}
-		UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate(int x)
+		UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate(int x)
 		{
 			RsGUIManager.RemoveDialogAll(true, null, false);
 		});
@@ -436,10 +436,10 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 		this.TableView.AddObjToPool(obj);
 		// Only cells carrying a UIViewGuildCommonSummary are reset; the object is pooled either
 		// way.
-		UIViewGuildCommonSummary component = obj.GetComponent<UIViewGuildCommonSummary>();
-		if (component != null)
+		UIViewGuildCommonSummary summary = obj.GetComponent<UIViewGuildCommonSummary>();
+		if (summary != null)
 		{
-			component.Reset();
+			summary.Reset();
 			Debug.LogWarning("@@@@@ OKKOKOKO");
 		}
 	}
