@@ -341,8 +341,7 @@ public class UIDialogGuildSearchResult : UIDialog, UITableViewListener, UITableV
 		string message = masterDataManager.guildWork.GuildData.teamName + "に\n加わりました";
 		// The longer welcome text is shown only on the first join recorded on this device; the
 		// PlayerPrefs flag is set before the dialog, so later joins get the short message.
-		int @int = PlayerPrefs.GetInt("NEW_GUILD_ENTRY", 0);
-		if (@int == 0)
+		if (PlayerPrefs.GetInt("NEW_GUILD_ENTRY", 0) == 0)
 		{
 			PlayerPrefs.SetInt("NEW_GUILD_ENTRY", 1);
 			message = string.Concat(new object[]
