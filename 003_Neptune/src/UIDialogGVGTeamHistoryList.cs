@@ -197,8 +197,8 @@ public class UIDialogGVGTeamHistoryList : UIDialog, UITableViewListener
 		{
 			foreach (uGuildbattleTeamHistorySchedule elm in temp.scheduleList)
 			{
-				string str = UISupporter.GetDateString(System.DateTime.Parse(elm.startTime)) + "〜" + UISupporter.GetDateStringNoYear(System.DateTime.Parse(elm.endTime));
-				Custom_ScheduleList.AddItem(str);
+				string period = UISupporter.GetDateString(System.DateTime.Parse(elm.startTime)) + "〜" + UISupporter.GetDateStringNoYear(System.DateTime.Parse(elm.endTime));
+				Custom_ScheduleList.AddItem(period);
 			}
 			Custom_ScheduleList.valueIndex = 0;
 		}
