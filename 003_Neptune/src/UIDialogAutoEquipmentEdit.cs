@@ -574,10 +574,10 @@ public class UIDialogAutoEquipmentEdit : UIDialog
 
 		// The message key ends in the priority's integer value. When no message exists for that
 		// key, this fixed text is used.
-		string text = message != null ? message.Message : "装備を変更しました";
+		string noticeText = message != null ? message.Message : "装備を変更しました";
 
 		// トーストに表示
-		masterDataManager.statusWork.noticeText = text;
+		masterDataManager.statusWork.noticeText = noticeText;
 
 		if (OnDeckChangedCallback != null)
 		{
