@@ -252,18 +252,18 @@ public class APIRequestResult
 
 	public void SetDataMsg(Dictionary<string, object> msgData)
 	{
-		object obj;
+		object entry;
 	
 		// The server status is cast without a range check, so an unknown number becomes an unnamed
 		// STATUS value and is then handled as an error.
-		if ( msgData.TryGetValue("venus_status", out obj) ) {
-			m_eStatus = (STATUS)System.Convert.ToInt32(obj);
+		if ( msgData.TryGetValue("venus_status", out entry) ) {
+			m_eStatus = (STATUS)System.Convert.ToInt32(entry);
 		} else {
 			m_eStatus = STATUS.NOVENUS;
 		}
 
-		if ( msgData.TryGetValue("update", out obj) ) {
-			Dictionary<string, object> updates = (Dictionary<string, object>)obj;
+		if ( msgData.TryGetValue("update", out entry) ) {
+			Dictionary<string, object> updates = (Dictionary<string, object>)entry;
             // A missing or null entry leaves no update: 0 for the app version and an empty
             // manifest name. If update is absent, the old values are kept.
             m_nVersionUpdateForApplication = updates.ContainsKey("app") && updates["app"] != null ? System.Convert.ToInt32(updates["app"]) : NO_VERSION_UPDATE;
@@ -274,26 +274,26 @@ public class APIRequestResult
 
 		// Maintenance details are read only when the status is MAINTENANCE. info["type"] and
 		// info["detailUrl"] throw if those keys are absent.
-		if ( m_eStatus == STATUS.MAINTENANCE && msgData.TryGetValue("maintenance", out obj) ) {
+		if ( m_eStatus == STATUS.MAINTENANCE && msgData.TryGetValue("maintenance", out entry) ) {
 			m_maintenance = true;
-			Dictionary<string, object> info = (Dictionary<string, object>)obj;
+			Dictionary<string, object> info = (Dictionary<string, object>)entry;
 			m_eMaintenanceType = (MAINTENANCE_TYPE)( info["type"] != null ? System.Convert.ToInt32(info["type"]) : 0 );
 			m_strMaintenanceUrl = info["detailUrl"] != null ? System.Convert.ToString(info["detailUrl"]) : string.Empty;
 		}
 
 		// result
 		if ( m_eStatus == STATUS.SUCCESS ) {
-			bool hasErrror = msgData.TryGetValue("errorList", out obj);
+			bool hasErrror = msgData.TryGetValue("errorList", out entry);
 			if ( hasErrror ) {
-				List<System.Object> errList = obj as List<System.Object>;
+				List<System.Object> errList = entry as List<System.Object>;
 				// Only the first entry of errorList is kept; the status stays SUCCESS, so this is
 				// a soft message, not a failure.
 				if ( errList != null && errList.Count > 0 ) { ErrorKeyForSimpleMessage = (string)errList[0]; }
 				m_eStatus = STATUS.SUCCESS;
 			}
 
-			if ( msgData.TryGetValue("resData", out obj) ) {
-				Dictionary<string, object> dict = (Dictionary<string, object>)obj;
+			if ( msgData.TryGetValue("resData", out entry) ) {
+				Dictionary<string, object> dict = (Dictionary<string, object>)entry;
 				int ct = 0;
 
 				// Entries whose value is not a map are skipped. Add throws if a key is already
