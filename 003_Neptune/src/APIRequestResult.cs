@@ -283,8 +283,7 @@ public class APIRequestResult
 
 		// result
 		if ( m_eStatus == STATUS.SUCCESS ) {
-			bool hasErrror = msgData.TryGetValue("errorList", out entry);
-			if ( hasErrror ) {
+			if ( msgData.TryGetValue("errorList", out entry) ) {
 				List<System.Object> errList = entry as List<System.Object>;
 				// Only the first entry of errorList is kept; the status stays SUCCESS, so this is
 				// a soft message, not a failure.
