@@ -54,7 +54,7 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 	/// With isActive true the label is never reactivated, only its text is set. The table is
 	/// repositioned in every case.
 	/// </summary>
-	private void SetupLabelAlert(bool isActive, string text)
+	private void SetupLabelAlert(bool isActive, string alertText)
 	{
 		if (labelAlertArmsEnhance != null)
 		{
@@ -64,7 +64,7 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 			}
 			else
 			{
-				labelAlertArmsEnhance.text = text;
+				labelAlertArmsEnhance.text = alertText;
 			}
 		}
 		tableWindow.repositionNow = true;
