@@ -181,8 +181,7 @@ public class UIDialogMsg : UIDialog
 
 	private static UIDialogMsg GetMsgBase(Action<int> _act, UIScreen.Tag _tag = UIScreen.Tag.None)
 	{
-		UIDialogMsg diag = RsGUIManager.ReqDialogWithTag<UIDialogMsg>("UIDialogMsg", false, _act, _tag);
-		return diag;
+		return RsGUIManager.ReqDialogWithTag<UIDialogMsg>("UIDialogMsg", false, _act, _tag);
 	}
 
 	public static UIDialogMsg ShowDialogServerError(string title, string main, Action<int> act, string buttonText = "OK", bool is2nd = false)
