@@ -485,9 +485,9 @@ public class UIScreenMetalRushQuest : UIScreen
 					request
 					, res =>
 					{
-						var request2 = new APIRequestWorldQuestMovieList();
+						var movieListRequest = new APIRequestWorldQuestMovieList();
 						APIAgent.Instance.AccessHiddenForever<uWorldQuestMovieList>(
-								request2
+								movieListRequest
 								, response =>
 								{
 									UIDialogLoadingConnect.SetForceHide();
