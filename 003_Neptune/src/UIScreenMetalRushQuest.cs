@@ -601,9 +601,7 @@ public class UIScreenMetalRushQuest : UIScreen
 
     Dictionary<string, object> UnityCOnstJsonToDictionary(string jsonRaw)
     {
-        Dictionary<string,object> dictionary=null;
-        dictionary = MiniJSON.Json.Deserialize(jsonRaw) as Dictionary<string, object>;
-        return dictionary;
+        return MiniJSON.Json.Deserialize(jsonRaw) as Dictionary<string, object>;
     }
 
 	bool IsWatchedFirstEd()
