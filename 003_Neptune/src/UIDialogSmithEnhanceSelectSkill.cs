@@ -77,7 +77,7 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 	/// Shows or hides the alert label and resizes the middle background to match, 392 with the
 	/// alert and 362 without, so the panel never keeps space for a hidden alert.
 	/// </summary>
-	void SetupLabelAlert(bool isActive, string text)
+	void SetupLabelAlert(bool isActive, string alertText)
 	{
 		if (!isActive)
 		{
@@ -89,7 +89,7 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 		else
 		{
 			labelAlertArmsEnhance.gameObject.SetActive(true);
-			labelAlertArmsEnhance.text = text;
+			labelAlertArmsEnhance.text = alertText;
 
 			spriteMiddleBg.height = 392;
 		}
@@ -356,11 +356,11 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 		masterDataManager.smithWork.skillUpData.BeforeUserCard = (uUserCard)this.__userCard.Clone();
 
 		List<APIRequestBase> list = new List<APIRequestBase>();
-		APIRequestCardSkillFusion req3 = new APIRequestCardSkillFusion();
-		req3.baseCard = this.__userCard.userCardId;
+		APIRequestCardSkillFusion fusionRequest = new APIRequestCardSkillFusion();
+		fusionRequest.baseCard = this.__userCard.userCardId;
 		// Asks for exactly one level above the current one.
-		req3.selectSkillLevel = this.__userCard.cardSkillLevel + 1;
-		list.Add(req3);
+		fusionRequest.selectSkillLevel = this.__userCard.cardSkillLevel + 1;
+		list.Add(fusionRequest);
 
 		// Update with user-status.
 		list.Add(new APIRequestUserStatus());
