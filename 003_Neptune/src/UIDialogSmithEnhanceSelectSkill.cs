@@ -169,7 +169,7 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 		{
 			// The toggle index is one less than the show type because NONE is handled by hiding
 			// the toggle; an enum value of 3 selects index 2.
-			cToggleSkillPowerCurrent.indexValue = (int)((int)currentType) - 1;
+			cToggleSkillPowerCurrent.indexValue = (int)currentType - 1;
 		}
 		// if skill-state is "None", deactivate it.
 		if (nextType == masterDataManager.SKILL_SHOW_TYPE.NONE)
@@ -178,7 +178,7 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 		}
 		else
 		{
-			cToggleSkillPowerAfter.indexValue = (int)((int)nextType) - 1;
+			cToggleSkillPowerAfter.indexValue = (int)nextType - 1;
 		}
 
 		// == Invocate-Rate exact value ==
@@ -198,16 +198,16 @@ public class UIDialogSmithEnhanceSelectSkill : UIDialog
 			nextLot = skillData.SkillLot + deltaLot * (this.__userCard.cardSkillLevel);
 		}
 		// The lot is shown as an integer percent of CardSkillData.Lot, truncated.
-		this.skillInvocateRateLabelCurrent.text = ((int)((currentLot * 100) / (CardSkillData.Lot))).ToString() + "%";
+		this.skillInvocateRateLabelCurrent.text = ((currentLot * 100) / (CardSkillData.Lot)).ToString() + "%";
 		// big-value displayed to be style-colored.
 		if (nextLot > currentLot)
 		{
 			// The NGUI color tag highlights the after-rate only when it actually rises.
-			this.skillInvocateRateLabelAfter.text = "[00ffff]" + ((int)((nextLot * 100) / (CardSkillData.Lot))).ToString() + "%[-]";
+			this.skillInvocateRateLabelAfter.text = "[00ffff]" + ((nextLot * 100) / (CardSkillData.Lot)).ToString() + "%[-]";
 		}
 		else
 		{
-			this.skillInvocateRateLabelAfter.text = ((int)((nextLot * 100) / (CardSkillData.Lot))).ToString() + "%";
+			this.skillInvocateRateLabelAfter.text = ((nextLot * 100) / (CardSkillData.Lot)).ToString() + "%";
 		}
 
 		// assign the summary of skill-content.
