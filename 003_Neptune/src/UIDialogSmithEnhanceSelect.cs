@@ -30,10 +30,10 @@ public class UIDialogSmithEnhanceSelect : UIDialog
     public UICompactToggle toggleSubbutton;
     [SerializeField] private UILabel labelAlertArmsEnhance;
 
-    void SetupLabelAlert(bool isActive, string text)
+    void SetupLabelAlert(bool isActive, string alertText)
     {
         labelAlertArmsEnhance.gameObject.SetActive(isActive);
-        labelAlertArmsEnhance.text = text;
+        labelAlertArmsEnhance.text = alertText;
 
     }
 
