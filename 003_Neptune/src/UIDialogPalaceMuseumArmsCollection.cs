@@ -44,10 +44,10 @@ public class UIDialogPalaceMuseumArmsCollection : MonoBehaviour {
 		// Clamps the page to the remaining cards; with 30 cards, offset 20 and limit 20 copy 10.
 		if (offset + limit >= cardMuseumList.Count)
 			limit = cardMuseumList.Count - offset;
-		CardData[] array = new CardData[limit];
-		cardMuseumList.CopyTo(offset, array, 0, limit);
+		CardData[] page = new CardData[limit];
+		cardMuseumList.CopyTo(offset, page, 0, limit);
 
-		return new List<CardData>(array);
+		return new List<CardData>(page);
 	}
 
 	/// <summary>
@@ -119,7 +119,7 @@ public class UIDialogPalaceMuseumArmsCollection : MonoBehaviour {
 		int haveCnt = 0;
 		// 現在のシリーズ.
 		int seriesId = -1;
-		int cnt = 0;
+		int seriesCount = 0;
 
 		// Only the first card of each series gets a real flag; later cards of that series stay
 		// false.
@@ -139,11 +139,11 @@ public class UIDialogPalaceMuseumArmsCollection : MonoBehaviour {
 					haveCnt++;
 					m_IsHaveItem[i] = true;
 				}
-				cnt++;
+				seriesCount++;
 			}
 		}
 		// Counts series, not cards, so the total is the number of distinct series runs.
-		labelArmsNum.text = "コンプリート数\n" + haveCnt.ToString() + "/" + cnt.ToString();
+		labelArmsNum.text = "コンプリート数\n" + haveCnt.ToString() + "/" + seriesCount.ToString();
 	}
 
 	/// <summary>
