@@ -147,9 +147,9 @@ public class UIDialogPVPMonthlyBattlePtReward : UIDialog
         UpdateLabelPt();
     }
 
-    private void UpdateItemNum(float num)
+    private void UpdateItemNum(float count)
     {
-        displayItemNum = (int)num;
+        displayItemNum = (int)count;
         UpdateLabelItemNum();
     }
 
