@@ -191,10 +191,10 @@ public class UIDialogGuildInformationTop : UIDialog
         apilist.Add(api);
 
         // ギルドメンバー検索オープン仕様区分
-        APIRequestDatabaseUnityConstList tmp = new APIRequestDatabaseUnityConstList();
-        tmp.unityKeyList = new List<string>();
-        tmp.unityKeyList.Add("guildInfoSearchMemberOpenMember");
-        apilist.Add(tmp);
+        APIRequestDatabaseUnityConstList constListRequest = new APIRequestDatabaseUnityConstList();
+        constListRequest.unityKeyList = new List<string>();
+        constListRequest.unityKeyList.Add("guildInfoSearchMemberOpenMember");
+        apilist.Add(constListRequest);
 
         // Both requests are sent in one call, so a failure in either one fails the whole screen
         // init.
@@ -231,11 +231,11 @@ public class UIDialogGuildInformationTop : UIDialog
 
         if (response != null)
         {
-            int check = 0;
-            if (int.TryParse(response.unityValue, out check) == true)
+            int openValue = 0;
+            if (int.TryParse(response.unityValue, out openValue) == true)
             {
                 // Only the exact value 1 opens it; "0", "2" or "yes" all leave it closed.
-                m_isOpenMember = check == 1;
+                m_isOpenMember = openValue == 1;
             }
         }
 
@@ -371,8 +371,8 @@ public class UIDialogGuildInformationTop : UIDialog
             case eMyGuildStatus.GUILD_MEMBER:
             case eMyGuildStatus.GUILD_MASTER:
             case eMyGuildStatus.GUILD_SUBMASTER:
-                string text = "所属しているギルドがあるため\nギルドを立ち上げられません\n\n※ギルドを立ち上げるには今のギルドを\n脱退する必要があります";
-                UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, (int x) => { });
+                string message = "所属しているギルドがあるため\nギルドを立ち上げられません\n\n※ギルドを立ち上げるには今のギルドを\n脱退する必要があります";
+                UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, (int x) => { });
                 break;
         }
     }
