@@ -406,8 +406,8 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 		uIPartsFriendList.name = "UIPartsFriendListShort" + index;
 		uFriendListData listData = ListForTableView[index];
 		// A row is a FRIEND row when the user is already in the friend list and a SEARCH row otherwise.
-		uFriendListData uFriendListData2 = masterDataManager.Instance.UserFriendList.friendList.Find((uFriendListData x) => x.userData.userId == listData.userData.userId);
-		UIPartsFriendList.BUTTON_TYPE type = ((uFriendListData2 == null) ? UIPartsFriendList.BUTTON_TYPE.SEARCH : UIPartsFriendList.BUTTON_TYPE.FRIEND);
+		uFriendListData friendEntry = masterDataManager.Instance.UserFriendList.friendList.Find((uFriendListData x) => x.userData.userId == listData.userData.userId);
+		UIPartsFriendList.BUTTON_TYPE type = ((friendEntry == null) ? UIPartsFriendList.BUTTON_TYPE.SEARCH : UIPartsFriendList.BUTTON_TYPE.FRIEND);
 		uIPartsFriendList.Initialize(true, type);
 		uIPartsFriendList.Equip = listData.userData.leaderEquipment;
 		uIPartsFriendList.SetUserStatusData(listData.userData, string.Empty);
@@ -442,8 +442,8 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 
 	private void ChangeSelectNum()
 	{
-		int num = 0;
-		num = targetUsers.Count;
+		int selectCount = 0;
+		selectCount = targetUsers.Count;
 		masterDataManager.profileWork.isReloadSocialTop = true;
 	}
 
@@ -499,10 +499,10 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 		m_AllCheck = !m_AllCheck;
 		foreach (Transform child in TableView.GetChildList())
 		{
-			UIPartsFriendList component = child.GetComponent<UIPartsFriendList>();
-			if (component != null)
+			UIPartsFriendList cell = child.GetComponent<UIPartsFriendList>();
+			if (cell != null)
 			{
-				component.SetCheckBox(m_AllCheck);
+				cell.SetCheckBox(m_AllCheck);
 			}
 		}
 	}
