@@ -240,8 +240,7 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 			APIAgent.Instance.Access(aPIRequestFriendSearchUserName, delegate(uFriendSearch res)
 			{
 				List<APIRequestBase> list = new List<APIRequestBase>();
-				APIRequestFriendInfo item = new APIRequestFriendInfo();
-				list.Add(item);
+				list.Add(new APIRequestFriendInfo());
 				list.Add(new APIRequestFriendList());
 				APIAgent.Instance.Access<uFriendInfo>(list, delegate
 				{
@@ -277,8 +276,7 @@ public class UIDialogFriendSearchResult : UIDialog, UITableViewListener
 			APIAgent.Instance.Access(aPIRequestUserSearchRecomendEdit, delegate(uUserSearch res)
 			{
 				List<APIRequestBase> list = new List<APIRequestBase>();
-				APIRequestFriendInfo item = new APIRequestFriendInfo();
-				list.Add(item);
+				list.Add(new APIRequestFriendInfo());
 				list.Add(new APIRequestFriendList());
 				APIAgent.Instance.Access<uFriendInfo>(list, delegate
 				{
