@@ -468,16 +468,16 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			BattleManagerApi.SetRequestSaveBase(aPIRequestErrandRodoriQuestClear, this.m_questExecutionData, BattleManagerApi.ACTION_TYPE.QUEST_CLEAR, this.m_CurrentTurn);
 			// Errand clears send quest rewards followed by world rewards in one merged list. An
 			// empty source list adds nothing.
-			List<uQuestRewardListData> list2 = new List<uQuestRewardListData>();
+			List<uQuestRewardListData> rewards = new List<uQuestRewardListData>();
 			if (this.m_questExecutionData.rewardList.questRewardList.Count > 0)
 			{
-				list2.AddRange(this.m_questExecutionData.rewardList.questRewardList.ToArray());
+				rewards.AddRange(this.m_questExecutionData.rewardList.questRewardList.ToArray());
 			}
 			if (this.m_questExecutionData.rewardList.worldRewardList.Count > 0)
 			{
-				list2.AddRange(this.m_questExecutionData.rewardList.worldRewardList.ToArray());
+				rewards.AddRange(this.m_questExecutionData.rewardList.worldRewardList.ToArray());
 			}
-			aPIRequestErrandRodoriQuestClear.rewardList = list2;
+			aPIRequestErrandRodoriQuestClear.rewardList = rewards;
 			list.Add(aPIRequestErrandRodoriQuestClear);
 			list.Add(new APIRequestUserStatus());
 			list.AddRange(this.GetRequestExec(false));
@@ -496,22 +496,22 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			// A null rewardList skips the merge, and the request keeps its default reward list.
 			if (this.m_questExecutionData.rewardList != null)
 			{
-				List<uQuestRewardListData> list3 = new List<uQuestRewardListData>();
+				List<uQuestRewardListData> rewards = new List<uQuestRewardListData>();
 				if (this.m_questExecutionData.rewardList.questRewardList.Count > 0)
 				{
-					list3.AddRange(this.m_questExecutionData.rewardList.questRewardList.ToArray());
+					rewards.AddRange(this.m_questExecutionData.rewardList.questRewardList.ToArray());
 				}
 				if (this.m_questExecutionData.rewardList.areaRewardList.Count > 0)
 				{
-					list3.AddRange(this.m_questExecutionData.rewardList.areaRewardList.ToArray());
+					rewards.AddRange(this.m_questExecutionData.rewardList.areaRewardList.ToArray());
 				}
 				// World rewards are added only when exactly three areas have been cleared. Quest
 				// rewards come first, then area rewards, then world rewards.
 				if (this.jokerClearedAreaCount == 3 && this.m_questExecutionData.rewardList.worldRewardList.Count > 0)
 				{
-					list3.AddRange(this.m_questExecutionData.rewardList.worldRewardList.ToArray());
+					rewards.AddRange(this.m_questExecutionData.rewardList.worldRewardList.ToArray());
 				}
-				aPIRequestJokerQuestSaveClear.rewardList = list3;
+				aPIRequestJokerQuestSaveClear.rewardList = rewards;
 			}
 			list.Add(aPIRequestJokerQuestSaveClear);
 			list.Add(new APIRequestUserStatus());
@@ -557,13 +557,13 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			// Damage reported to the server. It is the full needAttackCount unless the
 			// boss-battle-win flag is set. When the flag is set, the remaining HP is subtracted:
 			// needAttackCount 10 with boss HP 3 sends 7.
-			int num = this.m_questExecutionData.action[0].needAttackCount;
+			int reportedDamage = this.m_questExecutionData.action[0].needAttackCount;
 			if (masterDataManager.questWork.IsBossBattleWin)
 			{
-				num = this.m_questExecutionData.action[0].needAttackCount - this.BossObject.HP;
+				reportedDamage = this.m_questExecutionData.action[0].needAttackCount - this.BossObject.HP;
 			}
 			aPIRequestWorldQuestSaveBossBattleWin.actionData1 = this.m_questExecutionData.action[0].bossId;
-			aPIRequestWorldQuestSaveBossBattleWin.actionData2 = num;
+			aPIRequestWorldQuestSaveBossBattleWin.actionData2 = reportedDamage;
 			aPIRequestWorldQuestSaveBossBattleWin.rewardList = new List<uQuestRewardListData>();
 			// Area rewards are sent only on the last stage, and ahead of quest rewards.
 			if (UISupporter.IsLastStage(masterDataManager.questWork.SelectQuestId))
@@ -579,16 +579,16 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 		}
 		case TutorialBattleManager.QUEST_TYPE.STORY:
 		{
-			List<APIRequestBase> list2 = new List<APIRequestBase>();
+			List<APIRequestBase> requests = new List<APIRequestBase>();
 			APIRequestStoryBossBattleResult aPIRequestStoryBossBattleResult = new APIRequestStoryBossBattleResult();
 			aPIRequestStoryBossBattleResult.stageId = masterDataManager.questWork.SelectStageId;
 			aPIRequestStoryBossBattleResult.attackCount = masterDataManager.Instance.StoryQuestBossStart.defeatAttackCount;
-			list2.Add(aPIRequestStoryBossBattleResult);
-			list2.Add(new APIRequestStoryTop());
+			requests.Add(aPIRequestStoryBossBattleResult);
+			requests.Add(new APIRequestStoryTop());
 			// Story uses Access rather than AccessHidden, and chains into
 			// OnSuccess_BOSSBATTLE_RESULT; the returned coroutine is discarded and null is
 			// returned.
-			APIAgent.Instance.Access<uStoryQuestBossResult>(list2, delegate(uStoryQuestBossResult res)
+			APIAgent.Instance.Access<uStoryQuestBossResult>(requests, delegate(uStoryQuestBossResult res)
 			{
 				this.OnSuccess_BOSSBATTLE_RESULT();
 			}, new APIAccessBase.ErrorCallback(this.OnError_BOSSBATTLE_RESULT), false, false, false, false, -1, -1, 0f, false);
@@ -615,20 +615,20 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			aPIRequestFullMoonQuestSaveQuestWarp.actionData2 = masterDataManager.questWork.WarpAfterQuestId;
 			int selectQuestId = masterDataManager.questWork.SelectQuestId;
 			int warpAfterQuestId = masterDataManager.questWork.WarpAfterQuestId;
-			List<int> list2 = new List<int>();
+			List<int> skippedQuestIds = new List<int>();
 			// Collects the skipped quest ids in descending order, excluding the start quest. With
 			// SelectQuestId 5 and WarpAfterQuestId 8 this gives [8, 7, 6] and a count of 3. If the
 			// target is not above the start, the list is empty.
 			for (int i = warpAfterQuestId; i > selectQuestId; i--)
 			{
-				list2.Add(i);
+				skippedQuestIds.Add(i);
 			}
 			uFullMoonQuestExecutionData fullMoonQuestExecutionData = masterDataManager.Instance.FullMoonQuestExecutionData;
-			List<uFullMoonQuestReward> list3 = (fullMoonQuestExecutionData != null) ? fullMoonQuestExecutionData.rewardList : null;
+			List<uFullMoonQuestReward> rewards = (fullMoonQuestExecutionData != null) ? fullMoonQuestExecutionData.rewardList : null;
 			// Without full-moon execution data, rewardList is not assigned.
-			if (list3 != null)
+			if (rewards != null)
 			{
-				aPIRequestFullMoonQuestSaveQuestWarp.rewardList = UIFullMoon.GetWarpRward(list2, list3, warpAfterQuestId - selectQuestId);
+				aPIRequestFullMoonQuestSaveQuestWarp.rewardList = UIFullMoon.GetWarpRward(skippedQuestIds, rewards, warpAfterQuestId - selectQuestId);
 			}
 			list.Add(aPIRequestFullMoonQuestSaveQuestWarp);
 			return APIAgent.Instance.AccessHidden<APIResponseBase>(list, delegate(APIResponseBase res)
