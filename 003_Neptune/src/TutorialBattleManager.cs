@@ -326,14 +326,14 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 	{
 		if (rewardListAll != null && rewardListAll.Count > 0)
 		{
-			List<uQuestRewardListData> list = rewardListAll.FindAll((uQuestRewardListData x) => x.assetCategoryId == 26);
+			List<uQuestRewardListData> list = rewardListAll.FindAll((uQuestRewardListData x) => x.assetCategoryId == (int)OpenApiManager.StatusAssetCategoryId.AddBattlestyleDeckCost);
 			if (list != null && list.Count > 0)
 			{
 				foreach (uQuestRewardListData current in list)
 				{
-					if (current.assetValue != 1)
+					if (current.assetValue != (int)DeckDataManager.BattlestyleId.Attack)
 					{
-						if (current.assetValue == 2)
+						if (current.assetValue == (int)DeckDataManager.BattlestyleId.Defense)
 						{
 							// Plain assignment, not a sum: when several matching rewards exist,
 							// the last one in list order wins.
