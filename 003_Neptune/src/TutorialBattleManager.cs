@@ -653,7 +653,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			aPIRequestDoorQuestPt.actionData2 = (int)doorPointResult;
 			aPIRequestDoorQuestPt.stepList = this.m_questExecutionData.stepList;
 			aPIRequestDoorQuestPt.questId = this.m_questExecutionData.questId;
-			aPIRequestDoorQuestPt.actionType = 62;
+			aPIRequestDoorQuestPt.actionType = (int)uQuestExecutionDataBase.eQuestActionType.DOOR_PT;
 			// stepCount is one-based, so the current turn index 0 sends 1.
 			aPIRequestDoorQuestPt.stepCount = this.m_CurrentTurn + 1;
 			list.Add(aPIRequestDoorQuestPt);
@@ -681,7 +681,7 @@ public partial class TutorialBattleManager : RsSingleton<TutorialBattleManager>
 			aPIRequestDoorQuestClear.actionData1 = masterDataManager.questWork.DoorPointTmpBuffer;
 			aPIRequestDoorQuestClear.stepList = this.m_questExecutionData.stepList;
 			aPIRequestDoorQuestClear.questId = this.m_questExecutionData.questId;
-			aPIRequestDoorQuestClear.actionType = 31;
+			aPIRequestDoorQuestClear.actionType = (int)BattleManagerApi.ACTION_TYPE.QUEST_CLEAR;
 			aPIRequestDoorQuestClear.stepCount = this.m_CurrentTurn + 1;
 			list.Add(aPIRequestDoorQuestClear);
 			list.Add(new APIRequestUserStatus());
