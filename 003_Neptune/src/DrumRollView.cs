@@ -135,13 +135,13 @@ public class DrumRollView : MonoBehaviour
 	private void BuildDrumRollView()
 	{
 	    // Fewer rows than the view holds means only that many row objects are built.
-	    int j = RowCount <= VisibleRow ? RowCount : VisibleRow;
-		for (int i = 0; i < j; ++i)
+	    int rowsToBuild = RowCount <= VisibleRow ? RowCount : VisibleRow;
+		for (int i = 0; i < rowsToBuild; ++i)
 		{
-			GameObject obj = BuildPoolObject(i * Column);
+			GameObject row = BuildPoolObject(i * Column);
 			// Rows are laid out 100 units apart going down, before the scroll view is reset.
-			obj.transform.localPosition = new Vector3(0,i * -100,0);
-			m_PoolObject.Add(obj);
+			row.transform.localPosition = new Vector3(0,i * -100,0);
+			m_PoolObject.Add(row);
 		}
 		
         ScrollView.ResetPosition();
@@ -313,14 +313,14 @@ public class DrumRollView : MonoBehaviour
 
     public int NumberOfItemInSelectedList()
 	{
-		int num = 0;
+		int count = 0;
 		
 		foreach (object item in SelectedData)
 		{
-			num += (item == null) ? 0 : 1;
+			count += (item == null) ? 0 : 1;
 		}
 		
-		return num;
+		return count;
 	}
 	
 	/// <summary>
