@@ -444,17 +444,17 @@ public class AnimatorTakeBattleASM : MonoBehaviour
 	{
 		Dictionary<string, string> dic = new Dictionary<string, string>();
 		param = param.Replace(" ", string.Empty);	// スペースは取り除く
-		string[] sp = param.Split(new char[] {',', ':'});
+		string[] pieces = param.Split(new char[] {',', ':'});
 		
 		int i = 0;
 		foreach(string type in types)
 		{
-			string str = null;
-			if(i < sp.Length)
+			string piece = null;
+			if(i < pieces.Length)
 			{
-				str = sp[i];
+				piece = pieces[i];
 			}
-			dic.Add(type, str);
+			dic.Add(type, piece);
 			i++;
 		}
 		return dic;
