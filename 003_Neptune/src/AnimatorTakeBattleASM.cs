@@ -273,10 +273,10 @@ public class AnimatorTakeBattleASM : MonoBehaviour
 		GameObject go = GameObject.Find(_name);
 		if(go) 
 		{
-			ParticleActivation com = go.GetComponent<ParticleActivation>();
-			if(com) 
+			ParticleActivation particle = go.GetComponent<ParticleActivation>();
+			if(particle) 
 			{
-				com.PauseParticle();
+				particle.PauseParticle();
 			}
 		}
 	}
@@ -286,10 +286,10 @@ public class AnimatorTakeBattleASM : MonoBehaviour
 		GameObject go = GameObject.Find(_name);
 		if(go) 
 		{
-			ParticleActivation com = go.GetComponent<ParticleActivation>();
-			if(com) 
+			ParticleActivation particle = go.GetComponent<ParticleActivation>();
+			if(particle) 
 			{
-				com.PlayParticle();
+				particle.PlayParticle();
 			}
 		}
 	}
