@@ -42,8 +42,6 @@ public class APISocketCallbackDebugSendChatAsString : APISocketCallbackBase
 	public override void GetResponse(Rising.JSONObject json)
 	{
 		// Reads the same TEXT key the parameter class writes.
-		string text = json.GetString(KEY_TEXT);
-
-		m_text = text;
+		m_text = json.GetString(KEY_TEXT);
 	}
 }
