@@ -35,11 +35,11 @@ public class NGUIDepthForTMPro : NGUIDepth
 	
 	protected override void OnWillRenderObject()
 	{
-		var a = alpha;
+		var previousAlpha = alpha;
 
 		base.OnWillRenderObject ();
 
-		if ( a != alpha ) {
+		if ( previousAlpha != alpha ) {
 			if ( tmpro && tmpro.font != null ) {
 				tmpro.ForceMeshUpdate();
 			}
