@@ -289,7 +289,7 @@ public partial class BattleManager : RsSingleton<BattleManager>{
 					reqPt.actionData2 = (int)doorPointResult;
 					reqPt.stepList = m_questExecutionData.stepList;
 					reqPt.questId = m_questExecutionData.questId;
-					reqPt.actionType = 62;
+					reqPt.actionType = (int)uQuestExecutionDataBase.eQuestActionType.DOOR_PT;
 					reqPt.stepCount = 0;
 					var doorReward = new List<uDoorQuestRewardList>();
 				if (masterDataManager.Instance.DoorQuestReward.rewardStatus != null && masterDataManager.Instance.DoorQuestReward.rewardStatus.Count > 0){
