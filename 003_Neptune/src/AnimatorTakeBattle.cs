@@ -548,23 +548,23 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		}
 		// A chain slot with no second or third player counts as near, so its long effect stays
 		// off.
-		bool flag = true;
+		bool isChain2Near = true;
 		if (m_PlayerNum >= 2)
 		{
 			int playerAvatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER2);
 			JobAvatarData jobAvatarData = masterDataManager.Instance.GetJobAvatarData(playerAvatarId);
 			// GetJobAvatarData is read without a null check here, so every chain avatar needs job
 			// data.
-			flag = jobAvatarData.IsNear;
+			isChain2Near = jobAvatarData.IsNear;
 		}
-		bool flag2 = true;
+		bool isChain3Near = true;
 		if (m_PlayerNum >= 3)
 		{
 			int playerAvatarId2 = GetPlayerAvatarId(PLAYER_TYPE.PLAYER3);
 			JobAvatarData jobAvatarData2 = masterDataManager.Instance.GetJobAvatarData(playerAvatarId2);
-			flag2 = jobAvatarData2.IsNear;
+			isChain3Near = jobAvatarData2.IsNear;
 		}
-		if (m_PlayerNum >= 2 && !flag)
+		if (m_PlayerNum >= 2 && !isChain2Near)
 		{
 			switch (GetPlayerAttackEffectID(PLAYER_TYPE.PLAYER2))
 			{
@@ -579,7 +579,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 				break;
 			}
 		}
-		if (m_PlayerNum >= 3 && !flag2)
+		if (m_PlayerNum >= 3 && !isChain3Near)
 		{
 			switch (GetPlayerAttackEffectID(PLAYER_TYPE.PLAYER3))
 			{
@@ -707,16 +707,16 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			// which is Arena. A bg value outside 0 to 4 leaves bgType unchanged.
 			int id = GetEnemyAvatarId() - 10000;
 			RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(id);
-			int num;
+			int backgroundId;
 			if (raidbossData != null)
 			{
-				num = raidbossData.raidBossJson.bg;
+				backgroundId = raidbossData.raidBossJson.bg;
 			}
 			else
 			{
-				num = 0;
+				backgroundId = 0;
 			}
-			switch (num)
+			switch (backgroundId)
 			{
 			case 0:
 				bgType = BackgroundType.Arena;
@@ -1384,104 +1384,104 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	/// </summary>
 	private int GetPlayerAvatarId(PLAYER_TYPE playerType)
 	{
-		int num = 1;
+		int avatarId = 1;
 		if (playerType == PLAYER_TYPE.PLAYER)
 		{
 			if (m_battleMode == BattleMode.Raid)
 			{
-				num = masterDataManager.AnimationRaidBattleData.AvatarId1;
+				avatarId = masterDataManager.AnimationRaidBattleData.AvatarId1;
 			}
 			else if (m_battleMode == BattleMode.GvG)
 			{
 				// In GvG, PLAYER, PLAYER2 and PLAYER3 all read the same attacker place number.
 				int myAttackerPlaceNo = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
-				num = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo];
+				avatarId = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo];
 			}
 			else if (m_battleMode == BattleMode.PvP)
 			{
-				num = masterDataManager.AnimationPVPBattleData.MyAvatarId;
+				avatarId = masterDataManager.AnimationPVPBattleData.MyAvatarId;
 			}
 			if (_IsAvatarDebug)
 			{
-				num = _DBGPlayerAvatarId;
+				avatarId = _DBGPlayerAvatarId;
 			}
 		}
 		else if (playerType == PLAYER_TYPE.PLAYER2)
 		{
 			if (m_battleMode == BattleMode.Raid)
 			{
-				num = masterDataManager.AnimationRaidBattleData.AvatarId2;
+				avatarId = masterDataManager.AnimationRaidBattleData.AvatarId2;
 			}
 			else if (m_battleMode == BattleMode.GvG)
 			{
-				int myAttackerPlaceNo2 = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
-				num = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo2];
+				int myAttackerPlaceNo = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
+				avatarId = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo];
 			}
 			else if (m_battleMode == BattleMode.PvP)
 			{
-				num = masterDataManager.AnimationPVPBattleData.MyAvatarId;
+				avatarId = masterDataManager.AnimationPVPBattleData.MyAvatarId;
 			}
 			if (_IsAvatarDebug)
 			{
-				num = _DBGPlayer2AvatarId;
+				avatarId = _DBGPlayer2AvatarId;
 			}
 		}
 		else if (playerType == PLAYER_TYPE.PLAYER3)
 		{
 			if (m_battleMode == BattleMode.Raid)
 			{
-				num = masterDataManager.AnimationRaidBattleData.AvatarId3;
+				avatarId = masterDataManager.AnimationRaidBattleData.AvatarId3;
 			}
 			else if (m_battleMode == BattleMode.GvG)
 			{
-				int myAttackerPlaceNo3 = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
-				num = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo3];
+				int myAttackerPlaceNo = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
+				avatarId = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo];
 			}
 			else if (m_battleMode == BattleMode.PvP)
 			{
-				num = masterDataManager.AnimationPVPBattleData.MyAvatarId;
+				avatarId = masterDataManager.AnimationPVPBattleData.MyAvatarId;
 			}
 			if (_IsAvatarDebug)
 			{
-				num = _DBGPlayer3AvatarId;
+				avatarId = _DBGPlayer3AvatarId;
 			}
 		}
 		else if (playerType == PLAYER_TYPE.PLAYER_SP)
 		{
 			if (m_isJobChange)
 			{
-				num = m_jobChangeAvatarId;
+				avatarId = m_jobChangeAvatarId;
 				if (_IsAvatarDebug)
 				{
-					num = _DBGJobChangeAvatarId;
+					avatarId = _DBGJobChangeAvatarId;
 				}
 			}
 			else
 			{
 				if (m_battleMode == BattleMode.Raid)
 				{
-					num = masterDataManager.AnimationRaidBattleData.AvatarId1;
+					avatarId = masterDataManager.AnimationRaidBattleData.AvatarId1;
 				}
 				else if (m_battleMode == BattleMode.GvG)
 				{
-					int myAttackerPlaceNo4 = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
-					num = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo4];
+					int myAttackerPlaceNo = masterDataManager.AnimationGVGBattleData.MyAttackerPlaceNo;
+					avatarId = masterDataManager.AnimationGVGBattleData.MyAvatarId[myAttackerPlaceNo];
 				}
 				else if (m_battleMode == BattleMode.PvP)
 				{
-					num = masterDataManager.AnimationPVPBattleData.MyAvatarId;
+					avatarId = masterDataManager.AnimationPVPBattleData.MyAvatarId;
 				}
 				if (_IsAvatarDebug)
 				{
-					num = _DBGPlayerAvatarId;
+					avatarId = _DBGPlayerAvatarId;
 				}
 			}
 		}
 		else if (playerType == PLAYER_TYPE.PLAYER_GUY)
 		{
-			num = GUY_AvatarId;
+			avatarId = GUY_AvatarId;
 		}
-		return num;
+		return avatarId;
 	}
 
 	/// <summary>
@@ -1501,8 +1501,8 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		{
 			// GvG uses the first targeted enemy place, so EnemyTargetPlaceNo needs at least one
 			// entry.
-			int num = masterDataManager.AnimationGVGBattleData.EnemyTargetPlaceNo[0];
-			result = masterDataManager.AnimationGVGBattleData.EnemyAvatarId[num];
+			int enemyPlaceNo = masterDataManager.AnimationGVGBattleData.EnemyTargetPlaceNo[0];
+			result = masterDataManager.AnimationGVGBattleData.EnemyAvatarId[enemyPlaceNo];
 		}
 		else if (m_battleMode == BattleMode.PvP)
 		{
@@ -1697,9 +1697,9 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		// This is marked as complete up front, so the full appearance plays only once.
 		masterDataManager.questWork.IsCompRaidAppear = true;
 		AMInvoke(ViewTop, 3.1f);
-		GameObject gameObject = GameObject.Find("Camera");
-		AnimatorBase.DestroyFXChild(gameObject);
-		Vector3 zero = GetRaidBossOffset_StartTransform();
+		GameObject cameraObject = GameObject.Find("Camera");
+		AnimatorBase.DestroyFXChild(cameraObject);
+		Vector3 startOffset = GetRaidBossOffset_StartTransform();
 		float raidBossOffset_Time = GetRaidBossOffset_Time();
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidAppear, 1.9f, true);
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidAura, 2.5f, true);
@@ -1707,44 +1707,44 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AMInvoke(PlayStagingSE, 0.1f, "gacha_card_01");
 		AMInvoke(PlayStagingSE, 0.4f, "quest_door");
 		AMInvoke(_AnimatorEvent, 0.9f);
-		Component component = _SpriteBlack.GetComponent("SpriteRenderer");
+		Component spriteBlack = _SpriteBlack.GetComponent("SpriteRenderer");
 		// The color is set through reflection so AMTween can tween the same PropertyInfo
 		// afterwards.
-		PropertyInfo property = component.GetType().GetProperty("color");
-		property.SetValue(component, new Color(1f, 1f, 1f, 1f), null);
-		AMTween.PropertyTo(component, AMTween.Hash("delay", 1.5f, "time", 0.2f, "propertyinfo", property, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f), "easetype", "linear"));
+		PropertyInfo spriteBlackColor = spriteBlack.GetType().GetProperty("color");
+		spriteBlackColor.SetValue(spriteBlack, new Color(1f, 1f, 1f, 1f), null);
+		AMTween.PropertyTo(spriteBlack, AMTween.Hash("delay", 1.5f, "time", 0.2f, "propertyinfo", spriteBlackColor, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f), "easetype", "linear"));
 		_RaidBlackBack.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
-		Component component2 = _RaidBlackBack.GetComponent("SpriteRenderer");
-		PropertyInfo property2 = component2.GetType().GetProperty("color");
-		property2.SetValue(component2, new Color(1f, 1f, 1f, 1f), null);
-		AMTween.PropertyTo(component2, AMTween.Hash("delay", 1.5f, "time", 1f, "propertyinfo", property2, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f)));
-		Component component3 = _CameraMAIN.GetComponent("Transform");
-		PropertyInfo property3 = component3.GetType().GetProperty("localEulerAngles");
-		property3.SetValue(component3, new Vector3(0f, 0f, 0f), null);
-		Component component4 = _CranePosition.GetComponent("Transform");
-		PropertyInfo property4 = component4.GetType().GetProperty("localPosition");
-		property4.SetValue(component4, new Vector3(52f + zero.x, 9f + zero.y, -4f), null);
+		Component blackBack = _RaidBlackBack.GetComponent("SpriteRenderer");
+		PropertyInfo blackBackColor = blackBack.GetType().GetProperty("color");
+		blackBackColor.SetValue(blackBack, new Color(1f, 1f, 1f, 1f), null);
+		AMTween.PropertyTo(blackBack, AMTween.Hash("delay", 1.5f, "time", 1f, "propertyinfo", blackBackColor, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f)));
+		Component cameraAngleTransform = _CameraMAIN.GetComponent("Transform");
+		PropertyInfo cameraAngles = cameraAngleTransform.GetType().GetProperty("localEulerAngles");
+		cameraAngles.SetValue(cameraAngleTransform, new Vector3(0f, 0f, 0f), null);
+		Component cranePositionTransform = _CranePosition.GetComponent("Transform");
+		PropertyInfo cranePosition = cranePositionTransform.GetType().GetProperty("localPosition");
+		cranePosition.SetValue(cranePositionTransform, new Vector3(52f + startOffset.x, 9f + startOffset.y, -4f), null);
 		// The crane descent is stretched by the boss's t offset. For example, t = 0.5 gives a 2.9
 		// s move.
-		AMTween.PropertyTo(component4, AMTween.Hash("delay", 0.6f, "time", 2.4f + raidBossOffset_Time, "propertyinfo", property4, "from", new Vector3(52f + zero.x, 9f + zero.y, -4f), "to", new Vector3(52f, 2f, -4f), "easetype", "easeOutSine"));
-		Component component5 = _CameraMAIN.GetComponent("Transform");
-		PropertyInfo property5 = component5.GetType().GetProperty("localPosition");
-		property5.SetValue(component5, new Vector3(0f, 0f, 4f), null);
-		AMTween.PropertyTo(component5, AMTween.Hash("delay", 0.6f, "time", 2.4f + raidBossOffset_Time, "propertyinfo", property5, "from", new Vector3(0f, 0f, 4f), "to", new Vector3(0f, 0f, -35f), "easetype", "easeOutSine"));
-		Component component6 = _CraneAngleX.GetComponent("Transform");
-		PropertyInfo property6 = component6.GetType().GetProperty("localEulerAngles");
-		property6.SetValue(component6, new Vector3(16f, 0f, 0f), null);
-		Component component7 = _CraneAngleY.GetComponent("Transform");
-		PropertyInfo property7 = component7.GetType().GetProperty("localEulerAngles");
-		property7.SetValue(component7, new Vector3(0f, 0f, 0f), null);
-		Component component8 = _RaidEnemy.GetComponent("SkeletonAnimation");
-		MethodInfo method = component8.GetType().GetMethod("set_AnimationName");
-		AMTween.InvokeMethod(component8, AMTween.Hash("delay", 0.1f, "methodinfo", method, "parameters", new object[1] { "appear_0" }));
-		AMTween.InvokeMethod(component8, AMTween.Hash("delay", 1.7f, "methodinfo", method, "parameters", new object[1] { "appear_1st" }));
-		AMTween.InvokeMethod(component8, AMTween.Hash("delay", 2.7f, "methodinfo", method, "parameters", new object[1] { "threat" }));
+		AMTween.PropertyTo(cranePositionTransform, AMTween.Hash("delay", 0.6f, "time", 2.4f + raidBossOffset_Time, "propertyinfo", cranePosition, "from", new Vector3(52f + startOffset.x, 9f + startOffset.y, -4f), "to", new Vector3(52f, 2f, -4f), "easetype", "easeOutSine"));
+		Component cameraPositionTransform = _CameraMAIN.GetComponent("Transform");
+		PropertyInfo cameraPosition = cameraPositionTransform.GetType().GetProperty("localPosition");
+		cameraPosition.SetValue(cameraPositionTransform, new Vector3(0f, 0f, 4f), null);
+		AMTween.PropertyTo(cameraPositionTransform, AMTween.Hash("delay", 0.6f, "time", 2.4f + raidBossOffset_Time, "propertyinfo", cameraPosition, "from", new Vector3(0f, 0f, 4f), "to", new Vector3(0f, 0f, -35f), "easetype", "easeOutSine"));
+		Component craneXTransform = _CraneAngleX.GetComponent("Transform");
+		PropertyInfo craneXAngles = craneXTransform.GetType().GetProperty("localEulerAngles");
+		craneXAngles.SetValue(craneXTransform, new Vector3(16f, 0f, 0f), null);
+		Component craneYTransform = _CraneAngleY.GetComponent("Transform");
+		PropertyInfo craneYAngles = craneYTransform.GetType().GetProperty("localEulerAngles");
+		craneYAngles.SetValue(craneYTransform, new Vector3(0f, 0f, 0f), null);
+		Component enemySkeleton = _RaidEnemy.GetComponent("SkeletonAnimation");
+		MethodInfo setAnimationName = enemySkeleton.GetType().GetMethod("set_AnimationName");
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 0.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "appear_0" }));
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 1.7f, "methodinfo", setAnimationName, "parameters", new object[1] { "appear_1st" }));
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 2.7f, "methodinfo", setAnimationName, "parameters", new object[1] { "threat" }));
 		int raidBossId = masterDataManager.AnimationRaidBattleData.RaidBossId;
 		AMInvoke(PlayDirectNameSE, 2.7f, GetRaidAppearSe(raidBossId));
-		AMTween.InvokeMethod(component8, AMTween.Hash("delay", 4.7f, "methodinfo", method, "parameters", new object[1] { "idle_lp" }));
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 4.7f, "methodinfo", setAnimationName, "parameters", new object[1] { "idle_lp" }));
 	}
 
 	/// <summary>
@@ -1780,10 +1780,10 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AMInvoke(_AnimatorEvent, 0.4f);
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidAura, 1f, true);
 		AnimatorBase.PlayOneShotParticle(_AnimatorBattle_RaidCharge, 1f, true);
-		Component component = _SpriteBlack.GetComponent("SpriteRenderer");
-		PropertyInfo property = component.GetType().GetProperty("color");
-		property.SetValue(component, new Color(1f, 1f, 1f, 1f), null);
-		AMTween.PropertyTo(component, AMTween.Hash("delay", 0.1f, "time", 1f, "propertyinfo", property, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f), "easetype", "easeOutExpo"));
+		Component spriteBlack = _SpriteBlack.GetComponent("SpriteRenderer");
+		PropertyInfo spriteBlackColor = spriteBlack.GetType().GetProperty("color");
+		spriteBlackColor.SetValue(spriteBlack, new Color(1f, 1f, 1f, 1f), null);
+		AMTween.PropertyTo(spriteBlack, AMTween.Hash("delay", 0.1f, "time", 1f, "propertyinfo", spriteBlackColor, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(1f, 1f, 1f, 0f), "easetype", "easeOutExpo"));
 		_CameraMAIN.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		_CranePosition.transform.localPosition = new Vector3(52f, 2f, -4f);
 		_CameraMAIN.transform.localPosition = new Vector3(0f, 0f, -35f);
@@ -1791,10 +1791,10 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		_CraneAngleY.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		_RaidEnemy.GetComponent<SkeletonAnimation>().AnimationName = "idle_lp";
 		GameObject raidEnemy = _RaidEnemy;
-		Component component2 = raidEnemy.GetComponent("SkeletonAnimation");
-		MethodInfo method = component2.GetType().GetMethod("set_AnimationName");
-		AMTween.InvokeMethod(component2, AMTween.Hash("delay", 0.1f, "methodinfo", method, "parameters", new object[1] { "threat" }));
-		AMTween.InvokeMethod(component2, AMTween.Hash("delay", 2.1f, "methodinfo", method, "parameters", new object[1] { "idle_lp" }));
+		Component enemySkeleton = raidEnemy.GetComponent("SkeletonAnimation");
+		MethodInfo setAnimationName = enemySkeleton.GetType().GetMethod("set_AnimationName");
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 0.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "threat" }));
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 2.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "idle_lp" }));
 		int raidBossId = masterDataManager.AnimationRaidBattleData.RaidBossId;
 		AMInvoke(PlayDirectNameSE, 0.1f, GetRaidAppearSe(raidBossId));
 	}
@@ -1814,43 +1814,43 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		cacheInstance.transform.localScale = new Vector3(1f, 1f, 1f);
 		cacheInstance.GetComponent<ParticleActivation>().enableEmissionOnStart = false;
 		cacheInstance.GetComponent<ParticleActivation>().enableRendererOnStart = false;
-		Component component = _CameraMAIN.GetComponent("Transform");
-		PropertyInfo property = component.GetType().GetProperty("localEulerAngles");
-		property.SetValue(component, new Vector3(0f, 0f, 0f), null);
-		Component component2 = _CranePosition.GetComponent("Transform");
-		PropertyInfo property2 = component2.GetType().GetProperty("localPosition");
-		property2.SetValue(component2, new Vector3(53f, 1f, -10f), null);
-		Component component3 = _CameraMAIN.GetComponent("Transform");
-		PropertyInfo property3 = component3.GetType().GetProperty("localPosition");
-		property3.SetValue(component3, new Vector3(0f, 0f, -35f), null);
-		Component component4 = _CraneAngleX.GetComponent("Transform");
-		PropertyInfo property4 = component4.GetType().GetProperty("localEulerAngles");
-		property4.SetValue(component4, new Vector3(20f, 0f, 0f), null);
-		Component component5 = _CraneAngleY.GetComponent("Transform");
-		PropertyInfo property5 = component5.GetType().GetProperty("localEulerAngles");
-		property5.SetValue(component5, new Vector3(0f, 0f, 0f), null);
-		Component component6 = cacheInstance.GetComponent("ParticleActivation");
-		MethodInfo method = component6.GetType().GetMethod("PlayOneShot");
+		Component cameraAngleTransform = _CameraMAIN.GetComponent("Transform");
+		PropertyInfo cameraAngles = cameraAngleTransform.GetType().GetProperty("localEulerAngles");
+		cameraAngles.SetValue(cameraAngleTransform, new Vector3(0f, 0f, 0f), null);
+		Component cranePositionTransform = _CranePosition.GetComponent("Transform");
+		PropertyInfo cranePosition = cranePositionTransform.GetType().GetProperty("localPosition");
+		cranePosition.SetValue(cranePositionTransform, new Vector3(53f, 1f, -10f), null);
+		Component cameraPositionTransform = _CameraMAIN.GetComponent("Transform");
+		PropertyInfo cameraPosition = cameraPositionTransform.GetType().GetProperty("localPosition");
+		cameraPosition.SetValue(cameraPositionTransform, new Vector3(0f, 0f, -35f), null);
+		Component craneXTransform = _CraneAngleX.GetComponent("Transform");
+		PropertyInfo craneXAngles = craneXTransform.GetType().GetProperty("localEulerAngles");
+		craneXAngles.SetValue(craneXTransform, new Vector3(20f, 0f, 0f), null);
+		Component craneYTransform = _CraneAngleY.GetComponent("Transform");
+		PropertyInfo craneYAngles = craneYTransform.GetType().GetProperty("localEulerAngles");
+		craneYAngles.SetValue(craneYTransform, new Vector3(0f, 0f, 0f), null);
+		Component deathParticles = cacheInstance.GetComponent("ParticleActivation");
+		MethodInfo playOneShot = deathParticles.GetType().GetMethod("PlayOneShot");
 		// Stopping and then replaying one frame later restarts the death particles from the
 		// beginning.
-		AMTween.InvokeMethod(component6, AMTween.Hash("delay", 0.1f, "methodinfo", method, "parameters", new object[1] { false }));
-		AMTween.InvokeMethod(component6, AMTween.Hash("delay", 0.1333333f, "methodinfo", method, "parameters", new object[1] { true }));
-		Component component7 = _RaidEnemy.GetComponent("SkeletonAnimation");
-		MethodInfo method2 = component7.GetType().GetMethod("set_AnimationName");
-		AMTween.InvokeMethod(component7, AMTween.Hash("delay", 0.1f, "methodinfo", method2, "parameters", new object[1] { "idle_lp" }));
-		AMTween.InvokeMethod(component7, AMTween.Hash("delay", 0.3f, "methodinfo", method2, "parameters", new object[1] { "lose" }));
-		Component component8 = _RaidEnemy.GetComponent("SkeletonAnimation");
-		FieldInfo field = component8.GetType().GetField("timeScale");
-		field.SetValue(component8, 1f);
-		AMTween.PropertyTo(component8, AMTween.Hash("delay", 2.833333f, "time", 0.03333334f, "fieldinfo", field, "from", 1f, "to", 0f, "easetype", "linear"));
-		Component component9 = _RaidEnemy.GetComponent("AnimatorSkeleton");
-		PropertyInfo property6 = component9.GetType().GetProperty("color");
-		property6.SetValue(component9, new Color(1f, 1f, 1f, 1f), null);
-		AMTween.PropertyTo(component9, AMTween.Hash("delay", 0.9666666f, "time", 2f, "propertyinfo", property6, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(0.1960784f, 0.1960784f, 0.1960784f, 1f), "easetype", "linear"));
-		Component component10 = _SpriteBlackMain.GetComponent("SpriteRenderer");
-		PropertyInfo property7 = component10.GetType().GetProperty("color");
-		AMTween.PropertyTo(component10, AMTween.Hash("delay", 0.1f, "time", 0.4666667f, "propertyinfo", property7, "from", new Color(1f, 1f, 1f, 0.7f), "to", new Color(1f, 1f, 1f, 0.5f), "easetype", "linear"));
-		AMTween.PropertyTo(component10, AMTween.Hash("delay", 2.466667f, "time", 0.3333333f, "propertyinfo", property7, "from", new Color(1f, 1f, 1f, 0.5f), "to", new Color(1f, 1f, 1f, 0.7f), "easetype", "linear"));
+		AMTween.InvokeMethod(deathParticles, AMTween.Hash("delay", 0.1f, "methodinfo", playOneShot, "parameters", new object[1] { false }));
+		AMTween.InvokeMethod(deathParticles, AMTween.Hash("delay", 0.1333333f, "methodinfo", playOneShot, "parameters", new object[1] { true }));
+		Component enemySkeleton = _RaidEnemy.GetComponent("SkeletonAnimation");
+		MethodInfo setAnimationName = enemySkeleton.GetType().GetMethod("set_AnimationName");
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 0.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "idle_lp" }));
+		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 0.3f, "methodinfo", setAnimationName, "parameters", new object[1] { "lose" }));
+		Component skeletonForTimeScale = _RaidEnemy.GetComponent("SkeletonAnimation");
+		FieldInfo timeScaleField = skeletonForTimeScale.GetType().GetField("timeScale");
+		timeScaleField.SetValue(skeletonForTimeScale, 1f);
+		AMTween.PropertyTo(skeletonForTimeScale, AMTween.Hash("delay", 2.833333f, "time", 0.03333334f, "fieldinfo", timeScaleField, "from", 1f, "to", 0f, "easetype", "linear"));
+		Component enemyAnimatorSkeleton = _RaidEnemy.GetComponent("AnimatorSkeleton");
+		PropertyInfo enemyColor = enemyAnimatorSkeleton.GetType().GetProperty("color");
+		enemyColor.SetValue(enemyAnimatorSkeleton, new Color(1f, 1f, 1f, 1f), null);
+		AMTween.PropertyTo(enemyAnimatorSkeleton, AMTween.Hash("delay", 0.9666666f, "time", 2f, "propertyinfo", enemyColor, "from", new Color(1f, 1f, 1f, 1f), "to", new Color(0.1960784f, 0.1960784f, 0.1960784f, 1f), "easetype", "linear"));
+		Component blackMain = _SpriteBlackMain.GetComponent("SpriteRenderer");
+		PropertyInfo blackMainColor = blackMain.GetType().GetProperty("color");
+		AMTween.PropertyTo(blackMain, AMTween.Hash("delay", 0.1f, "time", 0.4666667f, "propertyinfo", blackMainColor, "from", new Color(1f, 1f, 1f, 0.7f), "to", new Color(1f, 1f, 1f, 0.5f), "easetype", "linear"));
+		AMTween.PropertyTo(blackMain, AMTween.Hash("delay", 2.466667f, "time", 0.3333333f, "propertyinfo", blackMainColor, "from", new Color(1f, 1f, 1f, 0.5f), "to", new Color(1f, 1f, 1f, 0.7f), "easetype", "linear"));
 	}
 
 	private void StartRaidAttack()
@@ -1980,37 +1980,37 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	private void SetAnimatorParameters_Raid(Animator animator)
 	{
 		AnimationRaidBattle animationRaidBattleData = masterDataManager.AnimationRaidBattleData;
-		bool flag = true;
+		bool isChain2Near = true;
 		if (m_PlayerNum >= 2)
 		{
 			int playerAvatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER2);
 			JobAvatarData jobAvatarData = masterDataManager.Instance.GetJobAvatarData(playerAvatarId);
-			flag = jobAvatarData.IsNear;
+			isChain2Near = jobAvatarData.IsNear;
 		}
-		bool flag2 = true;
+		bool isChain3Near = true;
 		if (m_PlayerNum >= 3)
 		{
 			int playerAvatarId2 = GetPlayerAvatarId(PLAYER_TYPE.PLAYER3);
 			JobAvatarData jobAvatarData2 = masterDataManager.Instance.GetJobAvatarData(playerAvatarId2);
-			flag2 = jobAvatarData2.IsNear;
+			isChain3Near = jobAvatarData2.IsNear;
 		}
-		bool value = false;
+		bool isSupportAbility = false;
 		// Only the tutorial process turns on the SupportAbility flag in Raid.
 		if (masterDataManager.Instance.CurrentBattleProcessType == masterDataManager.ProcessType.RaidCommandAttackTutorialGuy)
 		{
-			value = true;
+			isSupportAbility = true;
 		}
 		animator.ResetTrigger("Skip");
 		animator.SetBool("BattleType", false);
 		animator.SetBool("PvPOpening", false);
 		animator.SetBool("AbilityType", m_IsCommand);
-		animator.SetBool("SupportAbility", value);
+		animator.SetBool("SupportAbility", isSupportAbility);
 		animator.SetBool("JobChange", false);
 		animator.SetBool("CharacterType", m_isNear);
 		animator.SetInteger("ChainNum", m_PlayerNum - 1);
 		animator.SetInteger("ChainCharacter", m_PlayerNum - 1);
-		animator.SetBool("ChainCharaType1", flag);
-		animator.SetBool("ChainCharaType2", flag2);
+		animator.SetBool("ChainCharaType1", isChain2Near);
+		animator.SetBool("ChainCharaType2", isChain3Near);
 		animator.SetInteger("AttackCardNum", animationRaidBattleData.attackDeck.Count);
 		animator.SetInteger("DefenceCardNum", animationRaidBattleData.defenseDeck.Count);
 		animator.SetBool("CardSkill_Attack", animationRaidBattleData.WeaponSkillCount > 0);
@@ -2129,62 +2129,62 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		int raidBossId = masterDataManager.AnimationRaidBattleData.RaidBossId;
 		LogHelper.Log("_RaidBossCompleteSequence : raidBossId : " + raidBossId);
-		int num = 0;
-		int num2 = 0;
+		int backgroundId = 0;
+		int attributeType = 0;
 		string result = string.Empty;
-		string text = string.Empty;
+		string appearSe = string.Empty;
 		RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(raidBossId);
 		if (raidbossData != null)
 		{
-			num = raidbossData.raidBossJson.bg;
-			num2 = raidbossData.RaidbossAttribute;
+			backgroundId = raidbossData.raidBossJson.bg;
+			attributeType = raidbossData.RaidbossAttribute;
 		}
-		LogHelper.Log("_RaidBossCompleteSequence : backgroundID : " + num);
-		LogHelper.Log("_RaidBossCompleteSequence : attributeType : " + num2);
+		LogHelper.Log("_RaidBossCompleteSequence : backgroundID : " + backgroundId);
+		LogHelper.Log("_RaidBossCompleteSequence : attributeType : " + attributeType);
 		if (m_isPatiPatiRaid)
 		{
 			result = FX_BATTLE_RAID_APPEAR_PATIPATI;
-			text = "raid_pachi";
+			appearSe = "raid_pachi";
 		}
-		else if (num == 2)
+		else if (backgroundId == 2)
 		{
-			switch (num2)
+			switch (attributeType)
 			{
 			case 1:
 				result = FX_BATTLE_RAID_APPEAR_FIRE;
-				text = "raid_fire";
+				appearSe = "raid_fire";
 				break;
 			case 2:
 				result = FX_BATTLE_RAID_APPEAR_ICE;
-				text = "raid_ice";
+				appearSe = "raid_ice";
 				break;
 			case 4:
 				result = FX_BATTLE_RAID_APPEAR_THUNDER;
-				text = "raid_thunder";
+				appearSe = "raid_thunder";
 				break;
 			case 8:
 				result = FX_BATTLE_RAID_APPEAR_LIGHT;
-				text = "raid_light";
+				appearSe = "raid_light";
 				break;
 			case 16:
 				result = FX_BATTLE_RAID_APPEAR_DARKNESS;
-				text = "raid_dark";
+				appearSe = "raid_dark";
 				break;
 			default:
 				result = FX_BATTLE_RAID_APPEAR;
-				text = "raid_appear";
+				appearSe = "raid_appear";
 				break;
 			}
 		}
 		else
 		{
 			result = FX_BATTLE_RAID_APPEAR;
-			text = "raid_appear";
+			appearSe = "raid_appear";
 		}
 		// This also schedules the appearance sound 1 s from the call, so calling it plays that
 		// sound.
-		AMInvoke(PlayStagingSE, 1f, text);
-		LogHelper.Log("PreLoadInit : raidBossId : " + raidBossId + " : backgroundID : " + num + " : attributeType : " + num2 + " : result : " + result);
+		AMInvoke(PlayStagingSE, 1f, appearSe);
+		LogHelper.Log("PreLoadInit : raidBossId : " + raidBossId + " : backgroundID : " + backgroundId + " : attributeType : " + attributeType + " : result : " + result);
 		return result;
 	}
 
@@ -2203,11 +2203,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		{
 			LogHelper.Log("[" + Time.frameCount + "] AnimatorTakeBattle.SendMessage.PlayAssistance() process:" + masterDataManager.Instance.CurrentBattleProcessType);
 		}
-		GameObject[] array = GameObject.FindGameObjectsWithTag("SkelEnemy");
-		foreach (GameObject gameObject in array)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
+		foreach (GameObject enemy in enemies)
 		{
-			LogHelper.Log("[anim:y]FindGameObjectsWithTag : " + gameObject.name);
-			SkeletonAnimation skeletonAnimation = gameObject.GetComponent<SkeletonAnimation>();
+			LogHelper.Log("[anim:y]FindGameObjectsWithTag : " + enemy.name);
+			SkeletonAnimation skeletonAnimation = enemy.GetComponent<SkeletonAnimation>();
 			if ((bool)skeletonAnimation)
 			{
 				skeletonAnimation.loop = true;
@@ -2222,13 +2222,13 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 				}
 			}
 		}
-		GameObject[] array2 = GameObject.FindGameObjectsWithTag("SkelGVGPlayer");
-		foreach (GameObject source in array2)
+		GameObject[] gvgPlayers = GameObject.FindGameObjectsWithTag("SkelGVGPlayer");
+		foreach (GameObject player in gvgPlayers)
 		{
-			Component component = source.GetComponent("SkeletonAnimation");
-			MethodInfo method2 = component.GetType().GetMethod("set_AnimationName");
-			AMTween.InvokeMethod(component, AMTween.Hash("delay", 0.3f, "methodinfo", method2, "parameters", new object[1] { "levelup" }));
-			AMTween.InvokeMethod(component, AMTween.Hash("delay", 1.5f, "methodinfo", method2, "parameters", new object[1] { "idle_battle_lp" }));
+			Component skeleton = player.GetComponent("SkeletonAnimation");
+			MethodInfo method = skeleton.GetType().GetMethod("set_AnimationName");
+			AMTween.InvokeMethod(skeleton, AMTween.Hash("delay", 0.3f, "methodinfo", method, "parameters", new object[1] { "levelup" }));
+			AMTween.InvokeMethod(skeleton, AMTween.Hash("delay", 1.5f, "methodinfo", method, "parameters", new object[1] { "idle_battle_lp" }));
 		}
 	}
 
@@ -2236,11 +2236,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		for (int i = 0; i < _GVGEnemies.Length; i++)
 		{
-			GameObject gameObject = _GVGEnemies[i];
-			if ((bool)gameObject && gameObject.activeInHierarchy)
+			GameObject enemy = _GVGEnemies[i];
+			if ((bool)enemy && enemy.activeInHierarchy)
 			{
-				SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
-				component.AnimationName = "guard_00_lp";
+				SkeletonAnimation skeleton = enemy.GetComponent<SkeletonAnimation>();
+				skeleton.AnimationName = "guard_00_lp";
 			}
 		}
 	}
@@ -2260,36 +2260,36 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			GvgEnemyGuardMotion();
 			return;
 		}
-		GameObject gameObject;
-		string text;
+		GameObject enemy;
+		string damageAnimation;
 		switch (m_battleMode)
 		{
 		case BattleMode.GvG:
-			gameObject = _GVGEnemies[0];
-			text = "damage_00_lp";
+			enemy = _GVGEnemies[0];
+			damageAnimation = "damage_00_lp";
 			break;
 		case BattleMode.GvR:
-			gameObject = _RaidEnemy;
-			text = "damage_100";
+			enemy = _RaidEnemy;
+			damageAnimation = "damage_100";
 			break;
 		case BattleMode.PvP:
-			gameObject = _PVPEnemy;
-			text = "damage_00_lp";
+			enemy = _PVPEnemy;
+			damageAnimation = "damage_00_lp";
 			break;
 		case BattleMode.Raid:
-			gameObject = _RaidEnemy;
-			text = "damage_lp";
+			enemy = _RaidEnemy;
+			damageAnimation = "damage_lp";
 			break;
 		default:
-			gameObject = _RaidEnemy;
-			text = "damage_lp";
+			enemy = _RaidEnemy;
+			damageAnimation = "damage_lp";
 			break;
 		}
-		Component component = gameObject.GetComponent("SkeletonAnimation");
-		MethodInfo method = component.GetType().GetMethod("set_AnimationName");
-		AMTween.InvokeMethod(component, AMTween.Hash("delay", 0.1f, "methodinfo", method, "parameters", new object[1] { text }));
+		Component skeleton = enemy.GetComponent("SkeletonAnimation");
+		MethodInfo method = skeleton.GetType().GetMethod("set_AnimationName");
+		AMTween.InvokeMethod(skeleton, AMTween.Hash("delay", 0.1f, "methodinfo", method, "parameters", new object[1] { damageAnimation }));
 		// The damage motion lasts until time. Then the enemy returns to idle.
-		AMTween.InvokeMethod(component, AMTween.Hash("delay", time, "methodinfo", method, "parameters", new object[1] { "idle_lp" }));
+		AMTween.InvokeMethod(skeleton, AMTween.Hash("delay", time, "methodinfo", method, "parameters", new object[1] { "idle_lp" }));
 	}
 
 	/// <summary>
@@ -2301,35 +2301,35 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		LogHelper.Log("[anim:y]PlayBattleShadowPLAYER : Shadow = " + isShadow);
 		if (!isShadow)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("SkelPlayer");
-			GameObject[] array2 = array;
-			foreach (GameObject gameObject in array2)
+			GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
+			GameObject[] array2 = players;
+			foreach (GameObject player in array2)
 			{
-				if ((bool)gameObject)
+				if ((bool)player)
 				{
-					SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
-					if (component == null)
+					SkeletonAnimation skeleton = player.GetComponent<SkeletonAnimation>();
+					if (skeleton == null)
 					{
-						LogHelper.LogError("No Exist Component SkeletonAnimation : " + gameObject.name);
+						LogHelper.LogError("No Exist Component SkeletonAnimation : " + player.name);
 					}
-					component.AnimationName = "transparency_shadow";
+					skeleton.AnimationName = "transparency_shadow";
 				}
 			}
 		}
 		else
 		{
-			GameObject[] array3 = GameObject.FindGameObjectsWithTag("SkelPlayer");
-			GameObject[] array4 = array3;
-			foreach (GameObject gameObject2 in array4)
+			GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
+			GameObject[] array4 = players;
+			foreach (GameObject player in array4)
 			{
-				if ((bool)gameObject2)
+				if ((bool)player)
 				{
-					SkeletonAnimation component2 = gameObject2.GetComponent<SkeletonAnimation>();
-					if (component2 == null)
+					SkeletonAnimation skeleton = player.GetComponent<SkeletonAnimation>();
+					if (skeleton == null)
 					{
-						LogHelper.LogError("No Exist Component SkeletonAnimation : " + gameObject2.name);
+						LogHelper.LogError("No Exist Component SkeletonAnimation : " + player.name);
 					}
-					component2.AnimationName = "opacity_shadow";
+					skeleton.AnimationName = "opacity_shadow";
 				}
 			}
 		}
@@ -2340,27 +2340,27 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		LogHelper.Log("[anim:y]PlayBattleShadow : Shadow = " + isShadow);
 		if (!isShadow)
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("SkelEnemy");
-			GameObject[] array2 = array;
-			foreach (GameObject gameObject in array2)
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
+			GameObject[] array2 = enemies;
+			foreach (GameObject enemy in array2)
 			{
-				if ((bool)gameObject)
+				if ((bool)enemy)
 				{
-					SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
-					component.AnimationName = "transparency_shadow";
+					SkeletonAnimation skeleton = enemy.GetComponent<SkeletonAnimation>();
+					skeleton.AnimationName = "transparency_shadow";
 				}
 			}
 		}
 		else
 		{
-			GameObject[] array3 = GameObject.FindGameObjectsWithTag("SkelEnemy");
-			GameObject[] array4 = array3;
-			foreach (GameObject gameObject2 in array4)
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
+			GameObject[] array4 = enemies;
+			foreach (GameObject enemy in array4)
 			{
-				if ((bool)gameObject2)
+				if ((bool)enemy)
 				{
-					SkeletonAnimation component2 = gameObject2.GetComponent<SkeletonAnimation>();
-					component2.AnimationName = "opacity_shadow";
+					SkeletonAnimation skeleton = enemy.GetComponent<SkeletonAnimation>();
+					skeleton.AnimationName = "opacity_shadow";
 				}
 			}
 		}
@@ -2373,23 +2373,23 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		PlayBattleShadow_PLAYER();
 		PlayBattleShadow_ENEMY();
-		GameObject[] array = GameObject.FindGameObjectsWithTag("AnimationEnemy");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("AnimationEnemy");
+		GameObject[] array2 = enemies;
+		foreach (GameObject enemy in array2)
 		{
-			if ((bool)gameObject)
+			if ((bool)enemy)
 			{
-				SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
-				component.initialSkinName = "open";
+				SkeletonAnimation skeleton = enemy.GetComponent<SkeletonAnimation>();
+				skeleton.initialSkinName = "open";
 				// Clearing the animation before Reset is only done when a state exists.
-				if (component.state != null)
+				if (skeleton.state != null)
 				{
-					component.AnimationName = null;
+					skeleton.AnimationName = null;
 				}
-				component.Reset();
-				component.loop = true;
-				component.AnimationName = "idle_battle_lp";
-				component.skeletonDataAsset.defaultMix = 0.2f;
+				skeleton.Reset();
+				skeleton.loop = true;
+				skeleton.AnimationName = "idle_battle_lp";
+				skeleton.skeletonDataAsset.defaultMix = 0.2f;
 			}
 		}
 	}
@@ -2400,15 +2400,15 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	/// </summary>
 	private void _StartBlack()
 	{
-		Component component = GameObject.Find("SpriteBlackMain").GetComponent("SpriteRenderer");
-		PropertyInfo property = component.GetType().GetProperty("color");
-		SpriteRenderer component2 = GameObject.Find("SpriteBlackMain").GetComponent<SpriteRenderer>();
-		if (component2.color.a >= 1f)
+		Component blackMain = GameObject.Find("SpriteBlackMain").GetComponent("SpriteRenderer");
+		PropertyInfo blackMainColor = blackMain.GetType().GetProperty("color");
+		SpriteRenderer blackMainSprite = GameObject.Find("SpriteBlackMain").GetComponent<SpriteRenderer>();
+		if (blackMainSprite.color.a >= 1f)
 		{
 			return;
 		}
-		property.SetValue(component, new Color(1f, 1f, 1f, 0f), null);
-		AMTween.PropertyTo(component, AMTween.Hash("delay", 0f, "time", 0.4f, "propertyinfo", property, "from", new Color(1f, 1f, 1f, 0f), "to", new Color(1f, 1f, 1f, 0.8f), "easetype", "linear"));
+		blackMainColor.SetValue(blackMain, new Color(1f, 1f, 1f, 0f), null);
+		AMTween.PropertyTo(blackMain, AMTween.Hash("delay", 0f, "time", 0.4f, "propertyinfo", blackMainColor, "from", new Color(1f, 1f, 1f, 0f), "to", new Color(1f, 1f, 1f, 0.8f), "easetype", "linear"));
 	}
 
 	/// <summary>
@@ -2417,29 +2417,29 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	/// </summary>
 	public uint PlaySE(string who, string kind, float volume = 1f)
 	{
-		int num = 0;
+		int avatarId = 0;
 		uint result = 0u;
 		switch (who)
 		{
 		case "PLAYER":
-			num = GetPlayerAvatarId(PLAYER_TYPE.PLAYER);
-			result = SoundManager.SeAvatarKindPlay(num, kind, volume);
+			avatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER);
+			result = SoundManager.SeAvatarKindPlay(avatarId, kind, volume);
 			break;
 		case "PLAYER2":
-			num = GetPlayerAvatarId(PLAYER_TYPE.PLAYER2);
-			result = SoundManager.SeAvatarKindPlay(num, kind, volume);
+			avatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER2);
+			result = SoundManager.SeAvatarKindPlay(avatarId, kind, volume);
 			break;
 		case "PLAYER3":
-			num = GetPlayerAvatarId(PLAYER_TYPE.PLAYER3);
-			result = SoundManager.SeAvatarKindPlay(num, kind, volume);
+			avatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER3);
+			result = SoundManager.SeAvatarKindPlay(avatarId, kind, volume);
 			break;
 		case "PLAYER_SP":
-			num = GetPlayerAvatarId(PLAYER_TYPE.PLAYER_SP);
-			result = SoundManager.SeAvatarKindPlay(num, kind, volume);
+			avatarId = GetPlayerAvatarId(PLAYER_TYPE.PLAYER_SP);
+			result = SoundManager.SeAvatarKindPlay(avatarId, kind, volume);
 			break;
 		case "ENEMY":
-			num = GetEnemyAvatarId();
-			result = SoundManager.SeAvatarKindPlay(num, kind, volume);
+			avatarId = GetEnemyAvatarId();
+			result = SoundManager.SeAvatarKindPlay(avatarId, kind, volume);
 			break;
 		}
 		return result;
@@ -2505,9 +2505,9 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		{
 			PlaySE("PLAYER", "skill_pose");
 			// Picks one of the three attack voices at random, since Range with ints excludes 3.
-			int num = UnityEngine.Random.Range(0, 3);
-			string se2 = m_VoiceNameTable[num];
-			PlaySE("PLAYER", se2);
+			int voiceIndex = UnityEngine.Random.Range(0, 3);
+			string voice = m_VoiceNameTable[voiceIndex];
+			PlaySE("PLAYER", voice);
 			break;
 		}
 		case "SE_ENEMY_ATTACK":
@@ -2536,9 +2536,9 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		case "SE_ENEMY_SKILL_POSE":
 		{
 			PlaySE("ENEMY", "skill_pose");
-			int num = UnityEngine.Random.Range(0, 3);
-			string se2 = m_VoiceNameTable[num];
-			PlaySE("ENEMY", se2);
+			int voiceIndex = UnityEngine.Random.Range(0, 3);
+			string voice = m_VoiceNameTable[voiceIndex];
+			PlaySE("ENEMY", voice);
 			break;
 		}
 		case "SE_RAID_ENEMY_APPEAR":
@@ -2995,14 +2995,14 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		m_meshRendererList.Add(_CharacterChain1.GetComponent<MeshRenderer>());
 		m_meshRendererList.Add(_CharacterChain2.GetComponent<MeshRenderer>());
 		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject gameObject in gVGPlayers)
+		foreach (GameObject player in gVGPlayers)
 		{
-			m_meshRendererList.Add(gameObject.GetComponent<MeshRenderer>());
+			m_meshRendererList.Add(player.GetComponent<MeshRenderer>());
 		}
 		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject gameObject2 in gVGEnemies)
+		foreach (GameObject enemy in gVGEnemies)
 		{
-			m_meshRendererList.Add(gameObject2.GetComponent<MeshRenderer>());
+			m_meshRendererList.Add(enemy.GetComponent<MeshRenderer>());
 		}
 	}
 
@@ -3012,11 +3012,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	/// </summary>
 	private void OnEnable()
 	{
-		GameObject gameObject = GameObject.Find("SkipController");
+		GameObject skipControllerObject = GameObject.Find("SkipController");
 		m_skipController = null;
-		if (gameObject != null)
+		if (skipControllerObject != null)
 		{
-			m_skipController = gameObject.GetComponent<SkipController>();
+			m_skipController = skipControllerObject.GetComponent<SkipController>();
 			m_skipClickEvent = new EventDelegate(this, "SkipPlay");
 			m_skipController.SetClickEvent(m_skipClickEvent);
 		}
@@ -3119,12 +3119,12 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			AbilityData abilityData = masterDataManager.Instance.GetAbilityData(abilityId);
 			if (abilityData != null)
 			{
-				AnimGradually1Characters component = m_Label_SkillName.GetComponent<AnimGradually1Characters>();
-				component.SetAnimGradually1Characters(abilityData.AbilityTitle);
-				UISprite component2 = m_Sprite_SkillName.GetComponent<UISprite>();
-				Color color = component2.color;
+				AnimGradually1Characters skillNameLabel = m_Label_SkillName.GetComponent<AnimGradually1Characters>();
+				skillNameLabel.SetAnimGradually1Characters(abilityData.AbilityTitle);
+				UISprite skillNameSprite = m_Sprite_SkillName.GetComponent<UISprite>();
+				Color color = skillNameSprite.color;
 				color.a = 0.6f;
-				component2.color = color;
+				skillNameSprite.color = color;
 				m_Sprite_SkillName.transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 		}
@@ -3135,12 +3135,12 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		if (CheckSkillNameObject())
 		{
 			LogHelper.Log(">@>@>@>@> ResetAbilitySkillName");
-			AnimGradually1Characters component = m_Label_SkillName.GetComponent<AnimGradually1Characters>();
-			component.ResetText();
-			UISprite component2 = m_Sprite_SkillName.GetComponent<UISprite>();
-			Color color = component2.color;
+			AnimGradually1Characters skillNameLabel = m_Label_SkillName.GetComponent<AnimGradually1Characters>();
+			skillNameLabel.ResetText();
+			UISprite skillNameSprite = m_Sprite_SkillName.GetComponent<UISprite>();
+			Color color = skillNameSprite.color;
 			color.a = 0f;
-			component2.color = color;
+			skillNameSprite.color = color;
 			m_Sprite_SkillName.transform.localScale = new Vector3(1f, 0f, 1f);
 		}
 	}
@@ -3183,30 +3183,30 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AbilitySceneData.eSceneType sceneType = GetSceneType();
 		if (sceneType == AbilitySceneData.eSceneType.Trump)
 		{
-			int num = 0;
+			int trampNo = 0;
 			if (m_battleMode == BattleMode.Raid)
 			{
-				num = masterDataManager.AnimationRaidBattleData.trampNo;
+				trampNo = masterDataManager.AnimationRaidBattleData.trampNo;
 			}
 			else if (m_battleMode == BattleMode.GvG)
 			{
-				num = masterDataManager.AnimationGVGBattleData.trampNo;
+				trampNo = masterDataManager.AnimationGVGBattleData.trampNo;
 			}
 			else if (m_battleMode == BattleMode.PvP)
 			{
-				num = masterDataManager.AnimationPVPBattleData.trampNo;
+				trampNo = masterDataManager.AnimationPVPBattleData.trampNo;
 			}
 			if ((bool)_charaSp)
 			{
-				if (num == 0)
+				if (trampNo == 0)
 				{
 					_charaSp.initialSkinName = "trump1";
 				}
-				else if (num == 1)
+				else if (trampNo == 1)
 				{
 					_charaSp.initialSkinName = "trump2";
 				}
-				else if (num == 2)
+				else if (trampNo == 2)
 				{
 					_charaSp.initialSkinName = "trump3";
 				}
@@ -3214,42 +3214,42 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		}
 		else if (sceneType == AbilitySceneData.eSceneType.Dice)
 		{
-			int num2 = 0;
+			int diceNo = 0;
 			if (m_battleMode == BattleMode.Raid)
 			{
-				num2 = masterDataManager.AnimationRaidBattleData.diceNo;
+				diceNo = masterDataManager.AnimationRaidBattleData.diceNo;
 			}
 			else if (m_battleMode == BattleMode.GvG)
 			{
-				num2 = masterDataManager.AnimationGVGBattleData.diceNo;
+				diceNo = masterDataManager.AnimationGVGBattleData.diceNo;
 			}
 			else if (m_battleMode == BattleMode.PvP)
 			{
-				num2 = masterDataManager.AnimationPVPBattleData.diceNo;
+				diceNo = masterDataManager.AnimationPVPBattleData.diceNo;
 			}
 			if ((bool)_charaSp2)
 			{
-				if (num2 == 0)
+				if (diceNo == 0)
 				{
 					_charaSp2.initialSkinName = "dice1";
 				}
-				else if (num2 == 1)
+				else if (diceNo == 1)
 				{
 					_charaSp2.initialSkinName = "dice2";
 				}
-				else if (num2 == 2)
+				else if (diceNo == 2)
 				{
 					_charaSp2.initialSkinName = "dice3";
 				}
-				else if (num2 == 3)
+				else if (diceNo == 3)
 				{
 					_charaSp2.initialSkinName = "dice4";
 				}
-				else if (num2 == 4)
+				else if (diceNo == 4)
 				{
 					_charaSp2.initialSkinName = "dice5";
 				}
-				else if (num2 == 5)
+				else if (diceNo == 5)
 				{
 					_charaSp2.initialSkinName = "dice6";
 				}
@@ -3321,14 +3321,14 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AnimatorBase.ResetAvatar(_CharacterChain1);
 		AnimatorBase.ResetAvatar(_CharacterChain2);
 		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject resetAvatarObject in gVGPlayers)
+		foreach (GameObject player in gVGPlayers)
 		{
-			AnimatorBase.ResetAvatar(resetAvatarObject);
+			AnimatorBase.ResetAvatar(player);
 		}
 		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject resetAvatarObject2 in gVGEnemies)
+		foreach (GameObject enemy in gVGEnemies)
 		{
-			AnimatorBase.ResetAvatar(resetAvatarObject2);
+			AnimatorBase.ResetAvatar(enemy);
 		}
 	}
 
@@ -3337,14 +3337,14 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		base.InitializeAnimation();
 		InitializeCamera(true, true, true);
 		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject gameObject in gVGPlayers)
+		foreach (GameObject player in gVGPlayers)
 		{
-			gameObject.SetActive(false);
+			player.SetActive(false);
 		}
 		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject gameObject2 in gVGEnemies)
+		foreach (GameObject enemy in gVGEnemies)
 		{
-			gameObject2.SetActive(false);
+			enemy.SetActive(false);
 		}
 		_Character.SetActive(true);
 		_RaidEnemy.SetActive(true);
@@ -3423,14 +3423,14 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			_CharacterChain1.SetActive(false);
 			_CharacterChain2.SetActive(false);
 			GameObject[] gVGPlayers = _GVGPlayers;
-			foreach (GameObject gameObject in gVGPlayers)
+			foreach (GameObject player in gVGPlayers)
 			{
-				gameObject.SetActive(false);
+				player.SetActive(false);
 			}
 			GameObject[] gVGEnemies = _GVGEnemies;
-			foreach (GameObject gameObject2 in gVGEnemies)
+			foreach (GameObject enemy in gVGEnemies)
 			{
-				gameObject2.SetActive(false);
+				enemy.SetActive(false);
 			}
 			_InitializeAnimationData();
 			if (m_battleMode == BattleMode.Raid)
@@ -3599,15 +3599,15 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 
 	private GameObject[] GetFindGameObjectsWithTag(GameObject gameobject, string tag)
 	{
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> tagged = new List<GameObject>();
 		foreach (Transform item in gameobject.transform)
 		{
 			if (item.tag == tag)
 			{
-				list.Add(item.gameObject);
+				tagged.Add(item.gameObject);
 			}
 		}
-		return list.ToArray();
+		return tagged.ToArray();
 	}
 
 	private void GetAnimationSceneRoot()
@@ -3624,11 +3624,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	private void SetAnimationSceneRootActive(bool value)
 	{
 		GameObject[] animationSceneRoots = m_animationSceneRoots;
-		foreach (GameObject gameObject in animationSceneRoots)
+		foreach (GameObject root in animationSceneRoots)
 		{
-			if (gameObject != null)
+			if (root != null)
 			{
-				gameObject.SetActive(value);
+				root.SetActive(value);
 			}
 		}
 	}
@@ -3640,11 +3640,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	[ContextMenu("loadScene")]
 	public void LoadScene()
 	{
-		string text;
+		string sceneName;
 		if (_IsDebug)
 		{
 			LogHelper.Log("LoadScene : _IsDebug");
-			text = _DBGAbilitySceneName;
+			sceneName = _DBGAbilitySceneName;
 			SetBackground3D();
 		}
 		else
@@ -3652,19 +3652,19 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			LogHelper.Log("LoadScene : else");
 			int abilityId = GetAbilityId();
 			AbilitySceneData abilitySceneData = masterDataManager.Instance.GetAbilitySceneData(abilityId, 0);
-			text = string.Empty;
+			sceneName = string.Empty;
 			if (abilitySceneData != null)
 			{
-				text = abilitySceneData.Filename;
+				sceneName = abilitySceneData.Filename;
 			}
 			// The debug scene name overrides the data only when it is non-empty.
 			if (_IsAbilityDebug && _DBGAbilitySceneName != string.Empty)
 			{
-				text = _DBGAbilitySceneName;
+				sceneName = _DBGAbilitySceneName;
 			}
 		}
 		m_isSceneLoading = true;
-		LoadLevelAdditiveAsync(text);
+		LoadLevelAdditiveAsync(sceneName);
 		if (m_skipController != null)
 		{
 			m_skipController.SkipOff();
@@ -3677,12 +3677,12 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	/// </summary>
 	public void UnloadScene()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("AnimationSceneRoot");
-		foreach (GameObject gameObject in array)
+		GameObject[] roots = GameObject.FindGameObjectsWithTag("AnimationSceneRoot");
+		foreach (GameObject root in roots)
 		{
-			if (gameObject != null)
+			if (root != null)
 			{
-				UnityEngine.Object.DestroyImmediate(gameObject);
+				UnityEngine.Object.DestroyImmediate(root);
 			}
 		}
 	}
@@ -3709,9 +3709,9 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		LogHelper.Log("[_ATB:g](_StartScene)");
 		GameObject[] animationSceneRoots = RsSingleton<AnimatorManager>.Instance._AnimationSceneRoots;
-		foreach (GameObject gameObject in animationSceneRoots)
+		foreach (GameObject root in animationSceneRoots)
 		{
-			gameObject.SetActive(true);
+			root.SetActive(true);
 		}
 		InitializeData(true);
 		SetAnimationSceneRootActive(true);
@@ -3879,19 +3879,19 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			return;
 		}
 		// The battle tweak is 0 either way, so _isBattle has no effect on the scale.
-		float num = 0f;
+		float tweak = 0f;
 		if (_isBattle)
 		{
-			num = 0f;
+			tweak = 0f;
 		}
 		LogHelper.Log("raidbossData.Scale : " + raidbossData.Scale + " : raidbossData.Scale : " + raidbossData.Scale);
-		LogHelper.Log("_tweak : " + num);
-		enemyGameObject.transform.localScale = new Vector3(raidbossData.Scale + num, raidbossData.Scale + num, 1f);
-		Vector3 vector = default(Vector3);
-		vector.x = raidbossData.raidBossJson.x;
-		vector.y = raidbossData.raidBossJson.y;
-		vector.z = 0f;
-		Vector3 localPosition = vector;
+		LogHelper.Log("_tweak : " + tweak);
+		enemyGameObject.transform.localScale = new Vector3(raidbossData.Scale + tweak, raidbossData.Scale + tweak, 1f);
+		Vector3 bossOffset = default(Vector3);
+		bossOffset.x = raidbossData.raidBossJson.x;
+		bossOffset.y = raidbossData.raidBossJson.y;
+		bossOffset.z = 0f;
+		Vector3 localPosition = bossOffset;
 		enemyGameObject.transform.localPosition = m_raidEnemyPosition + localPosition;
 	}
 
@@ -3937,41 +3937,41 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 
 	private Vector3 GetRaidBossOffset_StartTransform()
 	{
-		Vector3 zero = Vector3.zero;
+		Vector3 startOffset = Vector3.zero;
 		int id = GetEnemyAvatarId() - 10000;
 		RaidbossData raidbossData = masterDataManager.Instance.GetRaidbossData(id);
 		GameObject enemyGameObject = GetEnemyGameObject();
 		if (enemyGameObject == null)
 		{
-			return zero;
+			return startOffset;
 		}
 		// A negative start height is clamped to 0.
-		zero.x = raidbossData.raidBossJson.sx;
-		zero.y = raidbossData.raidBossJson.sy;
-		if (zero.y < 0f)
+		startOffset.x = raidbossData.raidBossJson.sx;
+		startOffset.y = raidbossData.raidBossJson.sy;
+		if (startOffset.y < 0f)
 		{
-			zero.y = 0f;
+			startOffset.y = 0f;
 		}
-		return zero;
+		return startOffset;
 	}
 
 	private int GetAbilityId()
 	{
-		int num = 0;
+		int abilityId = 0;
 		if (m_battleMode == BattleMode.Raid)
 		{
-			num = masterDataManager.AnimationRaidBattleData.AbilityId;
+			abilityId = masterDataManager.AnimationRaidBattleData.AbilityId;
 		}
 		else if (m_battleMode == BattleMode.GvG)
 		{
-			num = masterDataManager.AnimationGVGBattleData.AbilityId;
+			abilityId = masterDataManager.AnimationGVGBattleData.AbilityId;
 		}
 		if (_IsAbilityDebug)
 		{
-			num = _DBGAbilityId;
+			abilityId = _DBGAbilityId;
 		}
-		LogHelper.Log("abilityId = " + num);
-		return num;
+		LogHelper.Log("abilityId = " + abilityId);
+		return abilityId;
 	}
 
 	private void CameraTestPlanesAABB()
@@ -4037,10 +4037,10 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			SoundManager.SeStagingPlay("kettei", 1f, false);
 			if (_CameraMAIN != null)
 			{
-				CameraShakeScript component = _CameraMAIN.GetComponent<CameraShakeScript>();
-				if (component != null)
+				CameraShakeScript cameraShake = _CameraMAIN.GetComponent<CameraShakeScript>();
+				if (cameraShake != null)
 				{
-					UnityEngine.Object.Destroy(component);
+					UnityEngine.Object.Destroy(cameraShake);
 				}
 			}
 			m_skipCallbackMethod();
@@ -4065,57 +4065,57 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 
 	private void _ResetCharacterSkeleton()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("SkelPlayer");
-		GameObject[] array2 = array;
-		foreach (GameObject gameObject in array2)
+		GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
+		GameObject[] array2 = players;
+		foreach (GameObject player in array2)
 		{
-			if ((bool)gameObject)
+			if ((bool)player)
 			{
-				_ResetSkeleton(gameObject, false);
+				_ResetSkeleton(player, false);
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("SkelEnemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
 		GameObject[] array4;
 		// Raid enemies keep facing right. In other modes, enemies are mirrored on x to face the
 		// player.
 		if (m_battleMode == BattleMode.Raid)
 		{
-			GameObject[] array5 = array3;
-			foreach (GameObject gameObject2 in array5)
+			GameObject[] array5 = enemies;
+			foreach (GameObject enemy in array5)
 			{
-				if ((bool)gameObject2)
+				if ((bool)enemy)
 				{
-					_ResetSkeleton(gameObject2, false);
+					_ResetSkeleton(enemy, false);
 				}
 			}
 		}
 		else
 		{
-			array4 = array3;
-			foreach (GameObject gameObject3 in array4)
+			array4 = enemies;
+			foreach (GameObject enemy in array4)
 			{
-				if ((bool)gameObject3)
+				if ((bool)enemy)
 				{
-					_ResetSkeleton(gameObject3, true);
+					_ResetSkeleton(enemy, true);
 				}
 			}
 		}
-		GameObject[] array6 = GameObject.FindGameObjectsWithTag("SkelGVGPlayer");
-		array4 = array6;
-		foreach (GameObject gameObject4 in array4)
+		GameObject[] gvgPlayers = GameObject.FindGameObjectsWithTag("SkelGVGPlayer");
+		array4 = gvgPlayers;
+		foreach (GameObject gvgPlayer in array4)
 		{
-			if ((bool)gameObject4)
+			if ((bool)gvgPlayer)
 			{
-				_ResetSkeleton(gameObject4, false);
+				_ResetSkeleton(gvgPlayer, false);
 			}
 		}
-		GameObject[] array7 = GameObject.FindGameObjectsWithTag("SkelGVGEnemy");
-		array4 = array7;
-		foreach (GameObject gameObject5 in array4)
+		GameObject[] gvgEnemies = GameObject.FindGameObjectsWithTag("SkelGVGEnemy");
+		array4 = gvgEnemies;
+		foreach (GameObject gvgEnemy in array4)
 		{
-			if ((bool)gameObject5)
+			if ((bool)gvgEnemy)
 			{
-				_ResetSkeleton(gameObject5, true);
+				_ResetSkeleton(gvgEnemy, true);
 			}
 		}
 	}
@@ -4130,23 +4130,23 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		Vector3 localPosition = go.transform.localPosition;
 		go.transform.localPosition = new Vector3(localPosition.x, 0f, localPosition.z);
 		go.transform.localEulerAngles = Vector3.zero;
-		SkeletonAnimation component = go.GetComponent<SkeletonAnimation>();
-		if ((bool)component)
+		SkeletonAnimation skeleton = go.GetComponent<SkeletonAnimation>();
+		if ((bool)skeleton)
 		{
-			component.timeScale = 1f;
-			component.loop = true;
-			if (component.state != null)
+			skeleton.timeScale = 1f;
+			skeleton.loop = true;
+			if (skeleton.state != null)
 			{
-				component.AnimationName = null;
+				skeleton.AnimationName = null;
 			}
-			component.Reset();
+			skeleton.Reset();
 		}
-		AnimatorSkeleton component2 = go.GetComponent<AnimatorSkeleton>();
-		if ((bool)component2)
+		AnimatorSkeleton animatorSkeleton = go.GetComponent<AnimatorSkeleton>();
+		if ((bool)animatorSkeleton)
 		{
-			component2.FrontFace = Vector3.zero;
-			component2.ResetDefaultMix();
-			component2.color = new Color(1f, 1f, 1f, 1f);
+			animatorSkeleton.FrontFace = Vector3.zero;
+			animatorSkeleton.ResetDefaultMix();
+			animatorSkeleton.color = new Color(1f, 1f, 1f, 1f);
 		}
 	}
 }
