@@ -774,8 +774,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		{
 			return;
 		}
-		MeshRenderer[] array = componentsInChildren;
-		foreach (MeshRenderer meshRenderer in array)
+		foreach (MeshRenderer meshRenderer in componentsInChildren)
 		{
 			if (meshRenderer.gameObject.name == "a10_03_floor")
 			{
@@ -1790,8 +1789,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		_CraneAngleX.transform.localEulerAngles = new Vector3(16f, 0f, 0f);
 		_CraneAngleY.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		_RaidEnemy.GetComponent<SkeletonAnimation>().AnimationName = "idle_lp";
-		GameObject raidEnemy = _RaidEnemy;
-		Component enemySkeleton = raidEnemy.GetComponent("SkeletonAnimation");
+		Component enemySkeleton = _RaidEnemy.GetComponent("SkeletonAnimation");
 		MethodInfo setAnimationName = enemySkeleton.GetType().GetMethod("set_AnimationName");
 		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 0.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "threat" }));
 		AMTween.InvokeMethod(enemySkeleton, AMTween.Hash("delay", 2.1f, "methodinfo", setAnimationName, "parameters", new object[1] { "idle_lp" }));
@@ -2302,8 +2300,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		if (!isShadow)
 		{
 			GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
-			GameObject[] array2 = players;
-			foreach (GameObject player in array2)
+			foreach (GameObject player in players)
 			{
 				if ((bool)player)
 				{
@@ -2319,8 +2316,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		else
 		{
 			GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
-			GameObject[] array4 = players;
-			foreach (GameObject player in array4)
+			foreach (GameObject player in players)
 			{
 				if ((bool)player)
 				{
@@ -2341,8 +2337,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		if (!isShadow)
 		{
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
-			GameObject[] array2 = enemies;
-			foreach (GameObject enemy in array2)
+			foreach (GameObject enemy in enemies)
 			{
 				if ((bool)enemy)
 				{
@@ -2354,8 +2349,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		else
 		{
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
-			GameObject[] array4 = enemies;
-			foreach (GameObject enemy in array4)
+			foreach (GameObject enemy in enemies)
 			{
 				if ((bool)enemy)
 				{
@@ -2374,8 +2368,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		PlayBattleShadow_PLAYER();
 		PlayBattleShadow_ENEMY();
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("AnimationEnemy");
-		GameObject[] array2 = enemies;
-		foreach (GameObject enemy in array2)
+		foreach (GameObject enemy in enemies)
 		{
 			if ((bool)enemy)
 			{
@@ -2994,13 +2987,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		m_meshRendererList.Add(_CharacterJobChange.GetComponent<MeshRenderer>());
 		m_meshRendererList.Add(_CharacterChain1.GetComponent<MeshRenderer>());
 		m_meshRendererList.Add(_CharacterChain2.GetComponent<MeshRenderer>());
-		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject player in gVGPlayers)
+		foreach (GameObject player in _GVGPlayers)
 		{
 			m_meshRendererList.Add(player.GetComponent<MeshRenderer>());
 		}
-		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject enemy in gVGEnemies)
+		foreach (GameObject enemy in _GVGEnemies)
 		{
 			m_meshRendererList.Add(enemy.GetComponent<MeshRenderer>());
 		}
@@ -3320,13 +3311,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		AnimatorBase.ResetAvatar(_CharacterJobChange);
 		AnimatorBase.ResetAvatar(_CharacterChain1);
 		AnimatorBase.ResetAvatar(_CharacterChain2);
-		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject player in gVGPlayers)
+		foreach (GameObject player in _GVGPlayers)
 		{
 			AnimatorBase.ResetAvatar(player);
 		}
-		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject enemy in gVGEnemies)
+		foreach (GameObject enemy in _GVGEnemies)
 		{
 			AnimatorBase.ResetAvatar(enemy);
 		}
@@ -3336,13 +3325,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		base.InitializeAnimation();
 		InitializeCamera(true, true, true);
-		GameObject[] gVGPlayers = _GVGPlayers;
-		foreach (GameObject player in gVGPlayers)
+		foreach (GameObject player in _GVGPlayers)
 		{
 			player.SetActive(false);
 		}
-		GameObject[] gVGEnemies = _GVGEnemies;
-		foreach (GameObject enemy in gVGEnemies)
+		foreach (GameObject enemy in _GVGEnemies)
 		{
 			enemy.SetActive(false);
 		}
@@ -3422,13 +3409,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			_CharacterJobChange.SetActive(false);
 			_CharacterChain1.SetActive(false);
 			_CharacterChain2.SetActive(false);
-			GameObject[] gVGPlayers = _GVGPlayers;
-			foreach (GameObject player in gVGPlayers)
+			foreach (GameObject player in _GVGPlayers)
 			{
 				player.SetActive(false);
 			}
-			GameObject[] gVGEnemies = _GVGEnemies;
-			foreach (GameObject enemy in gVGEnemies)
+			foreach (GameObject enemy in _GVGEnemies)
 			{
 				enemy.SetActive(false);
 			}
@@ -3614,8 +3599,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	{
 		LogHelper.Log("[_ATB:g]GetAnimationSceneRoot");
 		m_animationSceneRoots = GameObject.FindGameObjectsWithTag("AnimationSceneRoot");
-		GameObject[] animationSceneRoots = m_animationSceneRoots;
-		foreach (GameObject go in animationSceneRoots)
+		foreach (GameObject go in m_animationSceneRoots)
 		{
 			AnimatorBase.CancelAMTweens(go);
 		}
@@ -3623,8 +3607,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 
 	private void SetAnimationSceneRootActive(bool value)
 	{
-		GameObject[] animationSceneRoots = m_animationSceneRoots;
-		foreach (GameObject root in animationSceneRoots)
+		foreach (GameObject root in m_animationSceneRoots)
 		{
 			if (root != null)
 			{
@@ -3708,8 +3691,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	private void _StartScene()
 	{
 		LogHelper.Log("[_ATB:g](_StartScene)");
-		GameObject[] animationSceneRoots = RsSingleton<AnimatorManager>.Instance._AnimationSceneRoots;
-		foreach (GameObject root in animationSceneRoots)
+		foreach (GameObject root in RsSingleton<AnimatorManager>.Instance._AnimationSceneRoots)
 		{
 			root.SetActive(true);
 		}
@@ -3738,8 +3720,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		_InitializeTimelineEditorData();
 		AMCancelInvoke();
 		SetAnimationSceneRootActive(true);
-		GameObject[] animationSceneRoots = m_animationSceneRoots;
-		foreach (GameObject go in animationSceneRoots)
+		foreach (GameObject go in m_animationSceneRoots)
 		{
 			AnimatorBase.CancelAMTweens(go);
 		}
@@ -3891,8 +3872,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		bossOffset.x = raidbossData.raidBossJson.x;
 		bossOffset.y = raidbossData.raidBossJson.y;
 		bossOffset.z = 0f;
-		Vector3 localPosition = bossOffset;
-		enemyGameObject.transform.localPosition = m_raidEnemyPosition + localPosition;
+		enemyGameObject.transform.localPosition = m_raidEnemyPosition + bossOffset;
 	}
 
 	private void ResetRaidBossScale(float magnitude = 0.7f)
@@ -4066,8 +4046,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 	private void _ResetCharacterSkeleton()
 	{
 		GameObject[] players = GameObject.FindGameObjectsWithTag("SkelPlayer");
-		GameObject[] array2 = players;
-		foreach (GameObject player in array2)
+		foreach (GameObject player in players)
 		{
 			if ((bool)player)
 			{
@@ -4075,13 +4054,11 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			}
 		}
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("SkelEnemy");
-		GameObject[] array4;
 		// Raid enemies keep facing right. In other modes, enemies are mirrored on x to face the
 		// player.
 		if (m_battleMode == BattleMode.Raid)
 		{
-			GameObject[] array5 = enemies;
-			foreach (GameObject enemy in array5)
+			foreach (GameObject enemy in enemies)
 			{
 				if ((bool)enemy)
 				{
@@ -4091,8 +4068,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 		}
 		else
 		{
-			array4 = enemies;
-			foreach (GameObject enemy in array4)
+			foreach (GameObject enemy in enemies)
 			{
 				if ((bool)enemy)
 				{
@@ -4101,8 +4077,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			}
 		}
 		GameObject[] gvgPlayers = GameObject.FindGameObjectsWithTag("SkelGVGPlayer");
-		array4 = gvgPlayers;
-		foreach (GameObject gvgPlayer in array4)
+		foreach (GameObject gvgPlayer in gvgPlayers)
 		{
 			if ((bool)gvgPlayer)
 			{
@@ -4110,8 +4085,7 @@ public class AnimatorTakeBattle : AnimatorTakeBase
 			}
 		}
 		GameObject[] gvgEnemies = GameObject.FindGameObjectsWithTag("SkelGVGEnemy");
-		array4 = gvgEnemies;
-		foreach (GameObject gvgEnemy in array4)
+		foreach (GameObject gvgEnemy in gvgEnemies)
 		{
 			if ((bool)gvgEnemy)
 			{
