@@ -131,14 +131,14 @@ public class QuestPlayer : QuestAvatarBase
 		if (this.doMoveCntx.isActive)
 		{
 			this.doMoveCntx.counter += Time.deltaTime;
-			float num = this.GetXForRate(this.doMoveCntx.from.x, this.doMoveCntx.to.x, this.doMoveCntx.time, this.doMoveCntx.counter);
+			float newX = this.GetXForRate(this.doMoveCntx.from.x, this.doMoveCntx.to.x, this.doMoveCntx.time, this.doMoveCntx.counter);
 			if (this.doMoveCntx.isLocal)
 			{
-				RsUtil.SetLocalX(base.transform, num);
+				RsUtil.SetLocalX(base.transform, newX);
 			}
 			else
 			{
-				RsUtil.SetX(base.transform, num);
+				RsUtil.SetX(base.transform, newX);
 			}
 			// The last step clamps to the target because GetXForRate caps the rate at 1. The
 			// callback fires before the context is cleared.
@@ -502,8 +502,8 @@ public class QuestPlayer : QuestAvatarBase
 		}
 		this.playerState = QuestPlayer.STATE.ATTACK_START;
 		this.m_isFinishMotion = isFinish;
-		int num = this.m_befAtkId;
-		bool flag = false;
+		int attackId = this.m_befAtkId;
+		bool isFarAttack = false;
 		JobAvatarData.eJobAvatarType ejobAvatarType = this.m_jobAvatarData.EJobAvatarType;
 		if (ejobAvatarType != JobAvatarData.eJobAvatarType.FIGHTER)
 		{
@@ -515,86 +515,86 @@ public class QuestPlayer : QuestAvatarBase
 					{
 						if (this.m_jobAvatarData.IsNear)
 						{
-							flag = false;
+							isFarAttack = false;
 						}
 						else
 						{
-							flag = true;
+							isFarAttack = true;
 						}
 					}
 				}
 				else if (this.m_jobAvatarData.IsNear)
 				{
-					flag = false;
+					isFarAttack = false;
 				}
 				else
 				{
-					flag = true;
+					isFarAttack = true;
 				}
 			}
 			else if (this.m_jobAvatarData.IsNear)
 			{
-				flag = false;
+				isFarAttack = false;
 			}
 			else
 			{
-				flag = true;
+				isFarAttack = true;
 			}
 		}
 		else if (this.m_jobAvatarData.IsNear)
 		{
-			flag = false;
+			isFarAttack = false;
 		}
 		else
 		{
-			flag = true;
+			isFarAttack = true;
 		}
 		// Far-range jobs play a full attack animation and slide forward. Near-range jobs skip
 		// straight to running, and their damage comes later in SetHitAttack.
-		if (flag)
+		if (isFarAttack)
 		{
 			// The combo cycles 1, 2, 1, 2… and a finishing attack forces 3. The attack after a 3
 			// starts again at 1.
 			if (isFinish)
 			{
 				this.m_befAtkId = 3;
-				num = 3;
+				attackId = 3;
 			}
-			else if (num == -1)
+			else if (attackId == -1)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
-			else if (num == 1)
+			else if (attackId == 1)
 			{
 				this.m_befAtkId = 2;
-				num = 2;
+				attackId = 2;
 			}
-			else if (num == 2)
+			else if (attackId == 2)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
-			else if (num == 3)
+			else if (attackId == 3)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
 			// Maps attack id 1..3 to effect index 0..2. For example, id 2 gives index 1. The clamp
 			// keeps index -1 (before any attack) at 0.
-			int num2 = Mathf.Clamp(this.m_befAtkId - 1, 0, 2);
+			int effectIndex = Mathf.Clamp(this.m_befAtkId - 1, 0, 2);
 			if (!RsSingleton<TutorialManager>.Instance.IsTutorial)
 			{
-				RsSingleton<BattleManager>.Instance.QuestDebugLog(">@>@>@>@> SetStartAttack - id : " + num2);
+				RsSingleton<BattleManager>.Instance.QuestDebugLog(">@>@>@>@> SetStartAttack - id : " + effectIndex);
 			}
 			// This index throws if fewer than three effects loaded, because SetAttackEffect adds
 			// one entry per loaded asset.
-			this.CurrentEffect = this.m_ptclAttackEffect[num2];
+			this.CurrentEffect = this.m_ptclAttackEffect[effectIndex];
 			if (this.CurrentEffect == null)
 			{
 				this.CurrentEffect = (this.m_ptclAttackEffect[0] ?? this.m_ptclAttackEffect[1] ?? this.m_ptclAttackEffect[2]);
 			}
-			switch (num)
+			switch (attackId)
 			{
 			case 1:
 				SoundManager.SeAvatarKindPlay(this.AvatarId, "vo_attack_00", 1f);
@@ -609,7 +609,7 @@ public class QuestPlayer : QuestAvatarBase
 				SoundManager.SeAvatarKindPlay(this.AvatarId, "attack_02", 1f);
 				break;
 			}
-			this.SetAnimAttack(num, false);
+			this.SetAnimAttack(attackId, false);
 			this.m_isEndAttack = false;
 			if (RsSingleton<TutorialManager>.Instance.IsTutorial)
 			{
@@ -638,34 +638,34 @@ public class QuestPlayer : QuestAvatarBase
 			if (isFinish)
 			{
 				this.m_befAtkId = 3;
-				num = 3;
+				attackId = 3;
 			}
-			else if (num == -1)
+			else if (attackId == -1)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
-			else if (num == 1)
+			else if (attackId == 1)
 			{
 				this.m_befAtkId = 2;
-				num = 2;
+				attackId = 2;
 			}
-			else if (num == 2)
+			else if (attackId == 2)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
-			else if (num == 3)
+			else if (attackId == 3)
 			{
 				this.m_befAtkId = 1;
-				num = 1;
+				attackId = 1;
 			}
-			int num3 = Mathf.Clamp(this.m_befAtkId - 1, 0, 2);
+			int effectIndex = Mathf.Clamp(this.m_befAtkId - 1, 0, 2);
 			if (!RsSingleton<TutorialManager>.Instance.IsTutorial)
 			{
-				RsSingleton<BattleManager>.Instance.QuestDebugLog(">@>@>@>@> SetStartAttack - id : " + num3);
+				RsSingleton<BattleManager>.Instance.QuestDebugLog(">@>@>@>@> SetStartAttack - id : " + effectIndex);
 			}
-			this.CurrentEffect = this.m_ptclAttackEffect[num3];
+			this.CurrentEffect = this.m_ptclAttackEffect[effectIndex];
 			if (this.CurrentEffect == null)
 			{
 				this.CurrentEffect = (this.m_ptclAttackEffect[0] ?? this.m_ptclAttackEffect[1] ?? this.m_ptclAttackEffect[2]);
@@ -850,7 +850,7 @@ public class QuestPlayer : QuestAvatarBase
 		}
 		this.playerState = QuestPlayer.STATE.ATTACK_HIT;
 		this.m_isFinishMotion = isFinish;
-		bool flag = false;
+		bool isNearAttack = false;
 		JobAvatarData.eJobAvatarType ejobAvatarType = this.m_jobAvatarData.EJobAvatarType;
 		if (ejobAvatarType != JobAvatarData.eJobAvatarType.FIGHTER)
 		{
@@ -862,50 +862,50 @@ public class QuestPlayer : QuestAvatarBase
 					{
 						if (this.m_jobAvatarData.IsNear)
 						{
-							flag = true;
+							isNearAttack = true;
 						}
 						else
 						{
 							this.StartHitEffect();
-							flag = false;
+							isNearAttack = false;
 						}
 					}
 				}
 				else if (this.m_jobAvatarData.IsNear)
 				{
-					flag = true;
+					isNearAttack = true;
 				}
 				else
 				{
 					this.StartHitEffect();
-					flag = false;
+					isNearAttack = false;
 				}
 			}
 			else if (this.m_jobAvatarData.IsNear)
 			{
-				flag = true;
+				isNearAttack = true;
 			}
 			else
 			{
 				this.StartHitEffect();
-				flag = false;
+				isNearAttack = false;
 			}
 		}
 		else if (this.m_jobAvatarData.IsNear)
 		{
-			flag = true;
+			isNearAttack = true;
 		}
 		else
 		{
 			this.StartHitEffect();
-			flag = false;
+			isNearAttack = false;
 		}
 		// Near characters play their attack now and deal damage on the ATTACK_HIT animation event.
 		// Far ones already played, so they hit and damage at once.
-		if (flag)
+		if (isNearAttack)
 		{
-			int num = this.m_befAtkId;
-			int num2 = num;
+			int attackId = this.m_befAtkId;
+			int num2 = attackId;
 			switch (num2)
 			{
 			case 1:
@@ -921,19 +921,19 @@ public class QuestPlayer : QuestAvatarBase
 				SoundManager.SeAvatarKindPlay(this.AvatarId, "attack_02", 1f);
 				break;
 			}
-			this.SetAnimAttack(num, false);
+			this.SetAnimAttack(attackId, false);
 			this.m_isEndAttack = false;
-			float num3 = this.NearAttackPointX;
+			float attackPointX = this.NearAttackPointX;
 			// Middle-range characters stop shorter than near ones.
 			if (RsSingleton<BattleManager>.Instance.IsMyCharacterMiddleRange())
 			{
-				num3 = this.MiddleAttackPointX;
+				attackPointX = this.MiddleAttackPointX;
 			}
 			Action callback = delegate()
 			{
 				this.m_isEndAttack = true;
 			};
-			this.DoMove(new Vector3(num3, 0f, 0f), (float)this.NearAttackFrame / 30f, 0f, true, callback, iTween.EaseType.linear);
+			this.DoMove(new Vector3(attackPointX, 0f, 0f), (float)this.NearAttackFrame / 30f, 0f, true, callback, iTween.EaseType.linear);
 			if (RsSingleton<TutorialManager>.Instance.IsTutorial)
 			{
 				RsSingleton<TutorialBattleManager>.Instance.QuestDebugLog(">@>@>@>@> SetHitAttack co_SetNextMotion Before 1");
