@@ -818,12 +818,11 @@ public class QuestPlayer : QuestAvatarBase
 		// Far jobs use different clip names in boss battles. Attack 3 keeps attack_quest_03.
 		if (isBossBattle && this.m_jobAvatarData.IsFar)
 		{
-			string text = name;
-			if (text != null)
+			if (name != null)
 			{
-				if (!(text == "attack_quest_01"))
+				if (!(name == "attack_quest_01"))
 				{
-					if (text == "attack_quest_02")
+					if (name == "attack_quest_02")
 					{
 						name = "attack_00";
 					}
@@ -905,8 +904,7 @@ public class QuestPlayer : QuestAvatarBase
 		if (isNearAttack)
 		{
 			int attackId = this.m_befAtkId;
-			int num2 = attackId;
-			switch (num2)
+			switch (attackId)
 			{
 			case 1:
 				SoundManager.SeAvatarKindPlay(this.AvatarId, "vo_attack_00", 1f);
