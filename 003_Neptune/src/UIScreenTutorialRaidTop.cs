@@ -151,10 +151,10 @@ public class UIScreenTutorialRaidTop : UIScreen
 		{
 			button.enabled = isEnable;
 		}
-		BoxCollider component = button.GetComponent<BoxCollider>();
-		if (component != null)
+		BoxCollider boxCollider = button.GetComponent<BoxCollider>();
+		if (boxCollider != null)
 		{
-			component.enabled = isEnable;
+			boxCollider.enabled = isEnable;
 		}
 	}
 
@@ -209,17 +209,17 @@ public class UIScreenTutorialRaidTop : UIScreen
 	/// </summary>
 	private List<string> GetMarqueeString(int totalWin, int count)
 	{
-		List<string> list = new List<string>();
+		List<string> messages = new List<string>();
 		// When totalWin reaches or passes count the list holds only the two fixed messages.
 		if (totalWin < count)
 		{
-			int num = count - totalWin;
-			string item = "あと" + num + "体" + masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_1").Message;
-			list.Add(item);
+			int remaining = count - totalWin;
+			string item = "あと" + remaining + "体" + masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_1").Message;
+			messages.Add(item);
 		}
-		list.Add(masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_2").Message);
-		list.Add(masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_3").Message);
-		return list;
+		messages.Add(masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_2").Message);
+		messages.Add(masterDataManager.Instance.GetSimpleMessageForKey("RARERAID_MARQUEE_3").Message);
+		return messages;
 	}
 
 	/// <summary>
@@ -228,13 +228,13 @@ public class UIScreenTutorialRaidTop : UIScreen
 	/// </summary>
 	public void UpdateCutinContainerAnimTransform()
 	{
-		float num = 430f;
+		float posY = 430f;
 		if ((bool)RaidSummary.partsChain && RaidSummary.partsChain.gameObject.activeInHierarchy)
 		{
-			num = 350f;
+			posY = 350f;
 		}
-		cutinContainerAnim.data.transformFrom = new Vector3(cutinContainerAnim.data.transformFrom.x, num, cutinContainerAnim.data.transformFrom.z);
-		cutinContainerAnim.data.transformTo = new Vector3(cutinContainerAnim.data.transformTo.x, num, cutinContainerAnim.data.transformTo.z);
+		cutinContainerAnim.data.transformFrom = new Vector3(cutinContainerAnim.data.transformFrom.x, posY, cutinContainerAnim.data.transformFrom.z);
+		cutinContainerAnim.data.transformTo = new Vector3(cutinContainerAnim.data.transformTo.x, posY, cutinContainerAnim.data.transformTo.z);
 	}
 
 	protected override void OnShown()
@@ -273,23 +273,23 @@ public class UIScreenTutorialRaidTop : UIScreen
 		// The count is read again because the log list can change during the wait.
 		if (masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.Count > 0)
 		{
-			uRaidbossAttackLogData[] array = new uRaidbossAttackLogData[masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.Count];
-			masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.CopyTo(array);
+			uRaidbossAttackLogData[] logs = new uRaidbossAttackLogData[masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.Count];
+			masterDataManager.Instance.UserRaidbossInfo.userRaidbossLogList.CopyTo(logs);
 			// Copies the log list and sorts it by attack log id ascending, so the last entries are
 			// the highest ids.
-			List<uRaidbossAttackLogData> list = array.Select((uRaidbossAttackLogData x) => new cvh<uRaidbossAttackLogData>(x)).OrderBy((cvh<uRaidbossAttackLogData> x) => x.x.userRaidbossAttackLogId).Select((cvh<uRaidbossAttackLogData> x) => x.x)
+			List<uRaidbossAttackLogData> sortedLogs = logs.Select((uRaidbossAttackLogData x) => new cvh<uRaidbossAttackLogData>(x)).OrderBy((cvh<uRaidbossAttackLogData> x) => x.x.userRaidbossAttackLogId).Select((cvh<uRaidbossAttackLogData> x) => x.x)
 				.ToList();
 			// Keeps only the three highest log ids; with five logs, RemoveRange(0, 2) drops the
 			// two lowest and leaves three.
-			if (list.Count() > 3)
+			if (sortedLogs.Count() > 3)
 			{
-				list.RemoveRange(0, list.Count - 3);
+				sortedLogs.RemoveRange(0, sortedLogs.Count - 3);
 			}
 			// The index passed to AddItem is the position after trimming, so it runs 0 to 2 at
 			// most.
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < sortedLogs.Count; i++)
 			{
-				CutinContainer.AddItem(list[i], i);
+				CutinContainer.AddItem(sortedLogs[i], i);
 			}
 		}
 	}
@@ -311,7 +311,7 @@ public class UIScreenTutorialRaidTop : UIScreen
 
 	public void CheckFreeBp()
 	{
-		int num = 0;
+		int freeBpCount = 0;
 		if (masterDataManager.Instance.UserRaidbossList != null && masterDataManager.Instance.UserRaidbossList.raidbossList != null)
 		{
 			uRaidbossListData raidbossList = masterDataManager.Instance.UserRaidbossList.raidbossList;
@@ -319,17 +319,17 @@ public class UIScreenTutorialRaidTop : UIScreen
 			// is hidden when the total is zero.
 			if (raidbossList.areaRaidList.assistRaidboss != null && raidbossList.areaRaidList.assistRaidboss.Count > 0 && raidbossList.areaRaidList.assistRaidboss.Find((uUserRaidListData x) => !x.userAttackFlg) != null)
 			{
-				num += raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
+				freeBpCount += raidbossList.areaRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
 			}
 			if (raidbossList.rareRaidList.assistRaidboss != null && raidbossList.rareRaidList.assistRaidboss.Count > 0 && raidbossList.rareRaidList.assistRaidboss.Find((uUserRaidListData x) => !x.userAttackFlg) != null)
 			{
-				num += raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
+				freeBpCount += raidbossList.rareRaidList.assistRaidboss.FindAll((uUserRaidListData x) => !x.userAttackFlg).Count();
 			}
 		}
-		if (num > 0)
+		if (freeBpCount > 0)
 		{
 			labelFreeBpRaidbossCnt.gameObject.SetActive(true);
-			labelFreeBpRaidbossCnt.text = num.ToString();
+			labelFreeBpRaidbossCnt.text = freeBpCount.ToString();
 		}
 		else
 		{
@@ -443,12 +443,12 @@ public class UIScreenTutorialRaidTop : UIScreen
 							int totalWinCount = masterDataManager.Instance.UserRaidbossInfo.raidbossProgressData.totalWinCount;
 							RaidbossRewardData raidbossRewardData = masterDataManager.Instance.MasterRaidbossRewardList.Find((RaidbossRewardData x) => x.RaidbossId == raidbossId && x.CountTarget == RaidbossRewardData.eCountTarget.Discoverer && x.CountType == RaidbossRewardData.eCountType.Match && x.HitType == RaidbossRewardData.eHitType.Subjugation && x.RaidbossRewardTypeId == RaidbossRewardData.REWARD_TYPE.SUBJUGATION_NUM);
 							// Falls back to a target of 20 when no matching reward row exists.
-							int num = 20;
+							int targetCount = 20;
 							if (raidbossRewardData != null)
 							{
-								num = raidbossRewardData.Count;
+								targetCount = raidbossRewardData.Count;
 							}
-							marqueeObj.SetTextList(GetMarqueeString(totalWinCount, num));
+							marqueeObj.SetTextList(GetMarqueeString(totalWinCount, targetCount));
 						}
 						// The marquee restarts even when the text list was not replaced.
 						marqueeObj.ReStart();
