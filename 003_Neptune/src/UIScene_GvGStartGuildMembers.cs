@@ -58,55 +58,55 @@ public class UIScene_GvGStartGuildMembers : AnimatorBase
 		}
 		// Each table holds 15 slots. Front members fill them in dictionary order, and unused slots
 		// are hidden. More than 15 front members would index past the child list.
-		List<Transform> childList = TableL.GetChildList();
-		Dictionary<int, GVGStatus.User>.ValueCollection values = gvgStatus.MyMembers.Values;
-		int num = 0;
-		foreach (GVGStatus.User item in values)
+		List<Transform> myChildList = TableL.GetChildList();
+		Dictionary<int, GVGStatus.User>.ValueCollection myMembers = gvgStatus.MyMembers.Values;
+		int mySlot = 0;
+		foreach (GVGStatus.User member in myMembers)
 		{
-			if (item.IsFront)
+			if (member.IsFront)
 			{
-				childList[num].GetComponentInChildren<UILabel>().text = item.nickname;
-				num++;
+				myChildList[mySlot].GetComponentInChildren<UILabel>().text = member.nickname;
+				mySlot++;
 			}
 		}
 		// Members that are not front-line are shown only as a count. When that count is zero, its
 		// whole parent is hidden.
-		int num2 = values.Count - num;
-		for (; num < 15; num++)
+		int myBackCount = myMembers.Count - mySlot;
+		for (; mySlot < 15; mySlot++)
 		{
-			childList[num].gameObject.SetActive(false);
+			myChildList[mySlot].gameObject.SetActive(false);
 		}
-		if (num2 == 0)
+		if (myBackCount == 0)
 		{
 			Label_MyBackNum.parent.gameObject.SetActive(false);
 		}
 		else
 		{
-			Label_MyBackNum.text = num2.ToString();
+			Label_MyBackNum.text = myBackCount.ToString();
 		}
-		List<Transform> childList2 = TableR.GetChildList();
-		Dictionary<int, GVGStatus.User>.ValueCollection values2 = gvgStatus.VsMembers.Values;
-		int num3 = 0;
-		foreach (GVGStatus.User item2 in values2)
+		List<Transform> vsChildList = TableR.GetChildList();
+		Dictionary<int, GVGStatus.User>.ValueCollection vsMembers = gvgStatus.VsMembers.Values;
+		int vsSlot = 0;
+		foreach (GVGStatus.User member in vsMembers)
 		{
-			if (item2.IsFront)
+			if (member.IsFront)
 			{
-				childList2[num3].GetComponentInChildren<UILabel>().text = item2.nickname;
-				num3++;
+				vsChildList[vsSlot].GetComponentInChildren<UILabel>().text = member.nickname;
+				vsSlot++;
 			}
 		}
-		int num4 = values2.Count - num3;
-		for (; num3 < 15; num3++)
+		int vsBackCount = vsMembers.Count - vsSlot;
+		for (; vsSlot < 15; vsSlot++)
 		{
-			childList2[num3].gameObject.SetActive(false);
+			vsChildList[vsSlot].gameObject.SetActive(false);
 		}
-		if (num4 == 0)
+		if (vsBackCount == 0)
 		{
 			Label_VsBackNum.parent.gameObject.SetActive(false);
 		}
 		else
 		{
-			Label_VsBackNum.text = num4.ToString();
+			Label_VsBackNum.text = vsBackCount.ToString();
 		}
 		Label_MyTeamName.text = gvgStatus.MyTeam.teamName;
 		Label_VsTeamName.text = gvgStatus.VsTeam.teamName;
@@ -127,18 +127,18 @@ public class UIScene_GvGStartGuildMembers : AnimatorBase
 		// out.
 		TableL.Reposition();
 		TableR.Reposition();
-		int num5 = 0;
+		int leftCount = 0;
 		// Every slot starts fully transparent so that StartAnim can fade it in.
-		foreach (Transform item3 in TableL.GetChildList())
+		foreach (Transform slot in TableL.GetChildList())
 		{
-			item3.GetComponent<UISprite>().alpha = 0f;
-			num5++;
+			slot.GetComponent<UISprite>().alpha = 0f;
+			leftCount++;
 		}
-		int num6 = 0;
-		foreach (Transform item4 in TableR.GetChildList())
+		int rightCount = 0;
+		foreach (Transform slot in TableR.GetChildList())
 		{
-			item4.GetComponent<UISprite>().alpha = 0f;
-			num6++;
+			slot.GetComponent<UISprite>().alpha = 0f;
+			rightCount++;
 		}
 	}
 
