@@ -938,28 +938,28 @@ public class UIDialogPresentBox : UIDialog, UITableViewListener
         {
             LogHelper.Log("dev_log !!!!! CountControlCallResult - AAAAA");
             // ゼニーです
-            int num = 0;
+            int receivedCount = 0;
             // Each money gift counts once, and every other gift counts its assetNum. Two money
             // gifts plus one gift with assetNum 5 give 7.
             foreach (uPrizeReceiveIdsData current in masterDataManager.Instance.PrizeReceive.prizeReceiveIds)
             {
-                bool flag = false;
-                // The flag is only set to true, so an ID listed more than once in manaList still
+                bool isMana = false;
+                // isMana is only set to true, so an ID listed more than once in manaList still
                 // counts once.
-                foreach (int num2 in this.manaList)
+                foreach (int manaId in this.manaList)
                 {
-                    if (current.userPrizeReceiveId == num2)
+                    if (current.userPrizeReceiveId == manaId)
                     {
-                        flag = true;
+                        isMana = true;
                     }
                 }
-                if (flag)
+                if (isMana)
                 {
-                    num++;
+                    receivedCount++;
                 }
                 else
                 {
-                    num += current.assetNum;
+                    receivedCount += current.assetNum;
                 }
             }
 
@@ -986,7 +986,7 @@ public class UIDialogPresentBox : UIDialog, UITableViewListener
             });
 
             dialog.ItemName = (m_prizeData != null ? m_prizeData.GetRewardName() : "アイテム");
-            dialog.Boot(num, cntNonPrizeReceiveIds, bDivide);
+            dialog.Boot(receivedCount, cntNonPrizeReceiveIds, bDivide);
         }
         else
         {
