@@ -657,11 +657,11 @@ public class AnimatorBase : MonoBehaviour
 			return;
 		}
 
-		Texture text = (Texture)Resources.Load(textname);
+		Texture texture = (Texture)Resources.Load(textname);
 		MeshRenderer tr = go.GetComponent<MeshRenderer>();
 		Material m = tr.material;
 
-		m.SetTexture("_MainTex", text);
+		m.SetTexture("_MainTex", texture);
 	}
 
 	/// <summary>
