@@ -84,7 +84,7 @@ public class AnimatorBase : MonoBehaviour
 	protected GameObject InstantiateGo(GameObject Cache, GameObject parentGo,
 		Vector3 vector3 = new Vector3(), bool isActivationAttached = false)
 	{
-		GameObject go = (GameObject)GameObject.Instantiate(Cache);
+		GameObject go = GameObject.Instantiate(Cache);
 		go.tag = "AnimFX";
 		if (parentGo)
 		{
