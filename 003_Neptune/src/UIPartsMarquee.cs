@@ -64,20 +64,20 @@ public class UIPartsMarquee : MonoBehaviour
     /// <param name="ui"></param>
     public static UIPartsMarquee Create(UIBase ui, string text, bool isOnAwake = false, bool isLoop = false)
     {
-        UIPartsMarquee obj = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, ui, true);
-        obj.IsLoop = isLoop;
+        UIPartsMarquee marquee = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, ui, true);
+        marquee.IsLoop = isLoop;
         // Drawn one depth above the parent's highest panel; the parent's max depth is then
         // recalculated to include it.
-        obj.GetComponent<UIPanel>().depth = ui.maxDepth + 1;
-        obj.gameObject.transform.parent = ui.transform;
+        marquee.GetComponent<UIPanel>().depth = ui.maxDepth + 1;
+        marquee.gameObject.transform.parent = ui.transform;
         ui.culculateMaxDepth();
-        obj.Param = new MarqueeParameter();
-        obj.Param.TextList.Add(text);
+        marquee.Param = new MarqueeParameter();
+        marquee.Param.TextList.Add(text);
         if (isOnAwake)
         {
-            obj.PlayMaquee();
+            marquee.PlayMaquee();
         }
-        return obj;
+        return marquee;
     }
     /// <summary>
     /// 指定した親にマーキーを生成します
@@ -85,18 +85,18 @@ public class UIPartsMarquee : MonoBehaviour
     /// <param name="ui"></param>
     public static UIPartsMarquee Create(UIBase ui, MarqueeParameter parameter, bool isOnAwake = false, bool isLoop = false)
     {
-        UIPartsMarquee obj = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, ui, true);
-        obj.IsLoop = isLoop;
-        obj.GetComponent<UIPanel>().depth = ui.maxDepth + 1;
-        obj.gameObject.transform.parent = ui.transform;
+        UIPartsMarquee marquee = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, ui, true);
+        marquee.IsLoop = isLoop;
+        marquee.GetComponent<UIPanel>().depth = ui.maxDepth + 1;
+        marquee.gameObject.transform.parent = ui.transform;
         ui.culculateMaxDepth();
-        obj.Param = parameter;
+        marquee.Param = parameter;
 
         if (isOnAwake)
         {
-            obj.PlayMaquee();
+            marquee.PlayMaquee();
         }
-        return obj;
+        return marquee;
     }
 
     /// <summary>
@@ -105,19 +105,19 @@ public class UIPartsMarquee : MonoBehaviour
     /// <param name="panel"></param>
     public static UIPartsMarquee Create(UIPanel panel, string text, bool isOnAwake = false, bool isLoop = false)
     {
-        UIPartsMarquee obj = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, panel, true);
-        obj.IsLoop = isLoop;
+        UIPartsMarquee marquee = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, panel, true);
+        marquee.IsLoop = isLoop;
         // Panel overloads place it one above that panel's depth and do not recalculate any max
         // depth.
-        obj.GetComponent<UIPanel>().depth = panel.depth + 1;
-        obj.gameObject.transform.parent = panel.transform;
-        obj.Param = new MarqueeParameter();
-        obj.Param.TextList.Add(text);
+        marquee.GetComponent<UIPanel>().depth = panel.depth + 1;
+        marquee.gameObject.transform.parent = panel.transform;
+        marquee.Param = new MarqueeParameter();
+        marquee.Param.TextList.Add(text);
         if (isOnAwake)
         {
-            obj.PlayMaquee();
+            marquee.PlayMaquee();
         }
-        return obj;
+        return marquee;
     }
 
     /// <summary>
@@ -126,17 +126,17 @@ public class UIPartsMarquee : MonoBehaviour
     /// <param name="panel"></param>
     public static UIPartsMarquee Create(UIPanel panel, MarqueeParameter parameter, bool isOnAwake = false, bool isLoop = false)
     {
-        UIPartsMarquee obj = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, panel, true);
-        obj.IsLoop = isLoop;
-        obj.GetComponent<UIPanel>().depth = panel.depth + 1;
-        obj.gameObject.transform.parent = panel.transform;
-        obj.Param = parameter;
+        UIPartsMarquee marquee = RsGUIManager.CreateUI<UIPartsMarquee>(PARTS_PATH, panel, true);
+        marquee.IsLoop = isLoop;
+        marquee.GetComponent<UIPanel>().depth = panel.depth + 1;
+        marquee.gameObject.transform.parent = panel.transform;
+        marquee.Param = parameter;
 
         if (isOnAwake)
         {
-            obj.PlayMaquee();
+            marquee.PlayMaquee();
         }
-        return obj;
+        return marquee;
     }
 
 
