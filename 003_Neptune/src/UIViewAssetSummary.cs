@@ -133,7 +133,7 @@ public class UIViewAssetSummary : MonoBehaviour
 	{
 		get
 		{
-			string text = "×";
+			string separator = "×";
 			switch ((masterDataManager.eAssetCategory)this.m_AssetCategoryId)
 			{
 			case masterDataManager.eAssetCategory.EQUIP_LIMIT:
@@ -141,14 +141,14 @@ public class UIViewAssetSummary : MonoBehaviour
 			case masterDataManager.eAssetCategory.CARD_LIMIT:
 			case masterDataManager.eAssetCategory.FRIEND_LIMIT:
 			case masterDataManager.eAssetCategory.DECK_COST:
-				text = "+";
+				separator = "+";
 				break;
 			case masterDataManager.eAssetCategory.JOB:
 			case masterDataManager.eAssetCategory.AVATAR:
 			case masterDataManager.eAssetCategory.ABILITY:
 				return this.m_AssetName;
 			}
-			return this.m_AssetName + text + this.m_AssetNum;
+			return this.m_AssetName + separator + this.m_AssetNum;
 		}
 	}
 
