@@ -706,18 +706,18 @@ public class UIPartsTutorialQuestCardSelect : UIBase
 		}
 		else
 		{
-			int num = 0;
+			int manaGain = 0;
 			foreach (APIResponseRewardData asset in Action.divide.asset)
 			{
 				if (AssetSupport.IsMana(asset.assetCategoryId, asset.assetValue))
 				{
-					num += asset.assetNum;
+					manaGain += asset.assetNum;
 				}
 			}
 
 			toggleDivideLimit.indexValue = 0;
-			SetMana(mana, mana + num);
-			RsSingleton<BattleManager>.Instance.AddMana(num);
+			SetMana(mana, mana + manaGain);
+			RsSingleton<BattleManager>.Instance.AddMana(manaGain);
 		}
 	}
 
@@ -819,23 +819,23 @@ public class UIPartsTutorialQuestCardSelect : UIBase
 		{
 			case masterDataManager.eAssetCategory.CARD:
 			{
-				int num = masterDataManager.Instance.UserCardNum.cardNum;
+				int cardNum = masterDataManager.Instance.UserCardNum.cardNum;
 				int max = masterDataManager.Instance.UserStatus.playerInfo.cardMaxCount;
 
-				isWeaponMax = num >= max;
+				isWeaponMax = cardNum >= max;
 			}
 			break;
 
 			case masterDataManager.eAssetCategory.ITEM:
 			{
 				// しきい値の取得
-				int num = 0;
+				int itemCount = 0;
 				int max = 0;
 				{
 					uUserItemListData item = masterDataManager.Instance.GetUserItem(assetValue);
 					if(item != null)
 					{
-						num = item.itemLife;
+						itemCount = item.itemLife;
 					}
 					
 					ItemData data = masterDataManager.Instance.GetItemData(assetValue);
@@ -846,11 +846,11 @@ public class UIPartsTutorialQuestCardSelect : UIBase
 				}
 				// A zero count or zero max counts as not full, so missing user or master data
 				// never shows the max state.
-				if(num != 0 && max != 0 && num >= max)
+				if(itemCount != 0 && max != 0 && itemCount >= max)
 				{
 					isItemMax = true;
 				}
-				Debug.LogWarning("item : " + num + "/" + max);
+				Debug.LogWarning("item : " + itemCount + "/" + max);
 			}
 			break;
 		}
