@@ -67,34 +67,34 @@ public class UIDialogStatusAbilityChange : UIDialog
         if (abilityFilterCheck != null)
         {
             this.m_AbilityIdList = new List<int>();
-            int num = 0;
+            int rowIndex = 0;
 
             foreach (AbilityData current in abilityFilterCheck)
             {
                 if (!masterDataManager.statusWork.abilityEditData.UserAbility.IsEquipAbility(this.m_AbilityType, current.AbilityId))
                 {
-                    bool flag = true;
+                    bool isListed = true;
 
                     // Colosseum only lists materials whose ModeTypeBit has bit 2 set.
                     if (masterDataManager.statusWork.abilityEditData.SelectingDeckCategory == uAbilityDeck.eDeckCategory.Colosseum && (current.ModeTypeBit & 2) == 0)
                     {
-                        flag = false;
+                        isListed = false;
                     }
 
-                    if (flag)
+                    if (isListed)
                     {
-                        UIPartsMatList uIPartsMatList = RsGUIManager.CreateUI<UIPartsMatList>("UIPartsMatList", this.gridAbilityList.gameObject, true);
-                        uIPartsMatList.tableParent = this.gridAbilityList;
+                        UIPartsMatList matList = RsGUIManager.CreateUI<UIPartsMatList>("UIPartsMatList", this.gridAbilityList.gameObject, true);
+                        matList.tableParent = this.gridAbilityList;
 
                         bool ability_type = false;
                         UIPartsMatList.LIST_TYPE list_type = UIPartsMatList.LIST_TYPE.VALID;
 
                         // The row index passed here goes back into SetAbility, and it matches the
                         // position in m_AbilityIdList because both are added together.
-                        uIPartsMatList.Initialize(num, ability_type, list_type, this.m_AbilityType, current.AbilityId, new Action<int>(this.SetAbility), null, false);
-                        uIPartsMatList.Foldable(true);
+                        matList.Initialize(rowIndex, ability_type, list_type, this.m_AbilityType, current.AbilityId, new Action<int>(this.SetAbility), null, false);
+                        matList.Foldable(true);
                         this.m_AbilityIdList.Add(current.AbilityId);
-                        num++;
+                        rowIndex++;
                     }
                 }
             }
