@@ -38,9 +38,9 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 			this.toggleWindow.SetIndexValue(0);
 			this.labelUseStoneNum.text = "0";
 			UILabel uilabel = this.labelGachaNum;
-			string text = "無料ガチャをする";
-			this.labelGachaNum_Back.text = text;
-			uilabel.text = text;
+			string caption = "無料ガチャをする";
+			this.labelGachaNum_Back.text = caption;
+			uilabel.text = caption;
 			if (this.objUseStoneNum)
 			{
 				this.objUseStoneNum.SetActive(false);
@@ -56,9 +56,9 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 				LogHelper.Log("RaidGacha : Confirm : 複数連ガチャ");
 				this.labelNotFreeTitle.text = string.Empty + themeData.GachaName + " " + this.multiCount + "連";
 				UILabel uilabel = this.labelGachaNum;
-				string text = this.multiCount + "連ガチャをする";
-				this.labelGachaNum_Back.text = text;
-				uilabel.text = text;
+				string caption = this.multiCount + "連ガチャをする";
+				this.labelGachaNum_Back.text = caption;
+				uilabel.text = caption;
 				this.toggleWindow.SetIndexValue(2);
 			}
 			else
@@ -66,9 +66,9 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 				LogHelper.Log("RaidGacha : Confirm : 1連ガチャ");
 				this.labelNotFreeTitle.text = string.Empty + themeData.GachaName;
 				UILabel uilabel = this.labelGachaNum;
-				string text = "ガチャをする";
-				this.labelGachaNum_Back.text = text;
-				uilabel.text = text;
+				string caption = "ガチャをする";
+				this.labelGachaNum_Back.text = caption;
+				uilabel.text = caption;
 				this.toggleWindow.SetIndexValue(1);
 			}
 			int stoneNum = masterDataManager.Instance.GetGachaThemePriceTypeData(this.gachaThemeId, GachaThemePriceTypeData.ASSET_VALUE.ITEM).Price;
