@@ -37,10 +37,9 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 			LogHelper.Log("RaidGacha : Confirm : 無料ガチャ");
 			this.toggleWindow.SetIndexValue(0);
 			this.labelUseStoneNum.text = "0";
-			UILabel uilabel = this.labelGachaNum;
 			string caption = "無料ガチャをする";
 			this.labelGachaNum_Back.text = caption;
-			uilabel.text = caption;
+			this.labelGachaNum.text = caption;
 			if (this.objUseStoneNum)
 			{
 				this.objUseStoneNum.SetActive(false);
@@ -55,20 +54,18 @@ public class UIDialogMonsterSubjugationGachaConfirm : UIDialog
 			{
 				LogHelper.Log("RaidGacha : Confirm : 複数連ガチャ");
 				this.labelNotFreeTitle.text = string.Empty + themeData.GachaName + " " + this.multiCount + "連";
-				UILabel uilabel = this.labelGachaNum;
 				string caption = this.multiCount + "連ガチャをする";
 				this.labelGachaNum_Back.text = caption;
-				uilabel.text = caption;
+				this.labelGachaNum.text = caption;
 				this.toggleWindow.SetIndexValue(2);
 			}
 			else
 			{
 				LogHelper.Log("RaidGacha : Confirm : 1連ガチャ");
 				this.labelNotFreeTitle.text = string.Empty + themeData.GachaName;
-				UILabel uilabel = this.labelGachaNum;
 				string caption = "ガチャをする";
 				this.labelGachaNum_Back.text = caption;
-				uilabel.text = caption;
+				this.labelGachaNum.text = caption;
 				this.toggleWindow.SetIndexValue(1);
 			}
 			int stoneNum = masterDataManager.Instance.GetGachaThemePriceTypeData(this.gachaThemeId, GachaThemePriceTypeData.ASSET_VALUE.ITEM).Price;
