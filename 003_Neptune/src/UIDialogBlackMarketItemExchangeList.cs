@@ -563,14 +563,14 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 		int num = 0;
 		foreach (uShopListProductList product in shopListDataExchange.productList)
 		{
-			int num2 = 0;
-			int num3 = 0;
+			int needNum = 0;
+			int acquireNum = 0;
 			foreach (uShopListAssetData need in product.needList)
 			{
 				// Only the first matching entry in each list is used.
 				if (need.assetValue == payUserData.itemId)
 				{
-					num2 = need.assetNum;
+					needNum = need.assetNum;
 					break;
 				}
 			}
@@ -578,17 +578,17 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 			{
 				if (acquire.assetValue == getItemData.ItemId)
 				{
-					num3 = acquire.assetNum;
+					acquireNum = acquire.assetNum;
 					break;
 				}
 			}
 			// Both must come from this same product.
-			if (num3 != 0 && num2 != 0)
+			if (acquireNum != 0 && needNum != 0)
 			{
 				// Integer division gives the cost of one reward. A need of 10 and an acquire of 1
 				// give 10, while a need of 5 and an acquire of 2 give 2, so any remainder is
 				// dropped.
-				oneNeedNum = num2 / num3;
+				oneNeedNum = needNum / acquireNum;
 				shopExchangeId = product.shopExchangeId;
 				prizeReceiveFlg = product.prizeReceiveFlg;
 				return;
