@@ -560,7 +560,6 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 		{
 			return;
 		}
-		int num = 0;
 		foreach (uShopListProductList product in shopListDataExchange.productList)
 		{
 			int needNum = 0;
