@@ -67,10 +67,10 @@ public class AMUIManager : MonoBehaviour
 		
 		if(playAnimationType == PlayAnimationType.Non)
 		{
-			TextMeshPro component = this.gameObject.GetComponent<TextMeshPro>();
-			if(component != null)
+			TextMeshPro textMesh = this.gameObject.GetComponent<TextMeshPro>();
+			if(textMesh != null)
 			{
-				component.FaceColor = new Color(1,1,1,0);
+				textMesh.FaceColor = new Color(1,1,1,0);
 			}
 		}
 	}
@@ -157,37 +157,37 @@ public class AMUIManager : MonoBehaviour
          watchValue =  this.numAfter;
         }
 
-        string str = String.Empty;
+        string countText = String.Empty;
         // Only Skill, Power and Plus set text; Damage leaves the string empty.
         if (this.Type == TYPE.Skill)
         {
-            str = "?????";
+            countText = "?????";
         }
         else if (this.Type == TYPE.Power)
         {
-            str = string.Format("{0:#,0}", watchValue);
+            countText = string.Format("{0:#,0}", watchValue);
         }
         else if (this.Type == TYPE.Plus)
         {
             // Zero counts as non-negative and shows as "+0"; negatives keep their own minus sign.
             if (0 <= watchValue)
             {
-                str = "+" + string.Format("{0:#,0}", watchValue);
+                countText = "+" + string.Format("{0:#,0}", watchValue);
             }
             else
             {
-                str = string.Format("{0:#,0}", watchValue);
+                countText = string.Format("{0:#,0}", watchValue);
             }
         }
 		
 		if(uiLabel)
 		{
-			uiLabel.text = str;
+			uiLabel.text = countText;
 		}
 		
 		if(textMeshProUGUI)
 		{
-			textMeshProUGUI.SetText(str, 255);
+			textMeshProUGUI.SetText(countText, 255);
 		}
 		
 		// Stops any running count so a later update cannot overwrite the reset text.
@@ -231,7 +231,7 @@ public class AMUIManager : MonoBehaviour
             this.m_timer = this.SE_Timer;
         }
 
-        string str = String.Empty;
+        string countText = String.Empty;
         if (this.Type == TYPE.Skill)
         {
             // Skill shows random digits in place of the tweened value: four digits 1 to 8 (Range's
@@ -245,34 +245,34 @@ public class AMUIManager : MonoBehaviour
                 nowKeta *= 10;
                 createNum += subNum;
             }
-            str = String.Format("{0:#,0}", createNum);
+            countText = String.Format("{0:#,0}", createNum);
         }
         else if (this.Type == TYPE.Plus)
         {
             if (0 <= createNum)
             {
-                str = "+" + string.Format("{0:#,0}", createNum);
+                countText = "+" + string.Format("{0:#,0}", createNum);
             }
             else
             {
-                str = string.Format("{0:#,0}", createNum);
+                countText = string.Format("{0:#,0}", createNum);
             }
         }
         else
         {
-            str = String.Format("{0:#,0}", createNum);
+            countText = String.Format("{0:#,0}", createNum);
         }
 
         UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
 		if(uiLabel != null)
 		{
-			uiLabel.text = str;
+			uiLabel.text = countText;
 		}
 		
 		TextMeshPro textMeshProUGUI = this.gameObject.GetComponent<TextMeshPro>();
 		if(textMeshProUGUI != null)
 		{
-			textMeshProUGUI.SetText(str,255);
+			textMeshProUGUI.SetText(countText,255);
 		}
 
         var uiGauge = this.gameObject.GetComponent<UIPartsGauge>();
@@ -288,18 +288,18 @@ public class AMUIManager : MonoBehaviour
         // Skill ends on the masked text instead of the last random number.
         if (this.Type == TYPE.Skill)
         {
-            string str = "?????";
+            string countText = "?????";
 
             UILabel uiLabel = this.gameObject.GetComponent<UILabel>();
             if (uiLabel != null)
             {
-                uiLabel.text = str;
+                uiLabel.text = countText;
             }
 
             TextMeshPro textMeshProUGUI = this.gameObject.GetComponent<TextMeshPro>();
             if (textMeshProUGUI != null)
             {
-                textMeshProUGUI.SetText(str, 255);
+                textMeshProUGUI.SetText(countText, 255);
             }
         }
     }
