@@ -153,11 +153,11 @@ public class UITableViewWrapper : UITableViewController
 			if (_kkk > 0) {
 				_kkk --;
 			}
-			GameObject obj = Listener.CellForRowAtIndexPath(index);
+			GameObject cell = Listener.CellForRowAtIndexPath(index);
 
 			SetupDebugLabel();
 
-			if (obj == null) {
+			if (cell == null) {
 				return null;
 			}
 
@@ -220,7 +220,7 @@ public class UITableViewWrapper : UITableViewController
 			}
 
 			SetupDebugLabel();
-			return new UITableViewController.CellData(obj, Vector3.one);
+			return new UITableViewController.CellData(cell, Vector3.one);
 		} else {
 			return null;
 		}
@@ -384,11 +384,11 @@ public class UITableViewWrapper : UITableViewController
 		int count = getNowListCount.Invoke();
 		int startIndex = nowOffsetBg;
 		int max = listMaxNum;
-		string str1 = "count : " + count;
-		str1 = str1 + "\nrange : " + Min + " - " + Max;
-		str1 = str1 + "\nmax : " + max;
+		string debugText = "count : " + count;
+		debugText = debugText + "\nrange : " + Min + " - " + Max;
+		debugText = debugText + "\nmax : " + max;
 
-		strForDebug = str1;
+		strForDebug = debugText;
 	}
 
 
@@ -473,8 +473,8 @@ public class UITableViewWrapper : UITableViewController
 
 	private void OnDestroy () {
 		while (_pool.Count > 0) {
-			GameObject obj = _pool.Dequeue();
-			Destroy (obj);
+			GameObject pooled = _pool.Dequeue();
+			Destroy (pooled);
 		}
 	}
 
