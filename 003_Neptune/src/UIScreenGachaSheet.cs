@@ -75,20 +75,20 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 		marqueeId = APIRequestUserMarquee.CATEGORY.GACHA_SHEET;
 		// marqueeId must be set before the base call, since the base list builds the marquee
 		// request from it.
-		List<APIRequestBase> list = base.CreateRequestList_Init(gachaThemeId);
-		list.Add(new APIRequestGachaStatus
+		List<APIRequestBase> requests = base.CreateRequestList_Init(gachaThemeId);
+		requests.Add(new APIRequestGachaStatus
 		{
 			gachaThemeId = gachaThemeId
 		});
-		list.Add(new APIRequestGachaSheetList
+		requests.Add(new APIRequestGachaSheetList
 		{
 			gachaThemeId = gachaThemeId
 		});
-		list.Add(new APIRequestJobAvatarList
+		requests.Add(new APIRequestJobAvatarList
 		{
 			targetUserId = masterDataManager.Instance.UserStatus.playerInfo.userId
 		});
-		list.Add(new APIRequestShopList
+		requests.Add(new APIRequestShopList
 		{
 			shopType = 2,
 			shopIdList = new List<object>
@@ -98,14 +98,14 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 			}
 		});
 		// gachaSheetViewList supplies the slot order used by SetSheet.
-		list.Add(new APIRequestDatabaseUnityConstList
+		requests.Add(new APIRequestDatabaseUnityConstList
 		{
 			unityKeyList = new List<string>
 			{
 				"gachaSheetViewList"
 			}
 		});
-		return list;
+		return requests;
 	}
 
 	protected override IEnumerator SetView(bool _anim = true)
@@ -168,8 +168,8 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 		if (IsCompletedSheet())
 		{
 			bool _wait = true;
-			string text = masterDataManager.Instance.MessageForKey("GACHA_SHEET_COMPLETED_MESSAGE");
-			UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.OK, delegate
+			string message = masterDataManager.Instance.MessageForKey("GACHA_SHEET_COMPLETED_MESSAGE");
+			UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.OK, delegate
 			{
 				_wait = false;
 			});
@@ -270,18 +270,18 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 
 	private Coroutine ApiAccess_ChangeSheet()
 	{
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		list.Add(new APIRequestGachaSheetChange
+		List<APIRequestBase> requests = new List<APIRequestBase>();
+		requests.Add(new APIRequestGachaSheetChange
 		{
 			gachaThemeId = gachaThemeId
 		});
-		list.Add(new APIRequestGachaSheetList
+		requests.Add(new APIRequestGachaSheetList
 		{
 			gachaThemeId = gachaThemeId
 		});
 		// Both paths release button_called: the failure callback here, and the success path at the
 		// end of ChangeSheet after its animation.
-		return APIAgent.Instance.Access<APIResponseGachaSheetChange>(list, delegate
+		return APIAgent.Instance.Access<APIResponseGachaSheetChange>(requests, delegate
 		{
 			RsUtil.StartCoroutineSafe(this, ChangeSheet());
 		}, delegate
@@ -367,20 +367,20 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 
 	protected override List<APIRequestBase> CreateRequestList_DoGacha(int _playCount, int _assetValue)
 	{
-		List<APIRequestBase> list = base.CreateRequestList_DoGacha(_playCount, _assetValue);
-		list.Add(new APIRequestGachaStatus
+		List<APIRequestBase> requests = base.CreateRequestList_DoGacha(_playCount, _assetValue);
+		requests.Add(new APIRequestGachaStatus
 		{
 			gachaThemeId = gachaThemeId
 		});
-		list.Add(new APIRequestGachaSheetList
+		requests.Add(new APIRequestGachaSheetList
 		{
 			gachaThemeId = gachaThemeId
 		});
-		list.Add(new APIRequestJobAvatarList
+		requests.Add(new APIRequestJobAvatarList
 		{
 			targetUserId = masterDataManager.Instance.UserStatus.playerInfo.userId
 		});
-		return list;
+		return requests;
 	}
 
 	private void OnClick_News()
@@ -392,8 +392,8 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 	{
 		if (!IsCalledButton())
 		{
-			string text = masterDataManager.Instance.MessageForKey("GACHA_SHEET_CHANGE_CONFIRM_MESSAGE");
-			UIDialogMsg uIDialogMsg = UIDialogMsg.ShowDialog(string.Empty, text, UIDialog.CommandType.YesNo, delegate(int x)
+			string message = masterDataManager.Instance.MessageForKey("GACHA_SHEET_CHANGE_CONFIRM_MESSAGE");
+			UIDialogMsg dialog = UIDialogMsg.ShowDialog(string.Empty, message, UIDialog.CommandType.YesNo, delegate(int x)
 			{
 				if (x == RsCommandValue.OK)
 				{
@@ -406,7 +406,7 @@ public class UIScreenGachaSheet : UIScreenGachaBase
 			});
 			// Any answer other than OK, including a dismissal, releases the button lock without
 			// changing the sheet.
-			uIDialogMsg.SetButtons("OK", "キャンセル");
+			dialog.SetButtons("OK", "キャンセル");
 		}
 	}
 }
