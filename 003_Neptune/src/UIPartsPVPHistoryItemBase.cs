@@ -33,24 +33,24 @@ public class UIPartsPVPHistoryItemBase : MonoBehaviour
 	protected void _Boot(uBattleTowerBattle data, string textTopic)
 	{
 		_historyData = data;
-		bool flag = false;
+		bool isWin = false;
 		// On attack history only an outright Win counts. On defence history anything but Lose
 		// counts, so a draw counts as a successful defence.
-		flag = ((!isAttackHistory) ? (data.result.total != uBattleTowerBattleResult.eResult.Lose) : (data.result.total == uBattleTowerBattleResult.eResult.Win));
+		isWin = ((!isAttackHistory) ? (data.result.total != uBattleTowerBattleResult.eResult.Lose) : (data.result.total == uBattleTowerBattleResult.eResult.Win));
 		if ((bool)toggleWin)
 		{
-			toggleWin.booleanValue = flag;
+			toggleWin.booleanValue = isWin;
 		}
 		// A winning row renders the opponent avatar in grayscale, showing the beaten opponent
 		// dimmed. Otherwise the avatar keeps the normal transparent shader.
-		string text = "Unlit/Transparent Colored";
-		if (flag)
+		string shaderName = "Unlit/Transparent Colored";
+		if (isWin)
 		{
-			text = "Rising/Grayscale(For NGUI)";
+			shaderName = "Rising/Grayscale(For NGUI)";
 		}
 		if ((bool)textureAvatar)
 		{
-			textureAvatar.shader = Shader.Find(text);
+			textureAvatar.shader = Shader.Find(shaderName);
 		}
 		if ((bool)userSummary)
 		{
@@ -78,10 +78,10 @@ public class UIPartsPVPHistoryItemBase : MonoBehaviour
 		if ((bool)labelTopic)
 		{
 			labelTopic.text = textTopic;
-			UICompositeToggle component = labelTopic.GetComponent<UICompositeToggle>();
-			if ((bool)component)
+			UICompositeToggle topicToggle = labelTopic.GetComponent<UICompositeToggle>();
+			if ((bool)topicToggle)
 			{
-				UISupporter.SetToggleLabel(component, textTopic);
+				UISupporter.SetToggleLabel(topicToggle, textTopic);
 			}
 		}
 	}
