@@ -142,7 +142,7 @@ public class UIPartsGachaSheetItem : UIParts
 	private void SetItemNum(masterDataManager.eAssetCategory categoryId, int value, int num)
 	{
 		// The count is formatted like "×3".
-		var str = string.Format("×{0}", num);
+		var countText = string.Format("×{0}", num);
 
 		switch (categoryId)
 		{
@@ -152,11 +152,11 @@ public class UIPartsGachaSheetItem : UIParts
 			case masterDataManager.eAssetCategory.MONEY:
 				if (this.textMeshProNum != null)
 				{
-					this.textMeshProNum.text = str;
+					this.textMeshProNum.text = countText;
 				}
 				if (this.labelNum != null)
 				{
-					this.labelNum.text = str;
+					this.labelNum.text = countText;
 				}
 				break;
 			case masterDataManager.eAssetCategory.ITEM:
@@ -170,11 +170,11 @@ public class UIPartsGachaSheetItem : UIParts
 
 				if (this.textMeshProNum != null)
 				{
-					this.textMeshProNum.text = str;
+					this.textMeshProNum.text = countText;
 				}
 				if (this.labelNum != null)
 				{
-					this.labelNum.text = str;
+					this.labelNum.text = countText;
 				}
 				break;
 		}
