@@ -422,8 +422,8 @@ public class UIPartsDeckTop : MonoBehaviour
 	/// </summary>
 	private void OnClick_SelectDeck(uUserCardDeck _v)
 	{
-		int num = (int)((masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK) ? masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum : masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum);
-		if (num != (int)_v.DeckNum)
+		int selectedDeckNum = (int)((masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK) ? masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum : masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum);
+		if (selectedDeckNum != (int)_v.DeckNum)
 		{
 			uUserCardDeckSet.DECK_CATEGORY prevCategory = masterDataManager.statusWork.deckEditData.SelectingDeckCategory;
 			uUserCardDeck.DECK_KIND prevKind = masterDataManager.statusWork.deckEditData.SelectingDeckKind;
@@ -456,13 +456,13 @@ public class UIPartsDeckTop : MonoBehaviour
 			{
 				if (prevKind == uUserCardDeck.DECK_KIND.ATTACK)
 				{
-					masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = (uUserCardDeckSet.DECK_NUM)num;
+					masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum = (uUserCardDeckSet.DECK_NUM)selectedDeckNum;
 				}
 				else
 				{
-					masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum = (uUserCardDeckSet.DECK_NUM)num;
+					masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum = (uUserCardDeckSet.DECK_NUM)selectedDeckNum;
 				}
-				masterDataManager.Instance.UserCardDeckInfo.ChangeSelectedDeckNum(prevCategory, prevKind, (uUserCardDeckSet.DECK_NUM)num);
+				masterDataManager.Instance.UserCardDeckInfo.ChangeSelectedDeckNum(prevCategory, prevKind, (uUserCardDeckSet.DECK_NUM)selectedDeckNum);
 			}, (List<APIAccessRequestUnit>)null, false, false, false, false, -1, -1, 0f, false);
 		}
 		else
@@ -479,29 +479,29 @@ public class UIPartsDeckTop : MonoBehaviour
 	{
 		uUserCardDeckSet.DECK_CATEGORY deckCategory = masterDataManager.statusWork.deckEditData.SelectingDeckCategory;
 		uUserCardDeck.DECK_KIND deckKind = masterDataManager.statusWork.deckEditData.SelectingDeckKind;
-		int num = 0;
+		int itemIndex = 0;
 		foreach (uUserCardDeckSet.DECK_NUM item in uUserCardDeckSet.DeckNumListForCategory(deckCategory))
 		{
 			if (masterDataManager.statusWork.deckEditData.SelectingDeckKind == uUserCardDeck.DECK_KIND.ATTACK)
 			{
 				if (masterDataManager.statusWork.deckEditData.SelectingAttackDeckNum == item)
 				{
-					((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(true);
+					((Component)listDeckListItem[itemIndex].spriteCurrent).gameObject.SetActive(true);
 				}
 				else
 				{
-					((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(false);
+					((Component)listDeckListItem[itemIndex].spriteCurrent).gameObject.SetActive(false);
 				}
 			}
 			else if (masterDataManager.statusWork.deckEditData.SelectingDefenseDeckNum == item)
 			{
-				((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(true);
+				((Component)listDeckListItem[itemIndex].spriteCurrent).gameObject.SetActive(true);
 			}
 			else
 			{
-				((Component)listDeckListItem[num].spriteCurrent).gameObject.SetActive(false);
+				((Component)listDeckListItem[itemIndex].spriteCurrent).gameObject.SetActive(false);
 			}
-			num++;
+			itemIndex++;
 		}
 	}
 }
