@@ -393,30 +393,30 @@ public class UIDialogTutorialRaidBattleResult : UIDialog
 	public void SetCardSkill(bool _effect)
 	{
 		List<uBattleDeckData> mergeDeck = this.attackData.battleResult.userDeck.mergeDeck;
-		int num = 0;
-		foreach (uBattleDeckData uBattleDeckData in mergeDeck)
+		int cardIndex = 0;
+		foreach (uBattleDeckData card in mergeDeck)
 		{
-			UITexture uITexture = this.SkillCards[num];
-			if (uBattleDeckData.skillActivateFlg)
+			UITexture cardTexture = this.SkillCards[cardIndex];
+			if (card.skillActivateFlg)
 			{
 				if (_effect)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ParticleObj.gameObject);
-					gameObject.transform.parent = uITexture.transform;
-					gameObject.transform.position = uITexture.transform.position;
-					gameObject.GetComponent<ParticleActivation>().PlayOneShot(true);
+					GameObject particle = UnityEngine.Object.Instantiate<GameObject>(this.ParticleObj.gameObject);
+					particle.transform.parent = cardTexture.transform;
+					particle.transform.position = cardTexture.transform.position;
+					particle.GetComponent<ParticleActivation>().PlayOneShot(true);
 				}
 				else
 				{
-					ParticleActivation componentInChildren = uITexture.GetComponentInChildren<ParticleActivation>();
-					if (componentInChildren)
+					ParticleActivation activation = cardTexture.GetComponentInChildren<ParticleActivation>();
+					if (activation)
 					{
-						componentInChildren.PlayOneShot(false);
+						activation.PlayOneShot(false);
 					}
 				}
-				uITexture.color = Color.white;
+				cardTexture.color = Color.white;
 			}
-			num++;
+			cardIndex++;
 		}
 	}
 
@@ -426,30 +426,30 @@ public class UIDialogTutorialRaidBattleResult : UIDialog
 	public void SetCardWeak(bool _effect)
 	{
 		List<uBattleDeckData> mergeDeck = this.attackData.battleResult.userDeck.mergeDeck;
-		int num = 0;
-		foreach (uBattleDeckData uBattleDeckData in mergeDeck)
+		int cardIndex = 0;
+		foreach (uBattleDeckData card in mergeDeck)
 		{
-			if (uBattleDeckData.weakFlg)
+			if (card.weakFlg)
 			{
-				UITexture uITexture = this.WeakCards[num];
+				UITexture cardTexture = this.WeakCards[cardIndex];
 				if (_effect)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.ParticleObj.gameObject);
-					gameObject.transform.parent = uITexture.transform;
-					gameObject.transform.position = uITexture.transform.position;
-					gameObject.GetComponent<ParticleActivation>().PlayOneShot(true);
+					GameObject particle = UnityEngine.Object.Instantiate<GameObject>(this.ParticleObj.gameObject);
+					particle.transform.parent = cardTexture.transform;
+					particle.transform.position = cardTexture.transform.position;
+					particle.GetComponent<ParticleActivation>().PlayOneShot(true);
 				}
 				else
 				{
-					ParticleActivation componentInChildren = uITexture.GetComponentInChildren<ParticleActivation>();
-					if (componentInChildren)
+					ParticleActivation activation = cardTexture.GetComponentInChildren<ParticleActivation>();
+					if (activation)
 					{
-						componentInChildren.PlayOneShot(false);
+						activation.PlayOneShot(false);
 					}
 				}
-				uITexture.color = Color.white;
+				cardTexture.color = Color.white;
 			}
-			num++;
+			cardIndex++;
 		}
 	}
 
