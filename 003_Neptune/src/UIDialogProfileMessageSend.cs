@@ -47,15 +47,15 @@ public class UIDialogProfileMessageSend : UIDialog
 		LogHelper.Log("UserComment=" + this.inputMessage.value);
 		// Cleans the input first, so the count below is taken from the cleaned text.
 		this.inputMessage.value = InputMessageController.CorrectUserInputSingleLine(this.inputMessage.value);
-		string text = this.inputMessage.value;
+		string comment = this.inputMessage.value;
 		// Taller than 96 means the text is too long, so the last accepted text is restored.
 		if (this.labelMessage != null && this.labelMessage.height > 96)
 		{
-			text = this.m_beforeComment;
+			comment = this.m_beforeComment;
 		}
-		this.inputMessage.value = text;
-		this.m_beforeComment = text;
-		this.labelLimitedCount.text = "残り" + (this.inputMessage.characterLimit - text.Length) + "文字";
+		this.inputMessage.value = comment;
+		this.m_beforeComment = comment;
+		this.labelLimitedCount.text = "残り" + (this.inputMessage.characterLimit - comment.Length) + "文字";
 		if (string.IsNullOrEmpty(this.inputMessage.value))
 		{
 			this.toggleConfirm.Deactive(true, true);
@@ -78,24 +78,24 @@ public class UIDialogProfileMessageSend : UIDialog
 	public void OnClick_MessageSend()
 	{
 		LogHelper.Log("OnClick_MessageSend");
-		string value = this.inputMessage.value;
-		if (string.IsNullOrEmpty(value))
+		string message = this.inputMessage.value;
+		if (string.IsNullOrEmpty(message))
 		{
 			return;
 		}
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		APIRequestUserBbsWrite aPIRequestUserBbsWrite = new APIRequestUserBbsWrite();
-		aPIRequestUserBbsWrite.targetUserId = masterDataManager.profileWork.TargetUserId;
-		aPIRequestUserBbsWrite.messageType = 1;
-		aPIRequestUserBbsWrite.comment = value;
-		list.Add(aPIRequestUserBbsWrite);
-		APIRequestFriendPushNotifyFree aPIRequestFriendPushNotifyFree = new APIRequestFriendPushNotifyFree();
-		List<object> list2 = new List<object>();
-		list2.Add(masterDataManager.profileWork.TargetUserId);
-		aPIRequestFriendPushNotifyFree.targetUserIds = list2;
-		aPIRequestFriendPushNotifyFree.comment = value;
-		list.Add(aPIRequestFriendPushNotifyFree);
-		APIAgent.Instance.Access<APIResponseBase>(list, delegate(APIResponseBase res)
+		List<APIRequestBase> requests = new List<APIRequestBase>();
+		APIRequestUserBbsWrite bbsWrite = new APIRequestUserBbsWrite();
+		bbsWrite.targetUserId = masterDataManager.profileWork.TargetUserId;
+		bbsWrite.messageType = 1;
+		bbsWrite.comment = message;
+		requests.Add(bbsWrite);
+		APIRequestFriendPushNotifyFree pushNotify = new APIRequestFriendPushNotifyFree();
+		List<object> targetUserIds = new List<object>();
+		targetUserIds.Add(masterDataManager.profileWork.TargetUserId);
+		pushNotify.targetUserIds = targetUserIds;
+		pushNotify.comment = message;
+		requests.Add(pushNotify);
+		APIAgent.Instance.Access<APIResponseBase>(requests, delegate(APIResponseBase res)
 		{
 			if (res.errorListKey == null)
 			{
