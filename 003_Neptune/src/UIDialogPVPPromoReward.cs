@@ -54,12 +54,12 @@ public class UIDialogPVPPromoReward : UIDialog
 
 	private void StartTalk()
 	{
-		string text = string.Empty;
+		string talkKey = string.Empty;
 		// Builds a key like "RANKUP_5_FIRST_UP"; FIRST is used when there is no battle data or a
 		// rank-up reward exists, otherwise SECOND.
-		text += "RANKUP_" + ((this.BattleResultData != null) ? this.BattleResultData.afterRank : masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus.rank).ToString();
-		text = text + "_" + ((this.BattleResultData == null || (this.BattleResultData.rewardRankUpList != null && this.BattleResultData.rewardRankUpList.Count > 0)) ? "FIRST" : "SECOND");
-		text += "_UP";
+		talkKey += "RANKUP_" + ((this.BattleResultData != null) ? this.BattleResultData.afterRank : masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus.rank).ToString();
+		talkKey = talkKey + "_" + ((this.BattleResultData == null || (this.BattleResultData.rewardRankUpList != null && this.BattleResultData.rewardRankUpList.Count > 0)) ? "FIRST" : "SECOND");
+		talkKey += "_UP";
 		int rank = (this.BattleResultData != null) ? this.BattleResultData.afterRank : masterDataManager.Instance.BattleTowerUserStatus.battleTowerStatus.rank;
 		BattleTowerRankData battleTowerRankData = masterDataManager.Instance.GetBattleTowerRankData(rank);
 		// Only beginner leagues play the talk scene; other leagues go straight to TalkEnd.
@@ -69,7 +69,7 @@ public class UIDialogPVPPromoReward : UIDialog
 		}
 		else
 		{
-			RsUtil.StartCoroutineSafe(this, this._StartTalk(text));
+			RsUtil.StartCoroutineSafe(this, this._StartTalk(talkKey));
 		}
 	}
 
@@ -97,12 +97,12 @@ public class UIDialogPVPPromoReward : UIDialog
 		if (this.BattleResultData != null && this.BattleResultData.rewardRankUpList != null && this.BattleResultData.rewardRankUpList.Count > 0)
 		{
 			uBattleTowerBattleRewardData data = this.BattleResultData.rewardRankUpList[0];
-			int num = 1;
+			int rank = 1;
 			if (this.BattleResultData != null)
 			{
-				num = this.BattleResultData.afterRank;
+				rank = this.BattleResultData.afterRank;
 			}
-			BattleTowerRankData rankData = masterDataManager.Instance.GetBattleTowerRankData(num);
+			BattleTowerRankData rankData = masterDataManager.Instance.GetBattleTowerRankData(rank);
 			UIDialogCommonReward uidialogCommonReward = RsGUIManager.ReqDialog<UIDialogCommonReward>("UIDialogCommonReward", true, delegate(int x)
 			{
 				// The promotion dialog closes 0.5s after the reward dialog closes.
