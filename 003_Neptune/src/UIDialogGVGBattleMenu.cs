@@ -243,9 +243,9 @@ public class UIDialogGVGBattleMenu : UIDialog
 		// Random.Range with int bounds excludes the upper bound, so with 3 messages the index is
 		// 0, 1 or 2.
 		int index = UnityEngine.Random.Range(0, res.valueList.Count);
-		string text = res.valueList[index].unityValue;
+		string tweetText = res.valueList[index].unityValue;
 		Debug.LogWarning("OpenTweetWebView", false);
-		NpSingleton<Neptune.Sns.NpTwitter>.Instance.OpenTweetWebview(text, delegate(string compUrl)
+		NpSingleton<Neptune.Sns.NpTwitter>.Instance.OpenTweetWebview(tweetText, delegate(string compUrl)
 		{
 			// The dialog closes first, then the completion callback runs if one is set.
 			OnClick_BackButton();
