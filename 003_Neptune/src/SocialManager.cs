@@ -36,9 +36,9 @@ public class SocialManager
 		if ( masterDataManager.Instance.FriendInvitedCreateUrl == null )
 			return;
 
-		string text		= masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
+		string inviteMessage		= masterDataManager.Instance.FriendInvitedCreateUrl.inviteMessage;
 		string url		= getInviteUrl( SocialFriendInviteData.INVITE_TYPE.LINE );
-		string unionStr	= text + " " + url;
+		string unionStr	= inviteMessage + " " + url;
 
 		_lineConnect( unionStr );
 	}
