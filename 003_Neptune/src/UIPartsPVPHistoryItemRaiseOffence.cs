@@ -8,9 +8,9 @@ public class UIPartsPVPHistoryItemRaiseOffence : UIPartsPVPHistoryItemBase
 		}
 		string textTopic = string.Empty;
 		// From the attacker's view, a win moves the rank up and anything else keeps it.
-		bool num = data.result.total == uBattleTowerBattleResult.eResult.Win;
+		bool isWin = data.result.total == uBattleTowerBattleResult.eResult.Win;
 		string eTEXT = "PVP_HISTORY_RAISE_KEEP";
-		if (num)
+		if (isWin)
 		{
 			eTEXT = "PVP_HISTORY_RAISE_UP";
 		}
