@@ -40,9 +40,9 @@ public class UIScreenStoryClear : UIScreen
 		// Boot must have run first so stageId and areaId are set; if no stage matches,
 		// currentStage is null and reading Priority throws.
 		StoryQuestStageData currentStage = masterDataManager.Instance.MasterStoryQuestStageList.Find((StoryQuestStageData x) => x.StoryQuestStageId == stageId);
-		int num = currentStage.Priority;
+		int priority = currentStage.Priority;
 		// The stage's Priority picks which clear picture is loaded for the area's asset symbol.
-		yield return RsSingleton<RsAssetManager>.Instance.LoadStoryClear(UIStory.GetAssetSymbol(areaId), num, delegate(Material x)
+		yield return RsSingleton<RsAssetManager>.Instance.LoadStoryClear(UIStory.GetAssetSymbol(areaId), priority, delegate(Material x)
 		{
 			npcTexture.material = x;
 		});
