@@ -533,14 +533,14 @@ public partial class UIScreenMyPage : UIScreen
     APIRequestTeamJoinRequestMember request = new APIRequestTeamJoinRequestMember();
     APIAgent.Instance.Access<uTeamJoinRequestMember>(request, delegate (uTeamJoinRequestMember res)
     {
-      int num = 0;
+      int joinRequestCount = 0;
       if (res != null && res.joinRequestList != null && res.joinRequestList.Count > 0)
       {
-        num = res.joinRequestList.Count;
+        joinRequestCount = res.joinRequestList.Count;
       }
-      if(num > 0)
+      if(joinRequestCount > 0)
       {
-        BadgeGuildMember.Boot(num);
+        BadgeGuildMember.Boot(joinRequestCount);
         BadgeGuildMember.gameObject.SetActive(true);
       }
     }, (e) => { });
