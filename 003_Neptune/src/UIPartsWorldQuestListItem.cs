@@ -161,9 +161,9 @@ public class UIPartsWorldQuestListItem : MonoBehaviour
 			}
 
 			costRoot.gameObject.SetActive(true);
-			string text = cost.ToString();
-			labelCostNum.text = text;
-			UISupporter.SetToggleLabel(toggleCostNum, text);
+			string costText = cost.ToString();
+			labelCostNum.text = costText;
+			UISupporter.SetToggleLabel(toggleCostNum, costText);
 
 		} else {
 			isHiddenCost = true;
