@@ -265,9 +265,9 @@ public class UIScreenGachaAttribute : UIScreenGachaBase
 				string[] mstr = {"GACHA_ATTRIBUTE_FIRE_ARMS_TIMER", "GACHA_ATTRIBUTE_FIRE_ARMOR_TIMER", "GACHA_ATTRIBUTE_ICE_ARMS_TIMER", "GACHA_ATTRIBUTE_ICE_ARMOR_TIMER", "GACHA_ATTRIBUTE_THUNDER_ARMS_TIMER", "GACHA_ATTRIBUTE_THUNDER_ARMOR_TIMER", "GACHA_ATTRIBUTE_LIGHT_ARMS_TIMER", "GACHA_ATTRIBUTE_LIGHT_ARMOR_TIMER", "GACHA_ATTRIBUTE_DARK_ARMS_TIMER", "GACHA_ATTRIBUTE_DARK_ARMOR_TIMER" };
 				// The id is read as an AttributeType value from 1 to 10, and the ten keys follow
 				// that enum's order; id 0 or above 10 falls outside the array.
-				string str = masterDataManager.Instance.MessageForKey(mstr[id-1]);
-				labelLimitTimer_Time.text = str;
-				labelLimitTimer_Day.text = str;
+				string timerMessage = masterDataManager.Instance.MessageForKey(mstr[id-1]);
+				labelLimitTimer_Time.text = timerMessage;
+				labelLimitTimer_Day.text = timerMessage;
 			}
 		}
 
