@@ -81,11 +81,11 @@ public class UIScreenGachaSSRTicket : UIScreenGachaBase
 
 	protected override List<APIRequestBase> CreateRequestList_Init(int gachaThemeId)
 	{
-		List<APIRequestBase> list = new List<APIRequestBase>();
+		List<APIRequestBase> requests = new List<APIRequestBase>();
 		APIRequestUserMarquee marquee = new APIRequestUserMarquee();
 		marquee.SetCategory(APIRequestUserMarquee.CATEGORY.GACHA_SSR_TICKET);
-		list.Add(marquee);
-		list.Add(new APIRequestGachaStatus
+		requests.Add(marquee);
+		requests.Add(new APIRequestGachaStatus
 		{
 			gachaThemeId = gachaThemeId
 		});
@@ -93,9 +93,9 @@ public class UIScreenGachaSSRTicket : UIScreenGachaBase
 		// would be wasted.
 		if (stateTimer != null)
 		{
-			list.Add(new APIRequestSystemGetTime());
+			requests.Add(new APIRequestSystemGetTime());
 		}
-		return list;
+		return requests;
 	}
 
 	protected override void CallbackSuccessApi()
@@ -298,18 +298,18 @@ public class UIScreenGachaSSRTicket : UIScreenGachaBase
 
 	protected override List<APIRequestBase> CreateRequestList_DoGacha(int _playCount, int _assetValue)
 	{
-		List<APIRequestBase> list = new List<APIRequestBase>();
-		list.Add(new APIRequestGachaPlay
+		List<APIRequestBase> requests = new List<APIRequestBase>();
+		requests.Add(new APIRequestGachaPlay
 		{
 			gachaThemeId = m_gachaThemeId,
 			priceType = 2,
 			assetValue = _assetValue,
 			playCount = _playCount
 		});
-		list.Add(new APIRequestCardList());
-		list.Add(new APIRequestItemList());
-		list.Add(new APIRequestUserStatus());
-		list.Add(new APIRequestGachaStatus
+		requests.Add(new APIRequestCardList());
+		requests.Add(new APIRequestItemList());
+		requests.Add(new APIRequestUserStatus());
+		requests.Add(new APIRequestGachaStatus
 		{
 			gachaThemeId = m_gachaThemeId
 		});
@@ -318,12 +318,12 @@ public class UIScreenGachaSSRTicket : UIScreenGachaBase
 		// SetViewCoroutine.
 		if (!masterDataManager.Instance.IS_AU)
 		{
-			list.Add(new APIRequestDatabaseUnityConst
+			requests.Add(new APIRequestDatabaseUnityConst
 			{
 				unityKey = "gachaSsrReviewBarrierAndroid"
 			});
 		}
-		return list;
+		return requests;
 	}
 
 	private void OnClick_ExchangeTicket()
