@@ -614,7 +614,7 @@ public class UIScreenStoryTop : UIScreen
 		// does not match, for example "12" matches id 12 in both checks.
 		foreach( StoryTalkData data in list ){
 			var cols = data.TalkName.Split(',');
-			int num;
+			int talkNo;
 			int val = 0;
 			
 			int cnt = cols.Length;
@@ -627,7 +627,7 @@ public class UIScreenStoryTop : UIScreen
 				}
 				return data.StoryTalkId;
 			}
-			else if( Int32.TryParse( data.TalkName, out num) && num == id) {
+			else if( Int32.TryParse( data.TalkName, out talkNo) && talkNo == id) {
 				if (1 <= data.AlwaysFlg)
 				{
 					return -1;
