@@ -64,11 +64,11 @@ public class UIPartsGachaLimitPanel : UIParts
 		
 		if (labelGetNum != null)
 		{
-			int num = System.Math.Min(this.counter, 999999);
-			labelGetNum.text = string.Format("{0:#,0}", num);
+			int shownCount = System.Math.Min(this.counter, 999999);
+			labelGetNum.text = string.Format("{0:#,0}", shownCount);
 			// A negative counter hides the label; this overrides the ShowGetNum setting from
 			// SetPanel.
-			labelGetNum.gameObject.SetActive(0 <= num);
+			labelGetNum.gameObject.SetActive(0 <= shownCount);
 		}
 	}
 	
