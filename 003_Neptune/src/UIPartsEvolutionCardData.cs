@@ -126,7 +126,7 @@ public class UIPartsEvolutionCardData : UIParts
 			oldId = this.cardData.CardId;
 
 			// カードを初めて表示する場合はCardEffectがnullになっているので存在確認を入れとく
-			bool flag = cardEffect == null;
+			bool isFirstView = cardEffect == null;
 
 			// The callback may run after SetView returns, so cardTexture is checked again and the
 			// effect search and grayscale are applied only once the material exists.
@@ -148,7 +148,7 @@ public class UIPartsEvolutionCardData : UIParts
 						Grayscale(is_glayscale);
 					}
 				}
-            }, flag);
+            }, isFirstView);
 		}
         else
         {
