@@ -181,20 +181,20 @@ public class UIPartsBlackCoinExchange : MonoBehaviour {
     }
     private bool GetAssetNameLine2()
     {
-        bool flag = false;
+        bool isAbility = false;
 
         NormalMissionRewardData rewardData = masterDataManager.Instance.GetMissionRewardData(data.normalMissionId);
 
         switch ((masterDataManager.eAssetCategory)rewardData.AssetCategoryId)
         {
             case masterDataManager.eAssetCategory.ABILITY:
-                flag = true;
+                isAbility = true;
                 break;
             default:
                 break;
         }
 
-        return flag;
+        return isAbility;
     }
 
     #region Action
