@@ -73,7 +73,7 @@ public class UIDialogRaidBattleMenu : UIDialog
 		}
 		// Only the first campaign in its holding period of type RaidJobExp or RaidItem fills the
 		// label; the loop breaks there. With no such campaign, the label is hidden.
-		bool flag = false;
+		bool hasCampaign = false;
 		if (masterDataManager.Instance.CampaignList != null)
 		{
 			foreach (uCampaignData campaign in masterDataManager.Instance.CampaignList.campaignList)
@@ -88,7 +88,7 @@ public class UIDialogRaidBattleMenu : UIDialog
 					{
 						m_LabelSpecialRewardDayBattleMenu.text = campaign.setting.description;
 					}
-					flag = true;
+					hasCampaign = true;
 					break;
 				}
 				if (campaign.type == uCampaignData.eType.RaidItem)
@@ -97,12 +97,12 @@ public class UIDialogRaidBattleMenu : UIDialog
 					{
 						m_LabelSpecialRewardDayBattleMenu.text = campaign.setting.description;
 					}
-					flag = true;
+					hasCampaign = true;
 					break;
 				}
 			}
 		}
-		if (flag)
+		if (hasCampaign)
 		{
 			if (m_LabelSpecialRewardDayBattleMenu != null)
 			{
