@@ -97,16 +97,16 @@ public class UIDialogBlackMarketItemBuyList : UIDialog
     {
         if (m_Inited)
         {
-            bool flag = true;
+            bool allLoaded = true;
             foreach (var value in partslist)
             {
                 if (!value.textureLoadEnd)
                 {
-                    flag = false;
+                    allLoaded = false;
                     break;
                 }
             }
-            if (flag)
+            if (allLoaded)
             {
                 if (panelScroll.alpha < 1.0f)
                 {
