@@ -46,12 +46,12 @@ public class UIDialogOverFlowItem : UIDialog
 	{
 		eReceiveDialogInfo receiveDialogInfo = masterDataManager.Instance.PrizeReceive.receiveDialogInfo;
 		string alias = receiveDialogInfo.GetAlias();
-		string text = masterDataManager.Instance.MessageForKey(alias);
-		text = text.Replace("[#ITEM_NAME]", ItemName);
+		string message = masterDataManager.Instance.MessageForKey(alias);
+		message = message.Replace("[#ITEM_NAME]", ItemName);
 		foreach (UILabel overflowLabel in overflowLabelList)
 		{
 			overflowLabel.alignment = NGUIText.Alignment.Center;
-			overflowLabel.text = text;
+			overflowLabel.text = message;
 		}
 	}
 
