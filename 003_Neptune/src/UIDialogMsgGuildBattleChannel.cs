@@ -88,9 +88,9 @@ public class UIDialogMsgGuildBattleChannel : UIDialog, NpMovie.INpMovieListener
 		// right after.
 		RsSingleton<TutorialManager>.Instance.Hold(sw: true, delegate
 		{
-			string text = RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
+			string movieUrl = RsAssetBundleController.RemoteUrl + "guildbattle.mp4";
 			NpMovie.ControllerEnabled = true;
-			NpMovie.PlayStreaming(text, base.gameObject, this);
+			NpMovie.PlayStreaming(movieUrl, base.gameObject, this);
 			RsSingleton<TutorialManager>.Instance.Hold(sw: false);
 		});
 	}
