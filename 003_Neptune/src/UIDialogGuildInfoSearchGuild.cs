@@ -243,13 +243,13 @@ public class UIDialogGuildInfoSearchGuild : UIDialog
     {
         LogHelper.Log("OnChangeSearchGuildName = " + Input_GuildName.value);
 
-        string str = Input_GuildName.value;
+        string guildName = Input_GuildName.value;
 
         //特殊文字チェック
-        str = InputMessageController.CorrectUserInputSingleLine(str);
+        guildName = InputMessageController.CorrectUserInputSingleLine(guildName);
 
         // The corrected text is written back so the field shows exactly what will be searched.
-        Input_GuildName.value = str;
+        Input_GuildName.value = guildName;
     }
 
     /// <summary>
