@@ -93,12 +93,12 @@ public class UIDialogDoorChallengeResultNew : UIDialog
 		}
 		// The sum is capped at 10,000 before formatting; WaitTimer detects the cap by matching the
 		// formatted "10,000" text.
-		int num = nowPoint + tmpPoint;
-		if (num >= 10000)
+		int totalPoint = nowPoint + tmpPoint;
+		if (totalPoint >= 10000)
 		{
-			num = 10000;
+			totalPoint = 10000;
 		}
-		Label_Point.text = $"{num:#,0}";
+		Label_Point.text = $"{totalPoint:#,0}";
 		Label_PointTmp.text = $"{tmpPoint:#,0}";
 	}
 
