@@ -183,23 +183,23 @@ public class uGachaPlay : APIResponseBase
 	public int AutoDecompoManaTotal
 	{
 		get {
-			int num = 0;
+			int manaTotal = 0;
 			// Stops at the first card that has no autoDivide data and returns only the total so
 			// far, so cards after it are never counted.
 			foreach (uGachaCard gCard in this.hitCard) {
 				// 自動分解情報がなかったら一旦ストップ
 				if (gCard.autoDivide == null) {
-					return num;
+					return manaTotal;
 				}
 				foreach (uGachaAsset divAsset in gCard.autoDivide.divideReward) {
 					// Only CARD_GACHA_MANA assets are summed. For example, two cards each giving
 					// 200 mana total 400.
 					if (divAsset.assetCategoryId == (int) masterDataManager.eAssetCategory.CARD_GACHA_MANA) {
-						num += divAsset.assetNum;
+						manaTotal += divAsset.assetNum;
 					}
 				}
 			}
-			return num;
+			return manaTotal;
 		}
 	}
 
