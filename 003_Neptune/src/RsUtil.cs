@@ -118,8 +118,8 @@ public static class RsUtil
 
 	public static bool HasFlag<T>(T _value, T _flag) where T : struct
 	{
-		long flag = Convert.ToInt64(_flag);
-		return (Convert.ToInt64(_value) & flag) == flag;
+		long flagBits = Convert.ToInt64(_flag);
+		return (Convert.ToInt64(_value) & flagBits) == flagBits;
 	}
 	#endregion
 
@@ -129,10 +129,10 @@ public static class RsUtil
 	/// </summary>
 	public static GameObject AsGameObject(Object _object)
 	{
-		GameObject obj = _object as GameObject;
-		if (obj != null)
+		GameObject go = _object as GameObject;
+		if (go != null)
 		{
-			return obj;
+			return go;
 		}
 		Component component = _object as Component;
 		return (component != null) ? component.gameObject : null;
