@@ -81,7 +81,6 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeInOutCubic"		
 		));
 		{
-			GameObject obj = base.gameObject;
 			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
@@ -143,8 +142,7 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeInOutCubic"
 		));
 		{
-			GameObject obj = base.gameObject;
-			Component anim = obj.GetComponent("SkeletonAnimation");
+			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
 				 anim
@@ -254,7 +252,6 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeOutCubic"		
 		));
 		{
-			GameObject obj = base.gameObject;
 			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
@@ -368,9 +365,8 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"to", new Vector3(.0f, .0f)				
 			,"easetype", "easeInOutCubic"		
 		));
-		GameObject obj = base.gameObject;
 		{
-			Component anim = obj.GetComponent("SkeletonAnimation");
+			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
 				 anim
@@ -437,7 +433,6 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeInOutCubic"		
 		));
 		{
-			GameObject obj = base.gameObject;
 			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
@@ -493,8 +488,7 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeInOutCubic"		
 		));
 		{
-			GameObject obj = base.gameObject;
-			Component anim = obj.GetComponent("SkeletonAnimation");
+			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
 				 anim
@@ -575,7 +569,6 @@ public class GVGCharacterPuppet : AnimatorTakeBase
 			,"easetype", "easeOutCubic"		
 		));
 		{
-			GameObject obj = base.gameObject;
 			Component anim = base.gameObject.GetComponent("SkeletonAnimation");
 			System.Reflection.MethodInfo method = anim.GetType().GetMethod("set_AnimationName");
 			AMTween.InvokeMethod(
