@@ -42,8 +42,6 @@ public class APISocketCallbackDebugSendChatAsInt : APISocketCallbackBase
 	public override void GetResponse(Rising.JSONObject json)
 	{
 		// Reads the same NUMBER key the parameter class writes.
-		int num = json.GetInt(KEY_NUMBER);
-
-		m_num = num;
+		m_num = json.GetInt(KEY_NUMBER);
 	}
 }
