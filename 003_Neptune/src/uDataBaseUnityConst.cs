@@ -408,8 +408,7 @@ public class uDataBaseUnityConst : APIResponseBase
 		if( weeklyLoginBonusFlag != null &&
 			!RsUtil.IsNullOrEmpty( weeklyLoginBonusFlag.unityValue ))
 		{
-			string flag = masterDataManager.Instance.DataBaseUnityConst.weeklyLoginBonusFlag.unityValue;
-			masterDataManager.Instance.WeeklyLoginBonusFlag = int.Parse( flag );
+			masterDataManager.Instance.WeeklyLoginBonusFlag = int.Parse( masterDataManager.Instance.DataBaseUnityConst.weeklyLoginBonusFlag.unityValue );
 		}
 
 		// This block uses CreateInstance instead of CreateInstanceMethod, unlike the other JSON
