@@ -128,13 +128,13 @@ public class UIDialogSubjugationRainbowOrb : UIDialog
 		RsGUIManager.uiCamera.useTouch = true;
 		if (masterDataManager.Instance.UserOrbExchange.rewardList != null && masterDataManager.Instance.UserOrbExchange.rewardList.Count > 0)
 		{
-			UIViewAssetSummary component = base.gameObject.GetComponent<UIViewAssetSummary>();
-			component.AssetCategoryId = masterDataManager.Instance.UserOrbExchange.rewardList[0].assetCategoryId;
-			component.AssetValue = masterDataManager.Instance.UserOrbExchange.rewardList[0].assetValue;
+			UIViewAssetSummary assetSummary = base.gameObject.GetComponent<UIViewAssetSummary>();
+			assetSummary.AssetCategoryId = masterDataManager.Instance.UserOrbExchange.rewardList[0].assetCategoryId;
+			assetSummary.AssetValue = masterDataManager.Instance.UserOrbExchange.rewardList[0].assetValue;
 			UIAnimationGetItem cont = RsGUIManager.CreateUI<UIAnimationGetItem>("Animation/UIAnimationGetItemRecipe", this.AnimPanel, true);
-			cont.TMPro_TopText.text = component.AssetName + "獲得!";
-			cont.TextureMaterial = component.TextureMaterial;
-			cont.Texture = component.TextureImage;
+			cont.TMPro_TopText.text = assetSummary.AssetName + "獲得!";
+			cont.TextureMaterial = assetSummary.TextureMaterial;
+			cont.Texture = assetSummary.TextureImage;
 			cont.AnimType = UIAnimationGetItem.eAnimType.AUBE;
 			cont.StartAnimation();
 		}
