@@ -38,11 +38,8 @@ public class APIAccessServer
 					MethodInfo methodInfo = unit.request.GetType ().GetMethod ("PreProc");
 					methodInfo.Invoke(unit.request, new object[]{});
 					unit.request.SetRequest(request.RequestParam);
+					request.SetActivityId(unit.request.activityId);
 				}
-
-				// This runs even when unit.request is null, so a null post entry throws here
-				// rather than being skipped.
-				request.SetActivityId(unit.request.activityId);
 			}
 		}
 	}
@@ -137,7 +134,10 @@ public class APIAccessServer
 			{
 				foreach (var listData in requestData.postList)
 				{
-					SetResultForRequestId (listData.request);
+					if (listData.request != null)
+					{
+						SetResultForRequestId (listData.request);
+					}
 				}
 			}
 

@@ -187,5 +187,24 @@ namespace Neptune.Tests
                 Assert.Equal(0, APIAgent.Instance.GetActiveAccessNum());
             }
         }
+
+        [Fact]
+        public void AnEmptyPostEntryIsSkippedAndTheRestOfTheRequestIsSent()
+        {
+            // A post list entry with no request is passed over: the main request and the other posts
+            // go out in one access, and their answer reaches the caller (the server time's, read against the local save).
+            TestScene.StartMain();
+            RsSingleton<SaveDataManager>.Instance.Load();
+            TestScene.RunUntil(() => RsSingleton<SaveDataManager>.Instance.IsLoaded);
+            using (var server = new LoopbackServer())
+            {
+                bool answered = false;
+                APIAgent.Instance.Access<APIResponseBase>(new APIRequestUserStatus(), r => answered = true, e => { },
+                    new List<APIAccessRequestUnit> { new APIAccessRequestUnit(), new APIAccessRequestUnit(new APIRequestSystemGetTime()) });
+                TestScene.RunUntil(() => answered, 300);
+                Assert.Contains("\"020001\"", server.Forms[0]["activityList"]);
+                Assert.Contains("\"000500\"", server.Forms[0]["activityList"]);
+            }
+        }
     }
 }
