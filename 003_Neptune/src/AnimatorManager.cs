@@ -467,10 +467,6 @@ public class AnimatorManager : RsSingleton<AnimatorManager>
         if ( m_tmpAnimationTake != null )
         {
             RsSingleton<AnimatorManager>.Instance._ExecuteTake( _takeName, _act);
-
-            // The callback is cleared after the take restarts, so a skipped scene never runs the
-            // old or the new completion callback.
-            callbackFunction = null;
         }
     }
 

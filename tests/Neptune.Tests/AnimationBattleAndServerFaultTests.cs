@@ -206,5 +206,18 @@ namespace Neptune.Tests
                 Assert.Contains("\"000500\"", server.Forms[0]["activityList"]);
             }
         }
+
+        [Fact]
+        public void ASkipRunsTheCompletionItWasGiven()
+        {
+            // A skip restarts the playing take with the skip's completion, which runs when the take ends.
+            TestScene.StartMain();
+            AnimatorManager.ExecuteTake(AnimatorManager.TAKE_NAME.TOP, () => { });
+            bool skipped = false;
+            AnimatorManager.ExecuteSkip(AnimatorManager.TAKE_NAME.TOP, () => skipped = true);
+            RsSingleton<AnimatorEditorController>.Instance.EndTakeName = "Top";
+            Engine.Run(1);
+            Assert.True(skipped);
+        }
     }
 }
