@@ -126,16 +126,14 @@ public class SmithApiAcess : MonoBehaviour
     // スキル分解api
     public void CommandDecomposistion()
     {
-        // Shares the skill-enhance log text and request type, so the log cannot tell the two calls
-        // apart.
-        LogHelper.Log("@@@@@@@@@@@@@@@@@@@@@@@@@ CommandSkillEnhance @@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");
+        LogHelper.Log("@@@@@@@@@@@@@@@@@@@@@@@@@ CommandDecomposistion @@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@@");
 
-        // Builds the same skill fusion request as the skill upgrade, with the first card as base.
-        APIRequestCardSkillFusion request = new APIRequestCardSkillFusion();
-        request.baseCard = masterDataManager.Instance.UserCardList.userCardList[0].userCardId;
+        // Breaks down the first card in the user's list.
+        APIRequestCardDivide request = new APIRequestCardDivide();
+        request.useCardIds = new System.Collections.Generic.List<object> { masterDataManager.Instance.UserCardList.userCardList[0].userCardId };
 
         APIAgent.Instance.Access(request,
-            (APIResponseCardSkillFusion res) =>
+            (uRewardList res) =>
             {
                 CbDecomposistionSuccessFunc();
             }

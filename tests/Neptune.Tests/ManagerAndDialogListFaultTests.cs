@@ -199,6 +199,20 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void SmithDecompositionSendsTheBreakDownOfTheFirstCard()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserCardList = new uUserCardList { userCardList = new List<uUserCard> { new uUserCard { userCardId = 77 } } };
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                new GameObject("SmithApiAcess").AddComponent<SmithApiAcess>().CommandDecomposistion();
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count > 0; }, 300);
+
+                Assert.Equal("{\"010601\":{\"useCardIds\":[77]}}", server.Forms[0]["activityList"]);
+            }
+        }
+
+        [Fact]
         public void TwoTimelineJumpsInOneFrameGiveTheGameItsTimeBack()
         {
             TestScene.StartMain();
