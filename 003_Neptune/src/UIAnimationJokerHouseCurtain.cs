@@ -77,8 +77,8 @@ public class UIAnimationJokerHouseCurtain : AnimatorBase
   public void CloseCurtain(Action callback = null)
   {
     
-    this.CurtainLeft.AnimationName = "a";
-    this.CurtainRight.AnimationName = "a";
+    this.CurtainLeft.AnimationName = "curten_close_01";
+    this.CurtainRight.AnimationName = "curten_close_01";
 
     PlaySeCloseCurtain();
 

@@ -213,6 +213,27 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void JokerHouseCurtainsPlayTheirCloseClipWhenClosed()
+        {
+            TestScene.StartMain();
+            var curtain = new GameObject("UIAnimationJokerHouseCurtain").AddComponent<UIAnimationJokerHouseCurtain>();
+            var sides = new List<SkeletonAnimation>();
+            foreach (var side in new[] { "CurtainLeft", "CurtainRight" })
+            {
+                var spine = new GameObject(side).AddComponent<SkeletonAnimation>();
+                spine.skeletonDataAsset = new SkeletonDataAsset();
+                spine.Reset();
+                Set(curtain, side, spine);
+                sides.Add(spine);
+            }
+            curtain.SetCurtainStatus(true);
+
+            curtain.CloseCurtain();
+
+            Assert.All(sides, spine => Assert.Equal("curten_close_01", spine.AnimationName));
+        }
+
+        [Fact]
         public void TwoTimelineJumpsInOneFrameGiveTheGameItsTimeBack()
         {
             TestScene.StartMain();
