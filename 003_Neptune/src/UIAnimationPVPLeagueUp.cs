@@ -153,16 +153,6 @@ public class UIAnimationPVPLeagueUp : AnimatorBase
 		AMInvoke(ShowReward, timeMoveOldEmblem + timeMoveNewEmblem + timeShowLeagueUp + timeShowLeagueName + timeShowReward);
 		
 		AMInvoke(ShowTouchObject, timeMoveOldEmblem + timeMoveNewEmblem + timeShowLeagueUp + timeShowLeagueName + timeShowReward + timeShowTouchObject);
-		
-		// These sounds are also played from inside the steps (1.0, 1.9, 2.5, 2.5 s), so each sound
-		// can play twice.
-		AMInvoke(PlaySeSpeedLines, delaySeSpeedLines);
-		
-		AMInvoke(PlaySeNewRankSimbol, delayNewRankSimbol);
-		
-		AMInvoke(PlaySeRankUpText, delaySeRankUpText);
-		
-		AMInvoke(PlaySeSpark, delaySeSpark);
 	}
 	
 	// 1.0秒後	

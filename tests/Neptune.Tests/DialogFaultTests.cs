@@ -269,6 +269,28 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TheLeagueUpAnimationPlaysEachOfItsFourSoundsOnce()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterStagingSEList = new[] { "tutorial_c_07_up_whoosh", "change", "tutorial_c_04_master", "spark_noise03" }
+                .Select(id => new StagingSEData { Id = id, Filename = "Sounds/se_" + id }).ToList();
+            // The league up's parts as its prefab holds them: the texts, the emblems and the effects.
+            var anim = new GameObject("Anim").AddComponent<UIAnimationPVPLeagueUp>();
+            foreach (var name in new[] { "LeagueUp", "LeagueName", "Reward", "TouchObject" }) SetField(anim, name, new GameObject(name).AddComponent<UIWidget>().gameObject);
+            foreach (var name in new[] { "EmblemOld", "EmblemNew", "FX_EmblemNew" }) SetField(anim, name, new GameObject(name));
+            SetField(anim, "EmblemOldTexture", new GameObject("EmblemOldTexture").AddComponent<UITexture>().gameObject);
+            foreach (var name in new[] { "FX_CircleLight", "FX_LeagueUp", "FX_LightsDownward", "FX_LightsUpward" }) SetField(anim, name, new GameObject(name).AddComponent<ParticleActivation>().gameObject);
+            var sePlayer = RsSingleton<SePlayer>.Instance;
+            var played = (uint)GetField(sePlayer, "m_uniqueId");
+
+            // The promotion's whole take, five seconds: the speed lines, the new emblem, the text and the spark, once each.
+            anim.InitializeAnimation();
+            anim.StartAnimation();
+            UnityEngine.StandIn.Engine.Run(150);
+            Assert.Equal(4u, (uint)GetField(sePlayer, "m_uniqueId") - played);
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
