@@ -77,9 +77,13 @@ public class UIDialogAvatarTypeSort : UIDialog
 	/// <summary>初期化</summary>
 	protected override IEnumerator Init()
 	{
-		// This keeps a reference, not a copy, so the edits made below still show in it; restoring
-		// it in FadeOut hands back the same object with those edits.
-		m_beforeSet = masterDataManager.statusWork.JobSortSettingData;
+		// A copy, so the edits made below do not show in it; restoring it in FadeOut undoes them.
+		JobSortSettingData now = masterDataManager.statusWork.JobSortSettingData;
+		m_beforeSet = new JobSortSettingData {
+			IsSave = now.IsSave,
+			IsStarInit = now.IsStarInit, starNone = now.starNone, starOne = now.starOne, starTwo = now.starTwo, starThree = now.starThree,
+			IsTypeInit = now.IsTypeInit, typeFighter = now.typeFighter, typeMachine = now.typeMachine, typeSpeed = now.typeSpeed, typeMagic = now.typeMagic,
+			IsSortInit = now.IsSortInit, sortType = now.sortType };
 
 		//絞り込みトグルの初期化
 		//星
@@ -190,7 +194,7 @@ public class UIDialogAvatarTypeSort : UIDialog
 
 		//直前の設定を適用(元に戻す)
 		masterDataManager.statusWork.JobSortSettingData = m_beforeSet;
-		// Reached after apply as well, so whatever m_beforeSet refers to is what stays in
+		// Reached after apply as well, where m_beforeSet is the applied setting, so it stays in
 		// statusWork.
 		base.OnClick_BackButton();
 	}
@@ -230,7 +234,8 @@ public class UIDialogAvatarTypeSort : UIDialog
 			CallBack = null;
 		}
 
-		// Closing goes through the fade-out path, which also restores m_beforeSet.
+		// Closing goes through the fade-out path, which restores m_beforeSet: the applied setting.
+		m_beforeSet = masterDataManager.statusWork.JobSortSettingData;
 		OnClick_BackButton();
 	}
 

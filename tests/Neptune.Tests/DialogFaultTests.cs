@@ -291,6 +291,32 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TheJobSortDialogsBackUndoesItsEditsAndItsApplyKeepsThem()
+        {
+            TestScene.StartMain();
+            var sort = masterDataManager.statusWork.JobSortSettingData;
+            sort.Clear();
+            sort.IsSortInit = false;
+            sort.sortType = JobSortType.TypeJobIdAsc;
+            System.Func<string, UIDialogAvatarTypeSort> closeAfter = button =>
+            {
+                var dialog = RsGUIManager.ReqDialog<UIDialogAvatarTypeSort>("Status/UIDialogAvatarTypeSort");
+                TestScene.RunUntil(() => dialog.isOnShowned);
+                dialog.gameObject.SendMessage("OnClick_DescJLv");
+                dialog.gameObject.SendMessage(button);
+                TestScene.RunUntil(() => dialog == null);
+                return dialog;
+            };
+
+            // JLv highest first is chosen, then the back button: the list stays in registration order, oldest first.
+            closeAfter("OnClick_BackButton");
+            Assert.Equal(JobSortType.TypeJobIdAsc, masterDataManager.statusWork.JobSortSettingData.sortType);
+            // Chosen again and applied: it stays.
+            closeAfter("OnClick_ExecSort");
+            Assert.Equal(JobSortType.TypeJLvDesc, masterDataManager.statusWork.JobSortSettingData.sortType);
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
