@@ -21,7 +21,7 @@ public class UIDialogChatFixedPhraseEditList : UIDialog
 	#endregion
 
 	#region Field
-	private UIPartsChatFixedPhrase			CurrentSelectedParts;
+	private UIPartsChatFixedPhraseEdit		CurrentSelectedParts;
 	public	Action<string>					OnSubmitCallback;
 	#endregion
 
@@ -111,6 +111,7 @@ public class UIDialogChatFixedPhraseEditList : UIDialog
 	private void OnSelectParts(UIPartsChatFixedPhraseEdit _parts)
 	{
 		LogHelper.LogWarning("UIDialogChatFixedPhrase.OnSelectParts()");
+		this.CurrentSelectedParts = _parts;
 
 		// A row is sent only when it is non-empty and differs from its current phrase.
 		if (!string.IsNullOrEmpty(_parts.input.value))

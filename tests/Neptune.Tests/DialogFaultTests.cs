@@ -317,6 +317,32 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void ThePhraseListEditsAndSubmitsTheSelectedRow()
+        {
+            TestScene.StartMain();
+            var phrase = new ChatFixedPhraseData { chatFixedPhraseId = 5, no = 1, phrase = "Hello" };
+            masterDataManager.Instance.MasterChatFixedPhraseList = new List<ChatFixedPhraseData> { phrase };
+            masterDataManager.Instance.UserChatPhraseList = new uUserChatPhraseList { setPhrasesLimit = 10, setPhrasesList = new List<uUserChatPhraseData>() };
+            var list = RsGUIManager.ReqDialog<UIDialogChatFixedPhraseEditList>("Chat/UIDialogChatFixedPhraseEditList");
+            string submitted = null;
+            list.OnSubmitCallback = text => submitted = text;
+            TestScene.RunUntil(() => list.isOnShowned && Object.FindObjectOfType<UIPartsChatFixedPhraseEdit>() != null);
+
+            // The row is tapped, then the edit button: the edit dialog opens on its phrase.
+            Object.FindObjectOfType<UIPartsChatFixedPhraseEdit>().gameObject.SendMessage("OnClick_Select");
+            list.gameObject.SendMessage("OnClick_EditButton");
+            var edit = Object.FindObjectOfType<UIDialogChatFixedPhraseEdit>();
+            Assert.Same(phrase, edit.PhraseData);
+            TestScene.RunUntil(() => edit.isOnShowned);
+            edit.OnClick_BackButton();
+            TestScene.RunUntil(() => edit == null);
+
+            // The submit button hands the row's phrase on.
+            list.gameObject.SendMessage("OnClick_SubmitButton");
+            Assert.Equal("Hello", submitted);
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
