@@ -519,11 +519,11 @@ public class UIDialogCommonRanking : UIDialog,
         {
             if (this.RankingType == eRankingType.GvgGrandPrixTotal)
             {
-				this.label_GvgGuildTotal_Footer.text = masterDataManager.Instance.MessageForKey("RANKING_GUILDTOTAL_FOOT_TEXT");
+				this.label_GvgGuildTotal_Footer.text = masterDataManager.Instance.MessageForKey("RANKING_GRANDPRIX_FOOT_TEXT");
             }
             else
             {
-                this.label_GvgGuildTotal_Footer.text = masterDataManager.Instance.MessageForKey("RANKING_GRANDPRIX_FOOT_TEXT");
+                this.label_GvgGuildTotal_Footer.text = masterDataManager.Instance.MessageForKey("RANKING_GUILDTOTAL_FOOT_TEXT");
             }
         }
         if (this.label_GvgGuildWeekly_Header)

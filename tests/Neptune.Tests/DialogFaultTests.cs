@@ -342,6 +342,26 @@ namespace Neptune.Tests
             Assert.Equal("Hello", submitted);
         }
 
+        [Theory]
+        [InlineData(UIDialogCommonRanking.eRankingType.GvgGuildTotal, "guild total")]
+        [InlineData(UIDialogCommonRanking.eRankingType.GvgGrandPrixTotal, "grand prix")]
+        public void TheRankingFooterTellsItsOwnRanking(UIDialogCommonRanking.eRankingType type, string footer)
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterSimpleMessageList = new List<SimpleMessageData> {
+                new SimpleMessageData { MessageKey = "RANKING_GUILDTOTAL_FOOT_TEXT", Message = "guild total" },
+                new SimpleMessageData { MessageKey = "RANKING_GRANDPRIX_FOOT_TEXT", Message = "grand prix" } };
+            using (new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                var ranking = RsGUIManager.ReqDialog<UIDialogCommonRanking>("UIDialogCommonRanking");
+                ranking.RankingType = type;
+                ranking.GrandPrixBaseInfo = new uGrandPrixBaseInfo();
+                var label = (UILabel)GetField(ranking, "label_GvgGuildTotal_Footer");
+                TestScene.RunUntil(() => !string.IsNullOrEmpty(label.text));
+                Assert.Equal(footer, label.text);
+            }
+        }
+
         [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
