@@ -41,18 +41,15 @@ public class UIDialogDataTransPull : UIDialog
 
     private void OnClick_PullCode()
     {
-        // Loads the prefab at the Pull path but uses it through the UIDialogDataTransPubCode
-        // component, so that prefab needs that component.
-        UIDialogDataTransPubCode dialog =
-            RsGUIManager.ReqDialog<UIDialogDataTransPubCode>(
+        UIDialogDataTransPullCode dialog =
+            RsGUIManager.ReqDialog<UIDialogDataTransPullCode>(
                 "Others/UIDialogDataTransPullCode",
                 true);
     }
     private void OnClick_PullMail()
     {
-        // Likewise, the Pull mail prefab is used through the UIDialogDataTransPubMail component.
-        UIDialogDataTransPubMail dialog =
-            RsGUIManager.ReqDialog<UIDialogDataTransPubMail>(
+        UIDialogDataTransPullMail dialog =
+            RsGUIManager.ReqDialog<UIDialogDataTransPullMail>(
                 "Others/UIDialogDataTransPullMail",
                 true);
     }
