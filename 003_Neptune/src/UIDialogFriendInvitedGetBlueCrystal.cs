@@ -172,14 +172,15 @@ public class UIDialogFriendInvitedGetBlueCrystal : UIDialog
 		Dictionary<string, object> queryParam = NpUrlScheme.GetQueryParam();
 		if (queryParam != null)
 		{
-			// Every parameter is tried; the last numeric value wins, while a later non-numeric one
-			// resets m_inputCode to 0 yet leaves codeFound true.
+			// Every parameter is tried; the last numeric value wins, and a non-numeric one leaves it.
 			foreach (KeyValuePair<string, object> keyValuePair in queryParam)
 			{
 				LogHelper.Log("dev_log @@@@@ " + string.Format("#=#=# Key = {0}, Value = {1}", keyValuePair.Key, keyValuePair.Value));
 				valueText = string.Format("{0}", keyValuePair.Value);
-				if (int.TryParse(valueText, out this.m_inputCode))
+				int code;
+				if (int.TryParse(valueText, out code))
 				{
+					this.m_inputCode = code;
 					codeFound = true;
 				}
 			}

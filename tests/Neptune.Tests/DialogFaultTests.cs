@@ -363,6 +363,23 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void AnInviteCodeLinkWithAnotherParameterAfterTheCodeSendsTheCode()
+        {
+            TestScene.StartMain();
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                var invite = new GameObject("UIDialogFriendInvitedGetBlueCrystal").AddComponent<UIDialogFriendInvitedGetBlueCrystal>();
+
+                // The code input page brings the player back by a link that names where it came from after the code.
+                Neptune.UrlScheme.NpUrlScheme.Launch("neptune://invite?code=30023002&from=mail");
+                invite.gameObject.SendMessage("OnApplicationPause", false);
+                Dictionary<string, string> sent = null;
+                TestScene.RunUntil(() => { lock (server.Forms) return (sent = server.Forms.Find(f => f["activityList"].Contains("\"030402\""))) != null; }, 300);
+                Assert.Contains("\"030402\":{\"friendInviteCode\":30023002}", sent["activityList"]);
+            }
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
