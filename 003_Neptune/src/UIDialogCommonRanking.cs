@@ -1505,7 +1505,7 @@ public class UIDialogCommonRanking : UIDialog,
             applyType = UIPartsCommonRankingGuild.eApplyType.GUILD_WEEK;
             break;
         case eRankingType.GvgPersonalAllPt:
-            applyType = UIPartsCommonRankingGuild.eApplyType.GUILD_SUPPORT;
+            applyType = UIPartsCommonRankingGuild.eApplyType.GUILD_ATTACK;
             break;
         case eRankingType.GvgPersonalSupportPt:
             applyType = UIPartsCommonRankingGuild.eApplyType.GUILD_SUPPORT;

@@ -380,6 +380,16 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void TheAttackPointRankingsRowsApplyAsAttackPoints()
+        {
+            TestScene.StartMain();
+            var ranking = new GameObject("UIDialogCommonRanking").AddComponent<UIDialogCommonRanking>();
+            ranking.RankingType = UIDialogCommonRanking.eRankingType.GvgPersonalAllPt;
+            var applyType = typeof(UIDialogCommonRanking).GetMethod("GetItemApplyType", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ranking, null);
+            Assert.Equal(UIPartsCommonRankingGuild.eApplyType.GUILD_ATTACK, applyType);
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
