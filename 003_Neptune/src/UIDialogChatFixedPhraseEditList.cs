@@ -151,9 +151,9 @@ public class UIDialogChatFixedPhraseEditList : UIDialog
 						_parts.input.value = _input;
 
 						masterDataManager.Instance.UserChatPhraseList.SetPhrase(_parts.PhraseData.no, _input);
-						// A successful single send clears the whole list's dirty flag, so any
-						// other pending rows will not be sent when the dialog closes.
-						masterDataManager.Instance.UserChatPhraseList.DirtyFlg = false;
+						// A successful single send clears this row's dirty flag only; other
+						// pending rows are still sent when the dialog closes.
+						masterDataManager.Instance.UserChatPhraseList.setPhrasesList.Find(x => x.id == _parts.PhraseData.no).DirtyFlg = false;
 					}
 				},
 				                                          ( APIError error ) => { 

@@ -390,6 +390,41 @@ namespace Neptune.Tests
         }
 
         [Fact]
+        public void APhraseSentFromItsRowLeavesAnotherEditedPhraseToBeSentOnClose()
+        {
+            TestScene.StartMain();
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                masterDataManager.Instance.MasterChatFixedPhraseList = new List<ChatFixedPhraseData> {
+                    new ChatFixedPhraseData { chatFixedPhraseId = 1, no = 1, phrase = "Hello" },
+                    new ChatFixedPhraseData { chatFixedPhraseId = 2, no = 2, phrase = "Thanks" } };
+                masterDataManager.Instance.UserChatPhraseList = new uUserChatPhraseList { setPhrasesLimit = 10, setPhrasesList = new List<uUserChatPhraseData>() };
+                var list = RsGUIManager.ReqDialog<UIDialogChatFixedPhraseEditList>("Chat/UIDialogChatFixedPhraseEditList");
+                TestScene.RunUntil(() => list.isOnShowned && Object.FindObjectsOfType(typeof(UIPartsChatFixedPhraseEdit)).Length == 2);
+                var rows = Object.FindObjectsOfType(typeof(UIPartsChatFixedPhraseEdit)).Cast<UIPartsChatFixedPhraseEdit>().OrderBy(r => r.PhraseData.no).ToArray();
+
+                // The first phrase is changed in the edit dialog, kept to be sent when the list closes.
+                rows[0].gameObject.SendMessage("OnClick_Select");
+                list.gameObject.SendMessage("OnClick_EditButton");
+                var edit = Object.FindObjectOfType<UIDialogChatFixedPhraseEdit>();
+                TestScene.RunUntil(() => edit.isOnShowned);
+                ((UIInput)GetField(edit, "Input_Phrase")).value = "Hi all";
+                edit.OnClick_BackButton();
+                TestScene.RunUntil(() => edit == null);
+                // The second is typed in its row and sent at once.
+                rows[1].input.value = "Thank you";
+                rows[1].gameObject.SendMessage("OnClick_Select");
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count == 1; });
+                TestScene.RunUntil(() => APIAgent.Instance.GetActiveAccessNum() == 0);
+
+                // Closing sends the first.
+                list.OnClick_BackButton();
+                TestScene.RunUntil(() => list == null);
+                lock (server.Forms) Assert.Contains(server.Forms, f => f["activityList"].Contains("Hi all"));
+            }
+        }
+
+        [Fact]
         public void TheMoleGameWithASingleRewardPlays()
         {
             TestScene.StartMain();
