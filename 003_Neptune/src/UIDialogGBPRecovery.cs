@@ -237,7 +237,9 @@ public class UIDialogGBPRecovery : UIDialog {
 			minusTime += (int)Time.time;
 
 			//１分経過を、BPにプラス１で自動回復し直す。
-			if(recoveryTime %60 == 0)
+			// The count after this update's seconds decides it, so the countdown opening on a whole
+			// minute adds no BP on its first second.
+			if((recoveryTime + startTime -(int)Time.time) %60 == 0)
 			{
 				LogHelper.Log("recover="+(recoveryTime %60));
 			    BPNum++;

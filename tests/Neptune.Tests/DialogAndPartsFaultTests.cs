@@ -268,5 +268,36 @@ namespace Neptune.Tests
                 Object.DestroyImmediate(icon);
             }
         }
+
+        /// <summary>The guild battle BP recovery dialog adds a point of BP when a minute of its countdown has passed, not on
+        /// the first second of a countdown that opens on a whole minute.</summary>
+        [Fact]
+        public void GbpRecoveryAddsAPointWhenAMinuteOfTheCountdownHasPassed()
+        {
+            UnityEngine.StandIn.Engine.Reset();
+            var holder = new GameObject("UIDialogGBPRecovery");
+            holder.SetActive(false);
+            var dialog = holder.AddComponent<UIDialogGBPRecovery>();
+            dialog.RecoveryTime = new GameObject("RecoveryTime").AddComponent<UILabel>();
+            dialog.BPNum = 40;
+            Set(dialog, "recoveryTime", 60 * 60);
+            Set(dialog, "startTime", (int)Time.time);
+
+            while (Time.time < 1f)
+            {
+                UnityEngine.StandIn.Engine.Run(1);
+                Call(dialog, "OnUpdate");
+            }
+            Assert.Equal("00:59:59", dialog.RecoveryTime.text);
+            Assert.Equal(40, dialog.BPNum);
+
+            while (Time.time < 60f)
+            {
+                UnityEngine.StandIn.Engine.Run(1);
+                Call(dialog, "OnUpdate");
+            }
+            Assert.Equal("00:59:00", dialog.RecoveryTime.text);
+            Assert.Equal(41, dialog.BPNum);
+        }
     }
 }
