@@ -84,17 +84,16 @@ public class UIDialogGVGDayList : UIDialog
 	private void RefreshOnce()
 	{
 		uGuildbattleHistoryList guildHistory = masterDataManager.Instance.UserGuildbattleHistoryList;
-		// The totals are read before the null check below, so a null history list throws here.
+		if (guildHistory == null)
+		{
+			return;
+		}
 		labelWin.text = guildHistory.win.ToString();
 		labelLose.text = guildHistory.lose.ToString();
 		labelDraw.text = guildHistory.draw.ToString();
 		// NGUI color tags: each count is drawn orange, then [-] restores the label's color before
 		// the suffix.
 		labelWinDrawLose.text = "[ff9900]" + guildHistory.win + "[-] 勝  [ff9900]" + guildHistory.lose + "[-] 負  [ff9900]" + guildHistory.draw + "[-] 分  ";
-		if (guildHistory == null)
-		{
-			return;
-		}
 		if (guildHistory.scheduleList == null)
 		{
 			return;
@@ -139,7 +138,7 @@ public class UIDialogGVGDayList : UIDialog
 		{
 		case TabType.GUILD:
 		{
-			List<uGuildbattleTeamHistorySchedule> scheduleList = masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList;
+			List<uGuildbattleTeamHistorySchedule> scheduleList = (masterDataManager.Instance.UserGuildbattleHistoryList != null) ? masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList : null;
 			if (scheduleList == null || scheduleList.Count == 0)
 			{
 				((Component)Label_NoData).gameObject.SetActive(true);
@@ -170,7 +169,7 @@ public class UIDialogGVGDayList : UIDialog
 			((Component)Label_NoData).gameObject.SetActive(true);
 			break;
 		}
-		if (masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList == null || masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList.Count <= 0)
+		if (masterDataManager.Instance.UserGuildbattleHistoryList == null || masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList == null || masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList.Count <= 0)
 		{
 			objPage.SetActive(false);
 		}

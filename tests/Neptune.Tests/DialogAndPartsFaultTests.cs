@@ -299,5 +299,25 @@ namespace Neptune.Tests
             Assert.Equal("00:59:00", dialog.RecoveryTime.text);
             Assert.Equal(41, dialog.BPNum);
         }
+
+        /// <summary>The guild battle day list opens when the history request fails: no totals, the
+        /// no-data label shown and the paging hidden, as for an empty history.</summary>
+        [Fact]
+        public void GvgDayListOpensWhenTheHistoryRequestFails()
+        {
+            TestScene.StartMain();
+            // The server turns the history request (GG0002) down, as it does an event that is over: its error callback runs.
+            using (new Server.LoopbackServer(form => new System.Collections.Generic.Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } }))
+            {
+                masterDataManager.Instance.UserGuildbattleHistoryList = null;
+                var dialog = RsGUIManager.ReqDialog<UIDialogGVGDayList>("Guild/UIDialogGVGDayList");
+
+                TestScene.RunUntil(() => (bool)dialog.GetType().GetField("Initialized", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog));
+
+                Assert.Null(masterDataManager.Instance.UserGuildbattleHistoryList);
+                Assert.True(((UILabel)dialog.GetType().GetField("Label_NoData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).gameObject.activeSelf);
+                Assert.False(((GameObject)dialog.GetType().GetField("objPage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).activeSelf);
+            }
+        }
     }
 }
