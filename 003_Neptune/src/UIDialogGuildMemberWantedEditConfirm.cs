@@ -75,6 +75,12 @@ public class UIDialogGuildMemberWantedEditConfirm : UIDialog {
 			list,
 			res =>
 			{
+				// A non-null errorListKey means the save failed: team info is not refreshed and both
+				// dialogs stay open.
+				if (res.errorListKey != null)
+				{
+					return;
+				}
 				APIRequestTeamInfo req2 = new APIRequestTeamInfo();
 				APIAgent.Instance.AccessHidden<uTeamInfo>(
 					req2,

@@ -319,5 +319,41 @@ namespace Neptune.Tests
                 Assert.False(((GameObject)dialog.GetType().GetField("objPage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).activeSelf);
             }
         }
+
+        /// <summary>A recruit setting that the server answers with an error key was not saved: once its message is closed, no
+        /// team info is asked again, the editor is not closed and no completion message shows, as in the recruit editor.</summary>
+        [Fact]
+        public void RecruitConfirmThatTheServerRefusesReportsNoSave()
+        {
+            // A screen under the dialogs, for the server's message to show on.
+            TestScene.StartMain(() =>
+            {
+                Resources.Load<GameObject>("UI/Screen/UIScreenA").AddComponent<UIScreen>();
+                var loading = Resources.Load<UIDialogLoadingConnect>("UI/Dialog/UIDialogLoadingConnect");
+                Set(loading, "panel", loading.GetComponent<UIPanel>());
+            });
+            RsGUIManager.ReqScreen("UIScreenA");
+            TestScene.RunUntil(() => RsGUIManager.currentScreen2 != null && RsGUIManager.currentScreen2.isOnShowned);
+            using (var server = new Server.LoopbackServer(form => new System.Collections.Generic.Dictionary<string, object> { { "venus_status", 1 },
+                { "errorList", new System.Collections.Generic.List<object> { "E-RE01" } }, { "resData", new System.Collections.Generic.Dictionary<string, object>() } }))
+            {
+                masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData() };
+                var dialog = RsGUIManager.ReqDialog<UIDialogGuildMemberWantedEditConfirm>("Guild/UIDialogGuildMemberWantedEditConfirm");
+                dialog.RequestParam = new APIRequestRecruitRegister { openFlg = 1, autoAcceptFlg = 1 };
+                bool editorClosed = false;
+                dialog.Callback = () => editorClosed = true;
+                TestScene.RunUntil(() => dialog.isOnShowned);
+
+                dialog.gameObject.SendMessage("OnClick_SaveAndOpen");
+                System.Func<UIDialogMsg> message = () => { var m = Object.FindObjectOfType<UIDialogMsg>(); return m != null && m.isFocusable ? m : null; };
+                TestScene.RunUntil(() => message() != null);
+                message().OnClick_BackButton();
+                UnityEngine.StandIn.Engine.Run(120);
+
+                lock (server.Forms) Assert.Single(server.Forms);
+                Assert.False(editorClosed);
+                Assert.Null(message());
+            }
+        }
     }
 }
