@@ -324,10 +324,10 @@ public class UIDialogGuildTrophyList : UIDialog
     private bool isFirstSort = true;
     private void OnValueChange_Custom(UICustomPopupList _v)
     {
-        // Does nothing when the index is unchanged or the list is empty. Index 0 shows all
-        // trophies, and 1–4 show Platina, Gold, Silver and Bronze. Every case reads UserTeamInfo,
-        // whatever isMyGuild is.
-        if (sortId != _v.valueIndex && trophyList.Count > 0)
+        // Does nothing when the index is unchanged or the guild has no trophies; a filter that
+        // matched none leaves the others open. Index 0 shows all trophies, and 1–4 show Platina,
+        // Gold, Silver and Bronze. Every case reads UserTeamInfo, whatever isMyGuild is.
+        if (sortId != _v.valueIndex && masterDataManager.Instance.UserTeamInfo.teamTrophyList.Count > 0)
         {
             trophyList.Clear();
             switch (_v.valueIndex)

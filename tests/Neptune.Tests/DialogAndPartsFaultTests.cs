@@ -355,5 +355,37 @@ namespace Neptune.Tests
                 Assert.Null(message());
             }
         }
+
+        /// <summary>The trophy list's rank filter takes another rank after one that matched no trophy.</summary>
+        [Fact]
+        public void TrophyFilterTakesAnotherRankAfterOneThatMatchedNone()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.MasterTrophyList = new System.Collections.Generic.List<TrophyData> { new TrophyData { TrophyId = 1, RankCategory = TrophyData.eRankCategory.Gold } };
+            m.UserTeamInfo = new uTeamInfo { teamTrophyList = new System.Collections.Generic.List<uTrophyList> { new uTrophyList { trophyId = 1 } } };
+            var holder = new GameObject("UIDialogGuildTrophyList");
+            holder.SetActive(false);
+            var dialog = holder.AddComponent<UIDialogGuildTrophyList>();
+            dialog.uiGrid = new GameObject("uiGrid").AddComponent<UIGrid>();
+            Set(dialog, "isMyGuild", true);
+            Set(dialog, "trophyList", new System.Collections.Generic.List<uTrophyList>(m.UserTeamInfo.teamTrophyList));
+            var popup = new GameObject("Custom").AddComponent<UICustomPopupList>();
+            foreach (var rank in new[] { "All", "Platina", "Gold", "Silver", "Bronze" })
+            {
+                popup.AddItem(rank);
+            }
+            var change = dialog.GetType().GetMethod("OnValueChange_Custom", BindingFlags.Instance | BindingFlags.NonPublic);
+            var trophies = dialog.GetType().GetField("trophyList", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            popup.valueIndex = 1;
+            change.Invoke(dialog, new object[] { popup });
+            Assert.Empty((System.Collections.IList)trophies.GetValue(dialog));
+            popup.valueIndex = 2;
+            change.Invoke(dialog, new object[] { popup });
+
+            Assert.Equal(2, dialog.sortId);
+            Assert.Single((System.Collections.IList)trophies.GetValue(dialog));
+        }
     }
 }
