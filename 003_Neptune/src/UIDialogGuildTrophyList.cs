@@ -326,17 +326,18 @@ public class UIDialogGuildTrophyList : UIDialog
     {
         // Does nothing when the index is unchanged or the guild has no trophies; a filter that
         // matched none leaves the others open. Index 0 shows all trophies, and 1–4 show Platina,
-        // Gold, Silver and Bronze. Every case reads UserTeamInfo, whatever isMyGuild is.
-        if (sortId != _v.valueIndex && masterDataManager.Instance.UserTeamInfo.teamTrophyList.Count > 0)
+        // Gold, Silver and Bronze, of the guild that Init showed.
+        List<uTrophyList> teamTrophyList = isMyGuild ? masterDataManager.Instance.UserTeamInfo.teamTrophyList : masterDataManager.guildWork.TeamInfo.teamTrophyList;
+        if (sortId != _v.valueIndex && teamTrophyList.Count > 0)
         {
             trophyList.Clear();
             switch (_v.valueIndex)
             {
                 case 0:
-                    trophyList = new List<uTrophyList>(masterDataManager.Instance.UserTeamInfo.teamTrophyList);
+                    trophyList = new List<uTrophyList>(teamTrophyList);
                     break;
                 case 1:
-                    masterDataManager.Instance.UserTeamInfo.teamTrophyList.ForEach(x =>
+                    teamTrophyList.ForEach(x =>
                     {
                         if (masterDataManager.Instance.GetTrophyData(x.trophyId).RankCategory == TrophyData.eRankCategory.Platina)
                         {
@@ -345,7 +346,7 @@ public class UIDialogGuildTrophyList : UIDialog
                     });
                     break;
                 case 2:
-                    masterDataManager.Instance.UserTeamInfo.teamTrophyList.ForEach(x =>
+                    teamTrophyList.ForEach(x =>
                     {
                         if (masterDataManager.Instance.GetTrophyData(x.trophyId).RankCategory == TrophyData.eRankCategory.Gold)
                         {
@@ -354,7 +355,7 @@ public class UIDialogGuildTrophyList : UIDialog
                     });
                     break;
                 case 3:
-                    masterDataManager.Instance.UserTeamInfo.teamTrophyList.ForEach(x =>
+                    teamTrophyList.ForEach(x =>
                     {
                         if (masterDataManager.Instance.GetTrophyData(x.trophyId).RankCategory == TrophyData.eRankCategory.Silver)
                         {
@@ -363,7 +364,7 @@ public class UIDialogGuildTrophyList : UIDialog
                     });
                     break;
                 case 4:
-                    masterDataManager.Instance.UserTeamInfo.teamTrophyList.ForEach(x =>
+                    teamTrophyList.ForEach(x =>
                     {
                         if (masterDataManager.Instance.GetTrophyData(x.trophyId).RankCategory == TrophyData.eRankCategory.Bronze)
                         {

@@ -387,5 +387,38 @@ namespace Neptune.Tests
             Assert.Equal(2, dialog.sortId);
             Assert.Single((System.Collections.IList)trophies.GetValue(dialog));
         }
+
+        /// <summary>The trophy list of another guild filters that guild's trophies by rank, as it opened with them, not the
+        /// player's own guild's.</summary>
+        [Fact]
+        public void TrophyFilterOfAnotherGuildFiltersThatGuildsTrophies()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.MasterTrophyList = new System.Collections.Generic.List<TrophyData>
+            {
+                new TrophyData { TrophyId = 1, RankCategory = TrophyData.eRankCategory.Gold },
+                new TrophyData { TrophyId = 2, RankCategory = TrophyData.eRankCategory.Gold },
+            };
+            m.UserTeamInfo = new uTeamInfo { teamTrophyList = new System.Collections.Generic.List<uTrophyList> { new uTrophyList { trophyId = 1 } } };
+            masterDataManager.guildWork.TeamInfo = new uTeamInfo { teamTrophyList = new System.Collections.Generic.List<uTrophyList> { new uTrophyList { trophyId = 2 } } };
+            var holder = new GameObject("UIDialogGuildTrophyList");
+            holder.SetActive(false);
+            var dialog = holder.AddComponent<UIDialogGuildTrophyList>();
+            dialog.uiGrid = new GameObject("uiGrid").AddComponent<UIGrid>();
+            Set(dialog, "isMyGuild", false);
+            Set(dialog, "trophyList", new System.Collections.Generic.List<uTrophyList>(masterDataManager.guildWork.TeamInfo.teamTrophyList));
+            var popup = new GameObject("Custom").AddComponent<UICustomPopupList>();
+            foreach (var rank in new[] { "All", "Platina", "Gold", "Silver", "Bronze" })
+            {
+                popup.AddItem(rank);
+            }
+
+            popup.valueIndex = 2;
+            dialog.GetType().GetMethod("OnValueChange_Custom", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { popup });
+
+            var shown = (System.Collections.Generic.List<uTrophyList>)dialog.GetType().GetField("trophyList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+            Assert.Equal(2, Assert.Single(shown).trophyId);
+        }
     }
 }
