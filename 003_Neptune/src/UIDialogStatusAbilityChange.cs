@@ -63,10 +63,10 @@ public class UIDialogStatusAbilityChange : UIDialog
 
         uJobListData userJob = masterDataManager.Instance.UserJob;
         List<AbilityData> abilityFilterCheck = masterDataManager.statusWork.abilityEditData.GetAbilityFilterCheck(this.m_AbilityType);
+        this.m_AbilityIdList = new List<int>();
 
         if (abilityFilterCheck != null)
         {
-            this.m_AbilityIdList = new List<int>();
             int rowIndex = 0;
 
             foreach (AbilityData current in abilityFilterCheck)
@@ -102,8 +102,6 @@ public class UIDialogStatusAbilityChange : UIDialog
 
         this.gridAbilityList.Reposition();
         this.scrollView.ResetPosition();
-        // If the filter check returned null, m_AbilityIdList still holds the previous list or is
-        // null, so this count depends on that earlier state.
         this.toggleNoMaterial.actived = (this.m_AbilityIdList.Count <= 0);
     }
 
