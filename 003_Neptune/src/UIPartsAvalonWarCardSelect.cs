@@ -172,7 +172,7 @@ public class UIPartsAvalonWarCardSelect : MonoBehaviour
 	{
 		RsSingleton<RsAssetManager>.Instance.LoadMaterialAsync("Event_AvalonRaid_Result_GreatSuccess", (x) => { textureGreatSuccess.material = x; });
 		RsSingleton<RsAssetManager>.Instance.LoadMaterialAsync("Event_AvalonRaid_Result_Success", (x) => { textureSuccess.material = x; });
-		RsSingleton<RsAssetManager>.Instance.LoadMaterialAsync("Event_AvalonRaid_Result_ Failure", (x) => { textureFailure.material = x; });
+		RsSingleton<RsAssetManager>.Instance.LoadMaterialAsync("Event_AvalonRaid_Result_Failure", (x) => { textureFailure.material = x; });
 		return RsSingleton<RsAssetManager>.Instance.LoadAsync<RuntimeAnimatorController>("UIPartsAvalonRaidOrbSelect", (x) => { animator.runtimeAnimatorController = x; });
 	}
 

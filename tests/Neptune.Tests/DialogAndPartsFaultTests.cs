@@ -420,5 +420,20 @@ namespace Neptune.Tests
             var shown = (System.Collections.Generic.List<uTrophyList>)dialog.GetType().GetField("trophyList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
             Assert.Equal(2, Assert.Single(shown).trophyId);
         }
+
+        /// <summary>The Avalon war card select gives each result texture the material named after it, the failure's as the
+        /// great success's and the success's.</summary>
+        [Fact]
+        public void AvalonWarCardSelectLoadsTheFailureMaterialByItsName()
+        {
+            TestScene.StartMain();
+            var parts = RsGUIManager.CreateUI("AvalonWar/UIPartsAvalonWarCardSelect", RsGUIManager.uiCamera.transform).GetComponent<UIPartsAvalonWarCardSelect>();
+            var failure = (UITexture)parts.GetType().GetField("textureFailure", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(parts);
+
+            parts.GetType().GetMethod("SetupTexture", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(parts, null);
+            TestScene.RunUntil(() => failure.material != null);
+
+            Assert.Equal("Event_AvalonRaid_Result_Failure", failure.material.name);
+        }
     }
 }
