@@ -643,6 +643,7 @@ public class TutorialRaidBattleManager : RsSingleton<TutorialRaidBattleManager>
         if (uAtackData.battleResult.reward.defeatBonus == null || uAtackData.battleResult.reward.defeatBonus.Count <= 0)
         {
             _ExitRaidResultAfter();
+            return;
         }
 
         //アプデ
