@@ -10,7 +10,7 @@ public class APIRequestUserDetectListen : APIRequestBase
 
 	#region APIRequestBase 実装
 
-	public override string activityId { get { return "021202"; } }
+	public override string activityId { get { return "000401"; } }
 	public override Type responseType { get { return typeof(uUserDetect); } }
 
 	#endregion

@@ -10,10 +10,6 @@ public class APIRequestUserLoginBonusDetail : APIRequestBase
 
 	#region	APIRequestBase 実装
 
-	/// <summary>
-	/// Same activity id as the detect-listen request; the server tells them apart only by their
-	/// fields.
-	/// </summary>
 	public override string activityId { get { return "021202"; } }
 	public override Type responseType { get { return typeof(uLoginBonusDetail); } }
 

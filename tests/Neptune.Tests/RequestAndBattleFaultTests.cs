@@ -14,6 +14,25 @@ namespace Neptune.Tests
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
         }
 
+        static string Sent(APIRequestBase request)
+        {
+            using (var server = new LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                APIAgent.Instance.Access<APIResponseBase>(new List<APIRequestBase> { request }, res => { }, err => { });
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count > 0; }, 300);
+                return server.Forms[0]["activityList"];
+            }
+        }
+
+        /// <summary>The user detect request goes to the detect activity (000401, USER_DETECT_LISTEN), not to the
+        /// login bonus detail's (021202).</summary>
+        [Fact]
+        public void TheUserDetectRequestGoesToTheDetectActivity()
+        {
+            TestScene.StartMain();
+            Assert.StartsWith("{\"000401\":", Sent(new APIRequestUserDetectListen { categoryId = 1 }));
+        }
+
         /// <summary>A tutorial raid won with no defeat bonus asks for its results screen once.</summary>
         [Fact]
         public void ATutorialRaidWonWithNoDefeatBonusAsksForItsResultsScreenOnce()
