@@ -504,7 +504,7 @@ public class APIRequestDebugTestFullMoonEraseHistory : APIRequestBase
 	
 	// アクティビティID
 	override public string activityId {
-		get { return "TMP231"; }
+		get { return "TMP241"; }
 	}
 
 	// レスポンスタイプ
@@ -697,7 +697,6 @@ public class APIRequestDebugTestMirageQuestEraseHistory : APIRequestBase
 	
 	// アクティビティID
 	override public string activityId {
-		// Shares its action code with the full-moon erase request.
 		get { return "TMP231"; }
 	}
 

@@ -33,6 +33,15 @@ namespace Neptune.Tests
             Assert.StartsWith("{\"000401\":", Sent(new APIRequestUserDetectListen { categoryId = 1 }));
         }
 
+        /// <summary>The debug erase of the full moon history goes to its own activity (TMP241), not to the mirage
+        /// labyrinth's erase (TMP231).</summary>
+        [Fact]
+        public void TheFullMoonHistoryEraseGoesToItsOwnDebugActivity()
+        {
+            TestScene.StartMain();
+            Assert.StartsWith("{\"TMP241\":", Sent(new APIRequestDebugTestFullMoonEraseHistory()));
+        }
+
         /// <summary>A tutorial raid won with no defeat bonus asks for its results screen once.</summary>
         [Fact]
         public void ATutorialRaidWonWithNoDefeatBonusAsksForItsResultsScreenOnce()
