@@ -47,16 +47,16 @@ public class UIPartsGachaSR10List : UIParts {
 		LocalGachaSR10Data data = masterDataManager.Instance.GetLocalGachaSR10Data(locationId + 1);
 		if (data != null) {
 			imageId = (int)data.CardId;
-		}
 		
-		LogHelper.Log("GachaSR10 : data.CardId : " + data.CardId);
-		RsSingleton<RsAssetManager>.Instance.LoadCardIconAsync(
-			data.CardId,
-			textureCard,
-			delegate (Texture2D x) {
-				textureCard.mainTexture = x;
-			}
-		);
+			LogHelper.Log("GachaSR10 : data.CardId : " + data.CardId);
+			RsSingleton<RsAssetManager>.Instance.LoadCardIconAsync(
+				data.CardId,
+				textureCard,
+				delegate (Texture2D x) {
+					textureCard.mainTexture = x;
+				}
+			);
+		}
 
 		cardFxSet.SetActive(false);
 	}

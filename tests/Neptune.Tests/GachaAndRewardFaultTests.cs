@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the gacha parts, screens and result dialogs and the common reward dialog.</summary>
+    public class GachaAndRewardFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) return f;
+            }
+            throw new ArgumentException(name);
+        }
+        static void Set(object target, string name, object value) { Field(target.GetType(), name).SetValue(target, value); }
+        static T Get<T>(object target, string name) { return (T)Field(target.GetType(), name).GetValue(target); }
+        static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>A component on a child of its own, set on the part's serialized field, as the prefab holds it.</summary>
+        static C Child<C>(Component part, string field) where C : Component
+        {
+            var child = new GameObject(field);
+            child.transform.parent = part.transform;
+            var c = child.AddComponent<C>();
+            Set(part, field, c);
+            return c;
+        }
+
+        // ---- SR10 gacha card row: a location with no master entry ----
+
+        /// <summary>A row whose location has no SR10 master entry loads no card and still hides its effect set.</summary>
+        [Fact]
+        public void Sr10RowWithoutAMasterEntryLoadsNoCard()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.LocalGachaSR10List = new List<LocalGachaSR10Data> { new LocalGachaSR10Data { GachaSr10LocalId = 1, CardId = 7001 } };
+            var row = new GameObject("UIPartsGachaSR10List").AddComponent<UIPartsGachaSR10List>();
+            Child<UITexture>(row, "textureCard");
+            var fx = new GameObject("cardFxSet");
+            Set(row, "cardFxSet", fx);
+
+            row.SetView(4);
+
+            Assert.Equal(0, row.imageId);
+            Assert.False(fx.activeSelf);
+        }
+    }
+}
