@@ -443,6 +443,12 @@ public class UIDialogGachaResult : UIDialog
 		{
 			labelDStoneHaveNum.text = string.Format("{0:#,0} g", 0);
 		}
+
+		// As the gacha select dialog counts it: ten draws, or as many from two to nine as the stones cover.
+		int useNum = (GachaType == UIDialogMonsterSubjugationGachaSelect.eGachaType.Gold) ? GoldPrice : SilverPrice;
+		serialNum = (useMax >= useNum * 10 || useMax < useNum * 2) ? 10 : useMax / useNum;
+		labelSerialNum.text = serialNum + "回";
+		labelDStoneUseNumSerial.text = string.Format("{0:#,0}消費", serialNum * useNum);
 	}
 
 	private void RemoveDialog()

@@ -55,5 +55,31 @@ namespace Neptune.Tests
             Assert.Equal(0, row.imageId);
             Assert.False(fx.activeSelf);
         }
+
+        // ---- raid gacha result: the repeat multi-draw ----
+
+        /// <summary>A raid gold multi-draw result counts the repeat draws that the stones cover (35 stones at 10: three),
+        /// shows them with their cost, and the repeat button asks its confirm for as many.</summary>
+        [Fact]
+        public void RaidResultRepeatsAsManyDrawsAsTheStonesCover()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.MasterGachaThemeList = new List<GachaThemeData> { new GachaThemeData { GachaThemeId = 6, Price = 5 }, new GachaThemeData { GachaThemeId = 7, Price = 10 } };
+            m.UserItemList = new uUserItemList { userItemList = new List<uUserItemListData> { new uUserItemListData { itemId = 33, itemLife = 35 } } };
+            var result = new GameObject("UIDialogGachaResult").AddComponent<UIDialogGachaResult>();
+            var have = Child<UILabel>(result, "labelDStoneHaveNum");
+            var count = Child<UILabel>(result, "labelSerialNum");
+            var cost = Child<UILabel>(result, "labelDStoneUseNumSerial");
+            result.GachaType = UIDialogMonsterSubjugationGachaSelect.eGachaType.Gold;
+
+            Call(result, "GachaRaidMultiCalc");
+            Call(result, "OnClick_DoRaidTen");
+
+            Assert.Equal("35", have.text);
+            Assert.Equal("3回", count.text);
+            Assert.Equal("30消費", cost.text);
+            Assert.Equal(3, UnityEngine.Object.FindObjectOfType<UIDialogMonsterSubjugationGachaConfirm>().multiCount);
+        }
     }
 }
