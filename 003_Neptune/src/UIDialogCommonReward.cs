@@ -411,6 +411,11 @@ public class UIDialogCommonReward : UIDialog
 			detailAreaDefault.Label_ItemName.text = TeamAsset.GetTeamAssetName();
 			detailAreaDefault.Label_ItemDescription.text = TeamAsset.GetTeamAssetDescription();
 		}
+		else if (ViewType == VIEW_TYPE.DreamGacha)
+		{
+			Toggle_Details.indexValue = 3;
+			detailAreaDreamGacha.Label_ItemName.text = Reward.GetRewardNameWithNum();
+		}
 		else if (Reward != null)
 		{
 			Toggle_Details.indexValue = 0;

@@ -81,5 +81,25 @@ namespace Neptune.Tests
             Assert.Equal("30消費", cost.text);
             Assert.Equal(3, UnityEngine.Object.FindObjectOfType<UIDialogMonsterSubjugationGachaConfirm>().multiCount);
         }
+
+        // ---- common reward dialog: the dream gacha's prize ----
+
+        /// <summary>A reward dialog opened for a dream gacha prize shows the dream gacha's detail area (the fourth of the
+        /// detail layouts, after default, cost and card) with the prize's name beside its notice.</summary>
+        [Fact]
+        public void DreamGachaRewardShowsThePrizeInItsOwnDetailArea()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterItemList = new List<ItemData> { new ItemData { ItemId = 20, ItemTitle = "BP potion" } };
+            var dialog = RsGUIManager.ReqDialog<UIDialogCommonReward>("UIDialogCommonReward");
+            dialog.ViewType = UIDialogCommonReward.VIEW_TYPE.DreamGacha;
+            dialog.SetAssetValues(masterDataManager.eAssetCategory.ITEM, 20, 3);
+            TestScene.RunUntil(() => dialog.isOnShowned);
+
+            var dream = Get<object>(dialog, "detailAreaDreamGacha");
+            Assert.Equal(3, Get<UICompositeToggle>(dialog, "Toggle_Details").indexValue);
+            Assert.Contains("BP potion", Get<UILabel>(dream, "Label_ItemName").text);
+            Assert.Equal("※プレゼントボックスへ送られました", Get<UILabel>(dream, "Label_Notice").text);
+        }
     }
 }
