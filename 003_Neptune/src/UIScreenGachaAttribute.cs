@@ -95,12 +95,17 @@ public class UIScreenGachaAttribute : UIScreenGachaBase
 			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_ICE_ARMS,
 			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_ICE_ARMOR,
 			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_THUNDER_ARMS,
-			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_THUNDER_ARMOR
+			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_THUNDER_ARMOR,
+			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_LIGHT_ARMS,
+			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_LIGHT_ARMOR,
+			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_DARK_ARMS,
+			APIRequestUserMarquee.CATEGORY.GACHA_ATTRIBUTE_DARK_ARMOR
 		};
 
 		// Arms and armour of one element share a scene id: type 1 and 2 give 22, 3 and 4 give 23,
-		// 5 and 6 give 24. Keep this array in the same order as category and att.
-		int[] sceneId = {22, 22, 23, 23, 24, 24};
+		// 5 and 6 give 24, 7 and 8 give 25, 9 and 10 give 26. Keep this array in the same order as
+		// category and att.
+		int[] sceneId = {22, 22, 23, 23, 24, 24, 25, 25, 26, 26};
 
 		UIScreenGachaAttribute.Attribute[] att =
 		{
@@ -109,12 +114,15 @@ public class UIScreenGachaAttribute : UIScreenGachaBase
 			Attribute.Ice,
 			Attribute.Ice,
 			Attribute.Thunder,
-			Attribute.Thunder
+			Attribute.Thunder,
+			Attribute.Light,
+			Attribute.Light,
+			Attribute.Dark,
+			Attribute.Dark
 		};
 
-		// categorySubId is taken as an AttributeType value, 1 to 6 here; the three lookup arrays
-		// only cover Fire, Ice and Thunder, so a Light or Dark id (7 to 10) or 0 runs past the end
-		// or below the start and throws.
+		// categorySubId is taken as an AttributeType value, 1 to 10; the three lookup arrays follow
+		// that enum's order, so 0 or an id above 10 runs below the start or past the end and throws.
 		info.type = (UIScreenGachaAttribute.AttributeType)categorySubId;
 		// The enum starts at 1, so subtracting 1 turns it into an array index; for example
 		// ThunderArmor (6) reads entry 5.

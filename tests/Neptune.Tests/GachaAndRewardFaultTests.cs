@@ -101,5 +101,31 @@ namespace Neptune.Tests
             Assert.Contains("BP potion", Get<UILabel>(dream, "Label_ItemName").text);
             Assert.Equal("※プレゼントボックスへ送られました", Get<UILabel>(dream, "Label_Notice").text);
         }
+
+        // ---- attribute gacha screen: the Light and Dark gachas ----
+
+        /// <summary>The attribute gacha screen opened for the Light armour gacha (sub id 8) takes the Light attribute and
+        /// its scene (25) and asks for its own marquee before its first request.</summary>
+        [Fact]
+        public void AttributeGachaScreenStartsForTheLightArmourGacha()
+        {
+            TestScene.StartMain();
+            using (var server = new Server.LoopbackServer(form => new Dictionary<string, object> { { "venus_status", 1 }, { "resData", new Dictionary<string, object>() } }))
+            {
+                var screen = new GameObject("UIScreenGachaAttribute").AddComponent<UIScreenGachaAttribute>();
+                screen.categorySubId = 8;
+                Child<UIPartsPocoSystem>(screen, "pocoBtn");
+                Child<UIPartsCommonBack>(screen, "backBtn");
+                var init = (System.Collections.IEnumerator)typeof(UIScreenGachaAttribute).GetMethod("Init", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(screen, null);
+
+                init.MoveNext();
+
+                var info = Get<object>(screen, "info");
+                Assert.Equal(UIScreenGachaAttribute.Attribute.Light, Get<UIScreenGachaAttribute.Attribute>(info, "attribute"));
+                Assert.Equal(25, Get<int>(info, "sceneId"));
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count > 0; }, 300);
+                lock (server.Forms) Assert.Contains("gachaAttributeLightArmor", server.Forms[0]["activityList"]);
+            }
+        }
     }
 }
