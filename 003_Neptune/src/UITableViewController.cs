@@ -400,9 +400,11 @@ public class UITableViewController : MonoBehaviour
 					}
 					if (childs > 0)
 					{
+						// minimam and maximam still hold the old range here: a terminator is added
+						// where the new range's end is shown and none is there yet.
 						if (HeaderTerminator != null)
 						{
-							if (min == minimam)
+							if (min == top && transform.GetChild(0).GetComponent<UIAttachItems>() != null)
 							{
 								GameObject headerBorder = Instantiate(HeaderTerminator) as GameObject;
 								AddTopCell(headerBorder.transform, Vector3.one);
@@ -410,7 +412,7 @@ public class UITableViewController : MonoBehaviour
 						}
 						if (BottomTerminator != null)
 						{
-							if (max == maximam)
+							if (max == btm && !isBottomTerminate)
 							{
 								GameObject bottomBorder = Instantiate(BottomTerminator) as GameObject;
 								AddBottomCell(bottomBorder.transform, Vector3.one);

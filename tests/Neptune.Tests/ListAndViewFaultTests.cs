@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the marquee, the table views, the user summaries and the particle asset: each test drives the part as its prefab and callers would.</summary>
+    public class ListAndViewFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) return f;
+            }
+            throw new ArgumentException(name);
+        }
+        static void Set(object target, string name, object value) { Field(target.GetType(), name).SetValue(target, value); }
+
+        /// <summary>A component on a child of its own, set on the part's serialized field, as the prefab holds it.</summary>
+        static C Child<C>(Component part, string field) where C : Component
+        {
+            var child = new GameObject(field);
+            child.transform.parent = part.transform;
+            var c = child.AddComponent<C>();
+            Set(part, field, c);
+            return c;
+        }
+
+        // ---- table views: terminators and the reaction widget ----
+
+        /// <summary>A list's rows, each a widget 100 high, as many as Count; a removed row is destroyed.</summary>
+        class Rows : UITableViewListener
+        {
+            public int Count;
+            public int NumberOfCell() { return Count; }
+            public GameObject CellForRowAtIndexPath(int index)
+            {
+                var row = new GameObject("row" + index);
+                row.AddComponent<UIWidget>().height = 100;
+                return row;
+            }
+            public void CellRemove(int index, GameObject obj) { UnityEngine.Object.Destroy(obj); }
+        }
+
+        /// <summary>A table in its scroll panel, as a list's prefab holds it, built with its rows.</summary>
+        static UITableViewWrapper Table(Rows rows)
+        {
+            var panel = new GameObject("panel");
+            panel.AddComponent<UIPanel>();
+            panel.AddComponent<UIScrollView>();
+            var table = new GameObject("table");
+            table.transform.parent = panel.transform;
+            var view = table.AddComponent<UITableViewWrapper>();
+            view.Listener = rows;
+            return view;
+        }
+
+        /// <summary>Rows added at the bottom of a shown list with a header and a footer: one header above the first row, one footer below the last.</summary>
+        [Fact]
+        public void ATableThatGrowsKeepsOneHeaderAndItsFooterBelowTheLastRow()
+        {
+            Engine.Reset();
+            var rows = new Rows { Count = 3 };
+            var table = Table(rows);
+            table.HeaderTerminator = new GameObject("header");
+            table.HeaderTerminator.AddComponent<UIWidget>().height = 20;
+            table.BottomTerminator = new GameObject("footer");
+            table.BottomTerminator.AddComponent<UIWidget>().height = 20;
+            table.RebuildFixed(0);
+            Engine.Run(2);
+
+            rows.Count = 5;
+            Engine.Run(3);
+            var names = new List<string>();
+            foreach (Transform child in table.GetChildList()) names.Add(child.name);
+            Assert.Equal(new[] { "header(Clone)", "row0", "row1", "row2", "row3", "row4", "footer(Clone)" }, names);
+        }
+    }
+}
