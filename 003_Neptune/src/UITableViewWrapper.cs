@@ -10,8 +10,8 @@ using UnityEngine;
 public class UITableViewWrapper : UITableViewController
 {
 	/// <summary>
-	/// Switched off at the start of Rebuild and in cellRemove, and back on in RebuildFixed and
-	/// after BuildAndReposition finishes.
+	/// Switched off at the start of Rebuild, and back on in RebuildFixed and after
+	/// BuildAndReposition finishes; cellRemove switches a shown one off and on.
 	/// </summary>
 	[SerializeField()]
 	private UIWidget ReactionWidget;
@@ -359,8 +359,10 @@ public class UITableViewWrapper : UITableViewController
 			SetupDebugLabel();
 		}
 
-		if (ReactionWidget) {
+		// A shown widget is switched off and on again, so it refreshes with the rows.
+		if (ReactionWidget && ReactionWidget.gameObject.activeSelf) {
 			ReactionWidget.gameObject.SetActive (false);
+			ReactionWidget.gameObject.SetActive (true);
 		}
 	}
 

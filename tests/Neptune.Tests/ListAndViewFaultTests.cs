@@ -82,5 +82,19 @@ namespace Neptune.Tests
             foreach (Transform child in table.GetChildList()) names.Add(child.name);
             Assert.Equal(new[] { "header(Clone)", "row0", "row1", "row2", "row3", "row4", "footer(Clone)" }, names);
         }
+
+        /// <summary>A list that has rows, built again in place: its reaction widget stays shown.</summary>
+        [Fact]
+        public void ATableBuiltAgainKeepsItsReactionWidgetShown()
+        {
+            Engine.Reset();
+            var table = Table(new Rows { Count = 3 });
+            var reaction = new GameObject("ReactionWidget").AddComponent<UIWidget>();
+            Set(table, "ReactionWidget", reaction);
+            table.RebuildFixed(0);
+            Assert.True(reaction.gameObject.activeSelf);
+            table.RebuildFixed(0);
+            Assert.True(reaction.gameObject.activeSelf);
+        }
     }
 }
