@@ -267,6 +267,7 @@ public class UIPartsMarquee : MonoBehaviour
             }
             }
         }
+        isScroll = false;
     }
 
     /// <summary>

@@ -33,6 +33,27 @@ namespace Neptune.Tests
             return c;
         }
 
+        // ---- marquee: a pass without looping ----
+
+        /// <summary>A marquee without looping that has run its one pass plays again when asked.</summary>
+        [Fact]
+        public void AMarqueeWithoutLoopingPlaysAgainAfterItsPass()
+        {
+            Engine.Reset();
+            var marquee = new GameObject("UIPartsMarquee").AddComponent<UIPartsMarquee>();
+            var label = Child<UILabel>(marquee, "textLabel");
+            marquee.Param = new MarqueeParameter();
+            marquee.Param.TextList.Add("news");
+            marquee.PlayMaquee();
+            Engine.Run(120);
+            Assert.False(marquee.IsScroll);
+
+            marquee.Param.TextList[0] = "more news";
+            marquee.PlayMaquee();
+            Engine.Run(2);
+            Assert.Equal("more news", label.text);
+        }
+
         // ---- table views: terminators and the reaction widget ----
 
         /// <summary>A list's rows, each a widget 100 high, as many as Count; a removed row is destroyed.</summary>
