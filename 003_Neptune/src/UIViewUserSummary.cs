@@ -124,6 +124,9 @@ public class UIViewUserSummary : MonoBehaviour
 
 			_itemData = masterDataManager.Instance.GetUserItem(69);
 			if (_itemData != null) { platinaMedalNum = _itemData.itemLife; }
+
+			_itemData = masterDataManager.Instance.GetUserItem(72);
+			if (_itemData != null) { blackMedalNum = _itemData.itemLife; }
 		}
 			
 		// The team name is filled only for the player's own status; for any other user the label

@@ -117,5 +117,26 @@ namespace Neptune.Tests
             table.RebuildFixed(0);
             Assert.True(reaction.gameObject.activeSelf);
         }
+
+        // ---- user summary: medals ----
+
+        /// <summary>A player who owns black medals (item 72) sees their count beside the gold and platinum medals.</summary>
+        [Fact]
+        public void TheUserSummaryShowsTheBlackMedalsOwned()
+        {
+            TestScene.StartMain();
+            var m = masterDataManager.Instance;
+            m.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 1 } };
+            m.UserItemList = new uUserItemList { userItemList = new List<uUserItemListData> {
+                new uUserItemListData { userItemId = 1, itemId = 67, itemLife = 30 },
+                new uUserItemListData { userItemId = 2, itemId = 69, itemLife = 5 },
+                new uUserItemListData { userItemId = 3, itemId = 72, itemLife = 7 } } };
+            var summary = new GameObject("UIViewUserSummary").AddComponent<UIViewUserSummary>();
+            var gold = Child<UILabel>(summary, "labelGoldMedalNum");
+            var black = Child<UILabel>(summary, "labelBlackMedalNum");
+            Engine.Run(2);
+            Assert.Equal("30", gold.text);
+            Assert.Equal("7", black.text);
+        }
     }
 }
