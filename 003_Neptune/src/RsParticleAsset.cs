@@ -128,6 +128,13 @@ public class RsParticleAsset : MonoBehaviour
                 });
             }
 
+            // SetMaterial shows the renderer hidden in Awake only when a material came; it is
+            // shown here as ParticleEnable says in any case.
+            if (m_ps != null)
+            {
+                m_ps.GetComponent<Renderer>().enabled = ParticleEnable;
+            }
+
             // Set even if either path is empty or a load produced nothing, so waiters are never
             // blocked by a missing asset.
             IsLoaded = true;

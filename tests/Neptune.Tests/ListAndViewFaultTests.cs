@@ -138,5 +138,20 @@ namespace Neptune.Tests
             Assert.Equal("30", gold.text);
             Assert.Equal("7", black.text);
         }
+
+        // ---- particle asset: the renderer hidden until loaded ----
+
+        /// <summary>A particle whose prefab names no material to load is shown once its load is over, as its enable flag says.</summary>
+        [Fact]
+        public void AParticleWithNoMaterialToLoadIsShownOnceLoaded()
+        {
+            Engine.Reset();
+            var go = new GameObject("particle");
+            go.AddComponent<ParticleSystem>();
+            var asset = go.AddComponent<RsParticleAsset>();
+            Engine.Run(2);
+            Assert.True(asset.IsLoaded);
+            Assert.True(go.GetComponent<Renderer>().enabled);
+        }
     }
 }
