@@ -246,10 +246,10 @@ public class UIPartsMarquee : MonoBehaviour
         }
 
         // The first pass runs once even without looping; with isLoop it repeats until a stop
-        // request.
+        // request, while there is a text to show.
         if (isLoop)
         {
-            while (true)
+            while (param.TextList.Count > 0)
             {
                 foreach (string text in param.TextList)
                 {

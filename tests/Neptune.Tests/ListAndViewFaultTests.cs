@@ -54,6 +54,21 @@ namespace Neptune.Tests
             Assert.Equal("more news", label.text);
         }
 
+        /// <summary>A looping marquee given no texts yet ends its play, where it spun without yielding a frame.</summary>
+        [Fact]
+        public void ALoopingMarqueeWithNoTextsEndsItsPlay()
+        {
+            Engine.Reset();
+            var marquee = new GameObject("UIPartsMarquee").AddComponent<UIPartsMarquee>();
+            Child<UILabel>(marquee, "textLabel");
+            marquee.Param = new MarqueeParameter();
+            marquee.IsLoop = true;
+            // On a thread of its own, so a play that never yields fails the test instead of hanging it.
+            var played = System.Threading.Tasks.Task.Run(() => { marquee.PlayMaquee(); Engine.Run(2); });
+            Assert.True(played.Wait(10000));
+            Assert.False(marquee.IsScroll);
+        }
+
         // ---- table views: terminators and the reaction widget ----
 
         /// <summary>A list's rows, each a widget 100 high, as many as Count; a removed row is destroyed.</summary>
