@@ -102,8 +102,8 @@ public class UIScreenGuildInformationTop : UIScreen
 		// Hidden until the solicitation list proves there is at least one entry.
 		buttonScoutFromGuild.gameObject.SetActive( false );	// 64415	デフォルト非表示扱い
 
-		// Each request raises accessNum before it starts and raises accessCompletionNum only on
-		// success; Init waits until the two match.
+		// Each request raises accessNum before it starts and raises accessCompletionNum when it
+		// ends, on success or failure; Init waits until the two match.
 		int accessNum			= 0;
 		int accessCompletionNum	= 0;
 
@@ -133,6 +133,7 @@ public class UIScreenGuildInformationTop : UIScreen
 					},
 					(APIError e) =>
 					{
+						accessCompletionNum ++;
 					}
 				);
 			}
@@ -180,6 +181,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				},
 				(APIError e) =>
 				{
+					accessCompletionNum ++;
 				}
 			);
 		}
@@ -206,6 +208,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				},
 				(APIError e) =>
 				{
+					accessCompletionNum ++;
 				}
 			);
 		}
@@ -270,6 +273,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				},
 				(APIError e) =>
 				{
+					accessCompletionNum ++;
 				}
 			);
 		}
@@ -289,6 +293,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				},
 				(APIError e) =>
 				{
+					accessCompletionNum ++;
 				}
 			);
 		}
@@ -307,6 +312,7 @@ public class UIScreenGuildInformationTop : UIScreen
 				},
 				(APIError e) =>
 				{
+					accessCompletionNum ++;
 				}
 			);
 		}

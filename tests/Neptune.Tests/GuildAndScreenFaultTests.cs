@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the guild's lists and screens and in the screens that wait for the server.</summary>
+    public class GuildAndScreenFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static FieldInfo Field(System.Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) return f;
+            }
+            throw new System.MissingFieldException(type.Name, name);
+        }
+        static void Set(object target, string name, object value) { Field(target.GetType(), name).SetValue(target, value); }
+        static T Get<T>(object target, string name) { return (T)Field(target.GetType(), name).GetValue(target); }
+        static void Call(object target, string method) { target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, null); }
+
+        /// <summary>A reply of venus_status 1 with each activity's data.</summary>
+        static Dictionary<string, object> Reply(Dictionary<string, object> resData)
+        {
+            return new Dictionary<string, object> { { "venus_status", 1 }, { "resData", resData } };
+        }
+
+        /// <summary>The server's answer to an event that is over (E-AL23), which reaches the request's own error callback.</summary>
+        static readonly Dictionary<string, object> EventOver = new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } };
+
+        /// <summary>The guild information screen opens when one of its requests (the guild count, TM0029) fails.</summary>
+        [Fact]
+        public void GuildInformationTopOpensWhenOneOfItsRequestsFails()
+        {
+            TestScene.StartMain();
+            using (var server = new Server.LoopbackServer())
+            {
+                var files = server.Answer;
+                server.Answer = form => form["activityList"].Contains("\"TM0029\":") ? EventOver : files(form);
+                masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 1 } };
+                masterDataManager.Instance.UserTeamInfo = null;
+                RsGUIManager.ReqScreen("Guild/UIScreenGuildInformationTop");
+
+                TestScene.RunUntil(() => RsGUIManager.currentScreen2 is UIScreenGuildInformationTop && RsGUIManager.currentScreen2.isOnShowned, 900);
+            }
+        }
+    }
+}
