@@ -85,6 +85,7 @@ public class UIScreenSubjugationRainbowOrb : UIScreen
 			RsSingleton<UISupporter>.Instance.RaibowOrbSSR = res.exchange.Find(x=>x.shopId == 17);
 			isBusy = false;
 		}, delegate(APIError e) {
+			isBusy = false;
 		});
 
 		RsUtil.StartCoroutineSafe(this, SetOrbNum());

@@ -48,5 +48,22 @@ namespace Neptune.Tests
                 TestScene.RunUntil(() => RsGUIManager.currentScreen2 is UIScreenGuildInformationTop && RsGUIManager.currentScreen2.isOnShowned, 900);
             }
         }
+
+        /// <summary>The rainbow orb screen opens when its shop list request fails, with the shops the raid office read.</summary>
+        [Fact]
+        public void RainbowOrbScreenOpensWhenItsShopListFails()
+        {
+            TestScene.StartMain();
+            using (var server = new Server.LoopbackServer())
+            {
+                var files = server.Answer;
+                server.Answer = form => form["activityList"].Contains("\"SH0001\":") ? EventOver : files(form);
+                RsSingleton<SaveDataManager>.Instance.Load();
+                RsSingleton<SaveDataManager>.Instance.localSaveData.isFirstOrbTalk = true;
+                RsGUIManager.ReqScreen("Town/UIScreenSubjugationRainbowOrb");
+
+                TestScene.RunUntil(() => RsGUIManager.currentScreen2 is UIScreenSubjugationRainbowOrb && RsGUIManager.currentScreen2.isOnShowned, 900);
+            }
+        }
     }
 }
