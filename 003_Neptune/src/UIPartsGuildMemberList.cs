@@ -316,8 +316,9 @@ public class UIPartsGuildMemberList : MonoBehaviour
                         string _LoginTime = "オンライン";
 
                         // Unlike the online dot, this branch compares against the server time from
-                        // UserTime with the same 5-minute window.
-                        DateTime _dtUser = DateTime.Parse(TeamMemberData.userData.lastLoginTime);
+                        // UserTime with the same 5-minute window; an empty last login reads as long ago.
+                        DateTime _dtUser;
+                        DateTime.TryParse(TeamMemberData.userData.lastLoginTime, out _dtUser);
                         var _dtLimit = _dtUser.AddMinutes(5);
                         DateTime _dtnet = DateTime.Parse(masterDataManager.Instance.UserTime.dateTime);
                         if (_dtLimit > _dtnet)

@@ -32,6 +32,25 @@ namespace Neptune.Tests
         /// <summary>The server's answer to an event that is over (E-AL23), which reaches the request's own error callback.</summary>
         static readonly Dictionary<string, object> EventOver = new Dictionary<string, object> { { "venus_status", 2 }, { "subject", "E-AL23" }, { "message", "over" } };
 
+        /// <summary>A member list sorted by login order shows a member whose last login is empty (as the online dot
+        /// allows) as long ago, and the row is drawn.</summary>
+        [Fact]
+        public void GuildMemberRowByLoginOrderShowsAMemberWithNoLastLogin()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserTime = new uTime { dateTime = "2026/01/10 12:00:00" };
+            masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 1 } };
+            var row = new GameObject("UIPartsGuildMemberList").AddComponent<UIPartsGuildMemberList>();
+            Set(row, "Toggle_SortType", new GameObject("Toggle_SortType").AddComponent<UICompositeToggle>());
+            var login = new GameObject("Label_LoginTime").AddComponent<UILabel>();
+            Set(row, "Label_LoginTime", login);
+            row.SortType = 2;
+            row.TeamMemberData = new uTeamMemberList { userId = 2, userData = new uUserStatusData { userId = 2, nickname = "Kai", lastLoginTime = "" } };
+
+            row.SetView();
+            Assert.Equal("3日以上", login.text);
+        }
+
         /// <summary>The guild information screen opens when one of its requests (the guild count, TM0029) fails.</summary>
         [Fact]
         public void GuildInformationTopOpensWhenOneOfItsRequestsFails()
