@@ -176,8 +176,8 @@ public class UIDialogGVGDayList : UIDialog
 	}
 
 	/// <summary>
-	/// The index argument is not used; the request is always filtered by guildbattleScheduleId when
-	/// that is not 0.
+	/// An index picked in the schedule picker selects that schedule's id; the request is filtered by
+	/// guildbattleScheduleId when that is not 0.
 	/// </summary>
 	private IEnumerator ApiAccessForHistoryHistory(int index = -1)
 	{
@@ -187,6 +187,10 @@ public class UIDialogGVGDayList : UIDialog
 		}
 		APIRequestGuildBattleHistoryList request = new APIRequestGuildBattleHistoryList();
 		request.status = 0;
+		if (index > -1)
+		{
+			guildbattleScheduleId = masterDataManager.Instance.UserGuildbattleHistoryList.scheduleList[index].guildbattleScheduleId;
+		}
 		if (guildbattleScheduleId != 0)
 		{
 			request.scheduleId = guildbattleScheduleId;

@@ -84,5 +84,29 @@ namespace Neptune.Tests
                 TestScene.RunUntil(() => RsGUIManager.currentScreen2 is UIScreenSubjugationRainbowOrb && RsGUIManager.currentScreen2.isOnShowned, 900);
             }
         }
+
+        /// <summary>Another schedule picked in the guild battle day list asks for that schedule's history.</summary>
+        [Fact]
+        public void GvgDayListAsksForTheSchedulePicked()
+        {
+            TestScene.StartMain();
+            var schedules = new List<object>
+            {
+                new Dictionary<string, object> { { "guildbattleScheduleId", 501 }, { "startTime", "2026-01-05 00:00:00" }, { "endTime", "2026-01-11 23:59:59" } },
+                new Dictionary<string, object> { { "guildbattleScheduleId", 502 }, { "startTime", "2025-12-29 00:00:00" }, { "endTime", "2026-01-04 23:59:59" } },
+            };
+            using (var server = new Server.LoopbackServer(form => Reply(new Dictionary<string, object> { { "GG0002", new Dictionary<string, object> { { "scheduleList", schedules } } } })))
+            {
+                masterDataManager.Instance.UserTeamInfo = new uTeamInfo { leagueData = new uUserLeagueData { guildbattleLeagueId = 1 } };
+                var dialog = RsGUIManager.ReqDialog<UIDialogGVGDayList>("Guild/UIDialogGVGDayList");
+                TestScene.RunUntil(() => Get<bool>(dialog, "Initialized"));
+
+                // The second schedule picked: the picker's change delegate, as the prefab wires it.
+                Get<UICustomPopupList>(dialog, "Custom_ScheduleList").valueIndex = 1;
+                Call(dialog, "OnChange_SelectedSchedule");
+                TestScene.RunUntil(() => { lock (server.Forms) return server.Forms.Count >= 2; });
+                lock (server.Forms) Assert.Contains("\"scheduleId\":502", server.Forms[1]["activityList"]);
+            }
+        }
     }
 }
