@@ -117,7 +117,7 @@ public class UIDialogGVGDayList : UIDialog
 			uGuildbattleTeamHistorySchedule firstSchedule = guildHistory.scheduleList[0];
 			Label_SelectedSchedule.text = UISupporter.GetDateString(DateTime.Parse(firstSchedule.startTime)) + "〜" + UISupporter.GetDateStringNoYear(DateTime.Parse(firstSchedule.endTime));
 		}
-		if (masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId == 0)
+		if (masterDataManager.Instance.UserTeamInfo.leagueData != null && masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId == 0)
 		{
 			// A league id of 0 is replaced with 1 in the shared team data, not just for display.
 			masterDataManager.Instance.UserTeamInfo.leagueData.guildbattleLeagueId = 1;

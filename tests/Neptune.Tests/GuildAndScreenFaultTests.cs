@@ -108,5 +108,19 @@ namespace Neptune.Tests
                 lock (server.Forms) Assert.Contains("\"scheduleId\":502", server.Forms[1]["activityList"]);
             }
         }
+
+        /// <summary>The guild battle day list of a guild that has no league yet finishes its set-up, so its picker answers.</summary>
+        [Fact]
+        public void GvgDayListOfAGuildWithNoLeagueIsSetUp()
+        {
+            TestScene.StartMain();
+            var schedule = new Dictionary<string, object> { { "guildbattleScheduleId", 501 }, { "startTime", "2026-01-05 00:00:00" }, { "endTime", "2026-01-11 23:59:59" } };
+            using (new Server.LoopbackServer(form => Reply(new Dictionary<string, object> { { "GG0002", new Dictionary<string, object> { { "scheduleList", new List<object> { schedule } } } } })))
+            {
+                masterDataManager.Instance.UserTeamInfo = new uTeamInfo();
+                var dialog = RsGUIManager.ReqDialog<UIDialogGVGDayList>("Guild/UIDialogGVGDayList");
+                TestScene.RunUntil(() => Get<bool>(dialog, "Initialized"));
+            }
+        }
     }
 }
