@@ -68,6 +68,24 @@ namespace Neptune.Tests
             }
         }
 
+        /// <summary>The maintenance screen's reload button asks for the top screen on every tap.</summary>
+        [Fact]
+        public void MaintenanceReloadAsksForTheTopOnEveryTap()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserLogin = new uLogin { tutorialStatus = new uLoginTutorialStatus { endFlg = "1" } };
+            var go = new GameObject("UIScreenMaintenance");
+            go.SetActive(false);
+            var screen = go.AddComponent<UIScreenMaintenance>();
+            var latest = typeof(RsGUIManager).GetField("latestScreenName", BindingFlags.NonPublic | BindingFlags.Static);
+            for (int tap = 0; tap < 20; tap++)
+            {
+                latest.SetValue(null, null);
+                Call(screen, "OnClick_Reload");
+                Assert.Equal("UIScreenTop", RsGUIManager.LatestScreenName);
+            }
+        }
+
         /// <summary>The rainbow orb screen opens when its shop list request fails, with the shops the raid office read.</summary>
         [Fact]
         public void RainbowOrbScreenOpensWhenItsShopListFails()
