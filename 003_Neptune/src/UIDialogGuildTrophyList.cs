@@ -176,7 +176,8 @@ public class UIDialogGuildTrophyList : UIDialog
 
         if (isMyGuild)
         {
-            trophyList = masterDataManager.Instance.GetSqueezeTeamTrophyList(masterDataManager.guildWork.TrophySortSettingData.sortType);
+            // The rank filter's pick stays: sortId 1-4 is the rank category, Platina to Bronze.
+            trophyList = masterDataManager.Instance.GetSqueezeTeamTrophyList(masterDataManager.guildWork.TrophySortSettingData.sortType).FindAll(x => sortId == 0 || x.rankCategory == sortId);
         }
         
         int _userId = masterDataManager.Instance.UserStatus.playerInfo.userId;
