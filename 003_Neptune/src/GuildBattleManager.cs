@@ -21,6 +21,9 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
     // 自身の管理するコルーチン
     private Coroutine ApiCoroutine;
 
+    // GvgApiCall got every line-up it asked for
+    private bool GvgApiSucceeded;
+
     /// <summary>
     /// A non-null ApiCoroutine marks a poll in flight. Every exit path of EntryApiCall clears it,
     /// or polling stops for good.
@@ -172,7 +175,8 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
             {
                 LogHelper.LogWarning("GuildBattleManager callback is null");
             }
-            LatestGuildBattleId = entry.guildbattleData.guildbattleId;
+            if (GvgApiSucceeded)
+                LatestGuildBattleId = entry.guildbattleData.guildbattleId;
         }
         else
         {
@@ -187,6 +191,7 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
     // 他のマネージャーから仕様
     public IEnumerator GvgApiCall()
     {
+        GvgApiSucceeded = false;
         var entry = masterDataManager.Instance.UserGuildbattleEntryInfo;
 
         // A null entry does not stop the call; only an entry without battle data does, because the
@@ -287,6 +292,7 @@ public class GuildBattleManager : RsSingleton<GuildBattleManager>
             }
         }
 
+        GvgApiSucceeded = true;
         yield break;
     }
 
