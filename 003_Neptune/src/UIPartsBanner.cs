@@ -26,7 +26,7 @@ public class UIPartsBanner : MonoBehaviour
 		this.bannerData = BannerData;
 
 		// バナー画像を取得
-		RsSingleton<RsAssetManager>.Instance.LoadRareRaidBannerImageMatAsync(1, delegate(Material material) {
+		RsSingleton<RsAssetManager>.Instance.LoadRareRaidBannerImageMatAsync(BannerData.bannerId, delegate(Material material) {
 			// テクスチャを設定
 			textureBanner.material = material;
 		});
