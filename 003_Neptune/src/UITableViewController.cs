@@ -180,7 +180,10 @@ public class UITableViewController : MonoBehaviour
 		foreach (int i in requestCellSet)
 		{
 			CellData d = cellForRowAtIndexPath(i);
-			cellRemove(i, d.Object);
+			if (d != null)
+			{
+				cellRemove(i, d.Object);
+			}
 		}
 		requestCellSet.Clear();
 

@@ -49,5 +49,44 @@ namespace Neptune.Tests
             TestScene.RunUntil(() => texture.material != null);
             Assert.Equal("MonsSubjugation_Banner_TopLeft_007", texture.material.name);
         }
+
+        // ---- table view: a requested row that the list no longer has ----
+
+        /// <summary>A list's rows, each a widget 100 high, as many as Count; an index past them has no row.</summary>
+        class Rows : UITableViewListener
+        {
+            public int Count;
+            public int NumberOfCell() { return Count; }
+            public GameObject CellForRowAtIndexPath(int index)
+            {
+                if (index >= Count) return null;
+                var row = new GameObject("row" + index);
+                row.AddComponent<UIWidget>().height = 100;
+                return row;
+            }
+            public void CellRemove(int index, GameObject obj) { UnityEngine.Object.Destroy(obj); }
+        }
+
+        /// <summary>A request for a row that the list no longer has is dropped, and the table goes on with its frames.</summary>
+        [Fact]
+        public void ATableDropsARequestForARowThatHasNoCell()
+        {
+            Engine.Reset();
+            var panel = new GameObject("panel");
+            panel.AddComponent<UIPanel>();
+            panel.AddComponent<UIScrollView>();
+            var table = new GameObject("table");
+            table.transform.parent = panel.transform;
+            var view = table.AddComponent<UITableViewWrapper>();
+            var rows = new Rows { Count = 3 };
+            view.Listener = rows;
+            view.RebuildFixed(0);
+            Engine.Run(2);
+
+            rows.Count = 2;
+            view.RequestCellSetting(2);
+            Engine.Run(2);
+            Assert.Empty(Get<List<int>>(view, "requestCellSet"));
+        }
     }
 }
