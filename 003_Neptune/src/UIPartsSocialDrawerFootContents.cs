@@ -169,6 +169,7 @@ public class UIPartsSocialDrawerFootContents : MonoBehaviour
 
 	private void CreateList()
 	{
+		RsUtil.StartCoroutineSafe(this, this.CreateListCoroutine());
 	}
 
 	/// <summary>

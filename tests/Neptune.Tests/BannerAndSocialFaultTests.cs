@@ -88,5 +88,35 @@ namespace Neptune.Tests
             Engine.Run(2);
             Assert.Empty(Get<List<int>>(view, "requestCellSet"));
         }
+
+        // ---- social drawer: the message tabs ----
+
+        /// <summary>The social drawer with its list parts, and its tabs' message types as SetListParts gives them.</summary>
+        static UIPartsSocialDrawerFootContents Drawer()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = new uUserStatusData { userId = 1 } };
+            var drawer = new GameObject("UIPartsSocialDrawerFootContents").AddComponent<UIPartsSocialDrawerFootContents>();
+            Child<UITable>(drawer, "Table_MessageList");
+            Child<UILabel>(drawer, "Label_EmptyMessage");
+            Child<UIScrollView>(drawer, "scrollView");
+            Child<UICompositeToggle>(drawer, "toggleTab");
+            Set(drawer, "leftMessageType", uSocialMessageItem.MessageType.USER_BBS);
+            Set(drawer, "centerMessageType", uSocialMessageItem.MessageType.BIT_YELL);
+            Set(drawer, "rightMessageType", uSocialMessageItem.MessageType.BIT_RAIDBOSS_DEFEAT);
+            return drawer;
+        }
+
+        /// <summary>The board tab with no messages shows its empty message.</summary>
+        [Fact]
+        public void TheSocialDrawersEmptyBoardShowsItsEmptyMessage()
+        {
+            var drawer = Drawer();
+            Set(drawer, "_messageListUserBbs", new uSocialMessageList { messageList = new List<uSocialMessageItem>() });
+
+            Call(drawer, "Onclick_MsgTab");
+            Engine.Run(5);
+            Assert.True(Get<UILabel>(drawer, "Label_EmptyMessage").gameObject.activeSelf);
+        }
     }
 }
