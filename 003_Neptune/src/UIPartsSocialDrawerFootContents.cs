@@ -183,11 +183,11 @@ public class UIPartsSocialDrawerFootContents : MonoBehaviour
 		{
 			_messageList = this._messageListUserBbs;
 		}
-		else if (this.currentMessageType == uSocialMessageItem.MessageType.YELL)
+		else if (this.currentMessageType == uSocialMessageItem.MessageType.BIT_YELL)
 		{
 			_messageList = this._messageListYell;
 		}
-		else if (this.currentMessageType == uSocialMessageItem.MessageType.RAIDBOSS_DEFEAT)
+		else if (this.currentMessageType == uSocialMessageItem.MessageType.BIT_RAIDBOSS_DEFEAT)
 		{
 			_messageList = this._messageListRaidbossDefeat;
 		}

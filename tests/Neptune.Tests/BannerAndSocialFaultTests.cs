@@ -118,5 +118,25 @@ namespace Neptune.Tests
             Engine.Run(5);
             Assert.True(Get<UILabel>(drawer, "Label_EmptyMessage").gameObject.activeSelf);
         }
+
+        /// <summary>The yell and raid tabs show their messages, not the empty message: another player's yell as a row with its data.</summary>
+        [Fact]
+        public void TheSocialDrawersYellAndRaidTabsShowTheirMessages()
+        {
+            var drawer = Drawer();
+            var yell = new uSocialMessageItem { userId = 2, nickname = "Kai", type = uSocialMessageItem.MessageType.YELL, message = "1" };
+            Set(drawer, "_messageListYell", new uSocialMessageList { messageList = new List<uSocialMessageItem> { yell } });
+            Set(drawer, "_messageListRaidbossDefeat", new uSocialMessageList { messageList = new List<uSocialMessageItem> { new uSocialMessageItem { userId = 2 } } });
+            var empty = Get<UILabel>(drawer, "Label_EmptyMessage");
+
+            Call(drawer, "Onclick_YellTab");
+            Engine.Run(5);
+            Assert.False(empty.gameObject.activeSelf);
+            Assert.Same(yell, Get<UITable>(drawer, "Table_MessageList").GetComponentInChildren<UIViewSocialItemSummary>().SocialItemData);
+
+            Call(drawer, "Onclick_RaidTab");
+            Engine.Run(5);
+            Assert.False(empty.gameObject.activeSelf);
+        }
     }
 }
