@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class CheckAbilityScene : AnimatorTakeBase {
 	
-	[ContextMenu("Check Ability Camera")]
     private int Check;
 	
 	// カメラチェックするかどうか
@@ -15,6 +14,7 @@ public class CheckAbilityScene : AnimatorTakeBase {
 	private bool isBGM = true;
 	
 	// カメラポジションチェック
+	[ContextMenu("Check Ability Camera")]
 	private void CheckAbilityCamera() {
 		// Check starts at 6 and each failed check lowers it. OK is logged only when no check
 		// failed.

@@ -1,7 +1,7 @@
 // Stand-ins for Unity's inspector and script attributes: they mark fields and classes and do nothing else,
 // but SerializeField (copied by Instantiate) and RequireComponent (added with its component). Where the
-// scripts put an attribute on other declarations than Unity's own use (ContextMenu on a field, SerializeField
-// on a class or property, HideInInspector on a property), it is allowed there.
+// scripts put an attribute on other declarations than Unity's own use (SerializeField on a class or property,
+// HideInInspector on a property), it is allowed there.
 using System;
 
 namespace UnityEngine
@@ -33,7 +33,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class MultilineAttribute : PropertyAttribute { }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
         public ContextMenu(string itemName) { }

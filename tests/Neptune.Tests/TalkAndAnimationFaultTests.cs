@@ -1,0 +1,32 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the talk's thumbnail, the tween cleaner and the ability scene's check: each test drives the part as its prefab or the editor would.</summary>
+    public class TalkAndAnimationFaultTests
+    {
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        /// <summary>The method of a script that the editor's context menu runs by the item's name.</summary>
+        static MethodInfo MenuItem(Type type, string item)
+        {
+            foreach (var m in type.GetMethods(Members))
+                foreach (var a in m.GetCustomAttributesData())
+                    if (a.AttributeType == typeof(ContextMenu) && (string)a.ConstructorArguments[0].Value == item) return m;
+            return null;
+        }
+
+        /// <summary>The ability scene's camera check is a context menu item of its method, where Unity's attribute is valid.</summary>
+        [Fact]
+        public void TheAbilitySceneCameraCheckIsAMenuItemOfItsMethod()
+        {
+            var usage = (AttributeUsageAttribute)Attribute.GetCustomAttribute(typeof(ContextMenu), typeof(AttributeUsageAttribute));
+            Assert.Equal(AttributeTargets.Method, usage.ValidOn);
+            Assert.Equal("CheckAbilityCamera", MenuItem(typeof(CheckAbilityScene), "Check Ability Camera")?.Name);
+        }
+    }
+}
