@@ -5,7 +5,7 @@ public class AMTweenCleaner : MonoBehaviour {
 	// AMTweenを全部削除するための下準備
 	
 	[ContextMenu("Delete All AMTween In Children")]
-	void Awake () {
+	void CleanAMTween () {
 		// The search includes inactive children, so tweens on hidden objects are removed as well.
 		var amTweenComponents = gameObject.GetComponentsInChildren<AMTween>(true);
 		foreach(var comp in amTweenComponents) {

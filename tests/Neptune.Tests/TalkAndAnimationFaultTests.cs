@@ -20,6 +20,24 @@ namespace Neptune.Tests
             return null;
         }
 
+        /// <summary>A scene object with the tween cleaner keeps the tweens of its children when it loads; the editor's menu item removes them.</summary>
+        [Fact]
+        public void TheTweenCleanerRemovesTweensOnlyFromItsMenu()
+        {
+            Engine.Reset();
+            var root = new GameObject("root");
+            var child = new GameObject("child");
+            child.transform.parent = root.transform;
+            child.SetActive(false);
+            child.AddComponent<AMTween>();
+            var cleaner = root.AddComponent<AMTweenCleaner>();
+            Engine.Run(2);
+            Assert.Single(root.GetComponentsInChildren<AMTween>(true));
+
+            MenuItem(typeof(AMTweenCleaner), "Delete All AMTween In Children").Invoke(cleaner, null);
+            Assert.Empty(root.GetComponentsInChildren<AMTween>(true));
+        }
+
         /// <summary>The ability scene's camera check is a context menu item of its method, where Unity's attribute is valid.</summary>
         [Fact]
         public void TheAbilitySceneCameraCheckIsAMenuItemOfItsMethod()
