@@ -39,7 +39,7 @@ public class UIPartsTalkTexture : UIPartsTalkBase
     /// Reuses an inspector-bound UITexture, else one already on the object, else adds one, so
     /// m_Texture is non-null after Awake.
     /// </summary>
-    private void Awake()
+    protected virtual void Awake()
     {
         m_Texture = m_Texture ?? gameObject.GetComponent<UITexture>() ?? gameObject.AddComponent<UITexture>();
         // Starting empty lets the first SetTexture call with any non-empty path pass the change

@@ -19,8 +19,9 @@ public class UIPartsTalkThumbnail : UIPartsTalkTexture
     /// <summary>
     /// Unity3D Awake MonoBehavior
     /// </summary>
-    void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         // Prepares the canvas at startup; FadeIn later fades it in once a texture has been set.
         m_Canvas.CanvasIn();
     }

@@ -11,6 +11,18 @@ namespace Neptune.Tests
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+        static FieldInfo Field(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Members);
+                if (f != null) return f;
+            }
+            throw new ArgumentException(name);
+        }
+        static void Set(object target, string name, object value) { Field(target.GetType(), name).SetValue(target, value); }
+        static T Get<T>(object target, string name) { return (T)Field(target.GetType(), name).GetValue(target); }
+
         /// <summary>The method of a script that the editor's context menu runs by the item's name.</summary>
         static MethodInfo MenuItem(Type type, string item)
         {
@@ -36,6 +48,22 @@ namespace Neptune.Tests
 
             MenuItem(typeof(AMTweenCleaner), "Delete All AMTween In Children").Invoke(cleaner, null);
             Assert.Empty(root.GetComponentsInChildren<AMTween>(true));
+        }
+
+        /// <summary>A talk thumbnail whose texture the inspector does not bind takes the texture on its object when it wakes, as the talk texture does.</summary>
+        [Fact]
+        public void ATalkThumbnailWithoutABoundTextureTakesItsOwn()
+        {
+            Engine.Reset();
+            var part = new GameObject("UIPartsTalkThumbnail");
+            part.SetActive(false);
+            var thumbnail = part.AddComponent<UIPartsTalkThumbnail>();
+            Set(thumbnail, "m_Canvas", part.AddComponent<UICanvasWidgetBase>());
+            part.SetActive(true);
+
+            var texture = Get<UITexture>(thumbnail, "m_Texture");
+            Assert.NotNull(texture);
+            Assert.Same(part.GetComponent<UITexture>(), texture);
         }
 
         /// <summary>The ability scene's camera check is a context menu item of its method, where Unity's attribute is valid.</summary>
