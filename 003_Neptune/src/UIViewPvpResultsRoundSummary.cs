@@ -200,11 +200,11 @@ public class UIViewPvpResultsRoundSummary : MonoBehaviour
                 }
                 nVsCost = _tmpCost;
             }
-            nMyMaxCost = (_result.userStatus != null) ? _result.beforeUserRankStatus.userData.attackDeckMaxCost : 0;
+            nMyMaxCost = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.userData.attackDeckMaxCost : 0;
             nVsMaxCost = (_result.userStatus != null) ? _result.vsUserStatus.userData.defenseDeckMaxCost : 0;
-            nMyWin = (_result.userStatus != null) ? _result.beforeUserRankStatus.challengingWin : 0;
+            nMyWin = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengingWin : 0;
             nVsWin = (_result.vsUserStatus != null) ? _result.vsUserStatus.challengedWin : 0;
-            nMyLose = (_result.userStatus != null) ? _result.beforeUserRankStatus.challengingLose : 0;
+            nMyLose = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengingLose : 0;
             nVsLose = (_result.vsUserStatus != null) ? _result.vsUserStatus.challengedLose : 0;
             nMyFix = _result.userDeck.attackFix;
             nVsFix = _result.vsUserDeck.defenseFix;

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Neptune.Tests
+{
+    /// <summary>Faults mended in the raid, recovery, black market and smith dialogs and in the result and reward views.</summary>
+    public class DialogAndResultFaultTests
+    {
+        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        static FieldInfo Field(System.Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Fields);
+                if (f != null) return f;
+            }
+            throw new System.MissingFieldException(type.Name, name);
+        }
+        static T Get<T>(object target, string name) { return (T)Field(target.GetType(), name).GetValue(target); }
+
+        /// <summary>The script on a prefab's object, each of its serialized object fields a child of its own.</summary>
+        static T Prefab<T>(GameObject go) where T : Component
+        {
+            var script = go.AddComponent<T>();
+            for (var t = typeof(T); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(Fields).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                {
+                    var child = new GameObject(f.Name);
+                    child.transform.parent = go.transform;
+                    if (f.FieldType == typeof(GameObject)) f.SetValue(script, child);
+                    else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) f.SetValue(script, child.AddComponent(f.FieldType));
+                }
+            return script;
+        }
+
+        /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
+        /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
+        [Fact]
+        public void AnAttackRoundWithNoRankStatusBeforeTheBattleShowsNoWins()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterBattleRankList = new List<BattleTowerRankData> { new BattleTowerRankData { Rank = 1 } };
+            masterDataManager.Instance.MasterJobList = new List<JobData> { new JobData { JobId = 1 } };
+            var battle = new uBattleTowerBattle {
+                result = new uBattleTowerBattleResult { total = uBattleTowerBattleResult.eResult.Win },
+                userStatus = new uBattleTowerUserStatusData { rank = 1, userData = new uUserStatusData { jobData = new uJobListData { jobId = 1 } } },
+                vsUserStatus = new uBattleTowerUserStatusData { rank = 1, userData = new uUserStatusData { jobData = new uJobListData { jobId = 1 } } },
+                userDeck = new uBattleTowerBattleUserDeck { attackValues = new uRaidbossAttackResultValues() },
+                vsUserDeck = new uBattleTowerBattleUserDeck { defenseValues = new uRaidbossAttackResultValues() } };
+            var round = Prefab<UIViewPvpResultsRoundSummary>(new GameObject("UIViewPvpResultsRoundSummary"));
+
+            round.ApplyParam(battle);
+
+            Assert.Equal("0勝0敗", Get<UILabel>(round, "Label_MyWinLose").text);
+        }
+    }
+}
