@@ -201,7 +201,7 @@ public class UIViewPvpResultsRoundSummary : MonoBehaviour
                 nVsCost = _tmpCost;
             }
             nMyMaxCost = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.userData.attackDeckMaxCost : 0;
-            nVsMaxCost = (_result.userStatus != null) ? _result.vsUserStatus.userData.defenseDeckMaxCost : 0;
+            nVsMaxCost = (_result.vsUserStatus != null) ? _result.vsUserStatus.userData.defenseDeckMaxCost : 0;
             nMyWin = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengingWin : 0;
             nVsWin = (_result.vsUserStatus != null) ? _result.vsUserStatus.challengedWin : 0;
             nMyLose = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengingLose : 0;
@@ -263,7 +263,7 @@ public class UIViewPvpResultsRoundSummary : MonoBehaviour
                 nVsCost = _tmpCost;
             }
             nMyMaxCost = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.userData.defenseDeckMaxCost : 0;
-            nVsMaxCost = (_result.userStatus != null) ? _result.vsUserStatus.userData.attackDeckMaxCost : 0;
+            nVsMaxCost = (_result.vsUserStatus != null) ? _result.vsUserStatus.userData.attackDeckMaxCost : 0;
             nMyWin = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengedWin : 0;
             nVsWin = (_result.vsUserStatus != null) ? _result.vsUserStatus.challengingWin : 0;
             nMyLose = (_result.beforeUserRankStatus != null) ? _result.beforeUserRankStatus.challengedLose : 0;

@@ -57,5 +57,29 @@ namespace Neptune.Tests
 
             Assert.Equal("0勝0敗", Get<UILabel>(round, "Label_MyWinLose").text);
         }
+
+        /// <summary>A round whose opponent's status is missing shows the opponent with no deck cost limit, in either mode,
+        /// as it shows no name or wins.</summary>
+        [Theory]
+        [InlineData(UIViewPvpResultsRoundSummary.ATTACK_OR_DEFENSE.Attack)]
+        [InlineData(UIViewPvpResultsRoundSummary.ATTACK_OR_DEFENSE.Defense)]
+        public void ARoundWithNoOpponentStatusShowsNoOpponentCostLimit(UIViewPvpResultsRoundSummary.ATTACK_OR_DEFENSE mode)
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterBattleRankList = new List<BattleTowerRankData> { new BattleTowerRankData { Rank = 1 } };
+            masterDataManager.Instance.MasterJobList = new List<JobData> { new JobData { JobId = 1 } };
+            var battle = new uBattleTowerBattle {
+                result = new uBattleTowerBattleResult { total = uBattleTowerBattleResult.eResult.Win },
+                userStatus = new uBattleTowerUserStatusData { rank = 1, userData = new uUserStatusData { jobData = new uJobListData { jobId = 1 } } },
+                beforeUserRankStatus = new uBattleTowerUserStatusData { userData = new uUserStatusData() },
+                userDeck = new uBattleTowerBattleUserDeck { attackValues = new uRaidbossAttackResultValues(), defenseValues = new uRaidbossAttackResultValues() },
+                vsUserDeck = new uBattleTowerBattleUserDeck { attackValues = new uRaidbossAttackResultValues(), defenseValues = new uRaidbossAttackResultValues() } };
+            var round = Prefab<UIViewPvpResultsRoundSummary>(new GameObject("UIViewPvpResultsRoundSummary"));
+            round.AttackOrDefense = mode;
+
+            round.ApplyParam(battle);
+
+            Assert.Equal("0", Get<UILabel>(round, "Label_VsDeckMaxCost").text);
+        }
     }
 }
