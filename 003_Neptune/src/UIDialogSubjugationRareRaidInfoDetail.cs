@@ -244,6 +244,6 @@ public class UIDialogSubjugationRareRaidInfoDetail : UIDialog {
 
     private void OnClick_Ranking()
     {
-        UIDialogWebView.ShowDialog("お知らせ", "agreement/AgreementView/?isWebViewLaunch=1", CommandType.OK, null, _partsType: UIDialogWebView.ePartsType.BGBLACKBTNCLOSE);
+        UIDialogWebView.ShowDialog("ランキング", "information/InformationEventView", CommandType.OK, null, _partsType: UIDialogWebView.ePartsType.BGBLACKBTNCLOSE);
     }
 }

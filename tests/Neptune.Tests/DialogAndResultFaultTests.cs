@@ -37,6 +37,19 @@ namespace Neptune.Tests
             return script;
         }
 
+        /// <summary>The rare raid detail's ranking button opens the ranking page, as the raid history's does, not the terms.</summary>
+        [Fact]
+        public void RareRaidDetailRankingButtonOpensTheRanking()
+        {
+            TestScene.StartMain();
+            var detail = new GameObject("UIDialogSubjugationRareRaidInfoDetail").AddComponent<UIDialogSubjugationRareRaidInfoDetail>();
+
+            typeof(UIDialogSubjugationRareRaidInfoDetail).GetMethod("OnClick_Ranking", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(detail, null);
+
+            var web = Object.FindObjectOfType<UIDialogWebView>();
+            Assert.EndsWith("information/InformationEventView", web.url);
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
