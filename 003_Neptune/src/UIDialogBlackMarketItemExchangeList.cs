@@ -593,10 +593,11 @@ public class UIDialogBlackMarketItemExchangeList : UIDialog
 				return;
 			}
 		}
-		// No product trades this pay item for this reward, so the rate falls back to 1.
-		// shopExchangeId and prizeReceiveFlg are not touched here and keep whatever the previous
-		// call left in them.
+		// No product trades this pay item for this reward, so the rate falls back to 1 and no
+		// product is kept for this row.
 		oneNeedNum = 1;
+		shopExchangeId = -1;
+		prizeReceiveFlg = 0;
 	}
 
 	/// <summary>

@@ -50,6 +50,30 @@ namespace Neptune.Tests
             Assert.EndsWith("information/InformationEventView", web.url);
         }
 
+        /// <summary>A black market row that no product trades for keeps no product: the previous row's exchange id and
+        /// prize flag are not sent for its trade.</summary>
+        [Fact]
+        public void BlackMarketRowWithNoProductKeepsNoProductOfThePreviousRow()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.ShopList = new uShopList { exchange = new List<uShopListData> { new uShopListData {
+                productList = new List<uShopListProductList> { new uShopListProductList { shopExchangeId = 33, prizeReceiveFlg = 1,
+                    needList = new List<uShopListAssetData> { new uShopListAssetData { assetValue = 13, assetNum = 3 } },
+                    acquireList = new List<uShopListAssetData> { new uShopListAssetData { assetValue = 14, assetNum = 1 } } } } } } };
+            var dialog = new GameObject("UIDialogBlackMarketItemExchangeList").AddComponent<UIDialogBlackMarketItemExchangeList>();
+            var calc = typeof(UIDialogBlackMarketItemExchangeList).GetMethod("ExchangeCalc", BindingFlags.Instance | BindingFlags.NonPublic);
+            Field(dialog.GetType(), "payUserData").SetValue(dialog, new uUserItemListData { itemId = 13 });
+            Field(dialog.GetType(), "getItemData").SetValue(dialog, new ItemData { ItemId = 14 });
+            calc.Invoke(dialog, null);
+            Field(dialog.GetType(), "payUserData").SetValue(dialog, new uUserItemListData { itemId = 14 });
+            Field(dialog.GetType(), "getItemData").SetValue(dialog, new ItemData { ItemId = 15 });
+
+            calc.Invoke(dialog, null);
+
+            Assert.Equal(-1, Get<int>(dialog, "shopExchangeId"));
+            Assert.Equal(0, Get<int>(dialog, "prizeReceiveFlg"));
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
