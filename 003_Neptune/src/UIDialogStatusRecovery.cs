@@ -467,6 +467,9 @@ public class UIDialogStatusRecovery : UIDialog
 		// ギルド戦BP
 		else
 		{
+			m_preBP = m_beforeUserStatus.bp;
+			m_maxBP = masterDataManager.Instance.UserStatus.playerInfo.bpMax;
+
 			SetBP();
 			
 			labelTitle.text		= m_pointNotEnoughFlg ? "GBPが不足しています" : string.Empty;
@@ -1423,8 +1426,6 @@ public class UIDialogStatusRecovery : UIDialog
 	// BP状態設定
 	private void SetBP()
 	{
-		// For GBP, m_preBP and m_maxBP are never assigned in Init, so the values left from an
-		// earlier use are shown.
 		progressBarBP.value	= (float)m_preBP / (float)m_maxBP;
 
 		// 数値表示

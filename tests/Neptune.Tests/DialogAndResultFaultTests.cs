@@ -74,6 +74,24 @@ namespace Neptune.Tests
             Assert.Equal(0, Get<int>(dialog, "prizeReceiveFlg"));
         }
 
+        /// <summary>The recovery dialog booted for the guild battle's BP shows the player's BP and its maximum, as for BP.</summary>
+        [Fact]
+        public void GuildBattleBpRecoveryShowsThePlayersBp()
+        {
+            TestScene.StartMain();
+            using (new Server.LoopbackServer())
+            {
+                var status = new uUserStatusData { bp = 30, bpMax = 50, level = 1 };
+                masterDataManager.Instance.UserStatus = new uUserStatus { playerInfo = status };
+                var dialog = RsGUIManager.ReqDialog<UIDialogStatusRecovery>("QuestUI/UIDialogStatusRecovery");
+                dialog.BootQuest(UIDialogStatusRecovery.RECOVERY_STATUS_TYPE.GBP, status);
+                TestScene.RunUntil(() => dialog.isOnShowned);
+
+                Assert.Equal("30/50", Get<UILabel>(dialog, "labelBPNum").text);
+                Assert.Equal(0.6f, Get<UIProgressBar>(dialog, "progressBarBP").value, 3);
+            }
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
