@@ -307,7 +307,7 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 			for (int i = 0; i < this._evolutionNeedAssetList.itemList.Count; ++i)
 			{
 				uUserItemListData item = masterDataManager.Instance.GetUserItem(this._evolutionNeedAssetList.itemList[i].data.ItemId);
-				// A missing stock entry counts as lacking, the same as too few items.
+				// A missing stock entry counts as lacking when any unit is needed, the same as too few items.
 				if (item)
 				{
 					if (this._evolutionNeedAssetList.itemList[i].num <= item.itemLife)
@@ -321,7 +321,7 @@ public class UIDialogSmithEnhanceSelectLimitArms : UIDialog
 						break;
 					}
 				}
-				else 
+				else if (this._evolutionNeedAssetList.itemList[i].num > 0)
 				{
 					execAlertMsg = masterDataManager.Instance.MessageForKey("SMITH_EVOEXE_EVO_ITEM_EMP");
 					foundLack = false;

@@ -92,6 +92,33 @@ namespace Neptune.Tests
             }
         }
 
+        /// <summary>An item limit break whose item entry needs no unit, of an item that the player has never held, may run:
+        /// no item shortage is shown.</summary>
+        [Fact]
+        public void ItemLimitBreakNeedingNoUnitOfAnUnheldItemMayRun()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.UserItemList = new uUserItemList { userItemList = new List<uUserItemListData>() };
+            var limitBreak = masterDataManager.smithWork.limitBreakData;
+            var type = limitBreak.type;
+            limitBreak.type = LimitBreakData.Type.ByItem;
+            try
+            {
+                var dialog = Prefab<UIDialogSmithEnhanceSelectLimitArms>(new GameObject("UIDialogSmithEnhanceSelectLimitArms"));
+                var need = new uAssetData();
+                need.itemList.Add(new uAssetItemData { data = new ItemData { ItemId = 11001 }, num = 0 });
+                Field(dialog.GetType(), "_evolutionNeedAssetList").SetValue(dialog, need);
+
+                dialog.CheckCanValue();
+
+                Assert.Equal(UIButtonTween.AnimationPreset.ButtonToSmall, dialog.buttonExecEnhance.animPreset);
+            }
+            finally
+            {
+                limitBreak.type = type;
+            }
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
