@@ -50,8 +50,8 @@ public class UIViewLoginBonusSummary : UIViewRewardSummary {
         LoginBonusRewardData _loginBonusRewardData = masterDataManager.Instance.GetLoginBonusRewardData (data.loginBonusId, data.loginCount);
 
         // A fresh RewardData is created each time, so no field from an earlier reward carries
-        // over.
-        RewardData = APIResponseBase.CreateInstance<uRewardListData> (null);
+        // over. It is set on the field, as the property's setter would run this method again.
+        _rewardData = APIResponseBase.CreateInstance<uRewardListData> (null);
         RewardData.AssetCategoryId = _loginBonusRewardData.AssetCategoryId;
         RewardData.AssetNum = _loginBonusRewardData.AssetNum;
         RewardData.AssetValue = _loginBonusRewardData.AssetValue;

@@ -16,7 +16,7 @@ public class UIViewRewardSummary : UnityEngine.MonoBehaviour
     protected UILabel labelItemNum;              // 	所有数数字
 
     [SerializeField]
-    private uRewardListData _rewardData;
+    protected uRewardListData _rewardData;
 
 
 

@@ -119,6 +119,22 @@ namespace Neptune.Tests
             }
         }
 
+        /// <summary>A login bonus summary given its bonus shows the day's reward once: its name and count.</summary>
+        [Fact]
+        public void LoginBonusSummaryShowsTheDaysReward()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterItemList = new List<ItemData> { new ItemData { ItemId = 18, ItemTitle = "Elixir" } };
+            masterDataManager.Instance.MasterLoginBonusList = new List<LoginBonusData> { new LoginBonusData { LoginBonusId = 1001, Name = "Daily" } };
+            masterDataManager.Instance.MasterLoginBonusRewardList = new List<LoginBonusRewardData> {
+                new LoginBonusRewardData { LoginBonusId = 1001, LoginCount = 2, AssetCategoryId = masterDataManager.eAssetCategory.ITEM, AssetValue = 18, AssetNum = 5 } };
+            var view = Prefab<UIViewLoginBonusSummary>(new GameObject("UIViewLoginBonusSummary"));
+
+            view.data = new uLoginBonusData { loginBonusId = 1001, loginCount = 2 };
+
+            Assert.Equal("Elixir×5", Get<UILabel>(view, "labelRewardName").text);
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
