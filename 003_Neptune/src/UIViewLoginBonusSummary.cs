@@ -58,18 +58,18 @@ public class UIViewLoginBonusSummary : UIViewRewardSummary {
 
 
         if (labelRewardName) {
-            // Reads "item title×count". For example, AssetNum 5 with title Potion gives
-            // "Potion×5". AssetValue is looked up as an item id whatever AssetCategoryId is.
-            labelRewardName.text = masterDataManager.Instance.GetItemData(RewardData.AssetValue).ItemTitle + "×" + RewardData.AssetNum.ToString ();
+            // Reads "reward name×count". For example, AssetNum 5 with title Potion gives
+            // "Potion×5". The name is looked up by AssetCategoryId.
+            labelRewardName.text = RewardData.GetRewardName() + "×" + RewardData.AssetNum.ToString ();
         }
 
         if (textureBonusReward) {
             // The texture is set only when the async load calls back.
-            RsSingleton<RsAssetManager>.Instance.LoadItemIconAsync(
-                RewardData.AssetValue,
+            AssetSupport.LoadAsync(
+                textureBonusReward, RewardData.AssetCategoryId, RewardData.AssetValue,
                 (Texture2D x) => {
                     textureBonusReward.mainTexture = x;
-                }
+                }, null
             );
         }
 

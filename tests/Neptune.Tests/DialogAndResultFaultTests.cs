@@ -135,6 +135,25 @@ namespace Neptune.Tests
             Assert.Equal("Elixir×5", Get<UILabel>(view, "labelRewardName").text);
         }
 
+        /// <summary>A login bonus summary whose reward is mana shows it by its kind: its name and icon are mana's, not an item's.</summary>
+        [Fact]
+        public void LoginBonusSummaryShowsAManaRewardAsMana()
+        {
+            TestScene.StartMain();
+            masterDataManager.Instance.MasterItemList = new List<ItemData>();
+            masterDataManager.Instance.MasterLoginBonusList = new List<LoginBonusData> { new LoginBonusData { LoginBonusId = 1001, Name = "Daily" } };
+            masterDataManager.Instance.MasterLoginBonusRewardList = new List<LoginBonusRewardData> {
+                new LoginBonusRewardData { LoginBonusId = 1001, LoginCount = 2, AssetCategoryId = masterDataManager.eAssetCategory.MONEY, AssetValue = 0, AssetNum = 500 } };
+            var view = Prefab<UIViewLoginBonusSummary>(new GameObject("UIViewLoginBonusSummary"));
+
+            view.data = new uLoginBonusData { loginBonusId = 1001, loginCount = 2 };
+            var icon = Get<UITexture>(view, "textureBonusReward");
+            TestScene.RunUntil(() => icon.mainTexture != null, 120);
+
+            Assert.Equal("マナ×500", Get<UILabel>(view, "labelRewardName").text);
+            Assert.Equal("moneythum", icon.mainTexture.name);
+        }
+
         /// <summary>A battle result of the player's attack whose rank status before the battle is missing (as the
         /// battle's reply may leave it) shows the round with no wins or losses before it.</summary>
         [Fact]
